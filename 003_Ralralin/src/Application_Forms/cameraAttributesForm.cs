@@ -1,0 +1,303 @@
+using Ralralin.B3D;
+using Ralralin.Utility_classes;
+using VELDENOR;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace Ralralin.Application_Forms
+{
+    /// <summary>
+    /// Shows a set of dialog boxes to customize settings
+    /// </summary>
+    public class CameraAttributesForm : Form
+    {
+        private BindingSource bindingSource;
+        private List<CameraAttribute> tempAttribs;
+        private IContainer components;
+        private DataGridView dataGridView1;
+        private Button btnCancel;
+        private Button Add;
+        private Button Delete;
+        private Button btnOK;
+        private ToolTip toolTip1;
+
+        public CameraAttributesForm()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            // Edits go to copies, so the shared CameraAttribute.Attributes list stays unchanged
+            // until the edits are copied back. Cancel then only has to close the form.
+            tempAttribs = CameraAttribute.Attributes.Select(a => new CameraAttribute(a.Text, a.Description)).ToList();
+            dataGridView1.DataSource = bindingSource = new BindingSource(tempAttribs, null);
+            // Relies on the designer-added columns staying at indexes 0 and 1. Binding may
+            // auto-generate more columns, which index 2 hides.
+            dataGridView1.Columns[0].ReadOnly = false;
+            dataGridView1.Columns[0].DataPropertyName = "Text";
+            dataGridView1.Columns[1].DataPropertyName = "Description";
+            // Throws if binding produced fewer than three columns.
+            dataGridView1.Columns[2].Visible = false;
+
+        }
+
+        private void Ok(object sender, EventArgs e)
+        {
+        }
+
+        private void CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+        }
+
+        private void NewAttribute(object sender, EventArgs e)
+        {
+        }
+
+        private void DeleteAttribute(object sender, EventArgs e)
+        {
+        }
+
+        private List<int> FindCurrentAttributePositions()
+        {
+            // Throws when there is no current row or the cell value is null, for example on the
+            // new-row placeholder.
+            string text = dataGridView1.CurrentRow.Cells[0].Value.ToString();
+            // Returns every match, because view texts are not forced to be unique.
+            return tempAttribs.FindAllPositions(attrib => attrib.Text == text);
+        }
+
+        private void Cancel(object sender, EventArgs e)
+        {
+            // CancelButton is also set to this button, so pressing Esc closes the dialog through
+            // the same path.
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            components = new Container();
+            DataGridViewTextBoxColumn colText = new DataGridViewTextBoxColumn();
+            DataGridViewTextBoxColumn colDescription = new DataGridViewTextBoxColumn();
+            dataGridView1 = new DataGridView();
+            btnCancel = new Button();
+            Add = new Button();
+            Delete = new Button();
+            btnOK = new Button();
+            toolTip1 = new ToolTip(components);
+
+            colText.ReadOnly = false;
+            colText.FillWeight = 101F;
+            colText.Width = 60;
+            colText.MinimumWidth = 20;
+            DataGridViewCellStyle textCellStyle = new DataGridViewCellStyle();
+            textCellStyle.Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            textCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            colText.DefaultCellStyle = textCellStyle;
+            colText.HeaderText = MessageUtilities.GetString("View");
+            colText.MaxInputLength = 5;
+            colText.Name = "colText";
+
+            colDescription.ReadOnly = false;
+            colDescription.FillWeight = 101F;
+            colDescription.Width = 300;
+            colDescription.MinimumWidth = 50;
+            DataGridViewCellStyle descriptionCellStyle = new DataGridViewCellStyle();
+            descriptionCellStyle.Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            colDescription.DefaultCellStyle = descriptionCellStyle;
+            colDescription.HeaderText = MessageUtilities.GetString("EGF2ncbedcZpgDUKIjAV");
+            colDescription.Name = "colDescription";
+
+            dataGridView1.Anchor = (AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left) | AnchorStyles.Right));
+            dataGridView1.BorderStyle = BorderStyle.Fixed3D;
+            dataGridView1.CellBorderStyle = DataGridViewCellBorderStyle.Single;
+            dataGridView1.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
+            dataGridView1.ColumnHeadersHeight = 50;
+            dataGridView1.Columns.Add(colText);
+            dataGridView1.Columns.Add(colDescription);
+            dataGridView1.EditMode = DataGridViewEditMode.EditOnEnter;
+            dataGridView1.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            dataGridView1.Location = new Point(9, 10);
+            dataGridView1.Margin = new Padding(6, 5, 6, 5);
+            dataGridView1.Name = "dataGridView1";
+            dataGridView1.RowTemplate.Height = 30;
+            dataGridView1.Size = new Size(537, 363);
+            dataGridView1.TabIndex = 6;
+            dataGridView1.CellValidating += CellValidating;
+
+            btnCancel.Anchor = AnchorStyles.Bottom;
+            btnCancel.Location = new Point(56, 389);
+            btnCancel.Margin = new Padding(6, 5, 6, 5);
+            btnCancel.Name = "btnCancel";
+            btnCancel.Size = new Size(100, 44);
+            btnCancel.TabIndex = 7;
+            btnCancel.Text = MessageUtilities.GetString("Cancel");
+            btnCancel.UseVisualStyleBackColor = true;
+            btnCancel.Click += Cancel;
+
+            Add.Anchor = AnchorStyles.Bottom;
+            Add.Location = new Point(265, 389);
+            Add.Margin = new Padding(6, 5, 6, 5);
+            Add.Name = "newAttribute";
+            Add.Size = new Size(110, 44);
+            Add.TabIndex = 8;
+            Add.Text = MessageUtilities.GetString("NewAttribute");
+            Add.UseVisualStyleBackColor = true;
+            Add.Click += NewAttribute;
+
+            Delete.Anchor = AnchorStyles.Bottom;
+            Delete.Location = new Point(378, 389);
+            Delete.Margin = new Padding(6, 5, 6, 5);
+            Delete.Name = "deleteAttribute";
+            Delete.Size = new Size(106, 44);
+            Delete.TabIndex = 9;
+            Delete.Text = MessageUtilities.GetString("DeleteAttribute");
+            Delete.UseVisualStyleBackColor = true;
+            Delete.Click += DeleteAttribute;
+
+            btnOK.Anchor = AnchorStyles.Bottom;
+            btnOK.DialogResult = DialogResult.OK;
+            btnOK.Location = new Point(174, 389);
+            btnOK.Margin = new Padding(6, 5, 6, 5);
+            btnOK.Name = "btnOK";
+            btnOK.Size = new Size(80, 44);
+            btnOK.TabIndex = 16;
+            btnOK.Text = "OK";
+            btnOK.UseVisualStyleBackColor = true;
+            btnOK.Click += Ok;
+
+            AcceptButton = btnOK;
+            CancelButton = btnCancel;
+            ClientSize = new Size(543, 442);
+            Controls.Add(btnOK);
+            Controls.Add(Delete);
+            Controls.Add(Add);
+            Controls.Add(btnCancel);
+            Controls.Add(dataGridView1);
+            Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            FormBorderStyle = FormBorderStyle.FixedSingle;
+            Margin = new Padding(6, 5, 6, 5);
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = MessageUtilities.GetString("ViewsSetup(AddEdit)");
+            ShowIcon = false;
+            StartPosition = FormStartPosition.CenterParent;
+            Text = MessageUtilities.GetString("ViewSettings");
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Maintains the camera attributes. By default there are four
+    /// views (front, profile, top, and bottom) that can have
+    /// their attributes updated for different clients
+    /// </summary>
+    public class CameraAttribute
+    {
+        private string text;
+        private string description;
+        private static List<CameraAttribute> attributes = new List<CameraAttribute>()
+        {
+            new CameraAttribute(MessageUtilities.GetString("FRONT"), MessageUtilities.GetString("FRONTDesc")),
+            new CameraAttribute(MessageUtilities.GetString("PROFILE"), MessageUtilities.GetString("PROFILEDesc")),
+            new CameraAttribute(MessageUtilities.GetString("TOP"), MessageUtilities.GetString("TOPDesc")),
+            new CameraAttribute(MessageUtilities.GetString("BOTTOM"), MessageUtilities.GetString("BOTTOMDesc"))
+        };
+
+        /// <summary>
+        /// A parameterless construction gives the text "View from" and a null description.
+        /// </summary>
+        public CameraAttribute(string text = "View from", string description = null)
+        {
+            Text = text;
+            Description = description;
+        }
+
+        public string Text { get { return text; } set { text = value; } }
+        public string Description { get { return description; } set { description = value; } }
+        /// <summary>
+        /// One static list shared by the whole program. The form edits copies of its items rather
+        /// than the items themselves.
+        /// </summary>
+        public static List<CameraAttribute> Attributes {
+            get { return attributes; }
+            private set { attributes = value; }
+        }
+
+        /// <summary>
+        /// ID of the camera attribute XML element
+        /// </summary>
+        public const string XmlElm_CameraAttribute = "CameraAttribute";
+        #region Load and Save Settings
+
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+        }
+
+        public void PutTo(XmlWriter writer)
+        {
+        }
+
+        public static CameraAttribute GetFrom(XmlReader reader)
+        {
+            // Returns a default attribute without reading any of the element's content. Any other
+            // element returns null.
+            if (reader.IsStartElement(XmlElm_CameraAttribute))
+            {
+                CameraAttribute cameraAttribute = new CameraAttribute();
+                return cameraAttribute;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// XML setttings category name
+        /// </summary>
+        public static string XmlSettingsCategoryName {
+            get { return "CameraAttributes"; }
+        }
+
+        public static void LoadSettings(XmlReader reader)
+        {
+        }
+
+        public static void SaveSettings(XmlWriter writer)
+        {
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// Args for camera attribute changed events
+    /// </summary>
+    public class CameraAttributeChangedEventArgs : EventArgs {
+        public int CameraNum;
+        public CameraAttribute CameraAttribute;
+        public CameraAttributeChangedEventArgs(int cameraNum, CameraAttribute cameraAttribute) {
+            CameraNum = cameraNum;
+            CameraAttribute = cameraAttribute;
+        }           
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using BioGenICam;
+
+namespace Ralralin.Application_classes
+{
+	/// <summary>
+	/// Helpers that compare two BayerCompressors lists or produce a separate copy of one.
+	/// </summary>
+	public static class BayerCompressorsListExtension
+	{
+		public static bool EqualsTo (this List<BayerCompressors> list, List<BayerCompressors> listToCompare)
+		{ return true; }
+
+		public static List<BayerCompressors> Copy(this List<BayerCompressors> list)
+		{ return null; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Ralralin.CaptureUserControls
+{
+    using Ralralin.DocClasses;
+    using Ralralin.DocClasses.Kine_Class;
+    using Ralralin.Document_Forms.Kine_Forms;
+    using Ralralin.UserControls;
+    using Utilities.Drawing;
+
+    partial class Kine3DRTUserControl
+    { 
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+           base.Dispose(disposing); }}
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore;
+using System.Runtime.CompilerServices;
+
+namespace Ralralin.DB
+{
+    /// <summary>
+    /// A recorded document. Its data parts, definitions and calibration links hang off it as
+    /// navigation collections.
+    /// </summary>
+    public class DocRecord
+    {
+        private int docRecordId;
+        private byte[] data;
+        private ICollection<DocData> docDataSet;
+        private ICollection<DocDefinition> docDefinitionSet;
+        private ICollection<CalibrationDocRecord> calibrationDocRecords;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected DocRecord() { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static DocRecord CreateDocRecordUnsafe() { return new DocRecord(); }
+
+        /// <summary>
+        /// Null data is accepted here, although the Required column will fail on save. Create
+        /// rejects it up front.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DocRecord(byte[] data) {
+            this.data = data;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static DocRecord Create(byte[] data) {
+            // A zero-length array passes. Only null is refused.
+            if (data == null) throw new ArgumentNullException(nameof(data));
+
+            return new DocRecord(data);
+        }
+
+        /// <summary>
+        /// The key is assigned by the database and stays zero before the first save.
+        /// </summary>
+        [Required]
+        [Key]
+        public int DocRecordId
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get {
+                return docRecordId;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            protected set {
+                docRecordId = value;
+            }
+        }
+
+        [Required]
+        public byte[] Data {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get {
+                return data;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set {
+                data = value;
+            }
+        }
+
+        // Model representation above! - DocumentRecord exists in most cases on its own
+        // Without Data (in Query), One may experience problems with the link optimizations/hidden navigationsproperties!
+        public virtual ICollection<DocData> DocDataSet
+        {
+            // These collections stay null on a new instance until EF fills them, so check for null
+            // or initialise them before adding items.
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return docDataSet;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            protected set
+            {
+                docDataSet = value;
+            }
+        }
+        public virtual ICollection<DocDefinition> DocDefinitionSet
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return docDefinitionSet;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            protected set
+            {
+                docDefinitionSet = value;
+            }
+        }
+        /// <summary>
+        /// This is the reverse side of the CalibrationDocRecord link, so one document can have many
+        /// calibrations.
+        /// </summary>
+        public virtual ICollection<CalibrationDocRecord> CalibrationDocRecords {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get {
+                return calibrationDocRecords;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            protected set {
+                calibrationDocRecords = value;
+            }
+        }
+    }
+}

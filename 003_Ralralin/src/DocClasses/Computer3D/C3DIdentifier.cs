@@ -1,0 +1,747 @@
+using System;
+using System.Collections.Generic;
+using Ralralin;
+using Ralralin.DocClasses.DataAccess;
+using Ralralin.Application_classes;
+using Ralralin.WSComp3D;
+using Ralralin.DocClasses.Markers_Classes;
+using VELDENOR;
+
+namespace Ralralin.DocClasses.Computer3D
+{
+    /// <summary>
+    /// Identifies markers across a recording from reconstructed 3D groups. It keeps a reference to
+    /// the owning document passed to the constructor.
+    /// </summary>
+    public class C3DIdentifier : IDisposable
+    {
+        public C3DIdentifier(CDocument doc)
+        {
+            this.thisDoc = doc;
+            
+           
+        }
+
+        /// <summary>
+        /// Virtual so subclasses can release their own resources. This class releases nothing
+        /// itself.
+        /// </summary>
+        public virtual void Dispose()
+        {
+        }
+
+        protected virtual void OnNewDataCollected()
+        {
+            ;
+        }
+         
+
+        public bool GiveUnusedNumToUnknoxnMarker
+        {
+            
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        public bool InitIdentifier()
+        {
+            return true;
+        }
+
+        private void ResetTables()
+        {
+        }
+
+        public void InitTracker3D(int Im, kPilotage sens)
+        {
+        }
+
+        public void InitTracker3D(int Im)
+        {
+        }
+
+        private void InitTrackerFrame(int im)
+        {
+        }
+
+        private void InitTrackerDirection(int im, kPilotage direction)
+        {
+        }
+
+        private void LinkFrames(int im, int previousIm)
+        {
+        }
+
+        private bool CheckTables()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The first overload takes a direction; the second takes an explicit previous image index.
+        /// </summary>
+        public int IdentifyImage(int Im, kPilotage sens, Group3DList aGroup3DList, Point3DList aPoint3DList)
+        {
+            return 0;
+        }
+
+        public int IdentifyImage(int Im, int Im_1, Group3DList aGroup3DList, Point3DList aPoint3DList)
+        {
+            return 0;
+        }
+
+        private void MatchGroups(int im, int previousIm)
+        {
+        }
+
+        private void ClearCodes()
+        {
+        }
+
+        private void AssignCode(int im, int code)
+        {
+        }
+
+        private void FindLassoNumbers(int im)
+        {
+        }
+
+        private void FindCode()
+        {
+        }
+
+        private void FreeAllNumbers()
+        {
+        }
+
+        private double ComputeScore()
+        {
+            return 0;
+        }
+
+        private void ResetCodes()
+        {
+        }
+
+        private void RecordFrame(int im)
+        {
+        }
+
+        private void UpdateFrame(int im)
+        {
+        }
+
+        private bool IsCompatible(int first, int second)
+        {
+            return true;
+        }
+
+        private bool IsGroupValid(Group3D group)
+        {
+            return true;
+        }
+
+        private void ApplyCodes(int im)
+        {
+        }
+
+        private void SortCodes()
+        {
+        }
+
+        private void ResetPending()
+        {
+        }
+
+        private int FindIndex(int im, int number, ref int index)
+        {
+            return 0;
+        }
+
+        private int DecodeValue(int code)
+        {
+            return 0;
+        }
+
+        private double Distance(int number1, int number2)
+        {
+            return 0;
+        }
+
+        private void SwapNumbers(int number1, int number2)
+        {
+        }
+
+        private void CopyNumbers(int source, int target)
+        {
+        }
+
+        private Group3D FindGroup(int im, int number)
+        {
+            return null;
+        }
+
+        private int CountMarkers(int im)
+        {
+            return 0;
+        }
+
+        private int CountUnknown()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// Static, so a change here affects every C3DIdentifier instance.
+        /// </summary>
+        private static int searchDepth = 2;
+
+        /// <summary>
+        /// The tolerance values strictly decrease from first to last. Code walking this table
+        /// depends on that order. The array is static, so every identifier instance shares it.
+        /// </summary>
+        private static double[] toleranceSteps = new double[] { 1000.0, 100.0, 10.0, 5.0, 2.0 };
+
+        private bool isInitialized;
+
+        /// <summary>
+        /// Static cap shared by all instances.
+        /// </summary>
+        private static int maxCodeCount = 20;
+
+        protected CDocument thisDoc;
+
+         protected Ralralin.DocClasses.DataAccess.CData2DAccess[] data2DPaths;
+
+        protected Ralralin.DocClasses.DataAccess.CData3DAccess data3DPath;
+
+        protected CALH2_Computer3D computer3D;
+
+        protected Group3DList itsGroupe3DList;
+
+        protected Point3DList itsPoint3DList;
+
+        private CSticks sticks;
+
+        private List<CSticks> sticksByMarker;
+
+        private bWNaK4O5ygXn5A33aNeF.G7LWs2O5X9oHXKdCWL04[] markerCodes;
+
+        protected int NbCamera;
+
+        protected int NbfToFind;
+
+        private double lowThreshold;
+
+        private double highThreshold;
+
+        private double[,,] imagePositions;
+
+        private double[,] referencePoints;
+
+        private double[] codeWeights;
+
+        private int[,] imageIndexTable;
+
+        private int[] identifiedIndexes;
+
+        private int[] assignedIndexes;
+
+        private int[] channelCodes;
+
+        private int[] pendingCodes;
+
+        private int[] certainCodes;
+
+        private int frameCount;
+
+        private int maxImages;
+
+        private int maxCodes;
+
+        private int currentIndex;
+
+        private int codeCount;
+
+        private int markerCount;
+
+        private double lowLimit;
+
+        private double highLimit;
+    }
+
+    /// <summary>
+    /// Pair-matching 3D computer. It overrides Compute3DAtIm and the NbCamera setter of Computer3D.
+    /// </summary>
+    public class CALH2_Computer3D: Computer3D
+    {
+        private VectorD[,][] candidateVectors;
+
+        /// <summary>
+        /// Null until built. Code reading these tables must not run before they are allocated.
+        /// </summary>
+        private short[][][][] matchTable = null;
+
+        private short[][] pairTable = null;
+
+        private int pairCount;
+
+        /// <summary>
+        /// Static, so it is shared by all CALH2_Computer3D instances together with the disparity
+        /// bounds below.
+        /// </summary>
+        private static int disparitySteps = 100;
+
+        private static double maxDisparity;
+
+        private static double minDisparity;
+
+        private bool isPrepared;
+
+        private int matchCount;
+
+        private int[] pointCounts;
+
+        private int[] firstIndexes;
+
+        private int[] lastIndexes;
+
+        private int[] usedCounts;
+
+        private int[] freeCounts;
+
+       public override void IC3DComputer()
+        {
+        }
+
+        private static void InitDisparity()
+        {
+        }
+
+        /// <summary>
+        /// Setter-only override of the base camera count.
+        /// </summary>
+        protected override int NbCamera
+        {
+            
+            set
+            {
+            }
+        }
+
+        public MatrixD[,] FundMatrixTab {
+           get {
+                // Returns null while the camera models hold no fundamental matrices. Otherwise it
+                // passes back the models' own table, so callers share that instance.
+                if (this.cameraModels.FundMatrixTab == null)
+                {
+                    return null;
+                }
+                return this.cameraModels.FundMatrixTab;
+            }
+            // Whatever value is assigned is ignored. Assigning only copies the camera count from
+            // the current camera models into the base field.
+            set => base.nbCamera = this.cameraModels.NbCam;
+        }
+
+        public static double DisparityLevel
+        {
+           
+            get
+            {
+                return 0;
+            }
+            set
+            {
+                
+            }
+        }
+
+        public override bool Compute3DAtIm(int Im)
+        {
+            return true;
+        }
+
+        private void BuildTables()
+        {
+           
+            
+        }
+
+        private void PrepareFrame(int im)
+        {
+            
+        }
+
+        private void MatchFrame(int im)
+        {
+
+           
+        }
+
+        private void MatchCameraPair(int camera1, int camera2)
+        {
+         
+            
+        }
+
+        private void BuildGroups(int im)
+        {
+           
+
+
+        }
+
+        private Group3DList CollectGroups(int im)
+        {
+           
+            return null;
+        }
+
+        private bool FindTriplet(int im, ref int first, ref int second, ref int third)
+        {
+
+            return true;
+        }
+
+        private Point3D ComputePoint(int im, int camera1, int index1, int camera2, int index2)
+        {
+            return null;
+        }
+
+        private Point3D ComputePairPoint(int camera1, int index1, int camera2, int index2)
+        {
+            return null;
+        }
+
+        private void ClearFrame(int im)
+        {
+        }
+
+        private bool IsMatchValid(int camera, int index1, int index2)
+        {
+            return true;
+        }
+
+        private int FindMatch(int camera, int index1, int index2)
+        {
+        
+            return 0;
+        }
+
+        private bool TryFindMatch(int camera1, int index1, int camera2, int index2, ref int match)
+        {
+            
+
+            return true;
+        }
+
+        private void RemoveMatch(int camera, int index1, int index2)
+        {
+            
+        }
+
+        private void AddMatch(int camera1, int index1, int camera2, int index2)
+        {
+            
+        }
+    }
+
+
+
+
+    /// <summary>
+    /// Base 3D computer. Its virtual members are the extension points that CALH2_Computer3D
+    /// overrides.
+    /// </summary>
+    public class Computer3D
+    {
+        public virtual void IC3DComputer()
+        {
+        }
+
+        /// <summary>
+        /// The overloads differ only in how the 2D sources are supplied: as data paths or as a list
+        /// of video channels.
+        /// </summary>
+        public virtual void IC3DComputer(CData2DAccess[] data2DPaths, CData3DAccess data3DPath)
+        {
+        }
+
+        public virtual void IC3DComputer(VoieVideo3DList voies, CData3DAccess data3DPath)
+        {
+        }
+
+        protected virtual int NbCamera
+        {
+           
+            set
+            {
+            }
+        }
+
+        public SagaBoundingBox BBox
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+        public virtual CData2DAccess[] Data2DPaths
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+        public virtual CData3DAccess Data3DPath
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+        public CALH2_ModelList CameraModels
+        {
+          get => null;
+          set 
+            {
+            }
+        }
+
+        public Point3DList Point3DList
+        {
+            get => null;
+        }
+
+        public Group3DList Groupe3DList
+        {
+            get => null;
+        }
+
+        /// <summary>
+        /// This overload takes an explicit distance, while the next one does not.
+        /// </summary>
+        public double RMS_Distance(int num1, int num2, double dist, double errLimit)
+        {
+            double result = 0.0;
+            
+            return result;
+        }
+
+        public double RMS_Distance(int num1, int num2, double errLimit)
+        {
+            double result = 0.0;
+        
+
+            return result;
+        }
+
+        public bool IsImageComplete(int Im)
+        {
+           
+            return true;
+        }
+
+        public virtual bool Compute3DAtIm(int Im)
+        {
+          
+            return true;
+        }
+
+        public virtual void Optimize3DCoordinates()
+        {
+           ;
+        }
+
+        public double OptimizeGroup3D(Group3D group3d, int Im)
+        {
+            double result = 0.0;
+           
+
+            return result;
+        }
+
+        public void Select3DComputedAtIm(int Im, bool record3D)
+        {
+        }
+
+        public void AffectNumberFromGroup(int Im, int Number, Group3D aGroup3D, bool record3D)
+        {
+        }
+
+        public void ReCompute3DPoints(int Im)
+        {
+           
+        }
+
+        /// <summary>
+        /// The second overload controls whether the bounding box is applied.
+        /// </summary>
+        public void ReCompute3DPoints(int Im, bool withBBox)
+        {
+        
+        }
+
+        public Group3D CreateGroup3D(int Im, int num)
+        {
+            Group3D result = null;
+           
+            return result;
+        }
+
+        private Point3D ComputePoint(int im, Point2D point1, Point2D point2)
+        {
+            Point3D result = null;
+            
+            return result;
+        }
+
+        /// <summary>
+        /// Triangulates one 3D point from a matched pair of 2D points seen by two cameras. The
+        /// result is written into aPoint3D.
+        /// </summary>
+        public virtual void Compute3DPoint(int camera1, int camera2, SPoint2D Point1, SPoint2D Point2, ref SPoint3D aPoint3D)
+        {
+            MatrixD p = new MatrixD(3, 4);
+            MatrixD p2 = new MatrixD(3, 4);
+            // Each camera index is resolved to its projection matrix through CameraModels. The
+            // index arguments must therefore be valid for the loaded model list.
+            p = this.CameraModels.GetProjMat(camera1);
+            p2 = this.CameraModels.GetProjMat(camera2);
+            // The argument order keeps camera1 paired with Point1 and camera2 with Point2.
+            // Swapping one pair without the other would triangulate from mismatched rays.
+            this.Compute3DPoint(p, p2, Point1, Point2, ref aPoint3D);
+        }
+
+        /// <summary>
+        /// Matrix-based overload. It is virtual so subclasses can replace the triangulation while
+        /// the index-based overload keeps delegating here.
+        /// </summary>
+        public virtual void Compute3DPoint(MatrixD P1, MatrixD P2, SPoint2D Point1, SPoint2D Point2, ref SPoint3D M)
+        {
+           
+        }
+
+        public void CheckAllGroup3D(int Im)
+        {
+         ;
+        }
+
+        public void CheckGroup3D(Group3D group3d, int Im)
+        {
+          
+        }
+
+        protected SagaBoundingBox boundingBox;
+
+        protected CData2DAccess[] data2DPaths;
+
+        protected CData3DAccess data3DPath;
+
+        protected int nbCamera;
+
+        protected CALH2_ModelList cameraModels;
+
+        private VectorD workVector1 = null;
+
+        private VectorD workVector2 = null;
+
+        protected Point3DList itsPoint3DList;
+
+        protected Group3DList itsGroupe3DList;
+    }
+    /// <summary>
+    /// List of sticks. Each stick links two markers by their numbers.
+    /// </summary>
+    public class CSticks : List<Stick>
+    {
+        public void CreateSticksList(CSegments srcSegmentList)
+        {
+        }
+
+        public void UpdateSticksList(CSegments srcSegmentList)
+        {
+        }
+
+        public bool IsStickInSegmentList(int index, CSegments srcSegmentList)
+        {
+            return true;
+        }
+
+        public bool IsBatonInSticksList(Baton theBaton)
+        {
+            return true;
+        }
+
+        public void AddStick(int Number1, int Number2)
+        {
+        }
+
+        /// <summary>
+        /// Returns one CSticks list per marker. nbMarqueurs gives how many markers to cover.
+        /// </summary>
+        public List<CSticks> FindSticksByMarker(int nbMarqueurs)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Virtual so CSticks2D can compute lengths differently.
+        /// </summary>
+        public virtual void CalculStickLength(int Im, CDataAccess dataPath)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Stick list whose length computation is overridden separately from the base list.
+    /// </summary>
+    public class CSticks2D : CSticks
+    {
+        public override void CalculStickLength(int Im, CDataAccess dataPath)
+        {
+           
+        }
+    }
+
+    /// <summary>
+    /// Link between two markers, identified by Number1 and Number2, together with distance fields.
+    /// </summary>
+    public class Stick
+    {
+        public Stick()
+        {
+        }
+
+        public bool distAvailable;
+
+        public double dist;
+
+        public double vadist;
+
+        public int Number1;
+
+        public int Number2;
+
+        public int etat1;
+    }
+}

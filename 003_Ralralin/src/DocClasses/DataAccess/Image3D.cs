@@ -1,0 +1,484 @@
+using System;
+using System.Collections.Generic;
+using Ralralin.DocClasses.Markers_Classes;
+using Ralralin.Utility_classes;
+namespace Ralralin.DocClasses.DataAccess
+{
+	public struct SPoint3D
+	{
+		public float x, y, z;
+		bool isGood;
+		/// <summary>
+		/// Shared mutable instance; the BadMarker property returns a fresh copy each call, so code
+		/// that may modify the result should use the property.
+		/// </summary>
+		public static SPoint3D badMarker = new SPoint3D(float.NaN, float.NaN, float.NaN, false);
+
+		public SPoint3D(float[] coord)     {
+			x = coord[0];
+			y = coord[1];
+			z = coord[2];
+			isGood = true; // GoodMarker
+		}
+
+		public SPoint3D(dSPoint3D p3d)     {
+			x = (float)p3d.x;
+			y = (float)p3d.y;
+			z = (float)p3d.z;
+			isGood = true; // GoodMarker
+		}
+
+		public SPoint3D(VELDENOR.VectorD coord)
+		{
+			x = (float)coord[0];
+			y = (float)coord[1];
+			z = (float)coord[2];
+			isGood = true; // GoodMarker
+		}
+				
+		public SPoint3D(float X, float Y, float Z)
+		{
+			x = X;
+			y = Y;
+			z = Z;
+			isGood = true; // GoodMarker
+		}
+
+		public SPoint3D(float X, float Y, float Z, bool goodMarker)
+		{
+			x = X;
+			y = Y;
+			z = Z;
+			isGood = goodMarker;
+		}
+
+		public void Set(float[] aPoint3D)
+		{
+			x = aPoint3D[0];
+			y = aPoint3D[1];
+			z = aPoint3D[2];
+			isGood = true; // GoodMarker
+		}
+
+		public float[] ToFloatArray()
+		{
+			float[] fArray = {x, y, z};
+			return fArray;
+		}
+
+		/// <summary>
+		/// Reads a 4-slot record starting at index 1; slot 4 &gt; 0 marks the point good. Example:
+		/// {t, 1, 2, 3, 1} gives (1,2,3) good.
+		/// </summary>
+		public void Set2(float[] aPoint3D)
+		{
+			const int startIndex = 1;
+			x = aPoint3D[startIndex];
+			y = aPoint3D[startIndex+1];
+			z = aPoint3D[startIndex+2];
+			isGood = aPoint3D[startIndex+3] > 0 ? true : false; // GoodMarker
+		}
+
+		/// <summary>
+		/// Writes x, y, z and a 1.0/0.0 validity flag into four consecutive slots starting at
+		/// startIndex.
+		/// </summary>
+		public void PushTo(double[] vector, int startIndex)
+		{
+			vector[startIndex] = x;
+			vector[startIndex+1] = y;
+			vector[startIndex+2] = z;
+			vector[startIndex+3] = isGood ? 1.0 : 0.0; // GoodMarker
+		}
+
+		public SlimDX.Vector3 CreateVector3()
+		{
+			return new SlimDX.Vector3(x, y, z);
+		}
+
+		public SlimDX.Vector3 ToVector3
+		{
+			get { return new SlimDX.Vector3(x, y, z); }
+		}
+
+		public VELDENOR.VectorD ToVectorD()
+		{
+			return new VELDENOR.VectorD(x, y, z);
+		}
+
+		public VELDENOR.VectorD ToVectorD4()
+		{
+			return new VELDENOR.VectorD(x, y, z);
+		}
+
+		public void Set(VELDENOR.VectorD aPoint3D)
+		{
+			x = (float)aPoint3D[0];
+			y = (float)aPoint3D[1];
+			z = (float)aPoint3D[2];
+			isGood = true; // GoodMarker
+		}
+
+		public void Get(VELDENOR.VectorD aPoint3D)
+		{
+			 aPoint3D[0] = x;
+			 aPoint3D[1] = y;
+			 aPoint3D[2] = z;
+		}
+
+		public static SPoint3D Origin
+		{
+			get{return new SPoint3D(0,0,0);}
+		}
+
+		public static SPoint3D BadMarker
+		{
+            get { return new SPoint3D(float.NaN, float.NaN, float.NaN, false);}
+		}
+
+		public void SetBadMarker()
+		{
+			x = y = z = float.NaN;
+			isGood = false;
+		}
+
+		public bool GoodMarker
+		{
+			get { return isGood; }
+			set { isGood = value; }
+		}
+
+		public override string ToString()
+		{
+            return string.Format("x:{0,3:N} y:{1,3:N} z:{2,3:N}", x, y, z);
+		}
+
+		/// <summary>
+		/// Each difference is scaled by 0.1 before squaring, so the result is a tenth of
+		/// CalcDistance3D. Example: points 30 apart on x give 3.
+		/// </summary>
+		public double DistanceTo(SPoint3D a)
+		{
+			double dx = (x-a.x)*0.1, dy = (y-a.y)*0.1, dz = (z-a.z)*0.1;
+			return Math.Sqrt(dx*dx + dy*dy + dz*dz);
+		}
+
+		// same but for one axis
+		//axis 1 for x, 2 for y, 3 for z
+		public double TravelTo(SPoint3D a, int axis = 1)
+		{
+			double d = 0;
+
+			switch (axis)
+			{
+				// Any axis value other than 2 or 3, including 0 or negative, falls back to x. The
+				// result is signed, this minus a.
+				default:
+					d = (x-a.x);
+					break;
+
+				case 2:
+					d = (y-a.y);
+					break;
+
+				case 3:
+					d = (z-a.z);
+					break;
+			}
+
+			return d;
+		}
+
+		public double SqDistanceTo(SPoint3D a)
+		{
+			double dx = (x-a.x), dy = (y-a.y), dz = (z-a.z);
+			return (dx*dx + dy*dy + dz*dz);
+		}
+
+		public static double CalcDistance3D(SPoint3D a, SPoint3D b)
+		{
+			double dx = b.x - a.x, dy = b.y - a.y, dz = b.z - a.z;
+			return Math.Sqrt(dx*dx + dy*dy + dz*dz);
+		}
+
+		public static double CalcSqDistance3D(SPoint3D a, SPoint3D b)
+		{
+			double dx = b.x - a.x, dy = b.y - a.y, dz = b.z - a.z;
+			return (dx*dx + dy*dy + dz*dz);
+		}
+
+		/// <summary>
+		/// A zero-length point divides by zero and turns every coordinate into NaN. The validity
+		/// flag is left unchanged.
+		/// </summary>
+		public void Normalize()
+		{
+			double Quotient = Norme();
+
+			x = (float)((double)x/Quotient);
+			y = (float)((double)y/Quotient);
+			z = (float)((double)z/Quotient);
+		}
+
+		public float Norme()
+		{
+			return (float)Math.Sqrt(x*x + y*y + z*z);
+		}
+
+
+		// Employés pour les signaux du motion
+		public static SPoint3D operator +(SPoint3D a, SPoint3D b)
+		{
+			// Every arithmetic operator returns a point marked good, even when an operand was bad,
+			// and NaN coordinates propagate.
+			return new SPoint3D(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static SPoint3D operator -(SPoint3D a, SPoint3D b)
+		{			
+			return new SPoint3D(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static SPoint3D operator *(SPoint3D a, float b)
+		{
+			return new SPoint3D(a.x * b, a.y * b, a.z * b);
+		}
+
+		public static SPoint3D operator *(float b, SPoint3D a)
+		{
+			return new SPoint3D(b * a.x, b * a.y, b * a.z);
+		}
+
+		public static SPoint3D operator /(SPoint3D a, float b)
+		{
+			return new SPoint3D(a.x / b, a.y / b, a.z / b);
+		}
+
+		/// <summary>
+		/// Divides the scalar by each coordinate; a zero coordinate gives infinity.
+		/// </summary>
+		public static SPoint3D operator /(float b, SPoint3D a)
+		{
+			return new SPoint3D(b / a.x, b / a.y, b / a.z);
+		}
+
+	}
+
+	// ============================================
+
+	public struct dSPoint3D // double version of SPoint3D
+	{
+		public double x, y, z;
+		bool isGood;
+		/// <summary>
+		/// This field holds an SPoint3D, not a dSPoint3D.
+		/// </summary>
+		public static SPoint3D badMarker = new SPoint3D(float.NaN, float.NaN, float.NaN, false);
+
+
+		public dSPoint3D(double X, double Y, double Z)
+		{
+			x = X;
+			y = Y;
+			z = Z;
+			isGood = true; // GoodMarker
+		}
+
+		public dSPoint3D(SPoint3D p3d)
+		{
+			x = (double)p3d.x;
+			y = (double)p3d.y;
+			z = (double)p3d.z;
+			isGood = true; // GoodMarker
+		}
+
+		public static dSPoint3D operator +(dSPoint3D a, dSPoint3D b)
+		{
+			return new dSPoint3D(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static dSPoint3D operator -(dSPoint3D a, dSPoint3D b)
+		{			
+			return new dSPoint3D(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static dSPoint3D operator *(dSPoint3D a, double b)
+		{
+			return new dSPoint3D(a.x * b, a.y * b, a.z * b);
+		}
+
+		public static dSPoint3D operator *(double b, dSPoint3D a)
+		{
+			return new dSPoint3D(b * a.x, b * a.y, b * a.z);
+		}
+
+		public static dSPoint3D operator /(dSPoint3D a, double b)
+		{
+			return new dSPoint3D(a.x / b, a.y / b, a.z / b);
+		}
+
+		public static dSPoint3D operator /(double b, dSPoint3D a)
+		{
+			return new dSPoint3D(b / a.x, b / a.y, b / a.z);
+		}
+	}
+
+	// ============================================
+
+	public class Image3D
+	{
+		public SPoint3D[] Points;
+
+		public Image3D()
+		{
+		}
+
+		/// <summary>
+		/// Points here are default structs: (0,0,0) with the validity flag false.
+		/// </summary>
+		public Image3D(int nbf)
+		{
+			Points = new SPoint3D[nbf];
+		}
+
+		public Image3D(int nbf, bool goodPoint)
+		{
+			Points = new SPoint3D[nbf];
+			// Good points start at the origin; bad ones start at NaN coordinates.
+			for(int i = 0; i < nbf; i++)
+				Points[i] = goodPoint ? SPoint3D.Origin : SPoint3D.BadMarker;
+		}
+
+		/// <summary>
+		/// Clone is shallow, but SPoint3D is a struct, so the copy shares no point data with the
+		/// source.
+		/// </summary>
+		public Image3D Copy()
+		{
+			Image3D im3d = new Image3D();
+
+			if(Points != null)
+				im3d.Points = (SPoint3D[])Points.Clone();
+
+			return im3d;
+		}
+
+		/// <summary>
+		/// The existing array is reused only when the lengths match; otherwise it is replaced by a
+		/// clone, so external references to the old array stop seeing updates.
+		/// </summary>
+		public void CopyFrom(Image3D im3d)
+		{
+			if(im3d.Points == null)
+				Points = null;
+			else {
+				if(Points == null)
+					Points = (SPoint3D[])(im3d.Points.Clone());
+				else {
+					if(Points.Length != im3d.Points.Length)
+						Points = (SPoint3D[])(im3d.Points.Clone());
+					else {
+						for(int i = 0; i < Points.Length; i++)
+							Points[i] = im3d.Points[i];
+
+					}
+				}
+			}
+		}
+
+		public int Length // renvoie le nombre d'éléments contenus dans le tableau des Points
+		{
+			get { return Points == null ? 0 : Points.Length; }
+		}
+
+		public int GoodMarkersCount
+		{
+			// renvoie le nombre de marqueurs non perturbés, pas NULL et définis
+			get
+			{
+				int count = 0;
+
+				// foreach yields a copy of each struct, so SetBadMarker below changes only the
+				// copy and the stored array is left unchanged.
+				if(Points != null)
+					foreach(SPoint3D p in Points)
+						if(p.GoodMarker)
+						count++; // ne peut pas etre null !!!
+                    else if (p.x == 0.0 && p.y == 0.0 && p.z == 0.0) // added 20130212
+						p.SetBadMarker();
+
+				return count;
+			}
+		}
+
+		/// <summary>
+		/// Only the flag is cleared; the coordinates are kept. This throws when Points is null.
+		/// </summary>
+		public void InvalidateMarkers()
+		{
+			for(int i = 0; i < Points.Length; i++) {
+				Points[i].GoodMarker = false;
+			}
+		}
+
+		/// <summary>
+		/// An image with no array counts as incomplete; an empty array counts as complete.
+		/// </summary>
+		public bool IsImageComplete()
+		{
+			if(Points == null)
+				return false;
+
+			bool rv = true;
+			for(int i=0; i<Points.Length; i++)
+				if(!Points[i].GoodMarker) // cf. 20130902
+				{
+					rv = false;
+					break;
+				}
+
+			return rv;
+		}
+
+		/// <summary>
+		/// An empty list returns true. Indices are not range-checked.
+		/// </summary>
+		public bool ContainsMarkerNumList(List<int> mrkNumList)
+		{
+			bool rv = true;
+			for(int i=0; i<mrkNumList.Count; i++)
+				if(Points[mrkNumList[i]].GoodMarker==false) // cf. 20130902
+				{
+					rv = false;
+					break;
+				}
+			return rv;
+		}
+
+		public bool ContainsMarker(Marker marker)
+		{
+			return (Points[marker.Number].GoodMarker); // cf. 20130902
+		}
+
+		public bool ContainsMarker(int markerIdx)
+		{
+            return Points[markerIdx].GoodMarker; // cf. 20130902
+		}
+
+		public void GetPoint3D(int index, float[] coord)
+		{
+			SPoint3D aPoint3D = Points[index];
+			coord[0] = aPoint3D.x; coord[1] = aPoint3D.y; coord[2] = aPoint3D.z;
+		}
+
+        public double SqDistance(int index, SPoint3D pt3d)
+		{
+			return Points[index].SqDistanceTo(pt3d);
+		}
+
+		public double Distance(int number1, int number2)
+		{
+			return Points[number1].DistanceTo(Points[number2]);
+		}
+	} // fin class Image3D
+}

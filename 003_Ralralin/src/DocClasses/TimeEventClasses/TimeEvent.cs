@@ -1,0 +1,464 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml;
+
+namespace Ralralin.DocClasses.TimeEventClasses
+{
+    /// <summary>
+    /// A key event on the timeline
+    /// </summary>
+    public class TimeEvent
+    {
+        /// <summary>
+        /// the category (MediaGroup) of the event
+        /// when not spécified, it is the category name
+        /// of the diffierent sub-categories of time event it belongs to
+        /// </summary>
+        public string name;
+        /// <summary>
+        /// the short name of the event
+        /// </summary>
+        public string shortName;
+        /// <summary>
+        /// Relative time of the event
+        /// </summary>
+        public float time;
+        /// <summary>
+        /// delay before and after event
+        /// </summary>
+        public float delayBefore;
+        /// <summary>
+        /// delay before and after event
+        /// </summary>
+        public float delayAfter;
+
+        /// <summary>
+        /// Relative time of the previous event
+        /// </summary>
+        public float previousTime;
+        /// <summary>
+        /// Relative time of the first event
+        /// </summary>
+        public float firstTime;
+
+        /// <summary>
+        /// Relative time of the last event
+        /// </summary>
+        public float lastTime;
+
+
+        /// <summary>
+        /// Sixteen camera image slots indexed by camera number. Unused slots hold null.
+        /// </summary>
+        private ArrayList alcam;
+        // video marks
+        private List<bool> updatedImages;
+        private string category;
+        internal TimeEvent()
+        {
+            // Pre-filled with 16 nulls so slots can be assigned by index. A plain capacity would
+            // leave Count at 0 and every indexer would throw.
+            this.alcam = new ArrayList(new object[16]);
+            this.updatedImages = new List<bool>(new bool[16]);
+        }
+
+        /// <summary>
+        /// construct one Time event with a time
+        /// </summary>
+        /// <param name="index">index of the event</param>
+        /// <param name="aTime">relative time of the event</param>
+        public TimeEvent(int index, float aTime) : this()
+        {
+            this.time = aTime;
+        }
+
+        /// <summary>
+        /// construct one Time event with a time
+        /// </summary>
+        /// <param name="name">name of the event</param>
+        /// <param name="shortName">short name of the event</param>
+        /// <param name="aTime">relative time of the event</param>
+        /// <param name="category">category of the event</param>
+        public TimeEvent(string name, string shortName, float aTime, string category = null) : this()
+        {
+            this.name = name;
+            this.shortName = shortName;
+            this.time = aTime;
+            // A null category is allowed and is the default.
+            this.category = category;
+        }
+        /// <summary>
+        /// contruct one time event with a time
+        /// </summary>
+        /// <param name="name">name of the event</param>
+        /// <param name="shortName">short name of the event</param>
+        /// <param name="color">color of the mark</param>
+        /// <param name="aTime">relative time of the event</param>
+        /// <param name="category">category of the event</param>
+        public TimeEvent(string name, string shortName, Color color, float aTime, string category = null) : this(name, shortName, aTime, category)
+        {
+            // Without this the mark uses the shared default colour, markColor.
+            this.color = color;
+        }
+
+        /// <summary>
+        /// the name of the event
+        /// </summary>
+        public string Name { get => this.name; set => this.name = value; }
+        /// <summary>
+        /// the short name of the event
+        /// </summary>
+        public string ShortName { get => this.shortName; set => this.shortName = value; }
+
+        /// <summary>
+        /// relative time 
+        /// </summary>
+        public float Time { get => this.time; set => this.time = value; }
+
+        /// <summary>
+        /// delay before event
+        /// </summary>
+        public float DelayBefore { get => this.delayBefore; set => this.delayBefore = value; }
+        /// <summary>
+        /// delay after event
+        /// </summary>
+        public float DelayAfter { get => this.delayAfter; set => this.delayAfter = value; }
+
+        /// <summary>
+        /// the cetegory of the event
+        /// </summary>
+        public string Category { get => this.category; set => this.category = value; }
+
+        /// <summary>
+        /// the measured time rounded to 1/10000 s to display
+        /// </summary>
+        public string TimeString => Utilities.FormatTime(this.Time, TimeEvent.TimeFormat);
+        /// <summary>
+        /// a standard time format to display
+        /// </summary>
+        static public Utilities.TimeFormat TimeFormat => Utilities.TimeFormat.Second4;
+
+        /// <summary>
+        /// get the travel time from the previous event
+        /// </summary>
+        public float TimeFromPreviousTime { get => this.time - this.previousTime; set => this.previousTime = this.time - value; }
+        /// <summary>
+        /// get the travel time from the first event
+        /// </summary>
+        public float TimeFromFirstTime { get => this.time - this.firstTime; set => this.firstTime = this.time - value; }
+
+        /// <summary>
+        /// get the travel time from the first event
+        /// </summary>
+        public float Tp100 { get => this.time - this.firstTime; }
+        /// <summary>
+        /// short name of the event
+        /// </summary>
+        public static int flag_ShortMark = 1;
+        /// <summary>
+        /// the shape of the mark on the TimeLine to display
+        /// </summary>
+        public enum Shapes { Standard, Dashed, Dotted, Verti, Squarre, Circle, TriangleDown, TriangleUp, Cross, Star, X1, Down, Up }
+        TimeEvent.Shapes flag_Shape = TimeEvent.Shapes.Circle;
+        /// <summary>
+        /// set the shape of the mark to display
+        /// </summary>
+        public TimeEvent.Shapes Shape { get => this.flag_Shape; set => this.flag_Shape = value; }
+        /// <summary>
+        /// the type of the object (TimeEvent by default)
+        /// </summary>
+        public static Type TEtype = typeof(TimeEvent);
+
+        static Color markColor = Color.MediumSeaGreen;
+        /// <summary>
+        /// Every new event starts with the shared default mark colour.
+        /// </summary>
+        private Color color = markColor;
+
+        /// <summary>
+        /// the color of the images mark to display 
+        /// </summary>
+        public Color Color { get => this.color; set => this.color = value; }
+
+        /// <summary>
+        /// to get a text describing the event
+        /// </summary>
+        public string Description => string.Format("Event at {0}", (this.name + " : ") + Utilities.FormatTime((float)this.Time, TimeEvent.TimeFormat));
+
+        /// <summary>
+        /// the image of the rigth camera of the event
+        /// </summary>
+        public Image Image1 => GetImage((int)CamType.RightCameraPos);
+        /// <summary>
+        /// the image of the left camera of the event
+        /// </summary>
+        public Image Image2 => null;
+        /// <summary>
+        /// the image of the Sagital camera of the event
+        /// </summary>
+        public Image Image3 => GetImage((int)CamType.SagittalCameraPos);
+        /// <summary>
+        /// the image of the camera 4 of the event
+        /// </summary>
+        public Image Image4 => GetImage((int)CamType.CameraPos2);
+        /// <summary>
+        /// the image of the camera 5 of the event
+        /// </summary>
+        public Image Image5 => GetImage((int)CamType.CameraPos3);
+        /// <summary>
+        /// the image of the camera 6 of the event
+        /// </summary>
+        public Image Image6 => GetImage((int)CamType.CameraPos4);
+        /// <summary>
+        /// the image of the camera 7 of the event
+        /// </summary>
+        public Image Image7 => GetImage((int)CamType.CameraPos5);
+        /// <summary>
+        /// the image of the camera 8 of the event
+        /// </summary>
+        public Image Image8 => GetImage((int)CamType.CameraPos6);
+        /// <summary>
+        /// the image of the camera 9 of the event
+        /// </summary>
+        public Image Image9 => GetImage((int)CamType.CameraPos7);
+        /// <summary>
+        /// the image of the camera 10 of the event
+        /// </summary>
+        public Image Image10 => GetImage((int)CamType.CameraPos8);
+
+
+        /// <summary>
+        /// list of Images updated
+        /// </summary>
+        /// <param name="updated">updated state to set</param>
+        public void SetImagesUpdated(bool updated)
+        {
+        }
+
+        /// <summary>
+        /// check if the number of video is correct
+        /// </summary>
+        /// <param name="nbVideo">number of videos</param>
+        public void VerifyImagesDataMembers(int nbVideo)
+        {
+        }
+
+        /// <summary>
+        /// check if all the videos were updated
+        /// </summary>
+        /// <returns> true if all the videos were updated</returns>
+        public bool ImagesUpdated()
+        {
+            return false;
+        }
+
+        /// <summary>
+        ///  check if the video of camera is  updated
+        /// </summary>
+        /// <param name="nuCamera">Number of camera</param>
+        /// <returns> if the video of camera is  updated</returns>
+        public bool ImageUpdated(int nuCamera)
+        {
+            return false;
+        }
+        /// <summary>
+        /// get one image
+        /// </summary>
+        /// <param name="nuCamera">Number of camera</param>
+        /// <returns>the image of the camera</returns>
+        public Image GetImage(int nuCamera)
+        {
+            // Throws for a camera number outside 0–15. An empty slot returns null.
+            return (Image)this.alcam[nuCamera];
+        }
+        /// <summary>
+        /// insert an image in the Images of the event
+        /// </summary>
+        /// <param name="image">image to insert</param>
+        public void PushImage(Image image)
+        {
+            if (image == null)
+                return;
+            // Fills only the first seven slots. When they are all occupied the image is dropped
+            // without notice.
+            for (int index = 0; index < 7; ++index)
+            {
+                if (this.alcam[index] == null)
+                {
+                    this.alcam[index] = image;
+                    break;
+                }
+            }
+        }
+        /// <summary>
+        /// insert  an image in the Images of the event
+        /// </summary>
+        /// <param name="nuCamera">Number of camera</param>
+        /// <param name="image">image to insert</param>
+        public void SetImage(int nuCamera, Image image)
+        {
+            this.alcam[nuCamera] = image;
+        }
+        /// <summary>
+        /// remove all the images in the event
+        /// </summary>
+        public void ClearImages()
+        {
+            for (int index = 0; index < 16; ++index)
+                this.alcam[index] = null;
+        }
+        /// <summary>
+        /// from a binery formatter read binary format of th video in the input stream
+        /// </summary>
+        /// <param name="formatter">binary formatter</param>
+        /// <param name="aStream">input stream</param>
+        public void GetImagesFrom(BinaryFormatter formatter, Stream aStream)
+        {
+        }
+        /// <summary>
+        /// from a writer read binary format of th video 
+        /// </summary>
+        /// <param name="writer">binary writer</param>
+        /// <param name="imageFormat">format of the images</param>
+        public void PushImages(BinaryWriter writer, ImageFormat imageFormat)
+        {
+        }
+        /// <summary>
+        /// from a reader read binary format of th video in a file
+        /// </summary>
+        /// <param name="reader">binary reader</param>
+        public void GetImagesFrom(BinaryReader reader)
+        {
+        }
+        /// <summary>
+        /// save th event Images to a files
+        /// </summary>
+        /// <param name="baseName">base name of the files</param>
+        /// <param name="idx">index of the event</param>
+        /// <param name="digit">number of digits of the index</param>
+        /// <param name="scale">scale of the images</param>
+        public void SaveImages(string baseName, int idx, int digit, float scale)
+        {
+        }
+        /// <summary>
+        /// create and initialize a copy of the event
+        /// </summary>
+        /// <returns>Return the copy of of the event</returns>
+        public TimeEvent Copy()
+        {
+            // The copy does not carry over the category, shape, delays, or previous, first and
+            // last times.
+            TimeEvent timeEvent = new TimeEvent(this.name, this.shortName, this.time);
+            timeEvent.Color = this.Color;
+            // Images and their update flags are copied only when ImagesUpdated is true. Otherwise
+            // the copy starts with all 16 slots empty.
+            if (this.ImagesUpdated())
+            {
+                timeEvent.updatedImages = new List<bool>(this.updatedImages);
+                for (int index = 0; index < 16; ++index)
+                {
+                    // The image objects are shared by reference, so disposing one also affects the
+                    // other event.
+                    timeEvent.alcam[index] = this.alcam[index];
+                    timeEvent.updatedImages[index] = this.updatedImages[index];
+                }
+            }
+            return timeEvent;
+        }
+        /// <summary>
+        /// the time of the event to display
+        /// </summary>
+        /// <returns>the formatted time</returns>
+        public override string ToString() => Utilities.FormatTime(this.Time, TimeEvent.TimeFormat);
+
+        /// <summary>
+        /// to get the index of the event (time converted to travel index)
+        /// </summary>
+        public int TravelIndex
+        {
+            get
+            {
+                // Converts seconds to hundredths, rounded half up for positive times: 1.234 s
+                // gives 123 and 1.235 s gives 124.
+                return (int)(0.5 + this.Time * 100);
+            }
+        }
+
+        /// <summary>
+        /// is the time of event A less the time of event B
+        /// </summary>
+        /// <param name="teA">event A</param>
+        /// <param name="teB">event B</param>
+        public static bool operator <=(TimeEvent teA, TimeEvent teB) => teA.time <= teB.time;
+        /// <summary>
+        /// is the time of event A greater or equal the time of event B
+        /// </summary>
+        /// <param name="teA">event A</param>
+        /// <param name="teB">event B</param>
+        public static bool operator >=(TimeEvent teA, TimeEvent teB) => teA.time >= teB.time;
+        /// <summary>
+        /// is the time of event A lower the time of event B
+        /// </summary>
+        /// <param name="teA">event A</param>
+        /// <param name="teB">event B</param>
+        public static bool operator <(TimeEvent teA, TimeEvent teB) => teA.time < teB.time;
+        /// <summary>
+        /// is the time of event A greater the time of event B
+        /// </summary>
+        /// <param name="teA">event A</param>
+        /// <param name="teB">event B</param>
+        public static bool operator >(TimeEvent teA, TimeEvent teB) => teA.time > teB.time;
+        /// <summary>
+        /// the time between event A and event B
+        /// </summary>
+        /// <param name="teA">event A</param>
+        /// <param name="teB">event B</param>
+        public static float operator -(TimeEvent teA, TimeEvent teB) => teA.time - teB.time;
+
+        /// <summary>
+        /// the default name to address the xml setting
+        /// </summary>
+        public const string XmlElem_TimeEvent = "TimeEvent";
+
+        /// <summary>
+        /// completer le dictionnosire avec les nom des balise et des attribut
+        /// pour accelerer le readet le writign xml
+        /// </summary>
+        /// <param name="dictionary">xml dictionary</param>
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+        }
+        /// <summary>
+        /// build an inst from the contents of a xml reader
+        /// </summary>
+        /// <param name="reader">xml reader</param>
+        public static TimeEvent GetFrom(XmlReader reader)
+        {
+            TimeEvent timeEvent = new TimeEvent();
+            timeEvent.name = reader.GetAttribute("name");
+            timeEvent.shortName = reader.GetAttribute("shortName");
+            // Throws when "time" is missing or not a valid XML double. PutTo writes it with the
+            // current culture, so reload can fail where the decimal separator is a comma.
+            timeEvent.time = (float)reader.ValueAsDouble(reader.GetAttribute("time"));
+            return timeEvent;
+        }
+
+        /// <summary>
+        /// write the element content into a writer
+        /// </summary>
+        /// <param name="writer">xml writer</param>
+        /// <param name="writerIsBinary">true when the writer is binary</param>
+        public virtual void PutTo(XmlWriter writer, bool writerIsBinary)
+        {
+            // Writes attributes only. The caller must already have opened the element.
+            writer.WriteAttributeString("name", this.name);
+            writer.WriteAttributeString("shortName", this.shortName);
+            writer.WriteAttributeString("time", this.time.ToString());
+        }
+    }
+}

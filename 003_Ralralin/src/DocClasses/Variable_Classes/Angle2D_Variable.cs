@@ -1,0 +1,1572 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Drawing;
+using System.Xml;
+using System.Xml.Serialization;
+using Ralralin.DocClasses.DataAccess;
+using Ralralin.Utility_classes;
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+	/// <summary>
+	/// Chooses a 360-degree display window for the angle between two markers, so that the angle
+	/// plotted over time avoids jumping at the window edges.
+	/// </summary>
+	public class Angle2DRangeFinder
+	{
+		protected static short[,] range1cadran;
+		protected static short[,] range2cadran;
+		protected static short[,] range3cadran;
+		protected static short[,] range4cadran;
+
+		protected static string[] parcours2cadran;
+		protected static string[] parcours3cadran;
+		protected static string[] parcours4cadran;
+
+		protected CData2DAccess data2DAccess;
+		protected int marker1Num, marker2Num;
+		private short angleMini, angleMaxi, angleUnit;
+
+		public Angle2DRangeFinder(CData2DAccess data2DAccess, int marker1Num, int marker2Num)
+		{
+			this.data2DAccess = data2DAccess;
+			this.marker1Num = marker1Num;
+			this.marker2Num = marker2Num;
+		}
+
+		public short AngleMini
+		{
+			get { return angleMini; }
+		}
+
+		public short AngleMaxi
+		{
+			get { return angleMaxi; }
+		}
+
+		public short AngleUnit
+		{
+			get { return angleUnit; }
+			set { angleUnit = value; }
+		}
+
+		static Angle2DRangeFinder()
+		{
+			// Each table holds four [min, max] windows in degrees. The 1-, 2-, 3- and 4-quadrant
+			// tables span 90, 180, 270 and 360 degrees.
+			range1cadran = new short[,] {
+				{ 0, 90 },
+				{ 90, 180 },
+				{ -180, -90 },
+				{ -90, 0 }
+			};
+
+			range2cadran = new short[,] {
+				{ 0, 180 },
+				{ 90, 270 },
+				{ -180, 0 },
+				{ -90, 90 }
+			};
+
+			range3cadran = new short[,] {
+				{ 0, 270 },
+				{ -270, 0 },
+				{ -180, 90 },
+				{ -90, 180 }
+			};
+
+			range4cadran = new short[,] {
+				{ 0, 360 },
+				{ -270, 90 },
+				{ -180, 180 },
+				{ -90, 270 }
+			};
+
+			// These strings list quadrant sequences, in the same row order as the matching range
+			// tables.
+			parcours2cadran = new string[] { "12", "23", "34", "14" };
+			parcours3cadran = new string[] { "123", "234", "134", "124" };
+			parcours4cadran = new string[] { "1234", "2341", "3412", "4123" };
+		}
+
+		/// <summary>
+		/// Find the positions for yhe angles keeping a wide space withour overlap
+		/// These positions may be modified , so they are saved into a stream
+		/// </summary>
+		public void FindAngleRange()
+		{
+      double AngleValueOfM1, AngleValueOfM2, diffAngle;
+
+      //init range to 360
+      short NEW_ANGLE_MIN = -180;
+      angleMini = NEW_ANGLE_MIN;
+      angleMaxi = (short)(angleMini + 360);
+
+      // If either marker has no valid frame, the method returns early and the default [-180, 180]
+      // window is kept.
+      if (!ComputeAngle(marker1Num, out AngleValueOfM1)
+        || !ComputeAngle(marker2Num, out AngleValueOfM2))
+        return;
+
+      //Arange de façon a avoir la différence entre les deux positions angulaires la plus grande, au millieu du nouveau range.		
+      //1er marqueur au milieu de l'axe
+      diffAngle = AngleValueOfM1 - AngleValueOfM2;
+      // If the two segment angles are more than half a turn apart, one of them is shifted by a
+      // full turn so that their difference stays within [-180, 180]. Without this, their average
+      // would point to the opposite side of the circle.
+      if (diffAngle > 180)
+        AngleValueOfM2 += 360;
+      else if (diffAngle < -180)
+        AngleValueOfM1 += 360;
+
+      //tous les deux du meme cote de l'axe. Voir si il faut modifier l'echelle
+      if (Math.Abs(AngleValueOfM1 - AngleValueOfM2) < 120) // départage des cas les plus défavorables pour ordre des marqueur 12 34, limite de 120
+      {
+        // This value is the midpoint of the two angles minus 180. Only a positive value raises the
+        // minimum. For example, angles of 200 and 220 give a midpoint of 210 and an offset of 30,
+        // so the range becomes [-150, 210].
+        double avgAngle = (AngleValueOfM1 + AngleValueOfM2) / 2 - 180;
+        if (avgAngle > 0)
+          NEW_ANGLE_MIN = (short)(NEW_ANGLE_MIN + avgAngle);
+        angleMini = NEW_ANGLE_MIN;
+        angleMaxi = (short)(angleMini + 360);
+      }
+    }
+
+    public bool ComputeAngle(int Im, out double valeur)
+    {
+        return ANG_SG1(Im, out _, out valeur);
+    }
+
+    private char ToLetter(int index)
+    {
+      return (char)(index + 'a');
+    }
+    private void AppendLetter(StringBuilder text, char letter)
+    {
+      text.Append(letter);
+    }
+    private void InsertZero(StringBuilder text)
+    {
+      text.Insert(text.Length - 1, (char)('0'));
+    }
+    private void InsertOne(StringBuilder text)
+    {
+      text.Insert(text.Length - 1, (char)('1'));
+    }
+    private void ApplyPathRange(string[] paths, short[,] ranges, StringBuilder path)
+    {
+      // Pads the path to 4 characters. Each added letter comes from the previous character's
+      // digit, so '3' adds 'd'.
+      for (int i = path.Length; i < 4; i++)
+        AppendLetter(path, ToLetter(path[i - 1] - '0'));
+      // Only row 0 of each quadrant table is overwritten. The shared static tables then change for
+      // every instance, and rows 2 to 4 keep the values set in the static constructor.
+      for (int j = 0; j < 4; j++)
+        if (paths[j] == path.ToString())
+        {
+          range1cadran[0, 1] = ranges[j, 1];
+          range1cadran[0, 0] = ranges[j, 0];
+
+          range2cadran[0, 0] = (short)(range1cadran[0, 0] + 90);
+          range2cadran[0, 1] = (short)(range1cadran[0, 1] + 90);
+
+          range3cadran[0, 1] = (short)(range1cadran[0, 1] + 180);
+          range3cadran[0, 0] = (short)(range1cadran[0, 0] + 180);
+
+
+          range4cadran[0, 1] = (short)(range1cadran[0, 1] + 270);
+          range4cadran[0, 0] = (short)(range1cadran[0, 0] + 270);
+        }
+    }
+
+    private double SquaredDistance(float[] first, float[] second)
+    {
+      return ((((((second)[0] - (first)[0]) * ((second)[0] - (first)[0])) + (((second)[1] - (first)[1]) * ((second)[1] - (first)[1]))) + (((second)[2] - (first)[2]) * ((second)[2] - (first)[2]))));
+    }
+    private double RadToDeg(double radians)
+    {
+      // Converts radians to degrees: Atan(1) is pi/4, so radians * 90 / (pi/4) equals radians *
+      // 180 / pi. For example pi/2 gives 90.
+      return ((radians * 90) / Math.Atan(1));
+    }
+    /// <summary>
+    /// Compute the angle of segment pt1-pt2
+    /// </summary>
+    protected virtual bool ANG_SG1(int Im, out double valeur1, out double valeur)
+    {
+      // Both outputs stay NaN, and the method returns false, when no occurrence is valid.
+      valeur1 = valeur = double.NaN;
+      double marker = 0;
+      float[] marks = new float[3];
+      float[] marks1 = new float[3];
+      float[] marks2 = new float[3];
+
+      float[] V = new float[3];
+
+      var A = this.data2DAccess.GetMarkerValueArray(Im);
+
+      // Occurrences 0 to 2 are tried in order, and the first one whose status is Valid supplies
+      // the result. Each occurrence takes 6 floats: 3 coordinates for one point, then 3 for the
+      // other.
+      for (int oc = 0; oc < 3; ++oc)
+      {
+        AcqTimeStatus ts = data2DAccess.GetMarkerStatus(Im, oc);
+        if (ts.Timestatus == EStatus.Valid)
+        {
+          for (int j = 0; j < 3; j++)
+          {
+            marks[j] = A[oc * 6 + j];
+            marks1[j] = A[oc * 6 + 3 + j];
+            marks2[j] = (float)marker;
+          }
+
+          V[0] = (float)SquaredDistance(marks, marks1);
+          V[1] = (float)SquaredDistance(marks, marks2);
+          V[2] = (float)SquaredDistance(marks1, marks2);
+
+          for (int k = 0; k < 3; k++)
+            for (int l = k + 1; l < 3; l++)
+              if (V[k] > V[l])
+              {
+                float temp = V[l];
+                V[l] = V[k];
+                V[k] = temp;
+              }
+          // After the sort, V[0] <= V[1] <= V[2] hold squared distances. This is the law of
+          // cosines applied to those squared side lengths, and the result is converted to an angle
+          // in degrees.
+          double COS = (V[0] + V[1] - V[2]) / (2 * Math.Sqrt(V[0] * V[1]));
+          valeur = RadToDeg(Math.Acos(COS));
+
+          // The segment direction from the second point of the occurrence to the first, taken in
+          // the X/Y plane only.
+          valeur1 = Math.Atan2(
+            A[oc * 6 + 1] - A[oc * 6 + 4],
+            A[oc * 6 + 0] - A[oc * 6 + 3]);
+          valeur1 = RadToDeg(valeur1);
+          // Segment angles are wrapped around the centre of the current range. This means
+          // FindAngleRange must run before angles are read, or they are wrapped around 0, the
+          // midpoint of the default range.
+          double thetaPI = ((double)(angleMini + angleMaxi)) / 2;
+          valeur1 = decide(valeur1, thetaPI);
+          return true;
+        }
+      }
+      return false;
+    }
+
+    protected virtual void CVECT(Point pt1, Point pt2, float[] V)
+    {
+      float[] aux = new float[2];
+      aux[0] = pt1.X - pt2.X;
+      aux[1] = pt1.Y - pt2.Y;
+      V[0] = aux[0];
+      V[1] = aux[1];
+    }
+    protected virtual bool CVECT_2(Point pt1, int Im, float[] V2)
+    {
+      return false;
+    }
+    /// <summary>
+    /// Wraps an angle in degrees into the half-open window [center - 180, center + 180), with the
+    /// upper bound itself also kept as is. With center 0, an input of 190 returns -170 and an input
+    /// of -190 returns 170.
+    /// </summary>
+    protected virtual double decide(double angle, double center)
+    {
+      if (angle < 180 + center && angle >= -180 + center)
+        return angle;
+
+      if (angle == 180 + center)
+        return angle;
+
+      if (angle > 180 + center)
+      {
+        // Removes enough whole turns to land below center + 180. With center 0 and angle 550, (550
+        // - 180) / 360 truncates to 1, so 2 * 360 is removed and 550 becomes -170.
+        double x = angle - ((int)((angle - 180 - center) / 360) + 1) * 360.0;
+        return x;
+      }
+      else
+      {
+        // When the angle is less than one full turn below the window, a single turn is enough. The
+        // general case below adds the truncated turn count plus one.
+        if ((int)((-180 + center - angle) / 360) == 0)
+          return angle + 360;
+        return angle + ((int)((-180 + center - angle) / 360) + 1) * 360.0;
+      }
+    }
+
+  }
+
+  /// <summary>
+  /// Angle du segment using 3 markers in the plan of the recorded space
+  /// </summary>
+	public partial class Angle2D3PtsRangeFinder: Angle2DRangeFinder
+  {
+    private int marker3Num;
+    /// <summary>
+    /// Cumpute the angle of the vector pt1-pt2
+    /// </summary>
+    protected override bool CVECT_2(Point pt1, int Im, float[] V2)
+    {
+      var A = data2DAccess.GetMarkerValueArray(Im);
+      for (int oc = 0; oc < 3; ++oc)
+      {
+        AcqTimeStatus ts = data2DAccess.GetMarkerStatus(Im, oc);
+        // Unlike the base class, this accepts any status up to and including FillGap. It then
+        // returns the vector from pt1 to the first such occurrence, in X/Y only.
+        if (ts.Timestatus <= EStatus.FillGap)
+        {
+          float[] A1 = new float[] { A[oc * 6], A[oc * 6 + 1] };
+          V2[0] = A1[0] - pt1.X;
+          V2[1] = A1[1] - pt1.Y;
+          return true;
+        }
+      }
+      return false;
+    }
+	}
+
+  public partial class Angle2DHRangeFinder: Angle2DRangeFinder
+  {
+    private int marker3Num;
+    protected override bool CVECT_2(Point pt1, int Im, float[] V2)
+    {
+      var A = data2DAccess.GetMarkerValueArray(Im);
+      for (int oc = 0; oc < 3; ++oc)
+      {
+        AcqTimeStatus ts = data2DAccess.GetMarkerStatus(Im, oc);
+        if (ts.Timestatus <= EStatus.FillGap)
+        {
+          float[] A1 = new float[] { A[oc * 6], A[oc * 6 + 1] };
+          V2[0] = A1[0] - pt1.X;
+          V2[1] = A1[1] - pt1.Y;
+          return true;
+        }
+      }
+      return false;
+    }
+  }
+
+  public partial class Angle2DVRangeFinder: Angle2DRangeFinder
+  {
+    private int marker3Num;
+    protected override bool CVECT_2(Point pt1, int Im, float[] V2)
+    {
+      var A = data2DAccess.GetMarkerValueArray(Im);
+      for (int oc = 0; oc < 3; ++oc)
+      {
+        AcqTimeStatus ts = data2DAccess.GetMarkerStatus(Im, oc);
+        if (ts.Timestatus <= EStatus.FillGap)
+        {
+          float[] A1 = new float[] { A[oc * 6], A[oc * 6 + 1] };
+          V2[0] = A1[0] - pt1.X;
+          V2[1] = A1[1] - pt1.Y;
+          return true;
+        }
+      }
+      return false;
+    }
+  }
+
+  #region Angular Variables contrsuited with sagafile
+  /// <summary>
+  /// An angular varaible can compute the angle using 2, 3 angular markers (3PtsEmbeddedAxis)
+  /// and  3 pts plus other, or orthognore to one of these axis
+  /// </summary>
+public class CDynAngleVar : CMarkerVariable
+{
+    public const string XmlElem_CDynAngleVar = "CDynAngleVar";
+    protected static string[] Unit;
+
+		protected short angleUnit;
+		protected string marker1Name, marker2Name;
+		protected short marker1Num, marker2Num;
+		protected int cameraNum;
+		// The angle min 
+		protected float startAngle;
+
+    protected float blobsUnmagnifyFactor;
+    protected Angle2DRangeFinder angle2DRangeFinder;
+
+    static CDynAngleVar()
+    {
+      Unit = new string[] {  "Dg","Rd","Grad" };
+    }
+    public static CDynAngleVar CreateFrom(Markers_Classes.DynMeasure dm, IDocument doc, bool sameNameAsDynMeasure = true)  
+    {
+      return null;
+    }
+    #region Interface implementation
+
+    public override CVariable Copy()
+    {
+			CDynAngleVar var = new CDynAngleVar();
+			var.Copy(this);
+			return var;
+		}
+		/// <summary>
+		/// The cached views and the range finder are not copied. The copy must call InitVar before
+		/// Calvar, or angle2DRangeFinder is null.
+		/// </summary>
+		public override void Copy(CVariable aVariable)
+		{
+			CDynAngleVar dvar = (CDynAngleVar)aVariable;
+			base.Copy(aVariable);
+
+			angleUnit = dvar.angleUnit;
+
+			marker1Name = dvar.marker1Name;
+			marker2Name = dvar.marker2Name;
+			marker1Num = dvar.marker1Num;
+			marker2Num = dvar.marker2Num;
+			marker1View = null;
+			marker2View = null;
+			startAngle = dvar.startAngle;
+			angle2DRangeFinder = null;
+			convertRatio = dvar.convertRatio;
+		}
+    public short AngleUnit
+    {
+      get { return angleUnit; }
+      set { angleUnit = value; }
+    }
+    public float StartAngle
+    {
+      get { return startAngle; }
+      set { startAngle = value; }
+    }
+    public string Marker1Name
+    {
+      get { return marker1Name; }
+      set { marker1Name = value; }
+    }
+    public string Marker2Name
+    {
+      get { return marker2Name; }
+      set { marker2Name = value; }
+    }
+
+    public int CameraNumber
+    {
+      get { return cameraNum; }
+      set { cameraNum = value; }
+    }
+    public override string GetUnitBaseName()
+    {
+      // angleUnit indexes Unit directly, so only values 0 to 2 are valid here.
+      return Unit[angleUnit];
+    }
+    /// <summary>
+    /// The range finder is rebuilt from the current marker numbers, so InitVar must run after they
+    /// are set. Subclasses call this first and then replace the finder with their own.
+    /// </summary>
+    public override void InitVar()
+    {
+      base.InitVar();
+      angle2DRangeFinder = new Angle2DRangeFinder(Data2DAccess, this.marker1Num, this.marker2Num);
+      angle2DRangeFinder.FindAngleRange();
+      angle2DRangeFinder.AngleUnit = angleUnit; //to sharre the unit (and maybe min and max value). To simplify the programs?
+    }
+    protected virtual void FindMarkersNumbers()
+    {
+      documentView.GetMarkerNumber(marker1Name, out marker1Num);
+      documentView.GetMarkerNumber(marker2Name, out marker2Num);
+    }
+
+
+    /// <summary>
+    /// Converts the raw angle with convertRatio, then maps it to the chosen unit. Any unit index
+    /// outside 0 to 2 produces NaN.
+    /// </summary>
+    public override bool Calvar(int index, out double valeur)
+    {
+      // The factor computed here is limited to the range [0.01, 100], with 1 used when it falls
+      // outside. It is not used further in this method.
+      double myBlobsUnmagnifyFactor = this.blobsUnmagnifyFactor;
+      if (CalculCtx.activecameraSetup != CalculCtx.activecameraSetup_Used)
+      {
+        myBlobsUnmagnifyFactor = CalculCtx.activecameraSetup.ComputeBlobfactor(cameraNum);
+        if (myBlobsUnmagnifyFactor < 0.01 || myBlobsUnmagnifyFactor > 100)
+          myBlobsUnmagnifyFactor = 1;
+      }
+      // The value is always computed from marker1, and its validity flag is returned unchanged
+      // even after scaling.
+      bool calcOK = angle2DRangeFinder.ComputeAngle(marker1Num, out valeur);
+      valeur = convertRatio * valeur;
+      valeur = AccordToUnit(valeur);
+      return calcOK;
+    }
+    public override void gam_ang()
+    {
+      double gamme;
+      // A negative scale leaves the range unchanged. A positive scale combined with fixed min and
+      // max shows a warning, because an angle range cannot be fixed.
+      gamme = currentRepProp.GetCalElem(null, currentRepProp.GetDrawElem().GetAllVarsByFormat(), "Gamme", "1");
+      if (currentRepProp.GetDrawElem().gammeMinFix && currentRepProp.GetDrawElem().gammeMaxFix)
+      {
+        if (gamme > 0) MessageBoxSaga.Show("Fixed scale settings are incompatible with angular variables");
+        return;
+      }
+      if (gamme < 0) return;
+
+      angle2DRangeFinder.FindAngleRange();
+      if (currentRepProp.GetDrawElem().units == "rd")
+      {
+        // Atan2(0, -1) is pi, so this converts the degree window to radians. Both ends stay 360 *
+        // factang apart.
+        MinRange = (currentRepProp.GetDrawElem().propMmin = angle2DRangeFinder.AngleMini * factang) * (float)(Math.Atan2(0, -1) / 180);
+        MaxRange = (currentRepProp.GetDrawElem().propMmax = angle2DRangeFinder.AngleMini * factang + 360.0F * factang) * (float)(Math.Atan2(0, -1) / 180);
+      }
+      else
+      {
+        MinRange = (currentRepProp.GetDrawElem().propMmin = angle2DRangeFinder.AngleMini * factang);
+        MaxRange = (currentRepProp.GetDrawElem().propMmax = angle2DRangeFinder.AngleMini * factang + 360.0F * factang);
+      }
+    }
+
+    #endregion
+
+    #region Implementation serialization
+    /// <summary>
+    /// Get data from a the stream source saved previously
+    /// </summary>
+    /// <param name="stream"></param>
+    public override void GetFrom(CSagaFile stream)
+		{
+			// The read order is angleUnit, marker1, marker2, startAngle. It must match the writer
+			// exactly, and subclasses read these fields again after the base.
+			base.GetFrom(stream);
+
+			stream.Read(ref angleUnit);
+			stream.Read(ref marker1Num);
+			stream.Read(ref marker2Num);
+			stream.Read(ref startAngle);
+
+			// Names are resolved from numbers, so documentView must be available before loading.
+			documentView.GetMarkerName(ref marker1Name, marker1Num);
+			documentView.GetMarkerName(ref marker2Name, marker2Num);
+    }
+
+    /// <summary>
+    /// Completer le dictionnaire pour générer un bon code
+    /// </summary>
+    /// <param name="dictionary"></param>
+    public static void CompleteDictionary(XmlDictionary dictionary)
+    {
+     
+    }
+    /// <summary>
+    /// Read the variable from xml file
+    /// </summary>
+    /// <param name="reader"></param>
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+    }
+    /// <summary>
+    /// Write the variable to xml file
+    /// </summary>
+    /// <param name="writer"></param>
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+      
+    }
+    protected virtual void SetAutoName()
+    {
+    
+		}
+		#endregion
+	  protected Point CamToPanel(Point camPt)
+    {
+      Point panelOff = new Point();
+
+			// Divides by blobsUnmagnifyFactor, so a factor of zero gives infinite or invalid
+			// coordinates.
+			Point pt = new Point(
+        (int)((camPt.X / blobsUnmagnifyFactor) + panelOff.X),
+        (int)((camPt.Y / blobsUnmagnifyFactor) + panelOff.Y));
+      return pt;
+    }
+    
+    /// <summary>
+    /// Units 0 (degrees) and 1 (radians) are returned unchanged. Grads use 200/180, so 90 degrees
+    /// becomes 100 grads.
+    /// </summary>
+    protected virtual double AccordToUnit(double valeur)
+    {
+      if (angleUnit == 0 || angleUnit == 1)
+        return valeur;
+      if (angleUnit == 2)
+        return valeur * 200.0F / 180.0F;
+      return double.NaN;
+    }
+  }
+  public class CDynAngle2D3PtsVar : CDynAngleVar
+  {
+    public const string XmlElem_CDynAngle2D3PtsVar = "CDynAngle2D3PtsVar";
+    protected string marker3Name;
+    protected short marker3Num;
+    #region interface implementation
+
+    public override CVariable Copy()
+    {
+      CDynAngle2D3PtsVar var = new CDynAngle2D3PtsVar();
+      var.Copy(this);
+      return var;
+    }
+    public override void Copy(CVariable aVariable)
+    {
+      // The base copy casts to CDynAngleVar first, so aVariable must be a CDynAngle2D3PtsVar for
+      // the second cast to work.
+      base.Copy(aVariable);
+			CDynAngle2D3PtsVar dvar = (CDynAngle2D3PtsVar)aVariable;
+			marker3Name = dvar.marker3Name;
+			marker3Num = dvar.marker3Num;
+		}
+    public string Marker3Name
+    {
+      get { return marker3Name; }
+      set { marker3Name = value; }
+    }
+    protected override void SetAutoName()
+    {
+    }
+    public override void InitVar()
+    {
+      base.InitVar();
+      angle2DRangeFinder = new Angle2D3PtsRangeFinder(this.Data2DAccess,this.marker1Num , this.marker2Num );
+			angle2DRangeFinder.FindAngleRange();
+      angle2DRangeFinder.AngleUnit = angleUnit; //to sharre the unit (and maybe min and max value). To simplify the programs?
+		}
+    protected override void FindMarkersNumbers()
+    {
+      base.FindMarkersNumbers();
+			documentView.GetMarkerNumber(marker3Name, out marker3Num);
+    }
+
+    #endregion
+
+    #region implementation serialization
+    /// <summary>
+    /// Get data from a the stream source saved previously
+    /// </summary>
+    /// <param name="stream"></param>
+    public override void GetFrom(CSagaFile stream)
+		{
+			base.GetFrom(stream);
+			// These fields follow the ones already read by base.GetFrom. The file therefore holds
+			// the shared fields twice, followed by marker3.
+			stream.Read(ref angleUnit);
+			stream.Read(ref marker1Num);
+			stream.Read(ref marker2Num);
+			stream.Read(ref marker3Num);
+			stream.Read(ref startAngle);
+
+			documentView.GetMarkerName(ref marker1Name, marker1Num);
+			documentView.GetMarkerName(ref marker2Name, marker2Num);
+			documentView.GetMarkerName(ref marker3Name, marker3Num);
+		}
+
+    public new static void CompleteDictionary(XmlDictionary dictionary)
+    {
+      CDynAngleVar.CompleteDictionary(dictionary);
+    }
+    /// <summary>
+    /// Read the variable from xml file
+    /// </summary>
+    /// <param name="reader"></param>
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+    }
+    /// <summary>
+    /// Write the variable to xml file
+    /// </summary>
+    /// <param name="writer"></param>
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+    }
+		#endregion
+	}
+  public class CDynAngle2DHVar : CDynAngleVar
+  {
+    public const string XmlElem_CDynAngle2DHVar = "CDynAngle2DHVar";
+    #region interface implementation
+
+    public override CVariable Copy()
+    {
+      CDynAngle2DHVar var = new CDynAngle2DHVar();
+      var.Copy(this);
+      return var;
+    }
+    protected override void SetAutoName()
+    {
+    }
+    public override void InitVar()
+    {
+      base.InitVar();
+      angle2DRangeFinder = new Angle2DHRangeFinder(this.Data2DAccess, this.marker1Num, this.marker2Num);
+	    angle2DRangeFinder.FindAngleRange();
+      angle2DRangeFinder.AngleUnit = angleUnit; //to sharre the unit (and maybe min and max value). To simplify the programs?
+    }
+    #endregion
+    #region implementation serialization
+    public new static void CompleteDictionary(XmlDictionary dictionary)
+    {
+      CDynAngleVar.CompleteDictionary(dictionary);
+    }
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+    }
+    /// <summary>
+    /// Write the variable to xml file
+    /// </summary>
+    /// <param name="writer"></param>
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+    }
+		#endregion
+	}
+  public class CDynAngle2DVVar : CDynAngleVar
+  {
+    public const string XmlElem_CDynAngle2DVVar = "CDynAngle2DVVar";
+    #region interface implementation
+
+    public override CVariable Copy()
+    {
+      CDynAngle2DVVar var = new CDynAngle2DVVar();
+      var.Copy(this);
+      return var;
+    }
+
+    protected override void SetAutoName()
+    {
+    }
+    public override void InitVar()
+    {
+      base.InitVar();
+      angle2DRangeFinder = new Angle2DVRangeFinder(this.Data2DAccess, this.marker1Num, this.marker2Num);
+			angle2DRangeFinder.FindAngleRange();
+      angle2DRangeFinder.AngleUnit = angleUnit; //to sharre the unit (and maybe min and max value). To simplify the programs?
+		}
+
+    #endregion
+    #region implementation serialization
+
+    public new static void CompleteDictionary(XmlDictionary dictionary)
+    {
+      CDynAngleVar.CompleteDictionary(dictionary);
+    }
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+    }
+    /// <summary>
+    /// Write the variable to xml file
+    /// </summary>
+    /// <param name="writer"></param>
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+    }
+		#endregion
+	}
+
+  public class CEulerAngSpeedVar : CEulerAngVar
+  {
+    public const string XmlElem_CEulerAngSpeedVar = "CEulerAngSpeedVar";
+    #region interface implémentation
+    public short Axis;  //MEAS_DIRECTION
+		public bool Absolute;
+    private CEulerAngVar[] angleVars;
+    private double[] angleValues;
+
+    public override CVariable Copy()
+    {
+      CEulerAngSpeedVar var = new CEulerAngSpeedVar();
+      var.Copy(this);
+      return var;
+    }
+
+    public override void Copy(CVariable aVariable)
+    {
+      CEulerAngSpeedVar evar = (CEulerAngSpeedVar)aVariable;
+      base.Copy(aVariable);
+			Axis = evar.Axis;
+			Absolute = evar.Absolute;
+		}
+
+    public override string GetUnitBaseName()
+    {
+      return new string[] { "Dg", "Rd", "Grad" }[AngleUnit];
+    }
+
+    public override void InitVar()
+    {
+      base.InitVar();
+      angleVars = new CEulerAngVar[nbvaldyn];
+      angleValues = new double[nbvaldyn];
+    }
+    private void RecalcBackward(int start, int sync)
+    {
+      int c;
+      // Walks backwards from start while frames are synchronized after sync. The frame next to
+      // each one is recomputed, and its angle on Axis is cached.
+      for (c = start - 1; (c >= 0) && (angleVars[c].Synchronized > sync); c--)
+      {
+        if (angleVars[c + 1].Synchronized == sync)
+        {
+          angleVars[c + 1].Calvar(c, out _);
+          angleValues[c + 1] = angleVars[c + 1].xyz_out[Axis];
+        }
+        angleVars[c].Calvar(c + 1, out _);
+        angleValues[c] = angleVars[c].xyz_out[Axis];
+      }
+    }
+    public override void SetUpUse(bool usage)
+    {
+      base.SetUpUse(usage);
+
+      // Sync, blanking and anti-alias settings are pushed into every per-frame angle variable,
+      // because those variables are the ones that use them. InitVar must have filled angleVars
+      // first.
+      for (int pp = 0; pp < nbvaldyn; ++pp)
+      {
+        angleVars[pp].Used = usage;
+
+        //Copie des paramètres de synchro dans les variables angulaires (c'est ce package qui les utilise)
+        angleVars[pp].TimeSyncIndex = TimeSyncIndex;
+        angleVars[pp].GetTimeSync();
+
+        //sets the time blanking + antialiasing type
+        angleVars[pp].localBlanking = localBlanking;
+        angleVars[pp].localBlankingFrom = localBlankingFrom;
+        angleVars[pp].localBlankingTo = localBlankingTo;
+        angleVars[pp].AntiAlias = AntiAlias;
+      }
+    }
+    public override void IN_SOMD(int P, int D = -1)
+    {
+      if ((this.anyProcessing.calctype== processingtype.ProcCompute) && !CalculCtx.attemptTimeSyncChange)
+      {
+        int pp;
+
+        int SAMPLERATE20 =20;
+        for (pp = 0; pp < nbvaldyn; pp++)
+        {
+          angleVars[pp].Calvar(pp, out _);
+
+          angleValues[pp] = angleVars[pp].xyz_out[Axis];
+        }
+
+        //gestion omegas égaux
+        Array.Sort(angleValues);
+
+        for (pp = 1; pp < nbvaldyn; ++pp)
+        {
+          if (angleValues[pp] <= angleValues[pp - 1])
+          {
+            angleValues[pp] = angleValues[pp - 1] + 0.00004D;
+          }
+        }
+        xyz_out[0] = 0; xyz_out[1] = 0; xyz_out[2] = 0;
+        for (pp = 0; pp < nbvaldyn - 1; pp++)
+        {
+          // Times come from the sync index at a fixed rate of 20. The first pair with different
+          // times gives the speed, which is written to all three axes. If no pair differs, the
+          // speed stays 0.
+          double time1 = angleVars[pp].Synchronized / (double)SAMPLERATE20;
+          double time2 = angleVars[pp + 1].Synchronized / (double)SAMPLERATE20;
+          if (time1 != time2)
+          {
+            double value = (angleValues[pp + 1] - angleValues[pp]) / (time2 - time1);
+            xyz_out[0] = xyz_out[1] = xyz_out[2] = value;
+            break;
+          }
+        }
+        // Frames P to D are filled only when D is given as zero or more.
+        if (D >= 0)
+        {
+          for (pp = P; pp <= D; ++pp)
+            this[pp] = xyz_out[0];
+        }
+      }
+      else
+      {
+        int minValDyn, maxValDyn;
+        int synchro = this.TimeSyncIndex;
+
+        // 10000 and 0 are the starting bounds for the min and max. If no frame qualifies, they are
+        // stored unchanged.
+        minValDyn = 10000;
+        maxValDyn = 0;
+        for (int i = 0; i < nbvaldyn; ++i)
+        {
+          if (this.anyProcessing.dyntype == markertype.DYN_LineFromActMarker)
+          {
+            minValDyn = Math.Min(minValDyn, angleVars[i].MinValDyn);
+            maxValDyn = Math.Max(maxValDyn, angleVars[i].MaxValDyn);
+          }
+          else if (angleVars[i].Synchronized > 0 && angleVars[i].Valeur.MarkerNumber >= 0)
+          {
+            synchro = angleVars[i].Synchronized;
+            minValDyn = Math.Min(minValDyn, angleVars[i].Valeur.FirstFrame);
+            var freq = GetMarkerFrequency(angleVars[i].Valeur.MarkerNumber);
+            maxValDyn = Math.Max(maxValDyn, angleVars[i].Valeur.LastFrame);
+          }
+        }
+
+        this.MinValDyn = minValDyn;
+        this.MaxValDyn = maxValDyn;
+        this.TimeSyncIndex = synchro;
+      }
+    }
+    public override void M_SOM_D(int index)
+    {
+      // span is the synchronized-frame distance returned by prepvar, which also sets startSync and
+      // endSync.
+      int startSync, endSync, c, d, span = prepvar(myindex, index, out startSync, out endSync), i, j;
+      double frames, value, dec = 0;
+			double value5, value4, value3, value2, value1;
+      // Counts back over the empty frames before startSync, adding xyz_out[Axis] once for each
+      // empty frame into value5.
+      for (j = startSync - 1, value = 0, value5 = 0; j >= myindex && this[j] == null; value5 += xyz_out[Axis], j--) ;
+      for (i = endSync + 1, value1 = value2 = value3 = value4 = 0; i <= index && this[i] == null; ++i) ;
+
+      if (span > 0)
+      {
+        if (i > index)
+        {
+          if(j > myindex)
+            dec = value5;
+
+          // With no filled frame after endSync, frames myindex to index are filled along a
+          // straight line with slope span / index, offset by dec.
+          for (frames = (double)span / index, j = myindex; j <= index; j++)
+				this[j] = dec + (double)(j - myindex) * frames;
+        }
+        else
+        {
+          if (j > myindex)
+            dec = value5;
+
+          for (c = d = 0, value1 = value2 = value3 = value4 = 0, j = endSync + 1; j <= index && this[j] != null; j++, d++, c++)
+            if (d == 0) value1 = value; else if (d == 1) value2 = value; else if (d == 2) value3 = value; else if (d == 3) value4 = value;
+
+          for (i = d; d < 4; d++)
+            switch (d)
+            {
+              case 0: value1 = value = dec + (double)1.0 * span / index; break;
+              case 1: value2 = (d == c) ? value : (dec = (double)2.0 * (span + value2 - value) / (index - d + 1)); break;
+              case 2: value3 = (d == c) ? value : (dec = (double)2.0 * (2.0 * span + value3 - value) / (index - d + 1)); break;
+              default: value4 = (d == c) ? value : (dec = (double)2.0 * (3.0 * span + value4 - value) / (index - d + 1)); break;
+            }
+
+          for (frames = span / (double)index, j = myindex; j <= index; j++)
+            if (j > endSync + i) this[j] = this[j + 1 - i];
+            else if (j == endSync + 3) this[j] = value4;
+            else if (j == endSync + 2) this[j] = value3;
+            else if (j == endSync + 1) this[j] = value2 = (dec + value1) / 2;
+            else this[j] = value1 = dec + j * frames;
+        }
+
+      }
+      else
+      {
+        if (j < myindex)
+          value5 = 0;
+
+        if (i > index)
+        {
+          for (j = myindex; j <= index; j++)
+            this[j] = -value5;
+        }
+        else
+        {
+          for (c = d = 0, dec = value5, j = endSync + 1; j <= index && this[j] != null; ++j, ++d, ++c, dec += value5)
+            if (d == 0) value1 = dec; else if (d == 1) value2 = dec; else if (d == 2) value3 = dec; else if (d == 3) value4 = dec;
+
+          for (j = i; j < 4; j++, dec += value5)
+            switch (j)
+            {
+              case 0: value1 = dec; break;
+              case 1:
+                value2 = (j == c) ? dec : (value = (float)2.0 * (dec - (float)1));
+                break;
+              case 2:
+                value3 = (j == c) ? dec : (float)2.0 * (value + dec);
+                break;
+              default:
+                value4 = (j == c) ? dec : (float)2.0 * value * 3;
+                break;
+            }
+
+					for (j = myindex, frames = dec / (double)index; j <= index; j++)
+						if (j > endSync + i) this[j] = this[j + 1 - i];
+						else if (j == endSync + 3) this[j] = value4;
+            else if (j == endSync + 2) this[j] = value3;
+            else if (j == endSync + 1) this[j] = value2 = ((float)(dec - (float)1) + value1) / 2;
+            else this[j] = value1 = dec - j * frames;
+        }
+      }
+    }
+    public override int prepvar(int P, int D, out int PS, out int DS)
+    {
+      int first, last, t1, t2, t3, t4;
+
+      // Widens the range outwards from P and D while neighbouring frames are synchronized inside
+      // [P, D]. PS and DS receive the sync indices at the edges, and the return value is DS - PS.
+      for (t2 = (t1 = first = P) - 1, t3 = t4 = last = D; (t2 >= 0 && angleVars[t2].Synchronized >= P); t2--, t1++, first--) ;
+      for (; (t1 < nbvaldyn && angleVars[t1].Synchronized <= D); t1++, t3++, last++) ;
+
+      if (t2 >= 0)
+        PS = angleVars[t2].Synchronized;
+      else
+        PS = t1 - 1;
+
+      if (t3 < nbvaldyn)
+        DS = angleVars[t3].Synchronized;
+      else
+        DS = t3 == t1 + 1 ? PS : DS = angleVars[t3 - 1].Synchronized;
+
+      return DS - PS;
+    }
+    public override bool Calvar(int index, out double valeur)
+    {
+      angleVars[index].Calvar(index, out double value);
+
+      valeur = angleVars[index].xyz_out[Axis];
+
+      // Only the last frame is scaled by the sampling frequency and the slope between its
+      // neighbours. Every other index returns the raw axis angle.
+      if (index >= nbvaldyn - 1)
+      {
+        int prevSync = index > 0 ? angleVars[index - 1].Synchronized : angleVars[index].Synchronized;
+        // For index 0 the next frame is used, so nbvaldyn must be at least 2 there.
+        int nextSync = angleVars[index + (index == 0 ? 1 : 0)].Synchronized;
+        double prevValue = angleVars[index > 0 ? index - 1 : index].xyz_out[Axis];
+        double nextValue = angleVars[index + (index == 0 ? 1 : 0)].xyz_out[Axis];
+        valeur = valeur * SamplesFrequency * Math.Abs((nextValue - prevValue) / (nextSync - prevSync));
+        valeur = AccordToUnit(valeur);
+      }
+      return true;
+    }
+    #endregion
+    #region implementation serialization
+    public override void GetFrom(CSagaFile stream)
+    {
+      base.GetFrom(stream);
+    }
+    /// <summary>
+    /// Completer le dictionnaire pour générer un bon code
+    /// </summary>
+    /// <param name="dictionary"></param>
+    public new static void CompleteDictionary(XmlDictionary dictionary)
+    {
+      CEulerAngVar.CompleteDictionary(dictionary);
+    }
+    /// <summary>
+    /// Read the variable from xml file
+    /// </summary>
+    /// <param name="reader"></param>
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+    }
+    /// <summary>
+    /// Write the variable to xml file
+    /// </summary>
+    /// <param name="writer"></param>
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+    }
+		#endregion
+	}
+
+  public class CEulerAngVar : CMarkerVariable
+  {
+    public const string XmlElem_CEulerAngVar = "CEulerAngVar";
+    protected short AngleUnit;
+    public string Marker1Name, Marker2Name, Marker3Name;
+    
+		public short EulerAngle;
+
+    #region Interface CMarkerVariable
+    private short Marker1;
+    private short Marker2;
+    private short Marker3;
+    private float[] segmentX;
+    private float[] segmentY;
+    private float[] segmentZ;
+    private double[][] referenceAxes;
+    #endregion
+
+
+    public override CVariable Copy()
+    {
+      CEulerAngVar var = new CEulerAngVar();
+      var.Copy(this);
+      return var;
+    }
+
+    public override void Copy(CVariable aVariable)
+    {
+      CEulerAngVar evar = (CEulerAngVar)aVariable;
+      base.Copy(aVariable);
+      AngleUnit = evar.AngleUnit;
+      Marker1Name = evar.Marker1Name;
+      Marker2Name = evar.Marker2Name;
+      Marker3Name = evar.Marker3Name;
+      Marker1 = evar.Marker1;
+      Marker2 = evar.Marker2;
+      Marker3 = evar.Marker3;
+      EulerAngle = evar.EulerAngle;
+    }
+    public void SetAngleUnit(short aUnit)
+    {
+      AngleUnit = aUnit;
+    }
+    public short GetAngleUnit()
+    {
+      return AngleUnit;
+    }
+
+    public override void InitVar()
+    {
+      base.InitVar();
+      short i;
+
+      segmentX = new float[nbvaldyn];
+      segmentY = new float[nbvaldyn];
+      segmentZ = new float[nbvaldyn];
+      referenceAxes = new double[nbvaldyn][];
+      for (i = 0; i < nbvaldyn; i++)
+        referenceAxes[i] = new double[3];
+      for (i = 0; i < nbvaldyn; ++i)
+      {
+        // Marker number 0 selects the first point (offsets 0 to 2) of each 6-float frame, and any
+        // other number selects the second (offsets 3 to 5).
+        if (Marker1 == 0)
+        {
+          segmentX[i] = Wxyz[(i) * 6];
+          segmentY[i] = Wxyz[(i) * 6 + 1];
+          segmentZ[i] = Wxyz[(i) * 6 + 2];
+        }
+        else
+        {
+          segmentX[i] = Wxyz[(i) * 6 + 3];
+          segmentY[i] = Wxyz[(i) * 6 + 4];
+          segmentZ[i] = Wxyz[(i) * 6 + 5];
+        }
+        if (Marker2 == 0)
+        {
+          referenceAxes[i][0] = Wxyz1[(i) * 6 + 0];
+          referenceAxes[i][1] = Wxyz1[(i) * 6 + 1];
+          referenceAxes[i][2] = Wxyz1[(i) * 6 + 2];
+        }
+        else
+        {
+          referenceAxes[i][0] = Wxyz1[i * 6 + 3];
+          referenceAxes[i][1] = Wxyz1[i * 6 + 4];
+          referenceAxes[i][2] = Wxyz1[i * 6 + 5];
+        }
+      }
+      // Marker3 is set to 1 when it is 0.
+      if (Marker3 == 0)
+        Marker3 = 1;
+    }
+    #region Algorithms et outils
+
+    /// <summary>
+    /// Unlike the 2D version, this window has half-width pi, which is Atan2(0, -1), while the wrap
+    /// step stays 360. The upper bound is inclusive.
+    /// </summary>
+    protected double decide(double angle, double center)
+    {
+			if (angle <= Math.Atan2(0, -1) + center && angle >= -Math.Atan2(0, -1) + center)
+				return angle;
+
+			if (angle == Math.Atan2(0, -1) + center)
+				return angle;
+
+			if (angle > Math.Atan2(0, -1) + center)
+			{
+				return angle - ((int)((angle - Math.Atan2(0, -1) - center) / 360) + 1) * 360.0F;
+			}
+			else
+			{
+				if ((int)((-Math.Atan2(0, -1) + center - angle) / 360) == 0)
+					return angle + 360.0F;
+				return angle + ((int)((-Math.Atan2(0, -1) + center - angle) / 360) + 1) * 360.0F;
+			}
+		}
+
+    public override bool Calvar(int index, out double valeur)
+    {
+      valeur = double.NaN;
+      if (!CalculCtx.attemptTimeSyncChange && CalculCtx.activecameraSetup != null)
+      {
+
+        double i, j, k, l, m, n, o, f, g, h;
+        double p, q, r, s, t, u, v, x;
+        double[] A = new double[3];
+
+        i = referenceAxes[index][0];
+        j = referenceAxes[index][1];
+        k = referenceAxes[index][2];
+        l = segmentX[index];
+        m = segmentY[index];
+        n = segmentZ[index];
+        // f and p are the lengths of the segment and of the reference axis, and q, r, s form their
+        // cross product. If either length is zero, h becomes NaN.
+        o = l * l + m * m + n * n;
+        f = Math.Sqrt(o);
+        g = i * l + j * m + k * n;
+        p = Math.Sqrt(i * i + j * j + k * k);
+        q = j * n - k * m;
+        r = k * l - i * n;
+        s = i * m - j * l;
+        t = -q;
+        u = -r;
+        v = -s;
+        x = Math.Sqrt(t * t + u * u + v * v);
+        h = g / (p * f);
+        // Computes pi/2 - asin(h), which is the angle between the segment and the axis, in radians
+        // before convert_rd.
+        h = Math.Atan2(0, -1) / 2 - Math.Atan2(h, Math.Sqrt(((double)1) - h * h));
+        double z = decide(convert_rd(h, 1), 0);
+        // Euler angle 2 returns only this inclination. Other values also need the cross-product
+        // heading.
+        if (EulerAngle == 2)
+        {  
+
+          valeur = AccordToUnit(z);
+          return true;
+        }
+
+        valeur = Math.Atan2(u, t); 
+				valeur = decide(convert_rd(valeur, 1), 0);
+
+        if (EulerAngle == 0)
+        {
+          if (BLOB_CAMERA[0] == -1)
+            valeur = -(valeur + Math.Atan2(0, -1) / 2);
+          else
+            valeur = (valeur - Math.Atan2(0, -1) / 2);
+          valeur = decide(convert_rd(valeur, 1), 0);
+          // A[0] is NaN, so the interval check for the first angle has no centre.
+          A[0] = float.NaN;
+          A[1] = 90;
+          A[2] = 0;
+          // absolute values are checked to be inside the [A[i]-180;A[i]+180] interval
+          AbsoluteInArray(ref valeur, A[0]);
+          AbsoluteInArray(ref z, A[2]);
+
+          if (Marker2 > -1)
+          {
+            double sign1 = OrthogonalSign(convertRatio * valeur, convertRatio * z, Marker1, Marker2);
+            AbsoluteInArray(ref s, z + sign1 * -270);
+          }
+          else
+          {
+            double d = MarkerSameSpeed(convertRatio * z, convertRatio * s, Marker1);
+            AbsoluteInArray(ref s, z + (s > z ? 270 : -270));
+          }
+
+          otherAngles[2] = s;
+					otherAngles[0] = valeur;
+          otherAngles[1] = z;
+
+          // When Marker2 is -1 or less, the angle is free, and the first value is kept without
+          // choosing among the three.
+          if (Marker2 > -1) //if no marker 2, the angle is free and each value can be taken as is
+						valeur = NChooseOne(otherAngles[0], otherAngles[1], otherAngles[2], Marker1, Marker2);
+        }
+			  
+				valeur = AccordToUnit(valeur);
+
+        return true;
+      }
+      return false;
+    }
+    /// <summary>
+    /// Only the first loop pass runs, because every path returns. Outside the BLOB_CAMERA[0] == -1
+    /// case, the result is NaN.
+    /// </summary>
+    public double ProjectOmega(double[] omega, short Axis)
+    {
+      int ii = 180;
+      float[] Omega = new float[3];
+      if (BLOB_CAMERA[0] == -1)
+      {
+        for (int k = 0; k < ii; k++)
+        {
+          Omega[0] = (float)(convert_rd(omega[0], 1));
+          Omega[1] = (float)(convert_rd(omega[1], 1));
+          Omega[2] = (float)(convert_rd(omega[2], 1));
+
+          // Each degree value on the chosen axis is increased by one before it is wrapped around a
+          // centre of 0.
+          if (Axis == 0)
+            Omega[0]++;
+          else if (Axis == 1)
+            Omega[1]++;
+          else if (Axis == 2)
+            Omega[2]++;
+
+          for (int n = 0; n < 3; n++)
+            omega[n] = decide(Omega[n], Math.Atan2(0,1));
+
+          // Axis 3 is rejected only after omega has already been overwritten.
+          if (Axis == 3)
+          {
+            Warning("Euler Angles", "Don't contene an Euler angle variable", 0);
+            return double.NaN;
+          }
+
+          return omega[Axis];
+        }
+      }
+      return double.NaN;
+    }
+    protected virtual double AccordToUnit(double valeur)
+    {
+      if (AngleUnit == 0 || AngleUnit == 1)
+        return valeur;
+      if (AngleUnit == 2)
+        return valeur * 200.0F / 180.0F;
+      return double.NaN;
+    }
+    #endregion
+
+    #region serialization implementation
+    /// <summary>
+    /// Get data from the stream source
+    /// </summary>
+    /// <param name="stream"></param>
+    public override void GetFrom(CSagaFile stream)
+		{
+			base.GetFrom(stream);
+			// The read order is unit, three marker numbers, then the angle selector. It must match
+			// the saved file.
+			stream.Read(ref AngleUnit);
+			stream.Read(ref Marker1);
+			stream.Read(ref Marker2);
+			stream.Read(ref Marker3);
+			stream.Read(ref EulerAngle);
+			documentView.GetMarkerName(ref Marker1Name, Marker1);
+			documentView.GetMarkerName(ref Marker2Name, Marker2);
+			documentView.GetMarkerName(ref Marker3Name, Marker3);
+		}
+
+    /// <summary>
+    /// Completer le dictionnaire pour générer un bon code
+    /// </summary>
+    /// <param name="dictionary"></param>
+    public static void CompleteDictionary(XmlDictionary dictionary)
+    {
+     
+    }
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+
+    }
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+
+    }
+    #endregion
+  }
+  public class CEulerParamVar : CMarkerVariable
+  {
+    public const string XmlElem_CEulerParamVar = "CEulerParamVar";
+    protected static string[] Unit ;
+
+    public string Marker1Name, Marker2Name, Marker3Name;
+    protected short Marker1, Marker2, Marker3;
+    public short EulerParam; 
+
+    #region Interface CMarkerVariable
+
+    private float[] firstValues;
+    private float[] secondValues;
+    private float[] thirdValues;
+    private double[][] referenceAxes;
+    #endregion
+
+    protected double[] e;
+    static CEulerParamVar()
+    {
+      Unit = new string[] { "e0","e1","e2","e3" };
+    }
+    public override CVariable Copy()
+    {
+      CEulerParamVar var = new CEulerParamVar();
+      var.Copy(this);
+      return var;
+    }
+
+    public override void Copy(CVariable aVariable)
+    {
+      CEulerParamVar evar = (CEulerParamVar)aVariable;
+      base.Copy(aVariable);
+
+      Marker1Name = evar.Marker1Name;
+      Marker2Name = evar.Marker2Name;
+      Marker3Name = evar.Marker3Name;
+
+      Marker1 = evar.Marker1;
+      Marker2 = evar.Marker2;
+      Marker3 = evar.Marker3;
+
+      EulerParam = evar.EulerParam;
+
+    }
+    public void SetMarker1Name(string aMarkerName)
+    {
+      Marker1Name = aMarkerName;
+      Marker1 = -1;
+    }
+
+    public void SetMarker2Name(string aMarkerName)
+    {
+      Marker2Name = aMarkerName;
+      Marker2 = -1;
+    }
+    public void SetMarker3Name(string aMarkerName)
+    {
+      Marker3Name = aMarkerName;
+      Marker3 = -1;
+    }
+    public override string GetUnitBaseName()
+    {
+      // EulerParam indexes e0 to e3, so only values 0 to 3 are valid.
+      return Unit[EulerParam];
+    }
+
+    public override void InitVar()
+    {
+      base.InitVar();
+      e = new double[nbvaldyn];
+      firstValues = new float[nbvaldyn];
+      secondValues = new float[nbvaldyn];
+      thirdValues = new float[nbvaldyn];
+      referenceAxes = new double[nbvaldyn][];
+      for (int n = 0; n < nbvaldyn; ++n)
+        referenceAxes[n] = new double[3];
+      // Parameter 0 reads the first point of each frame, and every other parameter reads the
+      // second point.
+      if (EulerParam == 0)
+      {
+        for (short i = 0; i < nbvaldyn; i++)
+        {
+          firstValues[i] = Wxyz[(i) * 6];
+          secondValues[i] = Wxyz[(i) * 6 + 1];
+          thirdValues[i] = Wxyz[(i) * 6 + 2];
+          referenceAxes[i][0] = Wxyz1[(i) * 6];
+          referenceAxes[i][1] = Wxyz1[(i) * 6 + 1];
+          referenceAxes[i][2] = Wxyz1[(i) * 6 + 2];
+        }
+      }
+      else
+      {
+        for (short i = 0; i < nbvaldyn; i++)
+        {
+          firstValues[i] = Wxyz[(i) * 6 + 3];
+          secondValues[i] = Wxyz[(i) * 6 + 4];
+          thirdValues[i] = Wxyz[(i) * 6 + 5];
+          referenceAxes[i][0] = Wxyz1[(i) * 6 + 3];
+          referenceAxes[i][1] = Wxyz1[(i) * 6 + 4];
+          referenceAxes[i][2] = Wxyz1[(i) * 6 + 5];
+        }
+      }
+      for (short i = 0; i < nbvaldyn; i++)
+      {
+        if (EulerParam == 0)
+        {
+          // e0 is always NaN here.
+          e[i] = float.NaN;
+        }
+        else if (EulerParam == 1)
+        {
+          // The guard requires a non-zero first value and a non-zero cosine of the second value.
+          // Otherwise the parameter is 0. The division can still be zero if the whole denominator
+          // cancels.
+          if (firstValues[i] != (float)0.0 && cos(secondValues[i]) != 0)
+            e[i] = (firstValues[i] * secondValues[i]) /
+            (firstValues[i] * secondValues[i] + cos(secondValues[i]) *
+            (firstValues[i] * tan(secondValues[i] / (float)2.0) + cos(thirdValues[i]) * sin((thirdValues[i] + PSI[i]) / (float)2.0)));
+          else
+            e[i] = (float)0.0;
+        }
+        else if (EulerParam == 2)
+        {
+          if (firstValues[i] != (float)0.0 && cos(secondValues[i]) != 0)
+            e[i] = -(firstValues[i] * secondValues[i]) / (firstValues[i] * secondValues[i] + cos(secondValues[i]) * (-firstValues[i] * tan(secondValues[i] / (float)2.0) + cos(thirdValues[i]) * sin((thirdValues[i] + PSI[i]) / (float)2.0)));
+          else
+            e[i] = (float)0.0;
+        }
+        else if (EulerParam == 3)
+        {
+          if (firstValues[i] != (float)0.0 && cos(secondValues[i]) != 0)
+            e[i] = ((double)1.0) / (((double)1.0) + cos(secondValues[i]) * (tan(secondValues[i] / ((double)2.0)) + (firstValues[i] * cos(thirdValues[i]) * sin((thirdValues[i] + PSI[i]) / ((double)2.0))) / (secondValues[i] * secondValues[i])));
+          else
+            e[i] = (float)0.0;
+        }
+      }
+      return;
+    }
+    /// <summary>
+    /// Results are precomputed in InitVar. index must be less than nbvaldyn, and InitVar must run
+    /// first.
+    /// </summary>
+    public override bool Calvar(int index, out double valeur)
+    {
+      valeur = e[index];
+      return true;
+    }
+    public override void GetFrom(CSagaFile stream)
+		{
+			base.GetFrom(stream);
+			// This class reads EulerParam before the markers, which is the reverse of the order
+			// used by CEulerAngVar. The two formats are not interchangeable.
+			stream.Read(ref EulerParam);
+			stream.Read(ref Marker1);
+			stream.Read(ref Marker2);
+			stream.Read(ref Marker3);
+			documentView.GetMarkerName(ref Marker1Name, Marker1);
+			documentView.GetMarkerName(ref Marker2Name, Marker2);
+			documentView.GetMarkerName(ref Marker3Name, Marker3);
+		}
+
+    /// <summary>
+    /// Completer le dictionnaire pour générer un bon code
+    /// </summary>
+    /// <param name="dictionary"></param>
+    public static void CompleteDictionary(XmlDictionary dictionary)
+    {
+      CVariable.CompleteDictionary(dictionary);
+    }
+    public override void LoadFromXml(XmlReader reader)
+    {
+      base.LoadFromXml(reader);
+    }
+    public override void PutTo(XmlWriter writer)
+    {
+      base.PutTo(writer);
+
+    }
+  }
+  #endregion
+}

@@ -1,0 +1,264 @@
+using System;
+using Ralralin.DocClasses.AD_Classes;
+using Ralralin.Utility_classes;
+using System.Windows.Forms;
+using System.Resources;
+using System.Xml;
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+	/// <summary>
+	/// Summary description for CAnalogVar.
+	/// </summary>
+	public class CAnalogVar : CADDataVar
+    {
+
+#region members
+
+		/// <summary>
+		/// Stockage de la voie associée
+		/// </summary>
+		/// 
+		private CADChannel cVoie;
+
+		/// <summary>
+		/// ID de sauvegarde pour la classe CAnalogVar.
+		/// </summary>
+		public new const string XmlElem_CAnalogVar = "CAnalogVar";
+
+		#endregion members
+			/// <summary>
+			/// Copie la variable
+			/// </summary>
+			public override CVariable Copy()
+		{
+			// Returns null rather than a copy.
+			return null;
+		}
+
+        /// <summary>
+        /// Copie la variable en contrôlant la voie associée.
+        /// </summary>
+        /// <param name="aVariable">Variable à copier.</param>
+        public override void Copy(CVariable aVariable)
+		{
+		}
+
+		/// <summary>
+		/// Surcharge de Nb2Im.
+		/// Permet de transparence dans les accès 
+		/// sans savoir si l'on a à faire à une voie ou une variable.
+		/// </summary>
+		/// <returns>Nombre d'échantillons.</returns>
+		public override int NbEc2Im()
+		{
+            // Returns the maximum index as the count, so count and index are off by one against
+            // InitVar.
+            return m_iAbsMaxEch;
+        }
+
+		/// <summary>
+		/// Surcharge de dNb2Im.
+		/// </summary>
+		/// <returns>Nombre d'échantillons.</returns>
+		public override double dNbEc2Im()
+		{
+			return this.m_iAbsMaxEch;
+		}
+
+        /// <summary>
+        /// Surcharge de NuEch2Im.
+        /// </summary>
+        /// <param name="Im">Index de l'échantillon.</param>
+        /// <returns>Index de l'échantillon.</returns>
+        public override int NuEchIm(int Im)
+        {
+            return Im;
+        }
+
+        /// <summary>
+        /// Surcharge de Time2Ech.
+        /// </summary>
+        /// <param name="temps">Temps en secondes.</param>
+        /// <returns>Numéro d'échantillon.</returns>
+        public override int cTimEch(double temps)
+        {
+            CUneVarRoot cuneVarRoot = (CUneVarRoot)this.getRoot();
+            return (cuneVarRoot != null
+                     ? cuneVarRoot.cTimEch(temps)
+                     : 0);
+		}
+
+		/// <summary>
+		/// Surcharge de Ech2Time.
+		/// </summary>
+		/// <param name="Ech">Numéro d'échantillon.</param>
+		/// <returns>Temps en secondes.</returns>
+		public override double cEchTim(double Ech)
+        {
+            CUneVarRoot cuneVarRoot = (CUneVarRoot)this.getRoot();
+            return cuneVarRoot != null
+                     ? cuneVarRoot.cEchTim(Ech)
+                     : -1;
+		}
+
+		/// <summary>
+		/// Surcharge de GetRate.
+		/// </summary>
+		/// <returns>La fréquence en Hz.</returns>
+		public override double GetRate()
+        {
+            CUneVarRoot cuneVarRoot = (CUneVarRoot)this.getRoot();
+            return cuneVarRoot != null
+                     ? cuneVarRoot.GetRate()
+                     : -1;
+		}
+
+		/// <summary>
+		/// GetUnitBaseName
+		/// </summary>
+        public override string GetUnitBaseName()
+		{
+			return "V";
+		}
+
+		/// <summary>
+		/// La variable est complètement recalculée.
+		/// </summary>
+        public override void InitVar()
+		{
+			m_iAbsMinEch = 0;
+			// Derives the maximum from NbEc2Im, which returns the current maximum; 100 becomes 99,
+			// and repeated calls keep shrinking it.
+			m_iAbsMaxEch = NbEc2Im() - 1;
+			base.InitVar();
+		}
+
+
+		/// <summary>
+		/// Surcharge de Calvar
+		/// </summary>
+		/// <param name="index"></param>
+		/// <param name="valeur"></param>
+		/// <returns></returns>
+        public override bool Calvar( int index, out double valeur )
+		{
+			if ( this.GetChannel() is CADChannel cadChannel )
+			{
+				// Indexes past the channel data give 0 and still report success, so short channels
+				// read as flat zero.
+				if ( index < cadChannel.NumberOfElements )
+				{
+					// Scales the raw element by 1e-6; a stored 2,500,000 gives 2.5 in volts, the
+					// unit GetUnitBaseName reports.
+					valeur = cadChannel.GetElement(index) * 1.0e-6;
+					return true;
+				}
+				valeur = 0;
+				return true;
+			}
+			// Only a missing or non-CADChannel channel returns false.
+			valeur = default;
+			return false;
+		}
+
+
+
+		/// <summary>
+		/// Associe le menu des unités à la variable.
+		/// </summary>
+		/// <param name="menu"></param>
+        public override void AddItemTo( ContextMenuStrip menu )
+		{
+			// No unit menu is added for hidden variables or 3D channels.
+			if ( this.Browsable && !( this.GetChannel() is CADChannel3D ) )
+			{
+				ToolStripMenuItem unit = new ToolStripMenuItem( U.GetStringMsg( ResourceStrings_SAGA.ID_CVECTR_0010 ), null );
+				unit.Checked = SameUnitAsChannel;
+				// Tag 0 marks the channel-unit item and tag 1 the local-unit sub-item; OnItemUnit
+				// switches on these tags.
+				unit.Tag = 0;
+				unit.Click += (sender, e) => OnItemUnit( sender, e );
+
+				ToolStripMenuItem p = new ToolStripMenuItem( LocalUnit, null );
+				p.Checked = !SameUnitAsChannel;
+				p.Tag = 1;
+				p.Click += ( sender, e ) => OnItemUnit( sender, e );
+
+				unit.DropDownItems.Add( p );
+				menu.Items.Add( unit );
+			}
+		}
+
+		private void OnItemUnit(object sender, EventArgs e)
+		{
+			if ( sender is ToolStripMenuItem menuItem )
+			{
+				switch ( menuItem.Tag )
+				{
+					// Checking the main item sets every sub-item to the same state and returns to
+					// the channel unit.
+					case 0: // item principal
+						//Le unit double suit son item principal.
+						int nb = menuItem.DropDownItems.Count;
+						for ( int k = 0; k < nb; k++ )
+						{
+							(( ToolStripMenuItem ) menuItem.DropDownItems[k]).Checked = menuItem.Checked;
+						}
+						SameUnitAsChannel = true;
+						break;
+					// Any other int tag whose owner is a menu item selects the local unit and
+					// unchecks the owner.
+					case int _ when menuItem.OwnerItem is ToolStripMenuItem p:
+					{
+						p.Checked = false;
+						SameUnitAsChannel = false;
+						break;
+					}
+				}
+				// Observers are notified after either choice, even if no case matched.
+				GetVarManager().SignalChangeToObserver( this );
+			}
+		}
+
+		#region Gestion fichier Xml
+
+		/// <summary>
+		/// Chargement binaire de la variable
+		/// </summary>
+		/// <param name="stream"></param>
+		/// <remarks>Important, avant de lire cette méthode, il faut avoir déjà lu le fourCC
+		/// de la variable.</remarks>
+		public override void GetFrom(CSagaFile stream)
+		{
+            base.GetFrom(stream);
+		}
+
+		/// <summary>
+		/// Completes xml dictionary for speed fetching
+		/// </summary>
+		public new static void CompleteDictionary(XmlDictionary dictionary)
+		{
+			dictionary.Add( XmlElem_CAnalogVar );
+		}
+
+		/// <summary>
+		/// Populate variable and fetcht from from xml file.
+		/// </summary>
+        /// <param name="reader"></param>
+        public override void LoadFromXml( XmlReader reader )
+        {
+            base.LoadFromXml( reader );
+        }
+
+		/// <summary>
+		/// Save variable to xml file
+		/// </summary>
+        /// <param name="writer"></param>
+        public override void PutTo( XmlWriter writer )
+        {
+            base.PutTo( writer );
+        }
+		#endregion // Gestion fichier Xml
+	}
+}

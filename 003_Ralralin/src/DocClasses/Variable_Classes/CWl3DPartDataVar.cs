@@ -1,0 +1,382 @@
+using System;
+using System.Xml;
+using VELDENOR;
+using Ralralin.B3D;
+using static Ralralin.WirelessSensor.WlFunctions;
+using Ralralin.WirelessSensor;
+using Ralralin.Tools;
+using Ralralin.DocClasses;
+using System.Windows.Forms;
+using Ralralin.UI;
+using MathLib1;
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+  /// <summary>
+  /// Describes a variable coming from a 3dPart (used to capture 3D Orientation)
+  /// We can't modify 3DPart variables.
+  /// </summary>
+  public class CWl3DPartDataVar : CVariable, IWlChannelVar
+  {
+    /// <summary>
+    /// Sensor field; stays null until InitVar finds a sensor matching the variable name.
+    /// </summary>
+    WlSensor WlSensor;
+    bool nameFromSensorInfo = true;
+    Model3DParts model3DPart;
+    WlPoseComponents wlPoseComponent;
+
+    bool useEulerAngles;
+    // Pour traitements
+    EulerSequences eulerSequence;
+
+    public const string XmlElem_CWl3DPartDataVar = "CWl3DPartDataVar";
+
+    /////////////////////////////////////////////////////////////////////////////////
+    public override CVariable Copy()
+    {
+      CWl3DPartDataVar newVar = new CWl3DPartDataVar();
+      newVar.Copy(this);
+      return newVar;
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public override void Copy(CVariable variable)
+    {
+      base.Copy(variable);
+
+      CWl3DPartDataVar var = (CWl3DPartDataVar)variable;
+      this.WlSensor = var.WlSensor;
+      this.nameFromSensorInfo = var.nameFromSensorInfo;
+      this.model3DPart = var.model3DPart;
+      this.wlPoseComponent = var.wlPoseComponent;
+
+      this.useEulerAngles = var.useEulerAngles;
+      this.eulerSequence = var.eulerSequence;
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public override bool IsWirelessVar { get { return true; } }
+
+    public bool NameFromSensorInfo { 
+      get{ return this.nameFromSensorInfo; }
+      set{
+        this.nameFromSensorInfo = value;
+        if (this.nameFromSensorInfo && this.WlSensor != null)
+          this.Name = this.GetName();
+      } 
+    }
+
+    public Model3DParts Model3DPart {
+      get { return this.model3DPart; } 
+      set { this.model3DPart = value; }
+    }
+
+    public Model3DProperties Model3D{
+      get{ 
+        // A part whose model is the No3DModel placeholder counts as having no model.
+        if (this.model3DPart == null || this.model3DPart.Model3D.Name == DNames.No3DModel)
+          return null;
+        else
+          return this.model3DPart.Model3D; 
+      }
+    }
+
+    public string Part3DName {
+      get{ 
+        return (this.model3DPart == null) ? "NoPart" : this.model3DPart.Name;
+      }
+    }
+
+    public WlPoseComponents WlPoseComponent {
+      get { return this.wlPoseComponent; } 
+      set { this.wlPoseComponent = value; }
+    }
+
+    public string Unit{
+      get { return "rad"; }
+      set { }
+    }
+
+    /////////////////////////////////////////////////////////////////////////////////
+    public int FirstFreeFBDataIdx {
+      get {
+        // Each read moves the first free index to one past the last index.
+        this.DataList.FirstFreeDataIdx = this.DataList.LastIndex + 1;
+        return this.DataList.FirstFreeDataIdx;
+      }
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public int GetDataCountReceivedBetween(int oldIndex, int newIndex) {
+      if(newIndex <= oldIndex)
+        return 0;
+      int nbsamples = (int) this.GetBaseVar().dNbEc2Im();
+      // Counts samples across frame boundaries; with 10 per frame, from 15 to 32 gives
+      // (3-1)*10+2-5 = 17; zero samples per frame divides by zero.
+      return ((newIndex / nbsamples) - (oldIndex / nbsamples)) * nbsamples + (newIndex % nbsamples) - (oldIndex % nbsamples);
+    }
+
+    public bool DataLost {
+      get { return false;}
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    private float MinFrequencyUsed {
+      get { return this.NbEc2Im(); }
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Nombre d'échantillons capturés en image
+    /// </summary>
+    public override int NbEc2Im() {
+      return Session.NbEc2Im();
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Nombre d'échantillons capturés en image
+    /// ce dNbEc2Im ne sera utilisé que dans la figure 2D, pour le tracé continu.
+    /// </summary>
+    public override double dNbEc2Im() {
+      return Session.dNbEc2Im();
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Indique le numéro d'échantillon en cours de traitement (N° d'échantillon first = 1)
+    /// </summary>
+    public override int NuEchIm(int Im){
+      return this.BaseVar.NuEchIm(Im);
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Converts Time in index
+    /// </summary>
+    public override int cTimEch(double temps)
+    {
+      return this.BaseVar.cTimEch(temps);
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Indique le temps réel en fonction de la fréquence de visu
+    /// </summary>
+    public override double cEchTim(double Ech)
+    {
+      return this.BaseVar.cEchTim(Ech);
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public override double GetRate() {
+      return DataList.Rate;
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Gets the base name to apply to unit
+    /// </summary>
+    public override string GetUnitBaseName() {
+      return "rad";
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Prépare variable pour être utilisée :
+    ///   - pour un fichier traité, attribution au fichier des données du tableau des data Doubles et csdataLocPort.
+    /// </summary>
+    public override void InitVar()
+    {
+			if (Document != null && !Document.IsAnalog)
+			{
+				// The sensor is looked up by the variable's name, and only for non-analog
+				// documents.
+				WlSensor = this.Session.WlSensorManager.SensorForLabel(Name);
+			}
+      if (WlSensor != null)
+        UpdateName();
+      this.Is3DVar = true;
+      this.quaternionVar = true;
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public bool UseEulerAngles {
+			get{return this.useEulerAngles;}
+			set{
+        if (this.useEulerAngles != value) {
+          this.useEulerAngles = value; 
+          // Changing the angle mode re-runs InitVar and reapplies usage so dependents see the new
+          // output.
+          this.InitVar();
+          SetUpUse(this.used);
+        }
+      } 
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public EulerSequences EulerSequence {
+      get {return this.eulerSequence;}
+      set {this.eulerSequence = value; this.VariableChg = true;}
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+      /// <summary>
+    /// Get value for index of var.
+    /// </summary>
+    /// <param name="index"></param>
+    public override bool Calvar(int index, out double valeur)
+		{ 
+			valeur = EVARIABLES.DNAN;
+      // No sensor means no value at all, unlike the pan, tilt and twist cases below.
+      if(WlSensor == null)
+				return false;
+      bool result = false;
+      switch (wlPoseComponent) {
+        case WlPoseComponents.Quaternion:
+          if (useEulerAngles)
+          {
+            CQuaternion q;
+            // A missing quaternion leaves the NaN value and returns false.
+            if ((q = WlSensor.SwappedQuaternionArray[index]) != null)
+            {
+              valeur = CQuaternion.EulerAngleForSequence(q, this.eulerSequence);
+              valeur = CMathTools.NormalizeAngle(valeur);
+              result = true;
+            }
+          }
+          else
+          {
+            CQuaternion q;
+            if ((q = WlSensor.SwappedQuaternionArray[index]) != null)
+            {
+              valeur = q.Angle;
+              valeur = CMathTools.NormalizeAngle(valeur);
+              result = true;
+            }
+          }
+          break;
+         case WlPoseComponents.Pan:
+          CQuaternion qPan;
+          // Pan, tilt and twist return true even when the quaternion is missing, with a NaN value.
+          valeur = (qPan = WlSensor.SwappedQuaternionArray[index]) == null ? EVARIABLES.DNAN : qPan.QPan;
+          result = true;
+          break;
+         case WlPoseComponents.Tilt:
+          CQuaternion qTilt;
+          valeur = (qTilt = WlSensor.SwappedQuaternionArray[index]) == null ? EVARIABLES.DNAN : qTilt.QTilt;
+          result = true;
+          break;
+      case WlPoseComponents.Twist:
+          CQuaternion qTwist;
+          valeur = ((qTwist = WlSensor.SwappedQuaternionArray[index]) == null)?EVARIABLES.DNAN:qTwist.QTwist;
+          result = true;
+          break;
+      }
+      return result;
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    public static void CompleteDictionary(XmlDictionary dictionary)
+    {
+      CVariable.CompleteDictionary(dictionary);
+      dictionary.Add("XWl3DPartVar");
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// Load variable descriptor from Xml.
+    /// </summary>
+    /// <param name="reader"></param>
+    public override void LoadFromXml(XmlReader reader)
+    {
+      reader.MoveToContent();
+      // The attribute is compared case-insensitively because PutTo writes it with bool.ToString,
+      // which gives "True".
+      this.nameFromSensorInfo = string.Equals(reader.GetAttribute("nameformsensor"), "true", StringComparison.OrdinalIgnoreCase);
+      reader.ReadStartElement(XmlElem_CWl3DPartDataVar);
+
+      base.LoadFromXml(reader);
+
+      // With the name from the sensor, the stored name is read and discarded; the sensor is found
+      // again in InitVar.
+      if (this.nameFromSensorInfo)
+        reader.ReadString();
+      else
+      {
+        string filtername;
+        if ((filtername = reader.ReadString()) != this.BaseVarName)
+          this.BaseVarName = filtername;
+      }
+
+      // Any unknown component text falls back to Quaternion, then reads an angle-mode string.
+      switch (reader.ReadString().ToLower())
+      {
+        case "pan":
+          this.wlPoseComponent = WlPoseComponents.Pan;
+          break;
+        case "tilt":
+          this.wlPoseComponent = WlPoseComponents.Tilt;
+          break;
+        case "twist":
+          this.wlPoseComponent = WlPoseComponents.Twist;
+          break;
+        default:
+          this.wlPoseComponent = WlPoseComponents.Quaternion;
+          if (reader.ReadString().ToLower() == "euler")
+          {
+            this.useEulerAngles = true;
+            // Enum.Parse throws on a sequence name that is not a member of EulerSequences.
+            this.eulerSequence = (EulerSequences)Enum.Parse(typeof(EulerSequences), reader.ReadString());
+            break;
+          }
+          else
+          {
+            this.useEulerAngles = false;
+            break;
+          }
+      }
+
+      if (reader.NodeType == XmlNodeType.EndElement)
+      {
+        reader.ReadEndElement();
+        return;
+      }
+
+      reader.Read();
+      reader.ReadEndElement();
+    }
+
+    public override void PutTo(XmlWriter writer)
+    {
+      writer.WriteStartElement(XmlElem_CWl3DPartDataVar);
+      writer.WriteAttributeString("nameformsensor", this.nameFromSensorInfo.ToString());
+      base.PutTo(writer);
+
+      // When the name comes from the sensor, this throws if no sensor has been attached.
+      if (this.nameFromSensorInfo)
+        writer.WriteString(this.WlSensor.Name);
+      else
+        writer.WriteString(this.BaseVarName);
+
+      switch (this.wlPoseComponent)
+      {
+        case WlPoseComponents.Pan:
+          writer.WriteString("Pan");
+          break;
+        case WlPoseComponents.Tilt:
+          writer.WriteString("Tilt");
+          break;
+        case WlPoseComponents.Twist:
+          writer.WriteString("Twist");
+          break;
+        default:
+          // The Quaternion text is followed by "Euler" and the sequence, or by "NoEuler", matching
+          // the order LoadFromXml reads.
+          writer.WriteString("Quaternion");
+          if (this.useEulerAngles)
+          {
+            writer.WriteString("Euler");
+            writer.WriteString(this.eulerSequence.ToString());
+            break;
+          }
+          else
+          {
+            writer.WriteString("NoEuler");
+            break;
+          }
+      }
+      writer.WriteEndElement();
+    }
+
+    /////////////////////////////////////////////////////////////////////////////////
+    bool WlSensorDoNotHave3Dq(WlSensor WlSensor)
+    {
+      return WlSensor.GetQuaternion(0) == null;
+    }
+  }
+}

@@ -1,0 +1,420 @@
+using System;
+using System.Diagnostics.Contracts;
+using System.Xml;
+using System.Xml.XPath;
+using Ralralin.CAlgos;
+using Ralralin.Classes;
+using Ralralin.Erreurs;
+using Ralralin.Localisation;
+using Ralralin.Outils;
+using Ralralin.Projet;
+using Ralralin.ProjetClasses;
+using Ralralin.WirelessSensor;
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+    /// <summary>
+    /// Variable for one pose component of a single inertial (IMU) sensor.
+    /// </summary>
+    public class CWlInertialVar : CVariable,
+
+                                  IWlChannelVar
+    // NEW 2010 11 26 to handle WlSensor of type Inertial
+    {
+        WlSensor   mySensor;
+        string     myVarName         = "";
+        WlPoseComponents   myPoseComponent  ;
+
+        bool mbNameFromSensorChannel = true;
+        public const string XmlElem_CWlInertialVar = "CWlInertialVar";
+
+        /// <summary>Copie l'objet 'this' dans un objet de type CWlInertialVar.</summary>
+        public override CVariable Copy()
+        {
+            CWlInertialVar newvar = new CWlInertialVar();
+
+            Copy(newvar);
+
+            return newvar;
+        }
+
+        public override void Copy(CVariable aVariable)
+        {
+            if (!(aVariable is CWlInertialVar otherVar))
+            {
+                new CBioBugException("Pb 419").Throw();
+                return;
+            }
+
+            base.CopyParams(otherVar);
+            // The sensor is shared by reference with the source, not duplicated.
+            this.mySensor = otherVar.mySensor;
+            this.myVarName = otherVar.myVarName;
+            this.myPoseComponent = otherVar.myPoseComponent;
+            this.mbNameFromSensorChannel = otherVar.mbNameFromSensorChannel;
+        }
+
+        public override bool IsWirelessVar => true;
+
+        public override bool IsWirelessInertialVar => true;
+
+        #region PROPERTIES & METHODS
+        #region [DESCRIPTION] USER INTERFACE ACCESS
+
+        public string SensorName
+        {
+            get
+            {
+                if (mySensor is not null)
+                    return mySensor.sensor_id;
+                else
+                    return "";
+            }
+            set
+            {
+                new CBioBugException("Pb 368.3").Throw();
+            }
+        }
+        // Nom du capteur
+        public WlPoseComponents WlPoseComponent
+        {
+            get
+            {
+                return myPoseComponent;
+            }
+            set
+            {
+                myPoseComponent = value;
+                // Called on every assignment; its body is currently empty.
+                UpdatePoseComponentInfo();
+            }
+        }
+        /// <summary>Name of Variable simply defined as a combinaison of channel.Sensor+channel.Name </summary>
+        public bool NameFromSensorChannel
+        {
+            get => this.mbNameFromSensorChannel;
+            set
+            {
+                this.mbNameFromSensorChannel = value;
+
+                if (value)
+                    this.VarName = "";
+            }
+        }
+        private void UpdatePoseComponentInfo()
+        {
+
+        }
+
+        public string Unit
+        {
+            get => GetUnitFormat();
+            // The unit always comes from the sensor and pose component, so assigned values are
+            // ignored.
+            set
+            { }
+        }
+        private string GetUnitFormat()
+        {
+            // Falls back to the base unit while no sensor is linked.
+            if (mySensor is null)
+                return this.GetUnitBaseName();
+
+            else
+                return mySensor.UnitFormatFromPoseComponent(this.WlPoseComponent);
+
+        }
+
+        #endregion
+
+        #region [DESCRIPTION] FEEDBACK Access functions
+
+        public int FirstFreeFBDataIdx // Index du premier point libre
+        {
+            get
+            {
+                // Throws if no sensor is linked.
+                return mySensor.FirstFreedataIdx;
+            }
+        }
+
+        public int GetDataCountReceivedBetween(int oldIndex, int newIndex)
+        {
+            int nbpts = newIndex-oldIndex;
+
+            // Unwraps one pass of the ring buffer. With capacity 500, old 480 and new 20, the
+            // result is 40.
+            if (newIndex < oldIndex)
+                nbpts += this.mySensor.Data_Capacity_Samples;
+
+            return nbpts;
+        }
+
+        // as previous one  a chaque demande, je verifie si mon buffer de receptions a perdu des points, decales vers le debut
+        /// <summary>
+        /// DataLost is true if there is a desynchro event or if samples were lost
+        /// </summary>
+        public bool DataLost
+        {
+            get
+            {
+                // Synchro_Initial set to -1 marks a lost synchronisation, which is reported as
+                // data loss without updating the saved index.
+                if (this.mySensor.Synchro_Initial == -1)
+                    return true;
+                else
+                {
+                    int newIndex = FirstFreeFBDataIdx;
+                    int newcount =  this.GetDataCountReceivedBetween(miFBDataIdxSav, newIndex);
+                    // The saved index moves on only on the non-desync path, so after a resync the
+                    // next count covers everything since the last good read.
+                    miFBDataIdxSav = newIndex;
+
+                    var r= newcount > mySensor.Data_Capacity_Samples;
+
+                    return r;
+
+
+                }
+            }
+        }
+
+        private float ComputeResyncSampleOffset()
+        {
+
+            float nbSampleOffset = 0;
+
+            //if the last uc time is < to now and that we don't have desynchronisation, correct last uc time
+
+                if (mySensor.TimeStamp - mySensor.Synchro_Initial > DateTime.Now.Ticks)
+                {
+                    // Ticks are 100 ns, so dividing by 10,000,000 gives seconds. Two seconds at a
+                    // channelsRate of 100 means 200 expected samples.
+                    var timediff = (mySensor.TimeStamp - mySensor.Synchro_Initial)/10000000.0;
+
+                    var nbSample = timediff * this.mySensor.channelsRate;
+                    int nbPts = this.GetDataCountReceivedBetween(miFBDataIdxSav, FirstFreeFBDataIdx);
+
+                    // Advances the saved index past the samples that were expected but not
+                    // received, so the next loss check does not count them.
+                    var nbSampleAjoute = (int)Math.Floor(nbSample - nbPts);
+                    miFBDataIdxSav += nbSampleAjoute;
+
+                    //<====10/12/2012====
+                    nbSampleOffset=(float)(nbSample - nbPts);
+                    //==========10/12/2012====>
+
+                    mySensor.Synchro_Initial = DateTime.Now.Ticks;
+
+                    // Reports the offset through a user exception after the state has already been
+                    // updated.
+                    new CBioUserException(465, "5 nb sample offset" + nbSampleOffset).Throw();
+                }
+            
+            
+
+            return nbSampleOffset;
+        }
+
+        #endregion
+
+        #region CVariable abstract method implementation
+
+        public override int NbEc2Im()
+        {
+            return -1;
+        }
+
+        public override double dNbEc2Im()
+        {
+            return -1;
+        }
+
+        public override int NuEchIm(int Im)
+        {
+            return -1;
+        }
+
+        /// <summary>
+        /// convertit le temps en index d'echantillon
+        /// </summary>
+        /// <param name="temps"></param>
+        /// <returns></returns>
+        public override int cTimEch(double temps)
+        {
+            return -1;
+        }
+
+        public override double cEchTim(double Ech)
+        {
+            return -1;
+        }
+
+        public override double GetRate()
+        {
+            return FREQUENTIEL.B_ACQUIS_ECH;
+        }
+
+        public override string GetUnitBaseName()
+        {
+            // Without a sensor the unit defaults to Volts, the same as the raw channel variable.
+            if (mySensor is null)
+                return "Volts";
+
+            else
+                return mySensor.UnitFormatFromPoseComponent(this.WlPoseComponent);
+        }
+
+        public override void InitVar()
+        {
+
+        }
+
+        public override bool Calvar(int index, out double valeur)
+        {
+            throw new CBioBugException("outch !");
+        }
+        #endregion
+
+        #region Files IO 
+        //==========================================================================
+        #region [DESCRIPTION] SavingEachVariable into Files
+
+        #region [DESCRIPTION] Files IO 
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+            // Dictionary key for the element name; it must stay stable for saved files to read
+            // back.
+            dictionary.Add(0x7CA, XmlElem_CWlInertialVar);
+        }
+        #endregion
+
+        #region [DESCRIPTION] InternalLoading
+
+        #region [DESCRIPTION] XmlReading
+        public override void LoadFromXml(XmlReader reader)
+        {
+
+            //.......... Test des erreurs d'environnement .........................
+            #region [DESCRIPTION] 
+            if (reader == null)
+            {
+                throw new CBioBugException(660);
+            }
+            if (!reader.IsStartElement(XmlElem_CWlInertialVar))
+            {
+                throw new CBioUserException(6351);
+            }
+
+            bool bEmpty = reader.IsEmptyElement;
+            #endregion
+            //.........................................................................
+
+            reader.ReadStartElement(XmlElem_CWlInertialVar);
+
+            myVarName = "";
+            // Reset first so that a sensor id not found leaves the variable unlinked.
+            mySensor = null;
+            if (!bEmpty)
+            {
+                //........ Tentative de lecture du nom de sensor..........
+                String sTarget = reader.ReadElementString(CSensor.XmlElem_Id);
+
+                foreach (WlSensor sensor in CGlobalVar.CurrentWlSensors)
+                {
+                    // Only IMU nodes are considered. Without a break, the last matching sensor
+                    // wins if ids repeat.
+                    if (sensor.node.type != ENodeType.Imu)
+                        continue;
+
+                    if (sensor.sensor_id == sTarget)
+                        this.mySensor = sensor;
+                }
+
+
+            }
+
+            //...........................debut contenu specifique.............................................
+            //18/09/2011
+            // I read all before to take care of configuration, but i do not affect the new value regarding the WlPoseComponent and the associated Channel MeasurementNature, name and unitFormat 
+            //We just take the Variable Name and all 
+            bool bNameFromSensor = reader.ReadElementContentAsBoolean();
+
+            if (mySensor is not null)
+            {
+                NameFromSensorChannel = bNameFromSensor;
+                try
+                {
+                    // Read only when a sensor exists, matching PutTo, which writes this data only
+                    // in that case.
+                    this.ReadMeasurementInformations(reader);
+                    UpdatePoseComponentInfo();
+                }
+                catch (Exception e)
+                {
+                    // Failures are logged rather than rethrown so that the rest of the project
+                    // loads.
+                    new CBioBugException("Pb 45.2").LogAbortJustMsg(e.Message,CLogMode.User);  // reading was failing because an exception was raised within the Event handler we send back the exception to be catched by the UI exception manager
+                }
+            }
+
+            //...........................fin contenu specifique.............................................
+
+            if (!bEmpty)
+                reader.ReadEndElement();
+
+            if (mySensor is not null)
+            {
+                bool qb = (mVarName.Length <= 0) || (mVarName == "Var voie") || (mVarName == ("Var " + SensorName));
+                if (qb)
+                    VarName = this.channelFriendlyName;
+            }
+        }
+
+        #endregion
+
+        #region [DESCRIPTION] XmlExporting
+        public override void PutTo(XmlWriter writer)
+        {
+            writer.WriteStartElement(XmlElem_CWlInertialVar);
+
+            //.... Donnees indispensables pour creer variable....
+            if (mySensor is not null)
+            {
+                // Without a sensor, neither the flag nor the measurement data is written, yet
+                // LoadFromXml always reads the flag, so such an element must be empty.
+                writer.WriteElementString(CSensor.XmlElem_Id, mySensor.sensor_id);
+
+                //...........................debut contenu specifique.............................................
+
+                //18/09/2011
+                writer.WriteElementString(CWlChannelVar.XmlElem_NameFromSensorChannel, XmlConvert.ToString(NameFromSensorChannel));
+
+                try
+                {
+                    this.WriteMeasurementInformations(writer);
+                }
+                catch (Exception e)
+                {
+                    new CBioUserException("Pb 45.3").LogAbortJustMsg(e.Message,CLogMode.User);
+                }
+                //...........................fin contenu specifique.............................................
+
+            }
+
+            writer.WriteEndElement();
+        }
+        #endregion
+        
+        #endregion
+        #endregion
+    //eof Files IO
+    #endregion
+
+        #endregion PROPERTIES & METHODS
+
+
+
+    }
+
+}

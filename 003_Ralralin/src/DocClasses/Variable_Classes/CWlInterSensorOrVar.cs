@@ -1,0 +1,415 @@
+using System;
+using System.Xml;
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+	/// <summary>
+	/// Angle entre les axes X,Y et Z de 2 capteurs sans fil.
+	/// </summary>
+	public class CWlInterSensorOrVar : CVariable, IWlChannelVar
+	{
+		#region Champs membre privés
+
+		/// <summary>Premier capteur sans fil</summary>
+		private Ralralin.WirelessSensor.WlSensor cWlSensor1;
+		/// <summary>Deuxième capteur sans fil</summary>
+		private Ralralin.WirelessSensor.WlSensor cWlSensor2;
+		/// <summary>
+		/// When true, the variable name is built from the sensor names rather than its own name; it
+		/// also records how the file was read.
+		/// </summary>
+		private bool m_NameFromSensorInfo;
+		/// <summary>Nom du premier capteur sans fil</summary>
+		private string wlSensor1Name;
+		/// <summary>Nom du deuxième capteur sans fil</summary>
+		private string wlSensor2Name;
+		/// <summary>
+		/// Le type de composantes que l'on souhaite utiliser pour le calcul de l'angle ou l'orientation du deuxième capteur sans fil.
+		/// Ne peut prendre que les valeurs ChannelComponents.YZ pour l'angle, ou ChannelComponents.XYZW pour l'orientation.</summary>
+		private Ralralin.WirelessSensor.WlPoseComponents cWlPoseComponents;
+		/// <summary>
+		/// True selects Euler angles in the sequence held by m_EulerSequence; false selects
+		/// axis-angle.
+		/// </summary>
+		private bool m_UseEulerAngles;
+		private VELDENOR.EulerSequences m_EulerSequence;
+        /// <summary>
+        /// Every sample reports this value, cast to float, whatever index is asked for.
+        /// </summary>
+        private double Kv;
+		/// <summary>ID de sauvegarde pour la classe CWlInterSensorOrVar</summary>
+		public const string XmlElem_CWlInterSensorOrVar = "CWlInterSensorOrVar";
+        #endregion
+
+        /// <summary>
+        /// Copy Current instance
+        /// </summary>
+        public override CVariable Copy()
+		{
+            // Returns null rather than a new instance, so callers must handle a null copy.
+            return null;
+		}
+
+		/// <summary>
+		/// Overide Copy for instances which doesn't need to create a new instance.
+		/// </summary>
+		/// <param name="variable"></param>
+		public override void Copy(CVariable variable)
+		{
+        }
+
+		/// <summary>
+		/// Indique si cette variable est une variable sans fil.
+		/// </summary>
+        public override bool IsWirelessVar
+		{
+			// Always true, so generic code can treat this variable as wireless without a type
+			// test.
+			get { return true; }
+		}
+
+		#region  Capteurs sans fil - Wireless Sensors.
+
+		/// <summary>
+		/// Permet d'indiquer si le nom de la variable est à partir des noms de capteur ou du nom de variable.
+		/// Permet également d'indiquer comment on a réalisé la lecture du fichier
+		/// </summary>
+		public bool NameFromSensorInfo
+		{
+			get { return m_NameFromSensorInfo; }
+			set { m_NameFromSensorInfo = value; }
+		}
+
+		/// <summary>
+		/// Le nom du premier capteur sans fil qui est utilisé pour calculer la valeur de la variable.
+		/// </summary>
+		public string Sensor1Name
+		{
+			get
+			{
+				return this.wlSensor1Name;
+			}
+			set
+			{
+				this.wlSensor1Name = value;
+			}
+		}
+
+		/// <summary>
+		/// Le nom du second capteur sans fil qui est utilisé pour calculer la valeur de la variable.
+		/// </summary>
+		public string Sensor2Name
+		{
+			get
+			{
+				return this.wlSensor2Name;
+			}
+			set
+			{
+				this.wlSensor2Name = value;
+			}
+		}
+
+		/// <summary>
+		/// Type de composantes que l'on souhaite utiliser pour le calcul de l'angle ou l'orientation du deuxième capteur sans fil.
+		/// Ne peut prendre que les valeurs ChannelComponents.YZ pour l'angle, ou ChannelComponents.XYZW pour l'orientation.
+		/// </summary>
+		public Ralralin.WirelessSensor.WlPoseComponents WlPoseComponent
+		{
+			get
+			{
+				return this.cWlPoseComponents;
+			}
+			set
+			{
+				this.cWlPoseComponents = value;
+			}
+		}
+
+		/// <summary>
+		/// Unité de l'angle.
+		/// </summary>
+		public string Unit
+		{
+			get
+			{
+				// The unit is fixed to degrees; the setter ignores any value given.
+				return "°";
+			}
+			set
+			{
+			}
+		}
+
+        /// <summary>
+        /// Maps each Euler sequence to its axis letters, for example ZYX gives "ZYX"; any value
+        /// outside the six cases gives an empty string.
+        /// </summary>
+        private string GetEulerSequenceName()
+		{
+			switch ( this.EulerSequence )
+			{
+				case VELDENOR.EulerSequences.XYZ:
+					return "XYZ";
+				case VELDENOR.EulerSequences.XZY:
+					return "XZY";
+				case VELDENOR.EulerSequences.YXZ:
+					return "YXZ";
+				case VELDENOR.EulerSequences.YZX:
+					return "YZX";
+				case VELDENOR.EulerSequences.ZXY:
+					return "ZXY";
+				case VELDENOR.EulerSequences.ZYX:
+					return "ZYX";
+			}
+			return "";
+		}
+
+		/// <summary>
+		/// Angle d'Euler ou les angles d'axis-angle.
+		/// True pour Angle d'Euler
+		/// False pour axis-angle.
+		/// </summary>
+		public bool UseEulerAngles
+		{
+			get { return m_UseEulerAngles; }
+			set { m_UseEulerAngles = value; }
+		}
+
+		/// <summary>
+		/// Représente la séquence utilisée pour les angles d'Euler.
+		/// </summary>
+		public VELDENOR.EulerSequences EulerSequence
+		{
+			get { return m_EulerSequence; }
+			set { m_EulerSequence = value; }
+		}
+
+		/// <summary>
+		/// Donne l'index du premier data à recalculer.
+		/// Le plus souvent 0
+		/// </summary>
+		public int FirstFreeFBDataIdx
+		{
+			// Always 0: the variable is recomputed from the first sample.
+			get { return 0; }
+		}
+
+		/// <summary>
+		/// Retourne 0 - Les capteurs sans fil n'enregistrent pas les données perdues.
+		/// </summary>
+		/// <param name="oldIndex"></param>
+		/// <param name="newIndex"></param>
+		/// <returns></returns>
+		public int GetDataCountReceivedBetween(int oldIndex, int newIndex)
+		{
+        	// Always 0, since no lost samples are counted for wireless sensors.
+        	return 0;
+		}
+
+		/// <summary>
+		/// Retourne False, spécifique aux variables de type "Data lost".
+		/// </summary>
+        public bool DataLost
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// Narrows Kv to float, so precision beyond single precision is dropped before Calvar
+		/// widens it back to double.
+		/// </summary>
+		private float GetCurrentValue()
+		{
+            return (float) Kv;
+		}
+
+		#endregion //  Capteurs sans fil - Wireless Sensors.
+
+
+		#region Membres venant de la classe de base CVariables
+
+		/// <summary>
+		/// Surcharge de Nb2Im assurant la fonctionnalité des 
+		/// variables sans fil. (Non enregistrées comme les données autres. 
+		/// Ne retourne jamais -1.
+		/// </summary>
+		public override int NbEc2Im()
+		{
+            // Returns the stored upper bound as the count, so it follows whatever InitVar or the
+            // base class last set.
+            return m_iAbsMaxEch;
+		}
+
+		/// <summary>
+		/// Surcharge de dNb2Im.
+		/// Ne retourne jamais -1.
+		/// </summary>
+		public override double dNbEc2Im()
+		{
+            // Same count as NbEc2Im, widened to double.
+            return NbEc2Im();
+		}
+
+		/// <summary>
+		/// Surcharge de NuEch2Im.
+		/// </summary>
+		/// <param name="Im"></param>
+		public override int NuEchIm(int Im)
+		{
+            // Sample and image indexes are the same for this variable.
+            return Im;
+		}
+
+		/// <summary>
+		/// Surcharge de Time2Ech.
+		/// </summary>
+		/// <param name="temps"></param>
+		public override int cTimEch(double temps)
+		{
+			// Time-to-sample conversion is delegated to the root variable; with no root, every
+			// time maps to sample 0.
+			CUneVarRoot cuneVarRoot = (CUneVarRoot) this.getRoot();
+			return cuneVarRoot != null
+				? cuneVarRoot.cTimEch(temps)
+				: 0;
+		}
+
+		/// <summary>
+		/// Surcharge de Ech2Time.
+		/// </summary>
+		/// <param name="Ech"></param>
+		public override double cEchTim(double Ech)
+		{
+			// With no root, -1 is returned as a time, which callers must not take for a real time.
+			CUneVarRoot cuneVarRoot = (CUneVarRoot) this.getRoot();
+			return cuneVarRoot != null
+				? cuneVarRoot.cEchTim(Ech)
+				: -1;
+		}
+
+		/// <summary>
+		/// Surcharge de GetRate.
+		/// </summary>
+		public override double GetRate()
+		{
+			// With no root, the rate is -1, so a caller dividing by it gets a negative time.
+			CUneVarRoot cuneVarRoot = (CUneVarRoot) this.getRoot();
+			return cuneVarRoot != null
+				? cuneVarRoot.GetRate()
+				: -1;
+		}
+
+		/// <summary>
+		/// Surcharge de GetUnitBaseName
+		/// </summary>
+		public override string GetUnitBaseName()
+		{
+			// Degrees, matching Unit.
+			return "°";
+		}
+
+		/// <summary>
+		/// La variable est complètement recalculée.
+		/// On met à jour les valeurs max et mini.
+		/// </summary>
+		public override void InitVar()
+		{
+			// Order matters: the maximum is derived from NbEc2Im, which reads m_iAbsMaxEch itself.
+			// If it held 100, the maximum becomes 99, and each further call lowers it by one more.
+			m_iAbsMinEch = 0;
+			m_iAbsMaxEch = NbEc2Im() - 1;
+			base.InitVar();
+		}
+
+		/// <summary>
+		/// Calcule la variable à un index donné.
+		/// </summary>
+		public override bool Calvar( int index, out double valeur )
+		{
+            // The index is ignored; every sample gets the current value, and success is always
+            // reported.
+            valeur = GetCurrentValue();
+            return true;
+        }
+		#endregion //Membres venant de la classe de base CVariables
+
+		#region Gestion fichier Xml
+
+		/// <summary>
+		/// Completes xml dictionary for speed fetching
+		/// </summary>
+		public new static void CompleteDictionary(XmlDictionary dictionary)
+		{
+            // Registers the element name so the XML reader can look it up quickly.
+            dictionary.Add(XmlElem_CWlInterSensorOrVar);
+		}
+
+		/// <summary>
+		/// Populate variable and fetcht from from xml file.
+		/// </summary>
+		/// <param name="reader"></param>
+		public override void LoadFromXml(XmlReader reader)
+		{
+            // Only the base fields are read; sensor names, pose components and Euler settings are
+            // not restored from XML.
+            base.LoadFromXml(reader);
+		}
+
+		/// <summary>
+		/// Save variable to xml file
+		/// </summary>
+		/// <param name="writer"></param>
+		public override void PutTo(XmlWriter writer)
+		{
+            // Only the base fields are written, mirroring LoadFromXml.
+            base.PutTo(writer);
+		}
+		#endregion // Gestion fichier Xml
+	}
+
+	#region Définition d'un évènement pour la variable sans fil
+
+	/// <summary>
+	/// Classe qui encapsule les arguments d'une variable sans fil.
+	/// </summary>
+	public class VariableChangeEventArg : System.EventArgs
+	{
+		/// <summary>
+		/// Reason is a plain int code with no enumeration shown; sender and receiver must agree on
+		/// its values.
+		/// </summary>
+		private int mReason;
+		private object mInfo;
+
+		/// <summary>
+		///  Raison du changement de la variable.
+		/// </summary>
+		public int Reason
+		{
+			get { return mReason; }
+			set { mReason = value; }
+		}
+
+		/// <summary>
+		///  Information supplémentaire disponible de la variable.
+		/// </summary>
+		public object Info
+		{
+			get { return mInfo; }
+			set { mInfo = value; }
+		}
+
+		/// <summary>
+		/// Contruit de l'instance d'un VariableChangeEventArg.
+		/// </summary>
+		/// <param name="reason"></param>
+		/// <param name="info"></param>
+		public VariableChangeEventArg( int reason, object info )
+		{
+			this.mReason = reason;
+            this.mInfo = info;
+        }
+	}
+	#endregion
+}

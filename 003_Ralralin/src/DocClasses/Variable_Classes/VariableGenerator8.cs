@@ -1,0 +1,96 @@
+using System;
+using Ralralin.DocClasses.Main_Classes;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Utility_Classes;
+using Ralralin.Utility_classes;
+using System.Xml.Serialization;
+using System.Drawing;
+using Ralralin.DocClasses.Creation;
+using mbtapi;
+
+using Ralralin.UserInterface;
+
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+    #region (Double,Int,Color),(Double,Int)
+    /// <summary>
+    /// Settings for generating a derived curve: degree, mu, display colour and Y axis range.
+    /// </summary>
+    public struct VarGenParam
+    {
+        private DerivationOrders mVarType;
+
+        public int degre;
+        public int mu;
+
+        public System.Drawing.Color CurveColor;
+
+        /// <summary>
+        /// Axis minimum, maximum and graduation step for the generated curve.
+        /// </summary>
+        public double YMinimum;
+        public double YMaximum;
+        public double YGraduation;
+
+        /// <summary>
+        /// All constructors chain to this(), so fields they leave unset keep their defaults (zero,
+        /// empty colour).
+        /// </summary>
+        public VarGenParam(int aDegre, int aMu, System.Drawing.Color aColor) : this()
+        {
+        }
+        public VarGenParam(DerivationOrders aVva, int aDegre, int aMu, System.Drawing.Color aColor) : this()
+        {
+        }
+        public VarGenParam(int aDegre, int aMu) : this()
+        {
+        }
+        public VarGenParam(DerivationOrders aVva, int aDegre, int aMu) : this()
+        {
+        }
+    }
+    #endregion 
+
+    #region "Structure TableMode"
+    /// <summary>
+    /// Class TableMode
+    /// utilisé pour l'exportation des donnée d'un fichier SAGA vers Excel
+    /// </summary>
+    public struct TableMode
+    {
+        public  bool  LargeHeader;
+        public bool AllDataWanted;
+        public Boolean TimeWanted;
+        public bool EmptyString;
+        public bool SkipEmptyLines;
+        public char DecimalChar;
+        public int precision;
+        public string ReplacementString;
+
+        
+        /// <summary>
+        /// Chains to this(), so every field not set inside keeps its default (false, zero, null
+        /// character, null string).
+        /// </summary>
+        public TableMode(bool defaultValue) : this()
+        {
+        }
+        
+
+
+
+        /// <summary>
+        /// Builds the export options passed through the TableMode(true) constructor.
+        /// </summary>
+        static public TableMode GetFromPref()
+        {
+            TableMode aResult=new TableMode(true);
+            return aResult;
+        }
+
+
+    }
+    #endregion
+
+}

@@ -1,0 +1,18 @@
+namespace Ralralin
+{
+namespace DB
+{
+namespace Forms
+{
+    /// <summary>
+    /// The values are implicit, from 0 to 2.
+    /// </summary>
+    public enum MainEntitiesTypes
+    {
+      Operator,
+      Patient,
+      Test
+    }
+}
+}
+}

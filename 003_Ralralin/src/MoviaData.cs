@@ -1,0 +1,104 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Xml.Serialization;
+using NationalInstruments.DAQmx;
+using System.Windows.Forms;
+
+using System.Runtime.CompilerServices;
+
+namespace Ralralin
+{
+  namespace DB
+  {
+  
+public class SpatioTempParamRef
+{
+  public    ICollection<RealData4> Parameters { get; set; }
+  /// <summary>
+  /// NoInlining keeps each member as its own call frame in stack traces.
+  /// </summary>
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public void OrderParameters() { }
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	void OrderingParameters() { }
+	
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public void BeginUpdate() { }
+  
+  /// <param name="stp"></param>
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public void AddRecord(Ralralin.DB.SpatioTempParam stp) { }
+
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public void EndUpdate() { }
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	void OrderingParameters2() { }
+	/// <summary>
+	/// Marked as the key and required. The setter is protected, so only this class and derived
+	/// types can assign the id.
+	/// </summary>
+	[Key, Required]
+	public int SpatioTempParamRefId { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] protected set; }
+	/// <summary>
+	/// Required adds no check for a value type: an unset Side still holds its default member and
+	/// passes validation.
+	/// </summary>
+	[Required]
+	public Side Side { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	public string Name  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	/// <summary>
+	/// Same for Count: zero passes the Required check, so a zero count is not rejected here.
+	/// </summary>
+	[Required]
+	public int Count { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+  /// <summary>
+  /// Protected, so outside code must use the public constructor or Create, which take Side and
+  /// count.
+  /// </summary>
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  protected SpatioTempParamRef() { }
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static SpatioTempParamRef CreateSpatioTempParamRefUnsafe() { return null; }
+
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public SpatioTempParamRef(Side side, int count, GaitReference _gaitreference0) { }
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static SpatioTempParamRef Create(Side side, int count, GaitReference _gaitreference0) { return null; }
+}
+public class SubjectCategory
+{
+  /// <param name="categoryName"></param>
+  /// <param name="group"></param>
+  /// <param name="subGroup"></param>
+  /// <param name="description"></param>
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public SubjectCategory(string categoryName, string group = null, string subGroup = null, string description = null) { }
+  
+  /// <param name="category"></param>
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public void Copy(SubjectCategory category) { }
+  
+  [MethodImpl(MethodImplOptions.NoInlining)]
+  public SubjectCategory() { }
+
+	/// <summary>
+	/// The category name is the key, so two categories with the same name clash. The protected
+	/// setter keeps it fixed for outside callers.
+	/// </summary>
+	[Required, Key]
+	public string CategoryName { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] protected set; }
+	/// <summary>
+	/// Group, SubGroup and Description are optional and default to null in the constructor.
+	/// </summary>
+	public string Group  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	public string SubGroup  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	public string Description  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+}
+  }
+}

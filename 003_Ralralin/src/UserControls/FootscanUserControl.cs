@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Xml;
+using Ralralin.Application_classes;
+using Ralralin.BasicControls.Components;
+using Ralralin.BasicControls.Controls;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Pressures;
+#if IntegratePython
+using Ralralin.PythonIntegration;
+#endif
+using Ralralin.Tools;
+using ControlEvents = Ralralin.BasicControls.Controls.ControlEvents;
+using Footscan = Ralralin.DocClasses.Pressures.Footscan;
+using FootscanHandler = Ralralin.DocClasses.Pressures.FootscanHandler;
+using FootscanEventArgs = Ralralin.DocClasses.Pressures.FootscanEventArgs;
+using System.Drawing.Drawing2D;
+using System.Drawing;
+using System.Xml.Serialization;
+using Ralralin.DocClasses.Events;
+using Ralralin.SynchronisationSystem;
+using Ralralin.SynchronisationSystem.VideoRelated;
+using Ralralin.Trials;
+using Ralralin.Xml;
+using Ralralin.DbViewer;
+using Ralralin.DocClasses.SprintAnalysis;
+using Ralralin.BasicControls;
+using Ralralin.DocClasses.Tags;
+using Ralralin.UserControls;
+using Ralralin.UserControls.Pressure;
+
+namespace Ralralin.UserControls
+{
+    public partial class FootscanUserControl : System.Windows.Forms.UserControl, IHostableControl, IPrintableContents
+    {
+
+        #region Events
+        public event EventHandler Closing;
+        #endregion
+
+        #region Constructors
+        public FootscanUserControl()
+        {
+            // This call is required by the Windows.Forms Designer.
+            InitializeComponent();
+        }
+        #endregion
+
+        #region Fields
+        CDocument document;
+
+        docChangeDlg docChangeDelegate;
+
+        Footscan footscan;
+        FootscanHandler footscanHandler;
+        IxlaLix.TimeAndSample timeAndSample;
+        ToolStripMenuItem checkedMenuItem;
+
+        bool isUpdating;
+        bool isInitialized;
+        bool isSynchronized;
+        bool isPrinting;
+        ControlKind kind;
+        bool isModified;
+        bool isDetectingEvents;
+
+        double currentTime;
+        double lastTime;
+        bool isDragging;
+        bool isSelecting;
+        long lastUpdateTicks;
+
+        protected SendTo whereToSend;
+
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.ToolTip toolTip1;
+        private StatusStrip statusStrip1;
+        private ToolStripStatusLabel toolStripStatusLabel1;
+        private ToolStripStatusLabel toolStripStatusLabel2;
+        private ToolStripStatusLabel toolStripStatusLabel3;
+        private ToolStripStatusLabel eventsStatusLabel;
+        private ToolStripProgressBar progressBar;
+        private ToolStripStatusLabel toolStripStatusLabel4;
+        private ContextMenuStrip contextMenuStrip1;
+        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem toolStripMenuItem2;
+        private ToolStripMenuItem toolStripMenuItem3;
+        protected ToolStrip toolStrip1;
+        private ToolStripButton textButton;
+        private ToolStrip toolStrip2;
+        private ToolStripSplitButton visibilitySplitButton;
+        private ToolStripMenuItem visibleMenuItem;
+        private ToolStripMenuItem toolStripMenuItem4;
+        private ToolStripMenuItem toolStripMenuItem5;
+        private ToolStripButton showTextButton;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripButton verticalValuesButton;
+        private ToolStripButton eventsButton;
+        private ToolStripButton horizontalValuesButton;
+        private ToolStripSeparator toolStripSeparator2;
+        private ToolStripButton horizontalAxisButton;
+        private System.Windows.Forms.Panel panel1;
+        private ToolStripButton verticalAxisButton;
+        private ToolStripSplitButton eventsLayoutSplitButton;
+        private ToolStripSeparator toolStripSeparator3;
+
+        #endregion
+
+        #region Overriden
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+        }
+        protected override void Dispose(bool disposing)
+        {
+        }
+        #endregion
+
+        #region IHostableControl interface
+        public void Init(CDocument doc, List<(string, object)> additionalParameters = null)
+        {
+            document = doc;
+            footscan = doc.FootscanItem;
+            footscanHandler = footscan.Handler;
+
+            if (Kind == ControlKind.Normal)
+            {
+                toolStrip1.Visible = true;
+                contextMenuStrip1.Enabled = true;
+
+                var streamSize = App.GetMainFormInstance().VideoSynchro.VideosIntervalDuration;
+                if (streamSize > 0)
+                {
+                    timeAndSample.TimeStart = App.GetMainFormInstance().VideoSynchro.VideosIntervalStart;
+                    timeAndSample.TimeStop = App.GetMainFormInstance().VideoSynchro.VideosIntervalEnd;
+                }
+                else
+                    timeAndSample.TimeStop = footscanHandler.Duration / 1000.0;
+
+                footscan.FeetDataEvent -= HandleEvent;
+                footscan.FeetDataEvent += HandleEvent;
+            }
+            ReBuildPlot();
+        }
+
+
+        public SendTo WhereToSend
+        {
+            get { return whereToSend; }
+        }
+
+        public IDocument Document
+        {
+            get { return document; }
+        }
+
+        public ControlKind Kind
+        {
+            get { return kind; }
+            set
+            {
+                kind = value;
+            }
+        }
+
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+            dictionary.Add(Ralralin.Xml.Node.FootscanUserCtrl);
+            dictionary.Add(Ralralin.Xml.Node.Bounds);
+            dictionary.Add(Ralralin.Xml.Node.Kind);
+            dictionary.Add(Ralralin.Xml.Node.SendTo);
+        }
+
+        public virtual void PutTo(XmlWriter writer)
+        {
+        }
+        public static void LoadFrom(XmlReader reader, List<(string, object)> additionalParameters)
+        {
+        }
+        #endregion
+
+        #region Overriden
+        public override void Refresh()
+        {
+            base.Refresh();
+            if (isUpdating)
+            {
+                return;
+            }
+            ReBuildPlot();
+        }
+        void UpdateActionsBar()
+        {
+            visibleMenuItem.Checked = footscan.Visible;
+
+            showTextButton.Checked = footscan.ShowText;
+            horizontalAxisButton.Checked = footscan.ShowHorizontalAxis;
+            horizontalValuesButton.Checked = footscan.ShowHorizontalValues;
+            verticalAxisButton.Checked = footscan.ShowVerticalAxis;
+            verticalValuesButton.Checked = footscan.ShowVerticalValues;
+            eventsButton.Checked = footscan.ShowEvents;
+            eventsLayoutSplitButton.Image = footscan.EventsLayout == "h" ? global::Ralralin.Properties._Images.Images.GetInstance().Horizontal :
+                                                    global::Ralralin.Properties._Images.Images.GetInstance().Vertical;
+            toolStripMenuItem4.Checked = false;
+            toolStripMenuItem5.Checked = false;
+
+            eventsStatusLabel.Visible = false;
+            progressBar.Visible = false;
+        }
+        #endregion  // Overriden
+
+        #region Methods
+        public void SetPosition(double time)
+        {
+            timeAndSample.TimeCurrent = time;
+        }
+
+        #endregion
+
+        #region Delegate Events
+
+        /// <summary>
+        ///		Manages changes in the document that concern the footscan view.
+        ///	</summary>
+        protected void DocChangeHandler(kDocChgReasons reason, object info)
+        {
+            switch (reason)
+            {
+                case kDocChgReasons.ChgFootscan1:
+                    TagUserControl.UpdateTableView(reason, info, document);
+                    break;
+                case kDocChgReasons.ChangeFootscan:
+                    var reasons = (FootscanReasons)info;
+
+                    if ((reasons & FootscanReasons.mVisibility) != 0)
+                        visibleMenuItem.Checked = footscan.Visible;
+
+                    if ((reasons & FootscanReasons.mEventsVisibility) != 0)
+                        eventsButton.Checked = footscan.ShowEvents;
+
+                    if ((reasons & FootscanReasons.mEventsLayout) != 0)
+                        eventsLayoutSplitButton.Image = (footscan.EventsLayout == "h") ?
+                                            global::Ralralin.Properties._Images.Images.GetInstance().Horizontal :
+                                             global::Ralralin.Properties._Images.Images.GetInstance().Vertical;
+                    break;
+            }
+        }
+
+        private void OnFootscanMessage(
+            int       message,
+            object data) {
+            if (Footscan.FootEventMsg == message) {
+                OnFootscanEvent((FootscanEventArgs)data);
+            } else if (Footscan.ChangedMsg == message) {
+                OnFootscanChanged((FootscanReasons)data);
+            }
+        }
+        private void OnFootscanEvent(
+            FootscanEventArgs   args) {
+
+            switch (args.EventType) {
+                case (int)kFootEventType.Two:
+                    isDetectingEvents = false;
+                    break;
+            }
+        }
+
+        private void OnFootscanChanged(
+            FootscanReasons reasons) {
+            if ((reasons & FootscanReasons.mEvents) != 0)
+                RefreshEventsDisplay();
+        }
+        #endregion
+
+        #region Events
+        public void StepCurrentTime(int step)
+        {
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return (true);
+        }
+
+        #endregion  // Events
+
+        #region Helper methods
+        private void textButton_Click(object sender, EventArgs e)
+        {
+            footscan.ShowText = !footscan.ShowText;
+            UpdateActionsBar();
+        }
+
+        private void horizontalAxisButton_Click(object sender, EventArgs e)
+        {
+            footscan.ShowHorizontalAxis = !footscan.ShowHorizontalAxis;
+            horizontalAxisButton.Checked = footscan.ShowHorizontalAxis;
+        }
+
+        private void horizontalValuesButton_Click(object sender, EventArgs e)
+        {
+            footscan.ShowHorizontalValues = !footscan.ShowHorizontalValues;
+            horizontalValuesButton.Checked = footscan.ShowHorizontalValues;
+        }
+
+        private void verticalAxisButton_Click(object sender, EventArgs e)
+        {
+            footscan.ShowVerticalAxis = !footscan.ShowVerticalAxis;
+            verticalAxisButton.Checked = footscan.ShowVerticalAxis;
+        }
+
+        private void ToggleVerticalValues(ToolStripMenuItem item)
+        {
+            footscan.ShowVerticalValues = !footscan.ShowVerticalValues;
+            verticalValuesButton.Checked = footscan.ShowVerticalValues;
+        }
+
+        private void eventsButton_Click(object sender, EventArgs e)
+        {
+            footscan.ShowEvents = !footscan.ShowEvents;
+            eventsButton.Checked = footscan.ShowEvents;
+        }
+
+        private void horizontalLayoutMenuItem_Click(object sender, EventArgs e)
+        {
+            footscan.EventsLayout = "h";
+            eventsLayoutSplitButton.Image = global::Ralralin.Properties._Images.Images.GetInstance().Horizontal;
+        }
+
+        private void verticalLayoutMenuItem_Click(object sender, EventArgs e)
+        {
+            footscan.EventsLayout = "v";
+            eventsLayoutSplitButton.Image = global::Ralralin.Properties._Images.Images.GetInstance().Vertical;
+        }
+
+        private void detectEventsButton_Click(object sender, EventArgs e)
+        {
+
+            if (footscan.CanDetectEvents())
+            {
+                if (footscan.HasEvents())
+                    eventsStatusLabel.Visible = true;
+
+                progressBar.Visible = false;
+                ClearPlot();
+                progressBar.Visible = true;
+                progressBar.Value = 75;
+
+                footscan.DetectEvents();
+            }
+            else
+            {
+
+                MessageBox.Show(footscan.Message);
+            }
+        }
+
+        private void HideStatusBar()
+        {
+        }
+
+        private void clearEventsButton_Click(object sender, EventArgs e)
+        {
+            footscan.ClearEvents();
+            footscan.Modified = true;
+            Controller.OnChanged(footscan, kDocChgReasons.ChangeFootscan, FootscanReasons.mEvents);
+        }
+
+        protected virtual void DoPreview()
+        {
+            PrintPreviewDialog dlg =
+                App.GetMainFormInstance().GetPrintPreviewDialog(whereToSend, ControlKind.FooTscanCtrl);
+
+            if (dlg == null)
+                return;
+
+            dlg.ShowDialog(this);
+            dlg.Dispose();
+        }
+
+        private void printPreviewMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        protected virtual void PrepareToPrint()
+        {
+        }
+
+        public virtual int GetWidth()
+        {
+            return 0;
+        }
+
+        public virtual int GetHeight()
+        {
+            return 0;
+        }
+
+        public virtual int GetNbPages()
+        {
+            return 1;
+        }
+
+        public void PrintContents(System.Drawing.Printing.PrintPageEventArgs e, Graphics g, int vOffset)
+        {
+        }
+        #endregion
+
+        void HandleEvent(object sender, EventArgs e)
+        {
+        }
+
+        void meanButton_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sendToMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        protected virtual void DoSendTo()
+        {
+        }
+
+        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void toolStripMenuItem3_Click(object sender, EventArgs e)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,644 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using System.Xml;
+using Ralralin.DB;
+using Ralralin.DB.Forms;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Gait;
+using Ralralin.Utility_classes;
+using static Ralralin.UserControls.GaitReportUserControl;
+
+
+namespace Ralralin.UserControls
+{
+    public partial class GaitReportUserControl : UserControl, IHostableControl, IPrintableContents
+    {
+        private static string s_NoValueText = null;
+        private Ralralin.DB.GaitReference  Reference;
+        private List<FootSupport> Supports;
+        private AverageSupport RightSide;
+        private AverageSupport LeftSide;
+        private GlobalGaitParam RightGlobalParams;
+        private GlobalGaitParam LeftGlobalParams;
+
+
+        private WalkWay _WalkWay;
+
+        private DataGridViewCell MouseDownDGVCell;
+        private bool wasDataAvailable;
+        private double lastMaxWalkWaySize;
+        private Test PA;
+
+        private docChangeDlg docChanges;
+#pragma warning disable IDE1006 // Styles d'affectation de noms
+        private Color s_HightlightColor = Color.LightBlue;
+#pragma warning restore IDE1006 // Styles d'affectation de noms
+        private D2DWalkWayPanel gaitWalkWayPanel;
+        private Utility_classes.TermToUseForm TermsToUse;
+        private string s_GaitTerms = null;
+        private string s_StepHasBeenSubstitued = null;
+        private string s_StepOrStance = null;
+        private string s_HasBeenSubstituedForStance = null;
+
+
+        /// <summary>
+        /// Built during static initialisation of the class, so GetTermToUse runs once per term
+        /// before any instance exists. The pairs are not refreshed later through this initialiser.
+        /// The first argument of each pair is the fixed key, and the second is the term obtained
+        /// for it.
+        /// </summary>
+        public static List<TermAsso> TermAssociations = new List<TermAsso>()
+        {
+            new TermAsso("Step", GetTermToUse("Step")   ),
+            new TermAsso("Stride", GetTermToUse("Stride")),
+            new TermAsso("Stance", GetTermToUse("Stance")),
+            new TermAsso("Swing", GetTermToUse("Swing"))
+        };
+
+        private bool modelOpen = false;
+
+        private int firstSupportStart;
+        private int lastSupportTouchoff;
+
+        #region Serializable settings
+
+        /// <summary>
+        /// Lengths are shown in metres until a setting is loaded or changed.
+        /// </summary>
+        private static LengthUnits _LengthUnit = LengthUnits.m;
+        /// <summary>
+        /// Times are shown in seconds by default.
+        /// </summary>
+        private static bool _TimeInSec = true;
+        private static bool _FlipWalkay = false;
+
+        /// <summary>
+        /// One flag per GaitDataGridParamIdxs value, indexed by the enum's integer value, so the
+        /// order and count here must match that enum exactly. Adding, removing or reordering an
+        /// enum member without changing this array shifts every later flag onto the wrong row. A
+        /// missing entry makes an index past the end throw. The trailing comments record which
+        /// member each position belongs to.
+        /// </summary>
+        private static bool[] GaitDataGridParamsVisible = new bool[]
+        {
+            true, // GaitDataGridParamIdxs.SupportName
+            true, // GaitDataGridParamIdxs.Start
+            true, // GaitDataGridParamIdxs.Stance
+            true, // GaitDataGridParamIdxs.Swing
+            true, // GaitDataGridParamIdxs.SingleSupport
+            true, // GaitDataGridParamIdxs.DoubleSupport
+            false, // GaitDataGridParamIdxs.TerminalStance
+            true, // GaitDataGridParamIdxs.StepLength
+            true, // GaitDataGridParamIdxs.Step
+            true, // GaitDataGridParamIdxs.StepFreq
+            true, // GaitDataGridParamIdxs.StepSpeed
+            true, // GaitDataGridParamIdxs.StrideLength
+            true, // GaitDataGridParamIdxs.Stride
+            true, // GaitDataGridParamIdxs.StrideFreq
+            true, // GaitDataGridParamIdxs.StrideSpeed
+            true, // GaitDataGridParamIdxs.OpenFootAngle
+        };
+
+        #endregion
+
+        private float scaleX;
+        private float scaleY;
+        private int cursorPosition;
+        private int sampleWindow;
+        private int selectedColumn;
+        private int selectedRow;
+        private int scrollOffset;
+        private ControlKind kind;
+        private SendTo whereToSend;
+        private int printWidth;
+        private int printHeight;
+        private bool isPrinting;
+        private bool sizeComputed;
+
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
+        private System.Windows.Forms.DataGridView supportsDataGridView;
+        private System.Windows.Forms.Panel walkWayPanel;
+        private System.Windows.Forms.ToolTip toolTip;
+        private System.Windows.Forms.Button termsButton;
+        private System.Windows.Forms.ComboBox referenceComboBox;
+        private System.Windows.Forms.Label referenceLabel;
+        private System.Windows.Forms.DataGridView averagesDataGridView;
+        private System.Windows.Forms.Label languageLabel;
+        private System.Windows.Forms.ComboBox languageComboBox;
+        private System.Windows.Forms.RadioButton rightRadioButton;
+        private System.Windows.Forms.RadioButton leftRadioButton;
+        private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
+        private System.Windows.Forms.Button copyButton;
+        private System.Windows.Forms.Button printButton;
+        private System.Windows.Forms.Button exportButton;
+
+
+        /// <summary>
+        /// The order of this enum does not matter to ConvToLengthDisplayUnit, which switches on
+        /// names. It does matter wherever the value is stored as an integer.
+        /// </summary>
+        public enum LengthUnits { cm, m, inch, foot, yard };
+        /// <summary>
+        /// Each member's integer value is used as a position in GaitDataGridParamsVisible. New
+        /// members should go at the end, with a matching flag added to that array, so that existing
+        /// positions keep their meaning.
+        /// </summary>
+        public enum GaitDataGridParamIdxs
+        {
+            SupportName,
+            Start,
+            Stance,
+            Swing,
+            SingleSupport,
+            DoubleSupport,
+            TerminalStance,
+            StepLength,
+            Step,
+            StepFreq,
+            StepSpeed,
+            StrideLength,
+            Stride,
+            StrideFreq,
+            StrideSpeed,
+            OpenFootAngle,
+        };
+
+        /// <summary>
+        /// The test argument is optional, so the control can be created with no test, for example
+        /// by the designer.
+        /// </summary>
+        public GaitReportUserControl(Test test = null)
+        {
+            InitializeComponent();
+
+            // The walkway panel is created after InitializeComponent, so designer-made controls
+            // exist before it does.
+            gaitWalkWayPanel = new D2DWalkWayPanel();
+        }
+
+        private void WalkWayPanel_MouseDown(object sender, EventArgs e)
+        {
+        }
+
+        private void GaitReference_LinkDone(object sender, Ralralin.DB.Forms.GaitReferenceEventArgs e)
+        {
+        }
+
+        private Ralralin.DB.EFcBioModel Model()
+        {
+            return null;
+        }
+
+        private static string GetTermToUse(string TermName)
+        {
+            return null;
+        }
+
+        private string FormatTerm(string term, params string[] parameters)
+        {
+            return null;
+        }
+
+        private void UpdateTerms()
+        {
+        }
+
+        private string GetPrintedLabel(string term)
+        {
+            return null;
+        }
+
+        public void ShowTermToUseForm()
+        {
+        }
+
+        private void TermToUseFormClosing(object sender, FormClosingEventArgs e)
+        {
+        }
+
+        private int VisibleRowCount
+        {
+            get { return 0; }
+        }
+
+        #region View Settings
+
+        public bool AntiAlias { get { return true; } set { } }
+
+        public double CurrentTime { get { return 0; } set { } }
+        private int WalkwayPosition { get { return 0; } set { } }
+        private int SampleWindow { get { return 0; } set { } }
+        #endregion
+
+        public static LengthUnits LengthUnit { get { return default(LengthUnits); } set { } }
+        private static bool TimeInSec { get { return true; } set { } }
+        private static bool FlipWalkay { get { return true; } set { } }
+        public bool WalkWayPanelVisible { get { return true; } set { } }
+
+        int DataGridParamIdxs2DataGridViewIdx(GaitDataGridParamIdxs a) { return 0; }
+        GaitDataGridParamIdxs DataGridViewIdx2DataGridParamIdxs(int a) { return default(GaitDataGridParamIdxs); }
+        SupportParameters DataGridParamIdxs2TableRow(GaitDataGridParamIdxs a)
+        {
+            return default(SupportParameters);
+        }
+        Color TableRowBackColor(int i)
+        {
+            return Color.Empty;
+        }
+
+        private int MainColumnIndex()
+        {
+            return 0;
+        }
+
+        private int RightColumnIndex()
+        {
+            return 0;
+        }
+
+        void ConfigureDataGridView()
+        {
+        }
+
+        private void averagesDataGridView_SelectionChanged(object sender, EventArgs e)
+        {
+        }
+
+        Color SelectionColor(GaitReportUserControl.GaitDataGridParamIdxs a, int sideIDx)
+        {
+            return Color.Empty;
+        }
+
+        private Brush HighlightBrush
+        {
+            get { return null; }
+        }
+
+        private Brush CommentBrush
+        {
+            get { return null; }
+        }
+
+        private void supportsDataGridView_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+        }
+
+        private void AddSupportRow(FootSupport support)
+        {
+        }
+
+        private string LengthUnitName
+        {
+            get { return null; }
+        }
+
+        private void AddAverageRow(AverageSupport average)
+        {
+        }
+
+        private void ConfigureDataGridView2()
+        {
+        }
+
+        private void supportsDataGridView_SelectionChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void contextMenuStrip_Opening(object sender, CancelEventArgs e)
+        {
+        }
+
+        private void referenceComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void languageComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void termsButton_Click(object sender, EventArgs e)
+        {
+        }
+
+        private int VisibleParamsCount()
+        {
+            return 0;
+        }
+
+        private void FillAveragesTable()
+        {
+        }
+
+        private void AddGlobalParamRow(GlobalGaitParam globalParam)
+        {
+        }
+
+        private Color SummaryCellColor(GaitReportUserControl.SummaryRowKinds row, int column)
+        {
+            return Color.Empty;
+        }
+
+        private void averagesDataGridView_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+        }
+
+        private void GaitReportUserControl_ClientSizeChanged(object sender, EventArgs e)
+        {
+
+        }
+
+        protected void DocChangeHandler(kDocChgReasons reason, object info)
+        {
+        }
+
+        private void Test_GaitSpatioTemporalComputed(object sender, Ralralin.DocClasses.Gait.GaitSpatioTemporalEventArgs e)
+        {
+        }
+
+        public void ShowGaitReport(GaitSpatioTemporalEventArgs gaitSpatioTemporalResult)
+        {
+        }
+
+        private void copyButton_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void printButton_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void UpdateWalkWayPanel()
+        {
+        }
+
+        /// <summary>
+        /// The format is applied to a nullable value, so these helpers have to handle null
+        /// themselves. The two-value overloads format a pair of values in one call.
+        /// </summary>
+        public static string FormatGaitParam(string format, double? value)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The time variant exists alongside the length variant so that each kind of value can go
+        /// through its own display-unit conversion before formatting.
+        /// </summary>
+        public static string FormaTimetGaitParam(string format, double? value)
+        {
+            return null;
+        }
+
+        public static string FormatLengthGaitParam(string format, double? value)
+        {
+            return null;
+        }
+
+        public static string FormatGaitParam(string format1, double? value1, string format2, double? value2)
+        {
+            return null;
+        }
+
+        public static string FormaTimetGaitParam(string format1, double? value1, string format2, double? value2)
+        {
+            return null;
+        }
+
+        public static string FormatLengthGaitParam(string format1, double? value1, string format2, double? value2)
+        {
+            return null;
+        }
+
+        private void LengthUnitMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void TimeUnitMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void FlipWalkwayMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void FillToolStripMenuItems()
+        {
+        }
+
+
+        /// <summary>
+        /// Static, so the conversion depends on the shared LengthUnit setting, not on any one
+        /// control instance. Changing the unit affects every report that formats through this
+        /// method.
+        /// </summary>
+        public static double? ConvToLengthDisplayUnit(double? lengthInCm)
+        {
+            // A missing measurement stays null rather than becoming zero, so callers can tell an
+            // absent value from a real 0.
+            if (!lengthInCm.HasValue)
+                return null;
+
+            // The stored length is always in centimetres, and this only rescales it for display.
+            // For example, 254 cm gives 2.54 m, 100 inch, about 8.33 foot or about 2.78 yard.
+            switch (LengthUnit)
+            {
+                // The default label is stacked on the cm case, so any LengthUnits value without
+                // its own case is shown unchanged, in centimetres.
+                default:
+                case LengthUnits.cm: return lengthInCm.Value;
+                case LengthUnits.m: return lengthInCm.Value / 100;
+                case LengthUnits.inch: return lengthInCm.Value / 2.54;
+                // A foot is 12 inches, so this divides by 2.54 and then by 12. It is the inch
+                // result divided by 12, which keeps the constants consistent with the inch case.
+                case LengthUnits.foot: return lengthInCm.Value / 2.54 / 12;
+                // A yard is 3 feet, so this reuses the foot chain and divides by 3 more.
+                case LengthUnits.yard: return lengthInCm.Value / 2.54 / 12 / 3;
+            }
+        }
+
+
+        /// <summary>
+        /// The input is in milliseconds. When TimeInSec is set, 1500 ms is shown as 1.5. Otherwise
+        /// the millisecond value passes through unchanged. A null input gives null, so absent
+        /// timings are never reported as 0.
+        /// </summary>
+        public static double? ConvToTimeDisplayUnit(double? timeInmsec)
+        {
+            if (!timeInmsec.HasValue)
+                return null;
+
+            // Dividing by 1000.0 rather than 1000 keeps the result fractional even if this
+            // expression is later given an integer operand.
+            return TimeInSec ? timeInmsec.Value / 1000.0 : timeInmsec.Value;
+        }
+
+
+
+        private void averagesDataGridView_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+        }
+
+        private void supportsDataGridView_MouseDown(System.Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+        }
+        private void supportsDataGridView_MouseUp(System.Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+        }
+
+        #region IHostableControl Members
+
+        public ControlKind Kind { get { return default(ControlKind); } set { } }
+
+        public Ralralin.DocClasses.IDocument Document
+        {
+            get { return null; }
+        }
+
+        public virtual void PutTo(XmlWriter writer)
+        {
+        }
+
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+        }
+
+        public static void LoadFrom(XmlReader reader, List<(string, object)> additionalParameters)
+        {
+        }
+
+        /// <summary>
+        /// Raised through IHostableControl. Handlers receive CancelEventArgs, so a handler can set
+        /// Cancel to ask the host to keep the control open.
+        /// </summary>
+        public event EventHandler<CancelEventArgs> Closing;
+
+        #endregion
+
+        private void rightRadioButton_CheckedChanged(System.Object sender, System.EventArgs e)
+        {
+        }
+
+        private void leftRadioButton_CheckedChanged(System.Object sender, System.EventArgs e)
+        {
+        }
+
+        private void ApplyTermList(string termList)
+        {
+        }
+
+        #region IPrintableContents Members
+
+        public virtual int GetWidth()
+        {
+            return 0;
+        }
+
+        public virtual int GetHeight()
+        {
+            return 0;
+        }
+
+        public int GetNbPages()
+        {
+            return 0;
+        }
+
+        public SendTo WhereToSend { get { return default(SendTo); } set { } }
+
+        Color NumericalColor2(int i, int k)
+        {
+            return Color.Empty;
+        }
+
+        Color NumericalColor1(int j, int k)
+        {
+            return Color.Empty;
+        }
+
+
+        Color NumericalColor0(int j, int k)
+        {
+            return Color.Empty;
+        }
+
+        public void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
+        {
+        }
+
+        private SizeF CalcSize()
+        {
+            return SizeF.Empty;
+        }
+        #endregion
+
+        public static string CategoryName
+        {
+            get { return null; }
+        }
+
+        #region methods for resultdataexports
+
+        /// <summary>
+        /// Static, matching the static display settings. Loading applies to all report instances at
+        /// once.
+        /// </summary>
+        public static void LoadSettings(System.Xml.XmlReader reader)
+        {
+        }
+
+        /// <summary>
+        /// Writes the shared static settings, not the state of a particular control.
+        /// </summary>
+        public static void SaveSettings(System.Xml.XmlWriter writer)
+        {
+        }
+
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+        }
+
+        private void InitializeComponent()
+        {
+        }
+
+        string IHostableControl.Name
+        {
+            get { return null; }
+        }
+    }
+
+
+
+
+    public class GaitParamToolStripMenuItem : ToolStripMenuItem
+    {
+        private GaitDataGridParamIdxs _GaitParam;
+
+        public GaitDataGridParamIdxs GaitParam
+        {
+            get { return default(GaitDataGridParamIdxs); }
+            // The setter is private, so the parameter a menu item stands for is fixed when the
+            // item is constructed.
+            private set { }
+        }
+
+        /// <summary>
+        /// The menu item keeps the parameter both as the typed enum and as its name in Tag. Code
+        /// that reads Tag gets the member name, so renaming an enum member changes that string.
+        /// </summary>
+        public GaitParamToolStripMenuItem(GaitReportUserControl.GaitDataGridParamIdxs gaitParam, string text) : base(text) 
+        { 
+            GaitParam = gaitParam;
+            // Tag holds the enum name, not its integer value, so the string survives reordering of
+            // GaitDataGridParamIdxs but not renaming of a member.
+            Tag = gaitParam.ToString();
+        }
+    }
+}

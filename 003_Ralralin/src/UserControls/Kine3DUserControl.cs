@@ -1,0 +1,108 @@
+using Ralralin.DocClasses.Kine_Class;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Ralralin.Document_Forms.Kine_Forms;
+using System.Drawing;
+using SlimDX;
+using System.Xml;
+using System.Drawing.Printing;
+using static Ralralin.DocClasses.Kine_Class._3DWorld;
+
+namespace Ralralin.UserControls
+{
+    /// <summary>
+    /// UserControl for Kine3D - mostly forwarding reason+info into Viewport3D container
+    /// </summary>
+    public partial class Kine3DUserControl : KineUserControl
+    {
+        /// <summary>
+        /// Shared by every instance of this control, not reset per view.
+        /// </summary>
+        private static int count = 1;
+
+        public Kine3DUserControl()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// Optional parameters default to null, so callers with nothing saved can omit them.
+        /// </summary>
+        public void InitView(Kinegram3D kine3d,
+            List<(string Name, object Val)> additionalParameters = null)
+        {
+
+        }
+
+
+        private Bitmap last = null;
+
+        protected override void KineUserControl_Disposed(object sender, EventArgs e)
+        {
+        }
+
+        public Kine3DContainer KineContainer
+        {
+            get
+            {
+                // Always null here, so callers must handle a missing container.
+                return null;
+            }
+        }
+
+        protected override void DocChangeHandler(kDocChgReasons reason, object info)
+        {
+        }
+        protected override void PrepareToPrint()
+        {
+        }
+
+        public override void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
+        {
+        }
+
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+        }
+
+
+        public override void PutTo(XmlWriter writer)
+        {
+        }
+
+        /// <summary>
+        /// Same scan pattern as MediaOrganization.LoadFrom: skips to the Kine3DUserControl element
+        /// and stops on its end tag, leaving the reader there.
+        /// </summary>
+        public static void LoadFrom(XmlReader reader,
+            List<(string Name, object Val)> additionalParameters)
+        {
+            bool inKineControl = false;
+
+            while (!reader.EOF)
+            {
+                if (inKineControl)
+                {
+                     // Stops at the first matching end tag even if same-named elements are nested
+                     // inside.
+                     if (reader.NodeType == XmlNodeType.EndElement && reader.Name == XmlElem_Kine3DUserControl)
+                    {
+                        break;
+                    }
+
+                }
+                else
+                {
+                    if(reader.NodeType == XmlNodeType.Element && reader.Name == XmlElem_Kine3DUserControl) inKineControl = true;
+                    if (inKineControl)
+                    {
+                        // Steps past the opening tag so scanning continues with its children.
+                        reader.Read();
+                        continue;
+                    }
+                }
+                reader.Read();
+            }
+        }
+    }
+}

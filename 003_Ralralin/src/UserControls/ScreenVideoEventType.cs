@@ -1,0 +1,12 @@
+namespace Ralralin.UserControls
+{
+    /// <summary>
+    /// Events about screen video capture.
+    /// </summary>
+    public enum ScreenVideoEventType
+    {
+        ScreenVideoRequested,
+        StopPushFrame
+    }
+
+}

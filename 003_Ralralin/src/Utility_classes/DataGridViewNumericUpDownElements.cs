@@ -1,0 +1,429 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+using System.Runtime.CompilerServices;
+
+namespace Ralralin.Utility_classes
+{
+	///////////////////////////////////////////////////////////////////////////
+	public class DataGridViewNumericUpDownColumn : DataGridViewColumn
+	{
+
+		public override DataGridViewCell CellTemplate
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+			}
+		}
+
+		private DataGridViewNumericUpDownCell NumericUpDownCellTemplate
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Exposes the step of the cell template so it can be set at design time.
+		/// </summary>
+		[Category("Data"),
+		Description("Indicates the amount to increment or decrement on each button click.")]
+		public decimal Increment
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return 0m;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+			}
+		}
+
+		/// <summary>
+		/// RefreshProperties.All makes the designer reload Maximum and Increment too, since setting
+		/// Minimum can change them.
+		/// </summary>
+		[Category("Data"),
+		RefreshProperties(RefreshProperties.All),
+		Description("Indicates the minimum value for the numeric up-down cells.")]
+		public decimal Minimum
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return 0m;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+			}
+		}
+
+		[Category("Data"),
+		RefreshProperties(RefreshProperties.All),
+		Description("Indicates the maximum value for the numeric up-down cells.")]
+		public decimal Maximum
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return 0m;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+			}
+		}
+	}
+
+	///////////////////////////////////////////////////////////////////////////
+	public class DataGridViewNumericUpDownCell : DataGridViewTextBoxCell
+	{
+		#region Private Members 
+
+		private decimal _Minimum;
+		private decimal _Maximum;
+		private decimal _Increment;
+		#endregion Private Members 
+
+		/// <summary>
+		/// Listeners that want to hear of value changes while editing. It is a public field, not an
+		/// event, so assigning to it replaces any earlier handler.
+		/// </summary>
+		public EventHandler<NumericUpDownCurrValueArgs> EditingNumericUpDown_CurrentValueChangedHdl;
+
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public DataGridViewNumericUpDownCell()
+			: base()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public DataGridViewNumericUpDownCell(decimal min, decimal max, decimal inc = 1)
+			: base()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue,
+			DataGridViewCellStyle dataGridViewCellStyle)
+		{
+		}
+
+		public NumericUpDownEditingControl EditingNumericUpDown
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		public override Type EditType
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		public override Type ValueType
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		public override object DefaultNewRowValue
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private bool IsEditable(int rowIndex)
+		{
+			return true;
+		}
+
+
+		public decimal Increment
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return _Increment;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// Validate the property value using the Minimum and Maximum properties.
+				_Increment = Math.Min(Math.Abs(value), Math.Abs(_Maximum - _Minimum));
+			}
+		}
+
+		public decimal Minimum
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return _Minimum;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// Assigning the same value does nothing, so Maximum and Increment stay untouched.
+				if (_Minimum != value)
+				{
+					// Store the new minimum value.
+					_Minimum = value;
+					// If the maximum property is now lower, store the new maximum value
+					// and reduce the Increment value if it exceeds the range.
+					if (value > _Maximum)
+					{
+						_Maximum = value;
+					}
+					// Keeps the step within the range. Example: max 10, new min 8, step 5 becomes
+					// 2.
+					if (_Increment > _Maximum - value)
+					{
+						_Increment = _Maximum - value;
+					}
+				}
+			}
+		}
+
+		public decimal Maximum
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return _Maximum;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// Mirrors Minimum, so that Minimum <= Maximum and Increment <= Maximum - Minimum
+				// still hold after the change.
+				if (_Maximum != value)
+				{
+					// Store the new maximum value.
+					_Maximum = value;
+					// If the minimum property is now higher, store the new minimum value
+					// and reduce the Increment value if the value exceeds the range.
+					if (value < _Minimum)
+					{
+						_Minimum = value;
+					}
+					// Example: min 0, new max 3, step 5 becomes 3. If the maximum has been pulled
+					// down to the minimum, the step becomes 0.
+					if (_Increment > value - _Minimum)
+					{
+						_Increment = value - _Minimum;
+					}
+				}
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void SetIncrement(int rowIndex, decimal value)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void SetMinimum(int rowIndex, decimal value)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void SetMaximum(int rowIndex, decimal value)
+		{
+		}
+
+		/// <summary>
+		/// Intended to keep a value within Minimum and Maximum.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private decimal Constrain(decimal value)
+		{
+			return 0m;
+		}
+	}
+
+
+	/// <summary>
+	/// Represents the editing control of a Custom DataGridView's cell.
+	/// </summary>
+	public class NumericUpDownEditingControl : NumericUpDown, IDataGridViewEditingControl
+	{
+		DataGridView dataGridView;
+		bool valueHasChanged = false;
+		int rowIndex;
+		public EventHandler<NumericUpDownCurrValueArgs> EditingNumericUpDown_CurrentValueChangedHdl;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public NumericUpDownEditingControl() : base()
+		{
+		}
+
+		public DataGridView EditingControlDataGridView
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+
+				return dataGridView;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				dataGridView = value;
+			}
+		}
+		public object EditingControlFormattedValue
+		{
+			get
+			{
+				return this.Value;
+			}
+			set
+			{
+				// Only a boxed decimal is accepted; any other type throws InvalidCastException. A
+				// value outside Minimum and Maximum makes NumericUpDown throw
+				// ArgumentOutOfRangeException.
+				this.Value = (decimal)value;
+			}
+		}
+
+		/// <summary>
+		///The row in which selected cell resides
+		///</summary>
+		public int EditingControlRowIndex
+		{
+			get
+			{
+				return 0;
+			}
+
+			set
+			{
+				rowIndex = value;
+			}
+		}
+
+		public bool EditingControlValueChanged
+		{
+			get
+			{
+				return valueHasChanged;
+			}
+			set
+			{
+				// Only true notifies the grid, because resetting the flag to false must not mark
+				// the cell dirty again.
+				valueHasChanged = value;
+				if (value)
+				{
+					// Notify the DataGridView that the contents of the cell
+					// have changed.  
+					this.EditingControlDataGridView.NotifyCurrentCellDirty(true);
+
+				}
+			}
+		}
+
+		public Cursor EditingPanelCursor
+		{
+			get
+			{
+				return base.Cursor;
+			}
+		}
+
+		public bool RepositionEditingControlOnValueChange
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
+		{
+
+		}
+
+		/// <summary>
+		/// Represents the implementation of the EditingControlWantsInputKey() method.
+		/// </summary>
+		public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
+		{
+			return true;
+		}
+		public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
+		{
+			return this.Value;
+		}
+
+		public void PrepareEditingControlForEdit(bool selectAll)
+		{
+
+		}
+
+		/// <summary>
+		/// Listeners get the value that is current during the edit, before the grid commits it to
+		/// the cell.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void OnValueChanged(EventArgs e)
+		{
+			// Handler of base class
+			base.OnValueChanged(e);
+
+
+			// Returns early when no handler is attached, so there is no null invocation.
+			if (EditingNumericUpDown_CurrentValueChangedHdl == null)
+				return;
+			// An event handler has previously been added, raise the event.
+			NumericUpDownCurrValueArgs CurrargBla = new NumericUpDownCurrValueArgs(this.Value);
+			EditingNumericUpDown_CurrentValueChangedHdl(this, CurrargBla);
+
+		}
+	}
+
+
+
+	/// <summary>
+	/// Carries the editor's current value to the listeners in
+	/// EditingNumericUpDown_CurrentValueChangedHdl.
+	/// </summary>
+	public class NumericUpDownCurrValueArgs : EventArgs
+	{
+		public decimal Value;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public NumericUpDownCurrValueArgs(decimal value)
+		{
+			Value = value;
+		}
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// Two axis conventions, ENU and NED.
+    /// </summary>
+    public enum AxisSystems { ENU,NED}
+}

@@ -1,0 +1,7 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// Choices for how channel data is carried into a copy.
+    /// </summary>
+    public enum ChannelDataCopyModes { unchanged, copyReference, duplicate }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Windows.Forms;
+using System.Xml;
+using Shimmer.Basic;
+using Instruments.Sensors;
+using System.Linq;
+using DelsysAPI.Channels;
+
+namespace Ralralin.WirelessSensor.Delsys
+{
+    /// <summary>
+    /// Wireless magnetometer channel from Delsys sensor
+    /// </summary>
+    public class WlDelsysMagnetoChannel : WlDelsysChannel
+    {
+        public const string XmlElem_WlDelsysMagnetoChannel = "WlDelsysMagnetoChannel";
+        /// <summary>
+        /// A single symmetric range of ±12300; the setters check no length.
+        /// </summary>
+        private float[] dataMin, dataMax;
+
+        /// <summary>
+        /// Empty constructor that can be used in WlDelsysChannel.TypeFromName
+        /// </summary>
+        public WlDelsysMagnetoChannel() { }
+
+        /// <summary>
+        /// Create X magnetometer channel with default setting
+        /// </summary>
+        /// <param name="ownerSensor">Delsys sensor</param>
+        public WlDelsysMagnetoChannel(WlDelsysSensor ownerSensor) : this(ownerSensor, 0) { }
+
+        /// <summary>
+        /// Create magnetometer channel with default setting
+        /// </summary>
+        /// <param name="ownerSensor">Delsys sensor</param>
+        /// <param name="channelIndex">Index of this channel in other magnetometer channels of the Delsys sensor</param>
+        public WlDelsysMagnetoChannel(WlDelsysSensor ownerSensor, int channelIndex) : this(ownerSensor, channelIndex, WlSensorAxis.X) { }
+
+        /// <summary>
+        /// Create magnetometer channel with default setting
+        /// </summary>
+        /// <param name="ownerSensor">Delsys sensor</param>
+        /// <param name="channelIndex">Index of this channel in other magnetometer channels of the Delsys sensor</param>
+        /// <param name="axis">Axis of the magnetometer</param>
+        public WlDelsysMagnetoChannel(WlDelsysSensor ownerSensor, int channelIndex, WlSensorAxis axis)
+            : base(ownerSensor, WlChannelTypes.Magneto, channelIndex, axis)
+        { uniqueChannelInType = true; }
+
+        /// <summary>
+        /// Scales are set before base.Init, as in the other channels.
+        /// </summary>
+        protected override void Init()
+        {
+            this.ScaleMaxValues = new float[] { 12300 };
+            this.ScaleMinValues = new float[] { -12300, };
+            base.Init();
+        }
+
+        public override WlChannel Copy()
+        {
+            WlDelsysMagnetoChannel channel = new WlDelsysMagnetoChannel();
+            channel.Copy(this);
+            return channel;
+        }
+
+        public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
+        {
+            // Another channel type is ignored and nothing is copied.
+            if (!(channel is WlDelsysMagnetoChannel))
+                return;
+            WlDelsysMagnetoChannel WlDelsysMagnetoChannel = (WlDelsysMagnetoChannel)channel;
+            // The arrays are shared with the source, not copied.
+            ScaleMaxValues = WlDelsysMagnetoChannel.ScaleMaxValues;
+            ScaleMinValues = WlDelsysMagnetoChannel.ScaleMinValues;
+            base.Copy(channel, channelDataCopyMode);
+        }
+
+        /// <summary>
+        /// Always true, whatever uniqueChannelInType holds.
+        /// </summary>
+        public override bool UniqueChannelInType { get { return true; } }
+        public override float[] ScaleMinValues
+        {
+            get { return dataMin; }
+            set { dataMin = value; }
+        }
+
+        public override float[] ScaleMaxValues
+        {
+            get { return dataMax; }
+            set { dataMax = value; }
+        }
+
+        /// <summary>
+        /// Same rate table as the accelerometer and gyroscope; -1 for unknown combinations. Setting
+        /// throws.
+        /// </summary>
+        public override float Frequency
+        {
+            get
+            {
+                switch (OwnerSensor.Mode)
+                {
+                    case OperationModes.SDK_MODE:
+                        switch (OwnerSensor.SubMode)
+                        {
+                            case SubOperationModes.SAMPLING:
+                                switch (OwnerSensor.SamplingMode)
+                                {
+                                    case SamplingModes.HiFi: return 148.148f;
+                                    case SamplingModes.PowerSave: return 370f;
+                                    case SamplingModes.UltraStreaming: return 1555.5555555555555f;
+                                    default: return -1;
+                                }
+                            case SubOperationModes.CONFIGURE:
+                                switch (OwnerSensor.SamplingMode)
+                                {
+                                    case SamplingModes.HiFi: return 148.148f;
+                                    case SamplingModes.PowerSave: return 370f;
+                                    case SamplingModes.UltraStreaming: return 1555.5555555555555f;
+                                    default: return -1;
+                                }
+                            default: return -1;
+                        }
+                    case OperationModes.EMULATE_MODE:
+                        switch (OwnerSensor.SubMode)
+                        {
+                            case SubOperationModes.SAMPLING:
+                                switch (OwnerSensor.SamplingMode)
+                                {
+                                    case SamplingModes.HiFi: return 296.0f;
+                                    case SamplingModes.PowerSave: return 296f;
+                                    case SamplingModes.UltraStreaming: return 1481.5f;
+                                    default: return -1;
+                                }
+                            case SubOperationModes.CONFIGURE:
+                                switch (OwnerSensor.SamplingMode)
+                                {
+                                    case SamplingModes.HiFi: return 296.2f;
+                                    case SamplingModes.PowerSave: return 296.296f;
+                                    case SamplingModes.UltraStreaming: return 1481.48f;
+                                    default: return -1;
+                                }
+                            default: return -1;
+                        }
+                    default: return -1;
+                }
+            }
+
+            set { throw new ArgumentOutOfRangeException(); }
+        }
+
+        /// <summary>
+        /// Complete dictionary for serialization 
+        /// </summary>
+        /// <param name="dictionary">dictionary to complete</param>
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+        }
+
+        /// <summary>
+        ///  Read channel setup from an XmlReader, inverse of PutSetupTo()
+        /// </summary>
+        /// <param name="reader">XmlReader to set setup from, set correctly its position at the beginning !</param>
+        public override void GetSetupFrom(XmlReader reader)
+        {
+            // If WlDelsysMagnetoChannel change, codes here should be adapted according to the previous version of channel setup
+            base.GetSetupFrom(reader);
+        }
+
+        /// <summary>
+        /// Write channel setup to an XmlWriter, inverse of GetSetupFrom()
+        /// </summary>
+        /// <param name="writer">XmlWriter to get setup to</param>
+        public override void PutSetupTo(XmlWriter writer)
+        {
+            // If WlDelsysMagnetoChannel change, codes here should be adapted according to the previous version of channel setup, and a new previous version should be created to
+            // distinguish the new version and the previous version, simply read directly from reader(which will be in a loop that read all the channels), read till element 
+            // name is WlDelsysMagnetoChannel, make a test to read or not, read other data, move the reader to the next position, the loop will finally meet the first element 
+            // of the new version and the channel can then be read.
+            base.PutSetupTo(writer);
+        }
+    }
+}

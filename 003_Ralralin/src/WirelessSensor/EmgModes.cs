@@ -1,0 +1,7 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// EMG display modes.
+    /// </summary>
+    public enum EmgModes { Raw, Rms, SkinCheck }
+}

@@ -1,0 +1,10 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// Numeric integration schemes.
+    /// </summary>
+    public enum IntegrationMethods
+    {
+        Rectangles, Trapezes, Simpson
+    }
+}

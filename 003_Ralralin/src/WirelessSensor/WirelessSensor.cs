@@ -1,0 +1,59 @@
+using VELDENOR;
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Ralralin.WirelessSensor
+{
+	/// <summary>
+	/// As a struct this has value semantics, so changing Width on a copy leaves the original
+	/// unchanged.
+	/// </summary>
+	public struct Size3DF
+	{
+		public float Width;
+
+		public float Height;
+
+		public float Depth;
+
+		public float MaxLength
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return default(float);
+			}
+		}
+
+		public float MinLength
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return default(float);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Size3DF(float width, float height, float depth)
+		{
+			this = default(Size3DF);
+		}
+	}
+	/// <summary>
+	/// Fields are public and mutable, so handlers sharing one instance see each other's changes.
+	/// </summary>
+	public class InertialEventArgs : EventArgs
+	{
+		public WlSensor Sensor;
+
+		public WlPose Pose;
+
+		public QuaternionD Q;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public InertialEventArgs(WlSensor sensor, WlPose newPose, QuaternionD q)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// Named components of a computed pose, from quaternion to filtered acceleration and variance.
+    /// </summary>
+    public enum WlPoseComponents
+    {
+        q0, q1, q2, q3, roll, pitch, yaw, X, Y, Z, VX, VY, VZ, AccX, AccY, AccZ, acc,
+        FilAccX, FilAccY,FilAccZ,FilAcc,accXVar,accYVar,accZVar,accVar,other
+    }
+}

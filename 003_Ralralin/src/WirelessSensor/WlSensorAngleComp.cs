@@ -1,0 +1,10 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// Euler angle components.
+    /// </summary>
+    public enum WlSensorAngleComp
+    {
+        Roll, Pitch, Yaw
+    }
+}

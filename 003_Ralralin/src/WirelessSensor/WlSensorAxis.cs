@@ -1,0 +1,7 @@
+namespace Ralralin.WirelessSensor
+{
+    /// <summary>
+    /// Sensor axes in X, Y, Z order.
+    /// </summary>
+    public enum WlSensorAxis { X, Y, Z}
+}

@@ -1,0 +1,26 @@
+using Ralralin.WirelessSensor.Yost.API;
+
+namespace Ralralin.WirelessSensor.Yost
+{
+    /// <summary>
+    /// Dongle report for one sensor. CreateFrom matches it to a pooled sensor through Id, compared
+    /// against the sensor's SID.
+    /// </summary>
+    public class YostSensorInfoChecked
+    { 
+        public byte Id;
+        public int Sid;
+        public bool Present;
+        public float BatteryPercent;
+        public float BatteryVoltage;
+        public byte BatteryStatus;
+        public int DongleSN;
+
+        public YostSensorInfoChecked(byte id, int sid, int dongleSN)
+        {
+            Id = id;
+            Sid = sid;
+            DongleSN = dongleSN;
+        }
+    }
+}

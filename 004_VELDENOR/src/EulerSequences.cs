@@ -1,0 +1,12 @@
+namespace VELDENOR
+{
+	public enum EulerSequences : int
+	{
+		/// <summary>
+		/// The numeric values are what EulerSequence.I, J and K receive; reordering them changes
+		/// the axis order a value decodes to.
+		/// </summary>
+		ZYZ = 0, ZXZ = 1, XYX = 2, XZX = 3, YXY = 4, YZY = 5, ZYX = 6, ZXY = 7, XYZ = 8,
+		XZY = 9, YXZ = 10, YZX = 11, natif = 12
+	};
+}
