@@ -6,7 +6,6 @@ using Ralralin.Application_classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.AcquisitionForms;
 using Ralralin.Document_Forms.Calibration;
-using Ralralin.Generic_Forms;
 
 namespace Ralralin
 {

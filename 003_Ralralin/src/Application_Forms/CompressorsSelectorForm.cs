@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BioGenICam;
-using BioLib;
 
 namespace Ralralin.Application_Forms
 {

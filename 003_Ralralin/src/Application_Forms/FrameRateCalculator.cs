@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using BioGenICam;
-using BioLib;
 
 namespace Ralralin.Application_Forms
 {

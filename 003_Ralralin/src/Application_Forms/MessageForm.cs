@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BioLib;
 
 namespace Ralralin.Application_Forms
 {

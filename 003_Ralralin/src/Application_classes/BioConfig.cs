@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Forms;
 using IxlaLix;
-using Xml_Classes;
 using Ralralin.Application_classes;
-using BioWirelessReceiver_Classes;
-using Wireless_classes;
 
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;

@@ -1,13 +1,9 @@
 using System.Windows;
 using System.Windows.Forms;
 using IxlaLix;
-using Xml_Classes;
-using DSPackage.ManagedLibUsbReceiver_Classes;
-using Wireless_classes;
 using Ralralin.Application_classes;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using Ralralin.Application_DB.RalralinDB;
 using Ralralin.Application_Forms;
 
 namespace Ralralin.Application_classes

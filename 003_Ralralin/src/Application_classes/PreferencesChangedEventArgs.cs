@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Windows;
 using System.Media;
-using Xml_Classes;
 
 namespace Ralralin.Application_classes
 {

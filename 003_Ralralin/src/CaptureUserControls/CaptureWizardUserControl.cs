@@ -9,21 +9,13 @@ using System.Xml;
 using System.Text;
 using NLog;
 
-using Ralralin.DocTabs;
 using Ralralin.DB;
-using Ralralin.Cameras;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Graph_Classes;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.Forces;
-using Ralralin.Forces.Delsys;
-using Ralralin.Forces.KistlerMDA16;
-using Ralralin.Forces.Movella;
-using Ralralin.Sensors;
 using Ralralin.WirelessSensor;
 using Ralralin.Properties;
 
-using DoxyLibDesktop;
 
 namespace Ralralin.CaptureUserControls
 {

@@ -11,7 +11,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Ralralin.Capture;
 using System.Threading;
 using Ralralin.Utility_classes;
 using Ralralin.CaptureUserControls.FeedbackControlEditors;

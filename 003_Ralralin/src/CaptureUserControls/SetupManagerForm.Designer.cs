@@ -1,7 +1,7 @@
 namespace Ralralin.CaptureUserControls
 {
     using Ralralin.DB;
-    using Ralralin.Utility_classes.OSUtilities;
+    using static Ralralin.Utility_classes.OSUtilities;
     using System.ComponentModel;
     using System.Management;
     using System.Windows.Forms;

@@ -1,12 +1,11 @@
 namespace Ralralin.CaptureUserControls
 {
-    using Ralralin.Settings;
     using System;
     using System.IO.Ports;
     using System.Linq;
     using System.Management;
     using System.Threading;
-    using Utility_classes.OSUtilities;
+    using static Ralralin.Utility_classes.OSUtilities;
 
     /// <summary>
     /// Handles the hardware trigger box.

@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.Sqlite;
-using System.Data.SQLite;
 
 namespace Ralralin.DB
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using NLog;
 using System.IO;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using Movia.Properties;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Ralralin.DocClasses.Gait;
-using Ralralin.DocClasses.CirclePath;
-using Ralralin.DocClasses.Calibration;
 using System.Data.SqlClient;
 using static draletix.DraleTix;
 

@@ -1,6 +1,5 @@
 using Ralralin.Document_Forms;
 using Ralralin.DocClasses;
-using Ralralin.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

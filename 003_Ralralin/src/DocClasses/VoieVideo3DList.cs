@@ -1,4 +1,3 @@
-using AviRiffParser;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Utility_classes;
 using VELDENOR;

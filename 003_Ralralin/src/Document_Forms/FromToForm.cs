@@ -1,8 +1,5 @@
 using Ralralin.DocClasses;
-using Ralralin.Games.Gordie;
-using Ralralin.View.Order;
 using System.Drawing;
-using Ralralin.Graphic;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

@@ -1,6 +1,5 @@
 using Ralralin.CaptureUserControls;
 using Ralralin.DB;
-using BioLib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,17 +5,12 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 
-using EffectiveUtilities;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Optim_et_Calcul_Ponctuels;
 using Ralralin.DocClasses.Variable_Classes;
 using System.Drawing;
-using ExpandableGridViewControl;
-using Ralralin.DocClasses.ErrorHandling;
 
 using System.Xml;
-using Movia.Properties;
 
 namespace Ralralin.UserControls
 {

@@ -1,6 +1,4 @@
-using Ralralin.Database;
 using Ralralin.DocClasses;
-using Ralralin.MonitoringData;
 using IxlaLix;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Ralralin.DocClasses;
 using Ralralin.Localisation;
-using Ralralin.Lib1;
 
 namespace Ralralin.UserControls
 {

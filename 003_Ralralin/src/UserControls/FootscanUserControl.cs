@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using Ralralin.Application_classes;
-using Ralralin.BasicControls.Components;
-using Ralralin.BasicControls.Controls;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Pressures;
 #if IntegratePython
 using Ralralin.PythonIntegration;
 #endif
-using Ralralin.Tools;
 using ControlEvents = Ralralin.BasicControls.Controls.ControlEvents;
 using Footscan = Ralralin.DocClasses.Pressures.Footscan;
 using FootscanHandler = Ralralin.DocClasses.Pressures.FootscanHandler;
@@ -18,17 +15,7 @@ using FootscanEventArgs = Ralralin.DocClasses.Pressures.FootscanEventArgs;
 using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Xml.Serialization;
-using Ralralin.DocClasses.Events;
-using Ralralin.SynchronisationSystem;
-using Ralralin.SynchronisationSystem.VideoRelated;
-using Ralralin.Trials;
-using Ralralin.Xml;
-using Ralralin.DbViewer;
-using Ralralin.DocClasses.SprintAnalysis;
-using Ralralin.BasicControls;
-using Ralralin.DocClasses.Tags;
 using Ralralin.UserControls;
-using Ralralin.UserControls.Pressure;
 
 namespace Ralralin.UserControls
 {

@@ -1,5 +1,4 @@
 using Ralralin.DocClasses.Gait;
-using Ralralin.DocClasses.Managers;
 using Ralralin.DocClasses.Variable_Classes;
 using Microsoft.EntityFrameworkCore;
 using System;

@@ -1,4 +1,3 @@
-using Ralralin.DocClasses.Managers;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Windows.Forms;

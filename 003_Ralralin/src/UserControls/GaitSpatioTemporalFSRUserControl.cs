@@ -11,7 +11,6 @@ using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 
 
-using krTools.Collections;
 
 using NLog;
 using static NLog.LogLevel;

@@ -8,11 +8,9 @@ using Ralralin.B3D;
 using Ralralin.DB;
 using Ralralin.DocClasses;
 using Ralralin.Utility_classes;
-using Ralralin.Utility_classes.png;
 using Ralralin.DocClasses.Gait;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.WirelessSensor;
-using krTools.Collections;
 
 using NLog;
 using static NLog.LogLevel;

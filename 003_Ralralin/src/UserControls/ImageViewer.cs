@@ -6,7 +6,6 @@ namespace Ralralin.UserControls
 	using System.Linq;
 	using System.Windows.Forms;
 
-	using Microsoft.WindowsAPICodePack.Dialogs;
 
 	using Ralralin.Utility_classes;
 	using System.IO;

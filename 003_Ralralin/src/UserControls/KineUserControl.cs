@@ -1,10 +1,7 @@
 using Ralralin.DB;
-using Ralralin.Dialogs;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.Document_Forms.Kine_Forms;
-using Ralralin.Examinated_Classes;
-using Ralralin.Shapes;
 using Ralralin.Utility_classes;
 using IxlaLix;
 using System;

@@ -1,4 +1,3 @@
-using Ralralin.Database;
 using Ralralin.DB;
 using System;
 using System.Diagnostics.CodeAnalysis;

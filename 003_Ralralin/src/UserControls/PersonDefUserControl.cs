@@ -9,10 +9,7 @@ namespace Ralralin.UserControls
 	using System.Windows.Forms;
 
 	using Ralralin.DB;
-	using Ralralin.FormsXtra;
 	using Ralralin.Utility_classes;
-    using Npgsql.Replication;
-    using Microsoft.Toolkit.Uwp.Notifications;
     using System.Security.Cryptography;
 
     public partial class PersonDefUserControl : UserControl

@@ -1,6 +1,3 @@
-using Ralralin.Database;
-using Ralralin.ISO;
-using Ralralin.MonitoringData;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;

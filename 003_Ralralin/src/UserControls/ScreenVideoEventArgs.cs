@@ -5,15 +5,8 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Windows.Forms;
-using SAGA.Movia;
 
-using Ralralin.Session;
-using Ralralin.Devices;
 using Ralralin.DocClasses;
-using Ralralin.Forms;
-using Ralralin.SessionDB;
-using Ralralin.Files;
-using SAGA.Network;
 
 namespace Ralralin.UserControls
 {

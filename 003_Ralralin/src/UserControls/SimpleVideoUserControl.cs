@@ -1,13 +1,9 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using ExpandableGridView;
 using Ralralin.DocClasses;
 using System.Xml;
-using Ralralin.MonitoringData;
 using Ralralin.UserControls;
-using Ralralin.Database;
-using Ralralin.ISO;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
 using IxlaLix;

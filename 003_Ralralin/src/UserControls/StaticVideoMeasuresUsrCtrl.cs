@@ -1,15 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using ExpandableGridView;
 using System.Collections.Generic;
 using Ralralin.DocClasses;
 using System.Xml;
-using Ralralin.MonitoringData;
 using Ralralin.UserControls;
-using Ralralin.Database;
 using Ralralin.Utility_classes;
-using Ralralin.ISO;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Printing;

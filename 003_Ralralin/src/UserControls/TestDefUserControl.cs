@@ -10,14 +10,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NLog;
-using Ralralin.MyTools;
-using Ralralin.Adquisition_mode;
 using System.Security.Cryptography;
 using System.Xml.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Security.AccessControl;
 using Ralralin.Properties;
-using Ralralin.DocParsers;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.UserControls

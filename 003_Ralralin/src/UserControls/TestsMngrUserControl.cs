@@ -2,7 +2,6 @@ namespace Ralralin.UserControls
 {
 	using Application_classes;
 	using DB;
-	using DBSche;
 	using Microsoft.EntityFrameworkCore;
 	using IxlaLix;
 	using System;
@@ -18,7 +17,6 @@ namespace Ralralin.UserControls
 	using System.Security.Principal;
 	using System.Windows.Forms;
 	using WirelessSensor;
-	using Xml_buff;
 
 	public partial class TestsMngrUserControl : UserControl, IBioUserControl, IPrintableContents
 	{

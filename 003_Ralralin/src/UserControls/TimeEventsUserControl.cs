@@ -1,13 +1,7 @@
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.NeuronSummary;
 using Ralralin.DocClasses.TimeEventClasses;
-using Ralralin.OverrideControl;
 using Ralralin.Properties;
-using Ralralin.Tools;
-using BioDrive.App;
 using Ralralin.Utility_classes;
-using BioDrive.ViewerControls.Images;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralralin.Utility_classes;
-using Ralralin.Resources;
 using static System.Windows.Forms.Control;
 
 namespace Ralralin.UserControls

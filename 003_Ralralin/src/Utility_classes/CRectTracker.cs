@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using MathLib1;
 
 namespace Ralralin.Utility_classes
 {

@@ -1,5 +1,4 @@
 using Ralralin.Properties;
-using Ralralin.Ressources;
 using System;
 using System.Reflection;
 using System.Resources;

@@ -14,11 +14,6 @@ using Ralralin.DB;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Graph_Classes;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.IO;
-using Ralralin.OrientationPath;
-using Ralralin.Prothese;
-using Ralralin.Tools.Xml;
-using D2D;
 using NLog;
 using VELDENOR;
 

@@ -1,5 +1,4 @@
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.Support;
 using NationalInstruments.DAQmx;
 
 

@@ -1,5 +1,4 @@
 using Ralralin.Document_Forms;
-using ExpandableGridView;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Ralralin.Document_Forms;
-using Ralralin.UI;
-using ExpandableGridView;
 using VELDENOR;
 
 namespace Ralralin.DocClasses.AD_Classes {

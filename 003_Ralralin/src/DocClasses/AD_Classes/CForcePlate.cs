@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using Ralralin.Classes;
 using Ralralin.Utility_classes;
 using SlimDX;
 

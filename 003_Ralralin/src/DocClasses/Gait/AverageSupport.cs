@@ -1,6 +1,4 @@
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.Events;
-using DocClasses.Data.Sensor;
 using System;
 using System.Collections.Generic;
 using System.Linq;

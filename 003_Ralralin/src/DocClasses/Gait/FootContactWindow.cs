@@ -1,6 +1,5 @@
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Events;
 using System;
 using static Ralralin.DocClasses.Event;
 

@@ -1,8 +1,5 @@
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Events;
-using Ralralin.DocClasses.Sensor;
-using DocClasses.Data.Sensor;
 using static Ralralin.DocClasses.Event;
 using static Ralralin.DocClasses.Mathematics;
 

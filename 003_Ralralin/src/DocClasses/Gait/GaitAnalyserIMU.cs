@@ -5,7 +5,7 @@ using Ralralin.DocClasses.DataAccess;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.WirelessSensor;
 using Ralralin.MathLib1;
-using Ralralin.Utilities;
+using static Ralralin.Utilities;
 using System.Threading.Tasks;
 
 namespace Ralralin.DocClasses.Gait

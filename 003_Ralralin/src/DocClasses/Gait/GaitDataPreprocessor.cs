@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using VELDENOR;
 using Ralralin.DB;
-using Ralralin.AD;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.DocClasses.Events_Classes;
-using Ralralin.DocClasses.Analog_Classes;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.MathLib1;
-using Ralralin.AD_Class;
-using RalralinDB;
 
 namespace Ralralin.DocClasses.Gait
 {

@@ -5,9 +5,7 @@ using System;
 using System.Collections.Generic;
 using Ralralin.DocClasses.Variable_Classes;
 using System.Numerics;
-using Ralralin.DocClasses.Events;
 using System.Runtime.CompilerServices;
-using BasicMathLib;
 using unvell.D2DLib.WinForm;
 using System.Management.Instrumentation;
 

@@ -16,7 +16,6 @@ using Ralralin.Utility_classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.Graph_Forms;
 using Ralralin.Document_Forms.GraphDefForms;
-using Ralralin.MathTools.ValueClasses;
 
 namespace Ralralin.DocClasses.Graph_Classes
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Signal_Classes;
 using Ralralin.DocClasses.Measure;
 using Ralralin.DocClasses.Variable_Classes;
 

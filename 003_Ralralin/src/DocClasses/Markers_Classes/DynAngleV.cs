@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Xml;
 
 using System.Runtime.CompilerServices;
-using Ralralin.DocClasses.Utilities;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Utility_classes;
 using Ralralin.DocClasses.Measure;

@@ -12,9 +12,6 @@ using Ralralin.DocClasses;
 using Ralralin.DocClasses.Measure.StaticMeasure;
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Movia;
-using Ralralin.Resources;
-using Ralralin.Utility_Functions;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Markers_Classes

@@ -6,9 +6,6 @@ using System.Xml;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms.Microstrain;
-using Ralralin.Frame_Classes;
-using Ralralin.Tools;
-using Ralralin.UI;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Microstrain_Classes

@@ -1,16 +1,6 @@
 using Ralralin.Document_Forms;
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.Filter;
-using Ralralin.DocClasses.Calibration;
-using Ralralin.DocClasses.CameraClasses;
-using Ralralin.DocClasses.CaptureZones;
-using Ralralin.DocClasses.DataSeriesClasses;
-using Ralralin.DocClasses.DelsysMarker;
-using Ralralin.DocClasses.Frames.GlFillFrame;
 using Ralralin.DocClasses.Gait;
-using Ralralin.DocClasses.Hands;
-using Ralralin.DocClasses.Spine;
-using Ralralin.DocClasses.StaticMeasures;
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.Utility_classes;
 using VELDENOR;

@@ -1,6 +1,5 @@
 using Ralralin.Application_classes;
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.InOut;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using System;

@@ -7,9 +7,7 @@ using System.Runtime.CompilerServices;
 
 using Ralralin;
 using Ralralin.Utility_classes;
-using Ralralin.MXdesc;
 using Ralralin.DocClasses;
-using Ralralin.CommonControl;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.WirelessSensor;

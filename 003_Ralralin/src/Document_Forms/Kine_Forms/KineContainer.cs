@@ -8,9 +8,7 @@ using Ralralin.Document_Forms.Kine_Forms;
 
 using Ralralin;
 using Ralralin.Utility_classes;
-using Ralralin.MXdesc;
 using C = Ralralin.DocClasses.Texts;
-using Ralralin.CommonControl;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Kine_Class;
 

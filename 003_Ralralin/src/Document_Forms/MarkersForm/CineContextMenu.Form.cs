@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Ralralin.DocClasses;
-using Ralralin.Methode_Classes;
 using Ralralin.DocClasses.Markers_Classes;
 
 namespace Ralralin.Document_Forms.MarkersForm

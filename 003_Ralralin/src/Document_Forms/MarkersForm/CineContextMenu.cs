@@ -1,6 +1,5 @@
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Markers_Classes;
-using Ralralin.Methode_Classes;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,5 +1,3 @@
-using Ralralin.GenericClasses;
-using d2dlib_export;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

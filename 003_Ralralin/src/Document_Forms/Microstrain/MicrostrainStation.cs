@@ -2,7 +2,6 @@
 
 using System;
 using System.IO.Ports;
-using d2dlib_export;
 using Ralralin.DocClasses;
 using System.Xml;
 using System.Xml.Schema;

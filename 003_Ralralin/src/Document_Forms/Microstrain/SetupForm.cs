@@ -8,14 +8,7 @@ using System.Xml;
 
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.Document_Forms.ADForms;
-using Ralralin.DocClasses.VMK_classes;
-using GaitManLib;
-using BioKine_costum;
-using Opto.Adaq.Helpers;
-using BioKine_costum.Misc;
 using System.Collections.Generic;
-using ralralin;
 
 namespace Ralralin.Document_Forms.Microstrain
 {

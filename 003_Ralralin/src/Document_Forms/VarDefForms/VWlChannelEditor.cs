@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Ralralin.test;
 using System.Security.Policy;
 
 using Ralralin.DocClasses.Variable_Classes;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using IxlaLix;
 using System.Linq;
 using System.Windows.Forms;
-using Ralralin.test;
 
 
 using Ralralin.DocClasses.Variable_Classes;

@@ -4,14 +4,10 @@ using System.Collections.Generic;
 using IxlaLix;
 
 
-using Ralralin.test;
 
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.B3D;
-using Ralralin.Document_Forms.B3D;
-using Ralralin.DataProcessing_Classes;
-using Ralralin.DataProcessing_Functions;
 using Ralralin.WirelessSensor;
 
 namespace Ralralin.Document_Forms.VarDefForms

@@ -1,6 +1,5 @@
 using DraleTix;
 using Ralralin.DocClasses;
-using Ralralin.Graphic;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

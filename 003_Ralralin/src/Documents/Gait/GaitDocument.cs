@@ -1,24 +1,9 @@
 using DraleTix;
-using Ralralin.DatabaseManagement;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Gait;
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocClasses.Variables.Gait;
-using Ralralin.DocumentObjects;
-using Ralralin.Export;
-using Ralralin.FileFormatClasses;
-using Ralralin.GenericClasses;
-using Ralralin.HelperClasses;
-using Ralralin.IMUSensor;
-using Ralralin.MotionAnalysis;
-using Ralralin.MotionAnalysis.Gait;
-using Ralralin.MotionAnalysis.ShimmerClasses;
-using Ralralin.Report;
 using Ralralin.WirelessSensor;
-using Ralralin.WirelessSensor.Wearables;
-using d2dlibexport;
-using MathLib;
 using ObjLoader;
 using System;
 using System.Collections.Concurrent;
@@ -29,7 +14,6 @@ using System.Linq;
 using System.Reflection.Emit;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Ralralin.DocClasses.Exceptions;
 
 #nullable enable
 

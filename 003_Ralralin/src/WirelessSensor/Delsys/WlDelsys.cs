@@ -1,5 +1,4 @@
 using System;
-using DataModule;
 using DelsysAPI;
 using DelsysAPI.Components;
 using DelsysAPI.Components.TrignoRf;

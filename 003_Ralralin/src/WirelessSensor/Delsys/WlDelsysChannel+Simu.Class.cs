@@ -1,7 +1,6 @@
 using System.Linq;
 using Instruments.Sensors;
 using Shimmer.Basic;
-using Ralralin.Base;
 using DelsysAPI.Channels;
 using DelsysAPI.Configuration.Sensors.Trignos;
 

@@ -1,6 +1,5 @@
 using System.Xml;
 using Ralralin.WirelessSensor.Delsys;
-using ZalnoliaMath.Utility;
 using DelsysAPI.Pipelines.Other;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Ralralin.WirelessSensor.Delsys;
-using ZalnoliaMath.Utility;
 using DelsysAPI.Pipelines.Other;
 
 /// <summary>

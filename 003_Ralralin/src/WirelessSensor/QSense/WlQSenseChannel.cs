@@ -1,5 +1,4 @@
 using Ralralin.Utility_classes;
-using Ralralin.Utility_classes.AviParser;
 using Ralralin.WirelessSensor.QSense;
 using System;
 using System.Collections.Generic;

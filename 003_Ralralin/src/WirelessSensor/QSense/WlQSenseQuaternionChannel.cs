@@ -1,4 +1,3 @@
-using Ralralin.Common;
 
 namespace Ralralin.WirelessSensor.QSense {
     using System.Xml;

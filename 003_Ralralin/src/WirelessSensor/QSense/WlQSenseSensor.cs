@@ -1,4 +1,3 @@
-using Ralralin.WirelessSensor.SensorGroup;
 using VELDENOR;
 using QSenseInterfaces;
 using QSenseInterfaces.CoreInterfaceParser;

@@ -1,8 +1,6 @@
-using Ralralin.Numerics;
 using System;
 using System.Xml;
 using System.IO;
-using Ralralin.Utils;
 using Ralralin.WirelessSensor;
 using Ralralin.WirelessSensor.Yost.API;
 using System.Collections.Generic;
