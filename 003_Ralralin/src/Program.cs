@@ -318,7 +318,7 @@ namespace Ralralin
                                 {
                                     // ReadElementContentAsBoolean already moves past the element,
                                     // so no extra Read is needed here.
-                                    Properties.SkipStartingQuery = reader.ReadElementContentAsBoolean();
+                                    Properties.Settings.Default.SkipStartingQuery = reader.ReadElementContentAsBoolean();
                                 }
                                 else
                                 {

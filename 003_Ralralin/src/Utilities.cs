@@ -481,7 +481,7 @@ namespace Ralralin
 
 
 
-    public class Utilities
+    public partial class Utilities
     {
         static string country;
         static string countryIso2;
@@ -654,7 +654,8 @@ namespace Ralralin
             MMSSxxxxx   = 3,
             TotalSec    = 4,
             HHMMSSxxx   = 5,
-            MMSSxxx     = 6
+            MMSSxxx     = 6,
+            Second4     = 7
         }
 
         public static string GetTimeFormatString(TimeFormat timeFormat)

@@ -99,18 +99,18 @@ namespace Ralralin.UserControls
             // selected rows.
             btnDel.Enabled = VideoMeasuresGrid.SelectedCells.Count > 0;
 
-            btnAdd.ToolTipText = Resources.StaticViewWndResources.CompAddActivity;
-            btnDel.ToolTipText = Resources.StaticViewWndResources.CompDelActivity;
-            btnSendOut.ToolTipText = Resources.StaticViewWndResources.CompSendOut;
-            menuSendOutToPrinter.ToolTipText = Resources.StaticViewWndResources.CompSendOutPrinter;
-            menuSendOutToClipboard.ToolTipText = Resources.StaticViewWndResources.CompSendOutClipboard;
+            btnAdd.ToolTipText = Properties.Resources.StaticViewWndResources.CompAddActivity;
+            btnDel.ToolTipText = Properties.Resources.StaticViewWndResources.CompDelActivity;
+            btnSendOut.ToolTipText = Properties.Resources.StaticViewWndResources.CompSendOut;
+            menuSendOutToPrinter.ToolTipText = Properties.Resources.StaticViewWndResources.CompSendOutPrinter;
+            menuSendOutToClipboard.ToolTipText = Properties.Resources.StaticViewWndResources.CompSendOutClipboard;
 
             toolTipOnContextMenu = new ToolTip(components);
             toolTipOnContextMenu.ToolTipTitle = "Information";
             toolTipOnContextMenu.RemoveAll();
-            menuSendOutToPrinter.ToolTipText = Resources.StaticViewWndResources.CompSendOutPrinter;
-            menuSendOutToClipboard.ToolTipText = Resources.StaticViewWndResources.CompSendOutClipboard;
-            menuSendToReport.ToolTipText = Resources.StaticViewWndResources.CompSendToReport;
+            menuSendOutToPrinter.ToolTipText = Properties.Resources.StaticViewWndResources.CompSendOutPrinter;
+            menuSendOutToClipboard.ToolTipText = Properties.Resources.StaticViewWndResources.CompSendOutClipboard;
+            menuSendToReport.ToolTipText = Properties.Resources.StaticViewWndResources.CompSendToReport;
         }
 
         public virtual void PutTo(XmlWriter writer)
