@@ -15,7 +15,10 @@ namespace Ralralin
             Relief,
             RoundFine,
             RoundThick,
-            RoundRelief
+            RoundRelief,
+            Double,
+            Single = Fine,
+            Volume = Relief
         };
     }
 }

@@ -11,6 +11,8 @@ namespace Ralralin
         CompareView,
         TestView,
         VideoOnly,
-        None
+        None,
+        GDIScreen,
+        AVIFile
     }
 }

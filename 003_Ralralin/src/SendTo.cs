@@ -7,6 +7,16 @@ namespace Ralralin
     {
         printer,
         file,
-        mail
+        mail,
+        ToPrinter = printer,
+        Printer = printer,
+        ToFile = file,
+        ToEMail = mail,
+        Screen,
+        LyonVDB,
+        MarseilleDB,
+        ToClipBoard,
+        PrintPreview,
+        All
     }
 }

@@ -10,7 +10,9 @@ namespace CaptureUserControls
 		Initializing,
 		Armed,
 		Fired,
-		Released
+		Released,
+		On,
+		Off
 	}
 }
 }

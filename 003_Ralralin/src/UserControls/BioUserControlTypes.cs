@@ -3,7 +3,7 @@ namespace Ralralin.UserControls
     /// <summary>
     /// Kinds of user control in the patient and test management screens.
     /// </summary>
-    public enum BioUserControlTypes { ReferentUserControl, PatientUserControl, TestsManagerUserControl, TestUserControl }
+    public enum BioUserControlTypes { ReferentUserControl, PatientUserControl, TestsManagerUserControl, TestUserControl, ptVideoForm, ptTestsMngrForm }
 
     // Events du PatientListManager
     public enum PatientEventKind { create, open, close, delete, showPatients }
@@ -23,7 +23,7 @@ namespace Ralralin.UserControls
 
     // Events du TestListManager
     // closed etant envoyé par la UserControl corresondante.
-    public enum TestEventKinds { create, open, close, delete, showTests, loadingStarting, loadingEnded }
+    public enum TestEventKinds { create, open, close, delete, showTests, loadingStarting, loadingEnded, Open = open }
 
     /// <summary>
     /// TestColumns lists the columns available in the test list.

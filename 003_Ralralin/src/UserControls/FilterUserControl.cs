@@ -1,5 +1,6 @@
 using Ralralin.Localisation;
 using Ralralin.MathLib1;
+using static Ralralin.MathLib1.DataStructuresMath;
 using System;
 using System.Collections.Generic;
 using System.Linq;

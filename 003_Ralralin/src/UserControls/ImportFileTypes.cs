@@ -8,6 +8,7 @@ namespace Ralralin.UserControls
         /// <summary>
         /// Explicit values so the numbers stay stable if members are reordered.
         /// </summary>
-        none = 0, c3d = 1, saga = 2, Ivan = 3, CameraMix = 4, Video = 5
+        none = 0, c3d = 1, saga = 2, Ivan = 3, CameraMix = 4, Video = 5,
+        DemographicsFile = 6
     }
 }

@@ -52,6 +52,19 @@ namespace Ralralin.Utility_classes
         {
             mini, maxi, difference, screen, multiply
         }
+        /// <summary>
+        /// The same hue scaled so that its strongest channel is <paramref name="maxChannel"/>; black becomes
+        /// the grey of that level.
+        /// </summary>
+        public static Color SetByMaxChannel(this Color color, int maxChannel)
+        {
+            int max = System.Math.Max(color.R, System.Math.Max(color.G, color.B));
+            if (max == 0)
+                return Color.FromArgb(color.A, maxChannel, maxChannel, maxChannel);
+            double scale = (double)maxChannel / max;
+            return Color.FromArgb(color.A, (int)System.Math.Round(color.R * scale), (int)System.Math.Round(color.G * scale), (int)System.Math.Round(color.B * scale));
+        }
+
         public static Color InverseLightness(this Color color)
         {
             return InverseLightness(color, Color.White);

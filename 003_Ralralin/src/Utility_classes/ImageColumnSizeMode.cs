@@ -3,5 +3,5 @@ namespace Ralralin.Utility_classes
     /// <summary>
     /// Modes for fitting an image in a column.
     /// </summary>
-    public enum ImageColumnSizeMode { Normal, CenterImage, StrechImage, Zoom }
+    public enum ImageColumnSizeMode { Normal, CenterImage, StrechImage, Zoom, OriginalSize = Normal }
 }

@@ -216,8 +216,26 @@ namespace Ralralin.Utility_classes
         public static string GetString(CategoryMess aCategoryMess, string stringCode)
         {
             // A code that is missing from the chosen resource gives null from
-            // ResourceManager.GetString, not an exception.
-            return default(string);
+            // ResourceManager.GetString, not an exception; a resource that is not embedded gives
+            // the code itself.
+            ResourceManager resources;
+            switch (aCategoryMess)
+            {
+                case CategoryMess.PVG: resources = planVarGraphResources; break;
+                case CategoryMess.InfoDoc: resources = infoDocResources; break;
+                case CategoryMess.SpecialFiles: resources = specialFilesResources; break;
+                case CategoryMess.MobiEmgWLErr: resources = mobiEmgWLErrResources; break;
+                case CategoryMess.Saga3rt: resources = saga3rtResources; break;
+                default: resources = errorMessagesResources; break;
+            }
+            try
+            {
+                return resources.GetString(stringCode);
+            }
+            catch (MissingManifestResourceException)
+            {
+                return stringCode;
+            }
         }
 
         /// <summary>
@@ -228,7 +246,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetString(string stringCode)
         {
-            return default(string);
+            return GetString(CategoryMess.ErrorMess, stringCode);
         }
 
         /// <summary>
@@ -240,7 +258,7 @@ namespace Ralralin.Utility_classes
         public static string[] GetEnumNames(Type enumType)
         {
             // The names come in the order the enumeration declares them.
-            return default(string[]);
+            return Enum.GetNames(enumType);
         }
 
         /// <summary>

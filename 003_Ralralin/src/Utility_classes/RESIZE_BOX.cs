@@ -13,6 +13,14 @@ namespace Ralralin.Utility_classes
         TOPLEFT,
         TOPRIGHT,
         BOTTOMRIGHT,
-        BOTTOMLEFT
+        BOTTOMLEFT,
+        INSIDE_BODY,
+        UPPER_LEFT = TOPLEFT,
+        UPPER_CENTER = TOP,
+        UPPER_RIGHT = TOPRIGHT,
+        CENTER_LEFT = LEFT,
+        LOWER_LEFT = BOTTOMLEFT,
+        LOWER_CENTER = BOTTOM,
+        LOWER_RIGHT = BOTTOMRIGHT
     }
 }
