@@ -31,6 +31,8 @@ namespace Ralralin
         public IPAddressUsrCtrl()
         {
             this.InitializeComponent();
+            mtbAdrFields = new MaskedTextBox[] { maskedTextBox1, Pos2, Pos3, Pos4 };
+            cSep = '.';
         }
         #endregion
 
@@ -39,6 +41,8 @@ namespace Ralralin
         // Effacement des champs
         public void Clear()
         {
+            foreach (MaskedTextBox field in mtbAdrFields)
+                field.Text = string.Empty;
         }
 
         // Encodage des données de l'adresse IP dans un tableau de byte
@@ -46,12 +50,16 @@ namespace Ralralin
         {
             byte[] byteTab = new byte[4];
 
+            for (int i = 0; i < byteTab.Length; i++)
+                byte.TryParse(mtbAdrFields[i].Text.Trim(), out byteTab[i]);
             return byteTab;
         }
 
         // Decodage des données de l'adresse IP à partir d'un tableau de byte
         public void SetAddressBytes(byte[] bytes)
         {
+            for (int i = 0; i < mtbAdrFields.Length; i++)
+                mtbAdrFields[i].Text = bytes[i].ToString();
         }
 
         private void OldValueInit(string Value)
@@ -76,10 +84,14 @@ namespace Ralralin
         {
             get
             {
-                return null;
+                return new System.Net.IPAddress(GetAddressBytes());
             }
             set
             {
+                if (value == null)
+                    Clear();
+                else
+                    SetAddressBytes(value.GetAddressBytes());
             }
         }
 
@@ -88,10 +100,18 @@ namespace Ralralin
         {
             get
             {
-                return null;
+                // Before the fields exist (while the base control is built) the text is empty.
+                if (mtbAdrFields == null)
+                    return string.Empty;
+                return string.Join(cSep.ToString(), Array.ConvertAll(mtbAdrFields, box => box.Text.Trim()));
             }
             set
             {
+                if (mtbAdrFields == null)
+                    return;
+                string[] parts = (value ?? string.Empty).Split(cSep);
+                for (int i = 0; i < mtbAdrFields.Length; i++)
+                    mtbAdrFields[i].Text = i < parts.Length ? parts[i].Trim() : string.Empty;
             }
         }
 

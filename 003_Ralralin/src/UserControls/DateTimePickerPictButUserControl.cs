@@ -109,11 +109,11 @@ namespace Ralralin.UserControls
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                // Must run before the assignment so the editor is constructed with the new value
-                // only on first use; later calls push the value below.
-                CreateDatePicker();
-
+                // Assigned first so the editor is constructed with the new value on first use;
+                // later calls push the value below.
                 dateTime = value;
+
+                CreateDatePicker();
 
                 //Check just in case, if the control wasn't disposed
                 if (datePicker != null)

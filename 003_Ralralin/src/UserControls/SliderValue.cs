@@ -13,7 +13,7 @@ namespace Ralralin.UserControls
 		double minimumValue;
 		double maximumValue;
 		double valueScale;			// Scale that translates slider value to real break value
-		string valueFormat;
+		string valueFormat = "{0}";
 		private System.ComponentModel.IContainer components = null;
 		private TrackBar trackBar;
 		private Label valueOrigin;
@@ -175,8 +175,7 @@ namespace Ralralin.UserControls
 		}
 		private void UpdateLabel()
 		{
-			// With a null ValueFormat, String.Format throws, so the format must be set before any
-			// value is shown.
+			// The value is shown plainly until a ValueFormat is given.
 			string s_help = String.Format(valueFormat, ScaledValue);
 			valueOrigin.Text = s_help;
 		}

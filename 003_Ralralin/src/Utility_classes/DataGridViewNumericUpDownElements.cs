@@ -9,17 +9,23 @@ namespace Ralralin.Utility_classes
 	///////////////////////////////////////////////////////////////////////////
 	public class DataGridViewNumericUpDownColumn : DataGridViewColumn
 	{
+		public DataGridViewNumericUpDownColumn() : base(new DataGridViewNumericUpDownCell())
+		{
+		}
 
 		public override DataGridViewCell CellTemplate
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return base.CellTemplate;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				if (value != null && !(value is DataGridViewNumericUpDownCell))
+					throw new InvalidCastException("The cell template must be a DataGridViewNumericUpDownCell.");
+				base.CellTemplate = value;
 			}
 		}
 
@@ -28,7 +34,7 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return (DataGridViewNumericUpDownCell)CellTemplate;
 			}
 		}
 
@@ -42,11 +48,15 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0m;
+				return NumericUpDownCellTemplate.Increment;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				NumericUpDownCellTemplate.Increment = value;
+				if (DataGridView != null)
+					for (int i = 0; i < DataGridView.Rows.Count; i++)
+						(DataGridView.Rows.SharedRow(i).Cells[Index] as DataGridViewNumericUpDownCell)?.SetIncrement(i, value);
 			}
 		}
 
@@ -62,11 +72,15 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0m;
+				return NumericUpDownCellTemplate.Minimum;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				NumericUpDownCellTemplate.Minimum = value;
+				if (DataGridView != null)
+					for (int i = 0; i < DataGridView.Rows.Count; i++)
+						(DataGridView.Rows.SharedRow(i).Cells[Index] as DataGridViewNumericUpDownCell)?.SetMinimum(i, value);
 			}
 		}
 
@@ -78,11 +92,15 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0m;
+				return NumericUpDownCellTemplate.Maximum;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				NumericUpDownCellTemplate.Maximum = value;
+				if (DataGridView != null)
+					for (int i = 0; i < DataGridView.Rows.Count; i++)
+						(DataGridView.Rows.SharedRow(i).Cells[Index] as DataGridViewNumericUpDownCell)?.SetMaximum(i, value);
 			}
 		}
 	}
@@ -108,18 +126,43 @@ namespace Ralralin.Utility_classes
 		public DataGridViewNumericUpDownCell()
 			: base()
 		{
+			_Maximum = 100m;
+			_Increment = 1m;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataGridViewNumericUpDownCell(decimal min, decimal max, decimal inc = 1)
 			: base()
 		{
+			Maximum = max;
+			Minimum = min;
+			Increment = inc;
+		}
+
+		public override object Clone()
+		{
+			DataGridViewNumericUpDownCell cell = (DataGridViewNumericUpDownCell)base.Clone();
+			cell._Minimum = _Minimum;
+			cell._Maximum = _Maximum;
+			cell._Increment = _Increment;
+			cell.EditingNumericUpDown_CurrentValueChangedHdl = EditingNumericUpDown_CurrentValueChangedHdl;
+			return cell;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue,
 			DataGridViewCellStyle dataGridViewCellStyle)
 		{
+			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			NumericUpDownEditingControl editor = EditingNumericUpDown;
+			if (editor == null)
+				return;
+			editor.Minimum = _Minimum;
+			editor.Maximum = _Maximum;
+			editor.Increment = _Increment;
+			object value = GetValue(rowIndex);
+			editor.Value = Constrain(value == null || value == DBNull.Value ? _Minimum : Convert.ToDecimal(value));
+			editor.EditingNumericUpDown_CurrentValueChangedHdl = EditingNumericUpDown_CurrentValueChangedHdl;
 		}
 
 		public NumericUpDownEditingControl EditingNumericUpDown
@@ -127,7 +170,7 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return DataGridView?.EditingControl as NumericUpDownEditingControl;
 			}
 		}
 
@@ -136,7 +179,7 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return typeof(NumericUpDownEditingControl);
 			}
 		}
 
@@ -145,7 +188,7 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return typeof(decimal);
 			}
 		}
 
@@ -154,7 +197,7 @@ namespace Ralralin.Utility_classes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return _Minimum;
 			}
 		}
 
@@ -246,25 +289,37 @@ namespace Ralralin.Utility_classes
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void SetIncrement(int rowIndex, decimal value)
 		{
+			Increment = value;
+			NumericUpDownEditingControl editor = EditingNumericUpDown;
+			if (editor != null && editor.EditingControlRowIndex == rowIndex)
+				editor.Increment = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void SetMinimum(int rowIndex, decimal value)
 		{
+			Minimum = value;
+			NumericUpDownEditingControl editor = EditingNumericUpDown;
+			if (editor != null && editor.EditingControlRowIndex == rowIndex)
+				editor.Minimum = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void SetMaximum(int rowIndex, decimal value)
 		{
+			Maximum = value;
+			NumericUpDownEditingControl editor = EditingNumericUpDown;
+			if (editor != null && editor.EditingControlRowIndex == rowIndex)
+				editor.Maximum = value;
 		}
 
 		/// <summary>
-		/// Intended to keep a value within Minimum and Maximum.
+		/// Keeps a value within Minimum and Maximum.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private decimal Constrain(decimal value)
 		{
-			return 0m;
+			return Math.Max(_Minimum, Math.Min(_Maximum, value));
 		}
 	}
 
@@ -320,7 +375,7 @@ namespace Ralralin.Utility_classes
 		{
 			get
 			{
-				return 0;
+				return rowIndex;
 			}
 
 			set
