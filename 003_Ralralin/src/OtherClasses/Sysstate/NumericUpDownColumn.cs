@@ -30,7 +30,7 @@ namespace Ralralin.OtherClasses.Sysstate
 		/// <summary>
 		/// The template typed as the numeric cell, so the column can reach cell-specific settings.
 		/// </summary>
-		private NumericUpDownCell NumericUpDownCellTemplate
+		private Ralralin.Utility_classes.DataGridViewNumericUpDownCell NumericUpDownCellTemplate
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
