@@ -1,3 +1,5 @@
+using Ralralin.Localisation;
+
 namespace Ralralin
 {
 /// <summary>

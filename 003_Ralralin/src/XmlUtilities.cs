@@ -410,7 +410,7 @@ namespace Ralralin
         /// </summary>
         static string ProductName
         {
-            get { return AppInfo.GetAssemblyInfo().ProductName; }
+            get { return Utilities.GetProductName(); }
         }
 
 
