@@ -9,6 +9,18 @@ namespace VELDENOR
 	/// </summary> 
 	public class MatrixD
 	{
+		#region 3x3 elements (1-based: M12 is row 1, column 2)
+		public double M11 { get => A[0][0]; set => A[0][0] = value; }
+		public double M12 { get => A[0][1]; set => A[0][1] = value; }
+		public double M13 { get => A[0][2]; set => A[0][2] = value; }
+		public double M21 { get => A[1][0]; set => A[1][0] = value; }
+		public double M22 { get => A[1][1]; set => A[1][1] = value; }
+		public double M23 { get => A[1][2]; set => A[1][2] = value; }
+		public double M31 { get => A[2][0]; set => A[2][0] = value; }
+		public double M32 { get => A[2][1]; set => A[2][1] = value; }
+		public double M33 { get => A[2][2]; set => A[2][2] = value; }
+		#endregion
+
 		#region member variables
 		private double[][] A;
 		private int rows, columns;

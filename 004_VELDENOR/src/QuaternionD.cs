@@ -115,7 +115,7 @@ namespace VELDENOR
 		/// Identity quaternion.
 		/// </summary>
 		/// <returns>Return identity quaternion.</returns>
-		public QuaternionD Identity => new QuaternionD( 1, 0, 0, 0 );
+		public static QuaternionD Identity => new QuaternionD( 1, 0, 0, 0 );
 
 		/// <summary>
 		/// Get or set the X axe.
@@ -188,6 +188,37 @@ namespace VELDENOR
 			m.QuaternionToRotatMatrix( this );
 			return m;
 		}
+
+		/// <summary>
+		/// Rotation matrix in the row-vector form (M12 = 2(xy + wz)), the transpose of ToMatrix();
+		/// a DCM read back by the M11..M33 formulas of the pose estimators.
+		/// </summary>
+		/// <returns>3x3 rotation matrix.</returns>
+		public MatrixD ToRotationMatrix()
+		{
+			MatrixD m = this.ToMatrix();
+			m.Transpose();
+			return m;
+		}
+
+		/// <summary>
+		/// Conjugate of the quaternion: W kept, X, Y and Z negated.
+		/// </summary>
+		/// <returns>New conjugate quaternion.</returns>
+		public QuaternionD ConjugateWZ() => this.Conjugate;
+
+		/// <summary>
+		/// Normalizes the current quaternion to unit length, in place.
+		/// </summary>
+		public void SetNormalized() => this.Normalize();
+
+		/// <summary>
+		/// Quaternion of a rotation of angle (radians) about an axis.
+		/// </summary>
+		/// <param name="angle">Angle of rotation in radians.</param>
+		/// <param name="axis">Axis of rotation, normalized here.</param>
+		/// <returns>Unit quaternion of the rotation.</returns>
+		public static QuaternionD AngleAxisRad( double angle, VectorD axis ) => new QuaternionD( axis.GetNormalized(), angle );
 
 		/// <summary>
 		/// Defining quaternion with Euler angle in degrees.

@@ -72,6 +72,17 @@ namespace VELDENOR
         }
 
         /// <summary>
+        /// Constructeur d'un vecteur de dimension 3.
+        /// </summary>
+        /// <param name="x">composant X</param>
+        /// <param name="y">composant Y</param>
+        /// <param name="z">composant Z</param>
+        public VectorD(double x, double y, double z)
+        {
+            V = new[] { x, y, z };
+        }
+
+        /// <summary>
         /// Constructeur par  copie d'une matrice
         /// </summary>
         /// <param name="m">Matrice dont les composants seront copies dans le vecteur
@@ -955,6 +966,59 @@ namespace VELDENOR
             for (var i = 0; i < V.Length; i++)
                 v.V[i] = V[i] / k;
             return v;
+        }
+
+        /// <summary>
+        /// Copie normalisée du vecteur (norme 1).
+        /// </summary>
+        public VectorD Normalized => GetNormalized();
+
+        /// <summary>
+        /// renvoie une copie du vecteur normalisé (norme du vecteur à 1).
+        /// </summary>
+        public VectorD GetUnit() => GetNormalized();
+
+        /// <summary>
+        /// Norme du vecteur.
+        /// </summary>
+        public double Magnitude => Norm();
+
+        /// <summary>
+        /// Norme au carré du vecteur.
+        /// </summary>
+        public double Magnitude2() => NormSq();
+
+        /// <summary>
+        /// Vecteur nul de dimension 3 (une nouvelle instance à chaque appel).
+        /// </summary>
+        public static VectorD Zero => new VectorD(3);
+
+        /// <summary>
+        /// Axe Z unitaire (0, 0, 1) (une nouvelle instance à chaque appel).
+        /// </summary>
+        public static VectorD Zaxis => new VectorD(0.0, 0.0, 1.0);
+
+        /// <summary>
+        /// Tourne le vecteur 3D courant par le quaternion q : v = q v q* (matrice q.ToMatrix()).
+        /// </summary>
+        /// <param name="q">quaternion de rotation (unitaire)</param>
+        public void Rotate(QuaternionD q)
+        {
+            var r = q * new QuaternionD(0.0, V) * q.Conjugate;
+            V[0] = r.X;
+            V[1] = r.Y;
+            V[2] = r.Z;
+        }
+
+        /// <summary>
+        /// renvoie le vecteur 3D tourné par l'inverse du quaternion q : q* v q.
+        /// </summary>
+        /// <param name="q">quaternion de rotation (unitaire)</param>
+        /// <returns>une copie tournée, le vecteur courant reste inchangé</returns>
+        public VectorD RotateInverse(QuaternionD q)
+        {
+            var r = q.Conjugate * new QuaternionD(0.0, V) * q;
+            return new VectorD(r.X, r.Y, r.Z);
         }
 
         /// <summary>
