@@ -33,6 +33,7 @@ namespace IxlaLix {                                                             
 
             // The handler reads Views[0], which Build has filled by this point.
             ViewClicked += new EventHandler<ViewEventArgs>(MuscleSelector_ViewClicked);
+            ElementClicked += new EventHandler<ElementHittedEventArgs>(MuscleSelector_ElementClicked);
         } // Constructor
         #endregion
 
@@ -60,6 +61,29 @@ namespace IxlaLix {                                                             
                 Refresh();
             } // if
         } // MuscleSelector_ViewClicked
+
+        /// <summary>
+        /// A click on a muscle of the chosen Side (names starting "Left" or "Right"; any muscle
+        /// when Side is Both) selects it as the pin's muscle.
+        /// </summary>
+        private void MuscleSelector_ElementClicked(object sender, ElementHittedEventArgs e) {
+            string name = e.ElementHitted.Name ?? "";
+            if (Side == nCondition.Both || name.StartsWith(Side.ToString(), StringComparison.OrdinalIgnoreCase)) {
+                PinSelected?.Invoke(this, e);
+            } // if
+        } // MuscleSelector_ElementClicked
+        #endregion
+
+        #region Pin
+        /// <summary>
+        /// Raised when a muscle of the chosen Side is clicked.
+        /// </summary>
+        public event ElementHittedEventHandler PinSelected;
+
+        /// <summary>
+        /// Side of the body whose muscles can be picked.
+        /// </summary>
+        public nCondition Side { get; set; } = nCondition.Both;
         #endregion
 
         #region Views
@@ -75,13 +99,13 @@ namespace IxlaLix {                                                             
         private void Build() {
             FrontView = new ShapesView() {
                 Name = "frontView",
-                Bitmap = Properties.Resources.FullBodyFront,
+                Bitmap = Resources.FullBodyFront,
                 Destination = new RectangleF(0, 0, 1, 1)
             };
 
             BackView = new ShapesView() {
                 Name = "backView",
-                Bitmap = Properties.Resources.FullBodyBack,
+                Bitmap = Resources.FullBodyBack,
                 Destination = new RectangleF(0.7F, 0.7F, 0.3F, 0.3F)
             };
 
@@ -93,88 +117,90 @@ namespace IxlaLix {                                                             
             // seen from both sides, such as the deltoids, carry both a front and a back overlay.
             // The views must exist before this list because each pair holds a reference to them.
             Elements.AddRange(new Element[] {
-                                new Element(Properties.Resources.RectusAbdominis,           (FrontView, new OverlayShape(Properties.Resources.RectusAbdominisFront))),
-                                new Element(Properties.Resources.LeftGastrocnemius,         (FrontView, new OverlayShape(Properties.Resources.LeftGastrocnemiusFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.LeftGastrocnemiusBack))),
-                                new Element(Properties.Resources.RightGastrocnemius,        (FrontView, new OverlayShape(Properties.Resources.RightGastrocnemiusFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.RightGastrocnemiusBack))),
-                                new Element(Properties.Resources.LeftVastusLateralis,       (FrontView, new OverlayShape(Properties.Resources.LeftVastusLateralisFront))),
-                                new Element(Properties.Resources.RightVastusLateralis,      (FrontView, new OverlayShape(Properties.Resources.RightVastusLateralisFront))),
-                                new Element(Properties.Resources.LeftRectusFemoris,         (FrontView, new OverlayShape(Properties.Resources.LeftRectusFemorisFront))),
-                                new Element(Properties.Resources.RightRectusFemoris,        (FrontView, new OverlayShape(Properties.Resources.RightRectusFemorisFront))),
-                                new Element(Properties.Resources.LeftVastusMedialis,        (FrontView, new OverlayShape(Properties.Resources.LeftVastusMedialisFront))),
-                                new Element(Properties.Resources.RightVastusMedialis,       (FrontView, new OverlayShape(Properties.Resources.RightVastusMedialisFront))),
-                                new Element(Properties.Resources.LeftSartorius,             (FrontView, new OverlayShape(Properties.Resources.LeftSartoriusFront))),
-                                new Element(Properties.Resources.RightSartorius,            (FrontView, new OverlayShape(Properties.Resources.RightSartoriusFront))),
-                                new Element(Properties.Resources.LeftAdductorLongus,        (FrontView, new OverlayShape(Properties.Resources.LeftAdductorLongusFront))),
-                                new Element(Properties.Resources.RightAdductorLongus,       (FrontView, new OverlayShape(Properties.Resources.RightAdductorLongusFront))),
-                                new Element(Properties.Resources.LeftGracilis,              (FrontView, new OverlayShape(Properties.Resources.LeftGracilisFront))),
-                                new Element(Properties.Resources.RightGracilis,             (FrontView, new OverlayShape(Properties.Resources.RightGracilisFront))),
-                                new Element(Properties.Resources.LeftTricepsBrachii,        (BackView, new OverlayShape(Properties.Resources.LeftTricepsBrachiiBack))),
-                                new Element(Properties.Resources.RightTricepsBrachii,       (BackView, new OverlayShape(Properties.Resources.RightTricepsBrachiiBack))),
-                                new Element(Properties.Resources.LeftAnconeus,              (BackView, new OverlayShape(Properties.Resources.LeftAnconeusBack))),
-                                new Element(Properties.Resources.RightAnconeus,             (BackView, new OverlayShape(Properties.Resources.RightAnconeusBack))),
-                                new Element(Properties.Resources.LeftExtensorCarpiUlnaris,  (BackView, new OverlayShape(Properties.Resources.LeftExtensorCarpiUlnarisBack))),
-                                new Element(Properties.Resources.RightExtensorCarpiUlnaris, (BackView, new OverlayShape(Properties.Resources.RightExtensorCarpiUlnarisBack))),
-                                new Element(Properties.Resources.LeftExtensorDigitMinimi,   (BackView, new OverlayShape(Properties.Resources.LeftExtensorDigitMinimiBack))),
-                                new Element(Properties.Resources.RightExtensorDigitMinimi,  (BackView, new OverlayShape(Properties.Resources.RightExtensorDigitMinimiBack))),
-                                new Element(Properties.Resources.LeftExtensorDigitorum,     (BackView, new OverlayShape(Properties.Resources.LeftExtensorDigitorumBack))),
-                                new Element(Properties.Resources.RightExtensorDigitorum,    (BackView, new OverlayShape(Properties.Resources.RightExtensorDigitorumBack))),
-                                new Element(Properties.Resources.LeftExtensorCarpiRadialisLongus,   (BackView, new OverlayShape(Properties.Resources.LeftExtensorCarpiRadialisLongusBack))),
-                                new Element(Properties.Resources.RightExtensorCarpiRadialisLongus,  (BackView, new OverlayShape(Properties.Resources.RightExtensorCarpiRadialisLongusBack))),
-                                new Element(Properties.Resources.LeftFlexorCarpiUlnaris,    (BackView, new OverlayShape(Properties.Resources.LeftFlexorCarpiUlnarisBack))),
-                                new Element(Properties.Resources.RightFlexorCarpiUlnaris,   (BackView, new OverlayShape(Properties.Resources.RightFlexorCarpiUlnarisBack))),
-                                new Element(Properties.Resources.LeftFlexorCarpiRadialis,   (FrontView, new OverlayShape(Properties.Resources.LeftFlexorCarpiRadialisFront))),
-                                new Element(Properties.Resources.RightFlexorCarpiRadialis,  (FrontView, new OverlayShape(Properties.Resources.RightFlexorCarpiRadialisFront))),
-                                new Element(Properties.Resources.LeftBrachioRadialis,       (FrontView, new OverlayShape(Properties.Resources.LeftBrachioRadialisFront))),
-                                new Element(Properties.Resources.RightBrachioRadialis,      (FrontView, new OverlayShape(Properties.Resources.RightBrachioRadialisFront))),
-                                new Element(Properties.Resources.LeftBicepsBrachii,         (FrontView, new OverlayShape(Properties.Resources.LeftBicepsBrachiiFront))),
-                                new Element(Properties.Resources.RightBicepsBrachii,        (FrontView, new OverlayShape(Properties.Resources.RightBicepsBrachiiFront))),
-                                new Element(Properties.Resources.LeftTrapezius,             (FrontView, new OverlayShape(Properties.Resources.LeftTrapeziusFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.LeftTrapeziusBack))),
-                                new Element(Properties.Resources.RightTrapezius,            (FrontView, new OverlayShape(Properties.Resources.RightTrapeziusFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.RightTrapeziusBack))),
-                                new Element(Properties.Resources.LeftPectoralisMajor,       (FrontView, new OverlayShape(Properties.Resources.LeftPectoralisMajorFront))),
-                                new Element(Properties.Resources.RightPectoralisMajor,      (FrontView, new OverlayShape(Properties.Resources.RightPectoralisMajorFront))),
-                                new Element(Properties.Resources.LeftDeltoid,               (FrontView, new OverlayShape(Properties.Resources.LeftDeltoidFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.LeftDeltoidBack))),
-                                new Element(Properties.Resources.RightDeltoid,              (FrontView, new OverlayShape(Properties.Resources.RightDeltoidFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.RightDeltoidBack))),
-                                new Element(Properties.Resources.LeftGluteusMaximus,        (BackView, new OverlayShape(Properties.Resources.LeftGluteusMaximusBack))),
-                                new Element(Properties.Resources.RightGluteusMaximus,       (BackView, new OverlayShape(Properties.Resources.RightGluteusMaximusBack))),
-                                new Element(Properties.Resources.LeftGluteusMedius,         (BackView, new OverlayShape(Properties.Resources.LeftGluteusMediusBack))),
-                                new Element(Properties.Resources.RightGluteusMedius,        (BackView, new OverlayShape(Properties.Resources.RightGluteusMediusBack))),
-                                new Element(Properties.Resources.LeftInternalOblique,       (BackView, new OverlayShape(Properties.Resources.LeftInternalObliqueBack))),
-                                new Element(Properties.Resources.RightInternalOblique,      (BackView, new OverlayShape(Properties.Resources.RightInternalObliqueBack))),
-                                new Element(Properties.Resources.LeftExternalOblique,       (FrontView, new OverlayShape(Properties.Resources.LeftExternalObliqueFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.LeftExternalObliqueBack))),
-                                new Element(Properties.Resources.RightExternalOblique,      (FrontView, new OverlayShape(Properties.Resources.RightExternalObliqueFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.RightExternalObliqueBack))),
-                                new Element(Properties.Resources.LeftLatissimusDorsi,       (FrontView, new OverlayShape(Properties.Resources.LeftLatissimusDorsiFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.LeftLatissimusDorsiBack))),
-                                new Element(Properties.Resources.RightLatissimusDorsi,      (FrontView, new OverlayShape(Properties.Resources.RightLatissimusDorsiFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.RightLatissimusDorsiBack))),
-                                new Element(Properties.Resources.LeftTeresMajor,            (BackView, new OverlayShape(Properties.Resources.LeftTeresMajorBack))),
-                                new Element(Properties.Resources.RightTeresMajor,           (BackView, new OverlayShape(Properties.Resources.RightTeresMajorBack))),
-                                new Element(Properties.Resources.LeftInfraSpinatus,         (BackView, new OverlayShape(Properties.Resources.LeftInfraSpinatusBack))),
-                                new Element(Properties.Resources.RightInfraSpinatus,        (BackView, new OverlayShape(Properties.Resources.RightInfraSpinatusBack))),
-                                new Element(Properties.Resources.LeftBicepsFemoris,         (BackView, new OverlayShape(Properties.Resources.LeftBicepsFemorisBack))),
-                                new Element(Properties.Resources.RightBicepsFemoris,        (BackView, new OverlayShape(Properties.Resources.RightBicepsFemorisBack))),
-                                new Element(Properties.Resources.LeftSemitendinosus,        (BackView, new OverlayShape(Properties.Resources.LeftSemitendinosusBack))),
-                                new Element(Properties.Resources.RightSemitendinosus,       (BackView, new OverlayShape(Properties.Resources.RightSemitendinosusBack))),
-                                new Element(Properties.Resources.LeftSemimembranosus,       (BackView, new OverlayShape(Properties.Resources.LeftSemimembranosusBack))),
-                                new Element(Properties.Resources.RightSemimembranosus,      (BackView, new OverlayShape(Properties.Resources.RightSemimembranosusBack))),
-                                new Element(Properties.Resources.LeftAdductorMagnus,        (BackView, new OverlayShape(Properties.Resources.LeftAdductorMagnusBack))),
-                                new Element(Properties.Resources.RightAdductorMagnus,       (BackView, new OverlayShape(Properties.Resources.RightAdductorMagnusBack))),
-                                new Element(Properties.Resources.LeftSoleus,                (FrontView, new OverlayShape(Properties.Resources.LeftSoleusFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.LeftSoleusBack))),
-                                new Element(Properties.Resources.RightSoleus,               (FrontView, new OverlayShape(Properties.Resources.RightSoleusFront)),
-                                                                                            (BackView, new OverlayShape(Properties.Resources.RightSoleusBack))),
-                                new Element(Properties.Resources.LeftTibialisAnterior,      (FrontView, new OverlayShape(Properties.Resources.LeftTibialisAnteriorFront))),
-                                new Element(Properties.Resources.RightTibialisAnterior,     (FrontView, new OverlayShape(Properties.Resources.RightTibialisAnteriorFront))),
-                                new Element(Properties.Resources.LeftPeroneusLongus,        (FrontView, new OverlayShape(Properties.Resources.LeftPeroneusLongusFront))),
-                                new Element(Properties.Resources.RightPeroneusLongus,       (FrontView, new OverlayShape(Properties.Resources.RightPeroneusLongusFront)))
+                                new Element(Resources.RectusAbdominis,           (FrontView, new OverlayShape(Resources.RectusAbdominisFront))),
+                                new Element(Resources.LeftGastrocnemius,         (FrontView, new OverlayShape(Resources.LeftGastrocnemiusFront)),
+                                                                                            (BackView, new OverlayShape(Resources.LeftGastrocnemiusBack))),
+                                new Element(Resources.RightGastrocnemius,        (FrontView, new OverlayShape(Resources.RightGastrocnemiusFront)),
+                                                                                            (BackView, new OverlayShape(Resources.RightGastrocnemiusBack))),
+                                new Element(Resources.LeftVastusLateralis,       (FrontView, new OverlayShape(Resources.LeftVastusLateralisFront))),
+                                new Element(Resources.RightVastusLateralis,      (FrontView, new OverlayShape(Resources.RightVastusLateralisFront))),
+                                new Element(Resources.LeftRectusFemoris,         (FrontView, new OverlayShape(Resources.LeftRectusFemorisFront))),
+                                new Element(Resources.RightRectusFemoris,        (FrontView, new OverlayShape(Resources.RightRectusFemorisFront))),
+                                new Element(Resources.LeftVastusMedialis,        (FrontView, new OverlayShape(Resources.LeftVastusMedialisFront))),
+                                new Element(Resources.RightVastusMedialis,       (FrontView, new OverlayShape(Resources.RightVastusMedialisFront))),
+                                new Element(Resources.LeftSartorius,             (FrontView, new OverlayShape(Resources.LeftSartoriusFront))),
+                                new Element(Resources.RightSartorius,            (FrontView, new OverlayShape(Resources.RightSartoriusFront))),
+                                new Element(Resources.LeftAdductorLongus,        (FrontView, new OverlayShape(Resources.LeftAdductorLongusFront))),
+                                new Element(Resources.RightAdductorLongus,       (FrontView, new OverlayShape(Resources.RightAdductorLongusFront))),
+                                new Element(Resources.LeftGracilis,              (FrontView, new OverlayShape(Resources.LeftGracilisFront))),
+                                new Element(Resources.RightGracilis,             (FrontView, new OverlayShape(Resources.RightGracilisFront))),
+                                new Element(Resources.LeftTricepsBrachii,        (BackView, new OverlayShape(Resources.LeftTricepsBrachiiBack))),
+                                new Element(Resources.RightTricepsBrachii,       (BackView, new OverlayShape(Resources.RightTricepsBrachiiBack))),
+                                new Element(Resources.LeftAnconeus,              (BackView, new OverlayShape(Resources.LeftAnconeusBack))),
+                                new Element(Resources.RightAnconeus,             (BackView, new OverlayShape(Resources.RightAnconeusBack))),
+                                new Element(Resources.LeftExtensorCarpiUlnaris,  (BackView, new OverlayShape(Resources.LeftExtensorCarpiUlnarisBack))),
+                                new Element(Resources.RightExtensorCarpiUlnaris, (BackView, new OverlayShape(Resources.RightExtensorCarpiUlnarisBack))),
+                                new Element(Resources.LeftExtensorDigitMinimi,   (BackView, new OverlayShape(Resources.LeftExtensorDigitMinimiBack))),
+                                new Element(Resources.RightExtensorDigitMinimi,  (BackView, new OverlayShape(Resources.RightExtensorDigitMinimiBack))),
+                                new Element(Resources.LeftExtensorDigitorum,     (BackView, new OverlayShape(Resources.LeftExtensorDigitorumBack))),
+                                new Element(Resources.RightExtensorDigitorum,    (BackView, new OverlayShape(Resources.RightExtensorDigitorumBack))),
+                                new Element(Resources.LeftExtensorCarpiRadialisLongus,   (BackView, new OverlayShape(Resources.LeftExtensorCarpiRadialisLongusBack))),
+                                new Element(Resources.RightExtensorCarpiRadialisLongus,  (BackView, new OverlayShape(Resources.RightExtensorCarpiRadialisLongusBack))),
+                                new Element(Resources.LeftFlexorCarpiUlnaris,    (BackView, new OverlayShape(Resources.LeftFlexorCarpiUlnarisBack))),
+                                new Element(Resources.RightFlexorCarpiUlnaris,   (BackView, new OverlayShape(Resources.RightFlexorCarpiUlnarisBack))),
+                                new Element(Resources.LeftFlexorCarpiRadialis,   (FrontView, new OverlayShape(Resources.LeftFlexorCarpiRadialisFront))),
+                                new Element(Resources.RightFlexorCarpiRadialis,  (FrontView, new OverlayShape(Resources.RightFlexorCarpiRadialisFront))),
+                                new Element(Resources.LeftBrachioRadialis,       (FrontView, new OverlayShape(Resources.LeftBrachioRadialisFront))),
+                                new Element(Resources.RightBrachioRadialis,      (FrontView, new OverlayShape(Resources.RightBrachioRadialisFront))),
+                                new Element(Resources.LeftBicepsBrachii,         (FrontView, new OverlayShape(Resources.LeftBicepsBrachiiFront))),
+                                new Element(Resources.RightBicepsBrachii,        (FrontView, new OverlayShape(Resources.RightBicepsBrachiiFront))),
+                                new Element(Resources.LeftTrapezius,             (FrontView, new OverlayShape(Resources.LeftTrapeziusFront)),
+                                                                                            (BackView, new OverlayShape(Resources.LeftTrapeziusBack))),
+                                new Element(Resources.RightTrapezius,            (FrontView, new OverlayShape(Resources.RightTrapeziusFront)),
+                                                                                            (BackView, new OverlayShape(Resources.RightTrapeziusBack))),
+                                new Element(Resources.LeftPectoralisMajor,       (FrontView, new OverlayShape(Resources.LeftPectoralisMajorFront))),
+                                new Element(Resources.RightPectoralisMajor,      (FrontView, new OverlayShape(Resources.RightPectoralisMajorFront))),
+                                new Element(Resources.LeftDeltoid,               (FrontView, new OverlayShape(Resources.LeftDeltoidFront)),
+                                                                                            (BackView, new OverlayShape(Resources.LeftDeltoidBack))),
+                                new Element(Resources.RightDeltoid,              (FrontView, new OverlayShape(Resources.RightDeltoidFront)),
+                                                                                            (BackView, new OverlayShape(Resources.RightDeltoidBack))),
+                                new Element(Resources.LeftGluteusMaximus,        (BackView, new OverlayShape(Resources.LeftGluteusMaximusBack))),
+                                new Element(Resources.RightGluteusMaximus,       (BackView, new OverlayShape(Resources.RightGluteusMaximusBack))),
+                                new Element(Resources.LeftGluteusMedius,         (BackView, new OverlayShape(Resources.LeftGluteusMediusBack))),
+                                new Element(Resources.RightGluteusMedius,        (BackView, new OverlayShape(Resources.RightGluteusMediusBack))),
+                                new Element(Resources.LeftInternalOblique,       (BackView, new OverlayShape(Resources.LeftInternalObliqueBack))),
+                                new Element(Resources.RightInternalOblique,      (BackView, new OverlayShape(Resources.RightInternalObliqueBack))),
+                                new Element(Resources.LeftExternalOblique,       (FrontView, new OverlayShape(Resources.LeftExternalObliqueFront)),
+                                                                                            (BackView, new OverlayShape(Resources.LeftExternalObliqueBack))),
+                                new Element(Resources.RightExternalOblique,      (FrontView, new OverlayShape(Resources.RightExternalObliqueFront)),
+                                                                                            (BackView, new OverlayShape(Resources.RightExternalObliqueBack))),
+                                new Element(Resources.LeftLatissimusDorsi,       (FrontView, new OverlayShape(Resources.LeftLatissimusDorsiFront)),
+                                                                                            (BackView, new OverlayShape(Resources.LeftLatissimusDorsiBack))),
+                                new Element(Resources.RightLatissimusDorsi,      (FrontView, new OverlayShape(Resources.RightLatissimusDorsiFront)),
+                                                                                            (BackView, new OverlayShape(Resources.RightLatissimusDorsiBack))),
+                                new Element(Resources.LeftTeresMajor,            (BackView, new OverlayShape(Resources.LeftTeresMajorBack))),
+                                new Element(Resources.RightTeresMajor,           (BackView, new OverlayShape(Resources.RightTeresMajorBack))),
+                                new Element(Resources.LeftInfraSpinatus,         (BackView, new OverlayShape(Resources.LeftInfraSpinatusBack))),
+                                new Element(Resources.RightInfraSpinatus,        (BackView, new OverlayShape(Resources.RightInfraSpinatusBack))),
+                                new Element(Resources.LeftBicepsFemoris,         (BackView, new OverlayShape(Resources.LeftBicepsFemorisBack))),
+                                new Element(Resources.RightBicepsFemoris,        (BackView, new OverlayShape(Resources.RightBicepsFemorisBack))),
+                                new Element(Resources.LeftSemitendinosus,        (BackView, new OverlayShape(Resources.LeftSemitendinosusBack))),
+                                new Element(Resources.RightSemitendinosus,       (BackView, new OverlayShape(Resources.RightSemitendinosusBack))),
+                                new Element(Resources.LeftSemimembranosus,       (BackView, new OverlayShape(Resources.LeftSemimembranosusBack))),
+                                new Element(Resources.RightSemimembranosus,      (BackView, new OverlayShape(Resources.RightSemimembranosusBack))),
+                                new Element(Resources.LeftAdductorMagnus,        (BackView, new OverlayShape(Resources.LeftAdductorMagnusBack))),
+                                new Element(Resources.RightAdductorMagnus,       (BackView, new OverlayShape(Resources.RightAdductorMagnusBack))),
+                                new Element(Resources.LeftSoleus,                (FrontView, new OverlayShape(Resources.LeftSoleusFront)),
+                                                                                            (BackView, new OverlayShape(Resources.LeftSoleusBack))),
+                                new Element(Resources.RightSoleus,               (FrontView, new OverlayShape(Resources.RightSoleusFront)),
+                                                                                            (BackView, new OverlayShape(Resources.RightSoleusBack))),
+                                new Element(Resources.LeftTibialisAnterior,      (FrontView, new OverlayShape(Resources.LeftTibialisAnteriorFront))),
+                                new Element(Resources.RightTibialisAnterior,     (FrontView, new OverlayShape(Resources.RightTibialisAnteriorFront))),
+                                new Element(Resources.LeftPeroneusLongus,        (FrontView, new OverlayShape(Resources.LeftPeroneusLongusFront))),
+                                new Element(Resources.RightPeroneusLongus,       (FrontView, new OverlayShape(Resources.RightPeroneusLongusFront)))
             });
+            for (int i = 0; i < Elements.Count; i++)
+                Elements[i].ID = i;
         } // Build
         #endregion
 

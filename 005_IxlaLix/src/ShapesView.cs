@@ -145,12 +145,16 @@ namespace IxlaLix
     public class Element
     {
         public string Name { get; set; } = null!;
-        public List<(ShapesView, OverlayShape)> Representations { get; private set;} = new List<(ShapesView, OverlayShape)>();
+        /// <summary>
+        /// Number of the element in its selector (its index in the selector's Elements).
+        /// </summary>
+        public int ID { get; set; }
+        public List<(ShapesView view, OverlayShape shape)> Representations { get; private set;} = new List<(ShapesView view, OverlayShape shape)>();
         /// <summary>
         /// Registers this element once with each view, even if a view is listed twice.
         /// Representations keeps every pair as given, duplicates included.
         /// </summary>
-        public Element(string name, (ShapesView, OverlayShape)[] representations)
+        public Element(string name, params (ShapesView view, OverlayShape shape)[] representations)
         {
             Name = name;
             foreach (var (page, shape) in representations)

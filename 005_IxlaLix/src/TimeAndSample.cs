@@ -19,6 +19,16 @@ namespace IxlaLix
             Frequency = freq;
         }
 
+        /// <summary>
+        /// Number of a frame, kept with the time it was taken (MsTime).
+        /// </summary>
+        public long FrameNo { get; set; }
+
+        /// <summary>
+        /// Time of the frame FrameNo.
+        /// </summary>
+        public System.DateTime MsTime { get; set; }
+
         public double Frequency
         {
             get

@@ -88,6 +88,49 @@ namespace IxlaLix
             MuscleSelectorToolStripButton.DropDown = new ToolstripPopup(MuscleSelectorItem);
 
             Items.Add(MuscleSelectorToolStripButton);
+            MuscleSelectorItem.MuscleCliked += MuscleSelectorItem_MuscleCliked;
+        }
+
+        /// <summary>
+        /// Raised when a muscle is clicked in the drop-down (after it became the selection).
+        /// </summary>
+        public event ElementHittedEventHandler ElementHitted;
+
+        /// <summary>
+        /// Raised when the selected muscle changes, unless FreezeEditing is set.
+        /// </summary>
+        public event EventHandler SelectedElementChanged;
+
+        /// <summary>
+        /// Names the hit elements for the program; the strip only keeps it.
+        /// </summary>
+        public IHitItemDefinition HitItemDefinition { get; set; }
+
+        /// <summary>
+        /// While set, selection changes (as when a saved selection is restored) raise no
+        /// SelectedElementChanged.
+        /// </summary>
+        public bool FreezeEditing { get; set; }
+
+        /// <summary>
+        /// ID of the selected muscle, -1 when none; setting an unknown ID clears the selection.
+        /// </summary>
+        public int SelectedElementID
+        {
+            get { return MuscleSelector.SelectedElements.Count > 0 ? MuscleSelector.SelectedElements[0].ID : -1; }
+            set
+            {
+                MuscleSelector.SelectedElements.Clear();
+                MuscleSelector.SelectElement(MuscleSelector.Elements.Find(el => el.ID == value));
+                MuscleSelector.Invalidate();
+                if (!FreezeEditing) SelectedElementChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        private void MuscleSelectorItem_MuscleCliked(object sender, ElementHittedEventArgs e)
+        {
+            ElementHitted?.Invoke(this, e);
+            if (!FreezeEditing) SelectedElementChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 

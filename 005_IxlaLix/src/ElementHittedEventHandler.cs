@@ -1,0 +1,4 @@
+namespace IxlaLix
+{
+    public delegate void ElementHittedEventHandler(object sender, ElementHittedEventArgs e);
+}
