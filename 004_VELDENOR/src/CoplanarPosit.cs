@@ -72,9 +72,7 @@ namespace VELDENOR
 		{
 			// Compute center
 			double	xSum = 0, ySum = 0, zSum = 0;
-			// The loop stops one point short, but the division uses the full count, so the center
-			// is biased toward model[0]'s side.
-			for ( int i = 0; i < modelPoints.Length-1; i++ )
+			for ( int i = 0; i < modelPoints.Length; i++ )
 			{
 				xSum += modelPoints[i].X;
 				ySum += modelPoints[i].Y;

@@ -1502,26 +1502,26 @@ namespace VELDENOR
 				if (A[0][0] > A[1][1] && A[0][0] > A[2][2]) 
 				{
 					double S = 2 * Math.Sqrt(1 + A[0][0] - A[1][1] - A[2][2]); 
-					qquat[1] = 1 / (2 * S);
-					qquat[2] = (A[0][1] - A[1][0]) / S;
-					qquat[3] = (A[0][2] - A[2][0]) / S;
-					qquat[0] = (A[1][2] - A[2][1]) / S;
+					qquat[1] = S / 4;
+					qquat[2] = (A[0][1] + A[1][0]) / S;
+					qquat[3] = (A[0][2] + A[2][0]) / S;
+					qquat[0] = (A[2][1] - A[1][2]) / S;
 				}
 				else if (A[1][1] > A[2][2]) 
 				{
-					double S = Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
-					qquat[1] = (A[0][1] - A[1][0]) / S;
-					qquat[2] = 1 / (2 * S);
-					qquat[3] = (A[1][2] - A[2][1]) / S;
+					double S = 2 * Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
+					qquat[1] = (A[0][1] + A[1][0]) / S;
+					qquat[2] = S / 4;
+					qquat[3] = (A[1][2] + A[2][1]) / S;
 					qquat[0] = (A[0][2] - A[2][0]) / S;
 				} 
 				else 
 				{
-					double S = Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
-					qquat[1] = (A[0][2] - A[2][0]) / S;
-					qquat[2] = (A[1][2] - A[2][1]) / S;
-					qquat[3] = 1 / (2 * S);
-					qquat[0] = (A[0][1] - A[1][0]) / S;
+					double S = 2 * Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
+					qquat[1] = (A[0][2] + A[2][0]) / S;
+					qquat[2] = (A[1][2] + A[2][1]) / S;
+					qquat[3] = S / 4;
+					qquat[0] = (A[1][0] - A[0][1]) / S;
 				}
 			}
 			return qquat;
@@ -1534,13 +1534,9 @@ namespace VELDENOR
 		{
 			QuaternionD q = new QuaternionD();
 
-			// The branch is chosen by the largest absolute diagonal value, and S comes from that
-			// axis.
-			double maxa = Math.Abs(A[0][0]);
-			double maxb = Math.Abs(A[1][1]);
-			double maxc = Math.Abs(A[2][2]);
-			
-			if (maxa > maxb && maxa > maxc) 
+			// The branch is chosen by the largest diagonal value, and S comes from that axis. The
+			// matrix is read in the row-vector form of QuaternionD.ToRotationMatrix (M12 - M21 = 4wx).
+			if (A[0][0] > A[1][1] && A[0][0] > A[2][2]) 
 			{
 				double S = 2 * Math.Sqrt(1 + A[0][0] - A[1][1] - A[2][2]); 
 
@@ -1549,20 +1545,20 @@ namespace VELDENOR
 				q[2] = (A[0][1] + A[1][0]) / S;
 				q[3] = (A[0][2] + A[2][0]) / S;
 			} 
-			else if (maxb > maxc) 
+			else if (A[1][1] > A[2][2]) 
 			{
-				double S = Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
+				double S = 2 * Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
 
-				q[0] = (A[0][2] - A[2][0]) / S;
+				q[0] = (A[2][0] - A[0][2]) / S;
 				q[1] = (A[0][1] + A[1][0]) / S;
 				q[2] = S * 0.25;
 				q[3] = (A[1][2] + A[2][1]) / S;
 			} 
 			else 
 			{
-				double S = Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
+				double S = 2 * Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
 
-				q[0] = (A[0][1] - A[1][0]) / S;;
+				q[0] = (A[0][1] - A[1][0]) / S;
 				q[1] = (A[0][2] + A[2][0]) / S;
 				q[2] = (A[1][2] + A[2][1]) / S;
 				q[3] = S * 0.25;

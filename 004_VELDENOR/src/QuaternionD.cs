@@ -254,6 +254,9 @@ namespace VELDENOR
 				// i != k marks the six Tait-Bryan orders such as XYZ; the six proper orders such
 				// as ZYZ repeat their first axis.
 				bool singular = i != k;
+				// Proper orders (ZYZ...) take the remaining axis as k for the parity and d.
+				if( !singular )
+					k = 6 - i - j;
 				// Coefficent of parity
 				int odd = ( ( i - j ) * ( j - k ) * ( k - i ) ) / 2;
 				double a, b, c, d;
