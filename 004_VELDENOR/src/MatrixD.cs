@@ -471,6 +471,36 @@ namespace VELDENOR
 			
 			return A;
 		}
+		/// <summary>
+		/// Rotation matrix (column-vector form) of a Rodrigues vector: the rotation of angle |r|
+		/// about r. R = I cos t + (1 - cos t) k kT + sin t [k]x, with k = r / |r|; the identity for
+		/// a null vector.
+		/// </summary>
+		public static MatrixD Rodrigues(VectorD r)
+		{
+			double theta = r.Norm();
+			if (theta < 1e-15)
+				return Identity(3);
+			VectorD k = r / theta;
+			double c = Math.Cos(theta), s = Math.Sin(theta);
+			MatrixD R = MakeSkewSymetricMatrix(k).MulByScalar(s);
+			for (int i = 0; i < 3; i++)
+				for (int j = 0; j < 3; j++)
+					R.A[i][j] += (1 - c) * k[i] * k[j] + (i == j ? c : 0);
+			return R;
+		}
+
+		/// <summary>
+		/// New matrix made of this one with the columns of m added on its right.
+		/// </summary>
+		public MatrixD AddColToRight(MatrixD m)
+		{
+			MatrixD res = new MatrixD(rows, columns + m.columns);
+			res.PutSubMatrix(this, 0, 0);
+			res.PutSubMatrix(m, 0, columns);
+			return res;
+		}
+
 		/// <summary>Use this matrix to calculate the cross product with a vector
 		/// </summary>
 		/// <returns>Returns the unhatted vector</returns>

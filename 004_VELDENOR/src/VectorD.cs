@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Xml;
 
 namespace VELDENOR
@@ -69,6 +70,13 @@ namespace VELDENOR
             {
                 V[i] = values[i];
             }
+        }
+
+        /// <summary>
+        /// Constructeur du vecteur nul de l'espace (dimension 3).
+        /// </summary>
+        public VectorD() : this(3)
+        {
         }
 
         /// <summary>
@@ -1491,6 +1499,34 @@ namespace VELDENOR
             writer.WriteEndElement();
         }
 
+
+        /// <summary>
+        /// Écrit le vecteur en binaire : la dimension (int) puis les composants (double).
+        /// </summary>
+        public void PutTo(BinaryWriter writer)
+        {
+            writer.Write(V.Length);
+            foreach (var v in V) writer.Write(v);
+        }
+
+        /// <summary>
+        /// Relit un vecteur écrit par PutTo ; la dimension devient celle lue.
+        /// </summary>
+        public void GetFrom(BinaryReader reader)
+        {
+            V = new double[reader.ReadInt32()];
+            for (var i = 0; i < V.Length; i++) V[i] = reader.ReadDouble();
+        }
+
+        /// <summary>
+        /// Crée un vecteur écrit par PutTo.
+        /// </summary>
+        public static VectorD CreateFrom(BinaryReader reader)
+        {
+            var v = new VectorD(0);
+            v.GetFrom(reader);
+            return v;
+        }
 
         /// <summary>
         /// Lecture des valeurs d'un vecteur dans un fichier Xml.

@@ -211,6 +211,31 @@ namespace Ralralin.Tests.Libs
         }
 
         [Fact]
+        public void RodriguesVectorsGiveRotations()
+        {
+            // A quarter turn about Z takes X to Y: [[0, -1, 0], [1, 0, 0], [0, 0, 1]].
+            var r = Transform.LambdaAxis(new VectorD(1, 0, 0), new VectorD(0, 2, 0));
+            Near(R(0, 0, Math.PI / 2), r);
+            var m = MatrixD.Rodrigues(r);
+            double[][] expected = { R(0, -1, 0), R(1, 0, 0), R(0, 0, 1) };
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 3; j++)
+                    Assert.Equal(expected[i][j], m[i, j], P);
+            Assert.Equal(3, MatrixD.Rodrigues(new VectorD()).Trace(), P);
+            Near(R(0, 0, 0), Transform.LambdaAxis(new VectorD(1, 0, 0), new VectorD(3, 0, 0)));
+
+            var rt = m.AddColToRight(M(R(7), R(8), R(9)));
+            Assert.Equal(4, rt.Columns);
+            Assert.Equal(-1, rt[0, 1], P);
+            Assert.Equal(8, rt[1, 3], P);
+
+            var stream = new System.IO.MemoryStream();
+            r.PutTo(new System.IO.BinaryWriter(stream));
+            stream.Position = 0;
+            Near((double[])r, VectorD.CreateFrom(new System.IO.BinaryReader(stream)));
+        }
+
+        [Fact]
         public void SparseCrsMatrixIndexesAndMultiplies()
         {
             var dense = M(R(0, 3, 0, 1), R(0, 0, 0, 0), R(2, 0, 5, 0));
