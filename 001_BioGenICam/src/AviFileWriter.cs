@@ -215,11 +215,17 @@ public partial class AviFileWriter: IDisposable
     private static unsafe int GetImagePtr(int imageIdx, byte** imagePtr, long obj)
     {
         var gcHandle = GCHandle.FromIntPtr((IntPtr)obj);
-        _ = (AviFileWriter)gcHandle.Target;
-        return 0;
+        return ((AviFileWriter)gcHandle.Target).GetImagePtrAt(imageIdx, imagePtr);
     }
 
-    private unsafe int GetImagePtrAt(int imageIdx, byte** imagePtr) => 0;
+    /// <summary>
+    /// Gives the image's address and returns its size in bytes.
+    /// </summary>
+    private unsafe int GetImagePtrAt(int imageIdx, byte** imagePtr)
+    {
+        *imagePtr = (byte*)((nint*)this.imagPtrArray)[imageIdx];
+        return this.compImagSizeArray != IntPtr.Zero ? ((int*)this.compImagSizeArray)[imageIdx] : this.FrameSize(*imagePtr);
+    }
 
     /// <summary>
     /// Returns 1 for none or an unknown compressor; otherwise returns the result of adding the
