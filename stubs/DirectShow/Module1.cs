@@ -55,6 +55,12 @@ public static unsafe class Module1
         uint underline, uint strikeOut, uint charSet, uint outPrecision, uint clipPrecision, uint quality, uint pitchAndFamily,
         char* faceName) => (NativeFont*)NewHandle();
 
+    public static int DeleteDC(NativeDeviceContext* dc)
+    {
+        free(dc);
+        return 1;
+    }
+
     public static int DeleteObject(void* obj)
     {
         free(obj);

@@ -13,7 +13,7 @@ namespace DraleTix
     public class DSGraph : IDisposable
     {
         protected Control itsContainer;
-        protected unsafe NativeWindow* theHWND;
+        protected unsafe CaptureNative.NativeWindow* theHWND;
         protected int buildError;
         protected DSFilter pVMRFilter;
         protected unsafe IFilterGraph* pGraph;
@@ -69,7 +69,7 @@ namespace DraleTix
             if (pGraph == null)
                 return ResultCode.E_POINTER;
             pVMRFilter?.Dispose();
-            NativeWindow* hwnd = (NativeWindow*)hwndApp.ToPointer();
+            CaptureNative.NativeWindow* hwnd = (CaptureNative.NativeWindow*)hwndApp.ToPointer();
             switch (rendererType)
             {
                 case RendererTypes.VMR7:

@@ -9,6 +9,7 @@ using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
 using System.Security;
 using CaptureNative;
+using BioGenICam;
 
 namespace DraleTix
 {
