@@ -224,6 +224,22 @@ namespace CaptureNative
         public int unused;
 
         public static string FriendlyName(DsFilter* filter) => null;
+
+        /// <summary>
+        /// IAMVideoProcAmp / IAMCameraControl Set, and the camera maker's extension features.
+        /// </summary>
+        public static int SetVideoProcAmp(DsFilter* filter, int property, int value, int flags) => E_PROP_ID_UNSUPPORTED;
+
+        public static int SetCameraControl(DsFilter* filter, int property, int value, int flags) => E_PROP_ID_UNSUPPORTED;
+
+        public static int SetFeature(DsFilter* filter, string feature, double value) => E_PROP_ID_UNSUPPORTED;
+
+        /// <summary>
+        /// ISampleGrabber::SetCallback.
+        /// </summary>
+        public static int SetCallback(DsFilter* filter, int mode) => filter == null ? unchecked((int)0x80004003) : 0;
+
+        public const int E_PROP_ID_UNSUPPORTED = unchecked((int)0x80070490);
     }
 
     public struct MonikerHandle { public int unused; }
