@@ -1,12 +1,12 @@
 namespace BioGenICam;
 
 /// <summary>
-/// Bayer image compressors. none means no Bayer compressor (a standard compressor, or raw images);
+/// Bayer image compressors. none (the default) means no Bayer compressor (a standard compressor, or raw images);
 /// None is the answer for a compressor name that is not a Bayer one; Unknown is never offered.
 /// </summary>
 public enum BayerCompressors
 {
-    none = -1,
+    none,
     Bic0,
     Bic1,
     Bic2,
