@@ -2,14 +2,10 @@ namespace Ralralin.DocClasses {
   namespace Computer3D
   {
     using System.Threading;
-    using d2dlib;
-    using bmath;
     using Markers_Classes;
     using Utility_classes;
-    using SetupAndPopup_Forms;
     using DataAccess;
     using Document_Forms.AcquisitionForms;
-    using Document_Forms.NewDocForm2;
     using NationalInstruments.DAQmx;
 
 

@@ -1,8 +1,6 @@
-using AviRiffParser;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Utility_classes;
 using VELDENOR;
-using ObjLoader;
 using IxlaLix;
 using System;
 using System.Collections.Generic;
@@ -58,15 +56,15 @@ namespace Ralralin.DocClasses
             }
         }
         //---------------------------------------------------------------------------
-        public static VoieVideo3DList CreateVoiesVideo3D(CDocument doc, Document_Forms.AcquisitionForms.SagaCamList sagaCamList)
+        public static VoieVideo3DList CreateVoiesVideo3D(CDocument doc, SAGAInterface.SagaCamList sagaCamList)
         {
             var voiesVideo3D = new VoieVideo3DList(doc);
             // Requires at least one scene in the document.
-            voiesVideo3D.Nbf = doc.ScenesList[0].FrameCount;
+            voiesVideo3D.Nbf = doc.GetNbImage();
             for (int i = 0; i < sagaCamList.Count; i++)
             {
                 var sagaCam = sagaCamList[i];
-                VoieVideo3D v = VoieVideo3D.CreateVideo3D(doc, false, sagaCam, (RotationTypes)doc.Preferences.RotationType);
+                VoieVideo3D v = VoieVideo3D.CreateVideo3D(doc, false, sagaCam);
                 v.model.OpticalCenter = new VELDENOR.VectorD(new[] { sagaCam.PosX, sagaCam.PosY, sagaCam.PosZ });
                 // Every camera created here starts with Is3DVision false.
                 v.Is3DVision = false; // sera modifiée en  "true" post-création des caméras (VoieVideo3DList.CreateVoiesVideo3D appellant)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ralralin;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Application_classes;
-using Ralralin.WSComp3D;
 using Ralralin.DocClasses.Markers_Classes;
 using VELDENOR;
 

@@ -9,7 +9,6 @@ using NLog;
 
 using VELDENOR;
 using DraleTix;
-using SagaControlsLib;
 
 
 

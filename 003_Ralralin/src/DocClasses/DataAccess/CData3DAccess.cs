@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Ralralin.DocClasses.Markers_Classes;
-using Ralralin.Toolbox_classes;
 using Ralralin.Utility_classes;
-using Ralralin.Utility_classes.Calculus;
-using Ralralin.DocClasses.Cinematik_Classes;
 using System.IO.Compression;
 
 namespace Ralralin.DocClasses.DataAccess

@@ -16,7 +16,6 @@ using Ralralin.Utility_classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.Graph_Forms;
 using Ralralin.Document_Forms.GraphDefForms;
-using Ralralin.MathTools.ValueClasses;
 
 namespace Ralralin.DocClasses.Graph_Classes
 {
@@ -243,6 +242,22 @@ namespace Ralralin.DocClasses.Graph_Classes
 		#endregion
 
 		#region Document Handling and version matters
+		/// <summary>
+		/// The document which owns the graph
+		/// </summary>
+		public IDocument Doc
+		{
+			get { return thisDoc; }
+			set { thisDoc = value; }
+		}
+
+		/// <summary>
+		/// A variable of the graph is replaced by its edited version.
+		/// </summary>
+		public virtual void ReplaceVariable(CVariable oldVar, CVariable newVar)
+		{
+		}
+
 		/// <summary>
 		///  Requests the graph doc
 		/// </summary>

@@ -8,7 +8,6 @@ using System.Xml;
 using System.IO;
 
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocClasses.Common_Graph_Classes;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Graph_Classes

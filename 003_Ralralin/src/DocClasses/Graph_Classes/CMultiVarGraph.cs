@@ -1,6 +1,5 @@
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocClasses.Utility_classes;
 using Ralralin.Document_Forms.GraphDefForms;
 using Ralralin.Utility_classes;
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Xml;
 using BioGenICam;
 using Ralralin.Document_Forms.GraphDefForms;
-using Ralralin.Document_Forms.GraphForms;
-using Ralralin.Exp.DataGrid;
 using Ralralin.Properties;
 using Ralralin.Utility_classes;
 

@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using d2dlibexport;
 
 using Ralralin.DocClasses.TimeEventClasses;
-using Ralralin.DocClasses.Graph_Classes.CXYGraph_Classes;
-using Ralralin.MathTools.ValueClasses;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.GraphDefForms;
 

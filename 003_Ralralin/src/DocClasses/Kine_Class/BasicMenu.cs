@@ -3,8 +3,6 @@ using Ralralin.DB;
 using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.DocClasses.Markers_Classes;
-using Ralralin.Utilities;
-using Ralralin.AD_Class;
 using System.Windows.Forms;
 
 namespace Ralralin.DocClasses.Kine_Class

@@ -7,19 +7,13 @@ using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Graph_Classes;
 using Ralralin.UserControls;
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.DB.Model;
 using Ralralin.Utility_classes;
-using Ralralin.Graphics3DTypes;
 using Ralralin.DB;
-using Ralralin.Misc_Classes;
-using Ralralin.UserControls.Dialogs;
-using Ralralin.Graphics3D;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.WirelessSensor;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.Kine_Forms;
 using Ralralin.DocClasses.Kine_Class;
-using Ralralin.Sensor_Specific_Classes;
 
 namespace Ralralin.DocClasses.Kine_Class {
 	public partial class Kinegram {

@@ -10,15 +10,11 @@ using Ralralin.Document_Forms.AcquisitionForms;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.Document_Forms.GraphForms;
-using Ralralin.C3DFileIO;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.Utility_classes;
 using Ralralin.DB;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.WirelessSensor;
-using Ralralin.Class_Manager;
-using Ralralin.DocClasses.Calibration_Classes;
 
 namespace Ralralin.DocClasses.Kine_Class
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Kine_Class;
-using Ralralin.Misc_Classes;
 
 namespace Ralralin.DocClasses.Kine_Class {
 	/// <summary>

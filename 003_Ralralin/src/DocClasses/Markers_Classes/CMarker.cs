@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using System.Diagnostics;
 
-using d2dgui;
 using Ralralin.DocClasses;
 
 namespace Ralralin.DocClasses.Markers_Classes

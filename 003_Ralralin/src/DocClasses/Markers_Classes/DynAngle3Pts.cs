@@ -7,15 +7,12 @@ using System.Xml;
 
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Resources;
-using Ralralin.Utility_Functions;
 using Ralralin.Utility_classes;
 
 using DraleTix;
-using Ralralin.Movia;
 
 namespace Ralralin.DocClasses.Markers_Classes
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Signal_Classes;
 using Ralralin.DocClasses.Measure;
 using Ralralin.DocClasses.Variable_Classes;
 
@@ -14,7 +13,7 @@ using Ralralin.Utility_classes;
 using Ralralin.Application_classes;
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 
 namespace Ralralin.DocClasses.Markers_Classes
 {

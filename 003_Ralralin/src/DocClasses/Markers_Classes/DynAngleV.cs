@@ -3,14 +3,13 @@ using System.Windows.Forms;
 using System.Xml;
 
 using System.Runtime.CompilerServices;
-using Ralralin.DocClasses.Utilities;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Utility_classes;
 using Ralralin.DocClasses.Measure;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Application_classes;
 using Ralralin.Document_Forms.MarkersForm;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 using Ralralin.Document_Forms.ViewForms;
 
 namespace Ralralin.DocClasses.Markers_Classes

@@ -9,12 +9,9 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Movia;
-using Ralralin.Resources;
-using Ralralin.Utility_Functions;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Markers_Classes

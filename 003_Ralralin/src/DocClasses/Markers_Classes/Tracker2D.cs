@@ -1,7 +1,6 @@
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Experiment;
 using Ralralin.Application_classes;
 using Ralralin.DocClasses.Variable_Classes;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Ralralin.DocClasses.Signal_Classes;
 using Ralralin.Document_Forms.MarkersForm;
 
 using Ralralin.Utility_classes;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Drawing;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Classes;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Drawing;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Classes;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;

@@ -1,6 +1,5 @@
 using System.Drawing;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Classes;
 using System.Xml;
 using System.Windows.Forms;
 

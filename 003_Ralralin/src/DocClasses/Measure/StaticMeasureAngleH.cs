@@ -3,14 +3,9 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using Ralralin.DocClasses.I;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Measures.DataGridViewColumns;
-using Ralralin.Problem_Forms;
-using DBManager.Datasets.DataAccess;
 using Ralralin.DocClasses.Markers_Classes;
-using DataReadingPlugin.Local;
 
 namespace Ralralin.DocClasses.Measure
 {

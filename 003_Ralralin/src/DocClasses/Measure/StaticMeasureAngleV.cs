@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml;
-using Ralralin.DocClasses.I;
 
 namespace Ralralin.DocClasses.Measure
 {

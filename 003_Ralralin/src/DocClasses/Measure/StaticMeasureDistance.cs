@@ -5,14 +5,9 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using Ralralin.DocClasses.I;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Measures.DataGridViewColumns;
-using Ralralin.Problem_Forms;
-using DBManager.Datasets.DataAccess;
 using Ralralin.DocClasses.Markers_Classes;
-using DataReadingPlugin.Local;
 using NLog;
 
 namespace Ralralin.DocClasses.Measure

@@ -3,10 +3,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml;
-using Ralralin.DocClasses.I;
 using Ralralin.DocClasses.Kine_Class;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.Problem_Forms;
 
 namespace Ralralin.DocClasses.Measure
 {

@@ -541,10 +541,10 @@ public class CDynAngleVar : CMarkerVariable
 			// exactly, and subclasses read these fields again after the base.
 			base.GetFrom(stream);
 
-			stream.Read(ref angleUnit);
-			stream.Read(ref marker1Num);
-			stream.Read(ref marker2Num);
-			stream.Read(ref startAngle);
+			stream.Read(out angleUnit);
+			stream.Read(out marker1Num);
+			stream.Read(out marker2Num);
+			stream.Read(out startAngle);
 
 			// Names are resolved from numbers, so documentView must be available before loading.
 			documentView.GetMarkerName(ref marker1Name, marker1Num);
@@ -661,11 +661,11 @@ public class CDynAngleVar : CMarkerVariable
 			base.GetFrom(stream);
 			// These fields follow the ones already read by base.GetFrom. The file therefore holds
 			// the shared fields twice, followed by marker3.
-			stream.Read(ref angleUnit);
-			stream.Read(ref marker1Num);
-			stream.Read(ref marker2Num);
-			stream.Read(ref marker3Num);
-			stream.Read(ref startAngle);
+			stream.Read(out angleUnit);
+			stream.Read(out marker1Num);
+			stream.Read(out marker2Num);
+			stream.Read(out marker3Num);
+			stream.Read(out startAngle);
 
 			documentView.GetMarkerName(ref marker1Name, marker1Num);
 			documentView.GetMarkerName(ref marker2Name, marker2Num);
@@ -1358,11 +1358,11 @@ public class CDynAngleVar : CMarkerVariable
 			base.GetFrom(stream);
 			// The read order is unit, three marker numbers, then the angle selector. It must match
 			// the saved file.
-			stream.Read(ref AngleUnit);
-			stream.Read(ref Marker1);
-			stream.Read(ref Marker2);
-			stream.Read(ref Marker3);
-			stream.Read(ref EulerAngle);
+			stream.Read(out AngleUnit);
+			stream.Read(out Marker1);
+			stream.Read(out Marker2);
+			stream.Read(out Marker3);
+			stream.Read(out EulerAngle);
 			documentView.GetMarkerName(ref Marker1Name, Marker1);
 			documentView.GetMarkerName(ref Marker2Name, Marker2);
 			documentView.GetMarkerName(ref Marker3Name, Marker3);
@@ -1541,10 +1541,10 @@ public class CDynAngleVar : CMarkerVariable
 			base.GetFrom(stream);
 			// This class reads EulerParam before the markers, which is the reverse of the order
 			// used by CEulerAngVar. The two formats are not interchangeable.
-			stream.Read(ref EulerParam);
-			stream.Read(ref Marker1);
-			stream.Read(ref Marker2);
-			stream.Read(ref Marker3);
+			stream.Read(out EulerParam);
+			stream.Read(out Marker1);
+			stream.Read(out Marker2);
+			stream.Read(out Marker3);
 			documentView.GetMarkerName(ref Marker1Name, Marker1);
 			documentView.GetMarkerName(ref Marker2Name, Marker2);
 			documentView.GetMarkerName(ref Marker3Name, Marker3);

@@ -1,8 +1,6 @@
-using Ralralin.DocClasses.Vector_classes;
 using Ralralin.Utility_classes;
 using System.Windows.Forms;
 using Ralralin.DocClasses.Plan_classes;
-using Ralralin.DocClasses.Events_classes;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {

@@ -6,11 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.DocClasses.BaseModel_Classes;
-using Ralralin.UI_classes;
 using Ralralin.Utility_classes;
-using Ralralin.View_classes;
-using Ralralin.WaitObjClasses;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {

@@ -5,16 +5,8 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using Ralralin.DocClasses.BaseModel_Classes;
-using Ralralin.DocClasses.FEM_Classes;
-using Ralralin.DocClasses.FEM_Classes.FEMModel;
-using Ralralin.DocClasses.Recording_Classes.RepresentationSetup;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocModel_Classes;
-using Ralralin.ObjModel_Classes;
-using Ralralin.UI_classes;
 using Ralralin.Utility_classes;
-using Ralralin.View_classes;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {   

@@ -2,13 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Xml;
 using Ralralin.DocClasses.AD_Classes;
-using Ralralin.DocClasses.BaseModel_Classes;
-using Ralralin.DocClasses.Recording_Classes.RepresentationSetup;
-using Ralralin.DocModel_Classes;
-using Ralralin.UI_classes;
 using Ralralin.Utility_classes;
-using Ralralin.View_classes;
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Ralralin.DocClasses.AD_Classes;
 using Ralralin.Utility_classes;
-using Ralralin.View_classes;
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {

@@ -1,12 +1,8 @@
 using System;
-using Ralralin.DocClasses.Main_Classes;
-using Ralralin.DocClasses.Creation;
 using Ralralin.Utility_classes;
 using mbtapi;
 using DraleTix;
 using System.Xml;
-using Ralralin.UserInterface;
-using Ralralin.Utility_Classes;
 using NationalInstruments.DAQmx;
 namespace Ralralin.DocClasses.Variable_Classes
 {

@@ -2,13 +2,9 @@ using System;
 using System.Xml;
 using VELDENOR;
 using Ralralin.B3D;
-using static Ralralin.WirelessSensor.WlFunctions;
 using Ralralin.WirelessSensor;
-using Ralralin.Tools;
 using Ralralin.DocClasses;
 using System.Windows.Forms;
-using Ralralin.UI;
-using MathLib1;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {

@@ -3,13 +3,8 @@ using System;
 using System.Diagnostics.Contracts;
 using System.Xml;
 using System.Xml.XPath;
-using Ralralin.CAlgos;
-using Ralralin.Classes;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
-using Ralralin.Outils;
-using Ralralin.Projet;
-using Ralralin.ProjetClasses;
 using Ralralin.WirelessSensor;
 
 public partial class CWlChannelVar : CVariable,

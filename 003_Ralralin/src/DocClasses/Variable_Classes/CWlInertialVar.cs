@@ -2,13 +2,8 @@ using System;
 using System.Diagnostics.Contracts;
 using System.Xml;
 using System.Xml.XPath;
-using Ralralin.CAlgos;
-using Ralralin.Classes;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
-using Ralralin.Outils;
-using Ralralin.Projet;
-using Ralralin.ProjetClasses;
 using Ralralin.WirelessSensor;
 
 namespace Ralralin.DocClasses.Variable_Classes

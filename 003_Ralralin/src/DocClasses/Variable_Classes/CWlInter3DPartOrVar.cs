@@ -3,13 +3,8 @@ using System.Diagnostics.Contracts;
 using System.Xml;
 using System.Xml.XPath;
 using Ralralin.B3D;
-using Ralralin.CAlgos;
-using Ralralin.Classes;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
-using Ralralin.Outils;
-using Ralralin.Projet;
-using Ralralin.ProjetClasses;
 using Ralralin.WirelessSensor;
 using VELDENOR;
 

@@ -8,14 +8,8 @@ using System.Xml;
 
 using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.Plan_classes;
-using Ralralin.GlobalMng;
-using Ralralin.LocalMng;
-using Ralralin.Plugins;
-using Ralralin.qddt002006;
-using Ralralin.UICommonResources;
 using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
-using Ralralin.Annotation;
 namespace Ralralin.DocClasses.Variable_Classes
 {
 	/// <summary>

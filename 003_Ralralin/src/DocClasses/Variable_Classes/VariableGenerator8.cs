@@ -1,14 +1,10 @@
 using System;
-using Ralralin.DocClasses.Main_Classes;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.Utility_Classes;
 using Ralralin.Utility_classes;
 using System.Xml.Serialization;
 using System.Drawing;
-using Ralralin.DocClasses.Creation;
 using mbtapi;
 
-using Ralralin.UserInterface;
 
 
 namespace Ralralin.DocClasses.Variable_Classes

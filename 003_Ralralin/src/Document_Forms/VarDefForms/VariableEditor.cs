@@ -1,0 +1,97 @@
+using System;
+using System.Windows.Forms;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Markers_Classes;
+using Ralralin.DocClasses.Variable_Classes;
+
+namespace Ralralin.Document_Forms.VarDefForms
+{
+	/// <summary>
+	/// Base of the variable editors: the panel that edits one variable of a document. The edited
+	/// variable is a copy; EndEdit writes the panel's fields into it.
+	/// </summary>
+	public class VariableEditor : UserControl
+	{
+		protected CDocument document;
+		protected CVariable variable;
+		protected bool isNewVariable;
+
+		public event EventHandler FormChanged;
+
+		public VariableEditor()
+		{
+		}
+
+		public CDocument Document
+		{
+			get { return document; }
+			set { document = value; }
+		}
+
+		public CVariable EditedVariable
+		{
+			get
+			{
+				if (variable != null)
+					EndEdit();
+				return variable;
+			}
+		}
+
+		public string VarName { get; set; }
+
+		public void InitFormWithVariable(CVariable aVariable, IDocument doc)
+		{
+			document = doc as CDocument;
+			InitFormWithVariable(aVariable, false);
+		}
+
+		public virtual void InitFormWithVariable(CVariable aVariable, bool varIsNew)
+		{
+			variable = aVariable;
+			isNewVariable = varIsNew;
+			if (document == null && aVariable != null)
+				document = aVariable.Document as CDocument;
+			VarName = aVariable?.VarName;
+			if (varIsNew && aVariable != null)
+				InitByDefault(aVariable);
+		}
+
+		protected virtual void InitByDefault(CVariable aVariable)
+		{
+		}
+
+		protected virtual void EndEdit()
+		{
+			if (variable != null && !string.IsNullOrEmpty(VarName))
+				variable.VarName = VarName;
+		}
+
+		protected void NotifyFormChange()
+		{
+			FormChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Fills the combo with the document's markers.
+		/// </summary>
+		protected void FillMarkersComboBox(ComboBox comboBox)
+		{
+			comboBox.Items.Clear();
+			if (document == null)
+				return;
+			foreach (Marker m in document.MarkersDef)
+				comboBox.Items.Add(m);
+		}
+
+		protected void SetMarkerComboBox(ComboBox comboBox, string markerName)
+		{
+			for (int i = 0; i < comboBox.Items.Count; i++)
+				if (comboBox.Items[i].ToString() == markerName)
+				{
+					comboBox.SelectedIndex = i;
+					return;
+				}
+		}
+	}
+}
