@@ -16,7 +16,7 @@ namespace Ralralin.DocClasses.Graph_Classes
     /// A bindable list of the document's graphs; order is list order, and names are looked up by
     /// first match, so duplicate names resolve to the earliest graph.
     /// </summary>
-    public class CGraphArray :  BindingList<CGraph>
+    public class CGraphArray :  Ralralin.Utility_classes.BindingList<CGraph>
     {
         // XML Identifiers
         public const string XmlElem_CGraphArray = "GraphsList";

@@ -99,6 +99,13 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="nom">name of the marker</param>
         public Marker(short num, string nom)
         {
+            number = num;
+            name = nom;
+            shortName = nom;
+            visible = true;
+            color = Color.Red;
+            fMarkerRadius = 3f;
+            interpolable = true;
         }
         /// <summary>
         /// Create a new marker, that is a copy of the passed Marker
@@ -106,6 +113,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="marker"></param>
         public Marker(Marker marker)
         {
+            Copy(marker);
         }
         /// <summary>
         /// Create a new empty named marker (Marker #index)
@@ -113,6 +121,14 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="index">Index is 0 based</param>
         public Marker(int index)
         {
+            this.index = index;
+            number = (short)(index + 1);
+            name = "M" + number;
+            shortName = name;
+            visible = true;
+            color = Color.Red;
+            fMarkerRadius = 3f;
+            interpolable = true;
         }
 
         #endregion
@@ -125,7 +141,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>Le Marker</returns>
         public virtual Marker Copy()
         {
-            return null;
+            return new Marker(this);
         }
 
         /// <summary>
@@ -134,6 +150,17 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="srcMarker">Marker à copier</param>
         public void Copy(Marker srcMarker)
         {
+            number = srcMarker.number;
+            index = srcMarker.index;
+            name = srcMarker.name;
+            shortName = srcMarker.shortName;
+            visible = srcMarker.visible;
+            color = srcMarker.color;
+            fMarkerRadius = srcMarker.fMarkerRadius;
+            bChangedIsChanged = srcMarker.bChangedIsChanged;
+            bSelected = srcMarker.bSelected;
+            bRaysVisible = srcMarker.bRaysVisible;
+            interpolable = srcMarker.interpolable;
         }
 
         /// <summary>
@@ -143,7 +170,9 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns></returns>
         public bool Equals(Marker mrk)
         {
-            return true;
+            return mrk != null && mrk.number == number && mrk.name == name && mrk.shortName == shortName
+                && mrk.visible == visible && mrk.color.ToArgb() == color.ToArgb() && mrk.fMarkerRadius == fMarkerRadius
+                && mrk.interpolable == interpolable;
         }
 
         /// <summary>
@@ -152,7 +181,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the string</returns>
         public override string ToString()
         {
-            return null;
+            return name;
         }
         /// <summary>
         /// Returns the string representation of the Property that must be used to serialize on non XmlReader.
@@ -161,7 +190,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns></returns>
         public static string GetNameProperty()
         {
-            return null;
+            return "Name";
         }
         #endregion
 
@@ -182,6 +211,15 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <summary>
         /// Shorter Marker's name (specifier excluded)
         /// </summary>
+        /// <summary>
+        /// The name shown for the marker.
+        /// </summary>
+        public string Text
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
         public string ShortName
         {
             get { return shortName; }
@@ -288,6 +326,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="dictionary">a definition System.Xml.XmlDictionary </param>
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
+            dictionary.AddKeys(new string[] { XmlElem_Marker, "Number", "Name", "ShortName", "Visible", "Color", "Radius", "Interpolable" });
         }
 
         /// <summary>
@@ -297,7 +336,15 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>a new Marker object</returns>
         public static Marker GetFrom(XmlReader reader)
         {
-            return null;
+            if (!reader.ReadToFollowing(XmlElem_Marker))
+                return null;
+            Marker m = new Marker(XmlConvert.ToInt16(reader.GetAttribute("Number")), reader.GetAttribute("Name"));
+            m.shortName = reader.GetAttribute("ShortName") ?? m.name;
+            m.visible = XmlConvert.ToBoolean(reader.GetAttribute("Visible") ?? "true");
+            m.color = Color.FromArgb(XmlConvert.ToInt32(reader.GetAttribute("Color") ?? "0"));
+            m.fMarkerRadius = XmlConvert.ToSingle(reader.GetAttribute("Radius") ?? "3");
+            m.interpolable = XmlConvert.ToBoolean(reader.GetAttribute("Interpolable") ?? "true");
+            return m;
         }
 
         /// <summary>
@@ -306,6 +353,15 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="writer">the writer instance to use</param>
         public virtual void PutTo(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElem_Marker);
+            writer.WriteAttributeString("Number", XmlConvert.ToString(number));
+            writer.WriteAttributeString("Name", name ?? "");
+            writer.WriteAttributeString("ShortName", shortName ?? "");
+            writer.WriteAttributeString("Visible", XmlConvert.ToString(visible));
+            writer.WriteAttributeString("Color", XmlConvert.ToString(color.ToArgb()));
+            writer.WriteAttributeString("Radius", XmlConvert.ToString(fMarkerRadius));
+            writer.WriteAttributeString("Interpolable", XmlConvert.ToString(interpolable));
+            writer.WriteEndElement();
         }
         #endregion
 
@@ -317,6 +373,13 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public void GetFrom(BinaryReader bReader, int version)
         {
+            number = bReader.ReadInt16();
+            name = bReader.ReadString();
+            shortName = bReader.ReadString();
+            visible = bReader.ReadBoolean();
+            color = Color.FromArgb(bReader.ReadInt32());
+            fMarkerRadius = bReader.ReadSingle();
+            interpolable = version < 2 || bReader.ReadBoolean();
         }
 
         #endregion
@@ -365,7 +428,10 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the copy</returns>
         public CMarkers Copy()
         {
-            return null;
+            CMarkers markers = new CMarkers();
+            foreach (Marker m in this)
+                markers.Add(m.Copy());
+            return markers;
         }
         #endregion
 
@@ -380,6 +446,7 @@ namespace Ralralin.DocClasses.Markers_Classes
             // Write-only property: it sets visibility for every marker and cannot be read back.
             set
             {
+                SetAllVisibility(value);
             }
         }
         /// <summary>
@@ -390,6 +457,7 @@ namespace Ralralin.DocClasses.Markers_Classes
             // Write-only, with the same intent as AllMarkersVisible.
             set
             {
+                SetAllVisibility(value);
             }
         }
 
@@ -401,6 +469,7 @@ namespace Ralralin.DocClasses.Markers_Classes
             // Write-only: it sets the interpolable flag for every marker.
             set
             {
+                ForEach(m => m.Interpolable = value);
             }
         }
 
@@ -412,7 +481,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>true if visible false else</returns>
         public bool IsVisible(int index)
         {
-            return true;
+            return base[index].Visible;
         }
 
         /// <summary>
@@ -422,6 +491,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="visible">marker visibility</param>
         public void SetVisible(int index, bool visible)
         {
+            base[index].Visible = visible;
         }
 
         /// <summary>
@@ -432,7 +502,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the new visibility value of the marker</returns>
         public bool InvertVisibility(int index)
         {
-            return true;
+            base[index].Visible = !base[index].Visible;
+            return base[index].Visible;
         }
 
         /// <summary>
@@ -441,6 +512,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="visible">the desired visibility</param>
         public void SetAllVisibility(bool visible)
         {
+            ForEach(m => m.Visible = visible);
         }
         #endregion
 
@@ -453,6 +525,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="n"></param>
         public void AddN(int n)
         {
+            for (int i = 0; i < n; i++)
+                AddOne(Count);
         }
 
 
@@ -462,7 +536,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="num">Number of marker to add</param>
         public void AddUpTo(int num)
         {
-
+            while (Count < num)
+                AddOne(Count);
         }
         /// <summary>
         /// ensures that all markers from 0 to n-1 exists
@@ -470,6 +545,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="markCount">is the number of markers to create</param>
         public void UpdateCountTo(int markCount)
         {
+            AddUpTo(markCount);
+            PurgeAfter(markCount - 1);
         }
 
         /// <summary>
@@ -477,6 +554,11 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public void ReplaceMarkers(CMarkers markers, int markersNbWanted = 0)
         {
+            Clear();
+            foreach (Marker m in markers)
+                Add(m.Copy());
+            if (markersNbWanted > 0)
+                UpdateCountTo(markersNbWanted);
         }
 
         /// <summary>
@@ -485,6 +567,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="index"></param>
         public void AddOne(int index)
         {
+            Add(new Marker(index));
         }
 
         /// <summary>
@@ -493,6 +576,11 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="name">the name of the marker to add</param>
         public void AddNamedMarker(string name)
         {
+            Marker m = new Marker(Count);
+            ValidName(ref name);
+            m.Name = name;
+            m.ShortName = name;
+            Add(m);
         }
         #endregion
 
@@ -506,12 +594,13 @@ namespace Ralralin.DocClasses.Markers_Classes
             // BindingList<Marker> or Collection<Marker> uses the base indexer instead.
             get
             {
-                return null;
+                return base[index];
             }
             // Assigning through this indexer goes through the same hiding rule: it is used only
             // when the static type is CMarkers.
             set
             {
+                base[index] = value;
             }
         }
 
@@ -522,7 +611,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns></returns>
         public Marker GetMarkerByNumber(int number)
         {
-            return null;
+            return Find(m => m.Number == number);
         }
 
         /// <summary>
@@ -535,7 +624,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the identical marker if found or null if not found</returns>
         public Marker FindEqual(Marker marker)
         {
-            return null;
+            return Find(m => m.Equals(marker));
         }
 
         /// <summary>
@@ -544,7 +633,13 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public Marker GetMarker(int num, bool autoCreate)
         {
-            return null;
+            Marker m = GetMarkerByNumber(num);
+            if (m == null && autoCreate)
+            {
+                m = new Marker((short)num, "M" + num) { Index = Count };
+                Add(m);
+            }
+            return m;
         }
 
         /// <summary>
@@ -554,7 +649,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the marker</returns>
         public Marker GetMarker(string markerName)
         {
-            return null;
+            return Find(m => m.Name == markerName);
         }
         /// <summary>
         /// Get the marker name for the passed marker index
@@ -563,7 +658,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the marker name</returns>
         public string GetName(int index)
         {
-            return null;
+            return index >= 0 && index < Count ? base[index].Name : null;
         }
 
         /// <summary>
@@ -573,7 +668,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the marker short name</returns>
         public string GetName1(int index)
         {
-            return null;
+            return GetName(index - 1);
         }
 
         /// <summary>
@@ -584,7 +679,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <remarks>the search is a simple equality test</remarks>
         public int GetIndexByName(string theName)
         {
-            return 0;
+            return FindIndex(m => m.Name == theName);
         }
 
         /// <summary>
@@ -594,7 +689,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the index or -1 if not found</returns>
         public int GetIndexByShortName(string shortName)
         {
-            return 0;
+            return FindIndex(m => m.ShortName == shortName);
         }
         /// <summary>
         /// Gets the number of the marker with the given name
@@ -603,7 +698,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the number or 0 if not found</returns>
         public int GetNumberByName(string theName)
         {
-            return 0;
+            Marker m = Find(x => x.Name == theName);
+            return m != null ? m.Number : -1;
         }
         /// <summary>
         /// Gets the number of the marker with the given short name
@@ -612,7 +708,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the number or 0 if not found</returns>
         public int GetNumberByShortName(string shortName)
         {
-            return 0;
+            Marker m = Find(x => x.ShortName == shortName);
+            return m != null ? m.Number : -1;
         }
         #endregion
 
@@ -624,6 +721,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="backupMarkers">the markers object to make this object become</param>
         public void Restorefrom(CMarkers backupMarkers)
         {
+            ReplaceMarkers(backupMarkers);
         }
 
         /// <summary>
@@ -631,6 +729,9 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public void BuildMarkerNamesList()
         {
+            strMarkerNames = new string[Count];
+            for (int i = 0; i < Count; i++)
+                strMarkerNames[i] = base[i].Name;
         }
 
         /// <summary>
@@ -638,7 +739,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public string[] GetMarkerNamesList()
         {
-            return null;
+            BuildMarkerNamesList();
+            return strMarkerNames;
         }
 
         /// <summary>
@@ -647,7 +749,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns> true if edited else false</returns>
         public bool IsEdited()
         {
-            return true;
+            return Exists(m => m.Changed);
         }
         /// <summary>
         /// Set the document edited flag
@@ -655,6 +757,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="edited">true if edited</param>
         public void SetEdited(bool edited)
         {
+            ForEach(m => m.Changed = edited);
         }
         /// <summary>
         /// purges markers after marker index with their channels
@@ -662,6 +765,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="index">index of the marker to purge this array after</param>
         public void PurgeAfter(int index)
         {
+            while (Count > index + 1)
+                RemoveAt(Count - 1);
         }
 
         /// <summary>
@@ -671,7 +776,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>the color</returns>
         public Color GetColor(int index)
         {
-            return Color.Empty;
+            return index >= 0 && index < Count ? base[index].Color : Color.Empty;
         }
         /// <summary>
         /// Set the color for a marker
@@ -680,6 +785,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="aColor">the desired color</param>
         public void SetColor(int index, Color aColor)
         {
+            base[index].Color = aColor;
         }
 
         /// <summary>
@@ -689,6 +795,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="aColor">The new color</param>
         public void SetColor(Marker marker, Color aColor)
         {
+            marker.Color = aColor;
         }
 
         /// <summary>
@@ -698,6 +805,11 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="newName">the name to verify (new name)</param>
         public void ValidName(ref string newName)
         {
+            // A name already used gets the first free suffix: "Knee" becomes "Knee_1".
+            string baseName = newName;
+            int n = 0;
+            while (GetIndexByName(newName) >= 0)
+                newName = baseName + "_" + (++n);
         }
 
         /// <summary>
@@ -707,6 +819,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="newName">the desired new name of the marker</param>
         public void SetName(int index, string newName)
         {
+            base[index].Name = newName;
+            base[index].Changed = true;
         }
         /// <summary>
         /// Set the name of the marker number and the short name
@@ -715,6 +829,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="newName">the desired new name of the marker</param>
         public void SetName(int index, string newName, int length)
         {
+            SetName(index, newName.Length > length ? newName.Substring(0, length) : newName);
         }
 
         /// <summary>
@@ -724,6 +839,12 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="markers">the source markers array that will be used as a reference</param>
         public void ResolveShortNamesWith(CMarkers markers)
         {
+            foreach (Marker m in this)
+            {
+                Marker other = markers.GetMarker(m.Name);
+                if (other != null)
+                    m.ShortName = other.ShortName;
+            }
         }
 
         #endregion
@@ -738,7 +859,9 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>a System.Xml.XmlDictionary Xml tags/simpleDatatypes dictionary </returns>
         private static XmlDictionary CreateXmlDictionary()
         {
-            return null;
+            XmlDictionary dictionary = new XmlDictionary();
+            CompleteDictionary(dictionary);
+            return dictionary;
         }
         /// <summary>
         /// static function implementation of the ICStructXmlSerializable interface.
@@ -747,6 +870,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="dictionary">a definition System.Xml.XmlDictionary </param>
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
+            dictionary.AddKeys(new string[] { XmlElem_Markers });
+            Marker.CompleteDictionary(dictionary);
         }
 
         /// <summary>
@@ -758,6 +883,16 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>true if the function succeeds</returns>
         public bool LoadFromXml(byte[] xmlData, bool replaceExisting = false)
         {
+            if (xmlDictionary == null)
+                xmlDictionary = CreateXmlDictionary();
+            using (XmlDictionaryReader reader = XmlDictionaryReader.CreateBinaryReader(xmlData, 0, xmlData.Length, xmlDictionary, XmlDictionaryReaderQuotas.Max))
+            {
+                if (CBaseXML.GetXmlElemName(reader) != XmlElem_Markers)
+                    return false;
+                if (replaceExisting)
+                    Clear();
+                ReadMarkers(reader);
+            }
             return true;
         }
 
@@ -767,6 +902,15 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="fileName">name of the file to read from, has to be an xml file</param>
         public void LoadFromXml(string fileName)
         {
+            if (!File.Exists(fileName))
+                return;
+            using (XmlReader reader = XmlReader.Create(fileName))
+            {
+                if (!reader.ReadToFollowing(XmlElem_Markers))
+                    return;
+                Clear();
+                ReadMarkers(reader);
+            }
         }
 
         /// <summary>
@@ -775,6 +919,18 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         private void ReadMarkers(XmlReader reader)
         {
+            if (reader.IsEmptyElement)
+                return;
+            using (XmlReader sub = reader.ReadSubtree())
+            {
+                sub.Read();
+                Marker m;
+                while ((m = Marker.GetFrom(sub)) != null)
+                {
+                    m.Index = Count;
+                    Add(m);
+                }
+            }
         }
 
         /// <summary>
@@ -786,7 +942,16 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <returns>a Binary character string containing the documnet markers data</returns>
         public byte[] ToXmlBinary(XmlDictionary dictionary = null)
         {
-            return null;
+            if (dictionary == null)
+            {
+                if (xmlDictionary == null)
+                    xmlDictionary = CreateXmlDictionary();
+                dictionary = xmlDictionary;
+            }
+            MemoryStream xmlStream = new MemoryStream();
+            using (XmlDictionaryWriter writer = XmlDictionaryWriter.CreateBinaryWriter(xmlStream, dictionary))
+                WriteMarkers(writer);
+            return xmlStream.ToArray();
         }
         /// <summary>
         /// save to xml file
@@ -794,6 +959,13 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// <param name="fileName">name of the file</param>
         public void SaveXml(string fileName)
         {
+            using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement(CBaseXML.XmlElem_SagaDoc);
+                writer.WriteAttributeString(CBaseXML.XmlElem_VersionType, CBaseXML.Xml_CurrentVersionString);
+                WriteMarkers(writer);
+                writer.WriteEndElement();
+            }
         }
 
         /// <summary>
@@ -801,6 +973,10 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         private void WriteMarkers(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElem_Markers);
+            foreach (Marker m in this)
+                m.PutTo(writer);
+            writer.WriteEndElement();
         }
         #endregion
 
@@ -812,6 +988,15 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public virtual void GetFrom(BinaryReader bReader, int version)
         {
+            Clear();
+            int n = bReader.ReadInt32();
+            for (int i = 0; i < n; i++)
+            {
+                Marker m = new Marker(i);
+                m.GetFrom(bReader, version);
+                m.Index = i;
+                Add(m);
+            }
         }
 
         /// <summary>
@@ -819,6 +1004,14 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public virtual void GetFrom(CSagaFile stream, int numItems)
         {
+            Clear();
+            for (int i = 0; i < numItems; i++)
+            {
+                Marker m = new Marker(i);
+                m.GetFrom(stream.Reader, 1);
+                m.Index = i;
+                Add(m);
+            }
         }
 
         #endregion
@@ -829,6 +1022,9 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public void SetColor(IDocument thisDoc, Marker marker, Color color)
         {
+            UndoCmd_MarkerChangeColor cmd = new UndoCmd_MarkerChangeColor(this, marker, color);
+            cmd.Do();
+            (thisDoc as CDocument)?.UndoMan.AddUndoCommand(cmd);
         }
 
     }
@@ -869,24 +1065,53 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public UndoCmd_MarkerChange(Marker originalMarker, IDocument thisDoc, int modifiedMarkerIndex, MarkerParam markerParam)
         {
+            this.originalMarker = originalMarker.Copy();
+            this.thisDoc = thisDoc;
+            this.modifiedMarkerIndex = modifiedMarkerIndex;
+            paramToModify = markerParam;
+            modifiedMarker = thisDoc.MarkersDef[modifiedMarkerIndex].Copy();
         }
 
         public override string GetText()
         {
-            return null;
+            return "Marker " + paramToModify;
         }
 
         public override void Do()
         {
+            Apply(modifiedMarker);
         }
 
 
         public override void Undo()
         {
+            Apply(originalMarker);
         }
 
         public override void Redo()
         {
+            Apply(modifiedMarker);
+        }
+
+        /// <summary>
+        /// Puts the changed parameter of the given state into the document's marker.
+        /// </summary>
+        void Apply(Marker state)
+        {
+            Marker m = thisDoc.MarkersDef[modifiedMarkerIndex];
+            switch (paramToModify)
+            {
+                case MarkerParam.Number: m.Number = state.Number; break;
+                case MarkerParam.Name: m.Name = state.Name; break;
+                case MarkerParam.ShortName: m.ShortName = state.ShortName; break;
+                case MarkerParam.MarkerVisible:
+                case MarkerParam.Visible: m.Visible = state.Visible; break;
+                case MarkerParam.Color: m.Color = state.Color; break;
+                case MarkerParam.Radius: m.Radius = state.Radius; break;
+                case MarkerParam.Interpolable: m.Interpolable = state.Interpolable; break;
+                default: m.Copy(state); break;
+            }
+            thisDoc.BroadcastDocChanged(kDocChgReasons.AllDataChanged, m);
         }
 
     }
@@ -915,23 +1140,30 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public UndoCmd_MarkerChangeColor(CMarkers markers, Marker marker, Color newColor)
         {
+            this.markers = markers;
+            this.marker = marker;
+            this.newColor = newColor;
+            oldColor = marker.Color;
         }
 
         public override void Do()
         {
+            markers.SetColor(marker, newColor);
         }
 
         public override void Undo()
         {
+            markers.SetColor(marker, oldColor);
         }
 
         public override void Redo()
         {
+            markers.SetColor(marker, newColor);
         }
 
         public override string GetText()
         {
-            return null;
+            return "Marker color";
         }
     }
 
@@ -964,11 +1196,14 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// </summary>
         public Marker2DRenameInfo(int nuvoie, int Im, int index)
         {
+            this.nuvoie = nuvoie;
+            this.Im = Im;
+            this.index = index;
         }
 
         public Marker2DRenameInfo Clone()
         {
-            return null;
+            return (Marker2DRenameInfo)MemberwiseClone();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 	/// List of the dynamic measures of a document; adding through Add(IDocument, DynMeasure) skips
 	/// any measure equivalent to one already held and records the change for undo.
 	/// </summary>
-	public class DynMeasures : BindingList<DynMeasure>
+	public class DynMeasures : Ralralin.Utility_classes.BindingList<DynMeasure>
 	{
 		public const string XmlElem_ClassName = "DynamicMeasures";
 		const string XmlAttb_MeasureType = "MeasureType";
