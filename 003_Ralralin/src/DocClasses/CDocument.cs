@@ -241,7 +241,7 @@ namespace Ralralin.DocClasses
 
 		public void ThisDocIsTheFrontDoc()
 		{
-			DocumentContainer?.SetActiveDocument(this);
+			BroadcastDocChanged(kDocChgReasons.AllDataChanged, this);
 		}
 
 		public SessionPaths Infoman { get; private set; }
@@ -321,17 +321,20 @@ namespace Ralralin.DocClasses
 		#region Marker and stick files
 		public bool LfM_markers(string fileName)
 		{
-			return MarkersDef.LoadFrom(fileName);
+			MarkersDef.LoadFromXml(fileName);
+			return MarkersDef.Count > 0;
 		}
 
 		public bool LfM_segmt(string fileName)
 		{
-			return Segments.LoadFrom(fileName);
+			Segments.LoadFromXml(fileName);
+			return Segments.Count > 0;
 		}
 
 		public bool SfM_s_segmt(string fileName)
 		{
-			return Segments.SaveTo(fileName);
+			Segments.SaveXml(fileName);
+			return true;
 		}
 
 		public void AutoLoadImportedVariable()
@@ -728,7 +731,7 @@ namespace Ralralin.DocClasses
 		public OverlayInfo GetScreenVideoOverlayInfo(double time, bool rebuild = false)
 		{
 			if (overlayInfo == null || rebuild)
-				overlayInfo = new OverlayInfo();
+				overlayInfo = new OverlayInfo(VideoFrameRate);
 			return overlayInfo;
 		}
 		#endregion

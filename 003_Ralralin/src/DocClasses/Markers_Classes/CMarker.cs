@@ -54,10 +54,20 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public Baton(short number1, short number2, System.Drawing.Color color)
         {
+            _number1 = number1;
+            _number2 = number2;
+            _color = color;
+            _visible = true;
+            _flags = kVisibleBaton;
         }
 
         public Baton(short number1, short number2, string name)
         {
+            _number1 = number1;
+            _number2 = number2;
+            _name = name;
+            _visible = true;
+            _flags = kVisibleBaton;
         }
 
         /// <summary>
@@ -75,15 +85,31 @@ namespace Ralralin.DocClasses.Markers_Classes
         }
         void setM1( string a )
         {
+            Marker1 = a;
         }
 
         public virtual Baton Copy()
         {
-            return( null );
+            Baton baton = new Baton();
+            baton.Copy(this);
+            return( baton );
         }
 
         public void Copy( Baton srcBaton )
         {
+            _name = srcBaton._name;
+            _number1 = srcBaton._number1;
+            _number2 = srcBaton._number2;
+            _number3 = srcBaton._number3;
+            _name1 = srcBaton._name1;
+            _name2 = srcBaton._name2;
+            _name3 = srcBaton._name3;
+            _visible = srcBaton._visible;
+            _flags = srcBaton._flags;
+            _color = srcBaton._color;
+            _proxiScale = srcBaton._proxiScale;
+            _distantScale = srcBaton._distantScale;
+            _changed = srcBaton._changed;
         }
 
         // Properties
@@ -191,7 +217,13 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public void UpdateNamesFrom(CMarkers markers)
         {
-            
+            Marker m;
+            if ((m = markers.GetMarkerByNumber(_number1)) != null)
+                _name1 = m.Name;
+            if ((m = markers.GetMarkerByNumber(_number2)) != null)
+                _name2 = m.Name;
+            if ((m = markers.GetMarkerByNumber(_number3)) != null)
+                _name3 = m.Name;
         }
         public void UpdateNumbersFrom(CMarkers markers)
         {
@@ -199,7 +231,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 
             // A lookup result of zero or less means the name is unknown, and the stored number is
             // reset to zero.
-            if ((markerNumber = markers.MarkerNumber(Marker1)) > 0)
+            if ((markerNumber = markers.GetNumberByName(_name1)) > 0)
             {
                 if (markerNumber != Number1)
                     Debug.Print("Numéro du marqueur modifié de " + Number1 + " à " + markerNumber);
@@ -209,7 +241,7 @@ namespace Ralralin.DocClasses.Markers_Classes
             else
                 Number1 = 0;
 
-            if ((markerNumber = markers.MarkerNumber(Marker2)) > 0)
+            if ((markerNumber = markers.GetNumberByName(_name2)) > 0)
             {
                 if (markerNumber != Number2)
                     Debug.Print("Numéro du marqueur modifié de " + Number2 + " à " + markerNumber);
@@ -218,7 +250,7 @@ namespace Ralralin.DocClasses.Markers_Classes
             else
                 Number2 = 0;
 
-            if ((markerNumber = markers.MarkerNumber(Marker3)) > 0)
+            if ((markerNumber = markers.GetNumberByName(_name3)) > 0)
             {
                 if (markerNumber != Number3)
                     Debug.Print("Numéro du marqueur modifié de " + Number3 + " à " + markerNumber);
@@ -230,10 +262,6 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
         {
-            // Must be read before the Adds so AppendCountStrings can tell how many strings this
-            // class added.
-            int startId = EnDictionnaireGoudron.CountStringsIn<Baton>();
-
             dictionary.Add(XmlElem_Baton);
             dictionary.Add(XmlAtt_em_Numero_1);
             dictionary.Add(XmlAtt_em_Numero_2);
@@ -244,8 +272,6 @@ namespace Ralralin.DocClasses.Markers_Classes
             dictionary.Add(XmlAtt_em_Color);
             dictionary.Add(XmlAtt_em_CompressScale);
             dictionary.Add(XmlAtt_em_ExpandScale);
-
-            EnDictionnaireGoudron.AppendCountStrings<Baton>(dictionary);
         }
 
         // Manipulation XML pour instances uniques
@@ -258,19 +284,19 @@ namespace Ralralin.DocClasses.Markers_Classes
 
             // Convert.ToInt16 returns zero for a missing attribute, since GetAttribute then yields
             // null.
-            aBaton._number1 = Convert.ToInt16(reader.GetAttribute(XmlAtt_em_Numero_1, EnDictionnaireGoudron.EMDATAXML_NS));
-            aBaton._number2 = Convert.ToInt16(reader.GetAttribute(XmlAtt_em_Numero_2, EnDictionnaireGoudron.EMDATAXML_NS));
-            aBaton._number3 = Convert.ToInt16(reader.GetAttribute(XmlAtt_em_Numero_3, EnDictionnaireGoudron.EMDATAXML_NS));
-            aBaton._name1 = reader.GetAttribute(XmlAtt_em_Nom_1, EnDictionnaireGoudron.EMDATAXML_NS);
-            aBaton._name2 = reader.GetAttribute(XmlAtt_em_Nom_2, EnDictionnaireGoudron.EMDATAXML_NS);
-            aBaton._name3 = reader.GetAttribute(XmlAtt_em_Nom_3, EnDictionnaireGoudron.EMDATAXML_NS);
+            aBaton._number1 = Convert.ToInt16(reader.GetAttribute(XmlAtt_em_Numero_1, XmlNS_Baton));
+            aBaton._number2 = Convert.ToInt16(reader.GetAttribute(XmlAtt_em_Numero_2, XmlNS_Baton));
+            aBaton._number3 = Convert.ToInt16(reader.GetAttribute(XmlAtt_em_Numero_3, XmlNS_Baton));
+            aBaton._name1 = reader.GetAttribute(XmlAtt_em_Nom_1, XmlNS_Baton);
+            aBaton._name2 = reader.GetAttribute(XmlAtt_em_Nom_2, XmlNS_Baton);
+            aBaton._name3 = reader.GetAttribute(XmlAtt_em_Nom_3, XmlNS_Baton);
             // Colour is stored as hexadecimal ARGB, the form PutTo writes with ToString("X").
-            int ARGB = Convert.ToInt32(reader.GetAttribute(XmlAtt_em_Color, EnDictionnaireGoudron.EMDATAXML_NS), 16);
+            int ARGB = Convert.ToInt32(reader.GetAttribute(XmlAtt_em_Color, XmlNS_Baton), 16);
             aBaton.Color = System.Drawing.Color.FromArgb(ARGB);
             // Parsed with the current culture, matching the culture-dependent ToString in PutTo;
             // files moved between cultures with different decimal separators may not read back.
-            aBaton._proxiScale = Convert.ToSingle(reader.GetAttribute(XmlAtt_em_CompressScale, EnDictionnaireGoudron.EMDATAXML_NS));
-            aBaton._distantScale = Convert.ToSingle(reader.GetAttribute(XmlAtt_em_ExpandScale, EnDictionnaireGoudron.EMDATAXML_NS));
+            aBaton._proxiScale = Convert.ToSingle(reader.GetAttribute(XmlAtt_em_CompressScale, XmlNS_Baton));
+            aBaton._distantScale = Convert.ToSingle(reader.GetAttribute(XmlAtt_em_ExpandScale, XmlNS_Baton));
             // A freshly loaded stick counts as unmodified.
             aBaton.Changed = false;
 
@@ -282,23 +308,35 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public virtual void PutTo(XmlWriter writer)
         {
-            writer.WriteStartElement(XmlElem_Baton, EnDictionnaireGoudron.EMDATAXML_NS);
-            writer.WriteAttributeString(XmlAtt_em_Numero_1, EnDictionnaireGoudron.EMDATAXML_NS, _number1.ToString());
-            writer.WriteAttributeString(XmlAtt_em_Numero_2, EnDictionnaireGoudron.EMDATAXML_NS, _number2.ToString());
-            writer.WriteAttributeString(XmlAtt_em_Numero_3, EnDictionnaireGoudron.EMDATAXML_NS, _number3.ToString());
-            writer.WriteAttributeString(XmlAtt_em_Nom_1, EnDictionnaireGoudron.EMDATAXML_NS, _name1);
-            writer.WriteAttributeString(XmlAtt_em_Nom_2, EnDictionnaireGoudron.EMDATAXML_NS, _name2);
-            writer.WriteAttributeString(XmlAtt_em_Nom_3, EnDictionnaireGoudron.EMDATAXML_NS, _name3);
+            writer.WriteStartElement(XmlElem_Baton, XmlNS_Baton);
+            writer.WriteAttributeString(XmlAtt_em_Numero_1, XmlNS_Baton, _number1.ToString());
+            writer.WriteAttributeString(XmlAtt_em_Numero_2, XmlNS_Baton, _number2.ToString());
+            writer.WriteAttributeString(XmlAtt_em_Numero_3, XmlNS_Baton, _number3.ToString());
+            writer.WriteAttributeString(XmlAtt_em_Nom_1, XmlNS_Baton, _name1);
+            writer.WriteAttributeString(XmlAtt_em_Nom_2, XmlNS_Baton, _name2);
+            writer.WriteAttributeString(XmlAtt_em_Nom_3, XmlNS_Baton, _name3);
             // Written as hexadecimal so GetFrom can parse it in base 16.
-            writer.WriteAttributeString(XmlAtt_em_Color, EnDictionnaireGoudron.EMDATAXML_NS, _color.ToArgb().ToString("X"));
-            writer.WriteAttributeString(XmlAtt_em_CompressScale, EnDictionnaireGoudron.EMDATAXML_NS, _proxiScale.ToString());
-            writer.WriteAttributeString(XmlAtt_em_ExpandScale, EnDictionnaireGoudron.EMDATAXML_NS, _distantScale.ToString());
+            writer.WriteAttributeString(XmlAtt_em_Color, XmlNS_Baton, _color.ToArgb().ToString("X"));
+            writer.WriteAttributeString(XmlAtt_em_CompressScale, XmlNS_Baton, _proxiScale.ToString());
+            writer.WriteAttributeString(XmlAtt_em_ExpandScale, XmlNS_Baton, _distantScale.ToString());
             writer.WriteEndElement();
         }
 
         // Manipulation binaire pour instances uniques standalone
         public void GetFrom(BinaryReader bReader)
         {
+            _name = bReader.ReadString();
+            _number1 = bReader.ReadInt16();
+            _number2 = bReader.ReadInt16();
+            _number3 = bReader.ReadInt16();
+            _name1 = bReader.ReadString();
+            _name2 = bReader.ReadString();
+            _name3 = bReader.ReadString();
+            _flags = bReader.ReadUInt32();
+            _visible = (_flags & kVisibleBaton) != 0;
+            _color = System.Drawing.Color.FromArgb(bReader.ReadInt32());
+            _proxiScale = bReader.ReadSingle();
+            _distantScale = bReader.ReadSingle();
         }
     }
 

@@ -23,6 +23,8 @@ namespace Ralralin.DocClasses.Markers_Classes
         /// Element name for one marker in XML; renaming it stops existing files from being read.
         /// </summary>
         public const string XmlElem_Marker = "Marker";
+        public const int LocationStart = 0;
+        public const int LocationEnd = 1;
 
         #region Variables
         // Variables

@@ -16,23 +16,28 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public UndoCmd_StickAdd(CSegments segments, Baton baton)
         {
+            this.segments = segments;
+            this.baton = baton;
         }
 
         public override void Do()
         {
+            segments.Add(baton);
         }
 
         public override void Undo()
         {
+            segments.Remove(baton);
         }
 
         public override void Redo()
         {
+            segments.Add(baton);
         }
 
         public override string GetText()
         {
-            return( null );
+            return( "Add stick" );
         }
      }
 
@@ -47,23 +52,28 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public UndoCmd_SticksRemove(CSegments segments, List<Baton> batons)
         {
+            this.segments = segments;
+            batonList = new List<Baton>(batons);
         }
 
         public override void Do()
         {
+            segments.Remove(batonList);
         }
 
         public override void Undo()
         {
+            segments.AddRange(batonList);
         }
 
         public override void Redo()
         {
+            segments.Remove(batonList);
         }
 
         public override string GetText()
         {
-            return( null );
+            return( "Remove sticks" );
         }
     }
 
@@ -80,14 +90,20 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public UndoCmd_StickChangeColor(CSegments segments, Baton baton, System.Drawing.Color newColor)
         {
+            this.segments = segments;
+            this.baton = baton;
+            this.newColor = newColor;
+            oldColor = baton.Color;
         }
 
         public override void Do()
         {
+            segments.SetColor(baton, newColor);
         }
 
         public override void Undo()
         {
+            segments.SetColor(baton, oldColor);
         }
 
         public override void Redo()
