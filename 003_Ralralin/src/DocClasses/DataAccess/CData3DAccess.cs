@@ -16,6 +16,8 @@ namespace Ralralin.DocClasses.DataAccess
 		List<Image3D> Data3DList;       // file container for 3D-data
 		List<Image3D> ImportedData3DList;
         public SPoint3D Barycenter, Mini, Maxi;
+		IDocument myDocPtr;		// document owning the data
+		const int nbfImportedMarkers3D = 43;	// imported markers per image in dat3d
 
 		public CData3DAccess(IDocument theDoc, int NbIm, int nbf_o, int nbf_v)
 		{
@@ -52,6 +54,7 @@ namespace Ralralin.DocClasses.DataAccess
 		public CData3DAccess GetCopy()
 		{
 			CData3DAccess aDataPath = new CData3DAccess();
+			aDataPath.Copy(this);
 
 			return aDataPath;
 		}
@@ -193,8 +196,8 @@ namespace Ralralin.DocClasses.DataAccess
         {
             int Im;
 
-            // The time is mapped to a frame index by the document's TabPath before the lookup.
-            Im = myDocPtr.TabPath.FromTimeToImNumber(time);
+            // The time is mapped to a frame index by the document before the lookup.
+            Im = myDocPtr.cTimeIm(time);
 
             return Get3DCoordinatesAtIm(Im, number, out aSPoint3D);
         }
@@ -273,7 +276,7 @@ namespace Ralralin.DocClasses.DataAccess
 
 			// The first nbf_o markers are taken as the Nbtc markers and the rest as nbf_v, so each
 			// frame row is NbMarqueurs points long.
-			int nbf_o = myDocPtr.TabPath.Nbtc;
+			int nbf_o = myDocPtr.Nbf_o;
 			int nbf_v = NbMarqueurs - nbf_o;
 
 			// save header: //20140120
@@ -372,58 +375,58 @@ namespace Ralralin.DocClasses.DataAccess
 			int lIm = lastIm;
 			if (lastIm<=0 || lastIm>NbImages) lIm=NbImages;
 
-			int nbf_o = myDocPtr.TabPath.Nbtc;
+			int nbf_o = myDocPtr.Nbf_o;
 			int nbf_v = NbMarqueurs - nbf_o;
 
 			// save header: //20140120
-			Record.write(fIm);
-			Record.write(lIm);
-			Record.write(nbf_o);
-			Record.write(nbf_v);
-			Record.write(0.0); // placeholders for added infos in the future
-			Record.write(0.0);
-			Record.write(0.0);
+			file.Write(fIm);
+			file.Write(lIm);
+			file.Write(nbf_o);
+			file.Write(nbf_v);
+			file.Write(0.0); // placeholders for added infos in the future
+			file.Write(0.0);
+			file.Write(0.0);
 
 			int nbf = nbf_o + nbf_v;
             foreach(Image3D im3d in Data3D)
                 for(int j = 0; j < nbf; j++) {
-                    Record.write(im3d.Points[j].x);
-					Record.write(im3d.Points[j].y);
-					Record.write(im3d.Points[j].z);
-					Record.write(im3d.Points[j].GoodMarker);
+                    file.Write(im3d.Points[j].x);
+					file.Write(im3d.Points[j].y);
+					file.Write(im3d.Points[j].z);
+					file.Write(im3d.Points[j].GoodMarker);
 				}
 
             foreach(Image3D im3d in ImportedData3D)
 				if (im3d.Points!=null)
                 for(int j = 0; j < 43; j++) {
-                    Record.write(im3d.Points[j].x);
-					Record.write(im3d.Points[j].y);
-					Record.write(im3d.Points[j].z);
-					Record.write(im3d.Points[j].GoodMarker);
+                    file.Write(im3d.Points[j].x);
+					file.Write(im3d.Points[j].y);
+					file.Write(im3d.Points[j].z);
+					file.Write(im3d.Points[j].GoodMarker);
 				}
         }
 
         public bool r_dat3d(CSagaFile file, bool imported)
 		{
-			int fIm = Record.readInt();
-			int lIm = Record.readInt();
-			int nbf_o = Record.readInt(); 
-			int nbf_v = Record.readInt();
+			int fIm = file.ReadInt32();
+			int lIm = file.ReadInt32();
+			int nbf_o = file.ReadInt32(); 
+			int nbf_v = file.ReadInt32();
 
 			// placeholders for added infos in the future
-			Record.readDouble();
-			Record.readDouble();
-			Record.readDouble();
+			file.ReadDouble();
+			file.ReadDouble();
+			file.ReadDouble();
 
 			int NbIm = lIm-fIm;
 			int nbf = nbf_o + nbf_v;
 
             for(int i = 0; i < NbIm; i++)
                 for(int j = 0; j < nbf; j++) {
-                    var x = Record.readSingle();
-					var y = Record.readSingle();
-					var z = Record.readSingle();
-					var g = Record.readBool();
+                    var x = file.ReadSingle();
+					var y = file.ReadSingle();
+					var z = file.ReadSingle();
+					var g = file.ReadBoolean();
 					Data3D[i].Points[j].x = x;
 					Data3D[i].Points[j].y = y;
 					Data3D[i].Points[j].z = z;
@@ -433,10 +436,10 @@ namespace Ralralin.DocClasses.DataAccess
 			if(imported)
 				for(int i = 0; i < NbIm; i++)
 					for(int j = 0; j < nbfImportedMarkers3D; j++) {
-						var x = Record.readSingle();
-						var y = Record.readSingle();
-						var z = Record.readSingle();
-						var g = Record.readBool();
+						var x = file.ReadSingle();
+						var y = file.ReadSingle();
+						var z = file.ReadSingle();
+						var g = file.ReadBoolean();
 						ImportedData3D[i].Points[j].x = x;
 						ImportedData3D[i].Points[j].y = y;
 						ImportedData3D[i].Points[j].z = z;
@@ -466,8 +469,8 @@ namespace Ralralin.DocClasses.DataAccess
 
 		private void ComputeGlobalLimits()
 		{
-			// Runs only when this object is the document's own TabPath.
-			if(myDocPtr == null || myDocPtr.TabPath == null || this != myDocPtr.TabPath)
+			// Runs only when this object is the document's own 3D data.
+			if(myDocPtr == null || this != myDocPtr.Data3DPath)
 				return;
 
 			int first = 0, np, k, cnt=0;
@@ -481,7 +484,7 @@ namespace Ralralin.DocClasses.DataAccess
 			// test cf. Witness 20130613
 			Barycenter.x = Barycenter.y = Barycenter.z = 0.0f;
 
-			for(int i=0; i<myDocPtr.TabPath.Nbtc; i++)	{			
+			for(int i=0; i<myDocPtr.Nbf_o; i++)	{			
 				found = false;
 				np = Data3DList.Count;
 				k = i;
@@ -624,21 +627,17 @@ namespace Ralralin.DocClasses.DataAccess
 
 		public override int FirstCompleteImage(ImageSequence ImSeq)
 		{
-			Double firstTime = (double)ImSeq.FromSampleNumToImNum(ImSeq.Start_Sample);
-			Double lastTime  = (double)ImSeq.FromSampleNumToImNum(ImSeq.End_Sample);
+			Double firstTime = ImSeq.FromIm;
+			Double lastTime  = ImSeq.ToIm;
 
 			int firstIm = FirstCompleteImage();
 			int lastIm = LastCompleteImage();
 
 			int count = lastIm - firstIm;
 
-            // 20150407 added prepareTake condition
-			if (myDocPtr.BeforePrepareTake != null || firstTime < firstIm || lastTime > lastIm)
+			// A sequence outside the complete images keeps the complete images' range.
+			if (firstTime < firstIm || lastTime > lastIm)
             {
-				// bof: reconstitution quanic qu'elle n'importe pas
-				CinematikFactory.PrepareTake(myDocPtr, 9999.0, false);
-                myDocPtr.BeforePrepareTake = false;
-				// fin bof
 			}
 			else
 			{

@@ -168,10 +168,16 @@ namespace Ralralin.DocClasses.DataAccess
 
         public ImageSequence (int fromIm, int toIm, int excludedIm)
         {
+            FromIm = fromIm;
+            ToIm = toIm;
+            ExcludedIm = excludedIm;
         }
 
         public ImageSequence (int fromIm, int toIm)
         {
+            FromIm = fromIm;
+            ToIm = toIm;
+            ExcludedIm = -1;
         }
     }
 

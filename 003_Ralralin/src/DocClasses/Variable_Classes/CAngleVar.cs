@@ -88,6 +88,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 		short sSide;
 		short LastDimTest;
 		float[] dgTemp;
+		/// <summary>
+		/// The angle at the first sample, in degrees.
+		/// </summary>
+		protected float gam;
 		float[] dgTestInit;
 
 		public override CVariable Copy()
@@ -208,7 +212,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 			}
 			else
 			{
-				CPlan aPlan = (CPlan)App.Current.GlobalDico.FindValue(aPlanName);
+				CPlan aPlan = document?.Plans.GetPlanByName(aPlanName);
 
 				if ( aPlan != null )
 				{
@@ -291,14 +295,14 @@ namespace Ralralin.DocClasses.Variable_Classes
 			
 			if ( AngleUnit == (short)AngleTypes.rad )
 			{
-				temp = gam * CUnits.RadToDegrees;
+				temp = gam * 180.0 / Math.PI;
 				gam = (float)temp;
 			}
 			else
 			{
 				if ( AngleUnit == (short)AngleTypes.grad )
 				{
-					temp = gam * CUnits.GradToDegrees;
+					temp = gam * 0.9;
 					gam = (float)temp;
 				}
 			}
@@ -334,6 +338,18 @@ namespace Ralralin.DocClasses.Variable_Classes
 		}
 
 		//------------------------------------------------------------------
+
+		/// <summary>
+		/// The value written with the allowed characters only; else the default text.
+		/// </summary>
+		private static string GoodString(float value, string allowed, string defaultText)
+		{
+			string text = value.ToString("+000.000;-000.000", System.Globalization.CultureInfo.InvariantCulture);
+			foreach (char c in text)
+				if (allowed.IndexOf(c) < 0)
+					return defaultText;
+			return text;
+		}
 
 		private void cati3(StringBuilder swp)
 		{
@@ -379,361 +395,122 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		}
  
+		/// <summary>
+		/// An angle in radians expressed in the variable's unit (degrees, radians or grads).
+		/// </summary>
 		protected virtual double AccordToUnit(double valeur)
 		{
-			return valeur;
+			switch ((AngleTypes)AngleUnit)
+			{
+				case AngleTypes.rad: return valeur;
+				case AngleTypes.grad: return valeur * 200.0 / Math.PI;
+				default: return valeur * 180.0 / Math.PI;
+			}
 		}
 
 		/// <summary>
-		/// The base version returns 0, so ANG_SG1 yields 0 unless a subclass overrides decide.
+		/// Chooses the value kept: the angle in the variable's unit.
 		/// </summary>
 		protected virtual double decide(double a, double b)
 		{
-			return 0;
+			return b;
 		}
 
-		// angle entre m1 -> m2 et m1 -> m3
+		// angle entre m1 -> m2 et le vecteur de référence (CVECT_2), dans le plan de la variable s'il y en a un
 		public override bool Calvar(int index, out double valeur)
 		{
 			return ANG_SG1(index, out valeur, out _);
 		}
 
+		protected bool GetRawValue(int index, out double valeur)
+		{
+			return Calvar(index, out valeur);
+		}
 
 		/// <summary>
-		/// DimTest chooses the method. 4 is the 3D case using Marker4 (p3), 5 and 6 use Marker3
-		/// (p2), and any other value takes the 2D path. The variable's plan must already be set,
-		/// because its DimTest is read without a null check.
+		/// The angle at the sample index between the segment Marker1 -> Marker2 and the reference
+		/// vector CVECT_2 gives. With a plan, both are projected on it and the angle is signed
+		/// around its normal; without, it is the angle between them, from 0 to pi.
 		/// </summary>
 		protected virtual bool ANG_SG1(int index, out double a, out double b)
 		{
-			bool	aSuccess;
-			float[] m1 = new float[4], m2 = new float[4], m3 = new float[4], m4 = new float[4];
-			float[] pt1 = new float[3], pt2 = new float[3];
-			CPlan itsAngPlan = GetItsPlan(false);
-			CPlan aPlan;
-			bool bGetPlan = false;
-			double un;
-			CPlan mdPlan = App.Current.MasterPlan;
-			var ctx = App.Current.Sys.EnCours[0];
-			short CurNum = ctx.cPictNum;
-			short DimTest = itsAngPlan.DimTest;
-
-			short p0 =	ctx.PrivateMarkerNum(index, Marker1);
-			short p1 =	ctx.PrivateMarkerNum(index, Marker2);
-			short p2 =	itsAngPlan.Marker3;
-			short p3 =	itsAngPlan.Marker4;
-
+			float[] V1 = new float[3], V2 = new float[3];
 			a = 0;
 			b = 0;
 
-			switch( DimTest )
+			if (!GetSegment(index, Marker1, Marker2, V1) || !CVECT_2(V1, V2, index))
+				return false;
+
+			double[] v1 = { V1[0], V1[1], V1[2] }, v2 = { V2[0], V2[1], V2[2] };
+			double[] n = new double[3];
+			CPlan aPlan = GetItsPlan(false);
+			if (aPlan != null && aPlan.GetNormal(index, n))
 			{
-				case 4:
-					aPlan = mdPlan.FindValue(CurNum, p3, DimTest, ref bGetPlan);
-					// When no plan is found, or the plan has a non-zero VectB, the master plan's
-					// filter is narrowed and LastValidPlan is used instead.
-					if ( aPlan == null || aPlan.VectB != 0 )
-					{
-						// essayer avec un autre marker 3 ou 4
-						mdPlan.FilterT[0] = p0;
-						mdPlan.FilterT[1] = p1;
-						mdPlan.FilterT[2] = p2;
-						mdPlan.FilterT[3] = 0;	// Marker4
-						aPlan = mdPlan.LastValidPlan;
-					}
-					break;
-
-				case 6:
-				case 5:
-					aPlan = mdPlan.FindValue(CurNum, p2, 4, ref bGetPlan);
-					if ( aPlan == null || aPlan.VectB != 0 )
-					{
-						// essayer avec un autre marker 3
-						mdPlan.FilterT[0] = p0;
-						mdPlan.FilterT[1] = p1;
-						mdPlan.FilterT[2] = 0;
-						mdPlan.FilterT[3] = 0;
-						aPlan = mdPlan.LastValidPlan;
-					}
-					break;
-
-				default:
-					if ( App.Current.IsLevel3 )
-					{
-						aPlan = GetItsPlan(false);
-					}
-					else
-					{
-						aPlan = mdPlan.FindValue(CurNum, 0, 1, ref bGetPlan);
-						if ( aPlan == null || aPlan.VectB != 0 )
-						{
-							// essayer avec un autre marker 3
-							mdPlan.FilterT[0] = p0;
-							mdPlan.FilterT[1] = 0;
-							mdPlan.FilterT[2] = 0;
-							mdPlan.FilterT[3] = 0;
-							aPlan = mdPlan.LastValidPlan;
-						}
-					}
-					break;
-			}
-
-			if ( aPlan != null )
-			{
-				aPlan.SetPlanAsCurrentMasterPlan();
-
-				aSuccess = true;
+				Project(v1, n);
+				Project(v2, n);
+				double[] c = Cross(v1, v2);
+				a = Math.Atan2(Dot(c, n), Dot(v1, v2));
 			}
 			else
 			{
-				// -1 in the first filter slot marks the failed lookup for the master plan.
-				mdPlan.FilterT[0] = -1;
-				return false;
+				double n1 = Math.Sqrt(Dot(v1, v1)), n2 = Math.Sqrt(Dot(v2, v2));
+				if (n1 == 0.0 || n2 == 0.0)
+					return false;
+				a = Math.Acos(Math.Max(-1.0, Math.Min(1.0, Dot(v1, v2) / (n1 * n2))));
 			}
 
-			switch( DimTest )
-			{	// 2d or 3d
-			case 4:
-				CBaton aBaton = ctx.Supérieur;
-				//	construction du repère direct 3d:
-				//		- origine en 1
-				//		- axe x: 1 -> 2
-				//		- axe y: 1 -> 3
-				//		- axe z à partir de x et y
-				double aArmLen;
-				ArmsAngRef aAngref = (ArmsAngRef)aBaton.GetArmsAngRef(out aArmLen);
-				// The reference type sets the direction of V1. An arm length of 0 falls back to
-				// central data instead of polar data.
-				switch ( aAngref )
-				{
-					case ArmsAngRef.clange1:
-						ctx.GetCentralMarkerData(pt1, index, p1);
-						ctx.GetCentralMarkerData(pt2, index, p0);
-						break;
-					case ArmsAngRef.clange2:
-						ctx.GetCentralMarkerData(pt1, index, p0);
-						ctx.GetCentralMarkerData(pt2, index, p1);
-						break;
-					case ArmsAngRef.angger:
-						if ( aArmLen == 0 )
-							ctx.GetCentralMarkerData(pt1, index, p1);
-						else
-							ctx.GetPolarMarkerData(pt1, index, p1, aArmLen);
-						ctx.GetCentralMarkerData(pt2, index, p0);
-						break;
-					default:
-						if ( aArmLen == 0 )
-							ctx.GetCentralMarkerData(pt1, index, p0);
-						else
-							ctx.GetPolarMarkerData(pt1, index, p0, aArmLen);
-						ctx.GetCentralMarkerData(pt2, index, p1);
-						break;
-				}
+			double un = AccordToUnit(a);
+			a = decide(a, un);
+			LastDimTest = itsPlan != null ? itsPlan.DimTest : (short)3;
+			return true;
+		}
 
-				CVector	V1 = new CVector(pt1, pt2), V2;
+		protected static double Dot(double[] u, double[] v)
+		{
+			return u[0] * v[0] + u[1] * v[1] + u[2] * v[2];
+		}
 
-				ctx.GetCentralMarkerData(pt1, index, p0);
-				ctx.GetCentralMarkerData(pt2, index, p2);
-				V2 = new  CVector(pt1, pt2);
-				
-				var vect = new CVector();
-
-				// A null cross product (collinear markers) gives an angle of 0 and a false result.
-				if ( !V1.VectProduct(V2, ref vect) )
-				{
-					a = 0;
-					aSuccess = false;
-					return aSuccess;
-				}
-
-				ctx.GetCentralMarkerData(pt1, index, p0);
-				V2 = new CVector(pt1, p3);
-
-				// The sign of the angle follows which side of V1 the Marker4 vector lies on.
-				if ( V1.Scalar(V2) >= 0 )
-				{
-					a = vect.Angle(V2);
-				}
-				else
-				{
-					a = -vect.Angle(V2);
-				}
-
-				un = AccordToUnit(a);
-				un = decide(a, un);
-				a = un;
-
-				LastDimTest = (short)DimTest;
-				break;
-
-			case 6:
-			case 5:
-				aBaton = ctx.Supérieur;
-				aAngref = (ArmsAngRef)aBaton.GetArmsAngRef(out aArmLen);
-				switch ( aAngref )
-				{
-					case ArmsAngRef.clange1:
-						ctx.GetCentralMarkerData(pt1, index, p1);
-						ctx.GetCentralMarkerData(pt2, index, p0);
-						break;
-					case ArmsAngRef.clange2:
-						ctx.GetCentralMarkerData(pt1, index, p0);
-						ctx.GetCentralMarkerData(pt2, index, p1);
-						break;
-					case ArmsAngRef.angger:
-						if ( aArmLen == 0 )
-							ctx.GetCentralMarkerData(pt1, index, p1);
-						else
-							ctx.GetPolarMarkerData(pt1, index, p1, aArmLen);
-						ctx.GetCentralMarkerData(pt2, index, p0);
-						break;
-					default:
-						if ( aArmLen == 0 )
-							ctx.GetCentralMarkerData(pt1, index, p0);
-						else
-							ctx.GetPolarMarkerData(pt1, index, p0, aArmLen);
-						ctx.GetCentralMarkerData(pt2, index, p1);
-						break;
-				}
-
-				V1 = new CVector(pt1, pt2);
-				ctx.GetPolarMarkerData(pt1, index, p0, 0);
-				V2 = new CVector(pt1, p2);
-
-				a = V1.Angle(V2);
-				un = AccordToUnit(a);
-				un = decide(a, un);
-
-				a = un;
-
-				LastDimTest = (short)DimTest;
-				break;
-
-			default:
-
-				// The 2D path uses only the x and y of each marker; z is forced to 0.
-				m1[0] = ctx.Mestab[index, p0, 0];
-				m1[1] = ctx.Mestab[index, p0, 1];
-				m1[2] = 0;
-
-				m2[0] = ctx.Mestab[index, p1, 0];
-				m2[1] = ctx.Mestab[index, p1, 1];
-				m2[2] = 0;
-
-				m3[0] = ctx.Mestab[index, p2, 0];
-				m3[1] = ctx.Mestab[index, p2, 1];
-				m3[2] = 0;
-
-				CVECT_2(m1, m2, 0);
-				CVECT_2(m1, m3, 1);
-
-				// calcul du sens de rotation depuis le Seg2 vers le Seg3
-				// = cosinus de l'angle entre le Seg2 et la perpendiculaire au Seg3
-				m3[2] = m2[0] * m3[0] + m2[1] * m3[1] + m2[2] * m3[2];
-
-				// The result is in radians, in the range [0, π]. Math.Acos returns NaN if rounding
-				// pushes the argument outside [-1, 1].
-				a = Math.Acos( -m3[0] * m2[0] - m3[1] * m2[1] - m3[2] * m2[2]);
-				un = AccordToUnit(a);
-				un = decide(a, un);
-
-				a = un;
-				b = 0;
-
-				LastDimTest = (short)DimTest;
-
-				break;
-			}
-
-			return aSuccess;
+		protected static double[] Cross(double[] u, double[] v)
+		{
+			return new double[] { u[1] * v[2] - u[2] * v[1], u[2] * v[0] - u[0] * v[2], u[0] * v[1] - u[1] * v[0] };
 		}
 
 		/// <summary>
-		/// Builds a unit vector from the cross product of the ac axis and the segment from pt1 to
-		/// pt2, then negates it.
+		/// Removes from v its component along the unit vector n.
+		/// </summary>
+		protected static void Project(double[] v, double[] n)
+		{
+			double d = Dot(v, n);
+			for (int k = 0; k < 3; k++)
+				v[k] -= d * n[k];
+		}
+
+		/// <summary>
+		/// CVECT calcule un vecteur (normé) colinéaire à la droite dessinée par deux points
 		/// </summary>
 		protected virtual bool CVECT(float[] pt1, float[] pt2, float[] V)
 		{
-			uint	i;
-			bool	aSuccess;
-			var		ctx = App.Current.Sys.EnCours[0];
-			float[]	ac = new float[3], ab = new float[3], ad = new float[3];
-
-			// CVECT calcule un vecteur (normé) colinéaire à la droite dessinée par deux points
-			const int na = 2;
-			const float pr = 1e-6f;
-
-			for (i = 0; i < 2; i++)
-			{
-				ac[i] = ctx.PC[ctx.cPictNum, na, i] - ctx.PC[ctx.cPictNum, 4, i];
-				ab[i] = pt1[i] - ctx.PC[ctx.cPictNum, na, i];
-				ad[i] = pt2[i] - ctx.PC[ctx.cPictNum, na, i];
-			}
-
-			ac[2] = 0;
-			ab[2] = pt1[2] - ctx.PC[ctx.cPictNum, na, 2];
-			ad[2] = pt2[2] - ctx.PC[ctx.cPictNum, na, 2];
-
-			V[0] = ac[1] * (ad[2] - ab[2]) - ac[2] * (ad[1] - ab[1]);
-			V[1] =  - ac[0] * (ad[2] - ab[2]) + ac[2] * (ad[0] - ab[0]);
-			V[2] = ac[0] * (ad[1] - ab[1]) - ac[1] * (ad[0] - ab[0]);
-			var norm = V[0] * V[0] + V[1] * V[1] + V[2] * V[2];
-
-			aSuccess = true;
-
-			// Below 1e-6 the cross product is treated as degenerate. A fallback built from the
-			// (1,1,1) direction is normalised instead, and the method returns false.
-			if(Math.Abs(norm) < pr)
-			{
-				aSuccess = false;
-				float [] Vec = {1, 1, 1};
-				var  Sca = ad[0] * Vec[0] + ad[1] * Vec[1] + ad[2] * Vec[2];
-				V[0] = ab[1] * (ad[2] - ab[2] - Sca) - ab[2] * (ad[1] - ab[1] - Sca) + ad[1] * ab[2] - ad[2] * ab[1] + Sca * (ab[1] - ab[2]);
-				V[1] =  - ab[0] * (ad[2] - ab[2] - Sca) + ab[2] * (ad[0] - ab[0] - Sca) - ad[0] * ab[2] + ad[2] * ab[0] + Sca * (ab[2] - ab[0]);
-				V[2] = ab[0] * (ad[1] - ab[1] - Sca) - ab[1] * (ad[0] - ab[0] - Sca) + ad[0] * ab[1] - ad[1] * ab[0] + Sca * (ab[0] - ab[1]);
-				norm = V[0] * V[0] + V[1] * V[1] + V[2] * V[2];
-			}
-
-			norm = (float)Math.Sqrt(norm);
-			V[0] = -V[0] / norm;
-			V[1] = -V[1] / norm;
-			V[2] = -V[2] / norm;
-
-			return aSuccess;
+			for (int i = 0; i < 3; i++)
+				V[i] = pt2[i] - pt1[i];
+			double norm = Math.Sqrt(V[0] * V[0] + V[1] * V[1] + V[2] * V[2]);
+			// Below 1e-6 the two points are taken as one and no direction exists.
+			if (norm < 1e-6)
+				return false;
+			for (int i = 0; i < 3; i++)
+				V[i] = (float)(V[i] / norm);
+			return true;
 		}
 
-
 		/// <summary>
-		/// The net effect is V2 += Mestab[index,4] - Mestab[index,5] in x and y. V1 is subtracted
-		/// and then added back. For example, V2 x=3 with an offset of 1 gives 4.
+		/// The reference vector the segment V1 is measured against: here the X axis.
 		/// </summary>
 		protected virtual bool CVECT_2(float[] V1, float[] V2, int index)
 		{
-			bool	aSuccess;
-			var		ctx = App.Current.Sys.EnCours[0];
-
-			// CVECT_2 calcul le vecteur perpendiculaire à V1 et V2
-			float V3;
-
-			var n0 = ctx.CurrentNumPrivMarkerFromEx(Marker1Name);
-			if (n0 == -1) aSuccess = false;
-
-			n0 = ctx.CurrentNumPrivMarkerFromEx(Marker2Name);
-			if (n0 == -1) aSuccess = false;
-			aSuccess = true;
-
-			V3 = ctx.Mestab[index, 4, 0] - ctx.Mestab[index, 5, 0];
-			V2[0] = V2[0] - V1[0] + V3;
-
-			V3 = ctx.Mestab[index, 4, 1] - ctx.Mestab[index, 5, 1];
-			V2[1] = V2[1] - V1[1] + V3;
-
-			V2[0] += V1[0];
-			V2[1] += V1[1];
-
-			return aSuccess;
+			V2[0] = 1;
+			V2[1] = 0;
+			V2[2] = 0;
+			return true;
 		}
-
 
 		/// <summary>
 		/// Re-resolves the plan by name. When the variable is not defined by a plan, the name is
@@ -746,7 +523,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 			if ( fProjPlanName == String.Empty ) return null;
 
-			CPlan aPlan = (CPlan)App.Current.GlobalDico.FindValue(fProjPlanName);
+			CPlan aPlan = document?.Plans.GetPlanByName(fProjPlanName);
 			
 			if ( aPlan == null )
 			{
@@ -808,7 +585,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 			if ( fProjPlanName == String.Empty ) return null;
 
-			CPlan aPlan = (CPlan)App.Current.GlobalDico.FindValue(fProjPlanName);
+			CPlan aPlan = document?.Plans.GetPlanByName(fProjPlanName);
 			
 			if ( aPlan == null )
 			{

@@ -55,10 +55,15 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public override bool Calvar(int index, out double valeur)
 		{
-			var ctx = App.Current.Sys.EnCours[0];
-			// Reads the stored sequence by marker, axis and derivation order. MarkerNum is used
-			// here without the -1 offset applied by the other variables.
-			valeur = ctx.Sequence[index, MarkerNum, AbsOrOrd, (int)Deriv];
+			// The image point of the marker MarkerNum (from 1) seen by the camera nucam; AbsOrOrd 0
+			// gives x, 1 gives y.
+			valeur = 0;
+			if (document == null || document.Voies == null || nucam < 0 || nucam >= document.Voies.Count)
+				return false;
+			Ralralin.DocClasses.DataAccess.SPoint2D pt;
+			if (!document.Voies[nucam].Data2D.Get2DCoordinatesAtIm(cEchIm(index), MarkerNum, out pt))
+				return false;
+			valeur = AbsOrOrd == 0 ? pt.x : pt.y;
 			return true;
 		}
 

@@ -1,5 +1,7 @@
 namespace Ralralin.DocClasses.Variable_Classes
 {
+	using Ralralin.Utility_classes;
+
 	public class CCoor3DVar : CMarkerVariable
 	{
 		public const string XmlElem_CCoor3DVar = "CCoor3DVar";
@@ -40,18 +42,14 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public override void InitVar()
 		{
+			MarkerNum = GetMarkerNumber(MarkerName);
 		}
 
 		public override bool Calvar(int index, out double valeur)
 		{
-			var		ctx = App.Current.Sys.EnCours[0];
-			double	temp;
-
-			temp = ctx.Sequence[index, MarkerNum, Axis, (int)Deriv];
-			// Linear rescale from dcors to dmaxis. With dcors 0..100, dmaxis 0..2 and temp 50, the
-			// value is 1. Equal dcors bounds give infinity or NaN.
-			valeur = ctx.dcors[ctx.cPictNum, Axis, 0] + (temp - ctx.dcors[ctx.cPictNum, Axis, 0]) / (ctx.dcors[ctx.cPictNum, Axis, 1] - ctx.dcors[ctx.cPictNum, Axis, 0]) * (ctx.dmaxis[ctx.cPictNum, Axis, 1] - ctx.dmaxis[ctx.cPictNum, Axis, 0]);
-			return true;
+			// Axis 0, 1 or 2 gives x, y or z; Deriv gives the position, the speed or the
+			// acceleration.
+			return GetCoordinate(index, MarkerNum, Axis, Deriv, out valeur);
 		}
 
 		public override void GetFrom(Ralralin.Utility_classes.CSagaFile stream)
@@ -61,16 +59,25 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
 		{
+			CMarkerVariable.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CCoor3DVar, "Marker", "Axis" });
 		}
 
 		public override void LoadFromXml(System.Xml.XmlReader reader)
 		{
 			base.LoadFromXml(reader);
+			reader.ReadToFollowing(XmlElem_CCoor3DVar);
+			MarkerName = reader.GetAttribute("Marker");
+			Axis = System.Xml.XmlConvert.ToInt16(reader.GetAttribute("Axis") ?? "0");
 		}
 
 		public override void PutTo(System.Xml.XmlWriter writer)
 		{
 			base.PutTo(writer);
+			writer.WriteStartElement(XmlElem_CCoor3DVar);
+			writer.WriteAttributeString("Marker", MarkerName ?? "");
+			writer.WriteAttributeString("Axis", System.Xml.XmlConvert.ToString(Axis));
+			writer.WriteEndElement();
 		}
 	}
 }

@@ -1,5 +1,7 @@
 namespace Ralralin.DocClasses.Variable_Classes
 {
+	using Ralralin.Utility_classes;
+
 	public class CDisplacementVar : CMarkerVariable
 	{
 		public const string XmlElem_CDisplacementVar = "CDisplacementVar";
@@ -42,30 +44,35 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public override void InitVar()
 		{
-
+			MarkerNum = GetMarkerNumber(MarkerName);
+			P1 = null;
 		}
 
 		public override bool Calvar(int index, out double valeur)
 		{
-			var ctx = App.Current.Sys.EnCours[0];
-			double temp;
+			float[] p = new float[3];
+			valeur = 0;
 
-			// MarkerNum is one-based here, hence the -1.
-			temp = ctx.Spdc3[index, MarkerNum - 1];
+			// The displacement is measured from the marker's position at the first image of the
+			// working sequence.
+			if (P1 == null)
+			{
+				float[] start = new float[3];
+				if (!GetPoint(NuEchIm(document.DBImag), MarkerNum, start))
+					return false;
+				P1 = start;
+			}
+			if (!GetPoint(index, MarkerNum, p))
+				return false;
 
+			double dx = p[0] - P1[0], dy = p[1] - P1[1], dz = p[2] - P1[2];
 			switch (displacementIn)
 			{
-				// In picture mode the value is relative to the cdext minus dmmin offset. Otherwise
-				// it is converted through Fonc_dcors and then shifted by dmmin.
-				case DisplacementIn.picture:
-					valeur = temp - (ctx.cdext[ctx.cPictNum, MarkerNum - 1] - ctx.dmmin[ctx.cPictNum, MarkerNum - 1]);
-					break;
-
-				default:
-					valeur = ctx.Fonc_dcors(ctx.cPictNum, MarkerNum - 1, temp) - ctx.dmmin[ctx.cPictNum, MarkerNum - 1];
-					break;
+				case DisplacementIn.XOY_plan: dz = 0; break;
+				case DisplacementIn.XOZ_plan: dy = 0; break;
+				case DisplacementIn.YOZ_plan: dx = 0; break;
 			}
-
+			valeur = System.Math.Sqrt(dx * dx + dy * dy + dz * dz);
 			return true;
 		}
 
@@ -76,17 +83,25 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
 		{
+			CMarkerVariable.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CDisplacementVar, "Marker", "In" });
 		}
 
-		/// <summary>
-		/// Nothing is read or written, so displacementIn and the marker are not saved to XML.
-		/// </summary>
 		public override void LoadFromXml(System.Xml.XmlReader reader)
 		{
+			base.LoadFromXml(reader);
+			reader.ReadToFollowing(XmlElem_CDisplacementVar);
+			MarkerName = reader.GetAttribute("Marker");
+			displacementIn = (DisplacementIn)System.Xml.XmlConvert.ToInt32(reader.GetAttribute("In") ?? "0");
 		}
 
 		public override void PutTo(System.Xml.XmlWriter writer)
 		{
+			base.PutTo(writer);
+			writer.WriteStartElement(XmlElem_CDisplacementVar);
+			writer.WriteAttributeString("Marker", MarkerName ?? "");
+			writer.WriteAttributeString("In", System.Xml.XmlConvert.ToString((int)displacementIn));
+			writer.WriteEndElement();
 		}
 	}
 }

@@ -2,6 +2,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 {
 	using System;
 	using Ralralin.DocClasses.Markers_Classes;
+	using Ralralin.Utility_classes;
 
 	public class CDistanceVar : CMarkerVariable
 	{
@@ -61,23 +62,25 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public override void InitVar()
 		{
-
+			Marker1Num = GetMarkerNumber(Marker1Name);
+			Marker2Num = Marker2Name == null ? (short)0 : GetMarkerNumber(Marker2Name);
 		}
 
 		public override bool Calvar(int index, out double valeur)
 		{
-			float[] pos1, pos2;
-			var ctx = App.Current.Sys.EnCours[0];
+			float[] pos1 = new float[3], pos2 = new float[3];
+			valeur = 0;
 
-			pos1 = ctx.GetPosOfPrivateMarker(index, Marker1Num - 1);
+			if (!GetPoint(index, Marker1Num, pos1))
+				return false;
 
-			// A Marker2Num of 0 measures to PC row 5 of the current picture instead of to a second
-			// marker.
-			pos2 = (Marker2Num != 0) ? ctx.GetPosOfPrivateMarker(index, Marker2Num - 1) : ctx.PC[ctx.cPictNum, 5];
+			// A Marker2Num of 0 measures to the origin instead of to a second marker.
+			if (Marker2Num != 0 && !GetPoint(index, Marker2Num, pos2))
+				return false;
 
-			// Planar Euclidean distance, for example (0,0) to (3,4) gives 5. The result is
-			// narrowed to float precision.
-			valeur = (float)Math.Sqrt(Avz.CarreDist2D(pos1, pos2));
+			// Euclidean distance, for example (0,0,0) to (3,4,0) gives 5.
+			double dx = pos2[0] - pos1[0], dy = pos2[1] - pos1[1], dz = pos2[2] - pos1[2];
+			valeur = Math.Sqrt(dx * dx + dy * dy + dz * dz);
 			return true;
 		}
 
@@ -88,16 +91,25 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
 		{
+			CMarkerVariable.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CDistanceVar, "Marker1", "Marker2" });
 		}
 
 		public override void LoadFromXml(System.Xml.XmlReader reader)
 		{
 			base.LoadFromXml(reader);
+			reader.ReadToFollowing(XmlElem_CDistanceVar);
+			Marker1Name = reader.GetAttribute("Marker1");
+			Marker2Name = reader.GetAttribute("Marker2");
 		}
 
 		public override void PutTo(System.Xml.XmlWriter writer)
 		{
 			base.PutTo(writer);
+			writer.WriteStartElement(XmlElem_CDistanceVar);
+			writer.WriteAttributeString("Marker1", Marker1Name ?? "");
+			writer.WriteAttributeString("Marker2", Marker2Name ?? "");
+			writer.WriteEndElement();
 		}
 	}
 }

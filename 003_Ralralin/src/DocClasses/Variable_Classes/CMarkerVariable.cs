@@ -37,10 +37,65 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <returns></returns>
         public virtual short GetMarkerNumber(String theName)
         {
-            // Returns -1 when no axis configuration is attached.
-            if (axesConfiguration != null)
-                return axesConfiguration.GetMarkerNumber(theName);
-            return -1;
+            // Returns -1 when the document has no marker of that name; numbers count from 1 and
+            // give the marker's slot in the 3D data.
+            if (document == null || document.MarkersDef == null || string.IsNullOrEmpty(theName))
+                return -1;
+            int index = document.MarkersDef.GetIndexByName(theName);
+            return index < 0 ? (short)-1 : (short)(index + 1);
+        }
+
+        /// <summary>
+        /// 3D position of the marker number markerNum (from 1) at the sample index; false when the
+        /// marker is missing there.
+        /// </summary>
+        protected bool GetPoint(int index, int markerNum, float[] p)
+        {
+            if (document == null || document.Data3DPath == null || markerNum <= 0)
+                return false;
+            return document.Data3DPath.Get3DCoordinatesAtIm(cEchIm(index), markerNum - 1, p);
+        }
+
+        /// <summary>
+        /// Coordinate axis (0 x, 1 y, 2 z) of the marker at the sample index, or its speed or
+        /// acceleration by central differences.
+        /// </summary>
+        protected bool GetCoordinate(int index, int markerNum, int axis, DerivationOrders deriv, out double value)
+        {
+            float[] p0 = new float[3], pm = new float[3], pp = new float[3];
+            value = 0.0;
+            double rate = GetRate();
+            switch (deriv)
+            {
+                case DerivationOrders.kVitesse:
+                    if (!GetPoint(index - 1, markerNum, pm) || !GetPoint(index + 1, markerNum, pp))
+                        return false;
+                    value = (pp[axis] - pm[axis]) * rate / 2.0;
+                    return true;
+                case DerivationOrders.kAccelere:
+                    if (!GetPoint(index - 1, markerNum, pm) || !GetPoint(index, markerNum, p0) || !GetPoint(index + 1, markerNum, pp))
+                        return false;
+                    value = (pp[axis] - 2.0 * p0[axis] + pm[axis]) * rate * rate;
+                    return true;
+                default:
+                    if (!GetPoint(index, markerNum, p0))
+                        return false;
+                    value = p0[axis];
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// The vector from the marker from to the marker to at the sample index.
+        /// </summary>
+        protected bool GetSegment(int index, int from, int to, float[] V)
+        {
+            float[] a = new float[3], b = new float[3];
+            if (!GetPoint(index, from, a) || !GetPoint(index, to, b))
+                return false;
+            for (int k = 0; k < 3; k++)
+                V[k] = b[k] - a[k];
+            return true;
         }
 
         /// <summary>
@@ -49,8 +104,6 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="stream"></param>
         public override void GetFrom(CSagaFile stream)
         {
-            //redefine the lenght header
-            stream.Pos = 0;
             int curPos = (int)stream.Pos;
             // Only the header and the trailing error marker are read. This class has no fields of
             // its own.
@@ -81,12 +134,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void LoadFromXml(XmlReader reader)
         {
             base.LoadFromXml(reader);
-            {
-                // Restores the saved stream position when a marker is present.
-                int curPos = reader.GetIntAttribute(VarType.MARKER_AXIS_CONFIGURATION_TYPE);
-                if (curPos != (int)XmlStreamMarkerType.Null)
-                    stream.Pos = curPos;
-            }
+            reader.ReadToFollowing(XmlElem_CMarkerVariable);
         }
 
 
@@ -95,10 +143,6 @@ namespace Ralralin.DocClasses.Variable_Classes
             base.PutTo(writer);
 
             writer.WriteStartElement(XmlElem_CMarkerVariable);
-            {
-                // Saves the stream position, which LoadFromXml reads back as a marker.
-                writer.WriteAttributeWithMarker(VarType.MARKER_AXIS_CONFIGURATION_TYPE, stream.Pos);
-            }
             writer.WriteEndElement(); //XmlElem_CMarkerVariable
         }
         #endregion

@@ -205,3 +205,16 @@ namespace Ralralin.DocClasses.Variable_Classes
         CadenceDown,
     }
 }
+
+namespace Ralralin.DocClasses.Variable_Classes
+{
+    /// <summary>
+    /// Units of the angle variables (AngleUnit).
+    /// </summary>
+    public enum AngleTypes : short
+    {
+        dg,
+        rad,
+        grad,
+    }
+}
