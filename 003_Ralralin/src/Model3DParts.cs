@@ -3,8 +3,8 @@ namespace Ralralin
     namespace B3D
     {
 		/// <summary>
-		/// Unknown is last, so casting a number beyond the body parts, 16 or more, does not give
-		/// Unknown.
+		/// Unknown closes the 3D model parts (17); the segment and joint names follow it, so casting a
+		/// number beyond the body parts, 16 or more, does not give Unknown.
 		/// </summary>
 		public enum Model3DParts
 		{
@@ -26,6 +26,29 @@ namespace Ralralin
 			LeftFootprint,
 			RightFootprint,
 			Unknown,
+			// body segments and the joint-segment pairs the sensors are placed on
+			HipPelvis,
+			Thorax,
+			LeftUpperArm,
+			RightUpperArm,
+			LeftForeArm,
+			RightForeArm,
+			LeftShank,
+			RightShank,
+			PelvisThorax,
+			ThoraxHead,
+			LeftShoulderUpperArm,
+			RightShoulderUpperArm,
+			LeftElbowForeArm,
+			RightElbowForeArm,
+			LeftWristHand,
+			RightWristHand,
+			LeftHipThigh,
+			RightHipThigh,
+			LeftKneeShank,
+			RightKneeShank,
+			RightAnkleFoot,
+			LeftAnkleFoot,
 		}
 	}
 }

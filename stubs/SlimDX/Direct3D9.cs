@@ -1,6 +1,7 @@
 // Stands in for SlimDX.Direct3D9 (the Direct3D 9 renderer, which can't run here): a plain device that
 // accepts the calls and draws nothing, and the resources and enums the 3D view uses.
 using System;
+using System.Runtime.InteropServices;
 
 namespace SlimDX.Direct3D9
 {
@@ -73,26 +74,41 @@ namespace SlimDX.Direct3D9
         public void Dispose() { }
     }
 
-    /// <summary>A vertex buffer holding its vertices in memory.</summary>
+    public enum Pool { Default = 0, Managed = 1, SystemMemory = 2 }
+
+    /// <summary>A vertex buffer in memory.</summary>
     public class VertexBuffer : IDisposable
     {
-        Array vertices;
+        readonly byte[] data;
+        Action writeBack;
 
-        public VertexBuffer(Array vertices) { this.vertices = vertices; }
+        public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool) { data = new byte[sizeInBytes]; }
 
-        public DataStream Lock(int offset, int size, LockFlags flags) => new DataStream(vertices);
+        public DataStream Lock(int offset, int size, LockFlags flags) => new DataStream(data);
         public T[] Lock<T>(int offset, int size, LockFlags flags) where T : struct
         {
-            if (!(vertices is T[]))
-                vertices = new T[0];
-            return (T[])vertices;
+            T[] vertices = new DataStream(data).ReadRange<T>(data.Length / Marshal.SizeOf(typeof(T)));
+            writeBack = () =>
+            {
+                var stream = new DataStream(data);
+                foreach (T v in vertices)
+                    stream.Write(v);
+            };
+            return vertices;
         }
-        public void Unlock() { }
+        /// <summary>Takes back the changes made to the array the last Lock&lt;T&gt; handed out.</summary>
+        public void Unlock()
+        {
+            writeBack?.Invoke();
+            writeBack = null;
+        }
         public void Dispose() { }
     }
 
     public class IndexBuffer : IDisposable
     {
+        public IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit) { }
+
         public void Dispose() { }
     }
 
@@ -114,7 +130,7 @@ namespace SlimDX.Direct3D9
     /// <summary>A mesh; the shapes come back without vertices, as nothing is drawn.</summary>
     public class Mesh : IDisposable
     {
-        public VertexBuffer VertexBuffer { get; } = new VertexBuffer(new object[0]);
+        public VertexBuffer VertexBuffer { get; } = new VertexBuffer(null, 0, Usage.None, VertexFormat.None, Pool.Managed);
 
         public static Mesh CreateBox(Device device, float width, float height, float depth) => new Mesh();
         public static Mesh CreateCylinder(Device device, float radius1, float radius2, float length, int slices, int stacks) => new Mesh();

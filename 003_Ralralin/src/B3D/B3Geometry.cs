@@ -4,6 +4,7 @@ using SlimDX;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using NLog;
+using System.Threading;
 
 namespace Ralralin.B3D
 {
@@ -35,6 +36,9 @@ namespace Ralralin.B3D
 
         // rendering objects
         protected VertexDeclaration vertexDeclaration;
+        protected Matrix mtrxWorld = Matrix.Identity;
+        protected static Matrix mtrxLocal = Matrix.Identity;
+        protected ReaderWriterLockSlim thisLock = new ReaderWriterLockSlim();
 
         /// <summary>
         /// Name of the shader technique currently selected for this object.

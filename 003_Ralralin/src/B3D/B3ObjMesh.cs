@@ -203,6 +203,7 @@ namespace Ralralin.B3D
                                           new Vector2(0.0f, 0.0f),
                                           new Vector4(0.0f, 0.0f, 0.0f, 1)
                                          );
+                memIndex.Write(x_v);
             }
 
             vbOBJ.Unlock();

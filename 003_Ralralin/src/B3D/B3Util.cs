@@ -116,6 +116,11 @@ namespace Ralralin.B3D
         /// </summary>
         public B3Geometry B3o;
         public int      info;
+        public bool     IsPicked;
+        public float    distance;
+        public float    Distance { get { return distance; } set { distance = value; } }
+        public B3Geometry GeometryPicked;
+        public Vector3  RayDirection;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PickInfo() { }

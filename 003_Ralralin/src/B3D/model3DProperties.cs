@@ -6,6 +6,7 @@ using System.Drawing;
 using Ralralin.Utility_classes;
 using VELDENOR;
 using System.Xml;
+using System.Globalization;
 namespace Ralralin.B3D
 {
     /// <summary>
@@ -381,12 +382,91 @@ namespace Ralralin.B3D
             return null;
         }
 
+        /// <summary>
+        /// Reads one entry from the element the reader is on, as PutTo writes it.
+        /// </summary>
+        public void GetFrom(XmlReader reader)
+        {
+            ReadFrom(reader);
+        }
+
         private void ReadFrom(XmlReader reader)
         {
+            model3DId = int.Parse(reader.GetAttribute("Id"), CultureInfo.InvariantCulture);
+            modelName = reader.GetAttribute("Name");
+            modelFilename = reader.GetAttribute("Model");
+            textureFilename = reader.GetAttribute("Texture");
+            ShapeString = reader.GetAttribute("Shape");
+            color = Color.FromArgb(int.Parse(reader.GetAttribute("Color"), CultureInfo.InvariantCulture));
+            angles = ReadNumbers(reader.GetAttribute("Angles"), float.Parse);
+            offsets = ReadNumbers(reader.GetAttribute("Offsets"), int.Parse);
+            anglesRepos = ReadNumbers(reader.GetAttribute("AnglesRepos"), float.Parse);
+            double[] q = ReadNumbers(reader.GetAttribute("Qrepos"), double.Parse);
+            qrepos = q == null ? null : new QuaternionD(q);
+            distalModel3DParts = ReadParts(reader.GetAttribute("Distals"));
+            proximalModel3DParts = ReadParts(reader.GetAttribute("Proximals"));
+            centerToDistals = ReadVectors(reader.GetAttribute("CenterToDistals"));
+            proximalsToCenter = ReadVectors(reader.GetAttribute("ProximalsToCenter"));
+            int[] axes = ReadNumbers(reader.GetAttribute("Axes"), int.Parse);
+            axisOfLength = axes[0];
+            axisOfHeight = axes[1];
+            axisOfDepth = axes[2];
+            double[] sizes = ReadNumbers(reader.GetAttribute("Size"), double.Parse);
+            size = sizes == null ? null : new VectorD(null, sizes);
         }
 
         public void PutTo(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElm_Model3DEntry);
+            writer.WriteAttributeString("Id", model3DId.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("Name", modelName);
+            writer.WriteAttributeString("Model", modelFilename);
+            writer.WriteAttributeString("Texture", textureFilename);
+            writer.WriteAttributeString("Shape", ShapeString);
+            writer.WriteAttributeString("Color", color.ToArgb().ToString(CultureInfo.InvariantCulture));
+            WriteNumbers(writer, "Angles", angles);
+            WriteNumbers(writer, "Offsets", offsets);
+            WriteNumbers(writer, "AnglesRepos", anglesRepos);
+            WriteNumbers(writer, "Qrepos", qrepos == null ? null : (double[])qrepos);
+            writer.WriteAttributeString("Distals", string.Join(",", distalModel3DParts));
+            writer.WriteAttributeString("Proximals", string.Join(",", proximalModel3DParts));
+            WriteVectors(writer, "CenterToDistals", centerToDistals);
+            WriteVectors(writer, "ProximalsToCenter", proximalsToCenter);
+            WriteNumbers(writer, "Axes", new[] { axisOfLength, axisOfHeight, axisOfDepth });
+            WriteNumbers(writer, "Size", size == null ? null : (double[])size);
+            writer.WriteEndElement();
+        }
+
+        /// <summary>
+        /// Name of the XML element holding one entry of a Model3Ds list
+        /// </summary>
+        public static string XmlElm_Model3DEntry = "Model3DProperties";
+
+        private static void WriteNumbers<T>(XmlWriter writer, string name, T[] values) where T : IFormattable
+        {
+            if (values != null)
+                writer.WriteAttributeString(name, string.Join(" ", values.Select(v => v.ToString("R", CultureInfo.InvariantCulture))));
+        }
+
+        private static T[] ReadNumbers<T>(string text, Func<string, IFormatProvider, T> parse)
+        {
+            return text?.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => parse(t, CultureInfo.InvariantCulture)).ToArray();
+        }
+
+        private static void WriteVectors(XmlWriter writer, string name, List<VectorD> vectors)
+        {
+            if (vectors != null)
+                writer.WriteAttributeString(name, string.Join(";", vectors.Select(v => string.Join(" ", ((double[])v).Select(d => d.ToString("R", CultureInfo.InvariantCulture))))));
+        }
+
+        private static List<VectorD> ReadVectors(string text)
+        {
+            return text?.Split(';').Select(t => new VectorD(null, ReadNumbers(t, double.Parse))).ToList();
+        }
+
+        private static List<Model3DParts> ReadParts(string text)
+        {
+            return text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(t => (Model3DParts)Enum.Parse(typeof(Model3DParts), t)).ToList();
         }
         #endregion
 
