@@ -1,4 +1,5 @@
 using BioGenICam;
+using Basler.Pylon;
 using System;
 using System.Runtime.CompilerServices;
 using System.Xml;
@@ -69,12 +70,51 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CameraInfo(string name, string model, string serialNumber, string version, string vendorName, string deviceClass)
         {
+            this.name_ = name;
+            this.model_ = model;
+            this.serialNumber_ = serialNumber;
+            this.version_ = version;
+            this.vendorName_ = vendorName;
+            this.deviceClass_ = deviceClass;
         }
+
+        /// <summary>
+        /// Takes the description of a device found by the pylon enumeration.
+        /// </summary>
+        public CameraInfo(ICameraInfo usbCameraInfo)
+            : this(usbCameraInfo[CameraInfoKey.UserDefinedName] ?? usbCameraInfo[CameraInfoKey.FriendlyName], usbCameraInfo[CameraInfoKey.ModelName],
+                   usbCameraInfo[CameraInfoKey.SerialNumber], usbCameraInfo[CameraInfoKey.DeviceVersion], usbCameraInfo[CameraInfoKey.VendorName],
+                   usbCameraInfo[CameraInfoKey.DeviceClass])
+        {
+            this.friendlyName_ = usbCameraInfo[CameraInfoKey.FriendlyName];
+            this.fullName_ = usbCameraInfo[CameraInfoKey.FullName];
+            UsbCameraInfo = usbCameraInfo;
+        }
+
+        /// <summary>
+        /// The device description this information was taken from; null when it was read from a file.
+        /// </summary>
+        public ICameraInfo UsbCameraInfo { get; private set; }
+
+        /// <summary>
+        /// The part number of the camera, its model name (e.g. "acA1300-30gm").
+        /// </summary>
+        public string PartNumber => Model;
+
+        /// <summary>
+        /// The area of interest the sensor allows; its maximum size is known once the camera is opened.
+        /// </summary>
+        public AoiLimits AOI { get; } = new AoiLimits();
+
+        /// <summary>
+        /// Image size and predicted buffer size of the captures of this camera.
+        /// </summary>
+        public CaptureBufferGuide guidS;
 
         public string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get;
-            [MethodImpl(MethodImplOptions.NoInlining)] set;
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return name_; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { name_ = value; }
         }
 
         public string Model
@@ -82,12 +122,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return model_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                model_ = value;
             }
         }
 
@@ -96,12 +137,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return serialNumber_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                serialNumber_ = value;
             }
         }
 
@@ -110,12 +152,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return version_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                version_ = value;
             }
         }
 
@@ -124,12 +167,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return friendlyName_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                friendlyName_ = value;
             }
         }
 
@@ -138,12 +182,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return fullName_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                fullName_ = value;
             }
         }
 
@@ -152,12 +197,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return vendorName_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                vendorName_ = value;
             }
         }
 
@@ -166,12 +212,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return deviceClass_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                deviceClass_ = value;
             }
         }
 
@@ -180,12 +227,13 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return id_;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                id_ = value;
             }
         }
 
@@ -198,7 +246,9 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                // "acA640-100gc" is CameraModels.acA640_100gc
+                CameraModels cameraModel;
+                return Enum.TryParse((model_ ?? "").Replace('-', '_'), out cameraModel) ? cameraModel : CameraModels.unknown;
             }
         }
 
@@ -209,18 +259,25 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Equals(CameraInfo cameraInfo)
         {
-            return true;
+            return cameraInfo != null && SameModel(cameraInfo) && serialNumber_ == cameraInfo.SerialNumber;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SameModel(CameraInfo cameraInfo)
         {
-            return true;
+            return cameraInfo != null && model_ == cameraInfo.Model;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Save(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElm_GenICameraInfo);
+            writer.WriteAttributeString(XmlAttr_Name, name_);
+            writer.WriteAttributeString(XmlAttr_Model, model_);
+            writer.WriteAttributeString(XmlAttr_SerialNumber, serialNumber_);
+            writer.WriteAttributeString(XmlAttr_Version, version_);
+            writer.WriteAttributeString(XmlAttr_VendorName, vendorName_);
+            writer.WriteEndElement();
         }
 
         /// <summary>
@@ -229,7 +286,52 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static CameraInfo CreateFrom(XmlReader reader)
         {
-            return null;
+            if (!reader.IsStartElement(XmlElm_GenICameraInfo))
+                return null;
+            CameraInfo cameraInfo = new CameraInfo();
+            cameraInfo.name_ = reader.GetAttribute(XmlAttr_Name);
+            cameraInfo.model_ = reader.GetAttribute(XmlAttr_Model);
+            cameraInfo.serialNumber_ = reader.GetAttribute(XmlAttr_SerialNumber);
+            cameraInfo.version_ = reader.GetAttribute(XmlAttr_Version);
+            cameraInfo.vendorName_ = reader.GetAttribute(XmlAttr_VendorName);
+            return cameraInfo;
+        }
+    }
+
+    /// <summary>
+    /// The limits of a camera's area of interest.
+    /// </summary>
+    public class AoiLimits
+    {
+        public System.Drawing.Size MaxSize;
+    }
+
+    /// <summary>
+    /// The image size of a camera's captures and the buffer they are predicted to need.
+    /// </summary>
+    public class CaptureBufferGuide
+    {
+        /// <summary>
+        /// Buffers are limited to 2 GB.
+        /// </summary>
+        public const long MaxBufferSize = 2147483648L;
+
+        public int Width;
+        public int Height;
+        public long PredictedBufferSize;
+
+        public CaptureBufferGuide(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        /// <summary>
+        /// Predicts the buffer for nbImages images of one byte a pixel, at most MaxBufferSize.
+        /// </summary>
+        public void AdjustCompressorPredictedBufferSize(int nbImages)
+        {
+            PredictedBufferSize = Math.Min((long)Width * Height * nbImages, MaxBufferSize);
         }
     }
 }

@@ -19,13 +19,13 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual int FindMatch(CameraInfo cameraInfo)
         {
-            return default;
+            return FindIndex(c => c.Equals(cameraInfo));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual int FindMatch(string name)
         {
-            return default;
+            return FindIndex(c => c.Name == name);
         }
 
         /// <summary>
@@ -35,13 +35,13 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual int FindSameModel(CameraInfo cameraInfo)
         {
-            return default;
+            return FindIndex(c => c.SameModel(cameraInfo));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual int FindSameModel(string model)
         {
-            return default;
+            return FindIndex(c => c.Model == model);
         }
 
         /// <summary>
@@ -50,18 +50,63 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool Exchange(CameraInfo cameraInfo1, CameraInfo cameraInfo2)
         {
+            int index1 = FindMatch(cameraInfo1);
+            int index2 = FindMatch(cameraInfo2);
+            if (index1 < 0 || index2 < 0)
+                return false;
+            CameraInfo cameraInfo = this[index1];
+            this[index1] = this[index2];
+            this[index2] = cameraInfo;
             return true;
+        }
+
+        /// <summary>
+        /// The capture buffer guide of the first camera; null for an empty list.
+        /// </summary>
+        public CaptureBufferGuide guidS => Count == 0 ? null : this[0].guidS;
+
+        /// <summary>
+        /// Default settings for each camera of the list, in the same order: the full sensor, free
+        /// running, no trigger.
+        /// </summary>
+        public CameraSettingsList CreateSettingsList()
+        {
+            CameraSettingsList cameraSettingsList = new CameraSettingsList();
+            foreach (CameraInfo cameraInfo in this)
+            {
+                System.Drawing.Size maxSize = cameraInfo.AOI.MaxSize;
+                cameraSettingsList.Add(new CameraSettings()
+                {
+                    cameraInfo = cameraInfo,
+                    Width = maxSize.Width,
+                    Height = maxSize.Height,
+                    AOI = new System.Drawing.Rectangle(System.Drawing.Point.Empty, maxSize),
+                });
+            }
+            return cameraSettingsList;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void writeXml(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElm_GenICameraInfoList);
+            foreach (CameraInfo cameraInfo in this)
+                cameraInfo.Save(writer);
+            writer.WriteEndElement();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static CameraInfoList readXml(XmlReader reader)
         {
-            return null;
+            if (!reader.IsStartElement(XmlElm_GenICameraInfoList))
+                return null;
+            CameraInfoList cameraInfoList = new CameraInfoList();
+            if (reader.IsEmptyElement)
+                return cameraInfoList;
+            reader.ReadStartElement();
+            for (CameraInfo cameraInfo; (cameraInfo = CameraInfo.CreateFrom(reader)) != null; reader.Skip())
+                cameraInfoList.Add(cameraInfo);
+            return cameraInfoList;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Xml;
 using BioGenICam;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Ralralin
 {
@@ -39,12 +40,19 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int FindMatch(CameraInfo cameraInfo)
         {
-            return default;
+            return FindIndex(s => s.cameraInfo != null && s.cameraInfo.Equals(cameraInfo));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Exchange(CameraInfo cameraInfo1, CameraInfo cameraInfo2)
         {
+            int index1 = FindMatch(cameraInfo1);
+            int index2 = FindMatch(cameraInfo2);
+            if (index1 < 0 || index2 < 0)
+                return false;
+            CameraSettings cameraSettings = this[index1];
+            this[index1] = this[index2];
+            this[index2] = cameraSettings;
             return true;
         }
 
@@ -55,17 +63,51 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static CameraSettingsList CreateFromXml(string fileName)
         {
-            return null;
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            using (XmlReader reader = XmlReader.Create(fileName))
+            {
+                reader.MoveToContent();
+                if (!reader.IsStartElement(XmlElm_GenICameraSettingsList))
+                    return null;
+                CameraSettingsList list = new CameraSettingsList();
+                list.FrameRate = float.Parse(reader.GetAttribute(XmlAttr_FrameRate), inv);
+                list.ExternalTrigger = bool.Parse(reader.GetAttribute(XmlAttr_ExternalTrigger));
+                list.EdgeMode = (TriggerActivations)Enum.Parse(typeof(TriggerActivations), reader.GetAttribute(XmlAttr_TriggerEdgeMode));
+                list.MasterCameraIdx = int.Parse(reader.GetAttribute(XmlAttr_MasterCameraIdx), inv);
+                list.UseExternTrigger4Live = bool.Parse(reader.GetAttribute(XmlAttr_UseExternTrigger4Live));
+                list.UseBaslerColorConverter = bool.Parse(reader.GetAttribute(XmlAttr_UseBaslerColorConverter));
+                list.RTCompressorType = (BayerCompressors)Enum.Parse(typeof(BayerCompressors), reader.GetAttribute(XmlAttr_RTCompType));
+                if (reader.IsEmptyElement)
+                    return list;
+                reader.ReadStartElement();
+                for (CameraSettings settings; reader.MoveToContent() == XmlNodeType.Element && (settings = CameraSettings.CreateFrom(reader)) != null; )
+                    list.Add(settings);
+                return list;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveXml(string fileName)
         {
+            using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+                writeXml(writer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void writeXml(XmlWriter writer)
         {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            writer.WriteStartElement(XmlElm_GenICameraSettingsList);
+            writer.WriteAttributeString(XmlAttr_FrameRate, FrameRate.ToString("R", inv));
+            writer.WriteAttributeString(XmlAttr_ExternalTrigger, ExternalTrigger.ToString());
+            writer.WriteAttributeString(XmlAttr_TriggerEdgeMode, EdgeMode.ToString());
+            writer.WriteAttributeString(XmlAttr_MasterCameraIdx, MasterCameraIdx.ToString(inv));
+            writer.WriteAttributeString(XmlAttr_UseExternTrigger4Live, UseExternTrigger4Live.ToString());
+            writer.WriteAttributeString(XmlAttr_UseBaslerColorConverter, UseBaslerColorConverter.ToString());
+            writer.WriteAttributeString(XmlAttr_RTCompType, RTCompressorType.ToString());
+            foreach (CameraSettings cameraSettings in this)
+                cameraSettings.Save(writer);
+            writer.WriteEndElement();
         }
     }
 }

@@ -520,7 +520,7 @@ namespace Ralralin
             float maxSide = Math.Max(sensorHeight, sensorWidth);
             switch (position)
             {
-                case AOI_Positions.CENTER:
+                case AOI_Positions.Center:
                     if (maxSide < 2048f)
                     {
                         // e.g. maxSide 1280 and pixelMult 16: (2048-1280)/2 = 384, already a
@@ -531,16 +531,16 @@ namespace Ralralin
                         size.Height -= size.Height % pixelMult;
                     }
                     break;
-                case AOI_Positions.U_LEFT:
-                case AOI_Positions.U_RIGHT:
+                case AOI_Positions.TopLeft:
+                case AOI_Positions.TopRight:
                     if (maxSide < 2048f)
                     {
                         size.Width = (int)((2048f - maxSide) / 2f);
                         size.Width -= size.Width % pixelMult;
                     }
                     break;
-                case AOI_Positions.L_LEFT:
-                case AOI_Positions.L_RIGHT:
+                case AOI_Positions.BottomLeft:
+                case AOI_Positions.BottomRight:
                     if (maxSide < 2048f)
                     {
                         size.Width = (int)((2048f - maxSide) / 2f);

@@ -20,18 +20,20 @@ namespace Ralralin.Application_classes
 		// defines a image format
 		public ImageFormatG(int iD, string name, int width, int height)
 		{
-			// Assigning this replaces the whole struct value inside the constructor.
-			this = new ImageFormatG();
+			ID = iD;
+			mName = name;
+			Width = width;
+			Height = height;
 		}
 
 		// constructor
 		public ImageFormatG(ImageFormatInfo imageFormatInfo)
+			: this(imageFormatInfo.FormatID, imageFormatInfo.FormatName, imageFormatInfo.Width, imageFormatInfo.Height)
 		{
-			this = new ImageFormatG();
 		}
 
 		public string Name {
-			get { return null; }
+			get { return mName; }
 		}
 
 		public static string[] ImageFormatNames {
