@@ -1,6 +1,4 @@
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.Events;
-using DocClasses.Data.Sensor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,118 +52,118 @@ namespace Ralralin.DocClasses.Gait
 
         public double? StanceSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.Stance];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.Stance] = value;
+            get => ParametersSD[(int)SupportParameters.Stance];
+            set => ParametersSD[(int)SupportParameters.Stance] = value;
         }
         public double? SwingSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.Swing];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.Swing] = value;
+            get => ParametersSD[(int)SupportParameters.Swing];
+            set => ParametersSD[(int)SupportParameters.Swing] = value;
         }
         public double? SingleSupportSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.SingleSupport];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.SingleSupport] = value;
+            get => ParametersSD[(int)SupportParameters.SingleSupport];
+            set => ParametersSD[(int)SupportParameters.SingleSupport] = value;
         }
         public double? DoubleSupportSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.DoubleSupport];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.DoubleSupport] = value;
+            get => ParametersSD[(int)SupportParameters.DoubleSupport];
+            set => ParametersSD[(int)SupportParameters.DoubleSupport] = value;
         }
         public double? StancePcSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StancePc];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StancePc] = value;
+            get => ParametersSD[(int)SupportParameters.StancePc];
+            set => ParametersSD[(int)SupportParameters.StancePc] = value;
         }
         public double? SwingPcSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.SwingPc];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.SwingPc] = value;
+            get => ParametersSD[(int)SupportParameters.SwingPc];
+            set => ParametersSD[(int)SupportParameters.SwingPc] = value;
         }
         public double? SingleSupportPcSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.SingleSupportPc];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.SingleSupportPc] = value;
+            get => ParametersSD[(int)SupportParameters.SingleSupportPc];
+            set => ParametersSD[(int)SupportParameters.SingleSupportPc] = value;
         }
         public double? TerminalStanceSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.TerminalStance];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.TerminalStance] = value;
+            get => ParametersSD[(int)SupportParameters.TerminalStance];
+            set => ParametersSD[(int)SupportParameters.TerminalStance] = value;
         }
         public double? TerminalStancePcSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.TerminalStancePc];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.TerminalStancePc] = value;
+            get => ParametersSD[(int)SupportParameters.TerminalStancePc];
+            set => ParametersSD[(int)SupportParameters.TerminalStancePc] = value;
         }
         public double? DoubleSupportPcSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.DoubleSupportPc];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.DoubleSupportPc] = value;
+            get => ParametersSD[(int)SupportParameters.DoubleSupportPc];
+            set => ParametersSD[(int)SupportParameters.DoubleSupportPc] = value;
         }
         public double? StepLengthSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StepLength];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StepLength] = value;
+            get => ParametersSD[(int)SupportParameters.StepLength];
+            set => ParametersSD[(int)SupportParameters.StepLength] = value;
         }
         public double? StepLengthNSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StepLengthN];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StepLengthN] = value;
+            get => ParametersSD[(int)SupportParameters.StepLengthN];
+            set => ParametersSD[(int)SupportParameters.StepLengthN] = value;
         }
         public double? StrideLengthSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StrideLength];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StrideLength] = value;
+            get => ParametersSD[(int)SupportParameters.StrideLength];
+            set => ParametersSD[(int)SupportParameters.StrideLength] = value;
         }
         public double? StrideLengthNSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StrideLengthN];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StrideLengthN] = value;
+            get => ParametersSD[(int)SupportParameters.StrideLengthN];
+            set => ParametersSD[(int)SupportParameters.StrideLengthN] = value;
         }
         public double? StepSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.Step];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.Step] = value;
+            get => ParametersSD[(int)SupportParameters.Step];
+            set => ParametersSD[(int)SupportParameters.Step] = value;
         }
         public double? StepFreqSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StepFreq];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StepFreq] = value;
+            get => ParametersSD[(int)SupportParameters.StepFreq];
+            set => ParametersSD[(int)SupportParameters.StepFreq] = value;
         }
         public double? StepSpeedSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StepSpeed];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StepSpeed] = value;
+            get => ParametersSD[(int)SupportParameters.StepSpeed];
+            set => ParametersSD[(int)SupportParameters.StepSpeed] = value;
         }
         public double? StepSpeedNSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StepSpeedN];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StepSpeedN] = value;
+            get => ParametersSD[(int)SupportParameters.StepSpeedN];
+            set => ParametersSD[(int)SupportParameters.StepSpeedN] = value;
         }
         public double? StrideSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.Stride];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.Stride] = value;
+            get => ParametersSD[(int)SupportParameters.Stride];
+            set => ParametersSD[(int)SupportParameters.Stride] = value;
         }
         public double? StrideFreqSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StrideFreq];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StrideFreq] = value;
+            get => ParametersSD[(int)SupportParameters.StrideFreq];
+            set => ParametersSD[(int)SupportParameters.StrideFreq] = value;
         }
         public double? StrideSpeedSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StrideSpeed];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StrideSpeed] = value;
+            get => ParametersSD[(int)SupportParameters.StrideSpeed];
+            set => ParametersSD[(int)SupportParameters.StrideSpeed] = value;
         }
         public double? StrideSpeedNSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.StrideSpeedN];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.StrideSpeedN] = value;
+            get => ParametersSD[(int)SupportParameters.StrideSpeedN];
+            set => ParametersSD[(int)SupportParameters.StrideSpeedN] = value;
         }
         public double? OpenFootAngleSD
         {
-            get => ParametersSD[(int)GaitParameter.GaitParameterType.OpenFootAngle];
-            set => ParametersSD[(int)GaitParameter.GaitParameterType.OpenFootAngle] = value;
+            get => ParametersSD[(int)SupportParameters.OpenFootAngle];
+            set => ParametersSD[(int)SupportParameters.OpenFootAngle] = value;
         }
 
         /// <summary>
@@ -176,7 +174,7 @@ namespace Ralralin.DocClasses.Gait
             Name = supports.FirstOrDefault().Name;
             // Only supports whose contact starts with a first contact are kept here. They are used
             // below for the swing and single-support deviations.
-            List<FootSupport> supports1stChange = supports.Where(s => s.FootContact.heelStrikeType == GaitType.FirstContact).ToList();
+            List<FootSupport> supports1stChange = supports.Where(s => s.FootContact.heelStrikeType == Event.GaitType.FirstContact).ToList();
 
             // After the transpose, each row holds one parameter across all supports. This needs
             // every Parameters array to have the same length.
@@ -191,10 +189,10 @@ namespace Ralralin.DocClasses.Gait
 
             // These four deviations replace the ones computed over all supports. They use
             // first-contact supports only, while their means are still taken over all supports.
-            parametersSD[(int)GaitParameter.GaitParameterType.Swing] = supports1stChange.Select(x => x.Parameters[(int)GaitParameter.GaitParameterType.Swing]).ToList().GetMeanAndStdDeviation().Item2;
-            parametersSD[(int)GaitParameter.GaitParameterType.SingleSupport] = supports1stChange.Select(x => x.Parameters[(int)GaitParameter.GaitParameterType.SingleSupport]).ToList().GetMeanAndStdDeviation().Item2;
-            parametersSD[(int)GaitParameter.GaitParameterType.SwingPc] = supports1stChange.Select(x => x.Parameters[(int)GaitParameter.GaitParameterType.SwingPc]).ToList().GetMeanAndStdDeviation().Item2;
-            parametersSD[(int)GaitParameter.GaitParameterType.SingleSupportPc] = supports1stChange.Select(x => x.Parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc]).ToList().GetMeanAndStdDeviation().Item2;
+            parametersSD[(int)SupportParameters.Swing] = supports1stChange.Select(x => x.Parameters[(int)SupportParameters.Swing]).ToList().GetMeanAndStdDeviation().Item2;
+            parametersSD[(int)SupportParameters.SingleSupport] = supports1stChange.Select(x => x.Parameters[(int)SupportParameters.SingleSupport]).ToList().GetMeanAndStdDeviation().Item2;
+            parametersSD[(int)SupportParameters.SwingPc] = supports1stChange.Select(x => x.Parameters[(int)SupportParameters.SwingPc]).ToList().GetMeanAndStdDeviation().Item2;
+            parametersSD[(int)SupportParameters.SingleSupportPc] = supports1stChange.Select(x => x.Parameters[(int)SupportParameters.SingleSupportPc]).ToList().GetMeanAndStdDeviation().Item2;
         }
 
         /// <summary>
@@ -217,34 +215,34 @@ namespace Ralralin.DocClasses.Gait
                 // In each full cycle, the values are summed, with a null support or null value
                 // counted as 0. The mean is then taken over the cycles. Example: cycle sums 0.40
                 // and 0.44 give 0.42.
-                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)GaitParameter.GaitParameterType.Swing] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.Swing] = means;
+                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)SupportParameters.Swing] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.Swing] = means;
 
-                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)GaitParameter.GaitParameterType.SingleSupport] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.SingleSupport] = means;
+                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)SupportParameters.SingleSupport] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.SingleSupport] = means;
 
-                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)GaitParameter.GaitParameterType.SwingPc] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.SwingPc] = means;
+                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)SupportParameters.SwingPc] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.SwingPc] = means;
 
-                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc] = means;
+                means = supports1Cycle.Select(s => s.Select(ss => ss == null ? 0 : (ss.Parameters[(int)SupportParameters.SingleSupportPc] ?? 0)).Sum()).Select(c => (double?)c).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.SingleSupportPc] = means;
             }
             else
             {
                 // When there is no full cycle, each list is averaged on its non-null values first,
                 // and then those list means are averaged. Each list weighs the same whatever its
                 // size.
-                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)GaitParameter.GaitParameterType.Swing] != null).Select(ss => ss.Parameters[(int)GaitParameter.GaitParameterType.Swing]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.Swing] = means;
+                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)SupportParameters.Swing] != null).Select(ss => ss.Parameters[(int)SupportParameters.Swing]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.Swing] = means;
 
-                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)GaitParameter.GaitParameterType.SingleSupport] != null).Select(ss => ss.Parameters[(int)GaitParameter.GaitParameterType.SingleSupport]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.SingleSupport] = means;
+                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)SupportParameters.SingleSupport] != null).Select(ss => ss.Parameters[(int)SupportParameters.SingleSupport]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.SingleSupport] = means;
 
-                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)GaitParameter.GaitParameterType.SwingPc] != null).Select(ss => ss.Parameters[(int)GaitParameter.GaitParameterType.SwingPc]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.SwingPc] = means;
+                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)SupportParameters.SwingPc] != null).Select(ss => ss.Parameters[(int)SupportParameters.SwingPc]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.SwingPc] = means;
 
-                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc] != null).Select(ss => ss.Parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
-                parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc] = means;
+                means = supportsList.Select(s => s.Where(ss => ss != null && ss.Parameters[(int)SupportParameters.SingleSupportPc] != null).Select(ss => ss.Parameters[(int)SupportParameters.SingleSupportPc]).ToList().GetMeanAndStdDeviation().Item1).ToArray().GetMeanAndStdDeviation().Item1;
+                parameters[(int)SupportParameters.SingleSupportPc] = means;
             }
         }
     }

@@ -1,8 +1,5 @@
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses.Events;
-using Ralralin.DocClasses.Sensor;
-using DocClasses.Data.Sensor;
 using static Ralralin.DocClasses.Event;
 using static Ralralin.DocClasses.Mathematics;
 
@@ -12,7 +9,7 @@ namespace Ralralin.DocClasses.Gait
     /// One support (foot contact window) on one side, with its spatio-temporal gait parameters
     /// stored in a nullable array indexed by GaitParameterType.
     /// </summary>
-    public class FootSupport
+    public class FootSupport : System.IComparable<FootSupport>
     {
         public FootContactWindow FootContact;
         public Side Side;
@@ -25,7 +22,74 @@ namespace Ralralin.DocClasses.Gait
         {
             FootContact = footContact;
             Side = side;
+            Name = footContact.Name;
+            Start = footContact.start;
+            TerminalStanceStart = footContact.terminalStanceStart;
         }
+
+        /// <summary>
+        /// A support made from one contact window, on the window's side.
+        /// </summary>
+        public FootSupport(FootContactWindow footContact) : this(footContact, footContact.Side)
+        {
+        }
+
+        public static implicit operator FootSupport(FootContactWindow footContact) => new FootSupport(footContact);
+
+        /// <summary>
+        /// Foot corners as drawn on the walkway: the right foot's corners come before Left, the left foot's after it.
+        /// </summary>
+        public enum Position
+        {
+            OFCR,
+            IFCR,
+            IBCR,
+            OBCR,
+            Left,
+            OFCL,
+            IFCL,
+            IBCL,
+            OBCL,
+        }
+
+        private Position? corner;
+        /// <summary>
+        /// Corner the support is drawn from: the outer front corner of its foot unless set.
+        /// </summary>
+        public Position Corner { get => corner ?? (Side == Side.Left ? Position.OFCL : Position.OFCR); set => corner = value; }
+
+        /// <summary>
+        /// Start time of the support.
+        /// </summary>
+        public double S => FootContact.start;
+
+        /// <summary>
+        /// Position of the support (position of the foot at mid-contact).
+        /// </summary>
+        public SPoint3D P => FootContact.PositionAtMidTime;
+
+        /// <summary>
+        /// Index of the walk (series of supports) the support belongs to.
+        /// </summary>
+        public int TravelIdx { get; set; }
+
+        /// <summary>
+        /// Next support of the series.
+        /// </summary>
+        public FootSupport Next { get; set; }
+
+        public bool IdentMode => FootContact.IdentMode;
+
+        public Side ContactSide => Side;
+
+        public double MinAbsTime => FootContact.start;
+
+        public double MaxAbsTime => FootContact.end;
+
+        /// <summary>
+        /// Supports sort by start time.
+        /// </summary>
+        public int CompareTo(FootSupport other) => S.CompareTo(other.S);
 
         public string Name { get; set; }
         public double Start { get; set; }
@@ -38,125 +102,125 @@ namespace Ralralin.DocClasses.Gait
                 // typed property below casts its enum member to an index, so the enum values must
                 // run from 0 without gaps.
                 if (parameters == null)
-                    parameters = new double?[typeof(GaitParameter.GaitParameterType).GetEnumValues().Length];
+                    parameters = new double?[typeof(SupportParameters).GetEnumValues().Length];
                 return parameters;
             }
         }
 
         public double? Stance
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.Stance];
-            set => Parameters[(int)GaitParameter.GaitParameterType.Stance] = value;
+            get => Parameters[(int)SupportParameters.Stance];
+            set => Parameters[(int)SupportParameters.Stance] = value;
         }
         public double? Swing
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.Swing];
-            set => Parameters[(int)GaitParameter.GaitParameterType.Swing] = value;
+            get => Parameters[(int)SupportParameters.Swing];
+            set => Parameters[(int)SupportParameters.Swing] = value;
         }
         public double? SingleSupport
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.SingleSupport];
-            set => Parameters[(int)GaitParameter.GaitParameterType.SingleSupport] = value;
+            get => Parameters[(int)SupportParameters.SingleSupport];
+            set => Parameters[(int)SupportParameters.SingleSupport] = value;
         }
         public double? DoubleSupport
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.DoubleSupport];
-            set => Parameters[(int)GaitParameter.GaitParameterType.DoubleSupport] = value;
+            get => Parameters[(int)SupportParameters.DoubleSupport];
+            set => Parameters[(int)SupportParameters.DoubleSupport] = value;
         }
         public double? StancePc
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StancePc];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StancePc] = value;
+            get => Parameters[(int)SupportParameters.StancePc];
+            set => Parameters[(int)SupportParameters.StancePc] = value;
         }
         public double? SwingPc
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.SwingPc];
-            set => Parameters[(int)GaitParameter.GaitParameterType.SwingPc] = value;
+            get => Parameters[(int)SupportParameters.SwingPc];
+            set => Parameters[(int)SupportParameters.SwingPc] = value;
         }
         public double? SingleSupportPc
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc];
-            set => Parameters[(int)GaitParameter.GaitParameterType.SingleSupportPc] = value;
+            get => Parameters[(int)SupportParameters.SingleSupportPc];
+            set => Parameters[(int)SupportParameters.SingleSupportPc] = value;
         }
         public double? DoubleSupportPc
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.DoubleSupportPc];
-            set => Parameters[(int)GaitParameter.GaitParameterType.DoubleSupportPc] = value;
+            get => Parameters[(int)SupportParameters.DoubleSupportPc];
+            set => Parameters[(int)SupportParameters.DoubleSupportPc] = value;
         }
         public double? TerminalStance
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.TerminalStance];
-            set => Parameters[(int)GaitParameter.GaitParameterType.TerminalStance] = value;
+            get => Parameters[(int)SupportParameters.TerminalStance];
+            set => Parameters[(int)SupportParameters.TerminalStance] = value;
         }
         public double? TerminalStancePc
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.TerminalStancePc];
-            set => Parameters[(int)GaitParameter.GaitParameterType.TerminalStancePc] = value;
+            get => Parameters[(int)SupportParameters.TerminalStancePc];
+            set => Parameters[(int)SupportParameters.TerminalStancePc] = value;
         }
         public double? StepLength
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StepLength];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StepLength] = value;
+            get => Parameters[(int)SupportParameters.StepLength];
+            set => Parameters[(int)SupportParameters.StepLength] = value;
         }
         public double? StepLengthN
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StepLengthN];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StepLengthN] = value;
+            get => Parameters[(int)SupportParameters.StepLengthN];
+            set => Parameters[(int)SupportParameters.StepLengthN] = value;
         }
         public double? StrideLength
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StrideLength];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StrideLength] = value;
+            get => Parameters[(int)SupportParameters.StrideLength];
+            set => Parameters[(int)SupportParameters.StrideLength] = value;
         }
         public double? StrideLengthN
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StrideLengthN];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StrideLengthN] = value;
+            get => Parameters[(int)SupportParameters.StrideLengthN];
+            set => Parameters[(int)SupportParameters.StrideLengthN] = value;
         }
         public double? Step
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.Step];
-            set => Parameters[(int)GaitParameter.GaitParameterType.Step] = value;
+            get => Parameters[(int)SupportParameters.Step];
+            set => Parameters[(int)SupportParameters.Step] = value;
         }
         public double? StepFreq
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StepFreq];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StepFreq] = value;
+            get => Parameters[(int)SupportParameters.StepFreq];
+            set => Parameters[(int)SupportParameters.StepFreq] = value;
         }
         public double? StepSpeed
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StepSpeed];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StepSpeed] = value;
+            get => Parameters[(int)SupportParameters.StepSpeed];
+            set => Parameters[(int)SupportParameters.StepSpeed] = value;
         }
         public double? StepSpeedN
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StepSpeedN];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StepSpeedN] = value;
+            get => Parameters[(int)SupportParameters.StepSpeedN];
+            set => Parameters[(int)SupportParameters.StepSpeedN] = value;
         }
         public double? Stride
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.Stride];
-            set => Parameters[(int)GaitParameter.GaitParameterType.Stride] = value;
+            get => Parameters[(int)SupportParameters.Stride];
+            set => Parameters[(int)SupportParameters.Stride] = value;
         }
         public double? StrideFreq
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StrideFreq];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StrideFreq] = value;
+            get => Parameters[(int)SupportParameters.StrideFreq];
+            set => Parameters[(int)SupportParameters.StrideFreq] = value;
         }
         public double? StrideSpeed
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StrideSpeed];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StrideSpeed] = value;
+            get => Parameters[(int)SupportParameters.StrideSpeed];
+            set => Parameters[(int)SupportParameters.StrideSpeed] = value;
         }
         public double? StrideSpeedN
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.StrideSpeedN];
-            set => Parameters[(int)GaitParameter.GaitParameterType.StrideSpeedN] = value;
+            get => Parameters[(int)SupportParameters.StrideSpeedN];
+            set => Parameters[(int)SupportParameters.StrideSpeedN] = value;
         }
         public double? OpenFootAngle
         {
-            get => Parameters[(int)GaitParameter.GaitParameterType.OpenFootAngle];
-            set => Parameters[(int)GaitParameter.GaitParameterType.OpenFootAngle] = value;
+            get => Parameters[(int)SupportParameters.OpenFootAngle];
+            set => Parameters[(int)SupportParameters.OpenFootAngle] = value;
         }
 
         /// <summary>
@@ -181,7 +245,7 @@ namespace Ralralin.DocClasses.Gait
             SPoint3D supportPosition0 = usePositionAtMidTime ? FootContact.PositionAtMidTime : FootContact.StartPosition;
             // This is null when there is no next same-side support. Stride length and stride speed
             // then stay null.
-            SPoint3D followingSupportPosition0 = usePositionAtMidTime ? nextSameSideSupport?.FootContact.PositionAtMidTime : nextSameSideSupport?.FootContact.StartPosition;
+            SPoint3D? followingSupportPosition0 = usePositionAtMidTime ? nextSameSideSupport?.FootContact.PositionAtMidTime : nextSameSideSupport?.FootContact.StartPosition;
             // Only one coordinate is kept: X when travelAxis is 1, Z otherwise. Distance between
             // two projected points is then the travel along that single axis. For example, X =
             // 1.20 and X = 2.45 give 1.25.
@@ -189,13 +253,13 @@ namespace Ralralin.DocClasses.Gait
             {
                 supportPosition0 = new SPoint3D(supportPosition0.X, 0, 0);
                 if (followingSupportPosition0 != null)
-                    followingSupportPosition0 = new SPoint3D(followingSupportPosition0.X, 0, 0);
+                    followingSupportPosition0 = new SPoint3D(followingSupportPosition0.Value.X, 0, 0);
             }
             else
             {
                 supportPosition0 = new SPoint3D(0, 0, supportPosition0.Z);
                 if (followingSupportPosition0 != null)
-                    followingSupportPosition0 = new SPoint3D(0, 0, followingSupportPosition0.Z);
+                    followingSupportPosition0 = new SPoint3D(0, 0, followingSupportPosition0.Value.Z);
             }
 
             // A positive leg length selects this branch. Here only the timing values, terminal

@@ -5,9 +5,9 @@ namespace Ralralin.DocClasses.Gait
 {
     public static class GaitLocalExtensions
     {
-        public static string GaitTypeString(this GaitType gaitType)
+        public static string GaitTypeString(this Event.GaitType gaitType)
         {
-            return gaitType == GaitType.FirstContact ? "FC" : "T.O.";
+            return gaitType == Event.GaitType.FirstContact ? "FC" : "T.O.";
         }
 
         /// <summary>
