@@ -7,5 +7,10 @@ namespace Ralralin.DocClasses.TimeEventClasses
     {
         Jpeg = 1,
         AnimatedGif = 2,
+        GIF,
+        JPEG,
+        PNG,
+        TIFF,
+        PDF,
     }
 }

@@ -107,6 +107,168 @@ namespace Ralralin.DocClasses.TimeEventClasses
         }
 
         /// <summary>
+        /// An event imported or read from a file: its shape, grey level, description, category and time.
+        /// </summary>
+        public TimeEvent(Shapes shape, Color color, string description, string category, float aTime) : this(null, null, color, aTime, category)
+        {
+            this.flag_Shape = shape;
+            this.description = description;
+        }
+
+        /// <summary>
+        /// Types of the data items shown with an event.
+        /// </summary>
+        public enum EventTypes { Image, Text, Percent, Markersets }
+
+        /// <summary>
+        /// How the time of the event is given.
+        /// </summary>
+        public enum TimeTypes { Relative, Absolute, Video }
+
+        /// <summary>
+        /// Camera positions, as indices into the event's images (Image1 is index 0).
+        /// </summary>
+        public enum CamType { RightCameraPos = 0, SagittalCameraPos = 2, CameraPos2, CameraPos3, CameraPos4, CameraPos5, CameraPos6, CameraPos7, CameraPos8 }
+
+        /// <summary>
+        /// Orders events by time.
+        /// </summary>
+        public class TimeEventComparer : IComparer<TimeEvent>
+        {
+            public int Compare(TimeEvent x, TimeEvent y) => x.time.CompareTo(y.time);
+        }
+
+        /// <summary>
+        /// Element name of an event in XML.
+        /// </summary>
+        public const string XmlElementName = XmlElem_TimeEvent;
+
+        /// <summary>
+        /// Maximum number of video clips (one a camera) an event holds.
+        /// </summary>
+        public const int MaxClips = 16;
+
+        /// <summary>
+        /// true until the event has been saved or imported
+        /// </summary>
+        public bool IsNew = true;
+        /// <summary>
+        /// user tags of the event
+        /// </summary>
+        public int[] Tag = new int[16];
+        /// <summary>
+        /// context the event was set in
+        /// </summary>
+        public string Context = "";
+        public bool Deleted;
+        /// <summary>
+        /// numbers of the event (Number0 is the time in bytes of old files)
+        /// </summary>
+        public int Number0;
+        public int Number1;
+        /// <summary>
+        /// time as measured by the device that set the event
+        /// </summary>
+        public float MeasuredTime;
+        public TimeTypes TimeType;
+        public int SubTimeType;
+        /// <summary>
+        /// kind of the event as text, e.g. "Left_FC"
+        /// </summary>
+        public string Type;
+        /// <summary>
+        /// offset of the event in samples
+        /// </summary>
+        public int Offset;
+        /// <summary>
+        /// time of the event in nanoseconds
+        /// </summary>
+        public long TimeNs;
+        public bool Visible = true;
+        /// <summary>
+        /// channel the event belongs to
+        /// </summary>
+        public int channel;
+        /// <summary>
+        /// colour of the band drawn from the event
+        /// </summary>
+        public Color colorBand = Color.Empty;
+        public short DelsysMarkersGroup;
+        public string DelsysLabel = "";
+        public uint ControllerID;
+        /// <summary>
+        /// label of the event in a C3D file
+        /// </summary>
+        public string c3dLabel = "";
+        public int SignalRepeationTableIndex;
+        /// <summary>
+        /// time of the event in the video
+        /// </summary>
+        public float VideoTime;
+        /// <summary>
+        /// the event is a stop
+        /// </summary>
+        public bool Stop1;
+        /// <summary>
+        /// the subject walks on freely after the event (no stop follows)
+        /// </summary>
+        public bool NoStop;
+        /// <summary>
+        /// times of the stops of the event
+        /// </summary>
+        public List<float> Stops = new List<float>();
+        /// <summary>
+        /// texts and images shown with the event
+        /// </summary>
+        public List<DataItem> DataItems = new List<DataItem>();
+        /// <summary>
+        /// one video clip a camera (null where the camera has none)
+        /// </summary>
+        public TimeEventClip[] Clips = new TimeEventClip[MaxClips];
+
+        /// <summary>
+        /// Adds count stops at time 0.
+        /// </summary>
+        public void AddStops(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Stops.Add(0f);
+        }
+
+        /// <summary>
+        /// Drops the clips, so that they are taken again from the videos.
+        /// </summary>
+        public void ClipsToClear()
+        {
+            for (int i = 0; i < Clips.Length; i++)
+                Clips[i] = null;
+        }
+
+        /// <summary>
+        /// A copy sharing this event's lists and clips.
+        /// </summary>
+        public TimeEvent ShallowClone() => (TimeEvent)MemberwiseClone();
+
+        /// <summary>
+        /// Reads one data item (frame, type, position, size, text size and value); false for an unknown type.
+        /// </summary>
+        public static bool ReadDataItem(BinaryReader reader, out DataItem dataItem)
+        {
+            dataItem = new DataItem
+            {
+                Frame = reader.ReadInt32(),
+                Type = (EventTypes)reader.ReadInt32(),
+                X = reader.ReadInt32(),
+                Y = reader.ReadInt32(),
+                Width = reader.ReadInt32(),
+                Height = reader.ReadInt32(),
+                TextSize = reader.ReadInt32(),
+                Value = reader.ReadString(),
+            };
+            return Enum.IsDefined(typeof(EventTypes), dataItem.Type);
+        }
+
+        /// <summary>
         /// the name of the event
         /// </summary>
         public string Name { get => this.name; set => this.name = value; }
@@ -163,7 +325,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
         /// <summary>
         /// the shape of the mark on the TimeLine to display
         /// </summary>
-        public enum Shapes { Standard, Dashed, Dotted, Verti, Squarre, Circle, TriangleDown, TriangleUp, Cross, Star, X1, Down, Up }
+        public enum Shapes { Standard, Dashed, Dotted, Verti, Squarre, Circle, TriangleDown, TriangleUp, Cross, Star, X1, Down, Up, Hexagon, MedioLat, Line, FootStrike, FootToFloor, VideoImage }
         TimeEvent.Shapes flag_Shape = TimeEvent.Shapes.Circle;
         /// <summary>
         /// set the shape of the mark to display
@@ -185,10 +347,15 @@ namespace Ralralin.DocClasses.TimeEventClasses
         /// </summary>
         public Color Color { get => this.color; set => this.color = value; }
 
+        private string description;
         /// <summary>
-        /// to get a text describing the event
+        /// to get a text describing the event (the given description, or its name and time)
         /// </summary>
-        public string Description => string.Format("Event at {0}", (this.name + " : ") + Utilities.FormatTime((float)this.Time, TimeEvent.TimeFormat));
+        public string Description
+        {
+            get => this.description ?? string.Format("Event at {0}", (this.name + " : ") + Utilities.FormatTime((float)this.Time, TimeEvent.TimeFormat));
+            set => this.description = value;
+        }
 
         /// <summary>
         /// the image of the rigth camera of the event
@@ -445,7 +612,130 @@ namespace Ralralin.DocClasses.TimeEventClasses
             // Throws when "time" is missing or not a valid XML double. PutTo writes it with the
             // current culture, so reload can fail where the decimal separator is a comma.
             timeEvent.time = (float)reader.ValueAsDouble(reader.GetAttribute("time"));
+            string a;
+            if ((a = reader.GetAttribute("IsNew")) != null) timeEvent.IsNew = XmlConvert.ToBoolean(a);
+            timeEvent.Context = reader.GetAttribute("Context") ?? "";
+            timeEvent.description = reader.GetAttribute("Description");
+            if ((a = reader.GetAttribute("Deleted")) != null) timeEvent.Deleted = XmlConvert.ToBoolean(a);
+            if ((a = reader.GetAttribute("Number0")) != null) timeEvent.Number0 = XmlConvert.ToInt32(a);
+            if ((a = reader.GetAttribute("Number1")) != null) timeEvent.Number1 = XmlConvert.ToInt32(a);
+            if ((a = reader.GetAttribute("Shape")) != null) timeEvent.flag_Shape = (Shapes)Enum.Parse(typeof(Shapes), a);
+            if ((a = reader.GetAttribute("Color")) != null) timeEvent.color = Color.FromArgb(XmlConvert.ToInt32(a));
+            if ((a = reader.GetAttribute("MeasuredTime")) != null) timeEvent.MeasuredTime = XmlConvert.ToSingle(a);
+            if ((a = reader.GetAttribute("TimeType")) != null) timeEvent.TimeType = (TimeTypes)Enum.Parse(typeof(TimeTypes), a);
+            if ((a = reader.GetAttribute("SubTimeType")) != null) timeEvent.SubTimeType = XmlConvert.ToInt32(a);
+            if ((a = reader.GetAttribute("Visible")) != null) timeEvent.Visible = XmlConvert.ToBoolean(a);
+            if ((a = reader.GetAttribute("Channel")) != null) timeEvent.channel = XmlConvert.ToInt32(a);
+            if ((a = reader.GetAttribute("ColorBand")) != null) timeEvent.colorBand = Color.FromArgb(XmlConvert.ToInt32(a));
+            timeEvent.category = reader.GetAttribute("TimeEventCategory");
+            if ((a = reader.GetAttribute("DelsysMarkerGroup")) != null) timeEvent.DelsysMarkersGroup = XmlConvert.ToInt16(a);
+            timeEvent.DelsysLabel = reader.GetAttribute("BioDelsysLabel") ?? "";
+            if ((a = reader.GetAttribute("ControllerID")) != null) timeEvent.ControllerID = XmlConvert.ToUInt32(a);
+            timeEvent.c3dLabel = reader.GetAttribute("c3dLabel") ?? "";
+            if ((a = reader.GetAttribute("SignalRepeationTableIndex")) != null) timeEvent.SignalRepeationTableIndex = XmlConvert.ToInt32(a);
+
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return timeEvent;
+            }
+            reader.ReadStartElement(XmlElementName);
+            if (reader.IsStartElement("Tags"))
+            {
+                bool empty = reader.IsEmptyElement;
+                reader.ReadStartElement("Tags");
+                for (int i = 0; reader.IsStartElement("Tag"); i++)
+                {
+                    int tag = XmlConvert.ToInt32(reader.GetAttribute("Tag"));
+                    if (i < timeEvent.Tag.Length)
+                        timeEvent.Tag[i] = tag;
+                    reader.Skip();
+                }
+                if (!empty)
+                    reader.ReadEndElement();
+            }
+            while (reader.IsStartElement("Stop"))
+            {
+                timeEvent.Stops.Add(XmlConvert.ToSingle(reader.GetAttribute("Time")));
+                reader.Skip();
+            }
+            while (reader.IsStartElement() && Enum.IsDefined(typeof(EventTypes), reader.LocalName))
+            {
+                timeEvent.DataItems.Add(new DataItem
+                {
+                    Type = (EventTypes)Enum.Parse(typeof(EventTypes), reader.LocalName),
+                    Frame = XmlConvert.ToInt32(reader.GetAttribute("Frame")),
+                    X = XmlConvert.ToInt32(reader.GetAttribute("X")),
+                    Y = XmlConvert.ToInt32(reader.GetAttribute("Y")),
+                    Width = XmlConvert.ToInt32(reader.GetAttribute("Width")),
+                    Height = XmlConvert.ToInt32(reader.GetAttribute("Height")),
+                    TextSize = XmlConvert.ToInt32(reader.GetAttribute("TextSize")),
+                    Value = reader.GetAttribute("Name"),
+                });
+                reader.Skip();
+            }
+            reader.ReadEndElement();
             return timeEvent;
+        }
+
+        /// <summary>
+        /// write the event as one element
+        /// </summary>
+        /// <param name="writer">xml writer</param>
+        public void PutTo(XmlWriter writer)
+        {
+            writer.WriteStartElement(XmlElementName);
+            PutTo(writer, writer is XmlDictionaryWriter);
+            writer.WriteAttributeString("IsNew", XmlConvert.ToString(IsNew));
+            writer.WriteAttributeString("Context", Context ?? "");
+            if (description != null)
+                writer.WriteAttributeString("Description", description);
+            writer.WriteAttributeString("Deleted", XmlConvert.ToString(Deleted));
+            writer.WriteAttributeString("Number0", XmlConvert.ToString(Number0));
+            writer.WriteAttributeString("Number1", XmlConvert.ToString(Number1));
+            writer.WriteAttributeString("Shape", flag_Shape.ToString());
+            writer.WriteAttributeString("Color", XmlConvert.ToString(color.ToArgb()));
+            writer.WriteAttributeString("MeasuredTime", XmlConvert.ToString(MeasuredTime));
+            writer.WriteAttributeString("TimeType", TimeType.ToString());
+            writer.WriteAttributeString("SubTimeType", XmlConvert.ToString(SubTimeType));
+            writer.WriteAttributeString("Visible", XmlConvert.ToString(Visible));
+            writer.WriteAttributeString("Channel", XmlConvert.ToString(channel));
+            writer.WriteAttributeString("ColorBand", XmlConvert.ToString(colorBand.ToArgb()));
+            if (category != null)
+                writer.WriteAttributeString("TimeEventCategory", category);
+            writer.WriteAttributeString("DelsysMarkerGroup", XmlConvert.ToString(DelsysMarkersGroup));
+            writer.WriteAttributeString("BioDelsysLabel", DelsysLabel ?? "");
+            writer.WriteAttributeString("ControllerID", XmlConvert.ToString(ControllerID));
+            writer.WriteAttributeString("c3dLabel", c3dLabel ?? "");
+            writer.WriteAttributeString("SignalRepeationTableIndex", XmlConvert.ToString(SignalRepeationTableIndex));
+
+            writer.WriteStartElement("Tags");
+            foreach (int tag in Tag)
+            {
+                writer.WriteStartElement("Tag");
+                writer.WriteAttributeString("Tag", XmlConvert.ToString(tag));
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
+            foreach (float stop in Stops)
+            {
+                writer.WriteStartElement("Stop");
+                writer.WriteAttributeString("Time", XmlConvert.ToString(stop));
+                writer.WriteEndElement();
+            }
+            foreach (DataItem item in DataItems)
+            {
+                writer.WriteStartElement(item.Type.ToString());
+                writer.WriteAttributeString("Frame", XmlConvert.ToString(item.Frame));
+                writer.WriteAttributeString("X", XmlConvert.ToString(item.X));
+                writer.WriteAttributeString("Y", XmlConvert.ToString(item.Y));
+                writer.WriteAttributeString("Width", XmlConvert.ToString(item.Width));
+                writer.WriteAttributeString("Height", XmlConvert.ToString(item.Height));
+                writer.WriteAttributeString("TextSize", XmlConvert.ToString(item.TextSize));
+                writer.WriteAttributeString("Name", item.Value ?? "");
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
 
         /// <summary>
