@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml;
 
@@ -149,7 +150,37 @@ namespace Ralralin.DocClasses.TimeEventClasses
         /// </summary>
         public static void LoadDefaultEmgContractionsDatabases()
         {
+            string fileName = DefaultDatabasesFileName;
+            if (File.Exists(fileName))
+            {
+                XmlReaderSettings settings = new XmlReaderSettings { IgnoreComments = true, IgnoreWhitespace = true, IgnoreProcessingInstructions = true };
+                using (XmlReader reader = XmlReader.Create(fileName, settings))
+                {
+                    reader.MoveToContent();
+                    LoadSettings(reader);
+                }
+            }
+            else
+                Databases = new List<EmgContractionsDatabase>();
+            SelectEmgDatabase(EmgDatabaseName);
         }
+
+        /// <summary>
+        /// save the Emg databases to their default file
+        /// </summary>
+        public static void SaveDefaultEmgContractionsDatabases()
+        {
+            XmlWriterSettings settings = new XmlWriterSettings { Indent = true, IndentChars = " " };
+            using (XmlWriter writer = XmlWriter.Create(DefaultDatabasesFileName, settings))
+            {
+                SaveSettings(writer);
+            }
+        }
+
+        /// <summary>
+        /// the default file of the Emg databases, beside the program
+        /// </summary>
+        public static string DefaultDatabasesFileName => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, XmlElem_EmgContractionsDatabases + ".xml");
 
         /// <summary>
         /// select an Emg database by its name and notify the change
