@@ -243,6 +243,22 @@ namespace Ralralin.DocClasses.Graph_Classes
 
 		#region Document Handling and version matters
 		/// <summary>
+		/// The document which owns the graph
+		/// </summary>
+		public IDocument Doc
+		{
+			get { return thisDoc; }
+			set { thisDoc = value; }
+		}
+
+		/// <summary>
+		/// A variable of the graph is replaced by its edited version.
+		/// </summary>
+		public virtual void ReplaceVariable(CVariable oldVar, CVariable newVar)
+		{
+		}
+
+		/// <summary>
 		///  Requests the graph doc
 		/// </summary>
 		/// <returns></returns>

@@ -9,7 +9,7 @@ using Ralralin.DocClasses.Measure;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Application_classes;
 using Ralralin.Document_Forms.MarkersForm;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 using Ralralin.Document_Forms.ViewForms;
 
 namespace Ralralin.DocClasses.Markers_Classes

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using VELDENOR;
 using Ralralin.B3D;
-using static Ralralin.WirelessSensor.WlFunctions;
 using Ralralin.WirelessSensor;
 using Ralralin.DocClasses;
 using System.Windows.Forms;
