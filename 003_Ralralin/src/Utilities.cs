@@ -38,7 +38,7 @@ using static Ralralin.Utilities.Logger;
 
 namespace Ralralin
 {
-    public class PrintTestDocument : System.Drawing.Printing.PrintDocument
+    public partial class PrintTestDocument : System.Drawing.Printing.PrintDocument
     {
         private DB.Test testDoc = null;
         private UserControls.CompareTestsUserControl compareTestsUc = null;
