@@ -12,7 +12,15 @@ namespace Ralralin
 			r3over4,
 			r1over2,
 			r3over8,
-			r1over4
+			r1over4,
+			OneToOne,
+			TwoToThree,
+			ThreeToFour,
+			ThreeToFive,
+			NineToTwelve,
+			NineToFourteen,
+			NineToSixteen,
+			TenToFifteen
 		}
 	}
 }

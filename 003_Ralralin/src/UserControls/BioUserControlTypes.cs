@@ -31,6 +31,7 @@ namespace Ralralin.UserControls
     public enum TestColumns
     {
         TestId, Patient, Reference, DateTimeCreation, TestTypeName, VideoCount, BTs, ADs, PFs, Markers3DCount, Markers2DCount,
-        LeftSupportCount, RightSupportCount, AddDocCount
+        LeftSupportCount, RightSupportCount, AddDocCount,
+        EndDate, Source
     }
 }

@@ -3,7 +3,7 @@ namespace Ralralin.UserControls
     /// <summary>
     /// unknown is first so it is the default value 0.
     /// </summary>
-    public enum PSTsContactPhases { unknown, initial, final }
+    public enum PSTsContactPhases { unknown, initial, final, GaitInitialContactPhase = initial, GaitEndContactPhase = final }
 
     /// <summary>
     /// unknown is the default value 0. Foot markers follow in left then right order.
