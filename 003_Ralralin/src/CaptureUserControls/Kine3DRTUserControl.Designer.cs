@@ -4,7 +4,6 @@ namespace Ralralin.CaptureUserControls
     using Ralralin.DocClasses.Kine_Class;
     using Ralralin.Document_Forms.Kine_Forms;
     using Ralralin.UserControls;
-    using Utilities.Drawing;
 
     partial class Kine3DRTUserControl
     { 

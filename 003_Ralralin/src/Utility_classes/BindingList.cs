@@ -154,6 +154,15 @@ namespace Ralralin.Utility_classes
             OnListChanged(new BindingListChangeEventArgs(new ListChangedEventArgs(ListChangedType.ItemDeleted, index), null, item));
         }
 
+        /// <summary>
+        /// Removes <paramref name="count"/> items from <paramref name="index"/>, the last first, each reported.
+        /// </summary>
+        public void RemoveRange(int index, int count)
+        {
+            for (int i = index + count - 1; i >= index; i--)
+                RemoveAt(i);
+        }
+
         public virtual void Clear()
         {
             items.Clear();
