@@ -41,6 +41,13 @@ namespace Ralralin.DocClasses.Plan_classes
         /// </summary>
         public void CopyPlans(CPlanArray source, CDocument theDoc)
         {
+            Clear();
+            foreach (CPlan plan in source)
+            {
+                CPlan copy = plan.Copy();
+                copy.Document = theDoc;
+                Add(copy);
+            }
         }
 
 
@@ -53,7 +60,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>Null si le plan recherché n'a pas été trouvé.</returns>
         public CPlan FindPlan(CPlan searchPlan)
         {
-            return null;
+            return Find(p => p.IsPlansEqual(searchPlan) && p.Name == searchPlan.Name);
         }
 
         #endregion
@@ -81,7 +88,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns></returns>
         public CPlan GetPlanByName(string SearchedName)
         {
-            return null;
+            return Find(p => p.Name == SearchedName);
         }
 
         #endregion
@@ -95,7 +102,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>a System.Xml.XmlDictionary Xml tags/simpleDatatypes dictionary </returns>
         private static XmlDictionary CreateXmlDictionary()
         {
-            return null;
+            XmlDictionary dictionary = new XmlDictionary();
+            CompleteDictionary(dictionary);
+            return dictionary;
         }
 
         /// <summary>
@@ -105,6 +114,10 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="dictionary">a definition System.Xml.XmlDictionary </param>
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
+            dictionary.AddKeys(new string[] { XmlElem_CPlanArray });
+            CPlan.CompleteDictionary(dictionary);
+            CRefPlanPlan.CompleteDictionary(dictionary);
+            CTrajAndAxisPlan.CompleteDictionary(dictionary);
         }
         /// <summary>
         /// static function implementation of the ICStructXmlSerializable interface.
@@ -115,6 +128,16 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>true if redaing was successful</returns>
         public bool LoadFromXml(byte[] xmlData, IDocument theDoc, bool replaceExisting = false)
         {
+            if (xmlDictionary == null)
+                xmlDictionary = CreateXmlDictionary();
+            using (XmlDictionaryReader reader = XmlDictionaryReader.CreateBinaryReader(xmlData, 0, xmlData.Length, xmlDictionary, XmlDictionaryReaderQuotas.Max))
+            {
+                if (CBaseXML.GetXmlElemName(reader) != XmlElem_CPlanArray)
+                    return false;
+                if (replaceExisting)
+                    Clear();
+                ReadPlans(reader, theDoc);
+            }
             return true;
         }
         /// <summary>
@@ -124,6 +147,15 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="theDoc">current document</param>
         public void LoadFromXml(string fileName, IDocument theDoc)
         {
+            if (!System.IO.File.Exists(fileName))
+                return;
+            using (XmlReader reader = XmlReader.Create(fileName))
+            {
+                if (!reader.ReadToFollowing(XmlElem_CPlanArray))
+                    return;
+                Clear();
+                ReadPlans(reader, theDoc);
+            }
         }
 
         /// <summary>
@@ -132,6 +164,28 @@ namespace Ralralin.DocClasses.Plan_classes
         /// </summary>
         private void ReadPlans(XmlReader reader, IDocument theDoc)
         {
+            // Each plan is an element named after its class, holding the plan's own elements.
+            if (reader.IsEmptyElement)
+                return;
+            reader.Read();
+            while (!reader.EOF && reader.NodeType != XmlNodeType.EndElement)
+            {
+                if (reader.NodeType != XmlNodeType.Element)
+                {
+                    reader.Read();
+                    continue;
+                }
+                CPlan plan = CreatePlanFromXmlElementName(reader.LocalName, theDoc);
+                if (plan == null)
+                {
+                    reader.Skip();
+                    continue;
+                }
+                using (XmlReader sub = reader.ReadSubtree())
+                    plan.LoadFromXml(sub);
+                reader.Read();
+                Add(plan);
+            }
         }
 
         /// <summary>
@@ -142,7 +196,16 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>the created plan</returns>
         public static CPlan CreatePlanFromXmlElementName(string xmlElementName, IDocument theDoc)
         {
-            return null;
+            CPlan plan;
+            switch (xmlElementName)
+            {
+                case CRefPlanPlan.XmlElem_CRefPlanPlan: plan = new CRefPlanPlan(); break;
+                case CTrajAndAxisPlan.XmlElem_CTrajAndAxisPlan: plan = new CTrajAndAxisPlan(); break;
+                case CPlan.XmlElem_CPlan: plan = new CPlan(); break;
+                default: return null;
+            }
+            plan.Document = theDoc;
+            return plan;
         }
 
         /// <summary>
@@ -152,7 +215,16 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>a Binary character string containing the document plans data</returns>
         public byte[] ToXmlBinary(XmlDictionary dictionary = null)
         {
-            return null;
+            if (dictionary == null)
+            {
+                if (xmlDictionary == null)
+                    xmlDictionary = CreateXmlDictionary();
+                dictionary = xmlDictionary;
+            }
+            var xmlStream = new System.IO.MemoryStream();
+            using (XmlDictionaryWriter writer = XmlDictionaryWriter.CreateBinaryWriter(xmlStream, dictionary))
+                WritePlans(writer);
+            return xmlStream.ToArray();
         }
         /// <summary>
         /// save to xml file
@@ -160,6 +232,13 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="fileName">name of the file</param>
         public void SaveXml(string fileName)
         {
+            using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement(CBaseXML.XmlElem_SagaDoc);
+                writer.WriteAttributeString(CBaseXML.XmlElem_VersionType, CBaseXML.Xml_CurrentVersionString);
+                WritePlans(writer);
+                writer.WriteEndElement();
+            }
         }
 
         /// <summary>
@@ -168,6 +247,18 @@ namespace Ralralin.DocClasses.Plan_classes
         /// </summary>
         private void WritePlans(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElem_CPlanArray);
+            foreach (CPlan plan in this)
+            {
+                // The plain plan writes its own element; the others are wrapped in theirs.
+                bool wrap = !(plan.GetType() == typeof(CPlan));
+                if (wrap)
+                    writer.WriteStartElement(plan is CRefPlanPlan ? CRefPlanPlan.XmlElem_CRefPlanPlan : CTrajAndAxisPlan.XmlElem_CTrajAndAxisPlan);
+                plan.PutTo(writer);
+                if (wrap)
+                    writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
         #endregion
     }
@@ -195,7 +286,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// </summary>
         public int GetRefPlan()
         {
-            return 0;
+            return refPlan;
         }
 
         /// <summary>
@@ -203,6 +294,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// </summary>
         public void SetRefPlan(int refPlan)
         {
+            this.refPlan = (short)refPlan;
         }
 
         #endregion
@@ -215,7 +307,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>Résultat de la copie.</returns>
         public override CPlan Copy()
         {
-            return null;
+            CRefPlanPlan plan = new CRefPlanPlan();
+            plan.Copy(this);
+            return plan;
         }
 
         /// <summary>
@@ -224,6 +318,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="aPlan">Le CRefPlanMarker source pour le copy.</param>
         public override void Copy(CPlan aPlan)
         {
+            base.Copy(aPlan);
+            if (aPlan is CRefPlanPlan refPlanPlan)
+                refPlan = refPlanPlan.refPlan;
         }
 
         /// <summary>
@@ -241,6 +338,11 @@ namespace Ralralin.DocClasses.Plan_classes
         /// marqueur visible par exemple)</returns>
         public override bool CalVect1(int i, double[] V)
         {
+            // The laboratory plane chosen by refPlan: 0 sagittal (X, Z), 1 frontal (Y, Z), else
+            // transverse (X, Y).
+            V[0] = refPlan == 1 ? 0 : 1;
+            V[1] = refPlan == 1 ? 1 : 0;
+            V[2] = 0;
             return true;
         }
 
@@ -255,6 +357,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// marqueur visible par exemple)</returns>
         public override bool CalVect2(int i, double[] V)
         {
+            V[0] = 0;
+            V[1] = refPlan == 0 || refPlan == 1 ? 0 : 1;
+            V[2] = refPlan == 0 || refPlan == 1 ? 1 : 0;
             return true;
         }
 
@@ -265,7 +370,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>Retourne <b>true</b> si les plans sont identiques</returns>
         public override bool IsPlansEqual(CPlan testPlan)
         {
-            return true;
+            return testPlan is CRefPlanPlan other && other.refPlan == refPlan;
         }
         #endregion
 
@@ -276,6 +381,8 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="stream">Stream to read</param>
         public override void GetFrom(CSagaFile stream)
         {
+            base.GetFrom(stream);
+            stream.Read(out refPlan);
         }
         #endregion
 
@@ -287,6 +394,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="dictionary">the dictionary to complete</param>
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
+            dictionary.AddKeys(new string[] { XmlElem_CRefPlanPlan, "RefPlan" });
         }
         /// <summary>
         /// populates a CRefPlanPlan from the given XmlReader
@@ -294,6 +402,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="reader">the reader currently placed on the point to start the read</param>
         public override void LoadFromXml(XmlReader reader)
         {
+            base.LoadFromXml(reader);
+            reader.ReadToFollowing(XmlElem_CRefPlanPlan);
+            refPlan = XmlConvert.ToInt16(reader.GetAttribute("RefPlan") ?? "0");
         }
 
         /// <summary>
@@ -302,6 +413,10 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="writer">the writer instance to use</param>
         public override void PutTo(XmlWriter writer)
         {
+            base.PutTo(writer);
+            writer.WriteStartElement(XmlElem_CRefPlanPlan);
+            writer.WriteAttributeString("RefPlan", XmlConvert.ToString(refPlan));
+            writer.WriteEndElement();
         }
 
         #endregion
@@ -332,7 +447,11 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>Résultat de la copie.</returns>
         public override CPlan Copy()
         {
-            return null;
+            CTrajAndAxisPlan plan = new CTrajAndAxisPlan();
+            plan.Copy(this);
+            plan.MarkerName = MarkerName;
+            plan.Axis = Axis;
+            return plan;
         }
 
         /// <summary>
@@ -340,6 +459,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// </summary>
         public override void InitPlan()
         {
+            base.InitPlan();
+            if (Document != null && !string.IsNullOrEmpty(MarkerName))
+                Marker1 = (short)(Document.MarkersDef.GetIndexByName(MarkerName) + 1);
         }
 
 
@@ -354,7 +476,13 @@ namespace Ralralin.DocClasses.Plan_classes
         /// marqueur visible par exemple)</returns>
         public override bool CalVect1(int i, double[] V)
         {
-            return true;
+            // The marker's trajectory: from the image before to the image after.
+            double[] a = new double[3], b = new double[3];
+            if (!GetMarker(i > 0 ? i - 1 : i, Marker1, a) || !GetMarker(i + 1, Marker1, b))
+                return false;
+            for (int k = 0; k < 3; k++)
+                V[k] = b[k] - a[k];
+            return V[0] != 0 || V[1] != 0 || V[2] != 0;
         }
 
         /// <summary>
@@ -368,7 +496,11 @@ namespace Ralralin.DocClasses.Plan_classes
         /// marqueur visible par exemple)</returns>
         public override bool CalVect2(int i, double[] V)
         {
-            return true;
+            // The laboratory axis 1 (X), 2 (Y) or 3 (Z).
+            V[0] = Axis == 1 ? 1 : 0;
+            V[1] = Axis == 2 ? 1 : 0;
+            V[2] = Axis == 3 ? 1 : 0;
+            return Axis >= 1 && Axis <= 3;
         }
 
         /// <summary>
@@ -378,7 +510,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <returns>Retourne <b>true</b> si les plans sont identiques</returns>
         public override bool IsPlansEqual(CPlan testPlan)
         {
-            return true;
+            return testPlan is CTrajAndAxisPlan other && other.MarkerName == MarkerName && other.Axis == Axis;
         }
         #endregion
 
@@ -389,6 +521,9 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="stream">Stream to read</param>
         public override void GetFrom(CSagaFile stream)
         {
+            base.GetFrom(stream);
+            MarkerName = stream.ReadString((int)VarType.NAME_TYPE);
+            stream.Read(out Axis);
         }
         #endregion
 
@@ -400,6 +535,7 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="dictionary">the dictionary to complete</param>
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
+            dictionary.AddKeys(new string[] { XmlElem_CTrajAndAxisPlan, "Marker", "Axis" });
         }
         /// <summary>
         /// populates a CTrajAndAxisPlan from the given XmlReader
@@ -407,6 +543,10 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="reader">the reader currently placed on the point to start the read</param>
         public override void LoadFromXml(XmlReader reader)
         {
+            base.LoadFromXml(reader);
+            reader.ReadToFollowing(XmlElem_CTrajAndAxisPlan);
+            MarkerName = reader.GetAttribute("Marker");
+            Axis = XmlConvert.ToInt16(reader.GetAttribute("Axis") ?? "0");
         }
 
         /// <summary>
@@ -415,6 +555,11 @@ namespace Ralralin.DocClasses.Plan_classes
         /// <param name="writer">the writer instance to use</param>
         public override void PutTo(XmlWriter writer)
         {
+            base.PutTo(writer);
+            writer.WriteStartElement(XmlElem_CTrajAndAxisPlan);
+            writer.WriteAttributeString("Marker", MarkerName ?? "");
+            writer.WriteAttributeString("Axis", XmlConvert.ToString(Axis));
+            writer.WriteEndElement();
         }
 
         #endregion

@@ -32,8 +32,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// </summary>
         public override CVariable Copy()
         {
-            // Returns null rather than a copy.
-            return null;
+            CAng2vVar newAngle = new CAng2vVar();
+            newAngle.Copy(this);
+            return newAngle;
         }
 
         /// <summary>
@@ -42,6 +43,12 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="aVariable">Variable to copy</param>
         public override void Copy(CVariable aVariable)
         {
+            CAng2vVar var = (CAng2vVar)aVariable;
+            base.Copy(aVariable);
+            Marker3Name = var.Marker3Name;
+            Marker4Name = var.Marker4Name;
+            Marker3Index = var.Marker3Index;
+            Marker4Index = var.Marker4Index;
         }
 
 		/// <summary>
@@ -50,6 +57,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="aMarkerName">Nom du marqueur.</param>
 		public void SetMarker3Name(string aMarkerName)
 		{
+			Marker3Name = aMarkerName;
 		}
 
 		/// <summary>
@@ -58,6 +66,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="aMarkerName">Nom du marqueur.</param>
 		public void SetMarker4Name(string aMarkerName)
 		{
+			Marker4Name = aMarkerName;
 		}
 
 		/// <summary>
@@ -66,6 +75,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public override void InitVar()
         {
 			base.InitVar();
+			Marker3Index = GetMarkerNumber(Marker3Name);
+			Marker4Index = GetMarkerNumber(Marker4Name);
         }
 
 		/// <summary>
@@ -83,9 +94,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
         protected override bool CVECT_2( float[] V1, float[] V2, int index )
         {
-            // Reports success for every index with no computation.
-            return true;
-		}
+            // The second vector: Marker3 -> Marker4.
+            return GetSegment(index, Marker3Index, Marker4Index, V2);
+        }
 
 		#region Gestion fichier Xml
 
@@ -98,7 +109,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public override void GetFrom(CSagaFile stream)
 		{	
 			// Cas particulier... la methode suivante realise les 2 lectures et écritures  (Properties & Variables)
-			GetFromV3DExtended(stream, true);
+			base.GetFrom(stream);
 		}
 
 		/// <summary>
@@ -106,7 +117,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public new static void CompleteDictionary(XmlDictionary dictionary)
 		{
-			dictionary.Add( XmlElem_CAng2vVar );
+			CAngleVar.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CAng2vVar, "Marker3", "Marker4" });
 		}
 
 		/// <summary>
@@ -115,8 +127,10 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="reader"></param>
         public override void LoadFromXml( XmlReader reader )
         {
-            // Marker names and indexes are not read from XML, only the base fields.
             base.LoadFromXml( reader );
+            reader.ReadToFollowing( XmlElem_CAng2vVar );
+            Marker3Name = reader.GetAttribute( "Marker3" ) ?? "";
+            Marker4Name = reader.GetAttribute( "Marker4" ) ?? "";
         }
 
 		/// <summary>
@@ -125,8 +139,11 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="writer"></param>
         public override void PutTo( XmlWriter writer )
         {
-            // Only base fields are written, matching LoadFromXml.
             base.PutTo( writer );
+            writer.WriteStartElement( XmlElem_CAng2vVar );
+            writer.WriteAttributeString( "Marker3", Marker3Name ?? "" );
+            writer.WriteAttributeString( "Marker4", Marker4Name ?? "" );
+            writer.WriteEndElement();
         }
 		#endregion // Gestion fichier Xml
 	}

@@ -27,8 +27,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public override CVariable Copy()
 		{
-			// Returns null rather than a copy.
-			return null;
+			CAngAnyPlanVar newAngle = new CAngAnyPlanVar();
+			newAngle.Copy(this);
+			return newAngle;
 		}
 
 		/// <summary>
@@ -37,6 +38,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="aVariable">Variable to copy</param>
 		public override void Copy( CVariable aVariable )
 		{
+			base.Copy(aVariable);
+			vect2ProjPlan = ((CAngAnyPlanVar)aVariable).vect2ProjPlan;
 		}
 
 		/// <summary>
@@ -84,11 +87,22 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
         protected override bool ANG_SG1( int index, out double a, out double b )
         {
-			// Both angles are returned as 0 with success reported.
+			// The angle between the segment Marker1 -> Marker2 and the projection plan: 0 when
+			// the segment lies in it, positive on the side its normal points to.
+			float[] V1 = new float[3];
+			double[] n = new double[3];
 			a = default;
 			b = default;
+			if ( vect2ProjPlan == null || !GetSegment( index, Marker1, Marker2, V1 ) || !vect2ProjPlan.GetNormal( index, n ) )
+				return false;
+			double[] v = { V1[0], V1[1], V1[2] };
+			double len = System.Math.Sqrt( Dot( v, v ) );
+			if ( len == 0.0 )
+				return false;
+			double rad = System.Math.Asin( System.Math.Max( -1.0, System.Math.Min( 1.0, Dot( v, n ) / len ) ) );
+			a = decide( rad, AccordToUnit( rad ) );
 			return true;
-		}
+        }
 
 		#region Gestion fichier Xml
 
@@ -100,6 +114,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// de la variable.</remarks>
 		public override void GetFrom(CSagaFile stream)
 		{
+			base.GetFrom(stream);
 		}
 
 		/// <summary>
@@ -107,8 +122,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public new static void CompleteDictionary(XmlDictionary dictionary)
 		{
-			// Registers the element name for quick lookup while reading.
-			dictionary.Add( XmlElem_CAngAnyPlanVar );
+			CAngleVar.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CAngAnyPlanVar, "ProjPlan" });
 		}
 
 		/// <summary>
@@ -117,8 +132,11 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="reader"></param>
         public override void LoadFromXml( XmlReader reader )
         {
-            // The projection plan is not saved or restored; only base fields go through XML.
             base.LoadFromXml( reader );
+            reader.ReadToFollowing( XmlElem_CAngAnyPlanVar );
+            string planName = reader.GetAttribute( "ProjPlan" );
+            if ( !string.IsNullOrEmpty( planName ) && document != null )
+                vect2ProjPlan = document.Plans.GetPlanByName( planName );
         }
 
 		/// <summary>
@@ -128,6 +146,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void PutTo( XmlWriter writer )
         {
             base.PutTo( writer );
+            writer.WriteStartElement( XmlElem_CAngAnyPlanVar );
+            writer.WriteAttributeString( "ProjPlan", vect2ProjPlan?.Name ?? "" );
+            writer.WriteEndElement();
         }
 		#endregion // Gestion fichier Xml
 

@@ -25,7 +25,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public override CVariable Copy()
 		{
-			return null;
+			CAngAxeVar newAngle = new CAngAxeVar();
+			newAngle.Copy(this);
+			return newAngle;
 		}
 
 		/// <summary>
@@ -34,6 +36,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="aVariable">Variable to copy</param>
 		public override void Copy( CVariable aVariable )
 		{
+			base.Copy(aVariable);
+			Axis = ((CAngAxeVar)aVariable).Axis;
 		}
 
 		/// <summary>
@@ -51,7 +55,11 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
         protected override bool CVECT_2( float[] V1, float[] V2, int index )
         {
-            return true;
+            // The reference is the axis 1 (X), 2 (Y) or 3 (Z) of the laboratory.
+            V2[0] = Axis == 1 ? 1 : 0;
+            V2[1] = Axis == 2 ? 1 : 0;
+            V2[2] = Axis == 3 ? 1 : 0;
+            return Axis >= 1 && Axis <= 3;
         }
 
         #region Gestion fichier Xml
@@ -65,7 +73,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void GetFrom(CSagaFile stream)
         {
             // Cas particulier... la methode suivante realise les 2 lectures et écritures  (Properties & Variables)
-            GetFromV3DExtended(stream, true);
+            base.GetFrom(stream);
         }
 
 		/// <summary>
@@ -73,7 +81,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public new static void CompleteDictionary(XmlDictionary dictionary)
 		{
-			dictionary.Add( XmlElem_CAngAxeVar );
+			CAngleVar.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CAngAxeVar, "Axis" });
 		}
 
 		/// <summary>
@@ -82,8 +91,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="reader"></param>
         public override void LoadFromXml( XmlReader reader )
         {
-            // Only base fields are read, so Axis keeps its default after loading.
             base.LoadFromXml( reader );
+            reader.ReadToFollowing( XmlElem_CAngAxeVar );
+            Axis = XmlConvert.ToInt16( reader.GetAttribute( "Axis" ) ?? "3" );
         }
 
 		/// <summary>
@@ -93,6 +103,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void PutTo( XmlWriter writer )
         {
             base.PutTo( writer );
+            writer.WriteStartElement( XmlElem_CAngAxeVar );
+            writer.WriteAttributeString( "Axis", XmlConvert.ToString( Axis ) );
+            writer.WriteEndElement();
         }
         #endregion // Gestion fichier Xml
 	}

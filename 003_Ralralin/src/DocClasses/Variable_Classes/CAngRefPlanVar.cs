@@ -41,36 +41,16 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		protected override bool CVECT_2(float[] V1, float[] V2, int index)
 		{
-			bool	aSuccess;
-			var		ctx = App.Current.Sys.EnCours[0];
-
-			// CVECT_2 calcul le vecteur perpendiculaire à V1 et V2.
-			System.Diagnostics.Debug.WriteLine( "Appel de CVECT_2" );
-			float	V3;
+			// The reference is one of the plan's vectors: the second (to its Marker3) when RefPlan
+			// is 0, else the first.
 			CPlan	itsPlan = GetItsPlan(false);
-			string	MarkerName;
+			double[] V = new double[3];
 
-			if ( RefPlan == 0 )
-				MarkerName = itsPlan.Marker4Name;
-			else
-				MarkerName = itsPlan.Marker3Name;
-
-			short n0 = ctx.CurrentNumPrivMarkerFromEx(Marker1Name);
-			if ( n0 == -1) aSuccess = false;
-
-			n0 = ctx.CurrentNumPrivMarkerFromEx(MarkerName);
-			if (n0 == -1) aSuccess = false;
-			aSuccess = true;
-
-			V3 = ctx.Mestab[index, 4, 0] - ctx.Mestab[index, 5, 0];
-			V2[0] = V2[0] - V1[0] + V3;
-
-			V3 = ctx.Mestab[index, 4, 1] - ctx.Mestab[index, 5, 1];
-			V2[1] = V2[1] - V1[1] + V3;
-
-			V2[0] += V1[0];
-			V2[1] += V1[1];
-
+			if ( itsPlan == null )
+				return false;
+			bool aSuccess = RefPlan == 0 ? itsPlan.CalVect2(index, V) : itsPlan.CalVect1(index, V);
+			for (int k = 0; k < 3; k++)
+				V2[k] = (float)V[k];
 			return aSuccess;
 		}
 
@@ -82,16 +62,23 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
 		{
+			CAngleVar.CompleteDictionary(dictionary);
+			Ralralin.Utility_classes.XmlDictionaryExtensions.AddKeys(dictionary, new string[] { XmlElem_CAngRefPlanVar, "RefPlan" });
 		}
 
 		public override void LoadFromXml(System.Xml.XmlReader reader)
 		{
 			base.LoadFromXml(reader);
+			reader.ReadToFollowing(XmlElem_CAngRefPlanVar);
+			RefPlan = System.Xml.XmlConvert.ToInt16(reader.GetAttribute("RefPlan") ?? "0");
 		}
 
 		public override void PutTo(System.Xml.XmlWriter writer)
 		{
 			base.PutTo(writer);
+			writer.WriteStartElement(XmlElem_CAngRefPlanVar);
+			writer.WriteAttributeString("RefPlan", System.Xml.XmlConvert.ToString(RefPlan));
+			writer.WriteEndElement();
 		}
 	}
 }

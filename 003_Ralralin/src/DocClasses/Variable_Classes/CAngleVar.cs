@@ -2,6 +2,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 {
 	using System;
 	using System.Text;
+	using Ralralin.Utility_classes;
 	using Ralralin.DocClasses.Plan_classes;
 
 	/// <summary>
@@ -149,7 +150,11 @@ namespace Ralralin.DocClasses.Variable_Classes
 		{
 			// -1 means no angle has been computed yet; ANG_SG1 stores the DimTest it used.
 			LastDimTest = -1;
-			
+			Marker1 = GetMarkerNumber(Marker1Name);
+			Marker2 = GetMarkerNumber(Marker2Name);
+			CPlan plan = GetItsPlan(false);
+			if (plan != null && plan.Document == null)
+				plan.Document = document;
 		}
 
 		public override void SetUpUse(bool usage)
@@ -542,6 +547,18 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// Plan data is read into the existing plan. A plan with a Source other than -1 is dropped
 		/// and looked up again by name.
 		/// </summary>
+		/// <summary>
+		/// Once the document's plans are read, the plan named in the file is found again.
+		/// </summary>
+		public void UpdatePlanPtr(CPlanArray plans)
+		{
+			if (!fDefinedByPlan || string.IsNullOrEmpty(fProjPlanName))
+				return;
+			CPlan aPlan = plans.GetPlanByName(fProjPlanName);
+			if (aPlan != null)
+				SetItsPlan(aPlan);
+		}
+
 		public override void GetFrom(Ralralin.Utility_classes.CSagaFile stream)
 		{
 			base.GetFrom(stream);
@@ -571,11 +588,19 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
 		{
+			CMarkerVariable.CompleteDictionary(dictionary);
+			dictionary.AddKeys(new string[] { XmlElem_CAngleVar, "Marker1", "Marker2", "AngleUnit", "Plan" });
 		}
 
 		public override void LoadFromXml(System.Xml.XmlReader reader)
 		{
 			base.LoadFromXml(reader);
+			reader.ReadToFollowing(XmlElem_CAngleVar);
+			Marker1Name = reader.GetAttribute("Marker1");
+			Marker2Name = reader.GetAttribute("Marker2");
+			AngleUnit = System.Xml.XmlConvert.ToInt16(reader.GetAttribute("AngleUnit") ?? "0");
+			fProjPlanName = reader.GetAttribute("Plan") ?? String.Empty;
+			fDefinedByPlan = fProjPlanName != String.Empty;
 		}
 
 		protected Ralralin.DocClasses.Plan_classes.CPlan GetProjPlan(System.Xml.XmlReader reader)
@@ -602,6 +627,12 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public override void PutTo(System.Xml.XmlWriter writer)
 		{
 			base.PutTo(writer);
+			writer.WriteStartElement(XmlElem_CAngleVar);
+			writer.WriteAttributeString("Marker1", Marker1Name ?? "");
+			writer.WriteAttributeString("Marker2", Marker2Name ?? "");
+			writer.WriteAttributeString("AngleUnit", System.Xml.XmlConvert.ToString(AngleUnit));
+			writer.WriteAttributeString("Plan", fDefinedByPlan ? fProjPlanName ?? "" : "");
+			writer.WriteEndElement();
 		}
 	}
 }

@@ -18,9 +18,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         #region Fields
 
         /// <summary>
-        /// the [FloatCollection] containing the imported variable data
+        /// the [List<float>] containing the imported variable data
         /// </summary>
-        private FloatCollection wData = new FloatCollection();
+        private List<float> wData = new List<float>();
 
         /// <summary>
         /// True if the variable value (sample) is read from stream
@@ -101,7 +101,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <summary>
         /// Return the variable samples buffer
         /// </summary>
-        public FloatCollection Data => wData;
+        public List<float> Data => wData;
 
         /// <summary>
         /// True if the variable value (sample) is read from the [CSagaFile] of the [CDocument] the variable is associated with

@@ -52,42 +52,171 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// </summary>
     private static XmlDictionary xmlDictionary = null;
 
-    public void SetUpUse(bool usage) { }
-    public bool LoadDataVarFile(CDocument thisDoc, string fileName) { return true; }
+    public void SetUpUse(bool usage) {
+        foreach (CVariable v in this)
+            v.SetUpUse(usage);
+    }
+    public bool LoadDataVarFile(CDocument thisDoc, string fileName) {
+        // A text file of imported values: one column a variable; each column becomes a variable
+        // holding its values.
+        if (!System.IO.File.Exists(fileName))
+            return false;
+        string[] lines = System.IO.File.ReadAllLines(fileName);
+        if (lines.Length < 2)
+            return false;
+        char sep = lines[0].IndexOf('\t') >= 0 ? '\t' : ';';
+        string[] headers = lines[0].Split(sep);
+        for (int c = 0; c < headers.Length; c++)
+        {
+            if (Array.IndexOf(timeHeaders, headers[c].Trim().ToUpperInvariant()) >= 0 || Array.IndexOf(frameHeaders, headers[c].Trim().ToUpperInvariant()) >= 0)
+                continue;
+            var values = new List<float>();
+            for (int l = 1; l < lines.Length; l++)
+            {
+                string[] cells = lines[l].Split(sep);
+                float v;
+                values.Add(c < cells.Length && float.TryParse(cells[c], NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : float.NaN);
+            }
+            CImportedVar imported = new CImportedVar();
+            imported.Document = thisDoc;
+            imported.VarName = headers[c].Trim();
+            imported.Data.AddRange(values);
+            ValidImportedVarName(imported);
+            Add(imported);
+        }
+        return true;
+    }
     /// <summary>
     /// XML element name for the variable list. Renaming it changes the element written and expected
     /// in saved files.
     /// </summary>
     public const string XmlElem_CVarArray = "VariablesList";
-    public IDocument Document { get { return null; } }
-    public CVarArray(IDocument doc) { }
-    public CVarArray Copy() { return null; }
-    public void CopyVariables(CVarArray source, CDocument theDoc) { }
-    public string[] GetVariablesNames() { return null; }
-    public void RemoveList(CVarArray variables) { }
-    public void AddRangeWoDuplicate(IEnumerable<CVariable> variables) { }
+    public IDocument Document { get { return document; } }
+    public CVarArray(IDocument doc) {
+        document = doc;
+    }
+    public CVarArray Copy() {
+        CVarArray copy = new CVarArray(document);
+        foreach (CVariable v in this)
+            copy.Add(v.Copy());
+        return copy;
+    }
+    public void CopyVariables(CVarArray source, CDocument theDoc) {
+        Clear();
+        foreach (CVariable v in source)
+        {
+            CVariable copy = v.Copy();
+            copy.Document = theDoc;
+            Add(copy);
+        }
+    }
+    public string[] GetVariablesNames() {
+        string[] names = new string[Count];
+        for (int i = 0; i < Count; i++)
+            names[i] = this[i].VarName;
+        return names;
+    }
+    public void RemoveList(CVarArray variables) {
+        foreach (CVariable v in variables)
+            Remove(v);
+    }
+    public void AddRangeWoDuplicate(IEnumerable<CVariable> variables) {
+        foreach (CVariable v in variables)
+            if (GetIndexByName(v.VarName) < 0)
+                Add(v);
+    }
     /// <summary>
     /// By default the selected variables are returned without copies.
     /// </summary>
-    public CVarArray GetSelectedVariables(bool getCopy = false) { return null; }
-    public void SelectAllVar(bool select) { }
-    public void SelectVariables(string[] varNames) { }
-    public string[] GetSelectedVarNames() { return null; }
-    public CVarArray GetVariablesFromNames(string[] varNames) { return null; }
-    public void OnNewDataCaptured() { }
-    public void UpdatePlanPtrs(CPlanArray thePlansList) { }
-    public int CountVarOfType(VariableTypes SearchedType) { return 0; }
-    public int CountAnalogVar() { return 0; }
-    public int CountBlueChannelVar() { return 0; }
-    public int CountFPVar(CForcePlate aFP) { return 0; }
-    public int CountMarkerVar(int f2DEtOu3D) { return 0; }
-    public int GetIndexByName(string searchedName) { return 0; }
-    public CVariable GetVarByName(string SearchedName) { return null; }
-    public CVariable GetCopyByIndex(int index) { return null; }
-    public CVariable GetCopyByName(string SearchedName) { return null; }
-    public string GetName(int index) { return null; }
-    public void ValidVarName(CVariable theVariable) { }
-    public void ValidImportedVarName(CVariable theVariable) { }
+    public CVarArray GetSelectedVariables(bool getCopy = false) {
+        CVarArray selected = new CVarArray(document);
+        foreach (CVariable v in this)
+            if (v.Selected)
+                selected.Add(getCopy ? v.Copy() : v);
+        return selected;
+    }
+    public void SelectAllVar(bool select) {
+        foreach (CVariable v in this)
+            v.Selected = select;
+    }
+    public void SelectVariables(string[] varNames) {
+        foreach (CVariable v in this)
+            v.Selected = Array.IndexOf(varNames, v.VarName) >= 0;
+    }
+    public string[] GetSelectedVarNames() {
+        var names = new List<string>();
+        foreach (CVariable v in this)
+            if (v.Selected)
+                names.Add(v.VarName);
+        return names.ToArray();
+    }
+    public CVarArray GetVariablesFromNames(string[] varNames) {
+        CVarArray found = new CVarArray(document);
+        foreach (string name in varNames)
+        {
+            CVariable v = GetVarByName(name);
+            if (v != null)
+                found.Add(v);
+        }
+        return found;
+    }
+    public void OnNewDataCaptured() {
+        foreach (CVariable v in this)
+            v.OnNewDataCaptured();
+    }
+    public void UpdatePlanPtrs(CPlanArray thePlansList) {
+        foreach (CVariable v in this)
+            if (v is CAngleVar angle)
+                angle.UpdatePlanPtr(thePlansList);
+    }
+    public int CountVarOfType(VariableTypes SearchedType) {
+        int n = 0;
+        foreach (CVariable v in this)
+            if (v.GetType().Name == TypeNameOf(SearchedType))
+                n++;
+        return n;
+    }
+    public int CountAnalogVar() {
+        return FindAll(v => v.IsAnalog()).Count;
+    }
+    public int CountBlueChannelVar() {
+        return FindAll(v => v is CBluetoothAngleVar).Count;
+    }
+    public int CountFPVar(CForcePlate aFP) {
+        return FindAll(v => v.IsForcePlateVar()).Count;
+    }
+    public int CountMarkerVar(int f2DEtOu3D) {
+        // 0 counts every marker variable, 1 the 2D ones, 2 the 3D ones.
+        return FindAll(v => v.IsMarkerVar() && (f2DEtOu3D == 0 || (f2DEtOu3D == 1) == (v is CCoor2DVar))).Count;
+    }
+    public int GetIndexByName(string searchedName) {
+        return FindIndex(v => v.VarName == searchedName);
+    }
+    public CVariable GetVarByName(string SearchedName) {
+        return Find(v => v.VarName == SearchedName);
+    }
+    public CVariable GetCopyByIndex(int index) {
+        return index >= 0 && index < Count ? this[index].Copy() : null;
+    }
+    public CVariable GetCopyByName(string SearchedName) {
+        return GetVarByName(SearchedName)?.Copy();
+    }
+    public string GetName(int index) {
+        return index >= 0 && index < Count ? this[index].VarName : null;
+    }
+    public void ValidVarName(CVariable theVariable) {
+        // A name already used by another variable gets the first free number: "Knee" becomes
+        // "Knee (2)".
+        string baseName = string.IsNullOrEmpty(theVariable.VarName) ? "Variable" : theVariable.VarName;
+        string name = baseName;
+        int n = 1;
+        while (Exists(v => v != theVariable && v.VarName == name))
+            name = baseName + " (" + (++n) + ")";
+        theVariable.VarName = name;
+    }
+    public void ValidImportedVarName(CVariable theVariable) {
+        ValidVarName(theVariable);
+    }
     public void GenerateADVariables(IDocument doc, VarGenParam varGenParam) { }
     public CAnalogVar CreateADVar(IDocument doc, VarGenParam varGenParam, int nuChannel) { return null; }
     public void GenerateFPVariables(IDocument doc, int fmc, int axes, VarGenParam varGenParam) { }
@@ -96,8 +225,31 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// <summary>
     /// Marker colours are off unless the caller asks for them.
     /// </summary>
-    public void GenerateMrkVariables(IDocument doc, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) { }
-    public CCoor3DVar CreateCoord3DVar(IDocument doc, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) { return null; }
+    public void GenerateMrkVariables(IDocument doc, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) {
+        // One coordinate variable per marker, axis (VarGenConst.axeX/Y/Z) and derivation
+        // (VarGenConst.valeur/vitesse/acceler) asked for.
+        int[] axisFlags = { VarGenConst.axeX, VarGenConst.axeY, VarGenConst.axeZ };
+        int[] derivFlags = { VarGenConst.valeur, VarGenConst.vitesse, VarGenConst.acceler };
+        for (int m = 0; m < doc.MarkersDef.Count; m++)
+            for (int a = 0; a < 3; a++)
+                for (int d = 0; d < 3; d++)
+                    if ((axes & axisFlags[a]) != 0 && (derivs & derivFlags[d]) != 0)
+                    {
+                        CCoor3DVar v = CreateCoord3DVar(doc, m, a, (DerivationOrders)d, varGenParam);
+                        ValidVarName(v);
+                        Add(v);
+                    }
+    }
+    public CCoor3DVar CreateCoord3DVar(IDocument doc, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) {
+        Markers_Classes.Marker marker = doc.MarkersDef[MarkerIndex];
+        CCoor3DVar v = new CCoor3DVar();
+        v.Document = doc;
+        v.MarkerName = marker.Name;
+        v.Axis = (short)axis;
+        v.Deriv = deriv;
+        v.VarName = CCoor3DVar.MakeVarName(marker, axis) + " " + "XYZ"[axis] + (deriv == DerivationOrders.kVitesse ? " v" : deriv == DerivationOrders.kAccelere ? " a" : "");
+        return v;
+    }
     public void GenerateMrk2DVariables(IDocument doc, int nucam, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) { }
     public CCoor2DVar CreateCoord2DVar(IDocument doc, int nucam, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) { return null; }
     public void ExportVarValues(string fileName, int from, int to) { }
@@ -107,31 +259,183 @@ namespace Ralralin.DocClasses.Variable_Classes
     public string GetDefaultImportFolder() { return null; }
     public string GetTEsBloc() { return null; }
     public string GetOneLine(int index, bool ThereIsAnalog, int nbEch, double periode, int from, TableMode aTableMode) { return null; }
-    public void InitAllVar(int P, int D) { }
+    public void InitAllVar(int P, int D) {
+        foreach (CVariable v in this)
+            v.InitVar();
+    }
     /// <summary>
     /// The out value must be assigned on every path. Here it is 0.0 and the return is 0.
     /// </summary>
-    public int GetMinPeriod(out double minPeriod) { minPeriod = 0.0; return 0; }
+    public int GetMinPeriod(out double minPeriod) {
+        minPeriod = double.MaxValue;
+        int index = -1;
+        for (int i = 0; i < Count; i++)
+            if (this[i].GetPeriod() < minPeriod)
+            {
+                minPeriod = this[i].GetPeriod();
+                index = i;
+            }
+        if (index < 0)
+            minPeriod = 0.0;
+        return index;
+    }
     /// <summary>
     /// Same contract as GetMinPeriod: maxPeriod is assigned 0.0 and the return is 0.
     /// </summary>
-    public int GetMaxPeriod(out double maxPeriod) { maxPeriod = 0.0; return 0; }
+    public int GetMaxPeriod(out double maxPeriod) {
+        maxPeriod = 0.0;
+        int index = -1;
+        for (int i = 0; i < Count; i++)
+            if (this[i].GetPeriod() > maxPeriod)
+            {
+                maxPeriod = this[i].GetPeriod();
+                index = i;
+            }
+        return index;
+    }
     /// <summary>
     /// The out parameter time is always assigned, here to 0.
     /// </summary>
-    public void SeekUnits(IvanStreamReader sr, StringCollection unitsCol, out float time) { time = 0f; }
+    public void SeekUnits(System.IO.StreamReader sr, StringCollection unitsCol, out float time) { time = 0f; }
     protected void AddVarUnits(StringCollection unitsCol) { }
-    protected bool ReadOneDataVarLine(IvanStreamReader sr, out float time) { time = 0f; return true; }
-    public int ConvTimeToImage(double time) { return 0; }
-    public int ConvImageToTime(int Im) { return 0; }
-    public static void CompleteDictionary(XmlDictionary dictionary) { }
+    protected bool ReadOneDataVarLine(System.IO.StreamReader sr, out float time) { time = 0f; return true; }
+    public int ConvTimeToImage(double time) {
+        return document != null ? document.ConvTimeToImage(time) : 0;
+    }
+    public int ConvImageToTime(int Im) {
+        return document != null ? document.ConvImageToTime(Im) : 0;
+    }
+    /// <summary>
+    /// Class name of the variables of a kind.
+    /// </summary>
+    static string TypeNameOf(VariableTypes type)
+    {
+        switch (type)
+        {
+            case VariableTypes.kCOOR3D: return "CCoor3DVar";
+            case VariableTypes.kCOOR2D: return "CCoor2DVar";
+            case VariableTypes.kANG2V: return "CAng2vVar";
+            case VariableTypes.kANG1P: return "CAngRefPlanVar";
+            case VariableTypes.kANGP2: return "CAngAnyPlanVar";
+            case VariableTypes.kANGAXE: return "CAngAxeVar";
+            case VariableTypes.kDISTANCE: return "CDistanceVar";
+            case VariableTypes.kPOSITION: return "CDisplacementVar";
+            case VariableTypes.kANALOG: return "CAnalogVar";
+            case VariableTypes.kEULER: return "CEulerAngVar";
+            case VariableTypes.kIMPORTEDVAR: return "CImportedVar";
+            case VariableTypes.kTWOVARCOMBI: return "CTwoVarCombiVar";
+            case VariableTypes.kEventVar: return "CEventVar";
+            default: return type.ToString();
+        }
+    }
+
+    public static void CompleteDictionary(XmlDictionary dictionary) {
+        dictionary.AddKeys(new string[] { XmlElem_CVarArray });
+        CDistanceVar.CompleteDictionary(dictionary);
+        CCoor3DVar.CompleteDictionary(dictionary);
+        CDisplacementVar.CompleteDictionary(dictionary);
+        CAng2vVar.CompleteDictionary(dictionary);
+        CAngAxeVar.CompleteDictionary(dictionary);
+        CAngRefPlanVar.CompleteDictionary(dictionary);
+        CAngAnyPlanVar.CompleteDictionary(dictionary);
+    }
     /// <summary>
     /// Unless replaceExisting is true, the current list is not asked to be replaced.
     /// </summary>
-    public bool LoadFromXml(byte[] xmlData, bool replaceExisting = false) { return true; }
-    public void LoadFromXml(string fileName) { }
-    public byte[] ToXmlBinary(XmlDictionary dictionary = null) { return null; }
-    public void SaveXml(string fileName) { }
+    public bool LoadFromXml(byte[] xmlData, bool replaceExisting = false) {
+        if (xmlDictionary == null)
+        {
+            xmlDictionary = new XmlDictionary();
+            CompleteDictionary(xmlDictionary);
+        }
+        using (XmlDictionaryReader reader = XmlDictionaryReader.CreateBinaryReader(xmlData, 0, xmlData.Length, xmlDictionary, XmlDictionaryReaderQuotas.Max))
+        {
+            if (CBaseXML.GetXmlElemName(reader) != XmlElem_CVarArray)
+                return false;
+            if (replaceExisting)
+                Clear();
+            ReadVariables(reader);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Each variable is an element named after its class, holding the elements of its class and
+    /// of its bases; an unknown class is skipped.
+    /// </summary>
+    void ReadVariables(XmlReader reader)
+    {
+        if (reader.IsEmptyElement)
+            return;
+        reader.Read();
+        while (!reader.EOF && reader.NodeType != XmlNodeType.EndElement)
+        {
+            if (reader.NodeType != XmlNodeType.Element)
+            {
+                reader.Read();
+                continue;
+            }
+            Type type = typeof(CVariable).Assembly.GetType(typeof(CVariable).Namespace + "." + reader.LocalName);
+            if (type == null || !typeof(CVariable).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                reader.Skip();
+                continue;
+            }
+            CVariable v = (CVariable)Activator.CreateInstance(type, true);
+            v.Document = document;
+            using (XmlReader sub = reader.ReadSubtree())
+                v.LoadFromXml(sub);
+            reader.Read();
+            Add(v);
+        }
+    }
+    public void LoadFromXml(string fileName) {
+        if (!System.IO.File.Exists(fileName))
+            return;
+        using (XmlReader reader = XmlReader.Create(fileName))
+        {
+            if (!reader.ReadToFollowing(XmlElem_CVarArray))
+                return;
+            Clear();
+            ReadVariables(reader);
+        }
+    }
+    public byte[] ToXmlBinary(XmlDictionary dictionary = null) {
+        if (dictionary == null)
+        {
+            if (xmlDictionary == null)
+            {
+                xmlDictionary = new XmlDictionary();
+                CompleteDictionary(xmlDictionary);
+            }
+            dictionary = xmlDictionary;
+        }
+        var xmlStream = new System.IO.MemoryStream();
+        using (XmlDictionaryWriter writer = XmlDictionaryWriter.CreateBinaryWriter(xmlStream, dictionary))
+            PutTo(writer);
+        return xmlStream.ToArray();
+    }
+
+    public void PutTo(XmlWriter writer)
+    {
+        writer.WriteStartElement(XmlElem_CVarArray);
+        foreach (CVariable v in this)
+        {
+            writer.WriteStartElement(v.GetType().Name);
+            v.PutTo(writer);
+            writer.WriteEndElement();
+        }
+        writer.WriteEndElement();
+    }
+    public void SaveXml(string fileName) {
+        using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+        {
+            writer.WriteStartElement(CBaseXML.XmlElem_SagaDoc);
+            writer.WriteAttributeString(CBaseXML.XmlElem_VersionType, CBaseXML.Xml_CurrentVersionString);
+            PutTo(writer);
+            writer.WriteEndElement();
+        }
+    }
     public bool Upgrade() { return true; }
     public void FillDropDownMenuWithVariables(ToolStripDropDownMenu dropDownMenu, EventHandler menuItemClick = null, ToolStripDropDownMenu childDropDownMenu = null, EventHandler onDropDownOpening = null) { }
 }

@@ -3,7 +3,7 @@ using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using System.Xml.Serialization;
 using System.Drawing;
-using mbtapi;
+
 
 
 
