@@ -1143,46 +1143,9 @@ public class CDynAngleVar : CMarkerVariable
     public override void InitVar()
     {
       base.InitVar();
-      short i;
-
-      segmentX = new float[nbvaldyn];
-      segmentY = new float[nbvaldyn];
-      segmentZ = new float[nbvaldyn];
-      referenceAxes = new double[nbvaldyn][];
-      for (i = 0; i < nbvaldyn; i++)
-        referenceAxes[i] = new double[3];
-      for (i = 0; i < nbvaldyn; ++i)
-      {
-        // Marker number 0 selects the first point (offsets 0 to 2) of each 6-float frame, and any
-        // other number selects the second (offsets 3 to 5).
-        if (Marker1 == 0)
-        {
-          segmentX[i] = Wxyz[(i) * 6];
-          segmentY[i] = Wxyz[(i) * 6 + 1];
-          segmentZ[i] = Wxyz[(i) * 6 + 2];
-        }
-        else
-        {
-          segmentX[i] = Wxyz[(i) * 6 + 3];
-          segmentY[i] = Wxyz[(i) * 6 + 4];
-          segmentZ[i] = Wxyz[(i) * 6 + 5];
-        }
-        if (Marker2 == 0)
-        {
-          referenceAxes[i][0] = Wxyz1[(i) * 6 + 0];
-          referenceAxes[i][1] = Wxyz1[(i) * 6 + 1];
-          referenceAxes[i][2] = Wxyz1[(i) * 6 + 2];
-        }
-        else
-        {
-          referenceAxes[i][0] = Wxyz1[i * 6 + 3];
-          referenceAxes[i][1] = Wxyz1[i * 6 + 4];
-          referenceAxes[i][2] = Wxyz1[i * 6 + 5];
-        }
-      }
-      // Marker3 is set to 1 when it is 0.
-      if (Marker3 == 0)
-        Marker3 = 1;
+      Marker1 = GetMarkerNumber(Marker1Name);
+      Marker2 = GetMarkerNumber(Marker2Name);
+      Marker3 = GetMarkerNumber(Marker3Name);
     }
     #region Algorithms et outils
 
@@ -1212,91 +1175,56 @@ public class CDynAngleVar : CMarkerVariable
 
     public override bool Calvar(int index, out double valeur)
     {
+      // The segment's frame from its three markers: origin Marker1, x towards Marker2, z normal
+      // to the plane of the three, y completing a direct frame. Its rotation from the laboratory,
+      // R = Rz(psi).Ry(teta).Rx(phi), gives the three Euler angles.
       valeur = double.NaN;
-      if (!CalculCtx.attemptTimeSyncChange && CalculCtx.activecameraSetup != null)
+      double[][] R;
+      if (!SegmentFrame(index, out R))
+        return false;
+
+      switch (EulerAngle)
       {
-
-        double i, j, k, l, m, n, o, f, g, h;
-        double p, q, r, s, t, u, v, x;
-        double[] A = new double[3];
-
-        i = referenceAxes[index][0];
-        j = referenceAxes[index][1];
-        k = referenceAxes[index][2];
-        l = segmentX[index];
-        m = segmentY[index];
-        n = segmentZ[index];
-        // f and p are the lengths of the segment and of the reference axis, and q, r, s form their
-        // cross product. If either length is zero, h becomes NaN.
-        o = l * l + m * m + n * n;
-        f = Math.Sqrt(o);
-        g = i * l + j * m + k * n;
-        p = Math.Sqrt(i * i + j * j + k * k);
-        q = j * n - k * m;
-        r = k * l - i * n;
-        s = i * m - j * l;
-        t = -q;
-        u = -r;
-        v = -s;
-        x = Math.Sqrt(t * t + u * u + v * v);
-        h = g / (p * f);
-        // Computes pi/2 - asin(h), which is the angle between the segment and the axis, in radians
-        // before convert_rd.
-        h = Math.Atan2(0, -1) / 2 - Math.Atan2(h, Math.Sqrt(((double)1) - h * h));
-        double z = decide(convert_rd(h, 1), 0);
-        // Euler angle 2 returns only this inclination. Other values also need the cross-product
-        // heading.
-        if (EulerAngle == 2)
-        {  
-
-          valeur = AccordToUnit(z);
-          return true;
-        }
-
-        valeur = Math.Atan2(u, t); 
-				valeur = decide(convert_rd(valeur, 1), 0);
-
-        if (EulerAngle == 0)
-        {
-          if (BLOB_CAMERA[0] == -1)
-            valeur = -(valeur + Math.Atan2(0, -1) / 2);
-          else
-            valeur = (valeur - Math.Atan2(0, -1) / 2);
-          valeur = decide(convert_rd(valeur, 1), 0);
-          // A[0] is NaN, so the interval check for the first angle has no centre.
-          A[0] = float.NaN;
-          A[1] = 90;
-          A[2] = 0;
-          // absolute values are checked to be inside the [A[i]-180;A[i]+180] interval
-          AbsoluteInArray(ref valeur, A[0]);
-          AbsoluteInArray(ref z, A[2]);
-
-          if (Marker2 > -1)
-          {
-            double sign1 = OrthogonalSign(convertRatio * valeur, convertRatio * z, Marker1, Marker2);
-            AbsoluteInArray(ref s, z + sign1 * -270);
-          }
-          else
-          {
-            double d = MarkerSameSpeed(convertRatio * z, convertRatio * s, Marker1);
-            AbsoluteInArray(ref s, z + (s > z ? 270 : -270));
-          }
-
-          otherAngles[2] = s;
-					otherAngles[0] = valeur;
-          otherAngles[1] = z;
-
-          // When Marker2 is -1 or less, the angle is free, and the first value is kept without
-          // choosing among the three.
-          if (Marker2 > -1) //if no marker 2, the angle is free and each value can be taken as is
-						valeur = NChooseOne(otherAngles[0], otherAngles[1], otherAngles[2], Marker1, Marker2);
-        }
-			  
-				valeur = AccordToUnit(valeur);
-
-        return true;
+        case kEulerAngle.phi:
+          valeur = Math.Atan2(R[2][1], R[2][2]);
+          break;
+        case kEulerAngle.teta:
+          valeur = -Math.Asin(Math.Max(-1.0, Math.Min(1.0, R[2][0])));
+          break;
+        default:
+          valeur = Math.Atan2(R[1][0], R[0][0]);
+          break;
       }
-      return false;
+      valeur = AccordToUnit(valeur);
+      return true;
+    }
+
+    /// <summary>
+    /// The rotation matrix (rows of the laboratory axes, columns of the segment's x, y, z) at the
+    /// sample index.
+    /// </summary>
+    protected bool SegmentFrame(int index, out double[][] R)
+    {
+      R = null;
+      float[] a = new float[3], b = new float[3];
+      if (!GetSegment(index, Marker1, Marker2, a) || !GetSegment(index, Marker1, Marker3, b))
+        return false;
+      double[] x = { a[0], a[1], a[2] }, w = { b[0], b[1], b[2] };
+      double[] z = { x[1] * w[2] - x[2] * w[1], x[2] * w[0] - x[0] * w[2], x[0] * w[1] - x[1] * w[0] };
+      double nx = Math.Sqrt(x[0] * x[0] + x[1] * x[1] + x[2] * x[2]);
+      double nz = Math.Sqrt(z[0] * z[0] + z[1] * z[1] + z[2] * z[2]);
+      if (nx == 0.0 || nz == 0.0)
+        return false;
+      for (int k = 0; k < 3; k++)
+      {
+        x[k] /= nx;
+        z[k] /= nz;
+      }
+      double[] y = { z[1] * x[2] - z[2] * x[1], z[2] * x[0] - z[0] * x[2], z[0] * x[1] - z[1] * x[0] };
+      R = new double[3][];
+      for (int r = 0; r < 3; r++)
+        R[r] = new double[] { x[r], y[r], z[r] };
+      return true;
     }
     /// <summary>
     /// Only the first loop pass runs, because every path returns. Outside the BLOB_CAMERA[0] == -1
@@ -1304,47 +1232,19 @@ public class CDynAngleVar : CMarkerVariable
     /// </summary>
     public double ProjectOmega(double[] omega, short Axis)
     {
-      int ii = 180;
-      float[] Omega = new float[3];
-      if (BLOB_CAMERA[0] == -1)
-      {
-        for (int k = 0; k < ii; k++)
-        {
-          Omega[0] = (float)(convert_rd(omega[0], 1));
-          Omega[1] = (float)(convert_rd(omega[1], 1));
-          Omega[2] = (float)(convert_rd(omega[2], 1));
-
-          // Each degree value on the chosen axis is increased by one before it is wrapped around a
-          // centre of 0.
-          if (Axis == 0)
-            Omega[0]++;
-          else if (Axis == 1)
-            Omega[1]++;
-          else if (Axis == 2)
-            Omega[2]++;
-
-          for (int n = 0; n < 3; n++)
-            omega[n] = decide(Omega[n], Math.Atan2(0,1));
-
-          // Axis 3 is rejected only after omega has already been overwritten.
-          if (Axis == 3)
-          {
-            Warning("Euler Angles", "Don't contene an Euler angle variable", 0);
-            return double.NaN;
-          }
-
-          return omega[Axis];
-        }
-      }
-      return double.NaN;
+      // The angular speed about one axis (0, 1 or 2), in degrees.
+      if (Axis < 0 || Axis > 2)
+        return double.NaN;
+      return omega[Axis] * 180.0 / Math.PI;
     }
     protected virtual double AccordToUnit(double valeur)
     {
-      if (AngleUnit == 0 || AngleUnit == 1)
+      // From radians to the variable's unit: degrees, radians or grads.
+      if (AngleUnit == (short)AngleTypes.rad)
         return valeur;
-      if (AngleUnit == 2)
-        return valeur * 200.0F / 180.0F;
-      return double.NaN;
+      if (AngleUnit == (short)AngleTypes.grad)
+        return valeur * 200.0 / Math.PI;
+      return valeur * 180.0 / Math.PI;
     }
     #endregion
 
@@ -1363,9 +1263,9 @@ public class CDynAngleVar : CMarkerVariable
 			stream.Read(out Marker2);
 			stream.Read(out Marker3);
 			stream.Read(out EulerAngle);
-			documentView.GetMarkerName(ref Marker1Name, Marker1);
-			documentView.GetMarkerName(ref Marker2Name, Marker2);
-			documentView.GetMarkerName(ref Marker3Name, Marker3);
+			Marker1Name = document?.MarkersDef.GetName(Marker1 - 1);
+			Marker2Name = document?.MarkersDef.GetName(Marker2 - 1);
+			Marker3Name = document?.MarkersDef.GetName(Marker3 - 1);
 		}
 
     /// <summary>
@@ -1374,17 +1274,29 @@ public class CDynAngleVar : CMarkerVariable
     /// <param name="dictionary"></param>
     public static void CompleteDictionary(XmlDictionary dictionary)
     {
-     
+      CMarkerVariable.CompleteDictionary(dictionary);
+      dictionary.AddKeys(new string[] { XmlElem_CEulerAngVar, "Marker1", "Marker2", "Marker3", "AngleUnit", "EulerAngle" });
     }
     public override void LoadFromXml(XmlReader reader)
     {
       base.LoadFromXml(reader);
-
+      reader.ReadToFollowing(XmlElem_CEulerAngVar);
+      Marker1Name = reader.GetAttribute("Marker1");
+      Marker2Name = reader.GetAttribute("Marker2");
+      Marker3Name = reader.GetAttribute("Marker3");
+      AngleUnit = XmlConvert.ToInt16(reader.GetAttribute("AngleUnit") ?? "0");
+      EulerAngle = XmlConvert.ToInt16(reader.GetAttribute("EulerAngle") ?? "0");
     }
     public override void PutTo(XmlWriter writer)
     {
       base.PutTo(writer);
-
+      writer.WriteStartElement(XmlElem_CEulerAngVar);
+      writer.WriteAttributeString("Marker1", Marker1Name ?? "");
+      writer.WriteAttributeString("Marker2", Marker2Name ?? "");
+      writer.WriteAttributeString("Marker3", Marker3Name ?? "");
+      writer.WriteAttributeString("AngleUnit", XmlConvert.ToString(AngleUnit));
+      writer.WriteAttributeString("EulerAngle", XmlConvert.ToString(EulerAngle));
+      writer.WriteEndElement();
     }
     #endregion
   }
