@@ -1,6 +1,5 @@
 using System;
 using Ralralin.Utility_classes;
-using mbtapi;
 using DraleTix;
 using System.Xml;
 using NationalInstruments.DAQmx;

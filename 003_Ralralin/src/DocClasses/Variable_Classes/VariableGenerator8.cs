@@ -6,7 +6,6 @@ using System.Drawing;
 
 
 
-
 namespace Ralralin.DocClasses.Variable_Classes
 {
     #region (Double,Int,Color),(Double,Int)
