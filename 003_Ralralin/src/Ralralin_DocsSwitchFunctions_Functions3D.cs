@@ -29,6 +29,14 @@ namespace Ralralin
       RadialOEpw = 1,
       RadialEpw_Tangential = 2,
       RadialOEpw_Tangential = 3,
+      NoDist = None,
+      Radial_Order2 = 4,
+      Radial_Quadra = 5,
+      Tangential = 6,
+      Std = 7,
+      Exp_1 = 8,
+      Exp_2 = 9,
+      Exp_3 = 10,
     }
   }
 }

@@ -36,8 +36,8 @@ namespace Ralralin.DocClasses
         }
         public void GetFrom(CSagaFile file)
         {
-            Ta = VectorD.CreateFrom(file);
-            Toffset = VectorD.CreateFrom(file);
+            Ta = VectorD.CreateFrom(file.Reader);
+            Toffset = VectorD.CreateFrom(file.Reader);
         }
         //-------------------------------------------------
         public void PutTo(BinaryWriter writer)
@@ -47,8 +47,8 @@ namespace Ralralin.DocClasses
         }
         public void PutTo(CSagaFile file)
         {
-            Ta.PutTo(file);
-            Toffset.PutTo(file);
+            Ta.PutTo(file.Writer);
+            Toffset.PutTo(file.Writer);
         }
         //-------------------------------------------------
         public MatrixD GetCam0ToGlobalAxisMatrix()
@@ -58,10 +58,8 @@ namespace Ralralin.DocClasses
             var R = MatrixD.Rodrigues(Ta);
             var T = R * Toffset;
             var m = new MatrixD(3, 4);
-            m.SetCol(0, R.GetCol(0));
-            m.SetCol(1, R.GetCol(1));
-            m.SetCol(2, R.GetCol(2));
-            m.SetCol(3, T);
+            m.PutSubMatrix(R.GetSubMatrix(0, 0, 3, 3), 0, 0);
+            m.PutSubMatrix(MatrixD.From(T, 3, 1), 0, 3);
             return m;
         }
         //-------------------------------------------------

@@ -111,17 +111,18 @@ namespace Ralralin.DocClasses
                     v[4] = _distorsionParams[4];
                     v[5] = 0;
                 }
-                // The setter below reads the type back under this same key.
-                v.SetMetaData("DstorsionType", _distorsionType);
                 return v;
             }
             set
             {
-                // Only the type is taken from the assigned vector. Its coefficient values are
-                // ignored, and a null assignment changes nothing.
+                // Only the type is taken from the assigned vector, by its length (0, 2, 4 or 6
+                // values). Its coefficient values are ignored, and a null assignment changes
+                // nothing.
                 if (value != null)
                 {
-                    DistorsionType = (DistorsionTypes)value.MetaData("DstorsionType");
+                    DistorsionType = value.Dim == 0 ? DistorsionTypes.NoDist :
+                                     value.Dim == 2 ? DistorsionTypes.Radial_Order2 :
+                                     value.Dim == 4 ? DistorsionTypes.Radial_Quadra : DistorsionTypes.Std;
                 }
             }
         }
@@ -180,8 +181,7 @@ namespace Ralralin.DocClasses
                 }
                 else
                 {
-                    v.CalcDistorsionType();
-                    _distorsionType = (DistorsionTypes)v.MetaData("DistorsionType");
+                    _distorsionType = CalcDistorsionType(v);
                 }
             }
         }
@@ -224,10 +224,24 @@ namespace Ralralin.DocClasses
                 }
                 else
                 {
-                    v.CalcDistorsionType();
-                    _distorsionType = (DistorsionTypes)v.MetaData("DistorsionType");
+                    _distorsionType = CalcDistorsionType(v);
                 }
             }
+        }
+
+        /// <summary>
+        /// The model the coefficients (k1, k2, k3, p1, p2) need: radial of order 2 (k1 only), of
+        /// order 4 (k1, k2), tangential only (p1, p2), or the full model.
+        /// </summary>
+        static DistorsionTypes CalcDistorsionType(VectorD v)
+        {
+            const double eps = 0.0000001;
+            bool k2 = Math.Abs(v[1]) >= eps, k3 = Math.Abs(v[2]) >= eps;
+            bool p = Math.Abs(v[3]) >= eps || Math.Abs(v[4]) >= eps;
+            bool k1 = Math.Abs(v[0]) >= eps;
+            if (!p)
+                return k3 ? DistorsionTypes.Std : k2 ? DistorsionTypes.Radial_Quadra : DistorsionTypes.Radial_Order2;
+            return (k1 || k2 || k3) ? DistorsionTypes.Std : DistorsionTypes.Tangential;
         }
 
         ///---------------------------------------------------------------------------
@@ -290,7 +304,7 @@ namespace Ralralin.DocClasses
             }
             else 
             {
-                var dm = DistorsionModel.AsString();
+                var dm = string.Join(" ", (double[])DistorsionModel);
                 str += " Distorsion("+DistorsionType+"): "+dm;
             }
             return str+"] residue= " + residue +" (Mean distance of reprojection error in mm)";

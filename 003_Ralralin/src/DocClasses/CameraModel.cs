@@ -209,8 +209,8 @@ namespace Ralralin.DocClasses
             // Same field order as the BinaryReader overload.
             _number = file.ReadInt32();
             _internalParam.GetFrom(file);
-            t.GetFrom(file);
-            OpticalCenter.GetFrom(file);
+            t.GetFrom(file.Reader);
+            OpticalCenter.GetFrom(file.Reader);
             _modelReady = file.ReadBoolean();
         }
         //------------------------------------------------------------------------
@@ -232,8 +232,8 @@ namespace Ralralin.DocClasses
         {
             file.Write(_number);
             _internalParam.PutTo(file);
-            t.PutTo(file);
-            OpticalCenter.PutTo(file);
+            t.PutTo(file.Writer);
+            OpticalCenter.PutTo(file.Writer);
             file.Write(_modelReady);
         }
         //------------------------------------------------------------------------
@@ -267,10 +267,9 @@ namespace Ralralin.DocClasses
         public static void MakeCameraCalibMatrix(MatrixD P, MatrixD K, MatrixD R, VectorD t)
         {
             // P = K * [R | t], with t appended as the fourth column of R.
-            var m4 = new MatrixD(3, 1);
-            m4.SetCol(0,t); //colonne t
+            var m4 = MatrixD.From(t, 3, 1); //colonne t
             var rt = R.AddColToRight(m4);
-            MatrixD.Mult(K, rt, P);
+            K.Mult(rt, P);
         }
         //------------------------------------------------------------------------
         /// <summary>
@@ -300,21 +299,19 @@ namespace Ralralin.DocClasses
             var opticalCenterArbitrary = rCamArbitrary * WorldToCam0RefFrame.Toffset;
 
             var position = new VectorD(3);
-            position.SubVector(opticalCenterArbitrary, OpticalCenter);
+            position.Sub(opticalCenterArbitrary, OpticalCenter);
 
             var R = MatrixD.Rodrigues(VELDENOR.Transform.LambdaAxis(position, t));
             // Translation column = R * Toffset + t - OpticalCenter.
             var T = R * WorldToCam0RefFrame.Toffset + t - OpticalCenter;
 
             var camArbitraryCalRT = new MatrixD(3, 4);
-            camArbitraryCalRT.SetCol(0, rCamArbitrary.GetCol(0));
-            camArbitraryCalRT.SetCol(1, rCamArbitrary.GetCol(1));
-            camArbitraryCalRT.SetCol(2, rCamArbitrary.GetCol(2));
-            camArbitraryCalRT.SetCol(3, T);
+            camArbitraryCalRT.PutSubMatrix(rCamArbitrary.GetSubMatrix(0, 0, 3, 3), 0, 0);
+            camArbitraryCalRT.PutSubMatrix(MatrixD.From(T, 3, 1), 0, 3);
 
             var camArbitraryCalMat = new MatrixD(3, 4);
             // Result = K * [rCamArbitrary | T], a 3x4 projection matrix.
-            MatrixD.Mult(_internalParam.ToMatrixD(), camArbitraryCalRT, camArbitraryCalMat);
+            _internalParam.ToMatrixD().Mult(camArbitraryCalRT, camArbitraryCalMat);
 
             return camArbitraryCalMat;
         }

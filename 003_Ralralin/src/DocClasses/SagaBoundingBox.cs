@@ -35,10 +35,13 @@ namespace Ralralin.DocClasses
         // corners is a float[8, 3] array
         public SagaBoundingBox(float[,] corners)
         {
-            // foreach over a float[,] visits each of the elements one by one, row by row.
-            foreach (var p in corners)
+            // Each row is a corner; the box holds the smallest and largest of each coordinate.
+            _mini = new SPoint3D(float.MaxValue, float.MaxValue, float.MaxValue);
+            _maxi = new SPoint3D(float.MinValue, float.MinValue, float.MinValue);
+            for (int i = 0; i < corners.GetLength(0); i++)
             {
-                Utils.MinMax(p, ref _mini, ref _maxi);
+                _mini = new SPoint3D(System.Math.Min(_mini.x, corners[i, 0]), System.Math.Min(_mini.y, corners[i, 1]), System.Math.Min(_mini.z, corners[i, 2]));
+                _maxi = new SPoint3D(System.Math.Max(_maxi.x, corners[i, 0]), System.Math.Max(_maxi.y, corners[i, 1]), System.Math.Max(_maxi.z, corners[i, 2]));
             }
         }
         //------------------------------------------------------

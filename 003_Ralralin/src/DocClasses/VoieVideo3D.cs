@@ -117,7 +117,10 @@ namespace Ralralin.DocClasses
 			Data2D.Reserve(nbIm, nbf);
 			nbTrames = nbIm;
 			for (int i = 0; i < nbIm; i++)
+			{
+				file.ReadTags();
 				Data2D.Coors2D[i].GetFrom(file);
+			}
 			return true;
 		}
 
@@ -128,7 +131,10 @@ namespace Ralralin.DocClasses
 			file.Write(lIm - fIm);
 			file.Write(nbMarkers);
 			for (int i = fIm; i < lIm; i++)
+			{
 				Data2D.Coors2D[i].PutTo(file);
+				file.WriteTags();
+			}
 		}
 
 		public bool SaveBackgroundImages()

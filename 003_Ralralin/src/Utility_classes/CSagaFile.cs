@@ -310,6 +310,7 @@ namespace Ralralin.Utility_classes
 		public string get_Tag(string name, string defValue) { return tags.TryGetValue(name, out object v) ? Convert.ToString(v) : defValue; }
 		public void get_Tag(string name, ref int value, int defValue) { value = get_Tag(name, defValue); }
 		public void get_Tag(string name, ref float value, float defValue) { value = get_Tag(name, defValue); }
+		public void get_Tag(string name, ref short value, short defValue) { value = (short)get_Tag(name, (int)defValue); }
 
 		/// <summary>
 		/// A flag word: the bits of mask set in the tag, shifted down; defValue when absent.

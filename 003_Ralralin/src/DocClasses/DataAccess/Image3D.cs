@@ -60,6 +60,39 @@ namespace Ralralin.DocClasses.DataAccess
 			isGood = true; // GoodMarker
 		}
 
+		public float X { get { return x; } set { x = value; } }
+		public float Y { get { return y; } set { y = value; } }
+		public float Z { get { return z; } set { z = value; } }
+
+		/// <summary>
+		/// Binary form: x, y, z and the good flag.
+		/// </summary>
+		public void GetFrom(System.IO.BinaryReader reader)
+		{
+			x = reader.ReadSingle();
+			y = reader.ReadSingle();
+			z = reader.ReadSingle();
+			isGood = reader.ReadBoolean();
+		}
+
+		public void GetFrom(CSagaFile file)
+		{
+			GetFrom(file.Reader);
+		}
+
+		public void PutTo(System.IO.BinaryWriter writer)
+		{
+			writer.Write(x);
+			writer.Write(y);
+			writer.Write(z);
+			writer.Write(isGood);
+		}
+
+		public void PutTo(CSagaFile file)
+		{
+			PutTo(file.Writer);
+		}
+
 		public float[] ToFloatArray()
 		{
 			float[] fArray = {x, y, z};
