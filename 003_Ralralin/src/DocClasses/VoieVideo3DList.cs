@@ -143,7 +143,7 @@ namespace Ralralin.DocClasses
             //---------------------------------
             if (iversion < 0xFB2)
             {
-                OsUtils.InformationPopup("cannot open this file. Format is outdated");
+                System.Windows.Forms.MessageBox.Show("cannot open this file. Format is outdated");
                 return false;
             }
             var result = true;
@@ -175,7 +175,7 @@ namespace Ralralin.DocClasses
                 }
                 else
                 {
-                    OsUtils.InformationPopup("cannot open this file. Main frame is empty.");
+                    System.Windows.Forms.MessageBox.Show("cannot open this file. Main frame is empty.");
                     return false;
                 }
             }
@@ -213,7 +213,7 @@ namespace Ralralin.DocClasses
                 // After the blocks, the stream is advanced to a run of 15 'Z' bytes. Reaching the
                 // end of the file before finding it fails the load.
                 var search = new byte[15]; for (int i = 0; i < 15; i++) search[i] = (byte)'Z';
-                while (!Arrays.SearchTemplet(file, search))
+                while (!SearchTemplet(file, search))
                 {
                     int c = file.Read();
                     if (c == -1) return false;
@@ -233,34 +233,19 @@ namespace Ralralin.DocClasses
         {
             int nbCamMax = reader.ReadInt32();
             int nbCamsInFile = reader.ReadInt32();
-            // Nothing is read past the two counts unless original internal parameters are
-            // available.
-            if (_Doc.GetDataProvider.Find(DataCategs.OrgInternalCameraParams))
+            // The models of the cameras, then (from 0x10101) the reference frame when present.
+            var models = _Doc.CameraModels;
+            for (int i = 0; i < nbCamsInFile; i++)
             {
-                for (int i = 0; i < nbCamsInFile; i++)
-                {
-                    var p = _Doc.GetDataProvider.InternalParams[i];
-                    p.GetFrom(reader, version);
-                }
-                // External parameters are present from 0x10100 and the reference frame from
-                // 0x10101. Each is read only if its data category exists.
-                if (version >= 0x10100)
-                {
-                    if (_Doc.GetDataProvider.Find(DataCategs.ExternalCameraParams))
-                    {
-                        // Six values per camera.
-                        var shortVect = new ShortVectorD(nbCamsInFile * 6);
-                        shortVect.GetDataFrom(reader);
-                        shortVect.ToCALH2_ModelList(_Doc.GetDataProvider.ExternalParams);
-                    }
-                }
-                if(version>= 0x10101)
-                {
-                    if (_Doc.GetDataProvider.Find(DataCategs.WorldToCam0Ref))
-                    {
-                        _Doc.GetDataProvider.WorldToCam0Ref.GetFrom(reader);
-                    }
-                }
+                if (i >= models.Count)
+                    models.Add(new CALH2_Model());
+                models[i].GetFrom(reader, version);
+            }
+            if (version >= 0x10101 && reader.ReadBoolean())
+            {
+                if (_Doc.WorldToCam0RefFrame == null)
+                    _Doc.WorldToCam0RefFrame = new CALH2_WorldToCam0Ref();
+                _Doc.WorldToCam0RefFrame.GetFrom(reader);
             }
             return true;
         }
@@ -275,32 +260,17 @@ namespace Ralralin.DocClasses
             {
                 using (BinaryWriter w = new BinaryWriter(stream))
                 {
-                    if (_Doc.GetDataProvider.Find(DataCategs.OrgInternalCameraParams))
-                    {
-                        int i;
-                        // Layout: max camera count, original camera count, the internal parameters
-                        // of each camera in the list, then the optional external parameters and
-                        // reference frame. LoadOriginalCameraModels reads it back in the same
-                        // order.
-                        int Nc = CDocument.MaxCamDoc; // nombre max de caméras ; compatibilité 1er format d'export caméras
-                        w.Write(Nc);
-                        w.Write(_Doc.GetDataProvider.OrgNumCameras);
-                        // Writes Count entries, while the reader loops over the stored original
-                        // count; the two must be equal for the read to line up.
-                        for (i = 0; i < Count; i++)
-                        {
-                            _Doc.GetDataProvider.InternalParams[i].PutTo(w);
-                        }
-                        if (_Doc.GetDataProvider.Find(DataCategs.ExternalCameraParams))
-                        {
-                            _Doc.GetDataProvider.ExternalParams.ConvertToShortVectorD(_Doc.GetDataProvider.OrgExtParams);
-                            _Doc.GetDataProvider.OrgExtParams.PutDataTo(w);
-                        }
-                        if(_Doc.GetDataProvider.Find(DataCategs.WorldToCam0Ref))
-                        {
-                            _Doc.GetDataProvider.WorldToCam0Ref.PutTo(w);
-                        }
-                    }
+                    // Layout: max camera count, camera count, each camera's model, then whether
+                    // the reference frame follows and the frame. LoadOriginalCameraModels reads
+                    // it back in the same order.
+                    int Nc = CDocument.MaxCamDoc; // nombre max de caméras ; compatibilité 1er format d'export caméras
+                    var models = _Doc.CameraModels;
+                    w.Write(Nc);
+                    w.Write(models.Count);
+                    foreach (var model in models)
+                        model.PutTo(w);
+                    w.Write(_Doc.WorldToCam0RefFrame != null);
+                    _Doc.WorldToCam0RefFrame?.PutTo(w);
                 }
                 return stream.ToArray();
             }
@@ -324,7 +294,7 @@ namespace Ralralin.DocClasses
             //---------------------------------
             if (iversion < 0xFB2)
             {
-                OsUtils.InformationPopup("cannot open this file. Format is outdated");
+                System.Windows.Forms.MessageBox.Show("cannot open this file. Format is outdated");
                 return false;
             }
             var result = true;
@@ -371,7 +341,7 @@ namespace Ralralin.DocClasses
                 // Advances to the run of 15 'Z' bytes. Reaching the end of the file fails the
                 // load.
                 var search = new byte[15]; for (int i = 0; i < 15; i++) search[i] = (byte)'Z';
-                while (!Arrays.SearchTemplet(file, search))
+                while (!SearchTemplet(file, search))
                 {
                     var c = file.Read();
                     if (c == -1) return false;
@@ -384,110 +354,42 @@ namespace Ralralin.DocClasses
         //-------------------------------------------------
         public bool r_dat2d(CSagaFile file)
         {
-            // A leading value of 4 means the marker records carry no intensity. The flag is set
-            // back to true only when the method reaches its end.
-            if (file.ReadInt32() == 4) VoieVideo3D.readFeaturesWithIntensity = false; else VoieVideo3D.readFeaturesWithIntensity = true;
+            // Mirrors Dat2d_3: per camera, 'B', the block code and the layout version, then the
+            // camera's 2D data.
             for (int i = 0; i < Count; i++)
             {
-                var v = this[i];
-                // Number of marker records for this camera.
-                int j = file.ReadInt32();
-                {
-                    v.Clear_MarkIdentif();
-                    for (int k = 0; k < j; k++)
-                    {
-                        //-------- Classe Marqueur2D -----
-                        bool newMark = false;
-                        var d = new Marqueur2D(); d.Init(AppRes.WhichInstrument);
-
-                        d.s_Identification = (int)file.ReadInt16();
-                        d.s_IdentidwInfoType = (DataIdentificationTypes)file.ReadInt16();
-                        // Record order: identification, info type, point, raw x, raw y, intensity,
-                        // entropy, then a flag byte.
-                        file.readPointData(d.a_point2D);
-                        file.ReadInt16(out d.raw_point.x);
-                        file.ReadInt16(out d.raw_point.y);
-                        file.Read(out d.iIntensity);
-                        file.Read(out d.fEntropy);
-                        byte b = file.Reader.ReadByte();
-                        // A nonzero flag means the record carries its own identifiers and must
-                        // match an existing mark; if no match is found, the record is dropped.
-                        if (b != 0)
-                        {
-                            d.lottery.Num1 = file.ReadInt32();
-                            d.lottery.Num2 = file.ReadInt32();
-                            c_forAcc forAcc = null;
-                            switch (DCodeMarkers.createInstance(file.Version))
-                            {
-                                case DCodeMarkers.ORIGINAL:
-                                    {
-                                        forAcc = VoieVideo3D.marksList.Search(d);
-                                        if(forAcc is null)
-                                        {
-                                            d.Dispose();
-                                            d = null;
-                                        }
-                                        break;
-                                    }
-                                default:
-                                    {
-                                        forAcc = VoieVideo3D.marksList.Search_OverDL(d);
-                                        if (forAcc is null)
-                                        {
-                                            d.Dispose();
-                                            d = null;
-                                        }
-                                        break;
-                                    }
-                            }
-                        }
-                        else
-                        {
-                            // Without identifiers, an unmatched record becomes a new mark keyed by
-                            // (camera index, record index).
-                            d.lottery.Num1 = d.lottery.Num2 = 0;
-                            switch (DCodeMarkers.createInstance(file.Version))
-                            {
-                                case DCodeMarkers.ORIGINAL:
-                                    {
-                                        var search = VoieVideo3D.marksList.Search(d);
-                                        if (search == null)
-                                        {
-                                            newMark = true;
-                                            d.lottery = new SPair(i, k);    // not new anymore, => rebuilded each time
-                                        }
-                                        else
-                                        {
-                                            // The existing mark is used instead of the one just
-                                            // read.
-                                            d.Dispose(); d = search; // pour acces vers cartographie 3d
-                                        }
-                                        break;
-                                    }
-                                default:
-                                    newMark = true;
-                                    d.lottery = new SPair(i, k);    // not new anymore, => rebuilded each time
-                                    break;
-                            }
-                        }
-
-                        // Dropped records are not attached to the camera.
-                        if (d == null) continue;
-                        v.Add_MarkIdentifs(d, false, false, false);
-                        if (newMark)
-                        {
-                            if (AppRes.WhichInstrument == CAcq3DInterface.IID_Biokinect)
-                                VoieVideo3D.marksList.Add(d);
-                            else VoieVideo3D.marksList.Add_OverDL(d);
-                        }
-                        // Disposed once it has been added.
-                        d.Dispose();                     // l'objet utilisé en param est détruit, comme sa copie
-                                                         // (s'il était rattaché quelque part)
-                    }
-                }
+                if (file.Reader.ReadChar() != 'B' || file.ReadInt32() != blocCams)
+                    return false;
+                int layout = file.ReadInt32();
+                if (!this[i].r_dat2dData(file, layout))
+                    return false;
             }
-            VoieVideo3D.readFeaturesWithIntensity = true;
             return true;
+        }
+
+        /// <summary>
+        /// Code of a camera block in the 2D data.
+        /// </summary>
+        const int blocCams = 0x43414D;
+
+        /// <summary>
+        /// True, the stream past it, when the bytes at the stream's position are the template;
+        /// else the position is kept.
+        /// </summary>
+        static bool SearchTemplet(CSagaFile file, byte[] templet)
+        {
+            long pos = file.Pos;
+            byte[] read = file.Reader.ReadBytes(templet.Length);
+            if (read.Length == templet.Length)
+            {
+                int k = 0;
+                while (k < templet.Length && read[k] == templet[k])
+                    k++;
+                if (k == templet.Length)
+                    return true;
+            }
+            file.Pos = pos;
+            return false;
         }
 
         //-------------------------------------------------

@@ -161,6 +161,7 @@ namespace Ralralin.Utility_classes
 		public void Write(double value) { writer.Write(value); }
 		public void Write(bool value) { writer.Write(value); }
 		public void Write(byte value) { writer.Write(value); }
+		public void Write(char value) { writer.Write(value); }
 		public void Write(string value) { writer.Write(value ?? ""); }
 		public void Write(byte[] value) { writer.Write(value); }
 		#endregion
