@@ -129,18 +129,17 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <param name="aDoc">The document object</param>
 		public CGraph(IDocument aDoc)
 		{
-			// Every other field set below depends on aDoc; a null document fails at the GetVersion
-			// call before anything else is set.
+			// Every other field set below depends on aDoc.
 			thisDoc = aDoc;																			// 1 - Allocation:		Set the referenced document
 
-			// The graph keeps the document version it was built against; Copy overwrites it with
-			// the source graph's version, and GetFromVersionFile overwrites it again when a file
-			// is read.
-			version = thisDoc.GetVersion();															// 2 - Initialization:	Set the document version
+			// The graph keeps the file version it was built for; Copy overwrites it with the
+			// source graph's version, and GetFromVersionFile overwrites it again when a file is
+			// read.
+			version = CBaseXML.Xml_CurrentVersion;															// 2 - Initialization:	Set the document version
 
 			// The mode is set before the category list exists, and directly on the field, so that
 			// UpdateTEcategories, which reads the list, does not run yet.
-			timeEventsDisplayedMode = TEsdisplayedMode.kAll;											// 3 - Configuration:	Default: Display ALL time event categories
+			timeEventsDisplayedMode = TEsdisplayedMode.All;											// 3 - Configuration:	Default: Display ALL time event categories
 			timeEventCategories = new List<TimeEventCategory>();
 
 			// Set through the property, so the private showingControl starts as null; Draw
@@ -218,6 +217,13 @@ namespace Ralralin.DocClasses.Graph_Classes
 		public GraphTypes GraphType { get => graphType; protected set => graphType = value; }
 
 		public string Name { get => name; set => name = value; }
+
+		/// <summary>
+		/// A locked graph keeps its definition.
+		/// </summary>
+		bool locked;
+		public bool GetLockFlag() { return locked; }
+		public void SetLockFlag(bool lockFlag) { locked = lockFlag; }
 
 		public string TypeName => CGraph.GetTypeName(GraphType);
 
@@ -497,12 +503,12 @@ namespace Ralralin.DocClasses.Graph_Classes
 
 			switch (graphType)
 			{
-				case GraphTypes.Graph_2Dversus2D:
+				case GraphTypes.kVary_Varx:
 					{
 						typeName = "2D1 (xy)";
 						break;
 					}
-				case GraphTypes.Graph_RT2Dversus3D:
+				case GraphTypes.kKines3D:
 					{
 						typeName = "3D (x,y,z)";
 						break;
@@ -605,7 +611,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 		#endregion
 
 		#region Bitmap and wmf managements
-		protected Bitmap Image { get => this.itsContainer.theImageBitmap; }
+		protected Bitmap Image { get; set; }
 
 		/// <summary>
 		/// p is the upper left corner of the offScreen image used as backBuffer offScreen to display the graph
@@ -619,20 +625,10 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <returns></returns>
 		protected Bitmap GetBitmap(Bitmap oldBitmap, int x, int y, int dx, int dy)
 		{
+			// A plain copy of the source rectangle from (x, y) into (0, 0) of the new bitmap.
 			Bitmap newBitmap = new Bitmap(dx, dy);
-			Graphics theGraphics = Graphics.FromImage(newBitmap);
-			IntPtr hdcDest = theGraphics.GetHdc(); ;
-			// GetHbitmap makes a new GDI bitmap handle on each call, and this handle is never
-			// released here.
-			IntPtr hdcSrc = GetDC(oldBitmap.GetHbitmap());
-
-			// 0x00CC0020 is the GDI SRCCOPY raster operation: a plain copy of the source rectangle
-			// from (x, y) into (0, 0) of the new bitmap.
-			BitBlt(hdcDest, 0, 0, dx, dy, hdcSrc, x, y, 0x00CC0020);
-			theGraphics.ReleaseHdc(hdcDest);
-			// The DC is released with a zero window handle, which matches GetDC called on an
-			// HBITMAP rather than on a window.
-			ReleaseDC(new IntPtr(0), hdcSrc);
+			using (Graphics theGraphics = Graphics.FromImage(newBitmap))
+				theGraphics.DrawImage(oldBitmap, new Rectangle(0, 0, dx, dy), new Rectangle(x, y, dx, dy), GraphicsUnit.Pixel);
 			return newBitmap;
 		}
 
@@ -650,7 +646,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <param name="dictionary"></param>
 		public static void CompleteDictionary(XmlDictionary dictionary)
 		{
-
+			dictionary.AddKeys(new string[] { XmlElem_CGraph, "Name", "Type" });
 		}
 		#endregion
 
@@ -661,7 +657,9 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <param name="reader">The XML Saga file reader</param>
 		public virtual void LoadFromXml(XmlReader reader)
 		{
-
+			reader.ReadToFollowing(XmlElem_CGraph);
+			name = reader.GetAttribute("Name");
+			graphType = (GraphTypes)XmlConvert.ToInt32(reader.GetAttribute("Type") ?? "0");
 		}
 		/// <summary>
 		/// Serializes the 'CGraph' Xml element in a 'Movia Saga file (*.sag)' XML writer
@@ -669,7 +667,10 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <param name="writer">The XML Saga file writer</param>
 		public virtual void PutTo(XmlWriter writer)
 		{
-
+			writer.WriteStartElement(XmlElem_CGraph);
+			writer.WriteAttributeString("Name", name ?? "");
+			writer.WriteAttributeString("Type", XmlConvert.ToString((int)graphType));
+			writer.WriteEndElement();
 		}
 		/// <summary>
 		/// Plugin to read data from a .Saga file for a particular graph
@@ -680,7 +681,11 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <returns></returns>
 		public static CGraph GetaGraph(CSagaFile stream, CDocument theDoc, int version)
 		{
-			return CGraphIOSaga.GetaGraph(stream, theDoc, version);
+			// The graphs of the saga files are multi-variable graphs.
+			CGraph graph = new CMultiVarGraph(theDoc);
+			graph.GetFromVersionFile(version);
+			graph.GetFrom(stream);
+			return graph;
 		}
 
 		public void GetFromVersionFile(int vers)
@@ -694,7 +699,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <param name="stream"></param>
 		public virtual void GetFrom(CSagaFile stream)
 		{
-			CGraphIOSaga.GetFrom(thisDoc, this, stream);
+			name = stream.ReadString((int)VarType.NAME_TYPE) ?? name;
 		}
 		#endregion
 
@@ -764,21 +769,18 @@ namespace Ralralin.DocClasses.Graph_Classes
 			if (this.inUse > 0)
 			{
 				InitTE();
-				// The check is on GetTimeEvents, but the subscription goes through
-				// GetTimeEventsResult, which may itself be null.
-				if ((this.thisDoc as CDocument).GetTimeEvents() != null)
-					(this.thisDoc as CDocument).GetTimeEventsResult().CPointsPairListChangedEvent += TimeEventsChangeHandler;
+				if (this.thisDoc.TimeEvents != null)
+					this.thisDoc.TimeEvents.BindingListChange += TimeEventsChangeHandler;
 			}
 		}
-		/// <summary>
-		/// The unsubscribe is not guarded by a null check, unlike the one in PrepareToHandleTE.
-		/// </summary>
+
 		public void StopHandleTE()
 		{
 			if (this.inUse > 0)
 			{
 				CleanTimeEventDrawings();
-				(this.thisDoc as CDocument).GetTimeEventsResult().CPointsPairListChangedEvent -= TimeEventsChangeHandler;
+				if (this.thisDoc.TimeEvents != null)
+					this.thisDoc.TimeEvents.BindingListChange -= TimeEventsChangeHandler;
 			}
 		}
 
@@ -820,19 +822,12 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// </summary>
 		protected virtual void InitTE()
 		{
-			CList TEList;
-
-			// A missing result object or an empty list adds nothing; no event drawings are
-			// created.
-			if ((this.thisDoc as Document_Forms.CDocument).GetTimeEventsResult() != null)
+			// An empty list adds nothing; no event drawings are created.
+			if (this.thisDoc.TimeEvents != null)
 			{
-				TEList = (this.thisDoc as Document_Forms.CDocument).GetTimeEventsResult().CPointPairList;
-				if (TEList != null)
+				foreach (TimeEvent aTE in this.thisDoc.TimeEvents)
 				{
-					foreach (TimeEvent aTE in TEList.Cast<TimeEvent>())
-					{
-						HandleNewTE(aTE);
-					}
+					HandleNewTE(aTE);
 				}
 			}
 		}
@@ -872,7 +867,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 		public bool IsTimeEventVisible(TimeEvent timeEvent)
 		{
 			// Visibility depends only on list membership; the displayed mode is not checked here.
-			return timeEventCategories.Contains(timeEvent.Category);
+			return timeEventCategories.Exists(c => c.Equals(timeEvent.Category));
 		}
 		#region Mode of display (1 option on tool bar)
 		public TEsdisplayedMode TimeEventsDisplayedMode
@@ -886,21 +881,21 @@ namespace Ralralin.DocClasses.Graph_Classes
 		}
 
 
-		public bool TEcategoriesNoneSelected { get => timeEventsDisplayedMode == TEsdisplayedMode.kNone; }
-		public bool TEcategoriesAllSelected { get => timeEventsDisplayedMode == TEsdisplayedMode.kAll; }
+		public bool TEcategoriesNoneSelected { get => timeEventsDisplayedMode == TEsdisplayedMode.None; }
+		public bool TEcategoriesAllSelected { get => timeEventsDisplayedMode == TEsdisplayedMode.All; }
 
 		/// <summary>
 		/// Update the 'TimeEventsDisplayMode' according to the selected categories
 		/// </summary>
 		public void UpdateTEcategories()
 		{
-			// The mode follows the count: 0 categories gives kNone, the same number as the
-			// document's category list gives kAll, and anything else gives kPointFiltering. For
-			// example, 3 of 5 categories gives kPointFiltering. Duplicate entries in the list are
+			// The mode follows the count: 0 categories gives None, the same number as the
+			// document's category list gives All, and anything else gives ByCategories. For
+			// example, 3 of 5 categories gives ByCategories. Duplicate entries in the list are
 			// counted.
-			timeEventsDisplayedMode = timeEventCategories.Count == 0 ? TEsdisplayedMode.kNone
-						: timeEventCategories.Count == CDocument.TimeEventCategories.Count ? TEsdisplayedMode.kAll
-						: TEsdisplayedMode.kPointFiltering;
+			timeEventsDisplayedMode = timeEventCategories.Count == 0 ? TEsdisplayedMode.None
+						: timeEventCategories.Count == CDocument.TimeEventCategories.Length ? TEsdisplayedMode.All
+						: TEsdisplayedMode.ByCategories;
 		}
 		private void SelectAllTEcategories(bool select)
 		{
@@ -932,7 +927,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 		{
 			int i;
 			// Counts down from Count to 1, so HideTimeEvent receives 1-based numbers, never 0.
-			for (i = ((CDocument)thisDoc).GetTimeEventsResult().CPointPairList.Count; i > 0; i--)
+			for (i = thisDoc.TimeEvents.Count; i > 0; i--)
 			{
 				HideTimeEvent(i);
 			}
@@ -1021,9 +1016,8 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// <param name="cursorPosition"></param>
 		public virtual void BuildContextMenu(ContextMenuStrip menu, Point cursorPosition)
 		{
-			// Get the location of the cursor. This location will be used as a base for making the context menu appear
-			Point itsMenuOrg = new Point(((MainForm)Program.theApp.theMainWindow).contextMenuStrip_Graph.Location.X,
-										((MainForm)Program.theApp.theMainWindow).contextMenuStrip_Graph.Location.Y);
+			// The menu appears where the cursor is.
+			Point itsMenuOrg = cursorPosition;
 
 			// Build the menu itself
 			BuildContextMenu(menu);
@@ -1061,9 +1055,6 @@ namespace Ralralin.DocClasses.Graph_Classes
 		#region Graph edition mode
 		public virtual void EditGraph()
 		{
-			// replace Default Context menu with graph editor specific one
-			CGraphContainer itsContainer = GetDocument().GetGraphEnv().GetGraphsContainers()[0];
-
 			// Open the graph editor window
 			GraphEditor aEditor = CreateEditor();
 

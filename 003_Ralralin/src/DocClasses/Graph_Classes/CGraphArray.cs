@@ -114,7 +114,7 @@ namespace Ralralin.DocClasses.Graph_Classes
         {
             // Elements 
             dictionary.Add(XmlElem_CGraphArray);
-            CHexDocument.CompleteDictionary(dictionary);
+            CGraph.CompleteDictionary(dictionary);
 
             // Documents classes
             CMultiVarGraph.CompleteDictionary(dictionary);
@@ -147,9 +147,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 
             // Load all CurveGraphs (position reader at next node)
             reader.Read();
-            // The loop body runs at least once, so one graph is always read even when the list
-            // element holds no graph.
-            do
+            while (reader.IsStartElement(CMultiVarGraph.XmlElem_CMultiVarGraph))
             {
                 // Every loaded entry becomes a CMultiVarGraph, whatever graph type was saved.
                 CMultiVarGraph graph = new CMultiVarGraph(theDoc);
@@ -157,10 +155,9 @@ namespace Ralralin.DocClasses.Graph_Classes
                 graph.LoadFromXml(reader);
                 this.Add(graph);
 
-                // Advance reader after reSet the file offset
+                // Advance reader past the graph's end
                 reader.Read();
-
-            } while (!reader.EOF);
+            }
 
             return true;
         }
@@ -204,14 +201,19 @@ namespace Ralralin.DocClasses.Graph_Classes
         /// </summary>
         private void LoadFromXml(XmlReader reader, IDocument theDoc)
         {
+            // The text file holds the list in its document element.
+            if (reader.IsStartElement(CBaseXML.XmlElem_SagaDoc))
+                reader.ReadToDescendant(XmlElem_CGraphArray);
+
             // Simple check 
-            if (reader.Name != XmlElem_CGraphArray)
+            if (!reader.IsStartElement(XmlElem_CGraphArray))
+                return;
+            if (reader.IsEmptyElement)
                 return;
 
             // Load all CurveGraphs (position reader at next node)
             reader.Read();
-            // At least one graph read is always attempted after the list element.
-            do
+            while (reader.IsStartElement(CMultiVarGraph.XmlElem_CMultiVarGraph))
             {
                 CMultiVarGraph graph = new CMultiVarGraph(theDoc);
 
@@ -224,10 +226,9 @@ namespace Ralralin.DocClasses.Graph_Classes
 
                 this.Add(graph);
 
-                // Advance reader after reSet the file offset
+                // Advance reader past the graph's end
                 reader.Read();
-
-            } while (!reader.EOF);
+            }
         }
 
 

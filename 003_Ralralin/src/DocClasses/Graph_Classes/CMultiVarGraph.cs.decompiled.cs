@@ -10,49 +10,6 @@ using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Graph_Classes
 {
-	public class UndoCmd_SameYAxis : UndoCommand
-	{
-		private CMultiVarGraph graph;
-
-		private bool newSameYAxis;
-
-		private bool oldSameYAxis;
-
-		public UndoCmd_SameYAxis(CMultiVarGraph aGraph, bool aSameYAxis)
-			: base(Resources.Cmd_SameYAxis)
-		{
-			graph = aGraph;
-			newSameYAxis = aSameYAxis;
-			// Captured at construction so Undo restores the state that existed before Do, even if
-			// Do runs later.
-			oldSameYAxis = aGraph.vary.sameYScale;
-		}
-
-		public override void Do()
-		{
-			// The second argument is always true here, in both directions.
-			bool sameYAxis = newSameYAxis;
-			bool sameTimeScale = true;
-			graph.SetSameYAxis(sameYAxis, sameTimeScale);
-		}
-
-		public override void Undo()
-		{
-			bool sameYAxis = oldSameYAxis;
-			bool sameTimeScale = true;
-			graph.SetSameYAxis(sameYAxis, sameTimeScale);
-		}
-
-		public override void Redo()
-		{
-			Do();
-		}
-
-		public override string GetText()
-		{
-			return Resources.Cmd_SameYAxis;
-		}
-	}
 	public class CVary_VarxGraph : CCurveXY
 	{
 		public short YCrossMethod;

@@ -52,6 +52,12 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// </summary>
     private static XmlDictionary xmlDictionary = null;
 
+    public void CleanUp()
+    {
+        foreach (CVariable v in this)
+            v.CleanUp();
+    }
+
     public void SetUpUse(bool usage) {
         foreach (CVariable v in this)
             v.SetUpUse(usage);
