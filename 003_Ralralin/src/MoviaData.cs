@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Xml.Serialization;
-using NationalInstruments.DAQmx;
 using System.Windows.Forms;
 
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace Ralralin
@@ -22,9 +22,15 @@ public class SpatioTempParamRef
   /// NoInlining keeps each member as its own call frame in stack traces.
   /// </summary>
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public void OrderParameters() { }
+  public void OrderParameters() { OrderingParameters(); }
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	void OrderingParameters() { }
+	void OrderingParameters()
+	{
+		var ordered = Parameters.OrderBy(p => p.Column).ToList();
+		Parameters.Clear();
+		foreach (var p in ordered)
+			Parameters.Add(p);
+	}
 	
   [MethodImpl(MethodImplOptions.NoInlining)]
   public void BeginUpdate() { }
@@ -61,15 +67,15 @@ public class SpatioTempParamRef
   /// count.
   /// </summary>
   [MethodImpl(MethodImplOptions.NoInlining)]
-  protected SpatioTempParamRef() { }
+  protected SpatioTempParamRef() { Parameters = new HashSet<RealData4>(); }
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public static SpatioTempParamRef CreateSpatioTempParamRefUnsafe() { return null; }
+	public static SpatioTempParamRef CreateSpatioTempParamRefUnsafe() { return new SpatioTempParamRef(); }
 
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public SpatioTempParamRef(Side side, int count, GaitReference _gaitreference0) { }
+  public SpatioTempParamRef(Side side, int count, GaitReference _gaitreference0) : this() { Side = side; Count = count; _gaitreference0?.SpatioTempParamRefs?.Add(this); }
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public static SpatioTempParamRef Create(Side side, int count, GaitReference _gaitreference0) { return null; }
+	public static SpatioTempParamRef Create(Side side, int count, GaitReference _gaitreference0) { return new SpatioTempParamRef(side, count, _gaitreference0); }
 }
 public class SubjectCategory
 {
@@ -78,11 +84,23 @@ public class SubjectCategory
   /// <param name="subGroup"></param>
   /// <param name="description"></param>
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public SubjectCategory(string categoryName, string group = null, string subGroup = null, string description = null) { }
+  public SubjectCategory(string categoryName, string group = null, string subGroup = null, string description = null)
+  {
+    CategoryName = categoryName;
+    Group = group;
+    SubGroup = subGroup;
+    Description = description;
+  }
   
   /// <param name="category"></param>
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public void Copy(SubjectCategory category) { }
+  public void Copy(SubjectCategory category)
+  {
+    CategoryName = category.CategoryName;
+    Group = category.Group;
+    SubGroup = category.SubGroup;
+    Description = category.Description;
+  }
   
   [MethodImpl(MethodImplOptions.NoInlining)]
   public SubjectCategory() { }

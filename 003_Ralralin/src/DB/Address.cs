@@ -9,6 +9,28 @@ namespace Ralralin.DB
     /// </summary>
     public class Address
     {
+        public Address()
+        {
+        }
+
+        public Address(string country, Building building, Appartment appartment)
+        {
+            Country = country;
+            CountryId = country;
+            BuildingNumber = building.Number;
+            StreetNr = building.StreetNr;
+            AppartmentNumber = appartment.Number;
+            Description = appartment.Floor;
+        }
+
+        public string CountryId { get; set; }
+        public string PostOfficeId { get; set; }
+        public string LocalityId { get; set; }
+        public string StreetId { get; set; }
+        public string StreetNr { get; set; }
+        public string BuildingNumber { get; set; }
+        public string AppartmentNumber { get; set; }
+
         /// <summary>
         /// Gets or sets the "line" of the address - e.g. the street, residential development, etc.
         /// This should be free entry.
@@ -72,5 +94,35 @@ namespace Ralralin.DB
             address.Type = Type;
 
         }
+    }
+
+    /// <summary>
+    /// The building part of an address: its number and the street number.
+    /// </summary>
+    public class Building
+    {
+        public Building(string number, string streetNr)
+        {
+            Number = number;
+            StreetNr = streetNr;
+        }
+
+        public string Number { get; }
+        public string StreetNr { get; }
+    }
+
+    /// <summary>
+    /// The appartment part of an address: its number and floor.
+    /// </summary>
+    public class Appartment
+    {
+        public Appartment(string number, string floor)
+        {
+            Number = number;
+            Floor = floor;
+        }
+
+        public string Number { get; }
+        public string Floor { get; }
     }
 }

@@ -1,4 +1,3 @@
-using BaseDb;
 using System.ComponentModel.DataAnnotations;
 
 namespace Ralralin.DB

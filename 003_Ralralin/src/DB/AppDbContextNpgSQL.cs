@@ -44,21 +44,37 @@ namespace Ralralin.DB
         ///Returns a PostgreSQL connexion string to access the database storing Movia all reference data. Returns null if Movia reference storage is not working with PostgreSQL reference data storage engine
         ///</summary>
         ///<returns></returns>
+        public AppDbContextNpgSQL()
+        {
+        }
+
+        public AppDbContextNpgSQL(string dbPath)
+        {
+            DbPath = dbPath;
+        }
+
         private string GetNpgSqlConnectionString()
         {
             // The connection string is built only when DbPath is set; otherwise null reaches
             // UseNpgsql in OnConfiguring.
             if (this != null && !string.IsNullOrEmpty(DbPath))
             {
-                // The host is always localhost, so only a server on this machine is reached; port,
-                // database name, login and password come from the shared settings.
+                // Host, port, login, password and connection options come from the shared settings;
+                // the database is the one this context was made for.
+                DBSetup settings = DBSetupForm.DBSettings;
                 return new NpgsqlConnectionStringBuilder
                 {
-                    Host = "localhost",
-                    Port = DBSetupForm.DBSettings.DatabasePort,
-                    Database = DBSetupForm.DBSettings.DatabaseName,
-                    Username = DBSetupForm.DBSettings.DatabaseLogin,
-                    Password = DBSetupForm.DBSettings.DatabasePW
+                    Host = settings.DatabaseHost,
+                    Port = settings.DatabasePort,
+                    Database = DbPath,
+                    Username = settings.DatabaseLogin,
+                    Password = settings.DatabasePW,
+                    Pooling = !string.Equals(settings.Pooling, "false", StringComparison.OrdinalIgnoreCase),
+                    MinPoolSize = int.TryParse(settings.MinPoolSize, out int minPool) ? minPool : 1,
+                    MaxPoolSize = int.TryParse(settings.MaxPoolSize, out int maxPool) ? maxPool : 60,
+                    SslMode = Enum.TryParse(settings.SSLMode, true, out SslMode sslMode) ? sslMode : SslMode.Disable,
+                    TrustServerCertificate = string.Equals(settings.TrustServerCertificate, "true", StringComparison.OrdinalIgnoreCase),
+                    Timeout = settings.ConnectionTimeOut > 0 ? settings.ConnectionTimeOut : 15
                 }.ConnectionString;
             }
             else
@@ -80,6 +96,7 @@ namespace Ralralin.DB
         /// <param name="modelBuilder"></param>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
+            base.OnModelCreating(modelBuilder);
         }
 
 		/// <summary>

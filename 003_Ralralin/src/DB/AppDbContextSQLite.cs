@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.Sqlite;
-using System.Data.SQLite;
 
 namespace Ralralin.DB
 {
@@ -16,6 +15,15 @@ namespace Ralralin.DB
         {
             get;
             protected set;
+        }
+
+        public AppDbContextSQLite()
+        {
+        }
+
+        public AppDbContextSQLite(string dbPath)
+        {
+            DbPath = dbPath;
         }
 
         private string GetSQLiteConnectionString()
@@ -47,6 +55,7 @@ namespace Ralralin.DB
         /// <param name="modelBuilder"></param>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
+            base.OnModelCreating(modelBuilder);
         }
 
         /// <summary>

@@ -15,6 +15,15 @@ namespace Ralralin.DB
         private int databasePort;
         private string sqlFilePath;
 
+        public AppDbContextSqlServer()
+        {
+        }
+
+        public AppDbContextSqlServer(string dbPath)
+        {
+            DbPath = dbPath;
+        }
+
         private string GetSqlServerConnectionString()
         {
             // DbPath is only checked here; the server, catalog and credentials all come from the
@@ -25,7 +34,7 @@ namespace Ralralin.DB
                 return new SqlConnectionStringBuilder
                 {
 		         	DataSource = DBSetupForm.DBSettings.DatabaseHost,
-			        InitialCatalog = DBSetupForm.DBSettings.DatabaseName,
+			        InitialCatalog = DbPath,
 			        UserID = DBSetupForm.DBSettings.DatabaseLogin,
 			        Password = DBSetupForm.DBSettings.DatabasePW
 		         }.ConnectionString;

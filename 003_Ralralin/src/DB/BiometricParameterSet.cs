@@ -1,5 +1,3 @@
-using Movia;
-using Movia.Properties;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Movia.Properties;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -61,7 +60,13 @@ namespace Ralralin.DB
         /// EF does not store this property, and it always returns null.
         /// </summary>
         [NotMapped]
-        public string Version => null;
+        public string Version => $"{MajorVersion}.{MinorVersion}.{Release}";
+
+        /// <summary>
+        /// The number of the database in the list of selectable databases (from 1).
+        /// </summary>
+        [NotMapped]
+        public int DBid { get; set; }
 
         public DBInfo()
         {

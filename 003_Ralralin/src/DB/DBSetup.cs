@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
@@ -28,12 +30,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(SQLengine); }
+            get { return sqlEngine; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { sqlEngine = value; }
         }
 
 
@@ -52,7 +54,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return DataBasesRootFolder;
             }
         }
 
@@ -67,13 +69,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return databaseName;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { databaseName = value; }
 
         }
 
@@ -90,13 +92,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return databasePW;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { databasePW = value; }
         }
 
         /// <summary>
@@ -110,13 +112,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return DataBasesRootFolder;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { DataBasesRootFolder = value; }
         }
 
         internal string databaseBlobsFolder;
@@ -129,12 +131,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return databaseBlobsFolder; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { databaseBlobsFolder = value; }
         }
 
         /// <summary>
@@ -146,7 +148,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return DataBasesRootFolder; }
         }
 
         /// <summary>
@@ -158,7 +160,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return DataBasesRootFolder; }
         }
 
 
@@ -176,13 +178,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(DatabaseBlobsStorageMethods);
+                return databaseBlobsStorageMethod;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { databaseBlobsStorageMethod = value; }
         }
 
         /// <summary>
@@ -199,12 +201,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return alwaysUseTempVideoFolder; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { alwaysUseTempVideoFolder = value; }
         }
 
         /// <summary>
@@ -218,7 +220,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return Path.Combine(DatabaseBlobsFolder, "Videos");
             }
         }
 
@@ -232,7 +234,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return Path.Combine(DatabaseBlobsFolder, "Videos"); }
         }
 
         /// <summary>
@@ -247,12 +249,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return deleteTempLocalVideoFiles; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { deleteTempLocalVideoFiles = value; }
         }
 
         /// <summary>
@@ -266,7 +268,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return Path.Combine(DatabaseBlobsFolder, "AddedDocuments");
             }
         }
 
@@ -279,7 +281,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return Path.Combine(DatabaseBlobsFolder, "AddedDocuments"); }
         }
 
         /// <summary>
@@ -296,12 +298,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return localConnection; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { localConnection = value; }
         }
 
         /// <summary>
@@ -318,12 +320,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return winAuthentication; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { winAuthentication = value; }
         }
 
         /// <summary>
@@ -343,12 +345,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(int); }
+            get { return sqlPort; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { sqlPort = value; }
         }
 
         internal int sqlServerPort;
@@ -362,12 +364,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(int); }
+            get { return sqlServerPort; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { sqlServerPort = value; }
         }
 
         internal string sqlServerLocalString;
@@ -382,12 +384,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return sqlServerLocalString; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { sqlServerLocalString = value; }
         }
 
         /// <summary>
@@ -405,15 +407,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return sqlSuperUser;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set
-            {
-            }
+            set { sqlSuperUser = value; }
         }
 
         internal string sqlSuperUserPW;
@@ -427,15 +427,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return sqlSuperUserPW;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set
-            {
-            }
+            set { sqlSuperUserPW = value; }
         }
 
         internal string sqlUser;
@@ -449,15 +447,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return sqlUser;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set
-            {
-            }
+            set { sqlUser = value; }
         }
 
         internal string sqlUserPwd;
@@ -471,15 +467,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return sqlUserPwd;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set
-            {
-            }
+            set { sqlUserPwd = value; }
         }
 
         internal string serverAddress;
@@ -494,15 +488,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(string);
+                return serverAddress;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set
-            {
-            }
+            set { serverAddress = value; }
         }
 
         /// <summary>
@@ -521,11 +513,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return postgreSQL_enhancementsUsed; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { postgreSQL_enhancementsUsed = value; }
         }
 
         private bool useDefaultSchema = true;
@@ -540,7 +532,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return true;
+                return useDefaultSchema;
             }
 
             // The setter is private, so outside code cannot switch the schema choice directly.
@@ -548,7 +540,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            private set { }
+            private set { useDefaultSchema = value; }
         }
 
         /// <summary>
@@ -565,16 +557,14 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return databaseSchema; }
 
             // The setter is private for the same reason as UseDefaultSchema; the schema name and
             // the flag should change together inside this class.
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            private set
-            {
-            }
+            private set { databaseSchema = value; }
         }
 
         private int connectionTimeOut;
@@ -589,7 +579,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(int);
+                return connectionTimeOut;
             }
 
             // The setter is private, so callers can read the timeout but only this class may
@@ -597,9 +587,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            private set
-            {
-            }
+            private set { connectionTimeOut = value; }
         }
 
         /// <summary>
@@ -610,7 +598,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return $"{EngineType}: {DatabaseLogin}@{DatabaseHost}:{DatabasePort}/{DatabaseName}"; }
         }
 
 
@@ -628,11 +616,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(HashAlgorithms); }
+            get { return oneWayEncryptionAlgorithm; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { oneWayEncryptionAlgorithm = value; }
         }
 
         /// <summary>
@@ -649,11 +637,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return addIdentityFilenameField; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { addIdentityFilenameField = value; }
         }
 
         private bool addBirthdateFilenameField = true;
@@ -666,11 +654,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return addBirthdateFilenameField; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { addBirthdateFilenameField = value; }
         }
 
         private bool addCameraAttributeFilenameField = true;
@@ -683,11 +671,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return addCameraAttributeFilenameField; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { addCameraAttributeFilenameField = value; }
         }
 
         private bool addTestTypeFilenameField = true;
@@ -701,11 +689,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return addTestTypeFilenameField; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { addTestTypeFilenameField = value; }
         }
 
         /// <summary>
@@ -723,12 +711,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return loadLocalAviFilesFirst; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { loadLocalAviFilesFirst = value; }
         }
 
         internal string defaultfirstName;
@@ -741,12 +729,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultfirstName; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultfirstName = value; }
         }
 
         internal string defaultLastName;
@@ -759,12 +747,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultLastName; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultLastName = value; }
 
         }
 
@@ -778,12 +766,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultCountry; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultCountry = value; }
         }
 
         /// <summary>
@@ -801,13 +789,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(Gender);
+                return defaultGender_enum;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultGender_enum = value; }
         }
 
         internal string defaultOperatorFirstName;
@@ -820,12 +808,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultOperatorFirstName; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultOperatorFirstName = value; }
         }
 
 
@@ -839,12 +827,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultOperatorLastName; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultOperatorLastName = value; }
         }
 
 
@@ -859,11 +847,11 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultTestType; }
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultTestType = value; }
         }
 
         internal string defaultMeasurementSystem;
@@ -876,12 +864,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return defaultMeasurementSystem; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { defaultMeasurementSystem = value; }
         }
 
         private string referentName;
@@ -894,12 +882,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return referentName; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { referentName = value; }
         }
 
         private string referent2Name;
@@ -912,12 +900,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return referent2Name; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { referent2Name = value; }
         }
 
         private string patientName;
@@ -930,35 +918,35 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return patientName; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { patientName = value; }
         }
 
         /// <summary>
         /// Starts true, so lists show the first name first even where the stored order is last name
         /// first.
         /// </summary>
-        private bool nameFirstNameOrder = true;
+        private string nameFirstNameOrder = "1";
 
         /// <summary>
         /// Gets or sets whether to list the first name first then the last name (also in cases where last name is first in THIS database:
         /// might be caused by an import of subject lists, etc.).
         /// </summary>
-        public bool NameFirstNameOrder
+        public string NameFirstNameOrder
         {
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return true; }
+            get { return nameFirstNameOrder; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { nameFirstNameOrder = value; }
         }
 
         private MainListsDisplayModes mainListsDisplayMode;
@@ -973,13 +961,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(MainListsDisplayModes);
+                return mainListsDisplayMode;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { mainListsDisplayMode = value; }
         }
 
         /// <summary>
@@ -995,12 +983,12 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(int); }
+            get { return mainListsPageLength; }
 
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            set { }
+            set { mainListsPageLength = value; }
         }
 
         /// <summary>
@@ -1015,7 +1003,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
             get
             {
-                return default(EFcBioModel);
+                return SqlEngine?.GetAppDbContext();
             }
         }
 
@@ -1034,7 +1022,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         {
             // A return of String.Empty means success. Any other string is an error message, so
             // callers should test for emptiness rather than null.
-            return default(string);
+            return CheckWritableFolder(DatabaseFolder);
         }
 
         /// <summary>
@@ -1045,9 +1033,171 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
         public bool CheckDatabaseBlobsFolder()
         {
-            return true;
+            return CheckWritableFolder(DatabaseBlobsFolder) == String.Empty;
         }
 
+        private static string CheckWritableFolder(string folder)
+        {
+            try
+            {
+                Directory.CreateDirectory(folder);
+                string probe = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".tmp");
+                File.WriteAllText(probe, "");
+                File.Delete(probe);
+                return String.Empty;
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+
+
+        #region Connection settings of the setup dialog
+
+        /// <summary>
+        /// The engine the settings are for.
+        /// </summary>
+        public SQLengineTypes EngineType { get; set; } = SQLengineTypes.SQLite;
+
+        public string Host { get => serverAddress; set => serverAddress = value; }
+
+        public string Port { get => sqlPort.ToString(); set => int.TryParse(value, out sqlPort); }
+
+        public string UserName { get => sqlUser; set => sqlUser = value; }
+
+        public string Password { get => databasePW; set => databasePW = value; }
+
+        public string Pooling { get; set; } = "true";
+
+        public string MinPoolSize { get; set; } = "1";
+
+        public string MaxPoolSize { get; set; } = "60";
+
+        public string TrustServerCertificate { get; set; } = "true";
+
+        public string SSLMode { get; set; } = "Disable";
+
+        public string ConnectionTimeout { get => connectionTimeOut.ToString(); set => int.TryParse(value, out connectionTimeOut); }
+
+        /// <summary>
+        /// What the provider contexts read.
+        /// </summary>
+        public string DatabaseHost => Host;
+
+        public int DatabasePort => sqlPort;
+
+        public string DatabaseLogin => UserName;
+
+        /// <summary>
+        /// The root folder chosen by the user; empty for the default one.
+        /// </summary>
+        public string DataBaseRootFolderOverrideValue { get; set; } = "";
+
+        /// <summary>
+        /// The folder holding the SQLite databases and the blobs; the override when one is set,
+        /// else a folder beside the settings file.
+        /// </summary>
+        public string DataBasesRootFolder
+        {
+            get => string.IsNullOrEmpty(DataBaseRootFolderOverrideValue)
+                ? Path.Combine(Path.GetDirectoryName(DBSetupForm.DBSettingsFilename), "Databases")
+                : DataBaseRootFolderOverrideValue;
+            set => DataBaseRootFolderOverrideValue = value;
+        }
+
+        public string DataBasesLocalWorkspacePath { get; set; }
+
+        public bool CreateBackupOnClose { get; set; }
+
+        public bool ServiceCounterActive { get; set; }
+
+        public bool SetupSuccessfulDone { get; set; }
+
+        public Guid ActiveUserGUID { get; set; }
+
+        /// <summary>
+        /// The engine in use; empty while none is connected.
+        /// </summary>
+        public Guid UsedServiceID => SqlEngine?.ServiceID ?? Guid.Empty;
+
+        public int SelectednDbId { get; set; } = -1;
+
+        /// <summary>
+        /// The databases that can be selected, numbered from 1: the SQLite files of the root folder,
+        /// or the database named in the settings on a server.
+        /// </summary>
+        public IEnumerable<DBInfo> DBinfos
+        {
+            get
+            {
+                if (EngineType != SQLengineTypes.SQLite)
+                    return string.IsNullOrEmpty(DatabaseName) ? new DBInfo[0] : new[] { new DBInfo(DatabaseName) { DBid = 1 } };
+                if (!Directory.Exists(DataBasesRootFolder))
+                    return new DBInfo[0];
+                return Directory.GetFiles(DataBasesRootFolder, "*" + SQLiteExtension).OrderBy(f => f)
+                    .Select((f, i) => new DBInfo(Path.GetFileNameWithoutExtension(f)) { DBid = i + 1 }).ToList();
+            }
+        }
+
+        public const string SQLiteExtension = ".db";
+
+        /// <summary>
+        /// The file of a SQLite database, or the database name on a server.
+        /// </summary>
+        public string GetDbPath(string databaseName)
+        {
+            return EngineType == SQLengineTypes.SQLite ? Path.Combine(DataBasesRootFolder, databaseName + SQLiteExtension) : databaseName;
+        }
+
+        /// <summary>
+        /// An engine on the selected database (or on DatabaseName when none is listed), not yet
+        /// connected.
+        /// </summary>
+        public SQLengine CreateSQLengine()
+        {
+            DBInfo selected = DBinfos.FirstOrDefault(o => o != null && o.DBid == SelectednDbId);
+            string name = selected?.Name ?? DatabaseName;
+            if (string.IsNullOrEmpty(name))
+                return null;
+            DatabaseName = name;
+            return new SQLengine(EngineType, name, GetDbPath(name));
+        }
+
+        /// <summary>
+        /// Creates the folders and an engine on DatabaseName, and connects it (creating the
+        /// database when missing).
+        /// </summary>
+        public SQLengine InitDBSQLengine(out Exception exception)
+        {
+            exception = null;
+            try
+            {
+                if (EngineType == SQLengineTypes.SQLite)
+                    Directory.CreateDirectory(DataBasesRootFolder);
+                if (!string.IsNullOrEmpty(DatabaseBlobsFolder))
+                    Directory.CreateDirectory(DatabaseBlobsFolder);
+                if (string.IsNullOrEmpty(DatabaseName))
+                    throw new InvalidOperationException("No database name is set.");
+                SQLengine engine = new SQLengine(EngineType, DatabaseName, GetDbPath(DatabaseName));
+                if (engine.Connect(out exception))
+                    return engine;
+            }
+            catch (Exception ex)
+            {
+                exception = ex;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Where added documents are stored: in the database records or in files.
+        /// </summary>
+        public DatabaseBlobsStorageMethods DocStorageMethod => DatabaseBlobsStorageMethod;
+
+        public string StorageDir => AddedDocumentsFolder;
+
+        #endregion
 
         /// <summary>
         /// Gets the XML setting file storage key category.
@@ -1059,7 +1209,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.MethodImpl(
 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
-            get { return default(string); }
+            get { return DBSetupForm.XmlSettingsCategoryName; }
         }
 
         /// <summary>

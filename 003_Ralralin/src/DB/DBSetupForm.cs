@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using BaseDb;
 
 namespace Ralralin.DB
 {

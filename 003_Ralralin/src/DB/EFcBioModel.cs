@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using Ralralin.UserControls;
 using Ralralin.CaptureUserControls;
@@ -13,7 +15,7 @@ namespace Ralralin.DB
     /// definitions, views, capture setups and gait references, plus filling of user interface
     /// tables and keyword search.
     /// </summary>
-    public class EFcBioModel : DbContext
+    public partial class EFcBioModel : DbContext
     {
         private string dataBaseName;
         private string dbPath;
@@ -61,11 +63,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return dataBaseName;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             protected set
             {
+                dataBaseName = value;
             }
         }
         public virtual string DbPath
@@ -73,11 +76,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return dbPath;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             protected set
             {
+                dbPath = value;
             }
         }
         public virtual string DbStdRootFolder
@@ -85,7 +89,7 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DBSetupForm.DBSettings.DataBasesRootFolder;
             }
         }
         /// <summary>
@@ -94,6 +98,7 @@ namespace Ralralin.DB
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public EFcBioModel(DbContextOptions options)
+        : base(options)
         {
         }
         /// <summary>
@@ -103,17 +108,29 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public EFcBioModel(string dataBaseName)
         {
+            DataBaseName = dataBaseName;
+            DbPath = DBSetupForm.DBSettings.GetDbPath(dataBaseName);
+            sqlEngine = DBSetupForm.DBSettings.SqlEngine;
+        }
+
+        /// <summary>
+        /// A context on the database selected in the settings, with the engine chosen there.
+        /// </summary>
+        public EFcBioModel()
+            : this(DBSetupForm.DBSettings.DatabaseName)
+        {
         }
         public SQLengine SqlEngine
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return sqlEngine;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             protected set
             {
+                sqlEngine = value;
             }
         }
         /// <summary>
@@ -123,6 +140,7 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void DoOnCreateDataBase()
         {
+            UpdateDBInfo(DataBaseName ?? "Ralralin");
         }
         /// <summary>
         /// Maps a resource key such as "db_Male" to the display text. It is static because the
@@ -131,7 +149,8 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string Translate(string key)
         {
-            return null;
+            string text = Ralralin.Properties.Resources.ResourceManager?.GetString(key);
+            return string.IsNullOrEmpty(text) ? key.Replace("db_", "") : text;
         }
         /// <summary>
         /// Records name in the DBInfo table, which holds the single database description row.
@@ -139,71 +158,120 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateDBInfo(string name)
         {
+            DBInfo info = DataBaseInfo.FirstOrDefault();
+            if (info != null && info.Name != name)
+            {
+                DataBaseInfo.Remove(info);
+                SaveChanges();
+                info = null;
+            }
+            if (info == null)
+            {
+                info = new DBInfo(name);
+                DataBaseInfo.Add(info);
+            }
+            info.MajorVersion = DBInfo.CurrentMajorVersion;
+            info.MinorVersion = DBInfo.CurrentMinorVersion;
+            info.Release = DBInfo.CurrentRelease;
+            SaveChanges();
         }
         public DBInfo DatabaseInfo
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DataBaseInfo.FirstOrDefault();
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Profession GetProfession(string profession)
         {
-            return null;
+            return Professions.Find(profession);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsProfessionExists(string profession)
         {
-            return true;
+            return Professions.Any(p => p.ProfessionId == profession);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveProfession(string name)
         {
+            Profession profession = GetProfession(name);
+            if (profession == null)
+                return;
+            foreach (Referent referent in Referents.Where(r => r.Profession.ProfessionId == name))
+                referent.Profession = null;
+            foreach (Patient patient in Patients.Where(p => p.Profession.ProfessionId == name))
+                patient.Profession = null;
+            Professions.Remove(profession);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool CheckProfessionFrom(Referent referent)
         {
+            if (referent.Profession == null)
+                return false;
+            referent.Profession = CheckProfession(referent.Profession);
             return true;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool CheckProfessionFrom(Patient patient)
         {
+            if (patient.Profession == null)
+                return false;
+            patient.Profession = CheckProfession(patient.Profession);
             return true;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Profession CheckProfession(Profession profession)
         {
-            return null;
+            Profession stored = Professions.Local.FirstOrDefault(p => p.ProfessionId == profession.ProfessionId) ?? GetProfession(profession.ProfessionId);
+            if (stored != null)
+                return stored;
+            Professions.Add(profession);
+            return profession;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetProfessions()
         {
-            return null;
+            return Professions.Select(p => p.ProfessionId).OrderBy(p => p).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Organization GetOrganization(string organization)
         {
-            return null;
+            return Organizations.Find(organization);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsOrganizationExists(string organization)
         {
-            return true;
+            return Organizations.Any(o => o.OrganizationId == organization);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveOrganization(string name)
         {
+            Organization organization = GetOrganization(name);
+            if (organization == null)
+                return;
+            foreach (Referent referent in Referents.Where(r => r.Organization.OrganizationId == name))
+                referent.Organization = null;
+            Organizations.Remove(organization);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CheckOrganizationFrom(Referent referent)
         {
+            if (referent.Organization == null)
+                return;
+            Organization stored = Organizations.Local.FirstOrDefault(o => o.OrganizationId == referent.Organization.OrganizationId) ?? GetOrganization(referent.Organization.OrganizationId);
+            if (stored != null)
+                referent.Organization = stored;
+            else
+                Organizations.Add(referent.Organization);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetOrganizations()
         {
-            return null;
+            return Organizations.Select(o => o.OrganizationId).OrderBy(o => o).ToArray();
         }
         /// <summary>
         /// Fills table with one page of referents. startIdx and itemCount select the page, rec
@@ -213,12 +281,26 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual int FillDataTableWithReferents(DataTable table, int itemCount = 0, int startIdx = 0, ReferentColumns rec = ReferentColumns.LastName, string filter = null)
         {
-            return 0;
+            List<Referent> referents = ReferentsWithPerson().ToList();
+            if (!string.IsNullOrEmpty(filter))
+                referents = referents.Where(r => r.SearchString.Contains(filter.ToLowerInvariant())).ToList();
+            IEnumerable<ReferentRow> rows = referents.Select(r => new ReferentRow(r));
+            switch (rec)
+            {
+                case ReferentColumns.FirstName: rows = rows.OrderBy(r => r.FirstName); break;
+                case ReferentColumns.Profession: rows = rows.OrderBy(r => r.Profession); break;
+                case ReferentColumns.Organization: rows = rows.OrderBy(r => r.Organization); break;
+                default: rows = rows.OrderBy(r => r.LastName); break;
+            }
+            List<ReferentRow> page = Page(rows, itemCount, startIdx);
+            FillTable(table, page);
+            return referents.Count;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<PersonIdentity> GetReferentIdentities()
         {
-            return null;
+            return ReferentsWithPerson().AsEnumerable()
+                .Select(r => new PersonIdentity(r.ReferentId, r.FirstName, r.LastName, r.Person.BirthDate)).ToList();
         }
         /// <summary>
         /// The three lists are filled in parallel, so index i in firstnames, lastnames and ids
@@ -227,28 +309,37 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetReferentsNames(List<string> firstnames, List<string> lastnames, List<int> ids = null)
         {
-            return null;
+            List<string> names = new List<string>();
+            foreach (Referent referent in ReferentsWithPerson().AsEnumerable().OrderBy(r => r.LastName).ThenBy(r => r.FirstName))
+            {
+                firstnames?.Add(referent.FirstName);
+                lastnames?.Add(referent.LastName);
+                ids?.Add(referent.ReferentId);
+                names.Add(referent.FullName);
+            }
+            return names.ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetReferentsNames()
         {
-            return null;
+            return GetReferentsNames(null, null);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetReferentSearchStrings()
         {
-            return null;
+            return ReferentsWithPerson().AsEnumerable().Select(r => r.SearchString).ToArray();
         }
         public static string[] ReferentSearchKeywords
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return referentSearchKeywords;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private set
             {
+                referentSearchKeywords = value;
             }
         }
         /// <summary>
@@ -258,7 +349,9 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<int> FindReferentIdsBy(List<string> criteria)
         {
-            return null;
+            return ReferentsWithPerson().AsEnumerable()
+                .Where(r => criteria.All(c => r.SearchString.Contains(c.ToLowerInvariant())))
+                .Select(r => r.ReferentId).ToList();
         }
         /// <summary>
         /// profession and organization are optional. When omitted, the match relies on first and
@@ -267,7 +360,10 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Referent GetReferentFrom(string firstName, string lastName, string profession = null, string organization = null)
         {
-            return null;
+            return ReferentsWithPerson().Where(r => r.Person.FirstName == firstName && r.Person.LastName == lastName
+                    && (profession == null || r.Profession.ProfessionId == profession)
+                    && (organization == null || r.Organization.OrganizationId == organization))
+                .FirstOrDefault();
         }
         /// <summary>
         /// referentId is nullable because patients and tests may have no referent. wProfOrg asks
@@ -276,21 +372,32 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Referent GetReferentFrom(int? referentId, bool wProfOrg = false)
         {
-            return null;
+            if (referentId == null)
+                return null;
+            IQueryable<Referent> referents = Referents.Include(r => r.Person);
+            if (wProfOrg)
+                referents = referents.Include(r => r.Profession).Include(r => r.Organization);
+            return referents.FirstOrDefault(r => r.ReferentId == referentId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual int GetReferentIdFrom(string firstName, string lastName)
         {
-            return 0;
+            return GetReferentFrom(firstName, lastName)?.ReferentId ?? -1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual string GetReferentFullName(int referentId)
         {
-            return null;
+            return GetReferentFrom(referentId)?.FullName;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual bool NewReferent(Referent referent)
         {
+            if (GetReferentFrom(referent.FirstName, referent.LastName) != null)
+                return false;
+            CheckProfessionFrom(referent);
+            CheckOrganizationFrom(referent);
+            Referents.Add(referent);
+            SaveChanges();
             return true;
         }
         /// <summary>
@@ -300,10 +407,24 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void UpdateReferent(string firstName, string lastName, Referent referent)
         {
+            Referent stored = GetReferentFrom(firstName, lastName);
+            if (stored == null)
+                throw new InvalidOperationException($"No referent {firstName} {lastName}.");
+            if (!ReferenceEquals(stored, referent))
+                stored.Copy(referent);
+            CheckProfessionFrom(stored);
+            CheckOrganizationFrom(stored);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void DeleteReferent(string firstName, string lastName)
         {
+            Referent stored = GetReferentFrom(firstName, lastName);
+            if (stored == null)
+                return;
+            Referents.Remove(stored);
+            Persons.Remove(stored.Person);
+            SaveChanges();
         }
         /// <summary>
         /// Makes sure the patient's referent exists in this database. srcEFcModel is the context
@@ -312,6 +433,8 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CheckReferentOf(Patient patient, EFcBioModel srcEFcModel)
         {
+            foreach (Test test in srcEFcModel.Tests.Where(t => t.Patient.PatientId == patient.PatientId).ToList())
+                CheckReferentOf(test, srcEFcModel);
         }
         /// <summary>
         /// Same as the patient overload, for a test's referent.
@@ -319,48 +442,91 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CheckReferentOf(Test test, EFcBioModel srcEFcModel)
         {
+            test.Referent1Id = CopyReferent(test.Referent1Id, srcEFcModel) ?? test.Referent1Id;
+            test.Referent2Id = CopyReferent(test.Referent2Id, srcEFcModel);
+        }
+
+        /// <summary>
+        /// The id in this database of the source database's referent, added here when missing.
+        /// </summary>
+        private int? CopyReferent(int? srcReferentId, EFcBioModel srcEFcModel)
+        {
+            Referent source = srcEFcModel.GetReferentFrom(srcReferentId, true);
+            if (source == null)
+                return null;
+            Referent here = GetReferentFrom(source.FirstName, source.LastName);
+            if (here == null)
+            {
+                here = Ralralin.DB.Referent.CreateReferentUnsafe();
+                here.Person = new Person();
+                here.Copy(source);
+                here.Profession = source.Profession == null ? null : new Profession(source.Profession.ProfessionId);
+                here.Organization = source.Organization == null ? null : new Organization(source.Organization);
+                NewReferent(here);
+            }
+            return here.ReferentId;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetSubjectCategoriesNames()
         {
-            return null;
+            return SubjectCategories.Select(c => c.CategoryName).OrderBy(c => c).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SubjectCategory GetSubjectCategory(string name)
         {
-            return null;
+            return SubjectCategories.Find(name);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsSubjectCategoryExists(string name)
         {
-            return true;
+            return SubjectCategories.Any(c => c.CategoryName == name);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveSubjectCategory(string name)
         {
+            SubjectCategory category = GetSubjectCategory(name);
+            if (category == null)
+                return;
+            foreach (Patient patient in Patients.Where(p => p.SubjectCategory.CategoryName == name))
+                patient.SubjectCategory = null;
+            SubjectCategories.Remove(category);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CheckShoeSizesOf(Patient patient)
         {
+            CheckShoeSizeFrom(patient);
+            if (patient.SubjectCategory != null)
+            {
+                SubjectCategory stored = SubjectCategories.Local.FirstOrDefault(c => c.CategoryName == patient.SubjectCategory.CategoryName) ?? GetSubjectCategory(patient.SubjectCategory.CategoryName);
+                if (stored != null)
+                    patient.SubjectCategory = stored;
+            }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsShoeSizeExists(ShoeKind kind, ShoeSizeUnit unit, float size)
         {
-            return true;
+            return ShoeSizes.Any(s => s.Kind == kind && s.SizeUnit == unit && s.Size == size);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsShoeSizeExists(ShoeSize shoeSize)
         {
-            return true;
+            return IsShoeSizeExists(shoeSize.Kind, shoeSize.SizeUnit, shoeSize.Size);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ShoeSize GetShoeSize(ShoeSize shoeSize)
         {
-            return null;
+            return ShoeSizes.Local.FirstOrDefault(s => s.Kind == shoeSize.Kind && s.SizeUnit == shoeSize.SizeUnit && s.Size == shoeSize.Size && s.ShoeSizeId != 0)
+                ?? ShoeSizes.FirstOrDefault(s => s.Kind == shoeSize.Kind && s.SizeUnit == shoeSize.SizeUnit && s.Size == shoeSize.Size);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CheckShoeSizeFrom(Patient patient)
         {
+            if (patient.ShoeSize == null || patient.ShoeSize.ShoeSizeId != 0)
+                return;
+            ShoeSize stored = GetShoeSize(patient.ShoeSize);
+            if (stored != null)
+                patient.ShoeSize = stored;
         }
         /// <summary>
         /// Patient counterpart of FillDataTableWithReferents: a page of patients selected by
@@ -369,38 +535,55 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual int FillDataTableWithPatients(DataTable table, int itemCount = 0, int startIdx = 0, PatientColumns pac = PatientColumns.LastName, string filter = null)
         {
-            return 0;
+            List<Patient> patients = PatientsWithPerson().Include(p => p.SubjectCategory).Include(p => p.Tests).ToList();
+            if (!string.IsNullOrEmpty(filter))
+                patients = patients.Where(p => p.SearchString.ToLowerInvariant().Contains(filter.ToLowerInvariant())).ToList();
+            IEnumerable<PatientRow> rows = patients.Select(p => new PatientRow(p, p.Tests?.Count ?? 0));
+            switch (pac)
+            {
+                case PatientColumns.FirstName: rows = rows.OrderBy(r => r.FirstName); break;
+                case PatientColumns.BirthDate: rows = rows.OrderBy(r => r.BirthDate); break;
+                case PatientColumns.Age: rows = rows.OrderByDescending(r => r.BirthDate); break;
+                case PatientColumns.Category: rows = rows.OrderBy(r => r.CategoryName); break;
+                case PatientColumns.Country: rows = rows.OrderBy(r => r.Country); break;
+                case PatientColumns.TestCount: rows = rows.OrderBy(r => r.Count); break;
+                default: rows = rows.OrderBy(r => r.LastName); break;
+            }
+            FillTable(table, Page(rows, itemCount, startIdx));
+            return patients.Count;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<PersonIdentity> GetPersonIdentities()
         {
-            return null;
+            return PatientsWithPerson().AsEnumerable()
+                .Select(p => new PersonIdentity(p.PatientId, p.FirstName, p.LastName, p.BirthDate)).ToList();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetPatientNames()
         {
-            return null;
+            return PatientsWithPerson().AsEnumerable().Select(p => p.FullName).OrderBy(n => n).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetPatientSearchStrings()
         {
-            return null;
+            return PatientsWithPerson().AsEnumerable().Select(p => p.SearchString).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetCountryCodes()
         {
-            return null;
+            return Persons.Select(p => p.Address.Country).Where(c => c != null && c != "").Distinct().OrderBy(c => c).ToArray();
         }
         public static string[] PatientSearchKeywords
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return patientSearchKeywords;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private set
             {
+                patientSearchKeywords = value;
             }
         }
         /// <summary>
@@ -410,7 +593,35 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<int> FindPatientIdsBy(List<string> criteria)
         {
-            return null;
+            string[] k = PatientSearchKeywords;
+            DateTime bornAfter = GetDateCriterion(criteria, k, 0, DateTime.MinValue);
+            DateTime bornBefore = GetDateCriterion(criteria, k, 1, DateTime.MaxValue);
+            int ageGE = GetIntCriterion(criteria, k, 2, 0);
+            int ageLT = GetIntCriterion(criteria, k, 3, int.MaxValue);
+            int testCountGE = GetIntCriterion(criteria, k, 4, 0);
+            bool male = HasCriterion(criteria, k, 5, false);
+            bool female = HasCriterion(criteria, k, 6, false);
+            float sizeGE = GetIntCriterion(criteria, k, 7, 0);
+            float sizeLT = GetIntCriterion(criteria, k, 8, int.MaxValue);
+            float weightGE = GetIntCriterion(criteria, k, 9, 0);
+            float weightLT = GetIntCriterion(criteria, k, 10, int.MaxValue);
+            List<string> words = criteria.Where(c => !k.Any(w => c.StartsWith(w, StringComparison.OrdinalIgnoreCase))).Select(c => c.ToLowerInvariant()).ToList();
+            DateTime today = DateTime.Today;
+            return PatientsWithPerson().Include(p => p.Tests).AsEnumerable()
+                .Where(p => p.BirthDate >= bornAfter && p.BirthDate <= bornBefore)
+                .Where(p => IsInRange(Age(p.BirthDate, today), ageGE, ageLT))
+                .Where(p => (p.Tests?.Count ?? 0) >= testCountGE)
+                .Where(p => male == female || (male ? p.Gender == Gender.male : p.Gender == Gender.female))
+                .Where(p => IsInRange(p.Size, sizeGE, sizeLT))
+                .Where(p => p.Weight == null || IsInRange(p.Weight.Value, weightGE, weightLT))
+                .Where(p => words.All(w => p.SearchString.ToLowerInvariant().Contains(w)))
+                .Select(p => p.PatientId).ToList();
+        }
+
+        private static int Age(DateTime birthDate, DateTime today)
+        {
+            int age = today.Year - birthDate.Year;
+            return birthDate.Date > today.AddYears(-age) ? age - 1 : age;
         }
         /// <summary>
         /// Without a birth date, two patients with the same name cannot be told apart. Use the
@@ -419,27 +630,28 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Patient GetPatientFrom(string firstName, string lastName)
         {
-            return null;
+            return PatientsWithPerson().FirstOrDefault(p => p.Person.FirstName == firstName && p.Person.LastName == lastName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Patient GetPatientFrom(string firstName, string lastName, DateTime birthDate)
         {
-            return null;
+            return PatientsWithPerson().FirstOrDefault(p => p.Person.FirstName == firstName && p.Person.LastName == lastName && p.BirthDate == birthDate);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Patient GetPatientFrom(int patientId)
         {
-            return null;
+            return PatientsWithPerson().Include(p => p.ShoeSize).Include(p => p.SubjectCategory).Include(p => p.Profession)
+                .Include(p => p.BiometricParameterSet).FirstOrDefault(p => p.PatientId == patientId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual int GetPatientId(string firstName, string lastName)
         {
-            return 0;
+            return GetPatientFrom(firstName, lastName)?.PatientId ?? -1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual string GetPatientFullName(int patientId)
         {
-            return null;
+            return GetPatientFrom(patientId)?.FullName;
         }
         /// <summary>
         /// Sets the Entity Framework tracking state across a patient's graph. exceptPatient leaves
@@ -449,6 +661,13 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetPatientState(Patient patient, EntityState state = EntityState.Unchanged, bool exceptPatient = false, bool withReferent = true)
         {
+            if (!exceptPatient)
+                Entry(patient).State = state;
+            if (patient.Person != null)
+                Entry(patient.Person).State = state;
+            foreach (object related in new object[] { patient.ShoeSize, patient.SubjectCategory, patient.Profession, patient.BiometricParameterSet })
+                if (related != null && Entry(related).State == EntityState.Detached)
+                    Entry(related).State = EntityState.Unchanged;
         }
         /// <summary>
         /// Attaches a patient's related lookups to existing rows before saving, so shared rows such
@@ -457,15 +676,44 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CheckPatient(Patient patient)
         {
+            CheckShoeSizesOf(patient);
+            CheckProfessionFrom(patient);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual bool NewPatient(Patient patient)
         {
+            if (GetPatientFrom(patient.FirstName, patient.LastName, patient.BirthDate) != null)
+                return false;
+            CheckPatient(patient);
+            Patients.Add(patient);
+            SaveChanges();
             return true;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void UpdatePatient(string firstName, string lastName, Patient patient)
         {
+            Patient stored = GetPatientFrom(firstName, lastName);
+            if (stored == null)
+                throw new InvalidOperationException($"No patient {firstName} {lastName}.");
+            if (!ReferenceEquals(stored, patient))
+            {
+                stored.FirstName = patient.FirstName;
+                stored.LastName = patient.LastName;
+                stored.BirthDate = patient.BirthDate;
+                stored.Comment = patient.Comment;
+                stored.Portrait = patient.Portrait;
+                stored.BirthPlace = patient.BirthPlace;
+                stored.Phone = patient.Phone;
+                stored.Mail = patient.Mail;
+                stored.Gender = patient.Gender;
+                stored.Size = patient.Size;
+                stored.Weight = patient.Weight;
+                stored.ShoeSize = patient.ShoeSize;
+                stored.SubjectCategory = patient.SubjectCategory;
+                stored.Profession = patient.Profession;
+            }
+            CheckPatient(stored);
+            SaveChanges();
         }
         /// <summary>
         /// onlyTests keeps the patient row and removes only their tests.
@@ -473,103 +721,152 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void DeletePatient(string firstName, string lastName, bool onlyTests)
         {
+            Patient stored = GetPatientFrom(firstName, lastName);
+            if (stored == null)
+                return;
+            DeleteTestsOf(stored.PatientId);
+            if (!onlyTests)
+            {
+                Patients.Remove(stored);
+                Persons.Remove(stored.Person);
+            }
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MeasureSystem GetMeasureSystem(int? measureSystemId)
         {
-            return null;
+            return measureSystemId == null ? null : MeasureSystems.Find(measureSystemId.Value);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MeasureSystem GetMeasureSystem(string name, string manufacturer = null)
         {
-            return null;
+            return MeasureSystems.FirstOrDefault(m => m.Name == name && (manufacturer == null || m.Manufacturer == manufacturer));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveMeasureSystem(string name)
         {
+            MeasureSystem measureSystem = GetMeasureSystem(name);
+            if (measureSystem == null)
+                return;
+            foreach (Test test in Tests.Where(t => t.MeasureSystem.Name == name))
+                test.MeasureSystem = null;
+            MeasureSystems.Remove(measureSystem);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsMeasureSystemExists(string name, string manufacturer = null)
         {
-            return true;
+            return GetMeasureSystem(name, manufacturer) != null;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CheckMeasureSystemsOf(Test test)
         {
+            if (test.MeasureSystem != null && test.MeasureSystem.MeasureSystemId <= 0)
+                test.MeasureSystem = GetMeasureSystem(test.MeasureSystem.Name, test.MeasureSystem.Manufacturer) ?? NewRow(test.MeasureSystem);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetMeasureSystemNames()
         {
-            return null;
+            return MeasureSystems.Select(m => m.Name).OrderBy(n => n).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public AmbulatoryAid GetAmbulatoryAid(string name, string manufacturer = null)
         {
-            return null;
+            return AmbulatoryAids.FirstOrDefault(a => a.Name == name && (manufacturer == null || a.Manufacturer == manufacturer));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsAmbulatoryAidExists(string name, string manufacturer = null)
         {
-            return true;
+            return GetAmbulatoryAid(name, manufacturer) != null;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveAmbulatoryAid(string name)
         {
+            AmbulatoryAid aid = GetAmbulatoryAid(name);
+            if (aid == null)
+                return;
+            foreach (Test test in Tests.Where(t => t.AmbulatoryAid.Name == name))
+                test.AmbulatoryAid = null;
+            AmbulatoryAids.Remove(aid);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CheckAmbulatoryAidsOf(Test test)
         {
+            if (test.AmbulatoryAid != null && test.AmbulatoryAid.AmbulatoryAidId <= 0)
+                test.AmbulatoryAid = GetAmbulatoryAid(test.AmbulatoryAid.Name, test.AmbulatoryAid.Manufacturer) ?? NewRow(new AmbulatoryAid(test.AmbulatoryAid.Name, test.AmbulatoryAid.Manufacturer, test.AmbulatoryAid.Description));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetAmbulatoryAidNames()
         {
-            return null;
+            return AmbulatoryAids.Select(a => a.Name).OrderBy(n => n).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public AssistiveDevice GetAssistiveDevice(string name, string manufacturer = null)
         {
-            return null;
+            return AssistiveDevices.FirstOrDefault(a => a.Name == name && (manufacturer == null || a.Manufacturer == manufacturer));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsAssistiveDeviceExists(string name, string manufacturer = null)
         {
-            return true;
+            return GetAssistiveDevice(name, manufacturer) != null;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveAssistiveDevice(string name)
         {
+            AssistiveDevice device = GetAssistiveDevice(name);
+            if (device == null)
+                return;
+            foreach (Test test in Tests.Where(t => t.AssistiveDevice.Name == name))
+                test.AssistiveDevice = null;
+            AssistiveDevices.Remove(device);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CheckAssistiveDevicesOf(Test test)
         {
+            if (test.AssistiveDevice != null && Entry(test.AssistiveDevice).State == EntityState.Detached)
+                test.AssistiveDevice = AssistiveDevices.Find(test.AssistiveDevice.AssistiveDeviceId) ?? test.AssistiveDevice;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetAssistiveDeviceNames()
         {
-            return null;
+            return AssistiveDevices.Select(a => a.Name).OrderBy(n => n).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public TestType GetTestType(string testType)
         {
-            return null;
+            return TestTypes.Find(testType);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsTestTypeExists(string testTypeName)
         {
-            return true;
+            return TestTypes.Any(t => t.TestTypeName == testTypeName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveTestType(string testTypeName)
         {
+            TestType testType = GetTestType(testTypeName);
+            if (testType == null)
+                return;
+            foreach (Test test in Tests.Where(t => t.TestType.TestTypeName == testTypeName))
+                test.TestType = null;
+            TestTypes.Remove(testType);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CheckTestTypeOf(Test test)
         {
+            if (test.TestType == null)
+                return;
+            TestType stored = TestTypes.Local.FirstOrDefault(t => t.TestTypeName == test.TestType.TestTypeName) ?? GetTestType(test.TestType.TestTypeName);
+            if (stored != null)
+                test.TestType = stored;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetTestTypeNames()
         {
-            return null;
+            return TestTypes.Select(t => t.TestTypeName).OrderBy(n => n).ToArray();
         }
         /// <summary>
         /// Test counterpart of the paged fill. Its default sort is the test id rather than a name.
@@ -577,7 +874,27 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual int FillDataTableWithTests(DataTable table, int itemCount = 0, int startIdx = 0, TestColumns toc = TestColumns.TestId, string filter = null)
         {
-            return 0;
+            List<TestRow> rows = TestRows(filter);
+            IEnumerable<TestRow> sorted;
+            switch (toc)
+            {
+                case TestColumns.Patient: sorted = rows.OrderBy(r => r.PatientName); break;
+                case TestColumns.Reference: sorted = rows.OrderBy(r => r.Reference); break;
+                case TestColumns.DateTimeCreation: sorted = rows.OrderBy(r => r.DateTimeCreation); break;
+                case TestColumns.TestTypeName: sorted = rows.OrderBy(r => r.TestTypeName); break;
+                case TestColumns.VideoCount: sorted = rows.OrderBy(r => r.VideoCount); break;
+                case TestColumns.BTs: sorted = rows.OrderBy(r => r.BTChannelsCount); break;
+                case TestColumns.ADs: sorted = rows.OrderBy(r => r.ADChannelsCount); break;
+                case TestColumns.PFs: sorted = rows.OrderBy(r => r.ForcesPlatesCount); break;
+                case TestColumns.Markers3DCount: sorted = rows.OrderBy(r => r.Marker3DCount); break;
+                case TestColumns.Markers2DCount: sorted = rows.OrderBy(r => r.Marker2DCount); break;
+                case TestColumns.LeftSupportCount: sorted = rows.OrderBy(r => r.LeftSupportCount); break;
+                case TestColumns.RightSupportCount: sorted = rows.OrderBy(r => r.RightSupportCount); break;
+                case TestColumns.AddDocCount: sorted = rows.OrderBy(r => r.AddedDocsCount); break;
+                default: sorted = rows.OrderBy(r => r.TestId); break;
+            }
+            FillTable(table, Page(sorted, itemCount, startIdx));
+            return rows.Count;
         }
         /// <summary>
         /// Tokens are matched against TestSearchKeywords by index. See the order kept in the static
@@ -586,18 +903,42 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<int> FindTestIdsBy(List<string> criteria)
         {
-            return null;
+            string[] k = TestSearchKeywords;
+            DateTime after = GetDateCriterion(criteria, k, 0, DateTime.MinValue);
+            DateTime before = GetDateCriterion(criteria, k, 1, DateTime.MaxValue);
+            int videoGE = GetIntCriterion(criteria, k, 2);
+            int emgGE = GetIntCriterion(criteria, k, 3);
+            int adGE = GetIntCriterion(criteria, k, 4);
+            int m3dGE = GetIntCriterion(criteria, k, 5);
+            int fpGE = GetIntCriterion(criteria, k, 6);
+            int footGE = GetIntCriterion(criteria, k, 7);
+            int footLT = GetIntCriterion(criteria, k, 8, int.MaxValue);
+            string testType = GetStringCriterion(criteria, k, 9);
+            string reference = GetStringCriterion(criteria, k, 10);
+            bool addedDocs = HasCriterion(criteria, k, 11, false);
+            List<string> words = criteria.Where(c => !k.Any(w => c.StartsWith(w, StringComparison.OrdinalIgnoreCase))).Select(c => c.ToLowerInvariant()).ToList();
+            return TestsWithPatient().AsEnumerable()
+                .Where(t => t.DateTimeCreation >= after && t.DateTimeCreation <= before)
+                .Where(t => t.VideoCount >= videoGE && (t.BTChannelsCount ?? 0) >= emgGE && (t.ADChannelsCount ?? 0) >= adGE)
+                .Where(t => (t.Marker3DCount ?? 0) >= m3dGE && (t.ForcesPlatesCount ?? 0) >= fpGE)
+                .Where(t => IsInRange((t.LeftSupportCount ?? 0) + (t.RightSupportCount ?? 0), footGE, footLT))
+                .Where(t => testType == null || (t.TestType?.TestTypeName ?? "").IndexOf(testType, StringComparison.OrdinalIgnoreCase) >= 0)
+                .Where(t => reference == null || (t.Reference ?? "").IndexOf(reference, StringComparison.OrdinalIgnoreCase) >= 0)
+                .Where(t => !addedDocs || t.AddedDocumentCount > 0)
+                .Where(t => words.All(w => ((t.Patient?.FullName ?? "") + " " + t.Reference + " " + t.Comment).ToLowerInvariant().Contains(w)))
+                .Select(t => t.TestId).ToList();
         }
         public static string[] TestSearchKeywords
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return testSearchKeywords;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private set
             {
+                testSearchKeywords = value;
             }
         }
         /// <summary>
@@ -607,7 +948,9 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual List<int> FillDataTableWithTests(DataTable table, string filter = null)
         {
-            return null;
+            List<TestRow> rows = TestRows(filter);
+            FillTable(table, rows);
+            return rows.Select(r => r.TestId).ToList();
         }
         /// <summary>
         /// Gait selection search. It uses TestSearchKeywords2, not TestSearchKeywords.
@@ -615,24 +958,43 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<int> FindTestIdsForGait(string filter = null)
         {
-            return null;
+            List<string> criteria = (filter ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            string[] k = TestSearchKeywords2;
+            DateTime after = GetDateCriterion(criteria, k, 0, DateTime.MinValue);
+            DateTime before = GetDateCriterion(criteria, k, 1, DateTime.MaxValue);
+            int ageGE = GetIntCriterion(criteria, k, 2, 0);
+            int ageLT = GetIntCriterion(criteria, k, 3, int.MaxValue);
+            bool male = HasCriterion(criteria, k, 4, false);
+            bool female = HasCriterion(criteria, k, 5, false);
+            int footGE = GetIntCriterion(criteria, k, 6, 1);
+            int footLT = GetIntCriterion(criteria, k, 7, int.MaxValue);
+            return TestsWithPatient().AsEnumerable()
+                .Where(t => t.DateTimeCreation >= after && t.DateTimeCreation <= before)
+                .Where(t => t.Patient == null || IsInRange(Age(t.Patient.BirthDate, t.DateTimeCreation), ageGE, ageLT))
+                .Where(t => male == female || (t.Patient != null && (male ? t.Patient.Gender == Gender.male : t.Patient.Gender == Gender.female)))
+                .Where(t => IsInRange((t.LeftSupportCount ?? 0) + (t.RightSupportCount ?? 0), footGE, footLT))
+                .Select(t => t.TestId).ToList();
         }
         public static string[] TestSearchKeywords2
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return testSearchKeywords2;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private set
             {
+                testSearchKeywords2 = value;
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetTestDisplayNameFrom(int testId)
         {
-            return null;
+            Test test = TestsWithPatient().FirstOrDefault(t => t.TestId == testId);
+            if (test == null)
+                return null;
+            return $"{test.Patient?.FullName} {test.DateTimeCreation:g} {test.Reference}".Trim();
         }
         /// <summary>
         /// docPartsToLoad limits how much of the test document is read. The default loads only the
@@ -641,11 +1003,28 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Test GetTestFrom(int testId, DocPartsToLoad docPartsToLoad = DocPartsToLoad.onlyDocumentCore)
         {
-            return null;
+            try
+            {
+                IQueryable<Test> tests = TestsWithPatient().Include(t => t.TestType).Include(t => t.MeasureSystem)
+                    .Include(t => t.AmbulatoryAid).Include(t => t.AssistiveDevice).Include(t => t.CaptureView).Include(t => t.GaitReference);
+                if (docPartsToLoad >= DocPartsToLoad.docAndFootSupports)
+                    tests = tests.Include(t => t.FootSupports).ThenInclude(f => f.FootContact);
+                if (docPartsToLoad == DocPartsToLoad.all)
+                    tests = tests.Include(t => t.DocRecord).ThenInclude(d => d.DocDataSet)
+                        .Include(t => t.DocRecord).ThenInclude(d => d.DocDefinitionSet)
+                        .Include(t => t.GlobalGaitParams).Include(t => t.SpatioTempParams).ThenInclude(s => s.Parameters);
+                return tests.FirstOrDefault(t => t.TestId == testId);
+            }
+            catch (Exception exception)
+            {
+                LogError(exception, nameof(GetTestFrom));
+                throw;
+            }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LogError(Exception exception, string context)
         {
+            NLog.LogManager.GetCurrentClassLogger().Error(exception, "EFcBioModel." + context);
         }
         /// <summary>
         /// exceptTest leaves the test entity itself untouched while its related entities get state.
@@ -654,10 +1033,27 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetTestStateUnchanged(Test test, EntityState state = EntityState.Unchanged, bool exceptTest = false)
         {
+            if (!exceptTest)
+                Entry(test).State = state;
+            foreach (object related in new object[] { test.Patient, test.TestType, test.MeasureSystem, test.AmbulatoryAid, test.AssistiveDevice, test.CaptureView, test.GaitReference })
+                if (related != null && Entry(related).State == EntityState.Detached)
+                    Entry(related).State = EntityState.Unchanged;
+            if (test.Patient?.Person != null && Entry(test.Patient.Person).State == EntityState.Detached)
+                Entry(test.Patient.Person).State = EntityState.Unchanged;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void NewTest(Test test)
         {
+            if (test.Patient != null && test.Patient.PatientId != 0)
+                test.Patient = Patients.Find(test.Patient.PatientId) ?? test.Patient;
+            else if (test.Patient != null)
+                CheckPatient(test.Patient);
+            CheckTestTypeOf(test);
+            CheckMeasureSystemsOf(test);
+            CheckAmbulatoryAidsOf(test);
+            CheckAssistiveDevicesOf(test);
+            Tests.Add(test);
+            SaveChanges();
         }
         /// <summary>
         /// testId is the stored test that test is checked against before saving.
@@ -665,14 +1061,48 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void CheckTest(int testId, Test test)
         {
+            Test stored = GetTestFrom(testId);
+            if (stored == null)
+                throw new InvalidOperationException($"No test {testId}.");
+            if (!ReferenceEquals(stored, test))
+                Entry(stored).CurrentValues.SetValues(test);
+            stored.TestType = test.TestType;
+            stored.MeasureSystem = test.MeasureSystem;
+            stored.AmbulatoryAid = test.AmbulatoryAid;
+            stored.AssistiveDevice = test.AssistiveDevice;
+            CheckTestTypeOf(stored);
+            CheckMeasureSystemsOf(stored);
+            CheckAmbulatoryAidsOf(stored);
+            CheckAssistiveDevicesOf(stored);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void DeleteTest(int testId)
         {
+            Test test = GetTestFrom(testId, DocPartsToLoad.all);
+            if (test == null)
+                return;
+            RemoveTestRows(test);
+            SaveChanges();
+        }
+
+        /// <summary>
+        /// Marks a loaded test and the rows only it owns (gait results, links, document) for
+        /// deletion.
+        /// </summary>
+        private void RemoveTestRows(Test test)
+        {
+            DocRecord docRecord = test.DocRecord;
+            Tests.Remove(test);
+            if (docRecord != null)
+                DocRecords.Remove(docRecord);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void DeleteTestsOf(int patientId)
         {
+            foreach (int testId in Tests.Where(t => t.Patient.PatientId == patientId).Select(t => t.TestId).ToList())
+                RemoveTestRows(GetTestFrom(testId, DocPartsToLoad.all));
+            SaveChanges();
         }
         /// <summary>
         /// Removes every test in the database, not just those of one patient.
@@ -680,6 +1110,9 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void TruncateTests()
         {
+            foreach (int testId in Tests.Select(t => t.TestId).ToList())
+                RemoveTestRows(GetTestFrom(testId, DocPartsToLoad.all));
+            SaveChanges();
         }
         /// <summary>
         /// A calibration is identified by file name together with its type, so the same file name
@@ -688,11 +1121,12 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsCalibrationExists(string fpFilename, CalibrationTypes calibrationType)
         {
-            return true;
+            return GetCalibration(fpFilename, calibrationType) != null;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddCalibration(CalibrationTypes calibrationType, string filename)
         {
+            AddCalibrationTest(null, calibrationType, filename);
         }
         /// <summary>
         /// Stores the calibration bytes directly instead of reading them from filename.
@@ -700,30 +1134,41 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddCalibration(string filename, CalibrationTypes calibrationType, byte[] calibData)
         {
+            AddCalibrationTest(null, calibrationType, filename, calibData, DateTime.Now);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveCalibration(string filename, CalibrationTypes calibrationType)
         {
+            Calibration calibration = GetCalibration(filename, calibrationType);
+            if (calibration == null)
+                return;
+            Calibrations.Remove(calibration);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetCalibrations(CalibrationTypes calibrationType)
         {
-            return null;
+            return Calibrations.Where(c => c.CalibType == calibrationType).OrderBy(c => c.Filename).Select(c => c.Filename).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Calibration GetCalibration(string filename, CalibrationTypes calibrationType)
         {
-            return null;
+            return Calibrations.FirstOrDefault(c => c.Filename == filename && c.CalibType == calibrationType);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsCalibrationAssociatedTo(CalibrationTypes calibrationType, string filename, Test test)
         {
-            return true;
+            if (test?.DocRecord == null)
+                return false;
+            int docRecordId = test.DocRecord.DocRecordId;
+            return CalibrationDocRecords.Any(c => c.DocRecord_Id == docRecordId && c.Calibration.Filename == filename && c.Calibration.CalibType == calibrationType);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool AddCalibrationTest(Test test, CalibrationTypes calibrationType, string filePath)
         {
-            return true;
+            if (!File.Exists(filePath))
+                return false;
+            return AddCalibrationTest(test, calibrationType, Path.GetFileName(filePath), File.ReadAllBytes(filePath), File.GetLastWriteTime(filePath));
         }
         /// <summary>
         /// Adds a calibration from memory, with an explicit calibration date in place of one taken
@@ -732,6 +1177,22 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool AddCalibrationTest(Test test, CalibrationTypes calibrationType, string name, byte[] calibData, DateTime calibrationDate)
         {
+            Calibration calibration = GetCalibration(name, calibrationType);
+            if (calibration == null)
+            {
+                calibration = Calibration.Create(calibrationType, calibrationDate, calibData);
+                calibration.Filename = name;
+                Calibrations.Add(calibration);
+            }
+            if (test != null)
+            {
+                if (test.DocRecord == null)
+                    test.DocRecord = Ralralin.DB.DocRecord.Create(new byte[0]);
+                if (IsCalibrationAssociatedTo(calibrationType, name, test))
+                    return false;
+                CalibrationDocRecords.Add(CalibrationDocRecord.Create(calibration.CalibrationId, test.DocRecord.DocRecordId, test.DocRecord, calibration));
+            }
+            SaveChanges();
             return true;
         }
         /// <summary>
@@ -740,27 +1201,30 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DocDefinition GetDocDefinition(DocRecord docRecord, DefinitionTypes definitionType)
         {
-            return null;
+            if (docRecord == null)
+                return null;
+            CopyDocRecordData(docRecord);
+            return docRecord.DocDefinitionSet.FirstOrDefault(d => d.DefType == definitionType);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetSharedDefinitions(DefinitionTypes definitionType)
         {
-            return null;
+            return GetSharedDefinitionNames(definitionType);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsSharedDefinitionExists(string name, DefinitionTypes definitionType)
         {
-            return true;
+            return GetSharedDefinition(name, definitionType) != null;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SharedDefinition GetSharedDefinition(string name, DefinitionTypes definitionType)
         {
-            return null;
+            return SharedDefinitions.FirstOrDefault(d => d.Filename == name && d.DefType == definitionType);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetSharedDefinitionNames(DefinitionTypes definitionType)
         {
-            return null;
+            return SharedDefinitions.Where(d => d.DefType == definitionType).Select(d => d.Filename).OrderBy(n => n).ToArray();
         }
         /// <summary>
         /// Shared definitions are keyed by name and type together, like calibrations.
@@ -768,44 +1232,65 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SaveSharedDefinition(string name, DefinitionTypes definitionType, byte[] data)
         {
+            SharedDefinition definition = GetSharedDefinition(name, definitionType);
+            if (definition == null)
+            {
+                definition = new SharedDefinition(definitionType, data) { Filename = name };
+                SharedDefinitions.Add(definition);
+            }
+            else
+                definition.Data = data;
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveSharedDefinition(string name, DefinitionTypes definitionType)
         {
+            SharedDefinition definition = GetSharedDefinition(name, definitionType);
+            if (definition == null)
+                return;
+            SharedDefinitions.Remove(definition);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CopyDocRecordData(DocRecord docRecord)
         {
+            if (Entry(docRecord).State == EntityState.Detached)
+                return;
+            Entry(docRecord).Collection(d => d.DocDataSet).Load();
+            Entry(docRecord).Collection(d => d.DocDefinitionSet).Load();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DocData GetDocData(DocRecord docRecord, DataTypes dataType)
         {
-            return null;
+            return GetDocDataList(docRecord, dataType).FirstOrDefault();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<DocData> GetDocDataList(DocRecord docRecord, DataTypes dataType)
         {
-            return null;
+            if (docRecord == null)
+                return new List<DocData>();
+            CopyDocRecordData(docRecord);
+            return docRecord.DocDataSet.Where(d => d.DataType == dataType).OrderBy(d => d.Channel).ThenBy(d => d.PartIndex).ToList();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsViewExists(string viewName)
         {
-            return true;
+            return Views.Any(v => v.Name == viewName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsViewAssociatedTo(string viewName, Test test)
         {
-            return true;
+            return ViewTests.Any(v => v.View.Name == viewName && v.Test_Id == test.TestId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public int TestCountAssociatedToView(string viewName)
         {
-            return 0;
+            return ViewTests.Count(v => v.View.Name == viewName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<int> TestIdsAssociatedToView(string viewName)
         {
-            return null;
+            return ViewTests.Where(v => v.View.Name == viewName).Select(v => v.Test_Id).ToList();
         }
         /// <summary>
         /// Views are named and linked to tests through ViewTest rows. AddView creates the view, and
@@ -814,18 +1299,39 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddView(Test test, IViewControl viewControl)
         {
+            View view = GetView(viewControl.Name);
+            if (view == null)
+            {
+                view = new View(viewControl.Name, viewControl.ToXmlBinary());
+                UpdateViewFrom(view, viewControl);
+                Views.Add(view);
+                SaveChanges();
+            }
+            if (test != null)
+                AddViewTest(test, viewControl);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveView(string viewName)
         {
+            View view = GetView(viewName);
+            if (view == null)
+                return;
+            Views.Remove(view);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddViewTest(Test test, IViewControl viewControl)
         {
+            View view = GetView(viewControl.Name);
+            if (view == null || GetViewTest(test.TestId, view.ViewId) != null)
+                return;
+            ViewTests.Add(new ViewTest(view.ViewId, test.TestId, Tests.Find(test.TestId) ?? test, view));
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveViewTest(Test test, IViewControl viewControl)
         {
+            RemoveViewTest(test.TestId, viewControl.Name);
         }
         /// <summary>
         /// Removes the link between the test and the view. The view itself is kept.
@@ -833,108 +1339,122 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveViewTest(int testId, string viewName)
         {
+            View view = GetView(viewName);
+            ViewTest viewTest = view == null ? null : GetViewTest(testId, view.ViewId);
+            if (viewTest == null)
+                return;
+            ViewTests.Remove(viewTest);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ViewTest GetViewTest(int testId, int viewId)
         {
-            return null;
+            return ViewTests.Find(viewId, testId);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateView(IViewControl viewControl)
         {
-
+            View view = GetView(viewControl.Name);
+            if (view == null)
+                return;
+            UpdateViewFrom(view, viewControl);
+            SaveChanges();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateViewFrom(View view, IViewControl viewControl)
         {
+            view.XmlDefinition = viewControl.ToXmlBinary();
+            view.Visible = viewControl.VisibleAtStartup;
+            view.ContainsVideo = viewControl.ContainsVideo;
+            view.ContainsGraph = viewControl.ContainsGraph;
+            view.Contains3D = viewControl.Contains3D;
+            view.ContainsFootscan = viewControl.ContainsFootscan;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<View> GetViews(Test test)
         {
-            return null;
+            return ViewTests.Where(v => v.Test_Id == test.TestId).Select(v => v.View).ToList();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetViewNames()
         {
-            return null;
+            return Views.Select(v => v.Name).OrderBy(n => n).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public View GetView(string viewName)
         {
-            return null;
+            return Views.FirstOrDefault(v => v.Name == viewName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public View GetView(int viewId)
         {
-            return null;
+            return Views.Find(viewId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsCaptureSetupExists(string setupName)
         {
-            return true;
-        }
-        /// <summary>
-        /// Capture setups are keyed by name, as read from the wizard control.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void AddCaptureSetup(Test test, CaptureWizardUserControl captureWizardControl)
-        {
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateCaptureSetup(CaptureWizardUserControl captureWizardControl)
-        {
+            return CaptureSetups.Any(c => c.Name == setupName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CaptureSetup GetCaptureSetup(string setupName)
         {
-            return null;
+            return CaptureSetups.FirstOrDefault(c => c.Name == setupName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetCaptureSetupNames()
         {
-            return null;
+            return CaptureSetups.Select(c => c.Name).OrderBy(n => n).ToArray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DeleteCaptureSetup(string setupName)
         {
+            CaptureSetup setup = GetCaptureSetup(setupName);
+            if (setup == null)
+                return;
+            CaptureSetups.Remove(setup);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsCaptureViewExists(string viewName)
         {
-            return true;
+            return CaptureViews.Any(c => c.Name == viewName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CheckCaptureView(CaptureView captureView)
         {
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void AddCaptureView(Test test, CaptureHostUserControl captureViewControl)
-        {
+            CaptureView stored = GetCaptureView(captureView.Name);
+            if (stored == null)
+                CaptureViews.Add(captureView);
+            else if (!ReferenceEquals(stored, captureView))
+                stored.XmlDefinition = captureView.XmlDefinition;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveCaptureView(string viewName)
         {
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateCaptureView(CaptureHostUserControl captureViewControl)
-        {
+            CaptureView view = GetCaptureView(viewName);
+            if (view == null)
+                return;
+            foreach (Test test in Tests.Where(t => t.CaptureView.Name == viewName))
+                test.CaptureView = null;
+            CaptureViews.Remove(view);
+            SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CaptureView GetCaptureView(int viewId)
         {
-            return null;
+            return CaptureViews.Find(viewId);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CaptureView GetCaptureView(string viewName)
         {
-            return null;
+            return CaptureViews.FirstOrDefault(c => c.Name == viewName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetCaptureViewNames()
         {
-            return null;
+            return CaptureViews.Select(c => c.Name).OrderBy(n => n).ToArray();
         }
         /// <summary>
         /// Fills table with every gait reference, without paging.
@@ -942,25 +1462,33 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void FillDataTableWithGaitReferences(DataTable table)
         {
+            FillTable(table, GaitReferences.OrderBy(g => g.Name).Select(g => new { g.Name, g.DateBuild, g.PatientCount, g.TestCount, g.Speed, g.Cadence, g.Comment }).ToList());
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public GaitReference GetGaitReference(string gaitReferenceName)
         {
-            return null;
+            return GaitReferences.Include(g => g.SpatioTempParamRefs).ThenInclude(s => s.Parameters).FirstOrDefault(g => g.Name == gaitReferenceName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<string> GetGaitReferenceNames()
         {
-            return null;
+            return GaitReferences.Select(g => g.Name).OrderBy(n => n).ToList();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsGaitReferenceExists(string gaitReferenceName)
         {
-            return true;
+            return GaitReferences.Any(g => g.Name == gaitReferenceName);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DeleteGaitReference(string gaitReferenceName)
         {
+            GaitReference reference = GetGaitReference(gaitReferenceName);
+            if (reference == null)
+                return;
+            foreach (Test test in Tests.Where(t => t.GaitReference.Name == gaitReferenceName))
+                test.GaitReference = null;
+            GaitReferences.Remove(reference);
+            SaveChanges();
         }
         /// <summary>
         /// Checks the link between a gait reference and a test through GaitRefTests, not the
@@ -969,7 +1497,7 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsGaitRefExists(int gaitReferenceId, int testId)
         {
-            return true;
+            return GaitRefTests.Any(g => g.GaitReference_Id == gaitReferenceId && g.Test_Id == testId);
         }
         /// <summary>
         /// Builds the search keyword tables once per process, when the type is first used. Each
@@ -1011,7 +1539,7 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool IsInRange(int value, int min, int max)
         {
-            return true;
+            return value >= min && value < max;
         }
         /// <summary>
         /// Float overload of the range test, used for measures such as size and weight criteria.
@@ -1019,7 +1547,7 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool IsInRange(float value, float min, float max)
         {
-            return true;
+            return value >= min && value < max;
         }
         /// <summary>
         /// Looks up the keyword at keywordIndex in the given table among the criteria. defaultValue
@@ -1029,7 +1557,9 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool HasCriterion(List<string> criteria, string[] keywords, int keywordIndex, bool defaultValue)
         {
-            return true;
+            if (criteria == null || keywords == null || keywordIndex >= keywords.Length)
+                return defaultValue;
+            return criteria.Any(c => c.StartsWith(keywords[keywordIndex], StringComparison.OrdinalIgnoreCase)) || defaultValue;
         }
         /// <summary>
         /// Integer form of a keyword criterion. defaultValue (0 unless given) stands in when the
@@ -1039,7 +1569,8 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private int GetIntCriterion(List<string> criteria, string[] keywords, int keywordIndex, int defaultValue = 0)
         {
-            return 0;
+            string value = GetStringCriterion(criteria, keywords, keywordIndex);
+            return int.TryParse(value, out int result) ? result : defaultValue;
         }
         /// <summary>
         /// String form of a keyword criterion, used for the "contains" style keywords. It has no
@@ -1048,7 +1579,12 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string GetStringCriterion(List<string> criteria, string[] keywords, int keywordIndex)
         {
-            return null;
+            if (criteria == null || keywords == null || keywordIndex >= keywords.Length)
+                return null;
+            string criterion = criteria.FirstOrDefault(c => c.StartsWith(keywords[keywordIndex], StringComparison.OrdinalIgnoreCase));
+            if (criterion == null)
+                return null;
+            return criterion.Substring(keywords[keywordIndex].Length).TrimStart(':', '=', ' ');
         }
         /// <summary>
         /// Date form of a keyword criterion. The caller supplies defaultValue, typically an extreme
@@ -1057,18 +1593,20 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private DateTime GetDateCriterion(List<string> criteria, string[] keywords, int keywordIndex, DateTime defaultValue)
         {
-            return default(DateTime);
+            string value = GetStringCriterion(criteria, keywords, keywordIndex);
+            return DateTime.TryParse(value, out DateTime result) ? result : defaultValue;
         }
         public virtual DbSet<AmbulatoryAid> AmbulatoryAids
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return ambulatoryAids;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                ambulatoryAids = value;
             }
         }
         public virtual DbSet<AssistiveDevice> AssistiveDevices
@@ -1076,11 +1614,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return assistiveDevices;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                assistiveDevices = value;
             }
         }
         public virtual DbSet<BiometricParameterSet> BiometricParameterSets
@@ -1088,11 +1627,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return biometricParameterSets;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                biometricParameterSets = value;
             }
         }
         public virtual DbSet<Calibration> Calibrations
@@ -1100,11 +1640,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return calibrations;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                calibrations = value;
             }
         }
         public virtual DbSet<CalibrationDocRecord> CalibrationDocRecords
@@ -1112,11 +1653,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return calibrationDocRecords;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                calibrationDocRecords = value;
             }
         }
         public virtual DbSet<CaptureSetup> CaptureSetups
@@ -1124,11 +1666,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return captureSetups;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                captureSetups = value;
             }
         }
         public virtual DbSet<CaptureView> CaptureViews
@@ -1136,11 +1679,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return captureViews;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                captureViews = value;
             }
         }
         public virtual DbSet<DBInfo> DataBaseInfo
@@ -1148,11 +1692,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return dataBaseInfo;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                dataBaseInfo = value;
             }
         }
         public virtual DbSet<DocData> DocDatas
@@ -1160,11 +1705,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return docDatas;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                docDatas = value;
             }
         }
         public virtual DbSet<DocDefinition> DocDefinitions
@@ -1172,11 +1718,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return docDefinitions;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                docDefinitions = value;
             }
         }
         public virtual DbSet<DocRecord> DocRecords
@@ -1184,11 +1731,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return docRecords;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                docRecords = value;
             }
         }
         public virtual DbSet<FootContact> FootContacts
@@ -1196,11 +1744,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return footContacts;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                footContacts = value;
             }
         }
         public virtual DbSet<FootSupport> FootSupports
@@ -1208,11 +1757,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return footSupports;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                footSupports = value;
             }
         }
         public virtual DbSet<GaitReference> GaitReferences
@@ -1220,11 +1770,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return gaitReferences;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                gaitReferences = value;
             }
         }
         public virtual DbSet<GaitRefTest> GaitRefTests
@@ -1232,11 +1783,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return gaitRefTests;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                gaitRefTests = value;
             }
         }
         public virtual DbSet<GlobalGaitParam> GlobalGaitParams
@@ -1244,11 +1796,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return globalGaitParams;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                globalGaitParams = value;
             }
         }
         public virtual DbSet<MeasureSystem> MeasureSystems
@@ -1256,11 +1809,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return measureSystems;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                measureSystems = value;
             }
         }
         public virtual DbSet<Organization> Organizations
@@ -1268,11 +1822,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return organizations;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                organizations = value;
             }
         }
         public virtual DbSet<Patient> Patients
@@ -1280,11 +1835,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return patients;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                patients = value;
             }
         }
         public virtual DbSet<Profession> Professions
@@ -1292,11 +1848,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return professions;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                professions = value;
             }
         }
         public virtual DbSet<Referent> Referents
@@ -1304,11 +1861,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return referents;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                referents = value;
             }
         }
         public virtual DbSet<SharedDefinition> SharedDefinitions
@@ -1316,11 +1874,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return sharedDefinitions;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                sharedDefinitions = value;
             }
         }
         public virtual DbSet<ShoeSize> ShoeSizes
@@ -1328,11 +1887,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return shoeSizes;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                shoeSizes = value;
             }
         }
         public virtual DbSet<SpatioTempParam> SpatioTempParams
@@ -1340,11 +1900,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return spatioTempParams;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                spatioTempParams = value;
             }
         }
         public virtual DbSet<SpatioTempParamRef> SpatioTempParamRefs
@@ -1352,11 +1913,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return spatioTempParamRefs;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                spatioTempParamRefs = value;
             }
         }
         public virtual DbSet<SubjectCategory> SubjectCategories
@@ -1364,11 +1926,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return subjectCategories;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                subjectCategories = value;
             }
         }
         public virtual DbSet<Test> Tests
@@ -1376,11 +1939,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return tests;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                tests = value;
             }
         }
         public virtual DbSet<TestType> TestTypes
@@ -1388,11 +1952,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return testTypes;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                testTypes = value;
             }
         }
         public virtual DbSet<View> Views
@@ -1400,11 +1965,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return views;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                views = value;
             }
         }
         public virtual DbSet<ViewTest> ViewTests
@@ -1412,11 +1978,12 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return viewTests;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                viewTests = value;
             }
         }
         /// <summary>
@@ -1425,6 +1992,7 @@ namespace Ralralin.DB
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public EFcBioModel(DbContextOptions<EFcBioModel> options)
+        : base(options)
         {
         }
         /// <summary>
@@ -1434,6 +2002,13 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
+            if (optionsBuilder.IsConfigured)
+                return;
+            // A plain EFcBioModel takes the provider of the engine chosen in the settings; its model
+            // is cached per provider, since one process may open several engines.
+            using (EFcBioModel engineModel = new SQLengine(DBSetupForm.DBSettings.EngineType, DataBaseName, DbPath).GetAppDbContext())
+                engineModel.OnConfiguring(optionsBuilder);
+            optionsBuilder.ReplaceService<Microsoft.EntityFrameworkCore.Infrastructure.IModelCacheKeyFactory, ProviderModelCacheKeyFactory>();
         }
         /// <summary>
         /// Mapping for SpatioTempParam, kept separate so that OnModelCreating stays readable.
@@ -1441,6 +2016,8 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ConfigureSpatioTempParam(ModelBuilder modelBuilder)
         {
+            modelBuilder.Entity<SpatioTempParam>().HasMany(s => s.Parameters).WithOne()
+                .HasForeignKey(p => p.SpatioTempParamId).OnDelete(DeleteBehavior.Cascade);
         }
         /// <summary>
         /// Mapping for SpatioTempParamRef, the reference counterpart of SpatioTempParam.
@@ -1448,6 +2025,9 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ConfigureSpatioTempParamRef(ModelBuilder modelBuilder)
         {
+            modelBuilder.Entity<SpatioTempParamRef>().HasMany(s => s.Parameters).WithOne()
+                .HasForeignKey(p => p.SpatioTempParamRefId).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<GaitReference>().HasMany(g => g.SpatioTempParamRefs).WithOne().OnDelete(DeleteBehavior.Cascade);
         }
         /// <summary>
         /// Model mapping. The spatio-temporal parameter tables are configured by the two helpers
@@ -1456,7 +2036,155 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
+            if (Database.IsNpgsql() && DBSetupForm.DBSettings.PostgreSQLEnhancementsUsed)
+            {
+                modelBuilder.HasPostgresEnum<Gender>();
+                modelBuilder.HasPostgresEnum<ShoeKind>();
+                modelBuilder.HasPostgresEnum<ShoeSizeUnit>();
+                modelBuilder.HasPostgresEnum<Side>();
+            }
+            modelBuilder.Entity<Person>().OwnsOne(p => p.Address);
+            modelBuilder.Entity<Patient>().OwnsOne(p => p.Address);
+            modelBuilder.Entity<Organization>().OwnsOne(o => o.Address);
+            modelBuilder.Entity<Patient>().HasOne(p => p.Person).WithMany().IsRequired().OnDelete(DeleteBehavior.Restrict);
+            modelBuilder.Entity<Referent>().HasOne(r => r.Person).WithMany().IsRequired().OnDelete(DeleteBehavior.Restrict);
+            modelBuilder.Entity<Person>().HasMany(p => p.PersonInformationLinks).WithOne(l => l.Person).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<DBInfo>().Ignore(d => d.DBid);
+
+            modelBuilder.Entity<FootContact>().OwnsOne(f => f.StartPosition);
+            modelBuilder.Entity<FootContact>().OwnsOne(f => f.EndPosition);
+            modelBuilder.Entity<FootContact>().OwnsOne(f => f.ForeFootStartPosition);
+            modelBuilder.Entity<FootContact>().OwnsOne(f => f.ForeFootEndPosition);
+            modelBuilder.Entity<FootContact>().HasOne(f => f.FootSupport).WithOne(s => s.FootContact)
+                .HasForeignKey<FootContact>("FootSupportId").OnDelete(DeleteBehavior.Cascade);
+
+            modelBuilder.Entity<Test>().HasOne(t => t.Patient).WithMany(p => p.Tests).OnDelete(DeleteBehavior.Restrict);
+            modelBuilder.Entity<Test>().HasMany(t => t.FootSupports).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.GlobalGaitParams).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.SpatioTempParams).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasOne(t => t.DocRecord).WithMany().OnDelete(DeleteBehavior.SetNull);
+            modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDataSet).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDefinitionSet).WithOne().OnDelete(DeleteBehavior.Cascade);
+
+            // Link tables: EF Core takes a composite key only from HasKey.
+            modelBuilder.Entity<ViewTest>().HasKey(v => new { v.View_Id, v.Test_Id });
+            modelBuilder.Entity<ViewTest>().HasOne(v => v.View).WithMany(v => v.ViewTests).HasForeignKey(v => v.View_Id).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<ViewTest>().HasOne(v => v.Test).WithMany(t => t.ViewTests).HasForeignKey(v => v.Test_Id).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<GaitRefTest>().HasKey(g => new { g.GaitReference_Id, g.Test_Id });
+            modelBuilder.Entity<GaitRefTest>().HasOne(g => g.GaitReference).WithMany(r => r.GaitRefTests).HasForeignKey(g => g.GaitReference_Id).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<GaitRefTest>().HasOne(g => g.Test).WithMany(t => t.GaitRefTests).HasForeignKey(g => g.Test_Id).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<CalibrationDocRecord>().HasKey(c => new { c.Calibration_Id, c.DocRecord_Id });
+            modelBuilder.Entity<CalibrationDocRecord>().HasOne(c => c.Calibration).WithMany(c => c.CalibrationDocRecords).HasForeignKey(c => c.Calibration_Id).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<CalibrationDocRecord>().HasOne(c => c.DocRecord).WithMany(d => d.CalibrationDocRecords).HasForeignKey(c => c.DocRecord_Id).OnDelete(DeleteBehavior.Cascade);
+
+            // Ids made by the code itself rather than by the database.
+            modelBuilder.Entity<AssistiveDevice>().Property(a => a.AssistiveDeviceId).ValueGeneratedNever();
+
+            ConfigureSpatioTempParam(modelBuilder);
+            ConfigureSpatioTempParamRef(modelBuilder);
         }
+        #region Helpers of the lookups above
+
+        /// <summary>
+        /// The persons behind patients and referents.
+        /// </summary>
+        public virtual DbSet<Person> Persons { get; set; }
+
+        public virtual DbSet<PersonInformationLink> PersonInformationLinks { get; set; }
+
+        public virtual DbSet<RealData4> RealData4s { get; set; }
+
+        // Singular names used by the entity classes and Test.
+        public DbSet<Test> Test => Tests;
+        public DbSet<Patient> Patient => Patients;
+        public DbSet<Referent> Referent => Referents;
+        public DbSet<ShoeSize> ShoeSize => ShoeSizes;
+        public DbSet<DocRecord> DocRecord => DocRecords;
+        public DbSet<DocData> DocData => DocDatas;
+        public DbSet<FootSupport> FootSupport => FootSupports;
+        public DbSet<GlobalGaitParam> GlobalGaitParam => GlobalGaitParams;
+        public DbSet<SpatioTempParam> SpatioTempParam => SpatioTempParams;
+        public DbSet<CaptureView> CaptureView => CaptureViews;
+        public DbSet<AmbulatoryAid> AmbulatoryAid => AmbulatoryAids;
+        public DbSet<AssistiveDevice> AssistiveDevice => AssistiveDevices;
+        public DbSet<GaitReference> GaitReference => GaitReferences;
+        public DbSet<ViewTest> ViewTest => ViewTests;
+
+        private IQueryable<Referent> ReferentsWithPerson()
+        {
+            return Referents.Include(r => r.Person).Include(r => r.Profession).Include(r => r.Organization);
+        }
+
+        private IQueryable<Patient> PatientsWithPerson()
+        {
+            return Patients.Include(p => p.Person);
+        }
+
+        private IQueryable<Test> TestsWithPatient()
+        {
+            return Tests.Include(t => t.Patient).ThenInclude(p => p.Person).Include(t => t.TestType);
+        }
+
+        private List<TestRow> TestRows(string filter)
+        {
+            IEnumerable<Test> tests = TestsWithPatient().AsEnumerable();
+            if (!string.IsNullOrEmpty(filter))
+                tests = tests.Where(t => ((t.Patient?.FullName ?? "") + " " + t.Reference + " " + t.Comment + " " + t.TestType?.TestTypeName)
+                    .IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0);
+            return tests.Select(t => new TestRow(t, t.Patient?.FullName)).ToList();
+        }
+
+        /// <summary>
+        /// Rows startIdx to startIdx + itemCount; all rows from startIdx when itemCount is 0.
+        /// </summary>
+        private static List<T> Page<T>(IEnumerable<T> rows, int itemCount, int startIdx)
+        {
+            rows = rows.Skip(Math.Max(0, startIdx));
+            return (itemCount > 0 ? rows.Take(itemCount) : rows).ToList();
+        }
+
+        /// <summary>
+        /// Replaces the table's columns and rows with the public properties of the rows.
+        /// </summary>
+        private static void FillTable<T>(DataTable table, List<T> rows)
+        {
+            System.Reflection.PropertyInfo[] properties = typeof(T).GetProperties();
+            table.Clear();
+            table.Columns.Clear();
+            foreach (System.Reflection.PropertyInfo property in properties)
+                table.Columns.Add(property.Name, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+            foreach (T row in rows)
+                table.Rows.Add(properties.Select(p => p.GetValue(row) ?? DBNull.Value).ToArray());
+        }
+
+        /// <summary>
+        /// Adds a row whose id is still the "not stored" -1 its constructor gives, so that the
+        /// database makes its id.
+        /// </summary>
+        private T NewRow<T>(T row) where T : class
+        {
+            Microsoft.EntityFrameworkCore.ChangeTracking.EntityEntry<T> entry = Entry(row);
+            Microsoft.EntityFrameworkCore.Metadata.IProperty key = entry.Metadata.FindPrimaryKey().Properties[0];
+            if (key.ClrType == typeof(int) && (int)entry.Property(key.Name).CurrentValue < 0)
+                entry.Property(key.Name).CurrentValue = 0;
+            entry.State = EntityState.Added;
+            return row;
+        }
+
+        /// <summary>
+        /// Keys the cached model by context type and provider: the same context type builds a
+        /// different model for SQLite, PostgreSQL or SQL Server.
+        /// </summary>
+        private class ProviderModelCacheKeyFactory : Microsoft.EntityFrameworkCore.Infrastructure.IModelCacheKeyFactory
+        {
+            public object Create(DbContext context)
+            {
+                return (context.GetType(), context.Database.ProviderName);
+            }
+        }
+
+        #endregion
+
         /// <summary>
         /// Flattened referent used as a grid row, with profession and organization as plain text.
         /// </summary>
@@ -1471,52 +2199,60 @@ namespace Ralralin.DB
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return firstName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                firstName = value;
+            }
             }
             public string LastName
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return lastName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                lastName = value;
+            }
             }
             public string Profession
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return profession;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                profession = value;
+            }
             }
             public string Organization
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return organization;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                organization = value;
+            }
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public ReferentRow(Referent referent)
             {
+                FirstName = referent.FirstName;
+                LastName = referent.LastName;
+                Profession = referent.Profession?.ProfessionId;
+                Organization = referent.Organization?.OrganizationId;
             }
         }
         /// <summary>
@@ -1535,80 +2271,93 @@ namespace Ralralin.DB
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return firstName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                firstName = value;
+            }
             }
             public string LastName
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return lastName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                lastName = value;
+            }
             }
             public DateTime BirthDate
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return default(DateTime);
+                    return birthDate;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                birthDate = value;
+            }
             }
             public string CategoryName
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return categoryName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                categoryName = value;
+            }
             }
             public string Country
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return country;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                country = value;
+            }
             }
             public int Count
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return count;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                count = value;
+            }
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public PatientRow(Patient patient)
             {
+                FirstName = patient.FirstName;
+                LastName = patient.LastName;
+                BirthDate = patient.BirthDate;
+                CategoryName = patient.SubjectCategory?.CategoryName;
+                Country = patient.CountryName;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public PatientRow(Patient patient, int count)
+            : this(patient)
             {
+                Count = count;
             }
         }
         /// <summary>
@@ -1636,168 +2385,182 @@ namespace Ralralin.DB
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return testId;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                testId = value;
+            }
             }
             public string PatientName
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return patientName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                patientName = value;
+            }
             }
             public string Reference
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return reference;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                reference = value;
+            }
             }
             public DateTime DateTimeCreation
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return default(DateTime);
+                    return dateTimeCreation;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                dateTimeCreation = value;
+            }
             }
             public string TestTypeName
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return testTypeName;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                testTypeName = value;
+            }
             }
             public int VideoCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return videoCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                videoCount = value;
+            }
             }
             public int BTChannelsCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return btChannelsCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                btChannelsCount = value;
+            }
             }
             public int ADChannelsCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return adChannelsCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                adChannelsCount = value;
+            }
             }
             public int ForcesPlatesCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return forcesPlatesCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                forcesPlatesCount = value;
+            }
             }
             public int Marker3DCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return marker3DCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                marker3DCount = value;
+            }
             }
             public int Marker2DCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return marker2DCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                marker2DCount = value;
+            }
             }
             public int LeftSupportCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return leftSupportCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                leftSupportCount = value;
+            }
             }
             public int RightSupportCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return rightSupportCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                rightSupportCount = value;
+            }
             }
             public int AddedDocsCount
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return 0;
+                    return addedDocsCount;
                 }
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
-                {
-                }
+            {
+                addedDocsCount = value;
+            }
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public TestRow()
@@ -1806,6 +2569,20 @@ namespace Ralralin.DB
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public TestRow(Test test, string patientName)
             {
+                TestId = test.TestId;
+                PatientName = patientName;
+                Reference = test.Reference;
+                DateTimeCreation = test.DateTimeCreation;
+                TestTypeName = test.TestType?.TestTypeName;
+                VideoCount = test.VideoCount;
+                BTChannelsCount = test.BTChannelsCount ?? 0;
+                ADChannelsCount = test.ADChannelsCount ?? 0;
+                ForcesPlatesCount = test.ForcesPlatesCount ?? 0;
+                Marker3DCount = test.Marker3DCount ?? 0;
+                Marker2DCount = test.Marker2DCount ?? 0;
+                LeftSupportCount = test.LeftSupportCount ?? 0;
+                RightSupportCount = test.RightSupportCount ?? 0;
+                AddedDocsCount = test.AddedDocumentCount;
             }
         }
         /// <summary>

@@ -13,7 +13,7 @@ namespace Ralralin.DB
     /// One stored support phase of a single foot within a walking test. Every measurement is
     /// optional, so a partly analysed step can still be saved.
     /// </summary>
-    public class FootSupport
+    public partial class FootSupport
     {
         /// <summary>
         /// By EF Core convention, a camelCase field that matches a property name becomes that
@@ -50,25 +50,6 @@ namespace Ralralin.DB
         private double? openFootAngle;
         private FootContact footContact;
 
-        #region RecordFootSupports
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void RecordFootSupports(Test test, List<DocClasses.Gait.FootSupport> srcFootSupports)
-        {
-        }
-
-        #endregion
-
-        #region GetFootSupport
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public DocClasses.Gait.FootSupport GetFootSupport()
-        {
-            return null;
-        }
-
-        #endregion
-
         #region MiddleStanceTime
 
         /// <summary>
@@ -99,7 +80,7 @@ namespace Ralralin.DB
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static FootSupport CreateFootSupportUnsafe()
         {
-            return null;
+            return new FootSupport();
         }
 
         /// <summary>
@@ -110,12 +91,13 @@ namespace Ralralin.DB
         public FootSupport(Side side, Test _test0)
         {
             Side = side;
+            _test0?.FootSupports?.Add(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static FootSupport Create(Side side, Test _test0)
         {
-            return null;
+            return new FootSupport(side, _test0);
         }
 
         /// <summary>

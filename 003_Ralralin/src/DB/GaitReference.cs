@@ -57,12 +57,24 @@ namespace Ralralin.DB
         /// </summary>
         public void BeginUpdate()
         {
+            _updateCount = 0;
+            _speedSum = _speedSqSum = _speedNSum = _speedNSqSum = 0;
+            _cadenceSum = _cadenceSqSum = _fapsSum = _fapsSqSum = 0;
         }
         /// <summary>
         /// Add a record with updated data to the GaitRefTest property of the object
         /// </summary>
         public void AddRecord(GlobalGaitParam ggp)
         {
+            _updateCount++;
+            _speedSum += ggp.Speed ?? 0;
+            _speedSqSum += (ggp.Speed ?? 0) * (ggp.Speed ?? 0);
+            _speedNSum += ggp.SpeedN ?? 0;
+            _speedNSqSum += (ggp.SpeedN ?? 0) * (ggp.SpeedN ?? 0);
+            _cadenceSum += ggp.Cadence ?? 0;
+            _cadenceSqSum += (ggp.Cadence ?? 0) * (ggp.Cadence ?? 0);
+            _fapsSum += ggp.FAPS ?? 0;
+            _fapsSqSum += (ggp.FAPS ?? 0) * (ggp.FAPS ?? 0);
         }
 
         /// <summary>
@@ -70,6 +82,24 @@ namespace Ralralin.DB
         /// </summary>
         public void EndUpdate()
         {
+            TestCount = _updateCount;
+            DateModified = DateTimeOffset.Now;
+            if (_updateCount == 0)
+                return;
+            Speed = _speedSum / _updateCount;
+            Speed_SD = StandardDeviation(_speedSum, _speedSqSum, _updateCount);
+            SpeedN = _speedNSum / _updateCount;
+            SpeedN_SD = StandardDeviation(_speedNSum, _speedNSqSum, _updateCount);
+            Cadence = _cadenceSum / _updateCount;
+            Cadence_SD = StandardDeviation(_cadenceSum, _cadenceSqSum, _updateCount);
+            FAPS = _fapsSum / _updateCount;
+            FAPS_SD = StandardDeviation(_fapsSum, _fapsSqSum, _updateCount);
+        }
+
+        static double StandardDeviation(double sum, double sqSum, int n)
+        {
+            double mean = sum / n;
+            return Math.Sqrt(Math.Max(0, sqSum / n - mean * mean));
         }
         #endregion
         /// <summary>
@@ -77,21 +107,25 @@ namespace Ralralin.DB
         /// application code has to supply a name and build date.
         /// </summary>
         protected GaitReference() {
+            SpatioTempParamRefs = new HashSet<SpatioTempParamRef>();
+            GaitRefTests = new HashSet<GaitRefTest>();
         }
         public static GaitReference CreateGaitReferenceUnsafe()
         {
-            return null;
+            return new GaitReference();
         }
         /// <summary>
         /// Public constructor
         /// </summary>
-        public GaitReference(string name, DateTime datebuild) 
+        public GaitReference(string name, DateTime datebuild) : this()
         {
+            Name = name;
+            DateBuild = datebuild;
         }
         #region Database Constructor Pattern
         public static GaitReference Create(string name, DateTime datebuild)
         {
-            return null;
+            return new GaitReference(name, datebuild);
         }
 
         #endregion

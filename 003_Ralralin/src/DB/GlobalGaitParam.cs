@@ -1,11 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Ralralin.DocClasses.Gait;
-using Ralralin.DocClasses.CirclePath;
-using Ralralin.DocClasses.Calibration;
 using System.Data.SqlClient;
-using static draletix.DraleTix;
 
 using System.Data.Common;
 using System.Collections.Concurrent;
@@ -21,7 +17,7 @@ namespace Ralralin.DB
     /// Stored walking results of one test for one side. Two rows, left and right, are expected per
     /// test.
     /// </summary>
-    public class GlobalGaitParam
+    public partial class GlobalGaitParam
     {
         #region Standard CRUD actions
 
@@ -49,42 +45,24 @@ namespace Ralralin.DB
 
         #region Constructor & factory methods
         /// <summary>
-        /// Records results for both sides
-        /// </summary>
-        public static void RecordGlobalGaitParameters(Test test, Ralralin.DocClasses.Gait.GlobalGaitParam lggp, Ralralin.DocClasses.Gait.GlobalGaitParam rggp)
-        {
-        }
-        /// <summary>
-        /// The parameter is the document-side GlobalGaitParam of the same name. The full namespace
-        /// is written out because both classes share the simple name.
-        /// </summary>
-        void Copy(Ralralin.DocClasses.Gait.GlobalGaitParam a)
-        {
-        }
-        /// <summary>
-        /// Returns the test results, single one per side - all null if not present
-        /// </summary>
-        public Ralralin.DocClasses.Gait.GlobalGaitParam GetGlobalGaitParameters()
-        {
-            return null;
-        }
-
-        /// <summary>
         /// Protected parameterless constructor used when Entity Framework Core materialises rows.
         /// </summary>
         protected GlobalGaitParam() {
         }
         public static GlobalGaitParam CreateGlobalGaitParamUnsafe()
         {
-            return null;
+            return new GlobalGaitParam();
         }
         public GlobalGaitParam(Side side, int stepscount, Test _test0) 
         {
+            Side = side;
+            StepsCount = stepscount;
+            _test0?.GlobalGaitParams?.Add(this);
         }
         #region Database Constructor Pattern
         public static GlobalGaitParam Create(Side side, int stepscount, Test _test0)
         {
-            return null;
+            return new GlobalGaitParam(side, stepscount, _test0);
         }
         #endregion
         #endregion

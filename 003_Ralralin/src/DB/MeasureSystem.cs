@@ -23,9 +23,11 @@ namespace Ralralin.DB
         /// </summary>
         public MeasureSystem(int id) 
         {
+            MeasureSystemId = id;
         }
         public MeasureSystem(MeasureSystem measureSystem) 
         {
+            Copy(measureSystem);
         }
 
         /// <summary>
@@ -33,10 +35,17 @@ namespace Ralralin.DB
         /// </summary>
         public MeasureSystem(string name, string manufacturer, string description = null) 
         {
+            Name = name;
+            Manufacturer = manufacturer;
+            Description = description;
         }
 
         public void Copy(MeasureSystem measureSystem)
         {
+            MeasureSystemId = measureSystem.MeasureSystemId;
+            Name = measureSystem.Name;
+            Manufacturer = measureSystem.Manufacturer;
+            Description = measureSystem.Description;
         }
         void setObject()
         {
@@ -50,16 +59,17 @@ namespace Ralralin.DB
         }
         public static MeasureSystem CreateMeasureSystemUnsafe()
         {
-            return null;
+            return new MeasureSystem();
         }
 
         public MeasureSystem(string name)
         {
+            Name = name;
         }
         #region Database Constructor Pattern
         public static MeasureSystem Create(string name)
         {
-            return null;
+            return new MeasureSystem(name);
         }
 
         #endregion

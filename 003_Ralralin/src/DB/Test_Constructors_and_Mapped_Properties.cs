@@ -1,4 +1,3 @@
-using Ralralin.Utils;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
