@@ -265,6 +265,9 @@ namespace Ralralin
         // Texte du champ
         public string Text { get; set; }
 
+        // Nouvelle valeur du champ
+        public object NewValue { get; set; }
+
         #endregion Properties 
     }
     //End Class

@@ -68,7 +68,8 @@ namespace Ralralin
             databaseChanged,
             databaseUserCreated,
             databaseUserChanged,
-            databaseUserDeleted
+            databaseUserDeleted,
+            SelectedDBCompletelyChanged
         }
     }
 }

@@ -18,7 +18,11 @@ namespace Ralralin
 			inch = 1,
 			eu = 2,
 			uk = 3,
-			US = 4
+			US = 4,
+			heel_length = 5,
+			heel_width = 6,
+			imperial = 7,
+			philosophical = 8
 		}
 	}
 }

@@ -17,6 +17,14 @@ namespace Ralralin.DB
             protected set;
         }
 
+        /// <summary>
+        /// Points SQLite at the e_sqlite3 native library once, before the first connection.
+        /// </summary>
+        static AppDbContextSQLite()
+        {
+            SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_e_sqlite3());
+        }
+
         public AppDbContextSQLite()
         {
         }

@@ -16,6 +16,7 @@ namespace Ralralin.DB
 	/// </summary>
 	public class DBSetupForm : Form
 	{
+		private static readonly NLog.Logger Log = NLog.LogManager.GetCurrentClassLogger();
 		private DataBaseChangeReason changeReason;
 		private bool nameFirstNameOrderChanged;
 		private static string xmlSettingsCategoryName;
@@ -123,6 +124,47 @@ namespace Ralralin.DB
 		public DBSetupForm()
 		{
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Shows the current settings; the change handlers then copy every edit back into DBSettings.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			DBSetup settings = DBSettings;
+			string host = settings.Host, port = settings.Port, userName = settings.UserName, password = settings.Password, databaseName = settings.DatabaseName;
+			SelectProvider(settings.EngineType);
+			textBoxHost.Text = host;
+			textBoxPort.Text = port;
+			textBoxUserName.Text = userName;
+			textBoxPassword.Text = password;
+			textBoxDatabaseName.Text = databaseName;
+			comboBoxSslMode.SelectedItem = settings.SSLMode;
+			checkBoxTrustServerCertificate.Checked = string.Equals(settings.TrustServerCertificate, "true", StringComparison.OrdinalIgnoreCase);
+			checkBoxPooling.Checked = string.Equals(settings.Pooling, "true", StringComparison.OrdinalIgnoreCase);
+			numericUpDownTimeout.Value = Math.Max(numericUpDownTimeout.Minimum, Math.Min(numericUpDownTimeout.Maximum, settings.ConnectionTimeOut));
+			textBoxDBpath.Text = settings.DataBasesRootFolder;
+			textBoxDBrootPath.Text = settings.DataBasesRootFolder;
+			textBoxBlobsFolder.Text = settings.DatabaseBlobsFolder;
+			textBoxLocalWorkspacePath.Text = settings.DataBasesLocalWorkspacePath;
+			checkBoxCreateBackupOnClose.Checked = settings.CreateBackupOnClose;
+			radioButtonFirstNameFirst.Checked = settings.NameFirstNameOrder == "1";
+			radioButtonNameFirst.Checked = !radioButtonFirstNameFirst.Checked;
+			nameFirstNameOrderChanged = false;
+			UpdateConnectionIndicator();
+		}
+
+		/// <summary>
+		/// Checks the provider's radio button and combo box entry without a loop between their handlers.
+		/// </summary>
+		private void SelectProvider(SQLengineTypes engineType)
+		{
+			radioButtonSqlite.Checked = engineType == SQLengineTypes.SQLite;
+			radioButtonPostgreSql.Checked = engineType == SQLengineTypes.PostgreSQL;
+			radioButtonSqlServer.Checked = engineType == SQLengineTypes.SQLserver;
+			comboBoxProvider.SelectedIndex = engineType == SQLengineTypes.PostgreSQL ? 1 : engineType == SQLengineTypes.SQLserver ? 2 : 0;
+			DBSettings.EngineType = engineType;
 		}
 
 		protected override CreateParams CreateParams
@@ -265,7 +307,7 @@ namespace Ralralin.DB
 		{
 			if (resetCounter)
 			{
-				Log.Warning("Session counter will be reset!");
+				Log.Warn("Session counter will be reset!");
 				btnResetSessionCounter_Click(null, null);
 			}
 		}
@@ -447,6 +489,11 @@ namespace Ralralin.DB
 
 		private void buttonTestConnection_Click(object sender, EventArgs e)
 		{
+			SQLengine sqlEngine = DBSettings.CreateSQLengine();
+			System.Exception exception = null;
+			bool connected = sqlEngine != null && sqlEngine.Connect(out exception);
+			sqlEngine?.Close();
+			toolStripStatusLabelInfo.Text = connected ? "Connection succeeded" : GetExceptionMessage(exception, "Connection failed");
 		}
 
 		/// <summary>
@@ -488,9 +535,16 @@ namespace Ralralin.DB
 
 		}
 
+		/// <summary>
+		/// Puts back the connection values of a fresh installation, for the provider chosen.
+		/// </summary>
 		private void btnDefaultConnection_Click(object sender, EventArgs e)
 		{
-
+			textBoxHost.Text = "127.0.0.1";
+			textBoxPort.Text = DBSettings.EngineType == SQLengineTypes.SQLserver ? "1433" : "5432";
+			textBoxUserName.Text = DBSettings.EngineType == SQLengineTypes.SQLite ? "" : "postgres";
+			textBoxPassword.Text = "";
+			textBoxDatabaseName.Text = DatabasAcess.CoreNormalCatalog;
 		}
 
 		private void textBoxLocalWorkspacePath_DoubleClick(object sender, EventArgs e)
@@ -537,10 +591,18 @@ namespace Ralralin.DB
 
 		private void comboBoxProvider_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			SQLengineTypes engineType = comboBoxProvider.SelectedIndex == 1 ? SQLengineTypes.PostgreSQL : comboBoxProvider.SelectedIndex == 2 ? SQLengineTypes.SQLserver : SQLengineTypes.SQLite;
+			if (engineType != DBSettings.EngineType)
+				SelectProvider(engineType);
 		}
 
 		private void radioButtonProvider_CheckedChanged(object sender, EventArgs e)
 		{
+			if (!((RadioButton)sender).Checked)
+				return;
+			SQLengineTypes engineType = sender == radioButtonPostgreSql ? SQLengineTypes.PostgreSQL : sender == radioButtonSqlServer ? SQLengineTypes.SQLserver : SQLengineTypes.SQLite;
+			if (engineType != DBSettings.EngineType)
+				SelectProvider(engineType);
 		}
 
 		/// <summary>
@@ -579,8 +641,23 @@ namespace Ralralin.DB
 			DBSettings.ServiceCounterActive = checkBoxServiceCounterActive.Checked;
 		}
 
+		/// <summary>
+		/// Creates the database named in the settings (with its tables) and makes it the one in use.
+		/// </summary>
 		private void buttonCreateDatabase_Click(object sender, EventArgs e)
 		{
+			SQLengine sqlEngine = DBSettings.InitDBSQLengine(out System.Exception dbException);
+			if (sqlEngine == null)
+			{
+				toolStripStatusLabelInfo.Text = GetExceptionMessage(dbException, "Database not created");
+				return;
+			}
+			DBSettings.SqlEngine?.Close();
+			DBSettings.SqlEngine = sqlEngine;
+			DBSettings.SelectednDbId = DBSettings.DBinfos.FirstOrDefault(o => o.Name == DBSettings.DatabaseName)?.DBid ?? -1;
+			changeReason = DataBaseChangeReason.databaseCreated;
+			toolStripStatusLabelInfo.Text = "Database created";
+			UpdateConnectionIndicator();
 		}
 
 		public static string XmlSettingsCategoryName => xmlSettingsCategoryName;
@@ -605,6 +682,7 @@ namespace Ralralin.DB
 			// Replace pattern, so for some user names the keys written and the keys read can
 			// differ.
 			var prefix = $"{Environment.UserName.Replace(@"\'", "$")}_";
+			settings.EngineType = Enum.TryParse(ReadSetting("Provider", dBSettingsFilename, XmlSettingsCategoryName, SQLengineTypes.SQLite.ToString(), prefix), out SQLengineTypes engineType) ? engineType : SQLengineTypes.SQLite;
 			settings.Host = ReadSetting("Host", dBSettingsFilename, XmlSettingsCategoryName, "127.0.0.1", prefix);
 			settings.Port = ReadSetting("Port", dBSettingsFilename, XmlSettingsCategoryName, "5432", prefix);
 			settings.UserName = ReadSetting("UserName", dBSettingsFilename, XmlSettingsCategoryName, "postgres", prefix);
@@ -679,6 +757,7 @@ namespace Ralralin.DB
 				WriteSetting("SelectnDbId", settings.SelectednDbId.ToString(), dBSettingsFilename, XmlSettingsCategoryName, pf);
 				WriteSetting("ActiveUserGUID", settings.ActiveUserGUID.ToString(), dBSettingsFilename, XmlSettingsCategoryName, pf);
 				WriteSetting("UseServiceCounterFlag", settings.ServiceCounterActive.ToString(), dBSettingsFilename, XmlSettingsCategoryName, pf);
+				WriteSetting("Provider", settings.EngineType.ToString(), dBSettingsFilename, XmlSettingsCategoryName, pf);
 				WriteSetting("Host", settings.Host, dBSettingsFilename, XmlSettingsCategoryName, pf);
 				WriteSetting("Port", settings.Port, dBSettingsFilename, XmlSettingsCategoryName, pf);
 				WriteSetting("UserName", settings.UserName, dBSettingsFilename, XmlSettingsCategoryName, pf);

@@ -37,6 +37,7 @@ namespace Ralralin.DB
             dataType = datatype;
             this.data = data;
             dataIsLocalPath = dataislocalpath;
+            _docrecord0.DocDataSet?.Add(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -30,6 +30,7 @@ namespace Ralralin.DB
             if (_docrecord0 == null) throw new ArgumentNullException(nameof(_docrecord0));
             defType = deftype;
             this.data = data;
+            _docrecord0.DocDefinitionSet?.Add(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -32,6 +32,9 @@ namespace Ralralin.DB
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DocRecord(byte[] data) {
             this.data = data;
+            docDataSet = new List<DocData>();
+            docDefinitionSet = new List<DocDefinition>();
+            calibrationDocRecords = new List<CalibrationDocRecord>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

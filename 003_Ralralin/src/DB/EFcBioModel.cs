@@ -924,7 +924,7 @@ namespace Ralralin.DB
                 .Where(t => IsInRange((t.LeftSupportCount ?? 0) + (t.RightSupportCount ?? 0), footGE, footLT))
                 .Where(t => testType == null || (t.TestType?.TestTypeName ?? "").IndexOf(testType, StringComparison.OrdinalIgnoreCase) >= 0)
                 .Where(t => reference == null || (t.Reference ?? "").IndexOf(reference, StringComparison.OrdinalIgnoreCase) >= 0)
-                .Where(t => !addedDocs || t.AddedDocumentCount > 0)
+                .Where(t => !addedDocs || (t.DocRecord?.DocDataSet?.Any(d => d.DataType == DataTypes.AddedDocument) ?? false))
                 .Where(t => words.All(w => ((t.Patient?.FullName ?? "") + " " + t.Reference + " " + t.Comment).ToLowerInvariant().Contains(w)))
                 .Select(t => t.TestId).ToList();
         }
@@ -2582,7 +2582,7 @@ namespace Ralralin.DB
                 Marker2DCount = test.Marker2DCount ?? 0;
                 LeftSupportCount = test.LeftSupportCount ?? 0;
                 RightSupportCount = test.RightSupportCount ?? 0;
-                AddedDocsCount = test.AddedDocumentCount;
+                AddedDocsCount = test.DocRecord?.DocDataSet?.Count(d => d.DataType == DataTypes.AddedDocument) ?? 0;
             }
         }
         /// <summary>

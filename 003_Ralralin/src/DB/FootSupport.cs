@@ -61,7 +61,7 @@ namespace Ralralin.DB
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return (Start ?? 0) + (Stance ?? 0) / 2;
             }
         }
 
@@ -106,8 +106,8 @@ namespace Ralralin.DB
         /// </summary>
         [Key] [Required] public int FootSupportId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => 0;
-            [MethodImpl(MethodImplOptions.NoInlining)] protected set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => footSupportId;
+            [MethodImpl(MethodImplOptions.NoInlining)] protected set => footSupportId = value;
         }
 
         /// <summary>
@@ -127,8 +127,8 @@ namespace Ralralin.DB
         [Required]
         public Side Side
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => default(Side);
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => side;
+            [MethodImpl(MethodImplOptions.NoInlining)] set => side = value;
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace Ralralin.DB
         /// </summary>
         public string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => null;
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => name;
+            [MethodImpl(MethodImplOptions.NoInlining)] set => name = value;
         }
 
         /// <summary>
@@ -308,8 +308,8 @@ namespace Ralralin.DB
         /// </summary>
         public virtual FootContact FootContact
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => null;
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => footContact;
+            [MethodImpl(MethodImplOptions.NoInlining)] set => footContact = value;
         }
     }
 }

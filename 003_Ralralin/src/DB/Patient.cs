@@ -311,10 +311,10 @@ namespace Ralralin.DB
                     return typeof(int);
 
 
-                case PatientColumns.Firstname:
+                case PatientColumns.FirstName:
                     return typeof(string);
 
-                case PatientColumns.Lastname:
+                case PatientColumns.LastName:
                     return typeof(string);
 
                 case PatientColumns.BirthDate:
@@ -341,7 +341,7 @@ namespace Ralralin.DB
             _tests = new List<Test>();
             // Comment goes through Person, which is why _person has to be set on the line before.
             Comment = "";
-            _gender = Gender.Male;
+            _gender = Gender.male;
             _size = 1.0F;
         }
 

@@ -93,9 +93,9 @@ namespace Ralralin.DB
                 // Organization and Profession contribute only their Name; a linked object whose
                 // Name is null still adds a lone comma.
                 if (Organization != null)
-                    str += "," + Organization.Name;
+                    str += "," + Organization.OrganizationId;
                 if (Profession != null)
-                    str += "," + Profession.Name;
+                    str += "," + Profession.ProfessionId;
                 if (Comment != null)
                     str += "," + Comment;
 

@@ -198,35 +198,35 @@ namespace Ralralin.DB
             switch (sizeUnit)
             {
                 case ShoeSizeUnit.eu:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         Size = sizeChartForMen[valueIndex, 2];
                     else
                         Size = sizeChartForWomen[valueIndex, 2];
 
                     break;
                 case ShoeSizeUnit.heel_length:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         Size = sizeChartForMen[valueIndex, 4];
                     else
                         Size = sizeChartForWomen[valueIndex, 4];
 
                     break;
                 case ShoeSizeUnit.heel_width:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         Size = sizeChartForMen[valueIndex, 3];
                     else
                         Size = sizeChartForWomen[valueIndex, 3];
 
                     break;
                 case ShoeSizeUnit.imperial:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         Size = sizeChartForMen[valueIndex, 1];
                     else
                         Size = sizeChartForWomen[valueIndex, 1];
 
                     break;
                 case ShoeSizeUnit.philosophical:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         Size = sizeChartForMen[valueIndex, 0];
                     else
                         Size = sizeChartForWomen[valueIndex, 0];
@@ -272,35 +272,35 @@ namespace Ralralin.DB
             switch (sizeUnit)
             {
                 case ShoeSizeUnit.eu:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         return sizeChartForMen[valueIndex, 2];
                     else
                         return sizeChartForWomen[valueIndex, 2];
 
                     
                 case ShoeSizeUnit.heel_length:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         return sizeChartForMen[valueIndex, 4];
                     else
                         return sizeChartForWomen[valueIndex, 4];
 
                     
                 case ShoeSizeUnit.heel_width:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         return sizeChartForMen[valueIndex, 3];
                     else
                         return sizeChartForWomen[valueIndex, 3];
 
                     
                 case ShoeSizeUnit.imperial:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         return sizeChartForMen[valueIndex, 1];
                     else
                         return sizeChartForWomen[valueIndex, 1];
 
                     
                 case ShoeSizeUnit.philosophical:
-                    if (kind == ShoeKind.men)
+                    if (kind == ShoeKind.man)
                         return sizeChartForMen[valueIndex, 0];
                     else
                         return sizeChartForWomen[valueIndex, 0];
@@ -375,7 +375,7 @@ namespace Ralralin.DB
                     break;
             }
 
-            if (kind == ShoeKind.men)
+            if (kind == ShoeKind.man)
             {
                 // Rows are scanned top down and the first exact match wins. Example for men: EU
                 // 42.0 matches row 8, so converting to imperial gives 10.25. Sizes between table
@@ -469,7 +469,7 @@ namespace Ralralin.DB
             string[] sizes;
             // One string per table row, in table order, so the position of a string in the array
             // equals the valueIndex that the kind-aware GetSize and SetSize expect.
-            if (kind == ShoeKind.men)
+            if (kind == ShoeKind.man)
             {
                 switch (ssu)
                 {

@@ -68,7 +68,7 @@ namespace Ralralin.DB
         /// <param name="side">side du côté</param>
         /// <param name="count">number of parameter sets</param>
         /// <param name="_test0">test associé</param>
-        public SpatioTempParam(Side side, int count, Test _test0)
+        public SpatioTempParam(Side side, int count, Test _test0) : this()
         {
             Side = side;
             Count = count;

@@ -38,6 +38,11 @@ namespace Ralralin.DB
             TestType = testtype;
             GaitReference = gaitreference;
             Patient = patient;
+            FootSupports = new List<FootSupport>();
+            SpatioTempParams = new List<SpatioTempParam>();
+            GlobalGaitParams = new List<GlobalGaitParam>();
+            ViewTests = new List<ViewTest>();
+            GaitRefTests = new List<GaitRefTest>();
         }
 
         public static Test Create(int referent1id,

@@ -86,7 +86,7 @@ namespace Ralralin.DB
         {
             // A new context is created on each call and never disposed; the view is only tracked
             // by that context, so saving another context will not persist it.
-            DBObjectContext context = new DBObjectContext();
+            EFcBioModel context = new EFcBioModel();
             // Add marks the entity as Added and returns the tracking entry, whose Entity is the
             // same view that was just passed in.
             return context.Views.Add(new View(name, xmldefinition)).Entity;

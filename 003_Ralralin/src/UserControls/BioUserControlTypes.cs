@@ -14,7 +14,7 @@ namespace Ralralin.UserControls
     /// </summary>
     public enum ReferentColumns { FirstName, LastName, Profession, Organization }
 
-    public enum PatientColumns { FirstName, LastName, BirthDate, Age, Category, Country, TestCount }
+    public enum PatientColumns { FirstName, LastName, BirthDate, Age, Category, Country, TestCount, PatientId }
 
     /// <summary>
     /// Person roles.

@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.EntityFrameworkCore;
+using Ralralin.DB;
+using Xunit;
+
+namespace Ralralin.Tests.Database
+{
+    [Collection("Database")]
+    public class SqliteDatabaseTests
+    {
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        [Fact]
+        public void SetupDialogCreatesTheDatabaseAndItsSettingsComeBackAtTheNextStart()
+        {
+            string folder = DatabaseSetup.NewFolder();
+            DBSetup settings = DBSetupForm.DBSettings;
+            settings.SqlEngine?.Close();
+            settings.SqlEngine = null;
+            settings.DataBasesRootFolder = folder;
+            settings.DatabaseBlobsFolder = Path.Combine(folder, "DBbLobs");
+            using (var form = new DBSetupForm())
+            {
+                form.Show();
+                Field<RadioButton>(form, "radioButtonSqlite").Checked = true;
+                Field<TextBox>(form, "textBoxPassword").Text = "";
+                Field<TextBox>(form, "textBoxDatabaseName").Text = "clinic";
+                Field<Button>(form, "buttonCreateDatabase").PerformClick();
+                Assert.True(settings.SqlEngine?.IsOpen, Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
+                form.Close();
+            }
+            Assert.True(File.Exists(Path.Combine(folder, "clinic.db")));
+
+            settings.SqlEngine.Close();
+            settings.SqlEngine = null;
+            settings.EngineType = SQLengineTypes.PostgreSQL;
+            settings.DatabaseName = "other";
+            settings.DataBasesRootFolder = "";
+            DBSetupForm.LoadSettings();
+
+            Assert.Equal(SQLengineTypes.SQLite, settings.EngineType);
+            Assert.Equal("clinic", settings.DatabaseName);
+            Assert.Equal(folder, settings.DataBasesRootFolder);
+            Assert.True(DBSetupForm.CheckDatabaseSetup());
+            Assert.Equal("clinic", DBSetupForm.GetAppDbContext().DatabaseInfo.Name);
+        }
+
+        [Fact]
+        public void PatientsAreStoredFoundChangedAndDeleted()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            var birth = new DateTime(1815, 12, 10);
+            using (var db = new EFcBioModel())
+            {
+                Assert.True(db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = birth, Size = 1.65f, Gender = Gender.female }));
+                Assert.False(db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = birth }));
+            }
+            using (var db = new EFcBioModel())
+            {
+                Patient found = db.GetPatientFrom("Ada", "Lovelace", birth);
+                Assert.Equal(1.65f, found.Size);
+                found.Weight = 60f;
+                db.UpdatePatient("Ada", "Lovelace", found);
+            }
+            using (var db = new EFcBioModel())
+            {
+                int id = db.GetPatientId("Ada", "Lovelace");
+                Assert.Equal(60f, db.GetPatientFrom(id).Weight);
+                Assert.Equal(new[] { id }, db.FindPatientIdsBy(new List<string> { "lovelace" }));
+                db.DeletePatient("Ada", "Lovelace", false);
+                Assert.Null(db.GetPatientFrom("Ada", "Lovelace"));
+                Assert.Empty(db.Persons);
+            }
+        }
+
+        [Fact]
+        public void APatientWithoutALastNameIsRefused()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+                Assert.Throws<DbUpdateException>(() => db.NewPatient(new Patient("Ada", null)));
+            using (var db = new EFcBioModel())
+                Assert.Empty(db.Patients);
+        }
+
+        [Fact]
+        public void ReferentsAreStoredWithTheirProfessionFoundChangedAndDeleted()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                Assert.True(db.NewReferent(NewReferent("Jane", "Doe", "Physiotherapist")));
+                Assert.True(db.NewReferent(NewReferent("John", "Roe", "Physiotherapist")));
+                Assert.False(db.NewReferent(NewReferent("Jane", "Doe", null)));
+            }
+            using (var db = new EFcBioModel())
+            {
+                Assert.Equal(new[] { "Physiotherapist" }, db.GetProfessions());
+                Referent jane = db.GetReferentFrom("Jane", "Doe", "Physiotherapist");
+                jane.Mail = "jane@example.org";
+                db.UpdateReferent("Jane", "Doe", jane);
+            }
+            using (var db = new EFcBioModel())
+            {
+                Assert.Equal(new[] { db.GetReferentIdFrom("Jane", "Doe") }, db.FindReferentIdsBy(new List<string> { "jane@example" }));
+                db.DeleteReferent("Jane", "Doe");
+                Assert.Equal(new[] { "John Roe" }, db.GetReferentsNames());
+            }
+        }
+
+        static Referent NewReferent(string firstName, string lastName, string profession)
+        {
+            Referent referent = Referent.CreateReferentUnsafe();
+            referent.Person = new Person();
+            referent.FirstName = firstName;
+            referent.LastName = lastName;
+            referent.Profession = profession == null ? null : new Profession(profession);
+            return referent;
+        }
+
+        static Test NewTest(Patient patient, string testType = "Walk")
+        {
+            return Test.Create(1, new DateTime(2024, 5, 2, 10, 0, 0), 12f, 100f, 1, 25f, new TestType(testType), null, patient);
+        }
+
+        [Fact]
+        public void TestsKeepTheirDocumentsAndThumbnailAndAreChangedAndDeleted()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            int testId;
+            using (var db = new EFcBioModel())
+            {
+                Test test = NewTest(new Patient("Ada", "Lovelace"));
+                test.Image = new byte[] { 1, 2, 3 };
+                test.DocRecord = DocRecord.Create(new byte[] { 9 });
+                test.DocRecord.DocDataSet.Add(DocData.Create(DataTypes.Analog, new byte[] { 4, 5 }, test.DocRecord));
+                test.DocRecord.DocDataSet.Add(DocData.Create(DataTypes.AddedDocument, new byte[] { 6 }, test.DocRecord));
+                db.NewTest(test);
+                testId = test.TestId;
+            }
+            using (var db = new EFcBioModel())
+            {
+                Test test = db.GetTestFrom(testId, EFcBioModel.DocPartsToLoad.all);
+                Assert.Equal(new byte[] { 1, 2, 3 }, test.Image);
+                Assert.Equal(new byte[] { 4, 5 }, db.GetDocData(test.DocRecord, DataTypes.Analog).Data);
+                Assert.Equal(new[] { testId }, db.FindTestIdsBy(new List<string> { "lovelace" }));
+                test.Reference = "R2";
+                db.CheckTest(testId, test);
+            }
+            using (var db = new EFcBioModel())
+            {
+                Assert.Equal("R2", db.GetTestFrom(testId).Reference);
+                db.DeleteTest(testId);
+                Assert.Empty(db.Tests);
+                Assert.Empty(db.DocDatas);
+                Assert.NotNull(db.GetPatientFrom("Ada", "Lovelace"));
+            }
+        }
+
+        [Fact]
+        public void GaitResultsAreRecordedWithTheTestAndLoadedBack()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            int testId;
+            using (var db = new EFcBioModel())
+            {
+                Test test = NewTest(new Patient("Ada", "Lovelace"));
+                FootSupport support = FootSupport.Create(Side.Left, test);
+                support.Stance = 0.62;
+                support.FootContact = FootContact.Create(1.0, 1.6);
+                support.FootContact.StartPosition = new FPoint3D(1f, 2f, 0f);
+                GlobalGaitParam.Create(Side.Right, 12, test).Speed = 1.3;
+                var parameters = new SpatioTempParam(Side.Left, 20, test);
+                parameters.Parameters.Add(new RealData4 { Column = 0, ParameterName = "GaitCycle", Data0 = 1.1m, Data1 = 1.2m });
+                db.NewTest(test);
+                testId = test.TestId;
+            }
+            using (var db = new EFcBioModel())
+            {
+                Test test = db.GetTestFrom(testId, EFcBioModel.DocPartsToLoad.all);
+                FootSupport support = test.FootSupports.Single();
+                Assert.Equal(0.62, support.Stance);
+                Assert.Equal(2f, support.FootContact.StartPosition.Y);
+                Assert.Equal(1.3, test.GlobalGaitParams.Single(g => g.Side == Side.Right).Speed);
+                RealData4 cycle = test.SpatioTempParams.Single().Parameters.Single();
+                Assert.Equal(2, cycle.GetNf());
+                Assert.Equal(1.2m, cycle.GetDataValue(1));
+                db.DeleteTest(testId);
+                Assert.Empty(db.FootSupports);
+                Assert.Empty(db.RealData4s);
+            }
+        }
+
+        [Fact]
+        public void AGaitReferenceAveragesTheGlobalParametersOfItsTests()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            GaitReference reference = GaitReference.Create("Adults", DateTime.Today);
+            reference.BeginUpdate();
+            foreach (double speed in new[] { 1.0, 1.4 })
+            {
+                GlobalGaitParam ggp = GlobalGaitParam.CreateGlobalGaitParamUnsafe();
+                ggp.Speed = speed;
+                reference.AddRecord(ggp);
+            }
+            reference.EndUpdate();
+            using (var db = new EFcBioModel())
+            {
+                db.GaitReferences.Add(reference);
+                db.SaveChanges();
+            }
+            using (var db = new EFcBioModel())
+            {
+                GaitReference stored = db.GetGaitReference("Adults");
+                Assert.Equal(2, stored.TestCount);
+                Assert.Equal(1.2, stored.Speed.Value, 6);
+                Assert.Equal(0.2, stored.Speed_SD.Value, 6);
+            }
+        }
+    }
+}
