@@ -62,6 +62,11 @@ public class SpatioTempParamRef
 	/// </summary>
 	[Required]
 	public int Count { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	/// <summary>
+	/// Names the reference row in messages: side, name and count.
+	/// </summary>
+	[NotMapped]
+	public string SpatioTempParamRefUE => $"{Side} {Name} ({Count})";
   /// <summary>
   /// Protected, so outside code must use the public constructor or Create, which take Side and
   /// count.

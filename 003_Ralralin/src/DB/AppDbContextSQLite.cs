@@ -40,7 +40,9 @@ namespace Ralralin.DB
             // data source.
             if (this != null && !string.IsNullOrEmpty(this.DbPath))
             {
-                string password = DBSetupForm.DBSettings.DatabasePW;
+                // The password of the settings belongs to the engine they choose; a SQLite file
+                // opened beside a server database (import, export) has none.
+                string password = DBSetupForm.DBSettings.EngineType == SQLengineTypes.SQLite ? DBSetupForm.DBSettings.DatabasePW : null;
 
                 // ReadWriteCreate makes a missing database file get created at DbPath instead of
                 // failing to open.

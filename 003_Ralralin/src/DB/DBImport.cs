@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.EntityFrameworkCore;
+using Ralralin.Utility_classes;
 
 namespace Ralralin.DB
 {
@@ -53,7 +54,7 @@ namespace Ralralin.DB
         protected void DisplayImportFailed(Exception excep, string databaseName)
         {
             if (DisplayMessage != null)
-                DisplayMessage(excep.Message + '\n' + CommonWinFormDlg.GetString("DBImportationFailure") + '.' + ((databaseName != null && databaseName != "") ? '\n' + CommonWinFormDlg.GetString("CheckDBName"):""), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                DisplayMessage(excep.Message + '\n' + MessageUtilities.GetString("DBImportationFailure") + '.' + ((databaseName != null && databaseName != "") ? '\n' + MessageUtilities.GetString("CheckDBName"):""), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -83,21 +84,21 @@ namespace Ralralin.DB
             switch (ExportMode)
             {
                 default:
-                case DBExportModes.FullOrShared:
+                case DBExportModes.WholeDB:
                     {
                         ExportWholeDB(srcEFcModel);
                     }
                     break;
 
-                case DBExportModes.Referent:
+                case DBExportModes.Referents:
                     ExportReferents(srcEFcModel);
                     break;
 
-                case DBExportModes.Patient:
+                case DBExportModes.Patients:
                     ExportPatients(srcEFcModel);
                     break;
 
-                case DBExportModes.Test:
+                case DBExportModes.Tests:
                     ExportTests(srcEFcModel);
                     break;
             }
@@ -111,11 +112,13 @@ namespace Ralralin.DB
         {
             try
             {
+                using (dbContext)
+                    CopyData(srcEFcModel, dbContext, referentIds, patientIds, testIds, mustCreateAllReferents, !mustCreateMissingPatients);
             }
             catch (Exception excep)
             {
                 // Failures are both logged and shown to the user, not thrown again.
-                App.NotificationDisplay(this, excep.Message, System.Diagnostics.TraceEventType.Error, "ReferentExport");
+                Log.Error(excep, "ReferentExport");
                 DisplayExportFailed(excep);
             }
         }

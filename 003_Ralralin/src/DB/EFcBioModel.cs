@@ -449,7 +449,7 @@ namespace Ralralin.DB
         /// <summary>
         /// The id in this database of the source database's referent, added here when missing.
         /// </summary>
-        private int? CopyReferent(int? srcReferentId, EFcBioModel srcEFcModel)
+        internal int? CopyReferent(int? srcReferentId, EFcBioModel srcEFcModel)
         {
             Referent source = srcEFcModel.GetReferentFrom(srcReferentId, true);
             if (source == null)

@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using System.IO;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using Ralralin.DB;
@@ -47,6 +48,41 @@ namespace Ralralin.Tests.Database
                     Test test = db.GetTestFrom(testId, EFcBioModel.DocPartsToLoad.all);
                     Assert.Equal(110, test.GlobalGaitParams.Single(g => g.Side == Side.Right).Cadence);
                     Assert.Throws<DbUpdateException>(() => db.NewPatient(new Patient(null, "Byron")));
+                }
+            }
+            finally
+            {
+                using (var db = new EFcBioModel())
+                    db.Database.EnsureDeleted();
+            }
+        }
+
+        [Fact]
+        public void ImportCopiesASqliteDatabaseIntoPostgreSQL()
+        {
+            string folder = DatabaseSetup.NewFolder();
+            DatabaseSetup.UseSqlite(folder, "source");
+            using (var db = new EFcBioModel())
+            {
+                Referent referent = Referent.CreateReferentUnsafe();
+                referent.Person = new Person { FirstName = "Jane", LastName = "Doe" };
+                db.NewReferent(referent);
+                Test test = Test.Create(referent.ReferentId, DateTime.Now, 10f, 100f, 0, 25f, new TestType("Walk"), null,
+                    new Patient("Ada", "Lovelace") { Gender = Gender.female });
+                FootSupport.Create(Side.Right, test).Stance = 0.6;
+                db.NewTest(test);
+            }
+            DatabaseSetup.UsePostgres(NewName());
+            try
+            {
+                var import = new DBImport { DstDbContextDlg = () => new EFcBioModel() };
+                import.Import(() => new AppDbContextSQLite(Path.Combine(folder, "source.db")), DBImportModes.WholeDB, null, true, true, true);
+                using (var db = new EFcBioModel())
+                {
+                    Test test = db.GetTestFrom(db.Tests.Single().TestId, EFcBioModel.DocPartsToLoad.all);
+                    Assert.Equal(Gender.female, test.Patient.Gender);
+                    Assert.Equal(Side.Right, test.FootSupports.Single().Side);
+                    Assert.Equal("Jane Doe", db.GetReferentFullName(test.Referent1Id));
                 }
             }
             finally

@@ -223,5 +223,38 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(0.2, stored.Speed_SD.Value, 6);
             }
         }
+
+        [Fact]
+        public void ExportCopiesTheChosenTestsWithTheirPatientDocumentsAndGaitResults()
+        {
+            string folder = DatabaseSetup.NewFolder();
+            DatabaseSetup.UseSqlite(folder);
+            int keptId;
+            using (var db = new EFcBioModel())
+            {
+                Test kept = NewTest(new Patient("Ada", "Lovelace"));
+                kept.DocRecord = DocRecord.Create(new byte[] { 9 });
+                DocData.Create(DataTypes.Video, new byte[] { 7 }, kept.DocRecord);
+                GlobalGaitParam.Create(Side.Left, 6, kept).Speed = 1.1;
+                db.NewTest(kept);
+                db.NewTest(NewTest(new Patient("Charles", "Babbage")));
+                keptId = kept.TestId;
+            }
+            DBExchange.DatabasesExportFolder = folder;
+            using (var exchange = new DBExchange("export", ""))
+            {
+                exchange.ExportMode = DBExportModes.Tests;
+                exchange.Ids = new List<int> { keptId };
+                exchange.Export(() => new EFcBioModel());
+            }
+            using (var exported = new AppDbContextSQLite(Path.Combine(folder, "export.db")))
+            {
+                Test test = exported.GetTestFrom(exported.Tests.Single().TestId, EFcBioModel.DocPartsToLoad.all);
+                Assert.Equal("Ada Lovelace", test.Patient.FullName);
+                Assert.Equal(new byte[] { 7 }, exported.GetDocData(test.DocRecord, DataTypes.Video).Data);
+                Assert.Equal(1.1, test.GlobalGaitParams.Single().Speed);
+                Assert.Single(exported.Patients);
+            }
+        }
     }
 }
