@@ -17,9 +17,9 @@ namespace Ralralin.WirelessSensor
         public override bool UseMagnetometer => true;
 
         /// <summary>
-        /// Integral error term; it persists across calls and starts from the VectorD default.
+        /// Integral error term; it persists across calls and starts from zero.
         /// </summary>
-        VectorD Eint;
+        VectorD Eint = new VectorD(3);
 
         public MahonyPoseEstimator(float sampleRate, AxisSystems axisSystem) : base(sampleRate, axisSystem)
         {
@@ -48,23 +48,37 @@ namespace Ralralin.WirelessSensor
             float gy = (float)(gyro[1] * Math.PI / 180);
             float gz = (float)(gyro[2] * Math.PI / 180);
             var sampleInterval = 1.0 / Sensor.SampleRate;
-            float normAccel = (float)Math.Sqrt((accelero[0] * accelero[0]) + (accelero[1] * accelero[1]) + (accelero[2] * accelero[2]));
+            double q0 = Qest.W; double q1 = Qest.X; double q2 = Qest.Y; double q3 = Qest.Z;
 
-            VectorD v = new VectorD(accelero).RotateInverse(Qest).Normalized;
+            // Normalised accelerometer and magnetometer readings.
+            VectorD v = new VectorD(accelero[0], accelero[1], accelero[2]).Normalized;
+            VectorD measMagnNorm = new VectorD(magneto[0], magneto[1], magneto[2]).Normalized;
 
-            VectorD measMagn = new VectorD(magneto[0], magneto[1], magneto[2]);
-            double normMagn2 = measMagn.Magnitude;
-            // A zero magnetic reading makes normMagn2 zero and fills this vector with NaN or
-            // infinity.
-            VectorD measMagnNorm = new VectorD(magneto[0] / normMagn2, magneto[1] / normMagn2, magneto[2] / normMagn2);
-            VectorD hRotNorm;
-            hRotNorm = measMagnNorm.RotateInverse(Qest).Normalized;
+            double q0q0 = q0 * q0, q0q1 = q0 * q1, q0q2 = q0 * q2, q0q3 = q0 * q3;
+            double q1q1 = q1 * q1, q1q2 = q1 * q2, q1q3 = q1 * q3;
+            double q2q2 = q2 * q2, q2q3 = q2 * q3, q3q3 = q3 * q3;
+            double mx = measMagnNorm.X, my = measMagnNorm.Y, mz = measMagnNorm.Z;
+
+            // Reference direction of the Earth's field, its horizontal part on the X axis.
+            double hx = 2 * (mx * (0.5 - q2q2 - q3q3) + my * (q1q2 - q0q3) + mz * (q1q3 + q0q2));
+            double hy = 2 * (mx * (q1q2 + q0q3) + my * (0.5 - q1q1 - q3q3) + mz * (q2q3 - q0q1));
+            double bx = Math.Sqrt(hx * hx + hy * hy);
+            double bz = 2 * (mx * (q1q3 - q0q2) + my * (q2q3 + q0q1) + mz * (0.5 - q1q1 - q2q2));
+
+            // Gravity and field directions the estimate predicts in the sensor frame.
+            VectorD vEst = new VectorD(2 * (q1q3 - q0q2), 2 * (q0q1 + q2q3), q0q0 - q1q1 - q2q2 + q3q3);
+            VectorD hRotNorm = new VectorD(2 * bx * (0.5 - q2q2 - q3q3) + 2 * bz * (q1q3 - q0q2),
+                                           2 * bx * (q1q2 - q0q3) + 2 * bz * (q0q1 + q2q3),
+                                           2 * bx * (q0q2 + q1q3) + 2 * bz * (0.5 - q1q1 - q2q2));
+
+            // Error: cross products of the measured and predicted directions.
+            VectorD e = VectorD.Cross(v, vEst) + VectorD.Cross(measMagnNorm, hRotNorm);
 
             // Integral feedback runs only when Ki is positive; setting Ki to 0 leaves Eint
             // untouched and the gyro rates unbiased.
             if (Ki_ > 0.0)
             {
-                Eint = Eint + VectorD.Cross(v, -v.GetUnit()) * Ki_ * sampleInterval;
+                Eint = Eint + e * (Ki_ * sampleInterval);
 
                 // The accumulated integral error is added as a bias to the gyro rates used in the
                 // rate equations below.
@@ -73,36 +87,16 @@ namespace Ralralin.WirelessSensor
                 gz = gz + (float)Eint.Z;
             }
 
-            VectorD Gyro2 = new VectorD(gx, gy, gz);
-            VectorD b = new VectorD(new QuaternionD(0.0, VectorD.Cross(v, hRotNorm)));
+            // Proportional feedback.
+            gx = gx + (float)(Kp_ * e.X);
+            gy = gy + (float)(Kp_ * e.Y);
+            gz = gz + (float)(Kp_ * e.Z);
 
-            VectorD cn = new VectorD(2 * Qest.X * Qest.Y + 2 * Qest.W * Qest.Z, 2 * Qest.W * Qest.W - 1 + 2 * Qest.Y * Qest.Y, 2 * Qest.Y * Qest.Z - 2 * Qest.W * Qest.X);
-            VectorD c2 = new VectorD(2 * Qest.X * Qest.Z - 2 * Qest.W * Qest.X, 2 * Qest.Y * Qest.Z + 2 * Qest.W * Qest.X, 2 * Qest.W * Qest.W - 1 + 2 * Qest.Z * Qest.Z);
-
-            VectorD circfunct=  Gyro2*(cn*cn+c2*c2)*sampleInterval;
-
-            VectorD gyroD= Gyro2* sampleInterval+circfunct;
-            
-            VectorD ofsD = v * gyroD + Kp_ * gyroD;
-            
-            // Drops the proportional correction when the rotated acceleration has zero length.
-            if ((v - VectorD.Zero).Magnitude < double.Epsilon)
-            {
-                ofsD = VectorD.Zero;
-            }
             //*** Calcul quaternion
-            double q0 = Qest.W; double q1 = Qest.X; double q2 = Qest.Y; double q3 = Qest.Z;
-
             double qDot1 = 0.5 * (-q1 * gx - q2 * gy - q3 * gz);
             double qDot2 = 0.5 * (q0 * gx + q2 * gz - q3 * gy);
             double qDot3 = 0.5 * (q0 * gy - q1 * gz + q3 * gx);
             double qDot4 = 0.5 * (q0 * gz + q1 * gy - q2 * gx);
-
-            // Only the first three rate components get a correction; ofsD has just three
-            // components, so qDot4 stays uncorrected.
-            qDot1 += ofsD.X;
-            qDot2 += ofsD.Y;
-            qDot3 += ofsD.Z;
 
             q0 += qDot1 * sampleInterval;
             q1 += qDot2 * sampleInterval;

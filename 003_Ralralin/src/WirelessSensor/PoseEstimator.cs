@@ -2,6 +2,7 @@ using System;
 using System.Runtime.ConstrainedExecution;
 
 using VELDENOR;
+using SlimDX;
 
 namespace Ralralin.WirelessSensor
 {
@@ -78,13 +79,12 @@ namespace Ralralin.WirelessSensor
         }
 
         /// <summary>
-        /// ComputeStaticOrientation calls back into this method, so the two recurse without a
-        /// terminating case.
+        /// Orientation of a static sensor: from gravity and the magnetic field, or from gravity alone.
         /// </summary>
         protected QuaternionD CheckInitialOrientation(double[] accelero, double[] gyro, double[] magneto = null)
         {
             QuaternionD q;
-            q = ComputeStaticOrientation(accelero, gyro, magneto);
+            q = magneto != null && UseMagnetometer ? AccMagnetoToQuaternion(accelero, magneto, AxisSystem) : AccToQ(accelero);
             return q;
         }
 
@@ -155,7 +155,7 @@ namespace Ralralin.WirelessSensor
             Vector3 y = Vector3.Cross(zBN, x);
             // Matrix columns are y, x and the gravity axis, in that order.
             Quaternion qRefInit = new Quaternion(new Matrix(y.X, x.X, zBN.X, y.Y, x.Y, zBN.Y, y.Z, x.Z, zBN.Z));
-            QuaternionD qRefInitD = new QuaternionD(qRefInit);
+            QuaternionD qRefInitD = new QuaternionD(qRefInit.W, qRefInit.X, qRefInit.Y, qRefInit.Z);
 
             QuaternionD qRefFinalD = QuaternionD.Identity;
             switch (axisSystem)
@@ -244,19 +244,22 @@ namespace Ralralin.WirelessSensor
             // An identity or null orientation produces a pose without acceleration or position.
             if (Q == null || Q == QuaternionD.Identity)
                 return new WlPose(QuaternionD.Identity);
-            // Components are passed as X, Y, Z, W, a different order from the W-first construction
-            // used elsewhere.
-            return new WlPose(new QuaternionD(Q.X, Q.Y, Q.Z, Q.W), acc, computeAcc, computePosition);
+            return new WlPose(new QuaternionD(Q.W, Q.X, Q.Y, Q.Z), acc, computeAcc, computePosition);
 
         }
+        /// <summary>
+        /// Takes one sample: the first one sets the initial orientation, the next ones update it.
+        /// </summary>
         public virtual WlPose ComputePose(double[] acc, double[] gyro, double[] magneto, bool computeAcc = true, bool computePosition = false)
         {
-            return null;
+            Qest = Qest == null ? ComputeStaticOrientation(acc, gyro, magneto) : ComputeOrientation(acc, gyro, magneto);
+            return CompletePose(acc, computeAcc, computePosition);
         }
 
         public virtual WlPose ComputePose(double[] acc, double[] gyro, bool computeAcc = true, bool computePosition = false)
         {
-            return null;
+            Qest = Qest == null ? ComputeStaticOrientation(acc, gyro) : ComputeOrientation(acc, gyro);
+            return CompletePose(acc, computeAcc, computePosition);
         }
 
         protected virtual QuaternionD ComputeOrientation(double[] acc, double[] gyro)

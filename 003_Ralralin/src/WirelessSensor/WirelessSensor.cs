@@ -21,7 +21,7 @@ namespace Ralralin.WirelessSensor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return default(float);
+				return Math.Max(Width, Math.Max(Height, Depth));
 			}
 		}
 
@@ -30,14 +30,16 @@ namespace Ralralin.WirelessSensor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return default(float);
+				return Math.Min(Width, Math.Min(Height, Depth));
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Size3DF(float width, float height, float depth)
 		{
-			this = default(Size3DF);
+			Width = width;
+			Height = height;
+			Depth = depth;
 		}
 	}
 	/// <summary>
@@ -54,6 +56,9 @@ namespace Ralralin.WirelessSensor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public InertialEventArgs(WlSensor sensor, WlPose newPose, QuaternionD q)
 		{
+			Sensor = sensor;
+			Pose = newPose;
+			Q = q;
 		}
 	}
 }

@@ -68,6 +68,16 @@ namespace Ralralin.WirelessSensor
         /// <summary>
         /// TIME carries no doc comment.
         /// </summary>
-        TIME
+        TIME,
+
+        /// <summary>
+        /// Names the channel classes of each sensor family use for the same streams.
+        /// </summary>
+        NONE, Accelero, Gyro, Magneto, Simu, DelsysFSR, DelsysOrient, DelsysOrientAccuracy, Pressure, RigidBody, GenericService,
+        ACQUI_TIME_COARSE, ACQUI_TIME_FINE,
+        acceleroChannelType, gyroChannelType, magnetoChannelType, quaternionChannelType,
+        kAccelerometers, kGyroscope, kMagnetometers, kQuaternions, kRotationMatrix, kTemperature, kEulerAngles, kRssi,
+        kLinearAcceleration, kFreeAcceleration, kTimestamp,
+        sensorAccelero, sensorGyro, sensorMagneto, sensorAngle, sensorQuaternion
     }
 }

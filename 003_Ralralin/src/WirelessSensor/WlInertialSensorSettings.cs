@@ -134,32 +134,15 @@ namespace Ralralin.WirelessSensor
             b.Sid = XmlConvert.ToUInt64(a.ReadElementContentAsString());
             b.Number = a.ReadElementContentAsInt();
             b.AcceleroCalibrated = a.ReadElementContentAsBoolean();
-            // Three separate reads consume the AcceleroBias element written as an array by PutTo;
-            // this holds only if that array helper emits one child element per value.
-            b.AcceleroBias = new double[3]
-            {
-                a.ReadElementContentAsDouble(),
-                a.ReadElementContentAsDouble(),
-                a.ReadElementContentAsDouble()
-            };
+            b.AcceleroBias = a.ReadElementContentAsArrayOf<double>();
 
             b.GyroCalibrated = a.ReadElementContentAsBoolean();
-            b.GyroBias = new double[3]
-                {
-                    a.ReadElementContentAsDouble(),
-                    a.ReadElementContentAsDouble(),
-                    a.ReadElementContentAsDouble()
-                };
+            b.GyroBias = a.ReadElementContentAsArrayOf<double>();
 
 
             b.MagnetoCalibrated = a.ReadElementContentAsBoolean();
 
-            b.MagnetoBias = new double[3]
-                {
-                    a.ReadElementContentAsDouble(),
-                    a.ReadElementContentAsDouble(),
-                    a.ReadElementContentAsDouble()
-                };
+            b.MagnetoBias = a.ReadElementContentAsArrayOf<double>();
 
             // The dip pole must have at least three values; extra values are ignored.
             double[] dipPole = a.ReadElementContentAsArrayOf<double>();

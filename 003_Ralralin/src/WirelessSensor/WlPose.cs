@@ -13,7 +13,7 @@ namespace Ralralin.WirelessSensor
     /// One sample of a sensor: position, speed, raw and filtered acceleration with variances, Euler
     /// angles and an orientation quaternion.
     /// </summary>
-    public class WlPose
+    public partial class WlPose
     {
         // Angles are from SDK MVN, X is pointing to the North, Y to the West, Z upwards.
         public float roll;   // along x 
@@ -133,9 +133,9 @@ namespace Ralralin.WirelessSensor
             set { X = (float)value.X; Y = (float)value.Y; Z = (float)value.Z; }
         }
 
-        public DataAccess.SPoint3D CoordinatesToSPoint3D
+        public DocClasses.DataAccess.SPoint3D CoordinatesToSPoint3D
         {
-            get { return new DataAccess.SPoint3D(X, Y, Z); }
+            get { return new DocClasses.DataAccess.SPoint3D(X, Y, Z); }
         }
 
 

@@ -3,5 +3,5 @@ namespace Ralralin.WirelessSensor
     /// <summary>
     /// Sensor axes in X, Y, Z order.
     /// </summary>
-    public enum WlSensorAxis { X, Y, Z}
+    public enum WlSensorAxis { X, Y, Z, W, NONE, unspecified = NONE}
 }

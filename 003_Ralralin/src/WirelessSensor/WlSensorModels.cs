@@ -6,7 +6,7 @@ namespace Ralralin.WirelessSensor
     /// </summary>
     public enum WlSensorModels
     {
-        Unknown = -1,
+        Unknown = -1, unknown = Unknown,
         /// <summary>
         /// DelsysMiniLegacy is pinned to 9, so 8 is unused after DelsysGoniometerLegacy = 7. Up to
         /// DelsysSimu, the numbering follows DelsysSensorTypes position by position.
@@ -19,16 +19,18 @@ namespace Ralralin.WirelessSensor
         , DelsysTrignoDEMG
         , DelsysTrignoAvantiSnapLead, DelsysTrignoAvantiSpringContact, DelsysTrignoAvantiFSRAdapter, DelsysTrignoAvantiEKGSensor
         , DelsysTrignoAvantiLoadCellAdapter, DelsysTrignoAvantiGoniometerAdapter, DelsysTrignoAvantiMiniSensor, DelsysTrignoAvantiAnalogAdapter
-        , DelsysSimu, DelsysFirstUnknown
+        , DelsysSimu
+        , delsysAvantiAnalogEMGSensor, delsysAvantiGyroBarSensor, delsysAvantiIMEMGSensor, delsysAvantiOrientSensor, delsysFSRSensor, delsysTalonIM_EMGSensor
+        , DelsysFirstUnknown, delsysUnknownSensor = DelsysFirstUnknown
         
         , CometaPicoEMG = 100, CometaWave, CometaWaveTrack, CometaAccessory, CometaFirstUnknown
 
-        , WitBWT901CL = 200, WitWT901BLE, WitWT901BLECL, WitFirstUnknown
+        , WitBWT901CL = 200, WitWT901BLE, WitWT901BLECL, WtGyro, WitFirstUnknown
 
-        , Yost3sMiniWireless = 300, YostFirstUnknown
+        , Yost3sMiniWireless = 300, YOST_WIRELESS, YostFirstUnknown
 
         , XsDot = 400, XsDotFirstUnknown
         
-        , QSense = 500, QSenseFirstUnknown
+        , QSense = 500, qsMtw, QSenseFirstUnknown
     }
 }

@@ -5,6 +5,6 @@ namespace Ralralin.WirelessSensor
     /// </summary>
     public enum WlSensorQuaternionComp
     {
-        W, X, Y, Z
+        W, X, Y, Z, w = W
     }
 }

@@ -5,7 +5,7 @@ namespace Ralralin.WirelessSensor.Delsys
     /// </summary>
     public enum DelsysSensorTypes
     {
-        Unknown = -1,
+        Unknown = -1, NONE = Unknown,
         DelsysStandardLegacy, DelsysSpringContactLegacy, DelsysSnapLeadLegacy
         , DelsysStandardLegacy2, DelsysFSRLegacy, DelsysEKGLegacy, DelsysLoadCellLegacy, DelsysGoniometerLegacy, DelsysMiniLegacy = 9, DelsysAnalogInputLegacy, DelsysImLegacy, DelsysDRLegacy, DelsysTriggerLegacy
         , DelsysTrignoAvanti
@@ -14,6 +14,7 @@ namespace Ralralin.WirelessSensor.Delsys
         , DelsysTrignoGalileo
         , DelsysTrignoAvantiSnapLead, DelsysTrignoAvantiSpringContact, DelsysTrignoAvantiFSRAdapter, DelsysTrignoAvantiEKGSensor
         , DelsysTrignoAvantiLoadCellAdapter, DelsysTrignoAvantiGoniometerAdapter, DelsysTrignoAvantiMiniSensor, DelsysTrignoAvantiAnalogAdapter
+        , AVANTI_ANALOG_EMG, AVANTI_GYRO_BAR, AVANTI_IM_EMG, AVANTI_QUAT, MINI_QUAT_FSR, TALON
         , DelsysFirstUnknown
     }
 }
