@@ -102,7 +102,7 @@ namespace Ralralin.WirelessSensor
 
             if (!File.Exists(WlInertialSensorSettings.InsertialSensorsCalibFileName)) return;
 
-            using (XmlReader xreader = XmlReader.Create(WlInertialSensorSettings.InsertialSensorsCalibFileName))
+            using (XmlReader xreader = XmlReader.Create(WlInertialSensorSettings.InsertialSensorsCalibFileName, new XmlReaderSettings { IgnoreWhitespace = true }))
             {
                 // Only the first calibration root is read; a file without it leaves the list
                 // empty.
