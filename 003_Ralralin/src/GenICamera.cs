@@ -11,7 +11,7 @@ namespace Ralralin
 	/// implemented; virtual members return fixed placeholders (true, 0, null or an empty struct)
 	/// until a derived class overrides them.
 	/// </summary>
-	public abstract class GenICamera : IDisposable
+	public abstract partial class GenICamera : IDisposable
     {
         /// <summary>
         /// Reference version for comparing a camera's feature-naming level; SFNC_2_orGT_Used
@@ -1403,6 +1403,15 @@ namespace Ralralin
 
 		protected virtual void MakeRTCompressor(BayerCompressors rtCompressorType, int width, int height, PixelFormatGenICam pixelFormat)
 		{
+			rtCompressor?.Dispose();
+			switch (rtCompressorType)
+			{
+				case BayerCompressors.Bic0: rtCompressor = new RTCompressorBic0(width, height, pixelFormat); break;
+				case BayerCompressors.Bic1: rtCompressor = new RTCompressorBic1(width, height, pixelFormat); break;
+				case BayerCompressors.Bic2: rtCompressor = new RTCompressorBic2(width, height, pixelFormat); break;
+				case BayerCompressors.Bic3: rtCompressor = new RTCompressorBic3(width, height, pixelFormat); break;
+				default: rtCompressor = null; break;
+			}
 		}
 
 
@@ -1422,13 +1431,21 @@ namespace Ralralin
 		protected virtual void AddCompressedImage(IntPtr compressedImag, 
 												   int compImagSize)
 		{
+			imagList.Add(compressedImag);
+			compImagSizes.Add(compImagSize);
 		}
 
 		/// <summary>
-		/// Not virtual and empty, so the recorded buffers in imagList are not released here.
+		/// Not virtual: releases the recorded buffers in imagList.
 		/// </summary>
 		protected void FreeRecordedImageBuffers()
 		{
+			if (imagList == null)
+				return;
+			foreach (IntPtr imag in imagList)
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(imag);
+			imagList.Clear();
+			compImagSizes?.Clear();
 		}
 
 		/// <summary>

@@ -188,9 +188,9 @@ namespace Ralralin
         }
 
         /// <summary>
-        /// Throws if no enumeration has run yet, because the device list is still null.
+        /// Throws if no camera list was created yet (CloseAndCreateAgain), because it is still null.
         /// </summary>
-        public bool AviRecordingEnded => Pylon_DevicesInfo.CheckAviRecording();
+        public bool AviRecordingEnded => !_Cameras.CheckAviRecording();
 
         /// <summary>
         /// NOT USED AT TIME !
@@ -392,7 +392,10 @@ namespace Ralralin
                 return null;
             }
             CameraDevice cameraDevices = new CameraDevice(cameraInfo.UsbCameraInfo);
-            GenICamera item = new GenICamera(cameraDevices, useSensorRawData);
+            GenICamera item = new PylonGenICamera(cameraDevices, useSensorRawData);
+            item.AviWritingEnded += OnAviWritingEnded;
+            cameraInfo.AOI.MaxSize = item.GetSensorSize();
+            cameraInfo.guidS = new CaptureBufferGuide(item.Width, item.Height);
             _Cameras.Add(item);
             return item;
         }

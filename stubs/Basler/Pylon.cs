@@ -119,6 +119,9 @@ namespace Basler.Pylon
         public ICameraInfo CameraInfo { get; }
         public StreamGrabber StreamGrabber { get; }
         public bool IsOpen { get; private set; }
+        /// <summary>The sensor size, in pixels.</summary>
+        public int SensorWidth => (CameraInfo as EmulatedCameraInfo)?.Width ?? 0;
+        public int SensorHeight => (CameraInfo as EmulatedCameraInfo)?.Height ?? 0;
 
         /// <summary>Opens the camera; only a connected camera opens.</summary>
         public Camera Open()

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Runtime.CompilerServices;
+using Ralralin.Document_Forms.AcquisitionForms;
 
 namespace SAGAInterface
 {

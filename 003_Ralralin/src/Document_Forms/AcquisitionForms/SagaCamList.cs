@@ -5,6 +5,7 @@ using Movia.Network;
 using Movia.Properties;
 using SlimDX;
 using System;
+using SAGAInterface;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;

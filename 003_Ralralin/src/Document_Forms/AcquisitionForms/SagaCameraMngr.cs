@@ -1,3 +1,4 @@
+using SAGAInterface;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Drawing;
