@@ -99,7 +99,8 @@ namespace Ralralin
         #endregion ---- Event
         public GenICamPanel(GenICamera genICamera, int videoIdx, bool useEmbeddedPhotoHandler)
         {
-
+            this.videoIdx = videoIdx;
+            GenICamera = genICamera;
         }
         public GenICamPanel()
         {
@@ -126,12 +127,16 @@ namespace Ralralin
         {
             get
             {
-                
-                return null;
+                return genICamera;
             }
             set
             {
-                
+                genICamera = value;
+                if (genICamera != null)
+                {
+                    genICamera.VideoIndex = videoIdx;
+                    genICamera.DisplayControl = this;
+                }
             }
         }
         public IVideoForm VideoForm
@@ -153,14 +158,14 @@ namespace Ralralin
         {
             get 
             {
-                return null;
+                return singleImage;
             }
         }
         public Bitmap CameraBitmap
         {
             get
             {
-                return null;
+                return genICamera?.CameraBitmap;
             }
         }
 
@@ -168,11 +173,11 @@ namespace Ralralin
         {
             get
             {
-                return 0;
+                return videoIdx;
             }
             set
             {
-                
+                videoIdx = value;
             }
         }
 
@@ -250,8 +255,17 @@ namespace Ralralin
         {
             
         }
+        /// <summary>
+        /// Keeps a copy of the image (the camera reuses its own) and the targets found in it, and
+        /// redraws the panel.
+        /// </summary>
         public void Display(Bitmap imToDisplay, TargetsEventArgs targetsToDisplayEvtArgs)
         {
+            Bitmap previous = singleImage;
+            singleImage = (Bitmap)imToDisplay.Clone();
+            previous?.Dispose();
+            targetsToDisplay = targetsToDisplayEvtArgs;
+            Invalidate();
         }
 
         #region ---- Public Property
