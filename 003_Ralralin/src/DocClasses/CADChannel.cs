@@ -3,7 +3,6 @@ namespace Ralralin.DocClasses {
     using System.IO;
 
     using System.Xml;
-    using Base_Classes;
     using Utility_classes;
 
 

@@ -26,6 +26,7 @@ namespace Ralralin.DocClasses.AD_Classes
     {
         GxM = 1,
         GxSxM = 2,
+        SfptStd8 = 8,
     }
 
     /// <summary>

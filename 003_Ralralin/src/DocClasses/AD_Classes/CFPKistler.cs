@@ -1,4 +1,3 @@
-using Ralralin.Classes;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.AD_Classes

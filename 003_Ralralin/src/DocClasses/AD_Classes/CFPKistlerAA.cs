@@ -1,8 +1,9 @@
 using Ralralin.Document_Forms;
-using ExpandableGridView;
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Point3D = VELDENOR.PointD;
+using CPoint3D = VELDENOR.PointD;
 
 namespace Ralralin.DocClasses.AD_Classes
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Ralralin.Document_Forms;
-using Ralralin.UI;
-using ExpandableGridView;
 
 namespace Ralralin.DocClasses.AD_Classes {
 	/// <summary>

@@ -2,9 +2,10 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Ralralin.Document_Forms;
-using Ralralin.UI;
-using ExpandableGridView;
 using VELDENOR;
+using Matrix = VELDENOR.MatrixD;
+using Point3D = VELDENOR.PointD;
+using CPoint3D = VELDENOR.PointD;
 
 namespace Ralralin.DocClasses.AD_Classes {
 	/// <summary>
@@ -136,7 +137,7 @@ namespace Ralralin.DocClasses.AD_Classes {
 		}
     //////////////////////////////////////////////////////////////////////////////
     //////////////////////////////////////////////////////////////////////////////
-    public static CFPStandard CreateFromFile(string aPath, Ralralin.Document_Forms.IDocument aDoc, bool alwaysCreate = false)
+    public static CFPStandard CreateFromFile(string aPath, IDocument aDoc, bool alwaysCreate = false)
     {
 			CFPStandard standardFP = null;
 

@@ -1,5 +1,4 @@
 using Ralralin.Document_Forms;
-using ExpandableGridView;
 using System.Windows.Forms;
 
 namespace Ralralin.DocClasses.AD_Classes
