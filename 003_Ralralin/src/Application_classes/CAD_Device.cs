@@ -1,7 +1,6 @@
 using System;
 using Ralralin.DocClasses.AD_Classes;
-using Microsoft.Win32;
-using NationalInstruments.DAQmx;
+using System.Globalization;
 
 
 namespace Ralralin.Application_classes
@@ -76,7 +75,8 @@ namespace Ralralin.Application_classes
 		/// </summary>
 		public CAD_Device()
 		{
-		}
+			InitVarDevice();
+      }
 
 		/// <summary>
 		/// Cleans up the device.
@@ -91,8 +91,8 @@ namespace Ralralin.Application_classes
 		/// <returns></returns>
 		public short GetDeviceType()
 		{
-			return 0;
-		}
+			return BIO_DeviceType;
+      }
 
 		/// <summary>
 		/// Get the error text for the specified <paramref name="errorCode">errorCode</paramref>.
@@ -100,15 +100,25 @@ namespace Ralralin.Application_classes
 		/// <returns>The text.</returns>
 		public virtual string GetErrorMsg(short errorCode)
 		{
-			return null;
-		}
+			return errorCode == 0 ? "" : "Acquisition error " + errorCode.ToString(CultureInfo.InvariantCulture);
+      }
 
 		/// <summary>
 		/// Init AD_Device variables.
 		/// </summary>
 		public virtual void InitVarDevice()
 		{
-		}
+			converterResolution = 16;
+			polarMode = 0;
+			deviceName = deviceName ?? "";
+			AIPhysicalChannels = AIPhysicalChannels ?? new string[0];
+			DIPhysicalChannels = DIPhysicalChannels ?? new string[0];
+			DOPhysicalChannels = DOPhysicalChannels ?? new string[0];
+			nbChannels = (short)AIPhysicalChannels.Length;
+			nbDOLines = DOPhysicalChannels.Length;
+			Offset = new short[nbChannels];
+			nbvADMax = System.Math.Max(nbvADMax, nbChannels);
+      }
 
 		/// <summary>
 		/// 
@@ -116,8 +126,8 @@ namespace Ralralin.Application_classes
 		/// <returns></returns>
 		public string GetDeviceName()
 		{
-			return null;
-		}
+			return deviceName;
+      }
 
 		/// <summary>
 		/// Get number of AI channels available on the board.
@@ -125,8 +135,8 @@ namespace Ralralin.Application_classes
 		/// <returns>The number of channels.</returns>
 		public int GetNbChannels()
 		{
-			return 0;
-		}
+			return nbChannels;
+      }
 
 		/// <summary>
 		/// Get number of channels to scan.
@@ -134,8 +144,8 @@ namespace Ralralin.Application_classes
 		/// <returns>The number of channels.</returns>
 		public virtual int GetNumChannelsToScan()
 		{
-			return 0;
-		}
+			return nbChannels;
+      }
 
 		/// <summary>
 		/// Prefix added to Physical channels to specify an analog input channel.
@@ -144,7 +154,7 @@ namespace Ralralin.Application_classes
 		{
 			get
 			{
-				return null;
+				return "ai";
 			}
 		}
 
@@ -155,8 +165,8 @@ namespace Ralralin.Application_classes
 		/// <returns></returns>
 		public string GetAIPhysicalChannel(int channelIdx)
 		{
-			return null;
-		}
+			return AIPhysicalChannels[channelIdx];
+      }
 
 		/// <summary>
 		/// 
@@ -165,8 +175,8 @@ namespace Ralralin.Application_classes
 		/// <returns></returns>
 		public string GetDIPhisicalChannel(int channelIdx)
 		{
-			return null;
-		}
+			return DIPhysicalChannels[channelIdx];
+      }
 
 		/// <summary>
 		/// 
@@ -175,8 +185,8 @@ namespace Ralralin.Application_classes
 		/// <returns></returns>
 		public string GetDOPhisicalChannel(int channelIdx)
 		{
-			return null;
-		}
+			return DOPhysicalChannels[channelIdx];
+      }
 
 		/// <summary>
 		/// Get the polar mode.
@@ -184,8 +194,8 @@ namespace Ralralin.Application_classes
 		/// <returns></returns>
 		public virtual int GetPolarMode()
 		{
-			return 0;
-		}
+			return polarMode;
+      }
 
 		/// <summary>
 		/// 
@@ -194,7 +204,7 @@ namespace Ralralin.Application_classes
 		{
 			get
 			{
-				return 0;
+				return converterResolution;
 			}
 		}
 
@@ -205,8 +215,8 @@ namespace Ralralin.Application_classes
 		/// <param name="maxValue"></param>
 		public static string MakeVoltageRange(double minValue, double maxValue)
 		{
-			return null;
-		}
+			return string.Format(CultureInfo.InvariantCulture, "{0} V .. {1} V", minValue, maxValue);
+      }
 
 		/// <summary>
 		/// 
@@ -216,7 +226,15 @@ namespace Ralralin.Application_classes
 		/// <param name="maxValue"></param>
 		public static void MakeVoltageLimits(string voltageRange, ref double minValue, ref double maxValue)
 		{
-		}
+			string[] limits = voltageRange.Replace("V", "").Split(new[] { ".." }, System.StringSplitOptions.None);
+			if (limits.Length == 2
+				&& double.TryParse(limits[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double min)
+				&& double.TryParse(limits[1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double max))
+			{
+				minValue = min;
+				maxValue = max;
+			}
+      }
 
 		/// <summary>
 		/// Get the count of <see cref="P:Ralralin.Application_classes.CAD_Device.VoltageRangesCount">VoltageRangesCount</see> supported by the device.      
@@ -237,8 +255,8 @@ namespace Ralralin.Application_classes
 		/// <param name="maxValue">Returns the highter value supported of the voltage ranges supported.</param>
 		public virtual bool GetVoltageLimits(int voltageRangeIdx, ref double minValue, ref double maxValue)
 		{
-			return true;
-		}
+			return false;
+      }
 
 		/// <summary>
 		/// Get the specified voltage range supported boundaries.
@@ -246,8 +264,9 @@ namespace Ralralin.Application_classes
 		/// <param name="voltageRangeIdx">index of the voltage range</param>
 		public virtual string GetVoltageRange(int voltageRangeIdx)
 		{
-			return null;
-		}
+			double min = 0, max = 0;
+			return GetVoltageLimits(voltageRangeIdx, ref min, ref max) ? MakeVoltageRange(min, max) : null;
+      }
 
 		/// <summary>
 		/// Get the voltage range supported expressed in string.
@@ -255,8 +274,11 @@ namespace Ralralin.Application_classes
 		/// <returns>An array of string.</returns>
 		public virtual string[] GetVoltageRanges()
 		{
-			return null;
-		}
+			string[] ranges = new string[VoltageRangesCount];
+			for (int i = 0; i < ranges.Length; i++)
+				ranges[i] = GetVoltageRange(i);
+			return ranges;
+      }
 
 		/// <summary>
 		/// 
@@ -266,8 +288,8 @@ namespace Ralralin.Application_classes
 		{
 			// Offsets are in raw converter bits, the same unit CalibrateChannel measures by
 			// averaging nbSamples readings.
-			return 0;
-		}
+			return channel >= 0 && channel < Offset.Length ? Offset[channel] : (short)0;
+      }
 
 		/// <summary>
 		/// Acquires <paramref name="nbSamples" /> of <paramref name="channel" /> signal and calculates its mean in raw bits obtained in the AD converter resolution.
@@ -393,8 +415,8 @@ namespace Ralralin.Application_classes
 		/// </summary>
 		public virtual bool IsScanStarted()
 		{
-			return true;
-		}
+			return false;
+      }
 
 		/// <summary>
 		/// 
@@ -476,7 +498,7 @@ namespace Ralralin.Application_classes
 		{
 			get
 			{
-				return default(DateTime);
+				return timeOfFirstSample;
 			}
 		}
 
@@ -487,7 +509,7 @@ namespace Ralralin.Application_classes
 		{
 			get
 			{
-				return 0;
+				return nbDOLines;
 			}
 		}
 

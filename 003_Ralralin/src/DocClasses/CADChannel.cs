@@ -54,14 +54,31 @@ namespace Ralralin.DocClasses {
       //----------------------
       public CADChannel(CDocument theDoc)
       {
+        thisDoc = theDoc;
+        FName = "";
+        FPhysicalName = "";
+        FDescription = "";
+        FUnite = "V";
+        FSensitivity = 1.0;
+        FMinVoltage = -10.0;
+        FMaxVoltage = 10.0;
+        frequency = 1000;
+        NbOfFreq = 1;
+        ConverterResolution = 16;
+        RightChannel = true;
+        dataFormat = ADDataFormat.Short;
       }
 
-      public CADChannel(CDocument theDoc, short nuvoie, string baseName = null)
+      public CADChannel(CDocument theDoc, short nuvoie, string baseName = null) : this(theDoc)
       {
+        channel = nuvoie;
+        FName = baseName ?? ("Voie " + (nuvoie + 1));
+        FPhysicalName = "ai" + nuvoie;
       }
 
-      public CADChannel(CADChannel aChannel)
+      public CADChannel(CADChannel aChannel) : this(aChannel.thisDoc)
       {
+        aChannel.CopyTo(this);
       }
 
       /// <summary>
@@ -70,7 +87,7 @@ namespace Ralralin.DocClasses {
       /// </summary>
       public virtual CADChannel Copy()
       {
-        return null;
+        return new CADChannel(this);
       }
 
       /// <summary>
@@ -79,65 +96,248 @@ namespace Ralralin.DocClasses {
       /// </summary>
       protected void CopyTo(CADChannel aChannel)
       {
+        aChannel.thisDoc = thisDoc;
+        aChannel.channel = channel;
+        aChannel.FName = FName;
+        aChannel.FPhysicalName = FPhysicalName;
+        aChannel.FDescription = FDescription;
+        aChannel.FVoltageRange = FVoltageRange;
+        aChannel.FFlags = FFlags;
+        aChannel.FSensitivity = FSensitivity;
+        aChannel.FMinVoltage = FMinVoltage;
+        aChannel.FMaxVoltage = FMaxVoltage;
+        aChannel.FUnite = FUnite;
+        aChannel.frequency = frequency;
+        aChannel.frequencyCalculated = frequencyCalculated;
+        aChannel.FClock = FClock;
+        aChannel.usedClock = usedClock;
+        aChannel.FDelay = FDelay;
+        aChannel.nbIm = nbIm;
+        aChannel.NbOfFreq = NbOfFreq;
+        aChannel.Acquire = Acquire;
+        aChannel.RightChannel = RightChannel;
+        aChannel.MustBeCalibrated = MustBeCalibrated;
+        aChannel.SensorType = SensorType;
+        aChannel.Calad = Calad;
+        aChannel.ConverterResolution = ConverterResolution;
+        aChannel.OrdinateFormula = OrdinateFormula;
+        aChannel.RawData8bit = RawData8bit;
+        aChannel.Inverted = Inverted;
+        aChannel.InvertedStim = InvertedStim;
+        aChannel.dataFormat = dataFormat;
+        aChannel.FData = FData == null ? null : (short[])FData.Clone();
       }
 
       /// <summary>
       /// The base version reports success without doing anything. CADChannelF overrides it to size
       /// its float storage.
       /// </summary>
-      public virtual bool ReserveRequiredSize(bool forFile) { return true; }
+      public virtual bool ReserveRequiredSize(bool forFile)
+      {
+        if (forFile)
+          return true;
+        FData = new short[nbIm * NbOfFreq];
+        return true;
+      }
 
       //----------------------
       public void PrepareToFB()
       {
+        lenPCP = System.Math.Max(1, frequency);
+        FPcBuffer = new short[lenPCP];
+        fWPCP = 0;
+        D_Ech = 0;
       }
 
       public void RecordFBData(short aData)
       {
+        if (FPcBuffer == null)
+          PrepareToFB();
+        FPcBuffer[fWPCP] = aData;
+        fWPCP = (short)((fWPCP + 1) % lenPCP);
+        D_Ech++;
       }
 
       //----------------------
       public void FreeMemory()
       {
+        FData = null;
+        FPcBuffer = null;
       }
 
       public void ClearDataHandle()
       {
+        dataFile = null;
       }
 
       //-----------------------------------
-      public int ChannelNum { get; set; }
+      public int ChannelNum { get => channel; set => channel = value; }
 
-      public string Name { get; set; }
+      public string Name { get => FName; set => FName = value; }
 
-      public string ShortName { get; }
-      public string PhysicalName { get; }
-      public string Description { get; set; }
-      public string VoltageRange { get; set; }
-      public double Sensitivity { get; set; }
-      public string Unite { get; set; }
-      public string Frequency { get; set; }
+      public string ShortName => FName.Length > 8 ? FName.Substring(0, 8) : FName;
+      public string PhysicalName => FPhysicalName;
+      public string Description { get => FDescription; set => FDescription = value; }
+      public string VoltageRange { get => Ralralin.Application_classes.CAD_Device.MakeVoltageRange(FMinVoltage, FMaxVoltage); set => Ralralin.Application_classes.CAD_Device.MakeVoltageLimits(value, ref FMinVoltage, ref FMaxVoltage); }
+      public double Sensitivity { get => FSensitivity; set => FSensitivity = value; }
+      public string Unite { get => FUnite; set => FUnite = value; }
+      public int Frequency { get => frequency; set => frequency = value; }
       public int SensorType { get; set; }
       public short Calad { get; set; }
       public bool MustBeCalibrated { get; set; }
 
-      public bool DataAreFloats { get; }
+      public bool DataAreFloats => dataFormat == ADDataFormat.Float;
 
-      public ADDataFormat DataFormat { get; }
+      public ADDataFormat DataFormat => dataFormat;
 
-      public short[] Data { get; }
+      public short[] Data => FData;
+
+      /// <summary>
+      /// Number of the channel on the acquisition device.
+      /// </summary>
+      public int channel;
+      /// <summary>
+      /// The channel is acquired.
+      /// </summary>
+      public bool Acquire;
+      /// <summary>
+      /// The channel is an input that can be acquired (not a system channel).
+      /// </summary>
+      public bool RightChannel;
+      /// <summary>
+      /// Clock the channel is sampled with (0xff: chosen from its frequency).
+      /// </summary>
+      public short usedClock;
+      /// <summary>
+      /// Number of images (samples at the channel's frequency) recorded.
+      /// </summary>
+      public int nbIm;
+      /// <summary>
+      /// File the data stay in (null when they are in memory).
+      /// </summary>
+      public string dataFile;
+      /// <summary>
+      /// Frequency resulting from the clocks.
+      /// </summary>
+      public int frequencyCalculated;
+      /// <summary>
+      /// Number of frequencies (sequences) of the acquisition.
+      /// </summary>
+      public short NbOfFreq;
+      public string OrdinateFormula = "";
+      public bool RawData8bit;
+      public bool Inverted;
+      public bool InvertedStim;
+
+      public string Unit { get => FUnite; set => FUnite = value; }
+      public bool Calibrate { get => MustBeCalibrated; set => MustBeCalibrated = value; }
+      public double VoltageMin { get => FMinVoltage; set => FMinVoltage = value; }
+      public double VoltageMax { get => FMaxVoltage; set => FMaxVoltage = value; }
+      public int Delay { get => FDelay; set => FDelay = value; }
+
+      /// <summary>
+      /// The samples of the channel.
+      /// </summary>
+      public short[] Buffer { get => FData; set => FData = value; }
+
+      /// <summary>
+      /// A channel as stored in a channels file record (see Channel).
+      /// </summary>
+      public CADChannel(CDocument theDoc, int nuvoie, string name, string unit, string unityMat, string ordinateFormula, short rawFormat, short rawData8bit,
+        int computedFrequency, int checkStatus, int voltageRange, int sensitivity, int inverted, int invertedStim, int nbIm, int delay,
+        double voltageMin, double voltageMax, int calad, int usedClock) : this(theDoc)
+      {
+        channel = nuvoie;
+        FName = name;
+        FUnite = unit;
+        FDescription = unityMat;
+        OrdinateFormula = ordinateFormula;
+        dataFormat = rawFormat == 0 ? ADDataFormat.Short : ADDataFormat.Float;
+        RawData8bit = rawData8bit != 0;
+        frequency = computedFrequency;
+        frequencyCalculated = computedFrequency;
+        Acquire = (checkStatus & 1) != 0;
+        MustBeCalibrated = (checkStatus & 2) != 0;
+        FVoltageRange = (short)voltageRange;
+        FSensitivity = sensitivity;
+        Inverted = inverted != 0;
+        InvertedStim = invertedStim != 0;
+        this.nbIm = nbIm;
+        FDelay = delay;
+        FMinVoltage = voltageMin;
+        FMaxVoltage = voltageMax;
+        Calad = (short)calad;
+        this.usedClock = (short)usedClock;
+      }
+
+      /// <summary>
+      /// Index of the channel's frequency in the clock table (0 when the table lacks it).
+      /// </summary>
+      public int GetClockFromFrequency()
+      {
+        int clock = System.Array.IndexOf(mnagic.FreqTab, frequency);
+        return clock < 0 ? 0 : clock;
+      }
+
+      /// <summary>
+      /// The frequency of the channel's clock.
+      /// </summary>
+      public void SetFreqFromClocks()
+      {
+        if (FClock >= 0 && FClock < mnagic.FreqTab.Length)
+          frequency = mnagic.FreqTab[FClock];
+      }
+
+      /// <summary>
+      /// The clock of the channel's frequency.
+      /// </summary>
+      public void SetClocksFromFreq()
+      {
+        FClock = (short)GetClockFromFrequency();
+      }
+
+      /// <summary>
+      /// Writes the channel as one Channel record (192 bytes).
+      /// </summary>
+      public void ToBinary(BinaryWriter writer)
+      {
+        Channel record = new Channel
+        {
+          name = FName ?? "",
+          unit = FUnite ?? "",
+          unity_mat = FDescription ?? "",
+          ordinate_formule = OrdinateFormula ?? "",
+          rawFormat = (short)(dataFormat == ADDataFormat.Short ? 0 : 1),
+          RawData_8_bit = (short)(RawData8bit ? 1 : 0),
+          computed_freq = frequency,
+          check_status = (short)((Acquire ? 1 : 0) | (MustBeCalibrated ? 2 : 0)),
+          voltageRange = FVoltageRange,
+          sensitivity_mat = (float)FSensitivity,
+          inverted = (short)(Inverted ? 1 : 0),
+          inverted_stim = (short)(InvertedStim ? 1 : 0),
+          nbIm = (uint)nbIm,
+          voltage_min = FMinVoltage,
+          voltage_max = FMaxVoltage,
+          used_clock = usedClock,
+          f_dep = 0,
+          f_fin = GetDuration(),
+        };
+        writer.Write(record.ToBytes());
+      }
 
       public short GetChannelNum()
       {
-        return 0;
+        return (short)channel;
       }
 
       public void SetChannelNum(short avoie)
       {
+        channel = avoie;
       }
 
       public void SetADFlags(uint theflags)
       {
+        FFlags = theflags;
       }
 
       /// <summary>
@@ -146,122 +346,135 @@ namespace Ralralin.DocClasses {
       /// </summary>
       public void SetADFlags(uint theflags, uint valeur)
       {
+        FFlags = valeur != 0 ? FFlags | theflags : FFlags & ~theflags;
       }
 
 
       public uint GetADFlags()
       {
-        return 0u;
+        return FFlags;
       }
 
       public uint TestADFlags(uint theflags)
       {
-        return 0u;
+        return FFlags & theflags;
       }
 
       public static string GetNameProperty()
       {
-        return null;
+        return nameof(Name);
       }
 
       public string GetName()
       {
-        return null;
+        return FName;
       }
 
       public void SetName(string newName)
       {
+        FName = newName;
       }
 
       public string GetUnit()
       {
-        return null;
+        return FUnite;
       }
 
       public void SetUnit(string newUnit)
       {
+        FUnite = newUnit;
       }
 
       public void GetVoltageLimits(ref double minVoltage, ref double maxVoltage)
       {
+        minVoltage = FMinVoltage;
+        maxVoltage = FMaxVoltage;
       }
 
       public void SetVoltageLimits(double minVoltage, double maxVoltage)
       {
+        FMinVoltage = minVoltage;
+        FMaxVoltage = maxVoltage;
       }
 
       public int GetFrequency()
       {
-        return 0;
+        return frequency;
       }
 
       public void SetFrequency(int newFrequency)
       {
+        frequency = newFrequency;
       }
 
       public short GetClock()
       {
-        return 0;
+        return FClock;
       }
 
       public void SetClock(short newClock)
       {
+        FClock = newClock;
       }
 
 
       public double GetSensitivity()
       {
-        return 0;
+        return FSensitivity;
       }
 
       public void SetSensitivity(double newSensitivity)
       {
+        FSensitivity = newSensitivity;
       }
 
       public int ConverterResolution { get; set; }
 
       public short[] GetChannelDataPtr()
       {
-        return null;
+        return FData;
       }
 
 
       //-------------
       public short GetDataAtIndex(int index)
       {
-        return 0;
+        return FData[index];
       }
 
       public void SetDataAtIndex(int index, short data)
       {
+        FData[index] = data;
       }
 
 
       public void SetCurrIndexAtIm(int Im)
       {
+        numIndexOffset = NuEchIm(Im);
       }
 
       public short GetDataAtCurrIndex()
       {
-        return 0;
+        return FData[numIndexOffset];
       }
 
 
       public void SetDataAtCurrIndex(short data)
       {
+        FData[numIndexOffset++] = data;
       }
 
 
       public short GetDataPtrAtIm(int Im)
       {
-        return 0;
+        return FData[NuEchIm(Im)];
       }
 
 
       //-------------
       public virtual double GetTension(int index)
       {
-        return 0;
+        return CalculTension(FData[index]);
       }
 
       /// <summary>
@@ -270,52 +483,55 @@ namespace Ralralin.DocClasses {
       /// </summary>
       public virtual double CalculTension(short convOutputData)
       {
-        return 0;
+        // the converter's range spread over its codes: a 16-bit converter on -10..10 V gives 20/65536 V a code
+        return convOutputData * (FMaxVoltage - FMinVoltage) / (1 << ConverterResolution);
       }
 
       public virtual double GetValue(int index)
       {
-        return 0;
+        return CalculValue(FData[index]);
       }
 
       public virtual double CalculValue(short convOutputData)
       {
-        return 0;
+        return CalculTension(convOutputData) * FSensitivity;
       }
 
 
       public double dNbEc2Im()
       {
-        return 0;
+        return NbOfFreq;
       }
 
       public int NbEc2Im()
       {
-        return 0;
+        return NbOfFreq;
       }
 
       public int NuEchIm(int Im)
       {
-        return 0;
+        return Im * NbOfFreq;
       }
 
       public int cTimEch(double temps)
       {
-        return 0;
+        return (int)(temps * frequency);
       }
 
       public double cEchTim(double Ech)
       {
-        return 0;
+        return Ech / frequency;
       }
 
       public void SetOffsetDelay(double delay)
       {
+        // stored in microseconds
+        FDelay = (int)System.Math.Round(delay * 1e6);
       }
 
       public double GetDuration()
       {
-        return 0;
+        return frequency == 0 ? 0.0 : (double)nbIm / frequency;
       }
 
       /// <summary>

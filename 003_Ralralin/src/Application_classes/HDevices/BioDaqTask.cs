@@ -20,16 +20,18 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="ad_device"></param>
 		public BioDaqTask(DAQmx_AD_Device ad_device)
 		{
-		}
+			adDevice = ad_device;
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		/// <param name="ad_device"></param>
 		/// <param name="taskName"></param>
-		public BioDaqTask(DAQmx_AD_Device ad_device, string taskName)
+		public BioDaqTask(DAQmx_AD_Device ad_device, string taskName) : base(taskName)
 		{
-		}
+			adDevice = ad_device;
+      }
 
 		/// <summary>
 		/// Has the signature required by the Task.Done event raised when this task finishes.

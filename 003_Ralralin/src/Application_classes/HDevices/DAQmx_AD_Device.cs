@@ -1,5 +1,6 @@
 using Ralralin.DocClasses.AD_Classes;
-using Microsoft.Win32;
+using System;
+using System.Collections.Generic;
 using NationalInstruments.DAQmx;
 
 
@@ -50,13 +51,25 @@ namespace Ralralin.Application_classes.HDevices
 		/// </summary>
 		private bool recording;
 
+		private List<CADChannel> scannedChannels = new List<CADChannel>();
+
+		private TriggerAndScanConfig triggerConfig = new TriggerAndScanConfig();
+
 		/// <summary>
 		/// The constructor is private, so instances are only obtained through the CreateADDevice
 		/// factories.
 		/// </summary>
 		private DAQmx_AD_Device(Device device)
 		{
-		}
+			daqDevice = device;
+			deviceName = device.DeviceID;
+			AIPhysicalChannels = device.AIPhysicalChannels;
+			DOPhysicalChannels = device.DOLines;
+			DIPhysicalChannels = device.DOLines;
+			terminalConfiguration = AITerminalConfiguration.Rse;
+			InitVarDevice();
+			converterResolution = device.Resolution;
+      }
 
 		/// <summary>
 		/// 
@@ -64,8 +77,12 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="deviceIndex"></param>
 		public static DAQmx_AD_Device CreateADDevice(int deviceIndex)
 		{
-			return null;
-		}
+			// No board: no device.
+			string[] devices = DaqSystem.Local.Devices;
+			if (deviceIndex < 0 || deviceIndex >= devices.Length)
+				return null;
+			return new DAQmx_AD_Device(DaqSystem.Local.LoadDevice(devices[deviceIndex]));
+      }
 
 		/// <summary>
 		/// 
@@ -73,8 +90,10 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="deviceId"></param>
 		public static DAQmx_AD_Device CreateADDevice(string deviceId)
 		{
-			return null;
-		}
+			if (Array.IndexOf(DaqSystem.Local.Devices, deviceId) < 0)
+				return null;
+			return new DAQmx_AD_Device(DaqSystem.Local.LoadDevice(deviceId));
+      }
 
 		/// <summary>
 		/// 
@@ -83,7 +102,7 @@ namespace Ralralin.Application_classes.HDevices
 		{
 			get
 			{
-				return null;
+				return daqDevice;
 			}
 		}
 
@@ -94,7 +113,7 @@ namespace Ralralin.Application_classes.HDevices
 		{
 			get
 			{
-				return 0;
+				return daqDevice.AIVoltageRanges.Length / 2;
 			}
 		}
 
@@ -106,8 +125,12 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="maxValue"></param>
 		public override bool GetVoltageLimits(int voltageRangeIdx, ref double minValue, ref double maxValue)
 		{
+			if (voltageRangeIdx < 0 || voltageRangeIdx >= VoltageRangesCount)
+				return false;
+			minValue = daqDevice.AIVoltageRanges[2 * voltageRangeIdx];
+			maxValue = daqDevice.AIVoltageRanges[2 * voltageRangeIdx + 1];
 			return true;
-		}
+      }
 
 		/// <summary>
 		/// 
@@ -115,8 +138,9 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="voltageRangeIdx"></param>
 		public override string GetVoltageRange(int voltageRangeIdx)
 		{
-			return null;
-		}
+			double min = 0, max = 0;
+			return GetVoltageLimits(voltageRangeIdx, ref min, ref max) ? MakeVoltageRange(min, max) : null;
+      }
 
 		/// <summary>
 		/// Acquires <paramref name="nbSamples" /> of <paramref name="channel" /> signal and calculates its mean in raw bits obtained in the AD converter resolution.
@@ -126,8 +150,27 @@ namespace Ralralin.Application_classes.HDevices
 		/// <returns>True</returns>
 		public override bool CalibrateChannel(CADChannel channel, int nbSamples)
 		{
-			return true;
-		}
+			// The offset is the mean raw value of nbSamples readings of the channel at rest.
+			try
+			{
+				using (Task task = new Task("Calibration"))
+				{
+					task.AIChannels.CreateVoltageChannel(GetAIPhysicalChannel(channel.channel), channel.Name, terminalConfiguration, channel.VoltageMin, channel.VoltageMax, AIVoltageUnits.Volts);
+					task.Timing.ConfigureSampleClock("", Math.Max(1, channel.Frequency), SampleClockActiveEdge.Rising, SampleQuantityMode.FiniteSamples, nbSamples);
+					task.Start();
+					short[,] data = new AnalogUnscaledReader(task.Stream).ReadInt16(nbSamples);
+					long sum = 0;
+					for (int i = 0; i < nbSamples; i++)
+						sum += data[0, i];
+					Offset[channel.channel] = (short)(sum / nbSamples);
+				}
+				return true;
+			}
+			catch (DaqException)
+			{
+				return false;
+			}
+      }
 
 		/// <summary>
 		/// 
@@ -137,8 +180,8 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="tasc"></param>
 		public override short PrepareToScan(CChannelArray Channels, double duration, TriggerAndScanConfig tasc)
 		{
-			return 0;
-		}
+			return PrepareTask(Channels, duration, tasc, SampleQuantityMode.FiniteSamples);
+      }
 
 		/// <summary>
 		/// Has the signature required by the Task.Done event, which is raised when the acquisition
@@ -146,38 +189,59 @@ namespace Ralralin.Application_classes.HDevices
 		/// </summary>
 		private void OnTaskDone(object a, TaskDoneEventArgs b)
 		{
-		}
+			isRunning = false;
+			if (b.Error != null)
+				lastError = -1;
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override short StartToScan()
 		{
-			return 0;
-		}
+			if (daqTask == null)
+				return -1;
+			try
+			{
+				timeOfFirstSample = DateTime.Now;
+				isRunning = true;
+				daqTask.Start();
+				return 0;
+			}
+			catch (DaqException)
+			{
+				isRunning = false;
+				return lastError = -1;
+			}
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override void StopToScan()
 		{
-		}
+			daqTask?.Stop();
+			isRunning = false;
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override bool IsScanStarted()
 		{
-			return true;
-		}
+			return isRunning;
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override bool IsScanComplete(bool cleanDAQ)
 		{
-			return true;
-		}
+			bool complete = daqTask == null || daqTask.IsDone;
+			if (complete && cleanDAQ)
+				isRunning = false;
+			return complete;
+      }
 
 		/// <summary>
 		/// 
@@ -185,15 +249,17 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="timeOut"></param>
 		public override void WaitForStopped(double timeOut)
 		{
-		}
+			daqTask?.WaitUntilDone((int)(timeOut * 1000));
+			isRunning = false;
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override double GetAcquiredDuration()
 		{
-			return 0.0;
-		}
+			return daqTask == null || scanRate <= 0 ? 0.0 : daqTask.Stream.TotalSamplesAcquiredPerChannel / scanRate;
+      }
 
 		/// <summary>
 		/// 
@@ -202,14 +268,36 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="fromIm"></param>
 		public override void CollectDataAD(CChannelArray channels, int fromIm)
 		{
-		}
+			// Every sample acquired and not read yet goes to the channels, from image fromIm on.
+			short[,] data = reader.ReadInt16(-1);
+			int count = data.GetLength(1);
+			for (int k = 0; k < scannedChannels.Count; k++)
+			{
+				CADChannel channel = scannedChannels[k];
+				if (channel.Buffer == null || channel.Buffer.Length < fromIm + count)
+				{
+					short[] buffer = new short[fromIm + count];
+					if (channel.Buffer != null)
+						Array.Copy(channel.Buffer, buffer, Math.Min(channel.Buffer.Length, buffer.Length));
+					channel.Buffer = buffer;
+				}
+				for (int i = 0; i < count; i++)
+					channel.Buffer[fromIm + i] = data[k, i];
+				channel.nbIm = fromIm + count;
+			}
+			samplesCount = fromIm + count;
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override void CleanUp()
 		{
-		}
+			daqTask?.Dispose();
+			daqTask = null;
+			reader = null;
+			isRunning = false;
+      }
 
 		/// <summary>
 		/// 
@@ -220,8 +308,17 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="record"></param>
 		public override short PrepareToFeedback(CChannelArray Channels, double duration, TriggerAndScanConfig tasc, bool record)
 		{
+			recording = record;
+			short error = PrepareTask(Channels, duration, tasc, SampleQuantityMode.ContinuousSamples);
+			if (error != 0)
+				return error;
+			// one sequence a tenth of a second
+			samplesPerSequence = Math.Max(1, (int)(scanRate / 10));
+			sequences = new List<short[,]>();
+			lastSequence = -1;
+			daqTask.SampleComplete += OnSampleComplete;
 			return 0;
-		}
+      }
 
 		/// <summary>
 		/// Has the signature required by the task's per-sample completion event, used during
@@ -229,15 +326,24 @@ namespace Ralralin.Application_classes.HDevices
 		/// </summary>
 		private void OnSampleComplete(object a, SampleCompleteEventArgs b)
 		{
-		}
+			// a full sequence is available: it is read and kept
+			if (daqTask.Stream.TotalSamplesAcquiredPerChannel - daqTask.Stream.CurrentReadPosition < samplesPerSequence)
+				return;
+			short[,] sequence = reader.ReadInt16(samplesPerSequence);
+			lock (sequences)
+			{
+				sequences.Add(sequence);
+				lastSequence = sequences.Count - 1;
+			}
+      }
 
 		/// <summary>
 		/// 
 		/// </summary>
 		public override int GetLastSequence()
 		{
-			return 0;
-		}
+			return lastSequence;
+      }
 
 		/// <summary>
 		/// 
@@ -246,7 +352,13 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="indexSequence"></param>
 		public override void GetDataSequence(CChannelArray channels, int indexSequence)
 		{
-		}
+			short[,] sequence;
+			lock (sequences)
+				sequence = sequences[indexSequence];
+			for (int k = 0; k < scannedChannels.Count; k++)
+				for (int i = 0; i < sequence.GetLength(1); i++)
+					scannedChannels[k].RecordFBData(sequence[k, i]);
+      }
 
 		/// <summary>
 		/// 
@@ -255,12 +367,70 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="samplesCount"></param>
 		public override void StoreDataAD(CChannelArray channels, long samplesCount)
 		{
+			// The recorded sequences become the channels' data.
+			if (!recording)
+				return;
+			int count;
+			lock (sequences)
+				count = (int)Math.Min(samplesCount, (long)sequences.Count * samplesPerSequence);
+			for (int k = 0; k < scannedChannels.Count; k++)
+			{
+				CADChannel channel = scannedChannels[k];
+				channel.Buffer = new short[count];
+				for (int i = 0; i < count; i++)
+					channel.Buffer[i] = sequences[i / samplesPerSequence][k, i % samplesPerSequence];
+				channel.nbIm = count;
+			}
+			this.samplesCount = count;
+      }
+
+		/// <summary>
+		/// One task for the acquired channels at the frequency of the first, for duration seconds (finite) or until
+		/// stopped (continuous), started by the trigger line when the trigger is external.
+		/// </summary>
+		private short PrepareTask(CChannelArray Channels, double duration, TriggerAndScanConfig tasc, SampleQuantityMode mode)
+		{
+			CleanUp();
+			scannedChannels = new List<CADChannel>();
+			foreach (CADChannel channel in Channels)
+				if (channel.Acquire)
+					scannedChannels.Add(channel);
+			if (scannedChannels.Count == 0)
+				return lastError = -1;
+			try
+			{
+				daqTask = new Task("AI " + deviceName);
+				foreach (CADChannel channel in scannedChannels)
+					daqTask.AIChannels.CreateVoltageChannel(GetAIPhysicalChannel(channel.channel), channel.Name, terminalConfiguration,
+						channel.VoltageMin, channel.VoltageMax, AIVoltageUnits.Volts);
+				scanRate = scannedChannels[0].Frequency;
+				int samples = (int)Math.Round(duration * scanRate);
+				daqTask.Timing.ConfigureSampleClock("", scanRate, SampleClockActiveEdge.Rising, mode, samples);
+				if (tasc != null && tasc.TriggerMode != TriggerAndScanMode.intern)
+					daqTask.Triggers.StartTrigger.ConfigureDigitalEdgeTrigger(GetDevicePrefix() + "PFI" + tasc.TriggerLine,
+						tasc.TriggerMode == TriggerAndScanMode.externRisingEdge ? DigitalEdgeStartTriggerEdge.Rising : DigitalEdgeStartTriggerEdge.Falling);
+				daqTask.Done += OnTaskDone;
+				if (mode == SampleQuantityMode.FiniteSamples)
+				{
+					foreach (CADChannel channel in scannedChannels)
+						channel.nbIm = samples;
+					Channels.ReserveRequiredSize();
+				}
+				reader = new AnalogUnscaledReader(daqTask.Stream);
+				samplesCount = 0;
+				return lastError = 0;
+			}
+			catch (DaqException)
+			{
+				CleanUp();
+				return lastError = -1;
+			}
 		}
 
 		private string GetDevicePrefix()
 		{
-			return null;
-		}
+			return "/" + deviceName + "/";
+      }
 
 		/// <summary>
 		/// 
@@ -269,8 +439,10 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="signalMode"></param>
 		public override short SetExternTrigger(int PFIsource, TriggerAndScanMode signalMode)
 		{
+			triggerConfig.TriggerLine = PFIsource;
+			triggerConfig.TriggerMode = signalMode;
 			return 0;
-		}
+      }
 
 		/// <summary>
 		/// 
@@ -278,8 +450,9 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="signalMode"></param>
 		public override short SetExternTrigger(TriggerAndScanMode signalMode)
 		{
+			triggerConfig.TriggerMode = signalMode;
 			return 0;
-		}
+      }
 
 		/// <summary>
 		/// 
@@ -288,7 +461,7 @@ namespace Ralralin.Application_classes.HDevices
 		{
 			get
 			{
-				return 0;
+				return DOPhysicalChannels.Length;
 			}
 		}
 
@@ -298,7 +471,9 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="on"></param>
 		public override void SetCaptureSignal(bool on)
 		{
-		}
+			if (DOCount > 0)
+				WriteDIOLine(0, (short)(on ? 1 : 0));
+      }
 
 		/// <summary>
 		/// 
@@ -307,8 +482,20 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="state"></param>
 		public override short WriteDIOLine(short line, short state)
 		{
-			return 0;
-		}
+			try
+			{
+				using (Task task = new Task("DO"))
+				{
+					task.DOChannels.CreateChannel(GetDOPhisicalChannel(line), "", ChannelLineGrouping.OneChannelForEachLine);
+					new DigitalSingleChannelWriter(task.Stream).WriteSingleSampleSingleLine(true, state != 0);
+				}
+				return 0;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+      }
 
 		/// <summary>
 		/// 
@@ -317,12 +504,20 @@ namespace Ralralin.Application_classes.HDevices
 		/// <param name="state"></param>
 		public override short ReadDIOLine(short line, out short state)
 		{
-			// An out parameter must be assigned before returning, so state is set to 0 even when
-			// the read is not performed.
 			state = 0;
-			// This returns -1 where the base class returns 0, so callers must check the return
-			// code before using state.
-			return -1;
-		}
+			try
+			{
+				using (Task task = new Task("DI"))
+				{
+					task.DOChannels.CreateChannel(GetDOPhisicalChannel(line), "", ChannelLineGrouping.OneChannelForEachLine);
+					state = (short)(new DigitalSingleChannelReader(task.Stream).ReadSingleSampleSingleLine() ? 1 : 0);
+				}
+				return 0;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+      }
 	}
 }

@@ -272,9 +272,13 @@ namespace Ralralin.DocClasses.AD_Classes
         public void ReserveRequiredSize()
         {
             int signalSize = GetRequiredSize();
+            channelDataHandle = new bool[Count];
             for (int i = 0; i < Count; i++)
                 if (this[i].dataFile == null)
+                {
                     this[i].Buffer = new short[signalSize];
+                    channelDataHandle[i] = true;
+                }
         }
         public void PrepareToFB()
         {
