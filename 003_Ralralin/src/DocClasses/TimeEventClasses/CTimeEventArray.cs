@@ -6,6 +6,7 @@ using System.Xml;
 using System.Linq;
 using System.IO;
 using System.Drawing;
+using System.Windows.Forms;
 using Ralralin.Document_Forms.ImportExport;
 
 namespace Ralralin.DocClasses.TimeEventClasses
@@ -88,7 +89,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
 
         public void AddC3DEvents(EVENT_PARAMS c3dEvents)
         {
-            string name = c3dEvents.LABELS[c3dEvents.USED - 1].Trim();
+            string name = c3dEvents.labels[c3dEvents.Used - 1].Trim();
 
             string[] nameSplit = name.Split('~');
             int shapeStart = 0;
@@ -125,8 +126,8 @@ namespace Ralralin.DocClasses.TimeEventClasses
                 }
             }
 
-            float time = c3dEvents.TIMES[0, c3dEvents.USED - 1];
-            int c1 = System.Convert.ToInt16(c3dEvents.DISPLAY_FORMAT[0, c3dEvents.USED - 1]);
+            float time = c3dEvents.times[0, c3dEvents.Used - 1];
+            int c1 = System.Convert.ToInt16(c3dEvents.displayFormats[0, c3dEvents.Used - 1]);
             System.Drawing.Color color = System.Drawing.Color.FromArgb(c1, c1, c1);
             int idx = Add(new TimeEvent(shape, color, description, category, time));
             this[idx].IsNew = false;
@@ -853,6 +854,10 @@ namespace Ralralin.DocClasses.TimeEventClasses
     public partial class CTimeEventArray : BindingList<TimeEvent>
     {
         public const string XmlElem_TimeEvents = "TimeEvents";
+        /// <summary>
+        /// Largest array the binary XML reader accepts (event images are stored as arrays).
+        /// </summary>
+        const int MaxArrayLength = 64 * 1024 * 1024;
         static XmlDictionary _XmlDictionary = null;
         static XmlDictionary GetXmlDictionary()
         {

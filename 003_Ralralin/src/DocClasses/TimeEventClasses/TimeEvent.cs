@@ -146,7 +146,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
         /// <summary>
         /// Maximum number of video clips (one a camera) an event holds.
         /// </summary>
-        public const int MaxClips = 16;
+        public const int MaxClips = Ralralin.UI.PanelThumbNails.MaxThumbVideo;
 
         /// <summary>
         /// true until the event has been saved or imported
@@ -202,9 +202,9 @@ namespace Ralralin.DocClasses.TimeEventClasses
         public string c3dLabel = "";
         public int SignalRepeationTableIndex;
         /// <summary>
-        /// time of the event in the video
+        /// the time of the event is a time of the video
         /// </summary>
-        public float VideoTime;
+        public bool VideoTime;
         /// <summary>
         /// the event is a stop
         /// </summary>

@@ -32,11 +32,13 @@ namespace Ralralin.DocClasses.TimeEventClasses
         public static TimeEventCategory GetFrom(XmlReader reader)
         {
             TimeEventCategory result = new TimeEventCategory(null, false);
-            while (reader.IsStartElement(XmlElementName))
+            reader.ReadStartElement(XmlElementName);
+            while (reader.IsStartElement())
             {
-                reader.ReadStartElement();
                 bool isEmpty = reader.IsEmptyElement;
-                switch (reader.Name)
+                string element = reader.Name;
+                reader.ReadStartElement();
+                switch (element)
                 {
                     case XmlElem_Name:
                         result.Name = reader.ReadString();
@@ -49,6 +51,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
                 if (!isEmpty)
                     reader.ReadEndElement();
             }
+            reader.ReadEndElement();
 
             return result;
         }

@@ -45,6 +45,10 @@ namespace Ralralin.Document_Forms.ImportExport
 		/// Not in use.
 		/// </summary>
 		public byte[] genericFlags;
+		/// <summary>
+		/// Display format of each event (its grey level in row 0).
+		/// </summary>
+		public short[,] displayFormats;
 
 
 		/// <summary>
