@@ -2,8 +2,6 @@ using Ralralin.UserControls;
 using Ralralin.Utility_classes;
 using System;
 using System.Windows.Forms;
-using BTwinCam = Ralralin.UserControls.TwinCameraDisplayer;
-using BVideoDisp = Ralralin.UserControls.VideoDisplayer;
 
 namespace Ralralin.UserControls
 {
@@ -50,9 +48,9 @@ namespace Ralralin.UserControls
 		private string GetDisplayerName(string displayerType)
 		{
 			// Compared by type name; a null or unknown name gives the generic word.
-			if (displayerType == typeof(BTwinCam).Name)
+			if (displayerType == "TwinCameraDisplayer")
 				return "twin camera";
-			if (displayerType == typeof(BVideoDisp).Name)
+			if (displayerType == "VideoDisplayer")
 				return "video";
 			return "displayer";
 		}

@@ -1,5 +1,4 @@
 using Ralralin.DocClasses;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -25,17 +24,5 @@ namespace Ralralin.UserControls
         /// implementations.
         /// </summary>
         void PutTo(XmlWriter writer);
-    }
-
-    /// <summary>
-    /// Provide a standard field "Photo" of type Image so that images can be transferred
-    /// from docstack to document forms whats ever their implementation"
-    /// </summary>
-    public interface IPhotoInUserControl
-    {
-        /// <summary>
-        /// Get and set allow an image to be passed in either direction.
-        /// </summary>
-        Image Photo { get; set; }
     }
 }

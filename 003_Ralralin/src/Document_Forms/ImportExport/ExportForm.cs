@@ -14,7 +14,7 @@ namespace Ralralin.Document_Forms.ImportExport
 	/// <summary>
 	/// Provides a form to export variables
 	/// </summary>
-	public partial class ExportForm : Ralralin.Document_Forms.ImportExport.FromToForm
+	public partial class ExportForm : Ralralin.Document_Forms.FromToForm
 	{
 		/// <summary>
 		/// These settings are static, so every ExportForm instance shares them and a value changed
