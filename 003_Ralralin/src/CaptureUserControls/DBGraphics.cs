@@ -1,0 +1,54 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace Ralralin.CaptureUserControls
+{
+    /// <summary>
+    /// An off-screen bitmap and the Graphics drawing into it: a gauge draws its background and its
+    /// needle there, then copies the bitmaps to the screen.
+    /// </summary>
+    public class DBGraphics : IDisposable
+    {
+        public Bitmap bitmap;
+        public Graphics g;
+
+        /// <param name="dpi">resolution given to the bitmap</param>
+        /// <param name="opaque">true for a 24-bit bitmap, false for one with an alpha channel</param>
+        public DBGraphics(int width, int height, float dpi, bool opaque)
+        {
+            bitmap = new Bitmap(Math.Max(1, width), Math.Max(1, height), opaque ? PixelFormat.Format24bppRgb : PixelFormat.Format32bppArgb);
+            bitmap.SetResolution(dpi, dpi);
+            g = Graphics.FromImage(bitmap);
+        }
+
+        public int Width => bitmap.Width;
+        public int Height => bitmap.Height;
+
+        public void Dispose()
+        {
+            g?.Dispose();
+            g = null;
+            bitmap?.Dispose();
+            bitmap = null;
+        }
+    }
+}
+
+namespace Ralralin.Utility_functions
+{
+    public static class Utility
+    {
+        public static void DisposeGraphics(ref CaptureUserControls.DBGraphics graphics)
+        {
+            graphics?.Dispose();
+            graphics = null;
+        }
+
+        public static void DisposeGraphics(ref Graphics graphics)
+        {
+            graphics?.Dispose();
+            graphics = null;
+        }
+    }
+}
