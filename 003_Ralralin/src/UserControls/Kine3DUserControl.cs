@@ -1,3 +1,4 @@
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Kine_Class;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Ralralin.Document_Forms.Kine_Forms;
 
 using Ralralin;
 using Ralralin.Utility_classes;
-using C = Ralralin.DocClasses.Texts;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Kine_Class;
 
