@@ -52,18 +52,91 @@ namespace Ralralin.UserControls
 
         private void labelFillImportFolderWith_Click(object sender, EventArgs e)
         {
+            // Shows the chosen source folder, so the user can put the files to import in it.
+            if (sourceFolderIsValid)
+                System.Diagnostics.Process.Start(sourceFolder);
         }
 
         private void setFileFolderButton_Click(object sender, EventArgs e)
         {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                dialog.SelectedPath = sourceFolder ?? "";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    SetSourceFolder(dialog.SelectedPath);
+            }
+        }
+
+        private static string sourceFolder;
+
+        /// <summary>
+        /// A source folder is valid when it holds the onsite settings file; its other files are
+        /// the ones to import.
+        /// </summary>
+        public void SetSourceFolder(string folder)
+        {
+            sourceFolder = folder;
+            sourceFolderIsValid = !string.IsNullOrEmpty(folder) && File.Exists(getOnsiteByWorkingFolder(folder));
+            filesToImport = sourceFolderIsValid
+                ? Array.FindAll(Directory.GetFiles(folder), f => !string.Equals(Path.GetFileName(f), Constants.OnsiteSettingsFileName, StringComparison.OrdinalIgnoreCase))
+                : new string[0];
+            buttonImport.Enabled = filesToImport.Length > 0;
+            labelFillImportFolderWith.Text = sourceFolderIsValid ? folder : "";
+        }
+
+        public string SourceFolder => sourceFolder;
+
+        private void SelectImportType(ImportFileTypes type)
+        {
+            ImportType = type;
+            for (int i = 0; i < checkedListBoxFileTypes.Items.Count; i++)
+                checkedListBoxFileTypes.SetItemChecked(i, type == ImportFileTypes.none || (ImportFileTypes)checkedListBoxFileTypes.Items[i] == type);
+        }
+
+        private void checkedListBoxFileTypes_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            // Checking one type makes it the import type; the list then shows it alone.
+            if (e.NewValue == CheckState.Checked && !settingTypes)
+                BeginInvoke((Action)(() => { settingTypes = true; SelectImportType((ImportFileTypes)checkedListBoxFileTypes.Items[e.Index]); settingTypes = false; }));
+        }
+
+        private bool settingTypes;
+
+        /// <summary>
+        /// Raises FilesMustBeImported for these files, with the import type and the two options
+        /// of the control; returns the file the handler says it imported.
+        /// </summary>
+        private string RequestImport(string[] files)
+        {
+            if (files == null || files.Length == 0)
+                return null;
+            filesToImport = files;
+            ImportRequestEventArgs request = new ImportRequestEventArgs(ImportType, files)
+            {
+                DoGaitAnlysisOnImport = checkBoxDoGaitAnalysis.Checked,
+                CreateTestOn1fileImport = checkBoxCreateTest.Checked,
+            };
+            FilesMustBeImported?.Invoke(this, request);
+            return request.FileImported;
         }
 
         private void AllFileTypesButton_Click(object sender, EventArgs e)
         {
+            settingTypes = true;
+            SelectImportType(ImportFileTypes.none);
+            settingTypes = false;
         }
 
         private void importSelectedButtons_Click(object sender, EventArgs e)
         {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Multiselect = true;
+                if (sourceFolderIsValid)
+                    dialog.InitialDirectory = sourceFolder;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    RequestImport(dialog.FileNames);
+            }
         }
 
         /// <summary>
@@ -74,6 +147,8 @@ namespace Ralralin.UserControls
 
         private void buttonImport_Click(object sender, EventArgs e)
         {
+            if (sourceFolderIsValid)
+                RequestImport(filesToImport);
         }
 
         /// <summary>
@@ -83,10 +158,13 @@ namespace Ralralin.UserControls
 
         private void tableLayoutPanelDropZones_DragDrop(object sender, DragEventArgs e)
         {
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+                RequestImport((string[])e.Data.GetData(DataFormats.FileDrop));
         }
 
         private void tableLayoutPanelDropZones_DragEnter(object sender, DragEventArgs e)
         {
+            e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
         }
 
         /// <summary>
@@ -101,13 +179,31 @@ namespace Ralralin.UserControls
 
         public static void LoadSettings(XmlReader reader)
         {
+            // <ImportToTest Folder="..."/>: the source folder last chosen.
+            if (reader.IsStartElement(XmlCat_ImportToTest))
+            {
+                sourceFolder = reader.GetAttribute("Folder");
+                reader.Skip();
+            }
         }
         public static void SaveSettings(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlCat_ImportToTest);
+            if (sourceFolder != null)
+                writer.WriteAttributeString("Folder", sourceFolder);
+            writer.WriteEndElement();
         }
 
         private void ImportUserControl_Load(object sender, EventArgs e)
         {
+            checkedListBoxFileTypes.Items.Clear();
+            foreach (ImportFileTypes type in Enum.GetValues(typeof(ImportFileTypes)))
+                if (type != ImportFileTypes.none)
+                    checkedListBoxFileTypes.Items.Add(type);
+            settingTypes = true;
+            SelectImportType(ImportType);
+            settingTypes = false;
+            SetSourceFolder(sourceFolder);
         }
 
         private void InitializeComponent()
@@ -127,42 +223,58 @@ namespace Ralralin.UserControls
             // checkBoxDoGaitAnalysis
             // 
             this.checkBoxDoGaitAnalysis.Name = "checkBoxDoGaitAnalysis";
+            this.checkBoxDoGaitAnalysis.Dock = System.Windows.Forms.DockStyle.Top;
+            this.checkBoxDoGaitAnalysis.Text = "Gait analysis";
             this.checkBoxDoGaitAnalysis.Checked = true;
             this.checkBoxDoGaitAnalysis.CheckState = System.Windows.Forms.CheckState.Checked;
             // 
             // checkBoxCreateTest
             // 
             this.checkBoxCreateTest.Name = "checkBoxCreateTest";
+            this.checkBoxCreateTest.Dock = System.Windows.Forms.DockStyle.Top;
+            this.checkBoxCreateTest.Text = "Create a test";
             this.checkBoxCreateTest.Checked = true;
             this.checkBoxCreateTest.CheckState = System.Windows.Forms.CheckState.Checked;
             // 
             // labelFillImportFolderWith
             // 
             this.labelFillImportFolderWith.Name = "labelFillImportFolderWith";
+            this.labelFillImportFolderWith.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelFillImportFolderWith.Click += new System.EventHandler(this.labelFillImportFolderWith_Click);
             // 
             // setFileFolderButton
             // 
             this.setFileFolderButton.Name = "setFileFolderButton";
+            this.setFileFolderButton.Dock = System.Windows.Forms.DockStyle.Top;
+            this.setFileFolderButton.Text = "Source folder...";
             this.setFileFolderButton.Click += new System.EventHandler(this.setFileFolderButton_Click);
             // 
             // checkedListBoxFileTypes
             // 
             this.checkedListBoxFileTypes.Name = "checkedListBoxFileTypes";
+            this.checkedListBoxFileTypes.Dock = System.Windows.Forms.DockStyle.Top;
+            this.checkedListBoxFileTypes.CheckOnClick = true;
+            this.checkedListBoxFileTypes.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.checkedListBoxFileTypes_ItemCheck);
             // 
             // allFileTypesButton
             // 
             this.allFileTypesButton.Name = "allFileTypesButton";
+            this.allFileTypesButton.Dock = System.Windows.Forms.DockStyle.Top;
+            this.allFileTypesButton.Text = "All file types";
             this.allFileTypesButton.Click += new System.EventHandler(this.AllFileTypesButton_Click);
             // 
             // importSelectedButton
             // 
             this.importSelectedButton.Name = "importSelectedButton";
+            this.importSelectedButton.Dock = System.Windows.Forms.DockStyle.Top;
+            this.importSelectedButton.Text = "Import files...";
             this.importSelectedButton.Click += new System.EventHandler(this.importSelectedButtons_Click);
             // 
             // buttonImport
             // 
             this.buttonImport.Name = "buttonImport";
+            this.buttonImport.Dock = System.Windows.Forms.DockStyle.Top;
+            this.buttonImport.Text = "Import the folder";
             this.buttonImport.Click += new System.EventHandler(this.buttonImport_Click);
             // 
             // ImportUserControl
