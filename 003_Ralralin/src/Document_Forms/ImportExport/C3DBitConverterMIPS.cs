@@ -33,7 +33,7 @@ namespace Ralralin.Document_Forms.ImportExport
 			// The four bytes are built into an int the same way as ToInt32 and then passed on to
 			// be read as a float.
 			int value2 = ((int)value[startIndex] << 24) + ((int)value[startIndex + 1] << 16) + ((int)value[startIndex + 2] << 8) + (int)value[startIndex + 3];
-			float result = BioDS.C3DFormat.MathUtilities.ToSingle(value2);
+			float result = System.BitConverter.ToSingle(System.BitConverter.GetBytes(value2), 0);
 			return result;
 		}
 

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Ralralin.Document_Forms.ImportExport;
+using Xunit;
+
+namespace Ralralin.Tests.Forms
+{
+    public class C3DReaderTests
+    {
+        /// <summary>
+        /// An Intel C3D file: 2 points over 3 frames at 100 Hz stored as floats, one analog channel
+        /// sampled twice a frame, and a POINT group with the labels.
+        /// </summary>
+        private static byte[] WriteC3D(bool intData)
+        {
+            var file = new byte[512 * 3];
+            void Word(int n, short v) => BitConverter.GetBytes(v).CopyTo(file, (n - 1) * 2);
+            file[0] = 2; file[1] = 0x50;
+            Word(2, 2); Word(3, 2); Word(4, 1); Word(5, 3); Word(6, 10);
+            BitConverter.GetBytes(intData ? 0.5f : -1f).CopyTo(file, 12);
+            Word(9, 3); Word(10, 2);
+            BitConverter.GetBytes(100f).CopyTo(file, 20);
+
+            var p = new List<byte> { 1, 0x50, 1, 84 };
+            void Record(sbyte id, string name, byte[] body)
+            {
+                p.Add((byte)name.Length); p.Add((byte)id); p.AddRange(Encoding.ASCII.GetBytes(name));
+                p.AddRange(BitConverter.GetBytes((short)(body.Length + 2))); p.AddRange(body);
+            }
+            Record(-1, "POINT", new byte[] { 0 });
+            var labels = new List<byte> { unchecked((byte)-1), 2, 4, 2 };
+            labels.AddRange(Encoding.ASCII.GetBytes("HEELTOE "));
+            labels.Add(0);
+            Record(1, "LABELS", labels.ToArray());
+            var used = new List<byte> { 2, 0 };
+            used.AddRange(BitConverter.GetBytes((short)2)); used.Add(0);
+            Record(1, "USED", used.ToArray());
+            p.CopyTo(file, 512);
+
+            int pos = 1024;
+            void Num(float v)
+            {
+                byte[] b = intData ? BitConverter.GetBytes((short)v) : BitConverter.GetBytes(v);
+                b.CopyTo(file, pos); pos += b.Length;
+            }
+            for (int f = 0; f < 3; f++)
+            {
+                Num(10 * f + 1); Num(2); Num(3); Num(0);
+                if (f == 1) { Num(0); Num(0); Num(0); Num(-1); }
+                else { Num(100); Num(200 + f); Num(300); Num(0); }
+                Num(f); Num(f + 0.5f * (intData ? 0 : 1));
+            }
+            return file;
+        }
+
+        [Fact]
+        public void ReadsTheLabelsPointsAndAnalogsOfAFile()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllBytes(path, WriteC3D(false));
+                C3DReader c3d = C3DReader.Read(path);
+
+                Assert.Equal(ProcessorType.PC, c3d.Processor);
+                Assert.Equal(3, c3d.Header.NbIm);
+                Assert.Equal(100f, c3d.Header.videoFreq);
+                Assert.Equal(1, c3d.Header.nbADChannels);
+                Assert.Equal(new[] { "HEEL", "TOE" }, c3d.PointLabels);
+                Assert.Equal(new[] { 2f }, c3d.GetValues("POINT:USED"));
+                Assert.Equal(new[] { 21f, 2f, 3f }, c3d.Points[2][0]);
+                Assert.Equal(new[] { 100f, 202f, 300f }, c3d.Points[2][1]);
+                Assert.Null(c3d.Points[1][1]);
+                Assert.Equal(2.5f, c3d.Analogs[5][0]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void IntegerDataAreScaled()
+        {
+            var c3d = new C3DReader();
+            c3d.Read(WriteC3D(true));
+
+            Assert.False(c3d.Header.dataAreFloats);
+            Assert.Equal(new[] { 10.5f, 1f, 1.5f }, c3d.Points[2][0]);
+        }
+
+        [Fact]
+        public void AFileWithoutTheC3DKeyIsRefused()
+        {
+            byte[] data = WriteC3D(false);
+            data[1] = 0;
+            Assert.Throws<InvalidDataException>(() => new C3DReader().Read(data));
+        }
+    }
+}
