@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -176,9 +176,14 @@ namespace Ralralin
                 {
                     // Show, Restore then Maximize in this order brings back a window that may have
                     // been hidden or minimised.
-                    ShowWindowAsync(processes[0].MainWindowHandle, (Int32)ShowWindowCommand.Show);
-                    ShowWindowAsync(processes[0].MainWindowHandle, (Int32)ShowWindowCommand.Restore);
-                    ShowWindowAsync(processes[0].MainWindowHandle, (Int32)ShowWindowCommand.Maximize);
+                    // Only a window that exists can be brought back (no handle where the runtime gives
+                    // none, as under Mono).
+                    if (processes[0].MainWindowHandle != IntPtr.Zero)
+                    {
+                        ShowWindowAsync(processes[0].MainWindowHandle, (Int32)ShowWindowConstants.SW_SHOW);
+                        ShowWindowAsync(processes[0].MainWindowHandle, (Int32)ShowWindowConstants.SW_RESTORE);
+                        ShowWindowAsync(processes[0].MainWindowHandle, (Int32)ShowWindowConstants.SW_MAXIMIZE);
+                    }
                 }
                 Log.Info("*****  {App} closed by {@User}", Utilities.GetProductName(), Environment.UserName);
             }
@@ -200,7 +205,7 @@ namespace Ralralin
         {
             try
             {
-                string logPath = Utilities.ProductFolder.Local + @"\logs";
+                string logPath = Path.Combine(Utilities.ProductFolder.Local, "logs");
                 NLog.GlobalDiagnosticsContext.Set("CurrentUser", Environment.UserName);
                 NLog.GlobalDiagnosticsContext.Set("LogFileBasePath", logPath );
 
@@ -352,10 +357,61 @@ namespace Ralralin
 
         private static void SaveSettings()
         {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            using (XmlWriter writer = XmlWriter.Create(CategoryName, settings))
+                WriteSettings(writer);
         }
 
+        /// <summary>
+        /// Writes the elements that ReadSettings reads.
+        /// </summary>
         private static void WriteSettings(XmlWriter writer)
         {
+            try
+            {
+                writer.WriteStartDocument();
+                writer.WriteStartElement("Settings");
+                writer.WriteStartElement("Setting");
+                writer.WriteAttributeString("Name", QueryKey);
+                writer.WriteValue(Properties.Settings.Default.SkipStartingQuery);
+                writer.WriteEndElement();
+                writer.WriteElementString("StartMovia", startTabName);
+                writer.WriteElementString("TypeOfSoft", softType.ToString());
+                writer.WriteEndElement();
+                writer.WriteEndDocument();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(settingsFileName + ":" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The name of the tab the main window starts on; the main window keeps it up to date.
+        /// </summary>
+        public static string StartTabName
+        {
+            get { return startTabName; }
+            set { startTabName = value; }
+        }
+
+        /// <summary>
+        /// Set by the main window when the user stops an import in progress.
+        /// </summary>
+        public static bool ImportCancelled { get; set; }
+
+        /// <summary>
+        /// Full name of the database context whose tests are listed with their acquisition tables.
+        /// </summary>
+        public const string DBCLASSNAMEFORMWORK = "Ralralin.DB.EFcBioModel";
+
+        /// <summary>
+        /// Adds a line to the program's log.
+        /// </summary>
+        public static void AddLogText(string text)
+        {
+            Log.Info(text);
         }
 
 

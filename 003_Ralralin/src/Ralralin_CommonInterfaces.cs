@@ -41,6 +41,14 @@ namespace Ralralin
 	public interface IApplicationForm
 	{
 		System.Windows.Forms.Form GetApplicationForm();
+		/// <summary>
+		/// The version of the program (a Form answers it from the assembly).
+		/// </summary>
+		string ProductVersion { get; }
+		/// <summary>
+		/// The database context of the current connection.
+		/// </summary>
+		DB.EFcBioModel DataBase();
 		bool Loaded { get; }
 		void DoOnKeyPress(KeyPressEventArgs e);
 

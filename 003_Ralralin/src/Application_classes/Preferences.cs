@@ -43,8 +43,18 @@ namespace Ralralin.Application_classes
             /// </summary>
             public CultureInfo CultureInfoInUse => Localization.GetCultureInfo(CultureInfo.InstalledUICulture, culture);
 
+            /// <summary>
+            /// Keeps the machine's culture for names and dates, with the dot as decimal separator,
+            /// so that the numbers the program's files hold read the same on every machine.
+            /// </summary>
             public static void FixMachineCulture()
             {
+                CultureInfo culture = (CultureInfo)CultureInfo.CurrentCulture.Clone();
+                culture.NumberFormat.NumberDecimalSeparator = ".";
+                if (culture.NumberFormat.NumberGroupSeparator == ".")
+                    culture.NumberFormat.NumberGroupSeparator = ",";
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = culture;
             }
 
 
@@ -115,6 +125,10 @@ namespace Ralralin.Application_classes
                             // type with such a method. The raw element text is passed in. A type
                             // without Parse, or text that Parse rejects, throws out of this
                             // method.
+                            // Text is taken as it is (string has no Parse), as PutPreferences writes it.
+                            if (propertyInfo.PropertyType == typeof(string))
+                                propertyInfo.SetValue(Preferences.Generalities, reader.ReadElementContentAsString(), null);
+                            else
                             propertyInfo.SetValue(Preferences.Generalities, propertyInfo.PropertyType.InvokeMember("Parse",
                                 System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public,
                                 null, null, new string[] { reader.ReadElementContentAsString() }), null);
@@ -2440,9 +2454,9 @@ namespace Ralralin.Application_classes
 
         private static string fileName = "preferences.xml";
         /// <summary>
-        /// Returns null whatever fileName holds.
+        /// The preferences file, in the product's local folder.
         /// </summary>
-        public static string FileName => null;
+        public static string FileName => Path.Combine(Utilities.ProductFolder.Local, fileName);
         
         public static List<string> ImageExtensions = new List<string>(new string[] { ".bmp", ".gif", ".jpg", ".jpeg", ".png", ".ico", ".emf", ".wmf" });
 
@@ -2458,12 +2472,93 @@ namespace Ralralin.Application_classes
         }
 
         #region GetPreferences & PutPreferences : XML
+        /// <summary>
+        /// Reads every category from the preferences file, when there is one.
+        /// </summary>
         public static void GetPreferences()
         {
+            // The nested acquisition categories are created here, before anything reads them.
+            if (Acquis.General == null) Acquis.General = new AcquisPref.AcquisGeneralPref();
+            if (Acquis.Oscillogram == null) Acquis.Oscillogram = new AcquisPref.OscillogramPref();
+            if (Acquis.Trigger == null) Acquis.Trigger = new AcquisPref.TriggerPref();
+            if (Acquis.GenerateVar == null) Acquis.GenerateVar = new AcquisPref.AcquisGenerateVarPref();
+
+            XmlReaderSettings settings = new XmlReaderSettings { IgnoreComments = true, IgnoreWhitespace = true, IgnoreProcessingInstructions = true };
+            if (File.Exists(FileName))
+            {
+                try
+                {
+                    using (XmlReader reader = XmlReader.Create(FileName, settings))
+                        ReadCategories(reader);
+                }
+                catch (Exception ex)
+                {
+                    Utilities.LogMessage("Error", "Preferences file " + FileName + ": " + ex.Message);
+                }
+            }
+            // The keyboard category gives every function an entry, even with no file to read.
+            if (Keyboard.KeyFunctions == null)
+                using (XmlReader reader = XmlReader.Create(new StringReader("<Preferences><KeyboardPref></KeyboardPref></Preferences>"), settings))
+                    ReadCategories(reader);
         }
 
+        /// <summary>
+        /// Hands each category's element to that category, which reads up to its own end element.
+        /// </summary>
+        private static void ReadCategories(XmlReader reader)
+        {
+            Dictionary<string, Action<XmlReader>> categories = new Dictionary<string, Action<XmlReader>>
+            {
+                { "GeneralitiesPref", Generalities.GetPreferences }, { "PrintingPref", Printing.GetPreferences },
+                { "ViewsPref", Views.GetPreferences }, { "VideoPref", Video.GetPreferences },
+                { "MobiEmgBTPref", MobiEmgBT.GetPreferences }, { "WirelessSensorsPref", WirelessSensors.GetPreferences },
+                { "SagaCamerasPref", SagaCameras.GetPreferences }, { "CalibrationPref", Calibration.GetPreferences },
+                { "AcquisPref", Acquis.GetPreferences }, { "Tracking3DPref", Tracking3D.GetPreferences },
+                { "TimeEventsPref", TimeEvents.GetPreferences }, { "VariablesPref", Variables.GetPreferences },
+                { "MeasuresPref", Measures.GetPreferences }, { "PressuresPref", Pressures.GetPreferences },
+                { "ExportPref", Export.GetPreferences }, { "ImportPref", Import.GetPreferences },
+                { "B3DViewPref", B3DView.GetPreferences }, { "KeyboardPref", Keyboard.GetPreferences },
+            };
+            while (reader.Read())
+            {
+                // An empty element has no end element for the category to stop on: nothing to read.
+                if (reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement && categories.TryGetValue(reader.Name, out Action<XmlReader> read))
+                {
+                    reader.Read();
+                    read(reader);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes every category to the preferences file.
+        /// </summary>
         public static void PutPreferences()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(FileName));
+            using (XmlWriter writer = XmlWriter.Create(FileName, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement("Preferences");
+                Generalities.PutPreferences(writer);
+                Printing.PutPreferences(writer);
+                Views.PutPreferences(writer);
+                Video.PutPreferences(writer);
+                MobiEmgBT.PutPreferences(writer);
+                WirelessSensors.PutPreferences(writer);
+                SagaCameras.PutPreferences(writer);
+                Calibration.PutPreferences(writer);
+                Acquis.PutPreferences(writer);
+                Tracking3D.PutPreferences(writer);
+                TimeEvents.PutPreferences(writer);
+                Variables.PutPreferences(writer);
+                Measures.PutPreferences(writer);
+                Pressures.PutPreferences(writer);
+                Export.PutPreferences(writer);
+                Import.PutPreferences(writer);
+                B3DView.PutPreferences(writer);
+                Keyboard.PutPreferences(writer);
+                writer.WriteEndElement();
+            }
         }
 
         #endregion

@@ -15,55 +15,58 @@ namespace Ralralin.Application_classes
         // categories of preferences that each describe some module behavior
 		
         public uint PreferenceCategoriesChanged {
-            get {return 0;}
-			private set {}
+            get {return mPreferenceCategoriesChanged;}
+			private set {mPreferenceCategoriesChanged = value;}
 		}
 		public PreferencesChangedEventArgs (uint preferenceCategoriesChanged)
 		{
+			PreferenceCategoriesChanged = preferenceCategoriesChanged;
         }
+
+		private bool Changed(PrefCategories category) => (mPreferenceCategoriesChanged & (uint)category) != 0;
 		
 	
 		/// <summary>
 		/// Each property below stands for one category held in that uint.
 		/// </summary>
 		public bool GeneralitiesPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.Generalities); }
 		}
 		
 		public bool AcquisitionPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.Acquisition); }
 		}
 	
 		public bool VideoPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.Video); }
 		}
 	
 		public bool TimeEventsPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.TimeEvents); }
 		}
 	
 		public bool MeasuresPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.Measures); }
 		}
 	
 		public bool PressuresPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.Pressures); }
 		}
 		
 		public bool VariablessPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.Variables); }
 		}
 
 		public bool B3DViewPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.B3DView); }
 		}
 
 		public bool MobiEmgBTPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.MobiEmgBT); }
 		}
 
 		public bool WirelessSensorsPrefChanged {
-			get { return true; }
+			get { return Changed(PrefCategories.WirelessSensors); }
 		}
 	}
 }

@@ -1022,8 +1022,8 @@ namespace Ralralin.DocClasses.Graph_Classes
 		public virtual void BuildContextMenu(ContextMenuStrip menu, Point cursorPosition)
 		{
 			// Get the location of the cursor. This location will be used as a base for making the context menu appear
-			Point itsMenuOrg = new Point(((MainForm)Program.theApp.theMainWindow).contextMenuStrip_Graph.Location.X,
-										((MainForm)Program.theApp.theMainWindow).contextMenuStrip_Graph.Location.Y);
+			Point itsMenuOrg = new Point(Program.MoviaFormInstance.contextMenuStrip_Graph.Location.X,
+										Program.MoviaFormInstance.contextMenuStrip_Graph.Location.Y);
 
 			// Build the menu itself
 			BuildContextMenu(menu);

@@ -116,7 +116,7 @@ namespace Ralralin.Document_Forms.ImportExport
 				int y, flags;
 				// Of the scroll values returned, only a and b reach the caller; the first value, y
 				// and flags are discarded.
-				MainWindow.mainWindow.GetWindowScrollInfo(1, false, out _, out y, out a, out b, out flags);
+				Program.MoviaFormInstance.GetWindowScrollInfo(1, false, out _, out y, out a, out b, out flags);
 
 				return true;
 			}

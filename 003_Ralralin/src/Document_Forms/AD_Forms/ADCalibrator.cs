@@ -1,0 +1,22 @@
+using System.Collections;
+using Ralralin.DocClasses.AD_Classes;
+
+namespace Ralralin.Document_Forms.AD_Forms
+{
+	/// <summary>
+	/// The calibration of the document's analog channels (gain, offset, unit of each channel).
+	/// </summary>
+	public class ADCalibrator : DocElementsForm
+	{
+		public ADCalibrator()
+		{
+			Text = "Analog calibration";
+		}
+
+		protected override IEnumerable GetElements() => thisDoc.ChanelTab;
+
+		protected override void RemoveElement(object element)
+		{
+		}
+	}
+}

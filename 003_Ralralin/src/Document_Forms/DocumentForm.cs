@@ -1,0 +1,455 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.TimeEventClasses;
+using Ralralin.Document_Forms.AD_Forms;
+using Ralralin.Document_Forms.BluetoothAcq;
+using Ralralin.Document_Forms.Calibration;
+using Ralralin.Document_Forms.GraphDefForms;
+using Ralralin.Document_Forms.ImportExport;
+using Ralralin.Document_Forms.MarkersForm;
+using Ralralin.Document_Forms.Microstrain;
+using Ralralin.Document_Forms.PlanDefForms;
+using Ralralin.Document_Forms.VarDefForms;
+using Ralralin.Document_Forms.ViewForms;
+using Ralralin.UserControls;
+using Ralralin.Utility_classes;
+using Ralralin.WirelessSensor;
+
+namespace Ralralin.Document_Forms
+{
+    /// <summary>
+    /// The window of one open document (a test of the database or a document file): its
+    /// information, and a menu that opens each tool on the document. Each tool form is owned by
+    /// this window, is created on its first showing and shown again afterwards.
+    /// </summary>
+    public class DocumentForm : Form, IDocumentContainer, ITestHostForm, IPrintableContents
+    {
+        private readonly CDocument document;
+        private readonly MenuStrip menu = new MenuStrip();
+        private readonly Label infoLabel = new Label { Dock = DockStyle.Top, Height = 110 };
+        private readonly PictureBox photoBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
+        private FootscanUserControl footscanControl;
+
+        public DocumentForm(CDocument document)
+        {
+            this.document = document;
+            document.DocumentContainer = this;
+            Text = document.Name;
+            Size = new Size(640, 420);
+            BuildMenu();
+            Controls.Add(photoBox);
+            Controls.Add(infoLabel);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
+            UpdateInfo();
+            document.AddDocChangeDlg(OnDocChanged);
+        }
+
+        private void OnDocChanged(kDocChgReasons reason, object info)
+        {
+            if (!IsDisposed)
+                UpdateInfo();
+        }
+
+        private void UpdateInfo()
+        {
+            photoBox.Image = document.Photo;
+            infoLabel.Text = string.Join(Environment.NewLine, new[]
+            {
+                GetNameLabel() + ": " + GetNameText(),
+                TestNumLabel + ": " + TestNumText + "    " + TestReferenceLabel + ": " + TestReferenceText + "    " + TestTypeLabel + ": " + TestTypeText,
+                GetDateLabel() + ": " + GetDateText() + "    " + GetTimeLabel() + ": " + GetTimeText(),
+                GetCommentLabel() + ": " + GetCommentText(),
+            });
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            document.RemoveDocChangeDlg(OnDocChanged);
+            if (document.DocumentContainer == this)
+                document.DocumentContainer = null;
+            base.OnFormClosed(e);
+        }
+
+        private void BuildMenu()
+        {
+            ToolStripMenuItem file = new ToolStripMenuItem("&Document") { Name = "documentMenu" };
+            AddItem(file, "&Save test", SaveTest, "saveTestMenuItem");
+            AddItem(file, "&Export variables...", ShowExportForm, "exportMenuItem");
+            AddItem(file, "Import &variable...", DoImportVariable, "importVariableMenuItem");
+            AddItem(file, "Import &time events...", ShowImportTimeEventsWindow, "importTimeEventsMenuItem");
+            AddItem(file, "Import &footscan...", ImportShowFootscan, "footscanMenuItem");
+
+            ToolStripMenuItem definitions = new ToolStripMenuItem("De&finitions") { Name = "definitionsMenu" };
+            AddItem(definitions, "&Variables...", ShowVariablesDefinition, "variablesMenuItem");
+            AddItem(definitions, "&Plans...", ShowPlanDefinition, "plansMenuItem");
+            AddItem(definitions, "&Graphs...", ShowGraphDefinition, "graphsMenuItem");
+            AddItem(definitions, "&Generate variables...", ShowVariablesGeneratorForm, "generateVariablesMenuItem");
+            AddItem(definitions, "&Markers...", ShowMarkersEditor, "markersMenuItem");
+            AddItem(definitions, "&Sticks...", ShowSticksEditor, "sticksMenuItem");
+            AddItem(definitions, "&Dynamic measures...", ShowDynMeasuresEditor, "dynMeasuresMenuItem");
+            AddItem(definitions, "3D &post-processing...", ShowPostProcess3DForm, "postProcess3DMenuItem");
+
+            ToolStripMenuItem setup = new ToolStripMenuItem("&Setup") { Name = "setupMenu" };
+            AddItem(setup, "&Analog channels...", ShowADSetupForm, "adSetupMenuItem");
+            AddItem(setup, "&Force plates...", ShowFPSetupForm, "fpSetupMenuItem");
+            AddItem(setup, "Analog &calibration...", ShowADCalibrator, "adCalibratorMenuItem");
+            AddItem(setup, "&Bluetooth channels...", ShowBlueChannelsSetupForm, "blueChannelsMenuItem");
+            AddItem(setup, "Bluetooth channels c&alibration...", ShowBlueChannelsCalibrator, "blueCalibratorMenuItem");
+            AddItem(setup, "&Wireless sensors...", () => ShowWirelessSensorSetupForm(), "wirelessSensorsMenuItem");
+            AddItem(setup, "&Inertial sensors settings...", ShowInertialSensorsSettingsForm, "inertialSettingsMenuItem");
+            AddItem(setup, "&Microstrain...", ShowMicrostrainSetupForm, "microstrainMenuItem");
+
+            ToolStripMenuItem video = new ToolStripMenuItem("&Video") { Name = "videoMenu" };
+            AddItem(video, "&Mixer", () => ShowVideoMixForm(MixingModes.Single), "mixerMenuItem");
+            AddItem(video, "&Clap synchronisation...", ShowClapForm, "clapMenuItem");
+            AddItem(video, "Camera &pre-calibration...", ShowPreCalibrateCamForm, "preCalibMenuItem");
+            AddItem(video, "&Time events images", UpdateTEsImages, "teImagesMenuItem");
+
+            menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video });
+        }
+
+        private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)
+        {
+            parent.DropDownItems.Add(new ToolStripMenuItem(text, null, (s, e) => action()) { Name = name });
+        }
+
+        /// <summary>
+        /// Creates the tool form on its first showing (or after it was closed), gives it the
+        /// document and shows it.
+        /// </summary>
+        private T ShowTool<T>(ref T form, Func<T> create) where T : Form
+        {
+            if (form == null || form.IsDisposed)
+            {
+                form = create();
+                if (form is DocDependantForm docDependantForm)
+                    docDependantForm.RegisterDoc(document);
+                AddOwnedForm(form);
+            }
+            form.Show();
+            form.Activate();
+            return form;
+        }
+
+        public CDocument Document => document;
+
+        public UndoManager UndoMgr => document.UndoMan;
+
+        public List<ITestContentForm> ChildForms => OwnedForms.OfType<ITestContentForm>().ToList();
+
+        /// <summary>
+        /// Saves the test in the database: a new test is added, one already there is updated.
+        /// </summary>
+        public void SaveTest()
+        {
+            DB.Test test = document.TestDoc;
+            if (test == null)
+                return;
+            test.UpdateWith(document);
+            if (test.TestId == 0)
+                test.SaveNewDocument();
+            else
+                using (DB.EFcBioModel dbContext = DB.DBSetupForm.GetAppDbContext())
+                    test.UpdateDocument(dbContext);
+            document.Changed = false;
+        }
+
+        #region Information
+        public string GetNameLabel() => "Name";
+        public string GetNameText() => document.PatientDisplayName ?? document.Name;
+        public string AgeLabel => "Age";
+        public string AgeText => document.TestDoc?.Patient?.BirthDate is DateTime birth ? ((int)((DateTime.Today - birth).TotalDays / 365.25)).ToString() : "";
+        public string TestNumLabel => "Test";
+        public string TestNumText => document.TestNumber.ToString();
+        public string TestReferenceLabel => "Reference";
+        public string TestReferenceText => document.TestDoc?.Reference ?? "";
+        public string TestTypeLabel => "Type";
+        public string TestTypeText => document.TestType?.TestTypeName ?? "";
+        public string GetDateLabel() => "Date";
+        public string GetDateText() => document.TestDate;
+        public string GetTimeLabel() => "Time";
+        public string GetTimeText() => document.TestTime;
+        public string GetCommentLabel() => "Comment";
+        public string GetCommentText() => document.Comment;
+
+        public void SetPhoto(string fileName) => document.SetPhoto(fileName);
+        public void SetPhoto(Image photo) => document.SetPhoto(photo);
+
+        public Image Photo
+        {
+            get => document.Photo;
+            set => document.SetPhoto(value);
+        }
+
+        public bool SaveCommentToFile(string file)
+        {
+            try
+            {
+                File.WriteAllText(file, GetCommentText() ?? "");
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Utilities.LogMessage("Error", "SaveCommentToFile " + file + ": " + ex.Message);
+                return false;
+            }
+        }
+        #endregion
+
+        #region Videos
+        /// <summary>
+        /// The video mixer of the document; there is none until a video view is opened on it.
+        /// </summary>
+        public IVideoForm VideoMixer { get; private set; }
+
+        public bool MixerOpened() => VideoMixer != null && !VideoMixer.HostForm.IsDisposed;
+
+        public bool MixerOpenAndSeparate() => MixerOpened() && VideoMixer.HostForm != this;
+
+        public bool UseAccurateTimerForVideoViews
+        {
+            set
+            {
+                if (MixerOpened())
+                    VideoMixer.UseAccurateTimer = value;
+            }
+        }
+
+        public bool Mute
+        {
+            set
+            {
+                if (MixerOpened())
+                    VideoMixer.Mute = value;
+            }
+        }
+
+        public void ShowVideoMixForm(MixingModes mixingMode)
+        {
+            if (!MixerOpened())
+            {
+                MessageBox.Show(this, "No video view is open on this document.", Text);
+                return;
+            }
+            VideoMixer.SetMixingMode(mixingMode);
+            VideoMixer.HostForm.Show();
+            VideoMixer.HostForm.Activate();
+        }
+
+        public bool AskShowVideoMixerUserControl()
+        {
+            return document.NbVideo > 0 && MessageBox.Show(this, "Show the videos of the document?", Text, MessageBoxButtons.YesNo) == DialogResult.Yes;
+        }
+
+        private ClapForm clapper;
+        public ClapForm Clapper { get => clapper; set => clapper = value; }
+
+        /// <summary>
+        /// Synchronises the document's videos on a clap.
+        /// </summary>
+        public void ShowClapForm()
+        {
+            if (document.NbVideo == 0)
+            {
+                MessageBox.Show(this, "The document has no video.", Text);
+                return;
+            }
+            ShowTool(ref clapper, () =>
+            {
+                List<DraleTix.VideoPlayer> videoPlayers = new List<DraleTix.VideoPlayer>();
+                for (int nuVideo = 0; nuVideo < document.NbVideo; nuVideo++)
+                {
+                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer();
+                    videoPlayer.AddSrcFileName(document.GetVideoFileName(nuVideo));
+                    videoPlayers.Add(videoPlayer);
+                }
+                ClapForm clapForm = new ClapForm(VideoMixer, videoPlayers, document.SyncOffsets, document.VideoFramePeriod);
+                clapForm.RegisterDoc(document);
+                return clapForm;
+            });
+        }
+
+        private PreCalibForm preCalibForm;
+        public PreCalibForm GetPreCalibrateCamForm() => preCalibForm;
+        public void SetPreCalibrateCamForm(PreCalibForm aPreCalibForm) => preCalibForm = aPreCalibForm;
+        public void ShowPreCalibrateCamForm() => ShowTool(ref preCalibForm, () => new PreCalibForm());
+
+        private PostProcess3DForm postProcess3DForm;
+        public PostProcess3DForm GetPostProcess3DForm() => postProcess3DForm;
+        public void SetPostProcess3DForm(Form aForm) => postProcess3DForm = aForm as PostProcess3DForm;
+        public void ShowPostProcess3DForm() => ShowTool(ref postProcess3DForm, () => new PostProcess3DForm());
+        #endregion
+
+        #region Definitions
+        private PlanDefinition planDefinitionForm;
+        public PlanDefinition PlanDefinitionForm { get => planDefinitionForm; set => planDefinitionForm = value; }
+        public void ShowPlanDefinition() => ShowTool(ref planDefinitionForm, () => new PlanDefinition());
+
+        private VariablesDefinition varDefForm;
+        public VariablesDefinition VarDefForm { get => varDefForm; set => varDefForm = value; }
+        public void ShowVariablesDefinition() => ShowTool(ref varDefForm, () => new VariablesDefinition());
+
+        private GenerateVarForm variablesGeneratorForm;
+        public GenerateVarForm VariablesGeneratorForm { get => variablesGeneratorForm; set => variablesGeneratorForm = value; }
+        public void ShowVariablesGeneratorForm() => ShowTool(ref variablesGeneratorForm, () => new GenerateVarForm());
+
+        private GraphDefinition graphDefForm;
+        public GraphDefinition GraphDefForm { get => graphDefForm; set => graphDefForm = value; }
+        public void ShowGraphDefinition() => ShowTool(ref graphDefForm, () => new GraphDefinition());
+
+        private MarkersEditor markersEditor;
+        public MarkersEditor MarkersEditor { get => markersEditor; set => markersEditor = value; }
+        public void ShowMarkersEditor() => ShowTool(ref markersEditor, () => new MarkersEditor());
+
+        private SticksEditor sticksEditor;
+        public SticksEditor SticksEditor { get => sticksEditor; set => sticksEditor = value; }
+        public void ShowSticksEditor() => ShowTool(ref sticksEditor, () => new SticksEditor());
+
+        private DynMeasuresEditor dynamicMeasuresEditor;
+        public DynMeasuresEditor DynamicMeasuresEditor { get => dynamicMeasuresEditor; set => dynamicMeasuresEditor = value; }
+        public void ShowDynMeasuresEditor() => ShowTool(ref dynamicMeasuresEditor, () => new DynMeasuresEditor());
+        #endregion
+
+        #region Time events images
+        public void VerifyTEsImages()
+        {
+            for (int nuCamera = 0; nuCamera < document.NbVideo; nuCamera++)
+                VerifyTEsImages(nuCamera);
+        }
+
+        /// <summary>
+        /// Takes again the images of the time events that lack the one of this camera.
+        /// </summary>
+        public void VerifyTEsImages(int nuCamera)
+        {
+            foreach (TimeEvent te in document.TimeEvents)
+            {
+                te.VerifyImagesDataMembers(document.NbVideo);
+                if (!te.ImageUpdated(nuCamera))
+                    UpdateTEImages(te, false);
+            }
+        }
+
+        public void UpdateTEsImages()
+        {
+            foreach (TimeEvent te in document.TimeEvents)
+                UpdateTEImages(te, true);
+        }
+
+        /// <summary>
+        /// Takes the images of a time event from the mixer's videos at the event's time (no
+        /// mixer, no image to take).
+        /// </summary>
+        public void UpdateTEImages(TimeEvent te, bool forceUpdate = true)
+        {
+            if (!MixerOpened() || (!forceUpdate && te.ImagesUpdated()))
+                return;
+            te.VerifyImagesDataMembers(document.NbVideo);
+            document.SetCurrentTime(te.Time, this);
+            for (int nuCamera = 0; nuCamera < VideoMixer.NbVideo; nuCamera++)
+                te.SetImage(nuCamera, VideoMixer.GetCurrentImage(nuCamera));
+            te.SetImagesUpdated(true);
+        }
+
+        /// <summary>
+        /// Shows the document's footscan (pressure) data.
+        /// </summary>
+        public void ImportShowFootscan()
+        {
+            if (footscanControl == null || footscanControl.IsDisposed)
+            {
+                footscanControl = new FootscanUserControl { Dock = DockStyle.Fill };
+                footscanControl.Init(document);
+                Form footscanForm = new Form { Text = "Footscan - " + Text, Size = new Size(640, 480) };
+                footscanForm.Controls.Add(footscanControl);
+                AddOwnedForm(footscanForm);
+            }
+            footscanControl.FindForm().Show();
+        }
+        #endregion
+
+        #region Setup
+        private ADSetupForm adSetupForm;
+        public ADSetupForm ADSetupForm { get => adSetupForm; set => adSetupForm = value; }
+        public void ShowADSetupForm() => ShowTool(ref adSetupForm, () => new ADSetupForm());
+
+        private FPSetupForm fpSetupForm;
+        public FPSetupForm FPSetupForm { get => fpSetupForm; set => fpSetupForm = value; }
+        public void ShowFPSetupForm() => ShowTool(ref fpSetupForm, () => new FPSetupForm());
+
+        private ADCalibrator adCalibrator;
+        public ADCalibrator ADCalibrator { get => adCalibrator; set => adCalibrator = value; }
+        public void ShowADCalibrator() => ShowTool(ref adCalibrator, () => new ADCalibrator());
+
+        private BlueChannelsSetupForm blueChannelsSetupForm;
+        public BlueChannelsSetupForm BlueChannelsSetupForm { get => blueChannelsSetupForm; set => blueChannelsSetupForm = value; }
+        public void ShowBlueChannelsSetupForm() => ShowTool(ref blueChannelsSetupForm, () => new BlueChannelsSetupForm());
+
+        private BlueChannelsCalibrator blueChannelsCalibratorForm;
+        public BlueChannelsCalibrator BlueChannelsCalibratorForm { get => blueChannelsCalibratorForm; set => blueChannelsCalibratorForm = value; }
+        public void ShowBlueChannelsCalibrator() => ShowTool(ref blueChannelsCalibratorForm, () => new BlueChannelsCalibrator());
+
+        private WirelessSensorSetupForm wirelessSensorsSetupForm;
+        public WirelessSensorSetupForm WirelessSensorsSetupForm { get => wirelessSensorsSetupForm; set => wirelessSensorsSetupForm = value; }
+        public void ShowWirelessSensorSetupForm(bool calledFromMenu = true) => ShowTool(ref wirelessSensorsSetupForm, () => new WirelessSensorSetupForm());
+
+        private InertialSensorsSettingsForm inertialSensorsSettingsForm;
+        public InertialSensorsSettingsForm InertialSensorsSettingsForm { get => inertialSensorsSettingsForm; set => inertialSensorsSettingsForm = value; }
+        public void ShowInertialSensorsSettingsForm() => ShowTool(ref inertialSensorsSettingsForm, () => document.TestDoc != null ? new InertialSensorsSettingsForm(document.TestDoc) : new InertialSensorsSettingsForm());
+
+        private MicrostrainSetupForm microstrainSetupForm;
+        public MicrostrainSetupForm GetMicrostrainSetupForm() => microstrainSetupForm;
+        public void SetMicrostrainSetupForm(Form microstrainSetupForm) => this.microstrainSetupForm = microstrainSetupForm as MicrostrainSetupForm;
+        public void ShowMicrostrainSetupForm() => ShowTool(ref microstrainSetupForm, () => new MicrostrainSetupForm());
+        #endregion
+
+        #region Import and export
+        private ExportForm exportForm;
+        public ExportForm ExportForm { get => exportForm; set => exportForm = value; }
+        public void ShowExportForm() => ShowTool(ref exportForm, () => new ExportForm());
+
+        /// <summary>
+        /// Reads a data file of variables into the document.
+        /// </summary>
+        public void DoImportVariable()
+        {
+            using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import variable", Filter = "All files (*.*)|*.*" })
+                if (openFileDialog.ShowDialog(this) == DialogResult.OK && document.Variables.LoadDataVarFile(document, openFileDialog.FileName))
+                    document.BroadcastDocChanged(kDocChgReasons.NewDataCollected, null);
+        }
+
+        /// <summary>
+        /// Reads time events from a file into the document.
+        /// </summary>
+        public void ShowImportTimeEventsWindow()
+        {
+            using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import time events", Filter = "All files (*.*)|*.*" })
+                if (openFileDialog.ShowDialog(this) == DialogResult.OK)
+                    document.TimeEvents.LoadFromXml(openFileDialog.FileName);
+        }
+        #endregion
+
+        #region Printing
+        public SendTo WhereToSend => SendTo.printer;
+        public int GetWidth() => ClientSize.Width;
+        public int GetHeight() => infoLabel.Height + (photoBox.Image?.Height ?? 0);
+        public int GetNbPages() => 1;
+
+        public void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
+        {
+            RectangleF bounds = e.MarginBounds;
+            g.DrawString(infoLabel.Text, Font, Brushes.Black, bounds.Left, bounds.Top - vOffset);
+            if (photoBox.Image != null)
+                g.DrawImage(photoBox.Image, bounds.Left, bounds.Top - vOffset + infoLabel.Height, Math.Min(bounds.Width, photoBox.Image.Width), Math.Min(bounds.Height - infoLabel.Height, photoBox.Image.Height));
+        }
+        #endregion
+    }
+}

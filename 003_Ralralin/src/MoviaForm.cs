@@ -1,0 +1,408 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.Application_classes;
+using Ralralin.Application_Forms;
+using Ralralin.DB;
+using Ralralin.DocClasses;
+using Ralralin.Document_Forms;
+using Ralralin.Document_Forms.AcquisitionForms;
+using Ralralin.UserControls;
+using Ralralin.Utility_classes;
+
+namespace Ralralin
+{
+	/// <summary>
+	/// The main window: the menus, the workspace (tabs, the first one listing the tests of the
+	/// database), the open documents (each in its document window) and printing.
+	/// </summary>
+	public class MoviaForm : Form, IApplicationForm
+	{
+		private readonly MenuStrip mainMenu = new MenuStrip();
+		private readonly StatusStrip statusStrip = new StatusStrip();
+		private readonly ToolStripStatusLabel statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
+		private readonly CustomTableLayoutPanel workspaceLayout = new CustomTableLayoutPanel { Dock = DockStyle.Fill };
+		private readonly Panel tabsPanel = new Panel { Dock = DockStyle.Fill };
+		private readonly TabControlBio tabControl = new TabControlBio { Dock = DockStyle.Fill };
+		private BioTabPage testsPage;
+		private TestsMngrUserControl testsManager;
+
+		/// <summary>
+		/// The graphs' context menu, shown where the menu strip is.
+		/// </summary>
+		public ContextMenuStrip contextMenuStrip_Graph = new ContextMenuStrip();
+
+		private readonly CDocumentList docList;
+		private readonly UndoManager undoManager = new UndoManager();
+		private readonly PrintDocument printDocument = new PrintDocument();
+		private readonly List<OverlayInfo> exportedFrames = new List<OverlayInfo>();
+		private bool videoExportBegun;
+		private bool videoComparisonExportBegun;
+		private bool loaded;
+
+		public MoviaForm()
+		{
+			Text = Utilities.GetProductName();
+			Size = new Size(1024, 720);
+			StartPosition = FormStartPosition.CenterScreen;
+			KeyPreview = true;
+			docList = new CDocumentList(this);
+			BuildMenu();
+			statusStrip.Items.Add(statusLabel);
+			tabsPanel.Controls.Add(tabControl);
+			workspaceLayout.Controls.Add(tabsPanel);
+			Controls.Add(workspaceLayout);
+			Controls.Add(statusStrip);
+			Controls.Add(mainMenu);
+			MainMenuStrip = mainMenu;
+			contextMenuStrip_Graph.Location = mainMenu.Location;
+			printDocument.PrintPage += PrintDocument_PrintPage;
+			Preferences.PreferencesChanged += (s, e) => testsManager?.UpdateContents();
+		}
+
+		/// <summary>
+		/// Builds the workspace: the tests tab, and the tab the program starts on.
+		/// </summary>
+		public bool Initialize()
+		{
+			testsManager = new TestsMngrUserControl { Dock = DockStyle.Fill };
+			testsManager.OpenTest += (s, e) => OpenTest(e.TestTargeted ?? s as Test);
+			testsManager.TestOpeningEvent += (s, e) => OpenTest(e.TestTargeted ?? s as Test);
+			testsManager.CompareTests += (s, e) => CompareTests(e.TestsIds);
+			testsManager.NewDataBaseTestInfo += (s, e) => ShowStatus(e);
+			testsManager.LastSqlCommandStatus += (s, e) => ShowStatus(e);
+			testsPage = new BioTabPage("Tests");
+			testsPage.Controls.Add(testsManager);
+			tabControl.TabPages.Add(testsPage);
+
+			BioTabPage startPage = tabControl.AddTabPage();
+			startPage.Text = Program.StartTabName;
+			startPage.CreateMultiViewersHost();
+			startPage.MultiViewersHost.Visible = true;
+			tabControl.SelectedTab = startPage;
+			tabControl.SelectedIndexChanged += TabControl_SelectedIndexChanged;
+			tabControl.TabPageDeleted += (s, e) => WorkSpace.OnWorkSpaceModified();
+			tabControl.TabPageMoved += (s, e) => WorkSpace.OnWorkSpaceModified();
+
+			Load += (s, e) => { loaded = true; Program.LogStart(); };
+			return true;
+		}
+
+		private void TabControl_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (tabControl.SelectedTab == null)
+				return;
+			if (tabControl.SelectedTab == testsPage && DBSetupForm.DBSettings.SqlEngine != null)
+				testsManager.UpdateContents();
+			Program.StartTabName = tabControl.SelectedTab.Text;
+			WorkSpace.OnWorkSpaceModified();
+		}
+
+		private void ShowStatus(DataBaseInfoEventArgs e)
+		{
+			statusLabel.Text = e.Text;
+			statusLabel.ForeColor = e.Color;
+		}
+
+		#region Menu
+		private void BuildMenu()
+		{
+			ToolStripMenuItem file = new ToolStripMenuItem("&File") { Name = "fileMenu" };
+			file.DropDownItems.Add(new ToolStripMenuItem("&Open document file...", null, (s, e) => DoImportDocFile()) { Name = "openDocMenuItem" });
+			file.DropDownItems.Add(new ToolStripMenuItem("&New tab", null, (s, e) => { tabControl.AddTabPage(true).CreateMultiViewersHost(); WorkSpace.OnWorkSpaceModified(); }) { Name = "newTabMenuItem" });
+			file.DropDownItems.Add(new ToolStripSeparator());
+			file.DropDownItems.Add(new ToolStripMenuItem("Page set&up...", null, (s, e) => DoPageSetup()) { Name = "pageSetupMenuItem" });
+			file.DropDownItems.Add(new ToolStripMenuItem("Print pre&view", null, (s, e) => DoPreview(GetFrontPrintable())) { Name = "previewMenuItem" });
+			file.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (s, e) => DoPrint(GetFrontPrintable(), SendTo.printer)) { Name = "printMenuItem" });
+			file.DropDownItems.Add(new ToolStripSeparator());
+			file.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()) { Name = "exitMenuItem" });
+
+			ToolStripMenuItem edit = new ToolStripMenuItem("&Edit") { Name = "editMenu" };
+			edit.DropDownItems.Add(new ToolStripMenuItem("&Undo", null, (s, e) => FrontUndoManager.Undo(), Keys.Control | Keys.Z) { Name = "undoMenuItem" });
+			edit.DropDownItems.Add(new ToolStripMenuItem("&Redo", null, (s, e) => FrontUndoManager.Redo(), Keys.Control | Keys.Y) { Name = "redoMenuItem" });
+
+			ToolStripMenuItem database = new ToolStripMenuItem("&Database") { Name = "databaseMenu" };
+			database.DropDownItems.Add(new ToolStripMenuItem("&Setup...", null, (s, e) => ShowDBSetup()) { Name = "dbSetupMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("&Tests", null, (s, e) => tabControl.SelectedTab = testsPage) { Name = "testsMenuItem" });
+
+			ToolStripMenuItem tools = new ToolStripMenuItem("&Tools") { Name = "toolsMenu" };
+			tools.DropDownItems.Add(new ToolStripMenuItem("&Preferences...", null, (s, e) => ShowPreferencesForm(PrefCategories.Generalities)) { Name = "preferencesMenuItem" });
+			tools.DropDownItems.Add(new ToolStripMenuItem("&Capture sequencer...", null, (s, e) => ShowCaptureSequencer()) { Name = "captureSequencerMenuItem" });
+
+			ToolStripMenuItem help = new ToolStripMenuItem("&Help") { Name = "helpMenu" };
+			help.DropDownItems.Add(new ToolStripMenuItem("&About...", null, (s, e) => { using (AboutForm about = new AboutForm()) about.ShowDialog(this); }) { Name = "aboutMenuItem" });
+
+			mainMenu.Items.AddRange(new ToolStripItem[] { file, edit, database, tools, help });
+		}
+
+		private UndoManager FrontUndoManager => GetFrontIDocumentForm()?.UndoMgr ?? undoManager;
+
+		private void ShowDBSetup()
+		{
+			using (DBSetupForm dbSetupForm = new DBSetupForm())
+				dbSetupForm.ShowDialog(this);
+			if (DBSetupForm.DBSettings.SqlEngine != null)
+			{
+				testsManager.Init();
+				testsManager.UpdateContents();
+			}
+		}
+		#endregion
+
+		#region Documents
+		/// <summary>
+		/// Opens a document in its own window, or brings forward the window that has it.
+		/// </summary>
+		public DocumentForm OpenDocument(CDocument document)
+		{
+			if (document.DocumentContainer is DocumentForm opened)
+			{
+				opened.Activate();
+				return opened;
+			}
+			docList.Add(document);
+			DocumentForm documentForm = new DocumentForm(document) { Owner = this };
+			documentForm.Activated += (s, e) => docList.FrontDoc = document;
+			documentForm.FormClosed += (s, e) => docList.Remove(document);
+			documentForm.Show();
+			docList.FrontDoc = document;
+			return documentForm;
+		}
+
+		private void OpenTest(Test test)
+		{
+			if (test == null)
+				return;
+			if (test.Document == null)
+				test.UpdateDoc();
+			test.Document.TestDoc = test;
+			test.DocumentContainer = OpenDocument(test.Document);
+		}
+
+		private void CompareTests(List<int> testsIds)
+		{
+			using (EFcBioModel db = DataBase())
+				foreach (int id in testsIds)
+					OpenTest(db.Test.Find(id));
+		}
+
+		/// <summary>
+		/// Opens a data file of variables as a new document.
+		/// </summary>
+		public bool DoImportDocFile()
+		{
+			using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Open document file", Filter = "All files (*.*)|*.*" })
+			{
+				if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+					return false;
+				return ImportDocFile(openFileDialog.FileName) != null;
+			}
+		}
+
+		public DocumentForm ImportDocFile(string fileName)
+		{
+			Program.ImportCancelled = false;
+			CDocument document = new CDocument(System.IO.Path.GetFileNameWithoutExtension(fileName));
+			if (!document.Variables.LoadDataVarFile(document, fileName) || Program.ImportCancelled)
+			{
+				MessageBox.Show(this, fileName, "The file holds no variables", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return null;
+			}
+			return OpenDocument(document);
+		}
+
+		public IDocumentContainer GetFrontIDocumentForm()
+		{
+			return docList.FrontDoc?.DocumentContainer;
+		}
+
+		public CDocument FrontDoc => docList.FrontDoc;
+
+		public Test FrontTest => docList.FrontDoc?.TestDoc;
+
+		public CDocumentList DocList => docList;
+
+		public UndoManager UndoManager => undoManager;
+
+		public EFcBioModel DataBase()
+		{
+			return DBSetupForm.GetAppDbContext();
+		}
+		#endregion
+
+		public Form GetApplicationForm()
+		{
+			return this;
+		}
+
+		public bool Loaded => loaded;
+
+		/// <summary>
+		/// Escape stops an import in progress.
+		/// </summary>
+		public void DoOnKeyPress(KeyPressEventArgs e)
+		{
+			if (e.KeyChar == (char)Keys.Escape)
+			{
+				Program.ImportCancelled = true;
+				e.Handled = true;
+			}
+		}
+
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			DoOnKeyPress(e);
+			base.OnKeyPress(e);
+		}
+
+		#region Video export
+		public StringCollection VideoFileNames { get; set; } = new StringCollection();
+
+		public StringCollection AltVideoFileNames { get; set; } = new StringCollection();
+
+		public bool VideoExportBegun => videoExportBegun;
+
+		public bool VideoComparisonExportBegun => videoComparisonExportBegun;
+
+		/// <summary>
+		/// Keeps a frame of the video being exported.
+		/// </summary>
+		public void PushFrame(OverlayInfo overlayInfo)
+		{
+			if (videoExportBegun || videoComparisonExportBegun)
+				exportedFrames.Add(overlayInfo);
+		}
+		#endregion
+
+		#region Preferences and capture sequencer
+		public PreferencesForm PreferencesForm { get; set; }
+
+		public void ShowPreferencesForm(PrefCategories prefCategory, int subCategory = 0)
+		{
+			if (PreferencesForm == null || PreferencesForm.IsDisposed)
+				PreferencesForm = new PreferencesForm { Owner = this };
+			PreferencesForm.SelectCategory(prefCategory, subCategory);
+			PreferencesForm.Show();
+			PreferencesForm.Activate();
+		}
+
+		public CaptureSequencerForm CaptureSequencer { get; set; }
+
+		public void ShowCaptureSequencer()
+		{
+			if (CaptureSequencer == null || CaptureSequencer.IsDisposed)
+			{
+				CaptureSequencer = new CaptureSequencerForm { Owner = this };
+				CaptureSequencer.RegisterAppForm(this);
+			}
+			CaptureSequencer.Show();
+			CaptureSequencer.Activate();
+		}
+		#endregion
+
+		#region Printing
+		public bool PrintInfo { get => Preferences.Printing.printInfo; set => Preferences.Printing.printInfo = value; }
+		public bool PrintPhoto { get => Preferences.Printing.printPhoto; set => Preferences.Printing.printPhoto = value; }
+		public bool PrintComment { get => Preferences.Printing.printComment; set => Preferences.Printing.printComment = value; }
+		public bool PrintBorder { get => Preferences.Printing.printBorder; set => Preferences.Printing.printBorder = value; }
+
+		public PrinterSettings PrinterSettings => printDocument.PrinterSettings;
+
+		public PageSettings PageSettings => printDocument.DefaultPageSettings;
+
+		public PageSettings GetDefaultPageSettings()
+		{
+			return printDocument.DefaultPageSettings;
+		}
+
+		public DialogResult DoPageSetup()
+		{
+			using (PageSetupDialog pageSetupDialog = new PageSetupDialog { Document = printDocument })
+				return pageSetupDialog.ShowDialog(this);
+		}
+
+		private IPrintableContents printedContents;
+		private int printedPage;
+
+		/// <summary>
+		/// What the front window prints: the document window, else the tests list.
+		/// </summary>
+		private object GetFrontPrintable()
+		{
+			return (object)(GetFrontIDocumentForm() as IPrintableContents) ?? testsManager;
+		}
+
+		public void DoPreview(object printableContents, object requester = null)
+		{
+			DoPrint(printableContents, SendTo.PrintPreview, requester);
+		}
+
+		public void DoPrint(object printableContents, SendTo whereToSend, object requester = null)
+		{
+			printedContents = printableContents as IPrintableContents;
+			if (printedContents == null)
+				return;
+			printedPage = 0;
+			printDocument.DocumentName = (requester as Form)?.Text ?? Text;
+			if (whereToSend == SendTo.PrintPreview || whereToSend == SendTo.Screen)
+			{
+				using (PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog { Document = printDocument })
+					printPreviewDialog.ShowDialog(this);
+			}
+			else
+			{
+				printDocument.PrinterSettings.PrintToFile = whereToSend == SendTo.file;
+				using (PrintDialog printDialog = new PrintDialog { Document = printDocument, UseEXDialog = true })
+					if (printDialog.ShowDialog(this) == DialogResult.OK)
+						printDocument.Print();
+			}
+		}
+
+		/// <summary>
+		/// Prints the contents one page height after the other.
+		/// </summary>
+		private void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
+		{
+			printedContents.PrintContents(e, e.Graphics, printedPage * e.MarginBounds.Height);
+			printedPage++;
+			e.HasMorePages = printedPage < printedContents.GetNbPages();
+		}
+		#endregion
+
+		/// <summary>
+		/// The scroll information of the front document window: the range and position of its
+		/// horizontal (bar 0) or vertical (bar 1) scroll, a and b the first and last positions in view.
+		/// </summary>
+		public bool GetWindowScrollInfo(int bar, bool redraw, out int min, out int pos, out int a, out int b, out int flags)
+		{
+			ScrollProperties scroll = null;
+			if (GetFrontIDocumentForm()?.FindForm() is Form front)
+				scroll = bar == 0 ? (ScrollProperties)front.HorizontalScroll : front.VerticalScroll;
+			min = scroll?.Minimum ?? 0;
+			pos = scroll?.Value ?? 0;
+			a = pos;
+			b = pos + (scroll?.LargeChange ?? 0);
+			flags = 0;
+			return scroll != null;
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			// The document windows close first; one that refuses keeps the program open.
+			foreach (DocumentForm documentForm in OwnedForms.OfType<DocumentForm>().ToList())
+			{
+				documentForm.Close();
+				if (!documentForm.IsDisposed)
+				{
+					e.Cancel = true;
+					return;
+				}
+			}
+			base.OnFormClosing(e);
+		}
+	}
+}
