@@ -17,13 +17,32 @@ namespace Ralralin.DB
             protected set;
         }
 
+        /// <summary>
+        /// Points SQLite at the e_sqlite3 native library once, before the first connection.
+        /// </summary>
+        static AppDbContextSQLite()
+        {
+            SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_e_sqlite3());
+        }
+
+        public AppDbContextSQLite()
+        {
+        }
+
+        public AppDbContextSQLite(string dbPath)
+        {
+            DbPath = dbPath;
+        }
+
         private string GetSQLiteConnectionString()
         {
             // With no DbPath the method returns null, and UseSqlite in OnConfiguring is given no
             // data source.
             if (this != null && !string.IsNullOrEmpty(this.DbPath))
             {
-                string password = DBSetupForm.DBSettings.DatabasePW;
+                // The password of the settings belongs to the engine they choose; a SQLite file
+                // opened beside a server database (import, export) has none.
+                string password = DBSetupForm.DBSettings.EngineType == SQLengineTypes.SQLite ? DBSetupForm.DBSettings.DatabasePW : null;
 
                 // ReadWriteCreate makes a missing database file get created at DbPath instead of
                 // failing to open.
@@ -46,6 +65,7 @@ namespace Ralralin.DB
         /// <param name="modelBuilder"></param>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
+            base.OnModelCreating(modelBuilder);
         }
 
         /// <summary>

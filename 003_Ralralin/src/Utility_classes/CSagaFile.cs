@@ -161,6 +161,7 @@ namespace Ralralin.Utility_classes
 		public void Write(double value) { writer.Write(value); }
 		public void Write(bool value) { writer.Write(value); }
 		public void Write(byte value) { writer.Write(value); }
+		public void Write(char value) { writer.Write(value); }
 		public void Write(string value) { writer.Write(value ?? ""); }
 		public void Write(byte[] value) { writer.Write(value); }
 		#endregion
@@ -310,6 +311,7 @@ namespace Ralralin.Utility_classes
 		public string get_Tag(string name, string defValue) { return tags.TryGetValue(name, out object v) ? Convert.ToString(v) : defValue; }
 		public void get_Tag(string name, ref int value, int defValue) { value = get_Tag(name, defValue); }
 		public void get_Tag(string name, ref float value, float defValue) { value = get_Tag(name, defValue); }
+		public void get_Tag(string name, ref short value, short defValue) { value = (short)get_Tag(name, (int)defValue); }
 
 		/// <summary>
 		/// A flag word: the bits of mask set in the tag, shifted down; defValue when absent.
