@@ -413,11 +413,12 @@ namespace Ralralin
                 throw new Exception("WinForm clients Mode can not use instances such as Document or MediaPlayer ScreenZone");
 
             // Do not use AppConfig.Document ew. if this app cfg doc differs from doc parameter (and the use of doc program-state rather than config )
-            Rectangle rect = new Rectangle(DocScreenZoneForm.GetScreenZoneRectangle(doc.FormSize, doc.FormLocation).Location, new Size(AppConfig.ScreenWidth, AppConfig.ScreenHeight));
+            Form docForm = doc.DocumentContainer as Form;
+            Rectangle rect = new Rectangle(DocScreenZoneForm.GetScreenZoneRectangle(docForm?.Size ?? Size.Empty, docForm?.Location ?? Point.Empty).Location, new Size(AppConfig.ScreenWidth, AppConfig.ScreenHeight));
 
             instance = new DocScreenZoneForm(doc);
 
-            App.RunAsync(AppName(doc.Type), instance);
+            App.RunAsync(AppName(doc.GetType().Name), instance);
             instance.BackColor = AppConfig.WindowBackColor;
 
             return instance;

@@ -21,6 +21,9 @@ namespace Ralralin.DB
 {
     public partial class Test
     {
+        /// <summary>The page settings the test is printed with.</summary>
+        public readonly Utility_classes.PageSettingsHolder pageSettings = new Utility_classes.PageSettingsHolder();
+
         #region events
 
         public event EventHandler ReferenceChanged;
