@@ -47,7 +47,9 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void ShowDebugMessage(Exception excep, bool alwaysDisplay = false)
         {
-
+            System.Diagnostics.Debug.WriteLine(excep);
+            if (alwaysDisplay)
+                MessageBox.Show(excep.ToString(), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -60,7 +62,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DialogResult ShowError(string errMessCode)
         {
-            return default(DialogResult);
+            return ShowError(CategoryMess.ErrorMess, errMessCode, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -74,7 +76,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DialogResult ShowError(string errTitleCode, string errMessCode)
         {
-            return default(DialogResult);
+            return ShowError(errTitleCode, errMessCode, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -84,7 +86,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DialogResult ShowError(string errTitleCode, string errMessCode, string info)
         {
-            return default(DialogResult);
+            return MessageBox.Show(GetString(errMessCode) + "\n" + info, GetString(errTitleCode), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -96,7 +98,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DialogResult ShowError(string errTitleCode, string errMessCode, MessageBoxIcon icon)
         {
-            return default(DialogResult);
+            return ShowError(errTitleCode, errMessCode, MessageBoxButtons.OK, icon);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -113,7 +115,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DialogResult ShowError(string errTitleCode, string errMessCode, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return default(DialogResult);
+            return MessageBox.Show(GetString(errMessCode), GetString(errTitleCode), buttons, icon);
         }
 
 
@@ -131,7 +133,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DialogResult ShowError(string errTitleCode, string errMessCode, string param, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return default(DialogResult);
+            return MessageBox.Show(string.Format(GetString(errMessCode) ?? errMessCode, param), GetString(errTitleCode), buttons, icon);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -150,7 +152,7 @@ namespace Ralralin.Utility_classes
         {
             // owner makes the box modal to that form; unlike the ShowError overloads, here the
             // title and message are both codes to look up.
-            return default(DialogResult);
+            return MessageBox.Show(owner, GetString(messCode), GetString(titleCode), buttons, icon);
         }
 
         /// <summary>
@@ -166,7 +168,7 @@ namespace Ralralin.Utility_classes
         {
             // Each entry of parameters fills the placeholder of the same index in the looked-up
             // message.
-            return default(DialogResult);
+            return MessageBox.Show(owner, string.Format(GetString(errMessCode) ?? errMessCode, parameters), GetString(errTitleCode), buttons, icon);
         }
 
 
@@ -184,7 +186,7 @@ namespace Ralralin.Utility_classes
         public static DialogResult ShowError(string message, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             // The message is shown as given, with no resource lookup.
-            return default(DialogResult);
+            return MessageBox.Show(message, Application.ProductName, buttons, icon);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -202,7 +204,7 @@ namespace Ralralin.Utility_classes
         public static DialogResult ShowError(CategoryMess messageSrc, string errMessCode, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             // The category chooses which of the resource managers the code is looked up in.
-            return default(DialogResult);
+            return MessageBox.Show(GetString(messageSrc, errMessCode), Application.ProductName, buttons, icon);
         }
 
         //-------------------------------------------------------------------------------------------
