@@ -9,9 +9,9 @@ namespace Ralralin.Application_classes
 	public static class BayerCompressorsListExtension
 	{
 		public static bool EqualsTo (this List<BayerCompressors> list, List<BayerCompressors> listToCompare)
-		{ return true; }
+		{ return list == null ? listToCompare == null : listToCompare != null && System.Linq.Enumerable.SequenceEqual(list, listToCompare); }
 
 		public static List<BayerCompressors> Copy(this List<BayerCompressors> list)
-		{ return null; }
+		{ return list == null ? null : new List<BayerCompressors>(list); }
     }
 }

@@ -8,9 +8,9 @@ namespace Ralralin.Application_classes
 	public static class StringListExtension
 	{
         public static bool EqualsTo (this List<string> list, List<string> listToCompare)
-        { return true; }
+        { return list == null ? listToCompare == null : listToCompare != null && System.Linq.Enumerable.SequenceEqual(list, listToCompare); }
 
         public static List<string> Copy(this List<string> list)
-        { return null; }
+        { return list == null ? null : new List<string>(list); }
     }
 }

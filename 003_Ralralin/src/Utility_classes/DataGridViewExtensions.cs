@@ -22,6 +22,24 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void Export(this DataGridView dataGridView, string filename, char columnSeparator)
         {
+            using (var writer = new System.IO.StreamWriter(filename))
+            {
+                var cells = new System.Collections.Generic.List<string>();
+                foreach (DataGridViewColumn column in dataGridView.Columns)
+                    if (column.Visible)
+                        cells.Add(column.HeaderText);
+                writer.WriteLine(string.Join(columnSeparator.ToString(), cells));
+                foreach (DataGridViewRow row in dataGridView.Rows)
+                {
+                    if (row.IsNewRow)
+                        continue;
+                    cells.Clear();
+                    foreach (DataGridViewColumn column in dataGridView.Columns)
+                        if (column.Visible)
+                            cells.Add(System.Convert.ToString(row.Cells[column.Index].FormattedValue));
+                    writer.WriteLine(string.Join(columnSeparator.ToString(), cells));
+                }
+            }
         }
 
         /// <summary>
