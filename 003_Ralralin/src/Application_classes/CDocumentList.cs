@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.Utility_classes;
@@ -47,6 +48,9 @@ namespace Ralralin.Application_classes
 		/// </returns>
 		public CDocument IsDocumentOpened(CDocument aDoc)
 		{
+			foreach (CDocument doc in this)
+				if (doc == aDoc || (!string.IsNullOrEmpty(aDoc?.FileName) && string.Equals(doc.FileName, aDoc.FileName, StringComparison.OrdinalIgnoreCase)))
+					return doc;
 			return null;
 		}
 
@@ -59,7 +63,8 @@ namespace Ralralin.Application_classes
 		/// </returns>
 		public bool IsSessionFileOpened(string sessionFile)
 		{
-			return true;
+			return !string.IsNullOrEmpty(_sessionFileName) && !string.IsNullOrEmpty(sessionFile)
+				&& string.Equals(Path.GetFullPath(_sessionFileName), Path.GetFullPath(sessionFile), StringComparison.OrdinalIgnoreCase);
 		}
 
         /// <summary>
@@ -70,10 +75,15 @@ namespace Ralralin.Application_classes
 		{
 			get
 			{
-                return null;
+                return _frontDoc;
             }
             set
 			{
+				if (value == _frontDoc)
+					return;
+				_frontDoc = value;
+				_sessionFileName = value?.FileName;
+				value?.ThisDocIsTheFrontDoc();
 			}
 		}
 
@@ -83,6 +93,15 @@ namespace Ralralin.Application_classes
 		/// <param name="obj"></param>
 		public override void Remove(CDocument obj)
 		{
+			if (_appForm.InvokeRequired)
+			{
+				_appForm.Invoke(new Action(() => Remove(obj)));
+				return;
+			}
+			base.Remove(obj);
+			// The last document opened becomes the front one when the front one goes.
+			if (obj == _frontDoc)
+				FrontDoc = Count > 0 ? this[Count - 1] : null;
 		}
 
 		/// <summary>
@@ -91,11 +110,25 @@ namespace Ralralin.Application_classes
 		/// <param name="document"></param>
 		public override int Add(CDocument document)
 		{
-			return 0;
+			if (_appForm.InvokeRequired)
+				return (int)_appForm.Invoke(new Func<int>(() => Add(document)));
+			return base.Add(document);
 		}
 
 		private void OnApplicationEvent(object a, EventArgs b)
 		{
+			if (b is System.ComponentModel.CancelEventArgs closing)
+			{
+				// The application closes: its documents go with it.
+				if (!closing.Cancel)
+				{
+					_frontDoc = null;
+					_sessionFileName = null;
+					Clear();
+				}
+			}
+			else
+				_frontDoc?.ThisDocIsTheFrontDoc();
 		}
 	}
 }
