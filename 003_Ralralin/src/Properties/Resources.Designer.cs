@@ -8,7 +8,7 @@ namespace Ralralin.Properties {
         internal Resources() {
         }
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager { get => default; }
+        internal static global::System.Resources.ResourceManager ResourceManager { get => resourceMan ?? (resourceMan = new PlaceholderResourceManager()); }
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         internal static global::System.Globalization.CultureInfo Culture { get => default; set { } }
         internal static System.Drawing.Bitmap accelero16 { get => Placeholder("accelero16"); }

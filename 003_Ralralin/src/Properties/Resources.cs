@@ -11,11 +11,16 @@ namespace Ralralin.Properties
     {
         private static Bitmap Placeholder(string name)
         {
-            int size = 16;
-            Match m = Regex.Match(name, @"(16|24|32|48|64)$");
+            int width = 16, height = 16;
+            Match m = Regex.Match(name, @"(\d+)x(\d+)");
             if (m.Success)
-                size = int.Parse(m.Value);
-            Bitmap bitmap = new Bitmap(size, size);
+            {
+                width = int.Parse(m.Groups[1].Value);
+                height = int.Parse(m.Groups[2].Value);
+            }
+            else if ((m = Regex.Match(name, @"(16|24|32|48|64)$")).Success)
+                width = height = int.Parse(m.Value);
+            Bitmap bitmap = new Bitmap(width, height);
             bitmap.MakeTransparent();
             return bitmap;
         }
@@ -39,6 +44,22 @@ namespace Ralralin.Properties
                 w.Flush();
                 stream.Position = 0;
                 return new Icon(stream);
+            }
+        }
+
+        /// <summary>
+        /// Gives the blank images by name ("Save_16x16.Image"), and no text.
+        /// </summary>
+        private sealed class PlaceholderResourceManager : System.Resources.ResourceManager
+        {
+            public override object GetObject(string name, System.Globalization.CultureInfo culture)
+            {
+                return name.EndsWith("Icon", System.StringComparison.Ordinal) ? (object)PlaceholderIcon() : Placeholder(name);
+            }
+
+            public override string GetString(string name, System.Globalization.CultureInfo culture)
+            {
+                return null;
             }
         }
 
