@@ -57,7 +57,17 @@ namespace Ralralin.Properties
                 return name.EndsWith("Icon", System.StringComparison.Ordinal) ? (object)PlaceholderIcon() : Placeholder(name);
             }
 
+            public override object GetObject(string name)
+            {
+                return GetObject(name, null);
+            }
+
             public override string GetString(string name, System.Globalization.CultureInfo culture)
+            {
+                return null;
+            }
+
+            public override string GetString(string name)
             {
                 return null;
             }
