@@ -110,55 +110,153 @@ namespace Ralralin.DocClasses.Measure
 		private int camera;
 		private float time;
 
-		/// <summary>
-		/// As written this getter always reports true, whatever the state of measureEnded.
-		/// </summary>
 		public bool MeasureEnded
 		{
 			get
-			{return true;}
+			{return measureEnded;}
 		}
 
-		public string Name{get{return null;}set{}}
+		public string Name{get{return name;}set{name = value;}}
 
 		public string TypeMeasure
 		{
 			get
-			{return default(string);}
+			{return typeMeasure;}
 		}
 
-		public int Camera{get{return 0;}set{}}
-		public int NuVideo{get{return 0;}set{}}
+		public int Camera{get{return camera;}set{camera = value;}}
+		public int NuVideo{get{return camera;}set{camera = value;}}
 
-		public Control Container{get{return null;}set{}}
+		public Control Container{get{return container;}set{container = value;}}
 
-		public float Time{get{return 0;}set{}}
+		public float Time{get{return time;}set{time = value;}}
 
 		public string TimeStr
 		{
 			get
-			{return default(string);}
+			{return time.ToString("F3", System.Globalization.CultureInfo.CurrentCulture) + " s";}
 		}
 
 		public virtual float Measure
 		{
 			get
-			{return default(float);}
+			{return measure;}
 		}
 
 		public virtual string MeasureText
 		{
 			get
-			{return default(string);}
+			{return Measure.ToString("F2", System.Globalization.CultureInfo.CurrentCulture) + " " + unit;}
 		}
 
-		public string Unit{get{return null;}set{}}
+		public string Unit{get{return unit;}set{unit = value;}}
 
-		public bool Permanent{get{return true;}set{}}
+		public bool Permanent{get{return permanent;}set{permanent = value;}}
 
 		public StaticMeasure()
 		{
+			CommonInit();
 		}
+
+		/// <summary>
+		/// A measure started on the control at startPoint, on a video of videoSize.
+		/// </summary>
+		public StaticMeasure(Control control, Size videoSize, Point startPoint)
+		{
+			container = control;
+			this.videoSize = videoSize;
+			CommonInit();
+			OnMouseDown(startPoint);
+		}
+
+		#region Measure construction
+		/// <summary>
+		/// 1 while the first point is placed, then one more for each point fixed.
+		/// </summary>
+		public int CurrentPhase { get; set; } = 1;
+		public Point EnPt { get { return startPt; } set { startPt = value; } }
+		public Point PreviousPt { get { return prevPt; } set { prevPt = value; } }
+		public Point ScreenPoint { get { return endPt; } set { endPt = value; } }
+		public bool Valid { get; set; }
+		public bool LockSetRedraw { get; set; }
+		public bool PutAngleIn { get; set; }
+		public string MeasureTypeName { get { return typeMeasure; } set { typeMeasure = value; } }
+		public string PixelUnit { get { return "px"; } }
+
+		protected virtual Color MovColor => Color.Yellow;
+		protected virtual Color EndColor => Color.Red;
+		protected virtual Color TextColor => Color.White;
+
+		public event EventHandler SurfaceChanged;
+		public event EventHandler Finished;
+
+		/// <summary>
+		/// Tells the view that the measure's drawing changed.
+		/// </summary>
+		protected void MeasureSurfaceChanged(StaticMeasure measure)
+		{
+			SurfaceChanged?.Invoke(measure, EventArgs.Empty);
+		}
+
+		protected void MeasureFinished(StaticMeasure measure)
+		{
+			measureEnded = true;
+			Finished?.Invoke(measure, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Where the measure's text goes: offset from pt by dx, dy, kept inside the view.
+		/// </summary>
+		protected Point PlaceText(Point pt, int dx, int dy)
+		{
+			Point p = new Point(pt.X + dx, pt.Y + dy);
+			if (container != null)
+			{
+				p.X = Math.Max(0, Math.Min(p.X, container.ClientSize.Width - 60));
+				p.Y = Math.Max(0, Math.Min(p.Y, container.ClientSize.Height - 20));
+			}
+			return p;
+		}
+
+		/// <summary>
+		/// The points follow the view when it was resized: they are kept relative to the video
+		/// rectangle.
+		/// </summary>
+		protected void UpDateVideoRectTowardsNewScreenRect()
+		{
+			if (container == null || videoRect.Width <= 0 || videoRect.Height <= 0)
+			{
+				if (container != null)
+					videoRect = container.ClientRectangle;
+				return;
+			}
+			Rectangle newRect = container.ClientRectangle;
+			if (newRect == videoRect || newRect.Width <= 0 || newRect.Height <= 0)
+				return;
+			startPt = Rescale(startPt, videoRect, newRect);
+			prevPt = Rescale(prevPt, videoRect, newRect);
+			endPt = Rescale(endPt, videoRect, newRect);
+			videoRect = newRect;
+		}
+
+		static Point Rescale(Point p, Rectangle from, Rectangle to)
+		{
+			return new Point(to.X + (p.X - from.X) * to.Width / from.Width, to.Y + (p.Y - from.Y) * to.Height / from.Height);
+		}
+
+		protected void DrawText(UGraphics g, Point where, string text, float angle, float size)
+		{
+			using (Font f = new Font(FontFamily.GenericSansSerif, size))
+			using (SolidBrush b = new SolidBrush(TextColor))
+				g.Graphics.DrawString(text, f, b, where);
+		}
+
+		protected void DrawPoint(UGraphics g, Point where, Color color, int radius)
+		{
+			using (SolidBrush b = new SolidBrush(color))
+				g.Graphics.FillEllipse(b, where.X - radius, where.Y - radius, 2 * radius, 2 * radius);
+		}
+		#endregion
 
 		/// <summary>
 		/// Shared set-up for every constructor; subclasses override it to add their own fields and
@@ -170,10 +268,18 @@ namespace Ralralin.DocClasses.Measure
 
 		public virtual void Dispose()
 		{
+			DisposeGraphicObjects();
 		}
 
 		protected virtual void CreateGraphicObjects()
 		{
+			movPen = new Pen(MovColor);
+			endPen = new Pen(EndColor, 2);
+			textBrush = new SolidBrush(TextColor);
+			movPenBrush = new SolidBrush(MovColor);
+			endPenBrush = new SolidBrush(EndColor);
+			font = new Font(FontFamily.GenericSansSerif, 9f);
+			endFont = new Font(FontFamily.GenericSansSerif, 10f, FontStyle.Bold);
 		}
 
 		/// <summary>
@@ -182,6 +288,16 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void DisposeGraphicObjects()
 		{
+			movPen?.Dispose();
+			endPen?.Dispose();
+			textBrush?.Dispose();
+			movPenBrush?.Dispose();
+			endPenBrush?.Dispose();
+			font?.Dispose();
+			endFont?.Dispose();
+			movPen = endPen = null;
+			textBrush = movPenBrush = endPenBrush = null;
+			font = endFont = null;
 		}
 
 		/// <summary>
@@ -189,6 +305,11 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void OnMouseDown(Point startPt)
 		{
+			this.startPt = startPt;
+			prevPt = startPt;
+			endPt = startPt;
+			measureStarted = true;
+			ptCnt = 1;
 		}
 
 		/// <summary>
@@ -196,6 +317,7 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void OnMouseMove(Point currPt)
 		{
+			prevPt = currPt;
 		}
 
 		/// <summary>
@@ -203,6 +325,9 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void OnMouseUp(Point endPt)
 		{
+			this.endPt = endPt;
+			prevPt = endPt;
+			ptCnt++;
 		}
 
 		protected void RestoreViewOnEdit(Graphics g)
@@ -211,6 +336,10 @@ namespace Ralralin.DocClasses.Measure
 
 		public virtual void OnEscape()
 		{
+			measureStarted = false;
+			measureEnded = false;
+			CurrentPhase = 1;
+			ptCnt = 0;
 		}
 
 		/// <summary>
@@ -219,6 +348,8 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void DrawMeasure(UGraphics g)
 		{
+			if (measureStarted || measureEnded)
+				DoDrawMeasure(g);
 		}
 
 		protected virtual void DoDrawMeasure(UGraphics g)
@@ -231,6 +362,9 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void AdaptToNativeVideo(Rectangle srcRect, Rectangle nativeRect)
 		{
+			videoRect = srcRect;
+			this.nativeRect = nativeRect;
+			AdaptPointsToNativeVideo();
 		}
 
 		protected virtual void AdaptPointsToNativeVideo()
@@ -243,18 +377,43 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public static void CompleteDictionary(XmlDictionary dictionary)
 		{
+			Ralralin.Utility_classes.XmlDictionaryExtensions.AddKeys(dictionary, new string[] { XmlElem_ClassName, "Name", "Camera", "Time", "Unit", "Measure" });
 		}
 
 		public virtual void PutTo(XmlWriter writer)
 		{
+			writer.WriteElementString("Name", name ?? "");
+			writer.WriteElementString("Camera", XmlConvert.ToString(camera));
+			writer.WriteElementString("Time", XmlConvert.ToString(time));
+			writer.WriteElementString("Unit", unit ?? "");
+			writer.WriteElementString("Measure", XmlConvert.ToString(Measure));
 		}
 
 		public virtual void LoadFrom(XmlReader reader)
 		{
+			// The reader stands on one of the measure's elements.
+			switch (reader.LocalName)
+			{
+				case "Name": name = reader.ReadElementContentAsString(); break;
+				case "Camera": camera = reader.ReadElementContentAsInt(); break;
+				case "Time": time = reader.ReadElementContentAsFloat(); break;
+				case "Unit": unit = reader.ReadElementContentAsString(); break;
+				case "Measure": measure = reader.ReadElementContentAsFloat(); break;
+			}
 		}
 
 		public virtual void PutTo(BinaryWriter bWriter)
 		{
+			bWriter.Write(name ?? "");
+			bWriter.Write(camera);
+			bWriter.Write(time);
+			bWriter.Write(unit ?? "");
+			bWriter.Write(startPt.X);
+			bWriter.Write(startPt.Y);
+			bWriter.Write(prevPt.X);
+			bWriter.Write(prevPt.Y);
+			bWriter.Write(endPt.X);
+			bWriter.Write(endPt.Y);
 		}
 
 		/// <summary>
@@ -263,6 +422,14 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public virtual void GetFrom(BinaryReader bReader,int version)
 		{
+			name = bReader.ReadString();
+			camera = bReader.ReadInt32();
+			time = bReader.ReadSingle();
+			unit = bReader.ReadString();
+			startPt = new Point(bReader.ReadInt32(), bReader.ReadInt32());
+			prevPt = new Point(bReader.ReadInt32(), bReader.ReadInt32());
+			endPt = new Point(bReader.ReadInt32(), bReader.ReadInt32());
+			measureEnded = true;
 		}
 
 		/// <summary>
@@ -271,12 +438,17 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public static StaticMeasure CreateMeasure(string measureType)
 		{
+			if (measureType == StaticMeasureAngle3P.MeasureType)
+				return new StaticMeasureAngle3P();
+			if (measureType == StaticMeasureAngle2V.MeasureType)
+				return new StaticMeasureAngle2V();
 			return null;
 		}
 
 		public static float GetAngleToHoriz(Point Pt1,Point Pt0)
 		{
-			return 0;
+			// Degrees from the horizontal, counter-clockwise on screen (y grows downwards).
+			return (float)(Math.Atan2(Pt0.Y - Pt1.Y, Pt1.X - Pt0.X) * 180.0 / Math.PI);
 		}
 
 		/// <summary>
@@ -284,7 +456,8 @@ namespace Ralralin.DocClasses.Measure
 		/// </summary>
 		public static int SqDistance(Point p1,Point p2)
 		{
-			return 0;
+			int dx = p2.X - p1.X, dy = p2.Y - p1.Y;
+			return dx * dx + dy * dy;
 		}
 
 	}

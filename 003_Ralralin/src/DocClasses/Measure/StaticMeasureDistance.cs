@@ -106,27 +106,24 @@ namespace Ralralin.DocClasses.Measure
 			base.UpDateVideoRectTowardsNewScreenRect();
             switch (base.CurrentPhase) {
                 case 1:
+                    if (endPt != base.EnPt) {
+                        // Dragged: the second end is where the button went up.
+                        base.CurrentPhase++;
+                        goto case 2;
+                    }
                     base.CurrentPhase++;
                     base.PreviousPt = new Point(base.ScreenPoint.X + 100, base.ScreenPoint.Y);
 				    break;
 			    case 2:
-				    // Scales are recomputed from the two ends only when not calibrating, so a
-				    // calibration keeps the scales it was given.
-				    if (!this.calibrationMode) {
-					    MeasureCalibration.ComputeScales(null, base.EnPt, base.PreviousPt, out this.scaleH, out this.scaleV, out this.scale);
-				    }
-				    using (FrmQuestion frmQuestion = new FrmQuestion()) {
-					    frmQuestion.SetTree(null, null, null, null, false, false);
-					    // Cancelling the dialog clears calibration mode.
-					    if (frmQuestion.ShowDialog() != DialogResult.OK) {
-						    this.CalirationMode = false;
-					    }
-					    return;
-				    }
+				    // The second end is fixed: the length in pixels, times the scale, is the
+				    // measure. A calibration keeps the scales it was given.
+				    base.PreviousPt = endPt;
+				    this.measureValue = this.DistanceFromPrevious(base.EnPt) * this.scale;
+				    base.CurrentPhase++;
+				    break;
             }
 
-            // Reached only from phases other than 1 and 2, since those cases return or break out
-            // before finishing elsewhere.
+            // A measure is finished once its second end is fixed; a calibration is not.
             if (!this.CalirationMode) {
                 this.MeasureFinished(this);
                 base.Valid = true;
@@ -144,18 +141,9 @@ namespace Ralralin.DocClasses.Measure
                     // Two decimals in the user's culture, so the decimal separator follows the
                     // local settings.
                     string s = string.Format(CultureInfo.CurrentCulture.NumberFormat, "{0:F2}", this.Measure);
-					if (g.DrawLineMode2 == DrawLine2Mode.Vectorial)
-					{
-						vectorialDrawLine item = new vectorialDrawLine(Color.GreenYellow, this.EnPt, this.PreviousPt, 10);
-						g.DrawLine2(item);
-						new vectorialDrawText(this.TextColor, this.pointDynText, 10f, null, s, null, base.PixelUnit);
-					}
-					else
-					{
-						base.DrawText(g, this.pointDynText, s, 0f, 10f);
-						g.DrawDragLine(StaticMeasureDistance.Pen1, StaticMeasureDistance.Pen2, this.EnPt, this.PreviousPt, 0f);
-						base.DrawPoint(g, this.EnPt, this.EndColor, 5);
-					}
+					base.DrawText(g, this.pointDynText, s, 0f, 10f);
+					g.DrawDragLine(StaticMeasureDistance.Pen1, StaticMeasureDistance.Pen2, this.EnPt, this.PreviousPt, 0f);
+					base.DrawPoint(g, this.EnPt, this.EndColor, 5);
 				}
 			}
 			catch
