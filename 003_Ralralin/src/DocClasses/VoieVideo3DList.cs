@@ -65,7 +65,6 @@ namespace Ralralin.DocClasses
             {
                 var sagaCam = sagaCamList[i];
                 VoieVideo3D v = VoieVideo3D.CreateVideo3D(doc, false, sagaCam);
-                v.model.OpticalCenter = new VELDENOR.VectorD(new[] { sagaCam.PosX, sagaCam.PosY, sagaCam.PosZ });
                 // Every camera created here starts with Is3DVision false.
                 v.Is3DVision = false; // sera modifiée en  "true" post-création des caméras (VoieVideo3DList.CreateVoiesVideo3D appellant)
                 voiesVideo3D.Add(v);
