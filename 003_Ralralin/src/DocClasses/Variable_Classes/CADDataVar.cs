@@ -105,7 +105,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		{
 			// Channels that are not CADChannel report 0 as the minimum frequency.
 			return this.GetChannel() is CADChannel cadChannel
-				? cadChannel.MinFreq
+				? cadChannel.Frequency
 				: 0;
 		}
 
@@ -121,17 +121,14 @@ namespace Ralralin.DocClasses.Variable_Classes
 			// skipped, so unknown chunks do not stop the read.
 			while ( stream.TestFourCC() )
 			{
-				switch ( stream.GetFourCC() )
+				if ( stream.GetFourCC() == CSagaFile.FourCC( "AVID" ) )
 				{
-					case "AVID":
-						// The int is cast to short, so values beyond the short range wrap.
-						short channelId = (short) stream.ReadInt();
-						this.channelNumber = channelId;
-						break;
-					default:
-						stream.SkipFourCC();
-						break;
+					// The int is cast to short, so values beyond the short range wrap.
+					short channelId = (short) stream.ReadInt();
+					this.channelNumber = channelId;
 				}
+				else
+					stream.SkipFourCC();
 			}
 		}
 

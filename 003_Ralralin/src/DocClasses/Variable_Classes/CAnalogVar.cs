@@ -83,7 +83,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <returns>Numéro d'échantillon.</returns>
         public override int cTimEch(double temps)
         {
-            CUneVarRoot cuneVarRoot = (CUneVarRoot)this.getRoot();
+            CVariable cuneVarRoot = this.getRoot();
             return (cuneVarRoot != null
                      ? cuneVarRoot.cTimEch(temps)
                      : 0);
@@ -96,7 +96,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <returns>Temps en secondes.</returns>
 		public override double cEchTim(double Ech)
         {
-            CUneVarRoot cuneVarRoot = (CUneVarRoot)this.getRoot();
+            CVariable cuneVarRoot = this.getRoot();
             return cuneVarRoot != null
                      ? cuneVarRoot.cEchTim(Ech)
                      : -1;
@@ -108,7 +108,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <returns>La fréquence en Hz.</returns>
 		public override double GetRate()
         {
-            CUneVarRoot cuneVarRoot = (CUneVarRoot)this.getRoot();
+            CVariable cuneVarRoot = this.getRoot();
             return cuneVarRoot != null
                      ? cuneVarRoot.GetRate()
                      : -1;
@@ -147,11 +147,11 @@ namespace Ralralin.DocClasses.Variable_Classes
 			{
 				// Indexes past the channel data give 0 and still report success, so short channels
 				// read as flat zero.
-				if ( index < cadChannel.NumberOfElements )
+				if ( cadChannel.Data != null && index < cadChannel.Data.Length )
 				{
 					// Scales the raw element by 1e-6; a stored 2,500,000 gives 2.5 in volts, the
 					// unit GetUnitBaseName reports.
-					valeur = cadChannel.GetElement(index) * 1.0e-6;
+					valeur = cadChannel.Data[index] * 1.0e-6;
 					return true;
 				}
 				valeur = 0;
@@ -170,10 +170,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="menu"></param>
         public override void AddItemTo( ContextMenuStrip menu )
 		{
-			// No unit menu is added for hidden variables or 3D channels.
-			if ( this.Browsable && !( this.GetChannel() is CADChannel3D ) )
+			// No unit menu is added for hidden variables.
+			if ( this.Browsable )
 			{
-				ToolStripMenuItem unit = new ToolStripMenuItem( U.GetStringMsg( ResourceStrings_SAGA.ID_CVECTR_0010 ), null );
+				ToolStripMenuItem unit = new ToolStripMenuItem( "Unit of the channel", null );
 				unit.Checked = SameUnitAsChannel;
 				// Tag 0 marks the channel-unit item and tag 1 the local-unit sub-item; OnItemUnit
 				// switches on these tags.
@@ -217,7 +217,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 					}
 				}
 				// Observers are notified after either choice, even if no case matched.
-				GetVarManager().SignalChangeToObserver( this );
+				OnVariableChanged( 0, this );
 			}
 		}
 
