@@ -25,6 +25,19 @@ namespace Ralralin.DocClasses.Variable_Classes
         protected short Axis;
 
         /// <summary>
+        /// Axis numbers of the plate's vectors.
+        /// </summary>
+        protected const int kXAxis = 0, kYAxis = 1, kZAxis = 2;
+
+        /// <summary>
+        /// The document's plate of that number, or null.
+        /// </summary>
+        static CForcePlate FindFP(IDocument doc, short number)
+        {
+            return doc?.ForcePlates?.Find(fp => fp.GetNumberOfFP() == number);
+        }
+
+        /// <summary>
         /// If false: the value is computed relative to its Local coordinate system (i.e. relative to the object/model attached to the force plate
         /// if true: the value is computed relative to the global coordinate system
         /// </summary>
@@ -102,7 +115,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             // GetFP may return null here. GetFrom and LoadFromXml fall back to a new plate, but
             // this method does not.
-            itsForcePlate = document.GetFP(numberOfFP);
+            itsForcePlate = FindFP(document, numberOfFP);
         }
 
 
@@ -181,7 +194,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
             nuPF = stream.ReadShort((int)VarType.FORCE_PLATE_INDEX_TYPE);
 			// An unknown plate number still gets a plate object, so later calls never see null.
-			itsForcePlate = document.GetFP(nuPF);
+			itsForcePlate = FindFP(document, nuPF);
 			if (itsForcePlate == null)
                 itsForcePlate = new CForcePlate(this.document, nuPF);
 
@@ -205,31 +218,25 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 XmlElem_CForcePlateVar,
 
-                VarType.FORCE_PLATE_INDEX_TYPE,
-                VarType.AXIS_TYPE,
-                VarType.IN_G_LOCAL_AXES_TYPE,
+                VarType.FORCE_PLATE_INDEX_TYPE.ToString(),
+                VarType.AXIS_TYPE.ToString(),
+                VarType.IN_G_LOCAL_AXES_TYPE.ToString(),
             });
         }
 
         public override void LoadFromXml(XmlReader reader)
         {
             base.LoadFromXml(reader);
-            {
-                // A marker attribute restores the saved stream position. Null means no position
-                // was written.
-                int curPos = reader.GetIntAttribute(VarType.ADDATAVAR_CONFIGURATION_TYPE);
-                if (curPos != (int)XmlStreamMarkerType.Null)
-                    stream.Pos = curPos;
-            }
+            reader.ReadToFollowing(XmlElem_CForcePlateVar);
 
             //read the private variables
-            nuPF = (short)reader.GetIntAttribute(VarType.FORCE_PLATE_INDEX_TYPE);
-			itsForcePlate = document.GetFP(nuPF);
+            nuPF = XmlConvert.ToInt16(reader.GetAttribute(VarType.FORCE_PLATE_INDEX_TYPE.ToString()) ?? "0");
+			itsForcePlate = FindFP(document, nuPF);
 			if (itsForcePlate == null)
                 itsForcePlate = new CForcePlate(document, nuPF);
 
-            Axis                = (short)reader.GetIntAttribute(VarType.AXIS_TYPE);
-            inGlobalCoordSystem = reader.GetByteAttribute(VarType.IN_G_LOCAL_AXES_TYPE) != 0;
+            Axis                = XmlConvert.ToInt16(reader.GetAttribute(VarType.AXIS_TYPE.ToString()) ?? "0");
+            inGlobalCoordSystem = XmlConvert.ToInt32(reader.GetAttribute(VarType.IN_G_LOCAL_AXES_TYPE.ToString()) ?? "0") != 0;
         }
 
 
@@ -239,13 +246,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 
             writer.WriteStartElement(XmlElem_CForcePlateVar);
             {
-                // Writes the current stream position as a marker, which LoadFromXml uses to seek
-                // back.
-                writer.WriteAttributeWithMarker(VarType.ADDATAVAR_CONFIGURATION_TYPE, stream.Pos);
-                writer.WriteAttribute(VarType.FORCE_PLATE_INDEX_TYPE, (int)(uint)nuPF);
-                writer.WriteAttribute(VarType.AXIS_TYPE, (int)(uint)Axis);
+                writer.WriteAttributeString(VarType.FORCE_PLATE_INDEX_TYPE.ToString(), XmlConvert.ToString(nuPF));
+                writer.WriteAttributeString(VarType.AXIS_TYPE.ToString(), XmlConvert.ToString(Axis));
                 // XML writes 1 for global, the opposite of the binary encoding read in GetFrom.
-                writer.WriteAttribute(VarType.IN_G_LOCAL_AXES_TYPE, (int)(uint)(inGlobalCoordSystem ? 1 : 0));
+                writer.WriteAttributeString(VarType.IN_G_LOCAL_AXES_TYPE.ToString(), inGlobalCoordSystem ? "1" : "0");
             }
             writer.WriteEndElement(); //XmlElem_CForcePlateVar
         }

@@ -312,11 +312,12 @@ namespace Ralralin.DocClasses.Variable_Classes
 		}
 
 		/// <summary>
-		/// The reader stands on the variable's own element; the common part is its first child.
+		/// The common part is in the attributes of the variable's element, where the reader
+		/// stands and stays; the derived classes read their own elements inside it.
 		/// </summary>
 		public virtual void LoadFromXml(XmlReader reader)
 		{
-			reader.ReadToFollowing(XmlElem_Name);
+			reader.MoveToContent();
 			VarName = reader.GetAttribute(XmlAttr_Name) ?? "";
 			Unit = reader.GetAttribute(XmlAttr_Unit) ?? "";
 			Definition = reader.GetAttribute(XmlAttr_Definition) ?? "";
@@ -328,7 +329,6 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public virtual void PutTo(XmlWriter writer)
 		{
-			writer.WriteStartElement(XmlElem_Name);
 			writer.WriteAttributeString(XmlAttr_Name, VarName ?? "");
 			writer.WriteAttributeString(XmlAttr_Unit, Unit ?? "");
 			writer.WriteAttributeString(XmlAttr_Definition, Definition ?? "");
@@ -336,7 +336,6 @@ namespace Ralralin.DocClasses.Variable_Classes
 			writer.WriteAttributeString(XmlAttr_Sync, XmlConvert.ToString(Synchronized));
 			writer.WriteAttributeString(XmlAttr_TimeSync, XmlConvert.ToString(TimeSyncIndex));
 			writer.WriteAttributeString(XmlAttr_AntiAlias, XmlConvert.ToString(AntiAlias));
-			writer.WriteEndElement();
 		}
 		#endregion
 
