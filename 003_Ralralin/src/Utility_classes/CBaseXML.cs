@@ -38,3 +38,42 @@ namespace Ralralin.Utility_classes
 		}
 	}
 }
+
+namespace Ralralin.Utility_classes
+{
+	/// <summary>
+	/// The variables' attributes are named after their stream type codes.
+	/// </summary>
+	public static class XmlVarTypeExtensions
+	{
+		public static string GetAttribute(this XmlReader reader, VarType name)
+		{
+			return reader.GetAttribute(name.ToString());
+		}
+
+		/// <summary>
+		/// 0 when the attribute is absent.
+		/// </summary>
+		public static int GetIntAttribute(this XmlReader reader, VarType name)
+		{
+			string value = reader.GetAttribute(name.ToString());
+			return value == null ? 0 : XmlConvert.ToInt32(value);
+		}
+
+		public static byte GetByteAttribute(this XmlReader reader, VarType name)
+		{
+			string value = reader.GetAttribute(name.ToString());
+			return value == null ? (byte)0 : XmlConvert.ToByte(value);
+		}
+
+		public static void WriteAttributeString(this XmlWriter writer, VarType name, string value)
+		{
+			writer.WriteAttributeString(name.ToString(), value ?? "");
+		}
+
+		public static void WriteAttribute(this XmlWriter writer, VarType name, object value)
+		{
+			writer.WriteAttributeString(name.ToString(), System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+	}
+}
