@@ -71,6 +71,16 @@ namespace Ralralin.Utility_classes
 			writer.WriteAttributeString(name.ToString(), value ?? "");
 		}
 
+		public static void WriteStartElement(this XmlWriter writer, VarType name)
+		{
+			writer.WriteStartElement(name.ToString());
+		}
+
+		public static bool IsStartElement(this XmlReader reader, VarType name)
+		{
+			return reader.IsStartElement(name.ToString());
+		}
+
 		public static void WriteAttribute(this XmlWriter writer, VarType name, object value)
 		{
 			writer.WriteAttributeString(name.ToString(), System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));

@@ -91,6 +91,21 @@ namespace Ralralin.DocClasses.Variable_Classes
         private bool isAllocated = false;
 
         /// <summary>
+        /// The variable the imported values were taken from, when they came from one.
+        /// </summary>
+        private CVariable originalVar;
+
+        /// <summary>
+        /// Rate of the document's video (samples a second).
+        /// </summary>
+        int VideoRate => (int)Math.Round(document.VideoFrameRate);
+
+        /// <summary>
+        /// Start of the document's movie, in seconds.
+        /// </summary>
+        double MovieStart => document.MovieStartTime / 1000.0;
+
+        /// <summary>
         /// Xml representation of a [CImportedVar]
         /// </summary>
         public const string XmlElem_CImportedVar = "CImportedVar";
@@ -225,8 +240,8 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 int nuSample = hisVar.NbEc2Im() - 1;
 
-                FirstTime = (int)(hisVar.NuEchIm(0) / (document.GetAnimation().prate()));
-                LastTime = (int)(hisVar.NuEchIm(nuSample) / (document.GetAnimation().prate()));
+                FirstTime = (int)(hisVar.NuEchIm(0) / (VideoRate));
+                LastTime = (int)(hisVar.NuEchIm(nuSample) / (VideoRate));
             }
         }
 
@@ -241,12 +256,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         private void thread_Exited(object a)
         {
-            // threadsColl is locked because exits can be reported from worker threads.
-            lock (threadsColl)
-            {
-                ThreadStartParam threx = a as ThreadStartParam;
-                threadsColl.Remove(threx);
-            }
+            // The external program's thread ended: the values it wrote are read again.
+            OnVariableChanged(0, a);
         }
 
         /// <summary>
@@ -255,8 +266,23 @@ namespace Ralralin.DocClasses.Variable_Classes
         private void RunDependencyExtMod()
         {
             string[] vv = DependencyVarList;
-            CVarArray theDependencyVarList = new CVarArray(this.document, vv, 0);
+            CVarArray theDependencyVarList = document.Variables.GetVariablesFromNames(vv);
             RunDependencyExtMod(vv, theDependencyVarList);
+        }
+
+        /// <summary>
+        /// Runs the external program on the variables it depends on, waiting at most the
+        /// dependency's time out.
+        /// </summary>
+        private void RunDependencyExtMod(string[] varNames, CVarArray dependencyVars)
+        {
+            if (string.IsNullOrEmpty(ExecProgramPath) || !System.IO.File.Exists(ExecProgramPath))
+                return;
+            using (var process = System.Diagnostics.Process.Start(ExecProgramPath, string.Join(" ", varNames)))
+            {
+                if (process != null && process.WaitForExit(DependencyTimeout * 1000))
+                    thread_Exited(dependencyVars);
+            }
         }
 
         /// <summary>
@@ -310,18 +336,16 @@ namespace Ralralin.DocClasses.Variable_Classes
             if (ExternDependency && DependencyMode == DependencyModes.TxtExportAndExtMod)
             {
                 RunDependencyExtMod();
-                GetDocument().SendMessage((uint)MSG.WM_CS_CH3DINI1, 0, this); //Send refetch message
             }
 
-            document.SetVarInSync(VarIndex);
-            document.SendMessage((uint)MSG.VARIABLE_LIST_CHANGED, 0, 0);
-            document.GetWindow().PostMessage((uint)MSG.UPDATE_LAYOUT, PageNb, 0);
+            // The views read the variables again.
+            document.BroadcastDocChanged(kDocChgReasons.AllDataChanged, this);
         }
 
         public override bool Ready
         {
-            // Data must have been pushed, and FlReady must not be negative.
-            get { return isAllocated && FlReady >= 0; }
+            // Data must have been pushed.
+            get { return isAllocated; }
         }
 
         public override bool IsImportedVar()
@@ -337,9 +361,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             // Uses the higher of the source variable's rate and the animation rate.
             if (originalVar != null)
-                return Math.Max(originalVar.GetFrequency(), document.GetAnimation().prate());
+                return Math.Max(originalVar.GetFrequency(), VideoRate);
 
-            return document.GetAnimation().prate();
+            return VideoRate;
         }
 
         /// <summary>
@@ -348,7 +372,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <returns></returns>
         public override int NbEc2Im()
         {
-            return wData.GetSamples();
+            return wData.Count;
         }
 
         /// <summary>
@@ -380,23 +404,23 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             if (originalVar != null)
             {
-                double rateRatio = document.GetAnimation().prate() / (double)GetFrequency();
+                double rateRatio = VideoRate / (double)GetFrequency();
 
                 int Ech2,
                     NbEc2Im = (int)dNbEc2Im(),
-                    Nb = (int)originalVar.GetNumberOfSamples();
+                    Nb = (int)originalVar.NbEc2Im();
 
                 /* Modifs le 23/12/2002 */
-                rateRatio = Math.Round((document.GetAnimation().prate()) / (double)GetFrequency());
-                temps -= (FirstTime - document.GetAnimation().sec()) / rateRatio;
-                Ech2 = (int)(temps * (document.GetAnimation().prate()));
+                rateRatio = Math.Round((VideoRate) / (double)GetFrequency());
+                temps -= (FirstTime - MovieStart) / rateRatio;
+                Ech2 = (int)(temps * (VideoRate));
 
                 // In-range samples return the sample count rather than a sample index.
                 return (Ech2 < 0 || Ech2 >= Nb) ? Ech2 - NbEc2Im + Nb : NbEc2Im;
             }
 
             // Example: rate 100, temps 1.0, sec 0, FirstTime 0.5 gives sample 50.
-            return (int)(document.GetAnimation().prate() * (temps + document.GetAnimation().sec() - FirstTime));
+            return (int)(VideoRate * (temps + MovieStart - FirstTime));
         }
 
         /// <summary>
@@ -413,16 +437,16 @@ namespace Ralralin.DocClasses.Variable_Classes
                 int Ech2 = (int)Ech;
                 // Out-of-range samples are shifted by the difference in sample counts before the
                 // conversion to time.
-                if (Ech2 >= NbEc2Im) Ech2 += (int)originalVar.GetNumberOfSamples() - NbEc2Im;
-                else if (Ech2 < 0) Ech2 -= NbEc2Im - (int)originalVar.GetNumberOfSamples();
+                if (Ech2 >= NbEc2Im) Ech2 += (int)originalVar.NbEc2Im() - NbEc2Im;
+                else if (Ech2 < 0) Ech2 -= NbEc2Im - (int)originalVar.NbEc2Im();
 
-                double rateRatio = document.GetAnimation().prate() / (double)GetFrequency();
-                return FirstTime + (Ech2 / rateRatio) - document.GetAnimation().sec();
+                double rateRatio = VideoRate / (double)GetFrequency();
+                return FirstTime + (Ech2 / rateRatio) - MovieStart;
 
             }
             // Without a source variable, Ech is treated as a time and only offset. No rate is
             // applied.
-            return Ech - FirstTime + document.GetAnimation().sec();
+            return Ech - FirstTime + MovieStart;
         }
 
         /// <summary>
@@ -434,12 +458,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             valeur = 0;
 
-            //Note: very important to check AMDOWC and not IsAMDOWC !!!
-            var toReturn = AutomatematicallyDeconnectedWithCrash && CancelRecalc;
-            if (toReturn)
-                return false;
-            
-            var Nb = wData.GetSamples();
+            var Nb = wData.Count;
 
             int index_1 = NuEchIm(index);
             // Out-of-window samples fail and leave valeur at 0.
@@ -463,15 +482,15 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 XmlElem_CImportedVar,
 
-                VarType.DATA_EMBEDDED_TYPE,
-                VarType.DEPENDENCY_MODE_TYPE,
-                VarType.DEPENDENCY_TIMEOUT,
-                VarType.DEPENDENCY_EXT_TIMEOUT_TYPE,
+                VarType.DATA_EMBEDDED_TYPE.ToString(),
+                VarType.DEPENDENCY_MODE_TYPE.ToString(),
+                VarType.DEPENDENCY_TIMEOUT.ToString(),
+                VarType.DEPENDENCY_EXT_TIMEOUT_TYPE.ToString(),
 
-                VarType.EXEC_PROGRAM_PATH_TYPE,
-                VarType.DEPENDENCY_TIME_WINDOW_TYPE,
-                VarType.EXTERNAL_DEPENDENCY_TYPE,
-                VarType.VARIABLESFILEPATH_TYPE,
+                VarType.EXEC_PROGRAM_PATH_TYPE.ToString(),
+                VarType.DEPENDENCY_TIME_WINDOW_TYPE.ToString(),
+                VarType.EXTERNAL_DEPENDENCY_TYPE.ToString(),
+                VarType.VARIABLESFILEPATH_TYPE.ToString(),
 
             });
         }
@@ -479,48 +498,38 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void LoadFromXml(XmlReader reader)
         {
             base.LoadFromXml(reader);
+            reader.ReadToFollowing(XmlElem_CImportedVar);
             //Data Is Embedded as a var in the saga file
             DataIsEmbedded = (int)reader.GetByteAttribute(VarType.DATA_EMBEDDED_TYPE) != 0;
             DependencyMode = (DependencyModes)reader.GetByteAttribute(VarType.DEPENDENCY_MODE_TYPE);
 
-            // The attribute form loads fields by reflection and skips the child-element form
-            // entirely.
-            if (reader.HasAttributes && reader.AttributeCount > 0)
+            // The attribute form (an element without children) loads fields by reflection.
+            if (reader.IsEmptyElement)
             {
                 LoadFieldsFromAttributes(reader);
                 return;
             }
 
-            // Child elements are read in any order. Each recognised element is consumed with Read
-            // calls.
-            while (reader.IsStartElement(VarType.DEPENDENCY_TIMEOUT) || reader.IsStartElement(VarType.EXEC_PROGRAM_PATH_TYPE) || reader.IsStartElement(VarType.DEPENDENCY_TIME_WINDOW_TYPE) || reader.IsStartElement(VarType.VARIABLESFILEPATH_TYPE))
+            // Child elements are read in any order, each one's attributes before it is passed.
+            reader.Read();
+            while (reader.IsStartElement())
             {
                 if (reader.IsStartElement(VarType.DEPENDENCY_TIMEOUT))
-                {
-                    reader.Read();
                     DependencyTimeout = (int)reader.GetIntAttribute(VarType.DEPENDENCY_EXT_TIMEOUT_TYPE);
-                }
 
                 if (reader.IsStartElement(VarType.EXEC_PROGRAM_PATH_TYPE ))
-                {
-                    reader.Read();
                     ExecProgramPath = reader.GetAttribute(VarType.PATH_TYPE);
-                }
 
                 if (reader.IsStartElement(VarType.DEPENDENCY_TIME_WINDOW_TYPE))
                 {
-                    reader.Read();
                     DependencyExtModStart = (int)reader.GetIntAttribute(VarType.START_TIME_TYPE);
                     DependencyExtModEnd   = (int)reader.GetIntAttribute(VarType.END_TIME_TYPE);
                 }
 
                 if (reader.IsStartElement(VarType.VARIABLESFILEPATH_TYPE))
-                {
-                    reader.Read();
                     SrcFileName = reader.GetAttribute(VarType.PATH_TYPE);
-                }
 
-                reader.Read();
+                reader.Skip();
             }
         }
 
