@@ -6,9 +6,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 {
     internal partial class CComputedVar : CVariable
 	{
-		private StateData state;
+		private object state;
 
-		private ContextData context;
+		private object context;
 
 		private bool firstFlag;
 
