@@ -67,7 +67,7 @@ namespace Ralralin.DocClasses
 		readonly object animLock = new object();
 
 		public docChangeDlg changedEvent;
-		public UndoManager UndoMan = new UndoManager();
+		public UndoManager UndoMan { get; } = new UndoManager();
 
 		public CDocument()
 		{
@@ -273,10 +273,17 @@ namespace Ralralin.DocClasses
 		public CMarkers Markers { get { return MarkersDef; } }
 		public CSegments Segments { get; private set; }
 		public CSegments Batons { get { return Segments; } }
+		public CVarArray LineVarList { get { return Variables; } }
+		public CTimeEventArray TimeEventArray { get { return TimeEvents; } }
+		public WlSensorList WlSensors { get { return WirelessSensors; } }
+
+		/// <summary>
+		/// Bits telling which wireless data the document holds.
+		/// </summary>
+		public uint WirelessFlag { get; set; }
 		public DynMeasures DynMeasures { get; private set; }
 		public CMeasureArray StaticMeasures { get; private set; }
 		public Footscan Footscan { get; set; }
-		public Ralralin.DocClasses.Kine_Class.Kinegram Kinegram { get; set; }
 
 		public IVideoProjector FindProjector(int nuVideo)
 		{

@@ -172,5 +172,17 @@ namespace Ralralin.DocClasses
         void SetPhoto(string fileName);
         void ConfirmNewData(kDocChgReasons reason = kDocChgReasons.NewDataCollected);
         OverlayInfo GetScreenVideoOverlayInfo(double time, bool rebuild = false);
+
+        CMarkers Markers { get; }
+        CSegments Batons { get; }
+        CVarArray LineVarList { get; }
+        CTimeEventArray TimeEventArray { get; }
+        WlSensorList WlSensors { get; }
+        ISagaDocumentForm FormDocument { get; }
+        Utility_classes.UndoManager UndoMan { get; }
+        uint WirelessFlag { get; set; }
+
+        CVariable GetVariableByNameEx(string varName);
+        void Repaint();
     }
 }
