@@ -231,7 +231,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 
 		public int NuVideo
 		{
-			get { return CineContainer.NuVideo; }
+			get { return camera; }
 			set { }
 		}
 
@@ -260,11 +260,11 @@ namespace Ralralin.DocClasses.Markers_Classes
 		{
 			if (markerNumbers == null || markerNames == null)
 				return;
-			markerNames[0] = (markerNumbers[0] >= 0) ? markers[markerNumbers[0]].MarkerName : "";
+			markerNames[0] = (markerNumbers[0] >= 0) ? markers[markerNumbers[0]].Name : "";
 			if (markerNames.Length > 1)
-				markerNames[1] = (markerNumbers[1] >= 0) ? markers[markerNumbers[1]].MarkerName : "";
+				markerNames[1] = (markerNumbers[1] >= 0) ? markers[markerNumbers[1]].Name : "";
 			if (markerNames.Length > 2)
-				markerNames[2] = (markerNumbers[2] >= 0) ? markers[markerNumbers[2]].MarkerName : "";
+				markerNames[2] = (markerNumbers[2] >= 0) ? markers[markerNumbers[2]].Name : "";
 			needInnerBuild = true;
 		}
 
@@ -275,11 +275,11 @@ namespace Ralralin.DocClasses.Markers_Classes
 		{
 			if (markerNames == null || markerNumbers == null)
 				return;
-			markerNumbers[0] = (markerNames[0] != "") ? markers[markerNames[0]].Index : -1;
+			markerNumbers[0] = (markerNames[0] != "") ? markers.GetIndexByName(markerNames[0]) : -1;
 			if (markerNames.Length > 1)
-				markerNumbers[1] = (markerNames[1] != "") ? markers[markerNames[1]].Index : -1;
+				markerNumbers[1] = (markerNames[1] != "") ? markers.GetIndexByName(markerNames[1]) : -1;
 			if (markerNames.Length > 2)
-				markerNumbers[2] = (markerNames[2] != "") ? markers[markerNames[2]].Index : -1;
+				markerNumbers[2] = (markerNames[2] != "") ? markers.GetIndexByName(markerNames[2]) : -1;
 			needInnerBuild = true;
 		}
 
@@ -295,10 +295,10 @@ namespace Ralralin.DocClasses.Markers_Classes
 			double hs = (double)videoSize.Height, h = (double)measureSize.Height;
 			if (w > ws || h > hs)
 			{
-				Rectangle rectOut, rectIn = new Rectangle(Point.Empty, measureSize);
-				ConstrainForm cf = new ConstrainForm(rectIn, ConstrainOption.Constrain, videoSize);
-				cf.Get(out rectOut);
-				ptOut = new Point(Pt.X * rectOut.Size.Width / measureSize.Width, Pt.Y * rectOut.Size.Height / measureSize.Height);
+				// The measure area is fitted into the video, keeping its proportions.
+				double ratio = Math.Min(ws / w, hs / h);
+				Size sizeOut = new Size((int)(w * ratio), (int)(h * ratio));
+				ptOut = new Point(Pt.X * sizeOut.Width / measureSize.Width, Pt.Y * sizeOut.Height / measureSize.Height);
 				return ptOut;
 			}
 			return ptOut;
@@ -357,27 +357,13 @@ namespace Ralralin.DocClasses.Markers_Classes
 
 		protected Point VideoToPanel(Point pv)
 		{
-			return CineContainer.VideoToScreen(new Point(videoLocation.X + pv.X, videoLocation.Y + pv.Y), CineContainer.NuVideo);
+			return new Point(videoLocation.X + pv.X, videoLocation.Y + pv.Y);
 		}
 
-		/// <summary>
-		/// At quarter-turn rotations the panel axes swap, so x and y are exchanged while each keeps
-		/// its own magnification.
-		/// </summary>
 		protected Point VideoUnscaledToPanel(int xv, int yv)
 		{
-			Point ps;
-			int rotationAngle = container.RotationAngle();
-			if (rotationAngle.FourQuartRightAngle() == 0)
-			{
-				ps = new Point((int)Math.Round(xv / container.PanMag_X()), (int)Math.Round(yv / container.PanMag_Y()));
-			}
-			else
-			{
-				ps = new Point((int)Math.Round(yv / container.PanMag_Y()), (int)Math.Round(xv / container.PanMag_X()));
-			}
-
-			return ps;
+			// The panel shows the video unscaled and unrotated.
+			return new Point(xv, yv);
 		}
 
 		/// <summary>
@@ -442,54 +428,15 @@ namespace Ralralin.DocClasses.Markers_Classes
 				if (!changed && videoBitmapScaled != null)
 					return;
 
-				if (videoBitmapScaled != null)
-					videoBitmapScaled.Dispose();
-
 				InitBeforeDrawing(cineContainer);
 
 				Graphics ug = g.Graphics;
 				SmoothingMode smoothingMode = ug.SmoothingMode;
 				ug.SmoothingMode = SmoothingMode.AntiAlias;
 
-				// Paint selected temp edit markup at the appropriate location.
-				Point absorbeur_Inferieur_Gauche, absorbeur_Superieur_Droite;
-				int VideoWidth, VideoHeight;
-
-				// The overlay bitmap is rebuilt at the container size on each redraw, after the
-				// previous one is disposed.
-				videoBitmapScaled = new Bitmap(container.Width, container.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-				RectangleF viewPoints = cineContainer.ViewData.m_panzoom.ToRect;
-
-				absorbeur_Inferieur_Gauche = new Point((int)Math.Round(viewPoints.Width / 2 + viewPoints.X), (int)Math.Round(viewPoints.Height / 2 + viewPoints.Y));
-				Size panneauVisualisation = cineContainer.VideoSize;
-
-				absorbeur_Superieur_Droite = new Point((int)Math.Round(-viewPoints.Width / 2 + viewPoints.X), (int)Math.Round(-viewPoints.Height / 2 + viewPoints.Y));
-
-				int rotationAngle = GraphicTransforms.RotationAngle(container);
-
-				// At 0° or 180° video width and height keep their axes; at other angles they are
-				// exchanged.
-				if (rotationAngle % 360 == 0 || (rotationAngle % 180 == 0 && rotationAngle != 0))
-				{
-					VideoWidth = (int)Math.Round(absorbeur_Superieur_Droite.X * panneauVisualisation.Width / 2.0);
-					VideoHeight = (int)Math.Round(absorbeur_Superieur_Droite.Y * panneauVisualisation.Height / 2.0);
-				}
-				else
-				{
-					VideoWidth = (int)Math.Round(absorbeur_Superieur_Droite.X * panneauVisualisation.Height / 2.0);
-					VideoHeight = (int)Math.Round(absorbeur_Superieur_Droite.Y * panneauVisualisation.Width / 2.0);
-				}
-
-				videoLocation = new Point(absorbeur_Inferieur_Gauche.X * panneauVisualisation.Width * 1 / 2 - (VideoWidth) / 2, absorbeur_Inferieur_Gauche.Y * panneauVisualisation.Height * 1 / 2 - (VideoHeight) / 2);
-				Graphics gr = Graphics.FromImage(videoBitmapScaled);
-
-				Point videoOrigin = new Point(VideoWidth, VideoHeight);
-				videoSize = new Size((int)Math.Round(absorbeur_Superieur_Droite.X * 2.0 * cineContainer.VideoSize.Width / 2.0), (int)Math.Round(absorbeur_Superieur_Droite.Y * 2.0 * cineContainer.VideoSize.Height / 2.0));
-				int pbM = videoRectToRestore.Width;
-
 				// While an arm is being drawn its end point is clamped into the video, from 0 to
 				// size minus one on each axis.
-				if (startPt != endPt)
+				if (startPt != endPt && !videoSize.IsEmpty)
 				{
 					endPt.X = (endPt.X < 0) ? 0 : endPt.X;
 					endPt.Y = (endPt.Y < 0) ? 0 : endPt.Y;
@@ -498,44 +445,8 @@ namespace Ralralin.DocClasses.Markers_Classes
 				}
 
 				CreateGraphicObjects();
-				// take into account rotation and distortion
-				int artifactSizeH = (int)Math.Round(pbM / container.PanMag_X());
-				int artifactSizeV = (int)Math.Round(pbM / container.PanMag_Y());
-
-				Rectangle textHitRect = new Rectangle(
-				(int)(startPt.X - artifactSizeH),
-				(int)(startPt.Y - artifactSizeV),
-				(int)(2 * artifactSizeH),
-				(int)(2 * artifactSizeV));
-
-				//  prepare transforms to put texts in their true looking position
-				Matrix transform = gr.Transform;
-
-				// Translate to the video origin. Must be performed here and not after
-				gr.TranslateTransform(videoOrigin.X, videoOrigin.Y);
-
-				float angle = (float)rotationAngle;
-				gr.RotateTransform(angle);
-
-				RestoreViewOnEdit(gr);    // restore to original images whatever the rotation because it is for internal data structing
-				if (videoBitmap != null)
-					gr.DrawImage(
-						videoBitmap,
-						new Rectangle(-pbM, -pbM, 2 * pbM, 2 * pbM),
-						textHitRect,
-					GraphicsUnit.Pixel);
-
-				//   now we are back to original data structure.
-				gr.Transform = transform;
-				gr.Flush();
-				gr.Dispose();
-
-				videoRectToRestore = textHitRect;
-
+				RestoreViewOnEdit(ug);    // restore the images under the previous markup
 				ug.SmoothingMode = smoothingMode;
-
-				g.DrawImage(videoBitmapScaled, 0, 0);
-
 				changed = false;
 			}
 		}

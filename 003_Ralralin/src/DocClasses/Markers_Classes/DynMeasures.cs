@@ -67,25 +67,30 @@ namespace Ralralin.DocClasses.Markers_Classes
 				{ similarMeasure = measure; break; }
 			if (similarMeasure != null)
 				return;
-			base.Add(dm);
-			// The change is recorded against the index of the document's marker set, so the
-			// document must be a CDocument.
-			int[] mainMarkers = new int[1] { (thisDoc as CDocument).Markers.Index };
-			Analog.RegisterChange(thisDoc, Action.Add, mainMarkers, DynamicMeasureOperations.AddDynMeasure, dm);
+			// The addition goes through an undo command of the document.
+			var cmd = new UndoCmd_DynMeasureAdd(this, dm);
+			cmd.Do();
+			thisDoc.UndoMan.AddUndoCommand(cmd);
 		}
 		public void Remove(IDocument thisDoc, int[] indexes)
 		{
-			// Removes one contiguous run starting at the first given index, so the indexes are
-			// taken to be consecutive and ascending; an empty array removes nothing from index 0.
-			this.RemoveRange(indexes.FirstOrDefault(), indexes.Length);
-			int[] markerList = new int[1] { (thisDoc as CDocument).Markers.Index };
-			Analog.RegisterChange(thisDoc, Action.Remove, markerList, DynamicMeasureOperations.RemoveAllDynMeasure, indexes);
+			// The measures at the given indexes go, through an undo command of the document.
+			var removed = new DynMeasures();
+			foreach (int i in indexes)
+				if (i >= 0 && i < Count)
+					removed.Add(this[i]);
+			var cmd = new UndoCmd_DynMeasureRemove(this, removed);
+			cmd.Do();
+			thisDoc.UndoMan.AddUndoCommand(cmd);
 		}
 		public void RemoveAll(CDocument thisDoc)
 		{
+			var all = new DynMeasures();
+			foreach (var dm in this)
+				all.Add(dm);
+			var cmd = new UndoCmd_DynMeasureRemove(this, all);
 			this.Clear();
-			int[] markerList = new int[1] { (thisDoc as CDocument).Markers.Index };
-			Analog.RegisterChange(thisDoc, Action.Remove, markerList, DynamicMeasureOperations.RemoveAllDynMeasure);
+			thisDoc.UndoMan.AddUndoCommand(cmd);
 		}
 
 		public void UpdateNamesFrom(CMarkers markers)
@@ -97,6 +102,17 @@ namespace Ralralin.DocClasses.Markers_Classes
 		{
 			foreach (var dynMeasure in this)
 				dynMeasure.UpdateNumbersFrom(markers);
+		}
+
+		public event System.EventHandler Redraw;
+
+		/// <summary>
+		/// After an undo or redo the views draw the measures again (the axes too when asked).
+		/// </summary>
+		public void RedoCommand(bool axesToo)
+		{
+			SetChanged();
+			Redraw?.Invoke(this, System.EventArgs.Empty);
 		}
 
 		public bool ContainsEquivalent(DynMeasure measure)
@@ -247,7 +263,6 @@ namespace Ralralin.DocClasses.Markers_Classes
 			/// </summary>
 			public virtual void GetFrom(BinaryReader bReader, int version, CMarkers markers)
 			{
-				markers.Reset();
 				int nbOfMeasures = bReader.ReadInt32();
 				for (int i = 0; i < nbOfMeasures; i++)
 				{
