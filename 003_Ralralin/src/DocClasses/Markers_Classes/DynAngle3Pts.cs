@@ -28,7 +28,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		const string endPt_X = "EndPtX", endPt_Y = "EndPtY";
 		const string prevPt_X = "PrevPtX", prevPt_Y = "PrevPtY";
 		AngleSense angleSense;
-		Angle2DRangeFinder angleRange = new Angle2DRangeFinder(0, 360);
+		Angle2DRangeFinder angleRange = new Angle2DRangeFinder(null, 0, 360);
 
 		public DynAngle3Pts()
 		{
@@ -80,7 +80,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		/// The measure is finished once the third point is placed; drawing here stops from then on.
 		/// </summary>
 		public override bool MeasureEnded { get { return ptCnt == 3; } }
-		public override string DynMeasureTypeName { get { return Strings.StrDynAngle3Pts; } }
+		public override string DynMeasureTypeName { get { return "A"; } }
 		protected override Color EndColor { get { return Color.FromArgb(204, 204, 102, 204); } }
 
 		protected override Color TextColor { get { return Color.FromArgb(204, 204, 102, 204); } }
@@ -110,7 +110,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 			{
 				prevPt = position;
 				measureStarted = false;
-				FinishBuild(container.FormProject().Document.Markers);
+				FinishBuild(DocMarkers);
 			}
 			changed = true;
 		}
@@ -167,11 +167,6 @@ namespace Ralralin.DocClasses.Markers_Classes
 				(4 * startPt.X + endPt.X + prevPt.X) / 6.0f,
 				(4 * startPt.Y + endPt.Y + prevPt.Y) / 6.0f);
 
-			var alt1 = new PointF[] { startPt, endPt, prevPt, ptCenter };
-			alt1 = GraphicTransforms.SensibilityCorrect(alt1);
-			startPt = Point.Round(alt1[0]);
-			endPt = Point.Round(alt1[1]);
-			prevPt = Point.Round(alt1[2]);
 
 			if (AngleSense == 0)
 			{
@@ -190,8 +185,8 @@ namespace Ralralin.DocClasses.Markers_Classes
 				markerNames = new string[3] { "", "", "" };
 			// Only slots with a picked marker get a name; others keep an empty string.
 			for (int i = 0; i < 3; i++)
-				if (markerNumbers[i] >= 0)
-					markerNames[i] = markers[markerNumbers[i]].MarkerName;
+				if (markerNumbers[i] >= 0 && markers != null)
+					markerNames[i] = markers[markerNumbers[i]].Name;
 			needInnerBuild = false;
 		}
 
@@ -207,12 +202,6 @@ namespace Ralralin.DocClasses.Markers_Classes
 					(4 * startPt.X + endPt.X + prevPt.X) / 6.0f,
 					(4 * startPt.Y + endPt.Y + prevPt.Y) / 6.0f);
 
-				var alt1 = new PointF[] { startPt, endPt, prevPt, ptCenter };
-				alt1 = GraphicTransforms.SensibilityCorrect(alt1);
-
-				startPt = Point.Round(alt1[0]);
-				endPt = Point.Round(alt1[1]);
-				prevPt = Point.Round(alt1[2]);
 
 				if (AngleSense == 0)
 				{
@@ -230,8 +219,8 @@ namespace Ralralin.DocClasses.Markers_Classes
 				if (markerNames == null)
 					markerNames = new string[3] { "", "", "" };
 				for (int i = 0; i < 3; i++)
-					if (markerNumbers[i] >= 0)
-						markerNames[i] = markers[markerNumbers[i]].MarkerName;
+					if (markerNumbers[i] >= 0 && markers != null)
+						markerNames[i] = markers[markerNumbers[i]].Name;
 				needInnerBuild = false;
 				UpdateVideoBitmap();
 			}

@@ -237,6 +237,11 @@ namespace Ralralin.DocClasses.Markers_Classes
 
 		public ICineContainer CineContainer { get; set; }
 
+		/// <summary>
+		/// The markers of the document the measure is taken on (for the names of its points).
+		/// </summary>
+		public CMarkers DocMarkers { get; set; }
+
 		public DynMeasureTypes DynMeasureType { get { return typeOfMeasure; } }
 		public virtual string DynMeasureTypeName { get { return null; } }
 		public bool Visible { get { return visible; } set { visible = value; } }

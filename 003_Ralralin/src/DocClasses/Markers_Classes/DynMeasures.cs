@@ -68,6 +68,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 			if (similarMeasure != null)
 				return;
 			// The addition goes through an undo command of the document.
+			dm.DocMarkers = thisDoc.MarkersDef;
 			var cmd = new UndoCmd_DynMeasureAdd(this, dm);
 			cmd.Do();
 			thisDoc.UndoMan.AddUndoCommand(cmd);
