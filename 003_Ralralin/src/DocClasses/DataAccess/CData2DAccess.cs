@@ -57,21 +57,36 @@ namespace Ralralin.DocClasses.DataAccess
 		}
 
 		/// <summary>
-		/// The points of the image Im, one per marker slot.
+		/// The points of the image Im as x, y, 0 triples, one per marker slot: an occurrence (a
+		/// segment) takes the six values of the slots 2 oc and 2 oc + 1.
 		/// </summary>
-		public SPoint2D[] GetMarkerValueArray(int Im)
+		public float[] GetMarkerValueArray(int Im)
 		{
 			Image2D im = GetImage(Im);
-			return im != null ? im.Points : new SPoint2D[0];
+			if (im == null)
+				return new float[0];
+			float[] values = new float[3 * im.Points.Length];
+			for (int i = 0; i < im.Points.Length; i++)
+			{
+				values[3 * i] = im.Points[i].x;
+				values[3 * i + 1] = im.Points[i].y;
+			}
+			return values;
 		}
 
 		/// <summary>
-		/// Whether the marker number n was seen on the image Im.
+		/// Status of the occurrence oc (slots 2 oc and 2 oc + 1) on the image Im: valid when both
+		/// ends were seen, a gap to fill when one was.
 		/// </summary>
-		public AcqTimeStatus GetMarkerStatus(int Im, int n)
+		public AcqTimeStatus GetMarkerStatus(int Im, int oc)
 		{
 			Image2D im = GetImage(Im);
-			return im != null && im.IsMarkerPresent(n) ? AcqTimeStatus.Present : AcqTimeStatus.Missing;
+			int seen = 0;
+			if (im != null)
+				for (int k = 2 * oc; k <= 2 * oc + 1 && k < im.Points.Length; k++)
+					if (im.Points[k].x != 0 || im.Points[k].y != 0)
+						seen++;
+			return new AcqTimeStatus { Timestatus = seen == 2 ? EStatus.Valid : seen == 1 ? EStatus.FillGap : EStatus.Missing };
 		}
 
 		public bool Get2DCoordinatesAtIm(int Im, int number, out SPoint2D point)
@@ -95,9 +110,15 @@ namespace Ralralin.DocClasses.DataAccess
 		}
 	}
 
-	public enum AcqTimeStatus
+	public enum EStatus
 	{
+		Valid,
+		FillGap,
 		Missing,
-		Present,
+	}
+
+	public struct AcqTimeStatus
+	{
+		public EStatus Timestatus;
 	}
 }

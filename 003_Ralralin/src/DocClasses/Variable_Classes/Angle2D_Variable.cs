@@ -391,6 +391,20 @@ public class CDynAngleVar : CMarkerVariable
 
     protected float blobsUnmagnifyFactor;
     protected Angle2DRangeFinder angle2DRangeFinder;
+    protected object marker1View, marker2View;
+    protected double convertRatio = 1.0;
+
+    /// <summary>
+    /// The 2D data of the variable's camera.
+    /// </summary>
+    protected CData2DAccess Data2DAccess
+    {
+      get
+      {
+        return document != null && document.Voies != null && cameraNum >= 0 && cameraNum < document.Voies.Count
+          ? document.Voies[cameraNum].Data2D : null;
+      }
+    }
 
     static CDynAngleVar()
     {
@@ -473,8 +487,8 @@ public class CDynAngleVar : CMarkerVariable
     }
     protected virtual void FindMarkersNumbers()
     {
-      documentView.GetMarkerNumber(marker1Name, out marker1Num);
-      documentView.GetMarkerNumber(marker2Name, out marker2Num);
+      marker1Num = GetMarkerNumber(marker1Name);
+      marker2Num = GetMarkerNumber(marker2Name);
     }
 
 
@@ -487,12 +501,8 @@ public class CDynAngleVar : CMarkerVariable
       // The factor computed here is limited to the range [0.01, 100], with 1 used when it falls
       // outside. It is not used further in this method.
       double myBlobsUnmagnifyFactor = this.blobsUnmagnifyFactor;
-      if (CalculCtx.activecameraSetup != CalculCtx.activecameraSetup_Used)
-      {
-        myBlobsUnmagnifyFactor = CalculCtx.activecameraSetup.ComputeBlobfactor(cameraNum);
-        if (myBlobsUnmagnifyFactor < 0.01 || myBlobsUnmagnifyFactor > 100)
-          myBlobsUnmagnifyFactor = 1;
-      }
+      if (myBlobsUnmagnifyFactor < 0.01 || myBlobsUnmagnifyFactor > 100)
+        myBlobsUnmagnifyFactor = 1;
       // The value is always computed from marker1, and its validity flag is returned unchanged
       // even after scaling.
       bool calcOK = angle2DRangeFinder.ComputeAngle(marker1Num, out valeur);
@@ -502,30 +512,12 @@ public class CDynAngleVar : CMarkerVariable
     }
     public override void gam_ang()
     {
-      double gamme;
-      // A negative scale leaves the range unchanged. A positive scale combined with fixed min and
-      // max shows a warning, because an angle range cannot be fixed.
-      gamme = currentRepProp.GetCalElem(null, currentRepProp.GetDrawElem().GetAllVarsByFormat(), "Gamme", "1");
-      if (currentRepProp.GetDrawElem().gammeMinFix && currentRepProp.GetDrawElem().gammeMaxFix)
-      {
-        if (gamme > 0) MessageBoxSaga.Show("Fixed scale settings are incompatible with angular variables");
-        return;
-      }
-      if (gamme < 0) return;
-
+      // The scale of the variable: a full turn from the start of the range the angles were
+      // found in, in the variable's unit.
       angle2DRangeFinder.FindAngleRange();
-      if (currentRepProp.GetDrawElem().units == "rd")
-      {
-        // Atan2(0, -1) is pi, so this converts the degree window to radians. Both ends stay 360 *
-        // factang apart.
-        MinRange = (currentRepProp.GetDrawElem().propMmin = angle2DRangeFinder.AngleMini * factang) * (float)(Math.Atan2(0, -1) / 180);
-        MaxRange = (currentRepProp.GetDrawElem().propMmax = angle2DRangeFinder.AngleMini * factang + 360.0F * factang) * (float)(Math.Atan2(0, -1) / 180);
-      }
-      else
-      {
-        MinRange = (currentRepProp.GetDrawElem().propMmin = angle2DRangeFinder.AngleMini * factang);
-        MaxRange = (currentRepProp.GetDrawElem().propMmax = angle2DRangeFinder.AngleMini * factang + 360.0F * factang);
-      }
+      double factang = angleUnit == (short)AngleTypes.rad ? Math.PI / 180 : angleUnit == (short)AngleTypes.grad ? 400.0 / 360.0 : 1.0;
+      MinValDyn = angle2DRangeFinder.AngleMini * factang;
+      MaxValDyn = (angle2DRangeFinder.AngleMini + 360.0) * factang;
     }
 
     #endregion
@@ -547,8 +539,8 @@ public class CDynAngleVar : CMarkerVariable
 			stream.Read(out startAngle);
 
 			// Names are resolved from numbers, so documentView must be available before loading.
-			documentView.GetMarkerName(ref marker1Name, marker1Num);
-			documentView.GetMarkerName(ref marker2Name, marker2Num);
+			marker1Name = document?.MarkersDef.GetName(marker1Num - 1);
+			marker2Name = document?.MarkersDef.GetName(marker2Num - 1);
     }
 
     /// <summary>
@@ -646,7 +638,7 @@ public class CDynAngleVar : CMarkerVariable
     protected override void FindMarkersNumbers()
     {
       base.FindMarkersNumbers();
-			documentView.GetMarkerNumber(marker3Name, out marker3Num);
+			marker3Num = GetMarkerNumber(marker3Name);
     }
 
     #endregion
@@ -667,9 +659,9 @@ public class CDynAngleVar : CMarkerVariable
 			stream.Read(out marker3Num);
 			stream.Read(out startAngle);
 
-			documentView.GetMarkerName(ref marker1Name, marker1Num);
-			documentView.GetMarkerName(ref marker2Name, marker2Num);
-			documentView.GetMarkerName(ref marker3Name, marker3Num);
+			marker1Name = document?.MarkersDef.GetName(marker1Num - 1);
+			marker2Name = document?.MarkersDef.GetName(marker2Num - 1);
+			marker3Name = document?.MarkersDef.GetName(marker3Num - 1);
 		}
 
     public new static void CompleteDictionary(XmlDictionary dictionary)
@@ -1457,9 +1449,9 @@ public class CDynAngleVar : CMarkerVariable
 			stream.Read(out Marker1);
 			stream.Read(out Marker2);
 			stream.Read(out Marker3);
-			documentView.GetMarkerName(ref Marker1Name, Marker1);
-			documentView.GetMarkerName(ref Marker2Name, Marker2);
-			documentView.GetMarkerName(ref Marker3Name, Marker3);
+			Marker1Name = document?.MarkersDef.GetName(Marker1 - 1);
+			Marker2Name = document?.MarkersDef.GetName(Marker2 - 1);
+			Marker3Name = document?.MarkersDef.GetName(Marker3 - 1);
 		}
 
     /// <summary>
