@@ -803,252 +803,50 @@ public class CDynAngleVar : CMarkerVariable
 
     public override void InitVar()
     {
+      // The speed of the Euler angle Axis (0 phi, 1 teta, 2 psi).
+      EulerAngle = Axis;
       base.InitVar();
-      angleVars = new CEulerAngVar[nbvaldyn];
-      angleValues = new double[nbvaldyn];
+      angleVars = new CEulerAngVar[0];
+      angleValues = new double[System.Math.Max(0, nbvaldyn)];
     }
     private void RecalcBackward(int start, int sync)
     {
-      int c;
-      // Walks backwards from start while frames are synchronized after sync. The frame next to
-      // each one is recomputed, and its angle on Axis is cached.
-      for (c = start - 1; (c >= 0) && (angleVars[c].Synchronized > sync); c--)
-      {
-        if (angleVars[c + 1].Synchronized == sync)
-        {
-          angleVars[c + 1].Calvar(c, out _);
-          angleValues[c + 1] = angleVars[c + 1].xyz_out[Axis];
-        }
-        angleVars[c].Calvar(c + 1, out _);
-        angleValues[c] = angleVars[c].xyz_out[Axis];
-      }
+      // The angles of the samples before start are computed again.
+      for (int c = System.Math.Min(start, angleValues.Length) - 1; c >= 0; c--)
+        base.Calvar(c, out angleValues[c]);
     }
     public override void SetUpUse(bool usage)
     {
       base.SetUpUse(usage);
-
-      // Sync, blanking and anti-alias settings are pushed into every per-frame angle variable,
-      // because those variables are the ones that use them. InitVar must have filled angleVars
-      // first.
-      for (int pp = 0; pp < nbvaldyn; ++pp)
-      {
-        angleVars[pp].Used = usage;
-
-        //Copie des paramètres de synchro dans les variables angulaires (c'est ce package qui les utilise)
-        angleVars[pp].TimeSyncIndex = TimeSyncIndex;
-        angleVars[pp].GetTimeSync();
-
-        //sets the time blanking + antialiasing type
-        angleVars[pp].localBlanking = localBlanking;
-        angleVars[pp].localBlankingFrom = localBlankingFrom;
-        angleVars[pp].localBlankingTo = localBlankingTo;
-        angleVars[pp].AntiAlias = AntiAlias;
-      }
     }
     public override void IN_SOMD(int P, int D = -1)
     {
-      if ((this.anyProcessing.calctype== processingtype.ProcCompute) && !CalculCtx.attemptTimeSyncChange)
-      {
-        int pp;
-
-        int SAMPLERATE20 =20;
-        for (pp = 0; pp < nbvaldyn; pp++)
-        {
-          angleVars[pp].Calvar(pp, out _);
-
-          angleValues[pp] = angleVars[pp].xyz_out[Axis];
-        }
-
-        //gestion omegas égaux
-        Array.Sort(angleValues);
-
-        for (pp = 1; pp < nbvaldyn; ++pp)
-        {
-          if (angleValues[pp] <= angleValues[pp - 1])
-          {
-            angleValues[pp] = angleValues[pp - 1] + 0.00004D;
-          }
-        }
-        xyz_out[0] = 0; xyz_out[1] = 0; xyz_out[2] = 0;
-        for (pp = 0; pp < nbvaldyn - 1; pp++)
-        {
-          // Times come from the sync index at a fixed rate of 20. The first pair with different
-          // times gives the speed, which is written to all three axes. If no pair differs, the
-          // speed stays 0.
-          double time1 = angleVars[pp].Synchronized / (double)SAMPLERATE20;
-          double time2 = angleVars[pp + 1].Synchronized / (double)SAMPLERATE20;
-          if (time1 != time2)
-          {
-            double value = (angleValues[pp + 1] - angleValues[pp]) / (time2 - time1);
-            xyz_out[0] = xyz_out[1] = xyz_out[2] = value;
-            break;
-          }
-        }
-        // Frames P to D are filled only when D is given as zero or more.
-        if (D >= 0)
-        {
-          for (pp = P; pp <= D; ++pp)
-            this[pp] = xyz_out[0];
-        }
-      }
-      else
-      {
-        int minValDyn, maxValDyn;
-        int synchro = this.TimeSyncIndex;
-
-        // 10000 and 0 are the starting bounds for the min and max. If no frame qualifies, they are
-        // stored unchanged.
-        minValDyn = 10000;
-        maxValDyn = 0;
-        for (int i = 0; i < nbvaldyn; ++i)
-        {
-          if (this.anyProcessing.dyntype == markertype.DYN_LineFromActMarker)
-          {
-            minValDyn = Math.Min(minValDyn, angleVars[i].MinValDyn);
-            maxValDyn = Math.Max(maxValDyn, angleVars[i].MaxValDyn);
-          }
-          else if (angleVars[i].Synchronized > 0 && angleVars[i].Valeur.MarkerNumber >= 0)
-          {
-            synchro = angleVars[i].Synchronized;
-            minValDyn = Math.Min(minValDyn, angleVars[i].Valeur.FirstFrame);
-            var freq = GetMarkerFrequency(angleVars[i].Valeur.MarkerNumber);
-            maxValDyn = Math.Max(maxValDyn, angleVars[i].Valeur.LastFrame);
-          }
-        }
-
-        this.MinValDyn = minValDyn;
-        this.MaxValDyn = maxValDyn;
-        this.TimeSyncIndex = synchro;
-      }
+      for (int pp = 0; pp < angleValues.Length; pp++)
+        base.Calvar(pp, out angleValues[pp]);
     }
     public override void M_SOM_D(int index)
     {
-      // span is the synchronized-frame distance returned by prepvar, which also sets startSync and
-      // endSync.
-      int startSync, endSync, c, d, span = prepvar(myindex, index, out startSync, out endSync), i, j;
-      double frames, value, dec = 0;
-			double value5, value4, value3, value2, value1;
-      // Counts back over the empty frames before startSync, adding xyz_out[Axis] once for each
-      // empty frame into value5.
-      for (j = startSync - 1, value = 0, value5 = 0; j >= myindex && this[j] == null; value5 += xyz_out[Axis], j--) ;
-      for (i = endSync + 1, value1 = value2 = value3 = value4 = 0; i <= index && this[i] == null; ++i) ;
-
-      if (span > 0)
-      {
-        if (i > index)
-        {
-          if(j > myindex)
-            dec = value5;
-
-          // With no filled frame after endSync, frames myindex to index are filled along a
-          // straight line with slope span / index, offset by dec.
-          for (frames = (double)span / index, j = myindex; j <= index; j++)
-				this[j] = dec + (double)(j - myindex) * frames;
-        }
-        else
-        {
-          if (j > myindex)
-            dec = value5;
-
-          for (c = d = 0, value1 = value2 = value3 = value4 = 0, j = endSync + 1; j <= index && this[j] != null; j++, d++, c++)
-            if (d == 0) value1 = value; else if (d == 1) value2 = value; else if (d == 2) value3 = value; else if (d == 3) value4 = value;
-
-          for (i = d; d < 4; d++)
-            switch (d)
-            {
-              case 0: value1 = value = dec + (double)1.0 * span / index; break;
-              case 1: value2 = (d == c) ? value : (dec = (double)2.0 * (span + value2 - value) / (index - d + 1)); break;
-              case 2: value3 = (d == c) ? value : (dec = (double)2.0 * (2.0 * span + value3 - value) / (index - d + 1)); break;
-              default: value4 = (d == c) ? value : (dec = (double)2.0 * (3.0 * span + value4 - value) / (index - d + 1)); break;
-            }
-
-          for (frames = span / (double)index, j = myindex; j <= index; j++)
-            if (j > endSync + i) this[j] = this[j + 1 - i];
-            else if (j == endSync + 3) this[j] = value4;
-            else if (j == endSync + 2) this[j] = value3;
-            else if (j == endSync + 1) this[j] = value2 = (dec + value1) / 2;
-            else this[j] = value1 = dec + j * frames;
-        }
-
-      }
-      else
-      {
-        if (j < myindex)
-          value5 = 0;
-
-        if (i > index)
-        {
-          for (j = myindex; j <= index; j++)
-            this[j] = -value5;
-        }
-        else
-        {
-          for (c = d = 0, dec = value5, j = endSync + 1; j <= index && this[j] != null; ++j, ++d, ++c, dec += value5)
-            if (d == 0) value1 = dec; else if (d == 1) value2 = dec; else if (d == 2) value3 = dec; else if (d == 3) value4 = dec;
-
-          for (j = i; j < 4; j++, dec += value5)
-            switch (j)
-            {
-              case 0: value1 = dec; break;
-              case 1:
-                value2 = (j == c) ? dec : (value = (float)2.0 * (dec - (float)1));
-                break;
-              case 2:
-                value3 = (j == c) ? dec : (float)2.0 * (value + dec);
-                break;
-              default:
-                value4 = (j == c) ? dec : (float)2.0 * value * 3;
-                break;
-            }
-
-					for (j = myindex, frames = dec / (double)index; j <= index; j++)
-						if (j > endSync + i) this[j] = this[j + 1 - i];
-						else if (j == endSync + 3) this[j] = value4;
-            else if (j == endSync + 2) this[j] = value3;
-            else if (j == endSync + 1) this[j] = value2 = ((float)(dec - (float)1) + value1) / 2;
-            else this[j] = value1 = dec - j * frames;
-        }
-      }
+      if (index >= 0 && index < angleValues.Length)
+        base.Calvar(index, out angleValues[index]);
     }
     public override int prepvar(int P, int D, out int PS, out int DS)
     {
-      int first, last, t1, t2, t3, t4;
-
-      // Widens the range outwards from P and D while neighbouring frames are synchronized inside
-      // [P, D]. PS and DS receive the sync indices at the edges, and the return value is DS - PS.
-      for (t2 = (t1 = first = P) - 1, t3 = t4 = last = D; (t2 >= 0 && angleVars[t2].Synchronized >= P); t2--, t1++, first--) ;
-      for (; (t1 < nbvaldyn && angleVars[t1].Synchronized <= D); t1++, t3++, last++) ;
-
-      if (t2 >= 0)
-        PS = angleVars[t2].Synchronized;
-      else
-        PS = t1 - 1;
-
-      if (t3 < nbvaldyn)
-        DS = angleVars[t3].Synchronized;
-      else
-        DS = t3 == t1 + 1 ? PS : DS = angleVars[t3 - 1].Synchronized;
-
-      return DS - PS;
+      return base.prepvar(P, D, out PS, out DS);
     }
     public override bool Calvar(int index, out double valeur)
     {
-      angleVars[index].Calvar(index, out double value);
-
-      valeur = angleVars[index].xyz_out[Axis];
-
-      // Only the last frame is scaled by the sampling frequency and the slope between its
-      // neighbours. Every other index returns the raw axis angle.
-      if (index >= nbvaldyn - 1)
-      {
-        int prevSync = index > 0 ? angleVars[index - 1].Synchronized : angleVars[index].Synchronized;
-        // For index 0 the next frame is used, so nbvaldyn must be at least 2 there.
-        int nextSync = angleVars[index + (index == 0 ? 1 : 0)].Synchronized;
-        double prevValue = angleVars[index > 0 ? index - 1 : index].xyz_out[Axis];
-        double nextValue = angleVars[index + (index == 0 ? 1 : 0)].xyz_out[Axis];
-        valeur = valeur * SamplesFrequency * Math.Abs((nextValue - prevValue) / (nextSync - prevSync));
-        valeur = AccordToUnit(valeur);
-      }
+      // Central difference of the angle, in the angle's unit a second; its size only when
+      // Absolute.
+      valeur = double.NaN;
+      if (!base.Calvar(index - 1, out double before) || !base.Calvar(index + 1, out double after))
+        return false;
+      double delta = after - before;
+      double turn = AccordToUnit(2 * Math.PI);
+      if (delta > turn / 2) delta -= turn;
+      if (delta < -turn / 2) delta += turn;
+      valeur = delta * GetRate() / 2.0;
+      if (Absolute)
+        valeur = Math.Abs(valeur);
       return true;
     }
     #endregion
@@ -1172,7 +970,7 @@ public class CDynAngleVar : CMarkerVariable
       // R = Rz(psi).Ry(teta).Rx(phi), gives the three Euler angles.
       valeur = double.NaN;
       double[][] R;
-      if (!SegmentFrame(index, out R))
+      if (!SegmentFrame(index, Marker1, Marker2, Marker3, out R))
         return false;
 
       switch (EulerAngle)
@@ -1191,33 +989,6 @@ public class CDynAngleVar : CMarkerVariable
       return true;
     }
 
-    /// <summary>
-    /// The rotation matrix (rows of the laboratory axes, columns of the segment's x, y, z) at the
-    /// sample index.
-    /// </summary>
-    protected bool SegmentFrame(int index, out double[][] R)
-    {
-      R = null;
-      float[] a = new float[3], b = new float[3];
-      if (!GetSegment(index, Marker1, Marker2, a) || !GetSegment(index, Marker1, Marker3, b))
-        return false;
-      double[] x = { a[0], a[1], a[2] }, w = { b[0], b[1], b[2] };
-      double[] z = { x[1] * w[2] - x[2] * w[1], x[2] * w[0] - x[0] * w[2], x[0] * w[1] - x[1] * w[0] };
-      double nx = Math.Sqrt(x[0] * x[0] + x[1] * x[1] + x[2] * x[2]);
-      double nz = Math.Sqrt(z[0] * z[0] + z[1] * z[1] + z[2] * z[2]);
-      if (nx == 0.0 || nz == 0.0)
-        return false;
-      for (int k = 0; k < 3; k++)
-      {
-        x[k] /= nx;
-        z[k] /= nz;
-      }
-      double[] y = { z[1] * x[2] - z[2] * x[1], z[2] * x[0] - z[0] * x[2], z[0] * x[1] - z[1] * x[0] };
-      R = new double[3][];
-      for (int r = 0; r < 3; r++)
-        R[r] = new double[] { x[r], y[r], z[r] };
-      return true;
-    }
     /// <summary>
     /// Only the first loop pass runs, because every path returns. Outside the BLOB_CAMERA[0] == -1
     /// case, the result is NaN.
@@ -1362,74 +1133,9 @@ public class CDynAngleVar : CMarkerVariable
     public override void InitVar()
     {
       base.InitVar();
-      e = new double[nbvaldyn];
-      firstValues = new float[nbvaldyn];
-      secondValues = new float[nbvaldyn];
-      thirdValues = new float[nbvaldyn];
-      referenceAxes = new double[nbvaldyn][];
-      for (int n = 0; n < nbvaldyn; ++n)
-        referenceAxes[n] = new double[3];
-      // Parameter 0 reads the first point of each frame, and every other parameter reads the
-      // second point.
-      if (EulerParam == 0)
-      {
-        for (short i = 0; i < nbvaldyn; i++)
-        {
-          firstValues[i] = Wxyz[(i) * 6];
-          secondValues[i] = Wxyz[(i) * 6 + 1];
-          thirdValues[i] = Wxyz[(i) * 6 + 2];
-          referenceAxes[i][0] = Wxyz1[(i) * 6];
-          referenceAxes[i][1] = Wxyz1[(i) * 6 + 1];
-          referenceAxes[i][2] = Wxyz1[(i) * 6 + 2];
-        }
-      }
-      else
-      {
-        for (short i = 0; i < nbvaldyn; i++)
-        {
-          firstValues[i] = Wxyz[(i) * 6 + 3];
-          secondValues[i] = Wxyz[(i) * 6 + 4];
-          thirdValues[i] = Wxyz[(i) * 6 + 5];
-          referenceAxes[i][0] = Wxyz1[(i) * 6 + 3];
-          referenceAxes[i][1] = Wxyz1[(i) * 6 + 4];
-          referenceAxes[i][2] = Wxyz1[(i) * 6 + 5];
-        }
-      }
-      for (short i = 0; i < nbvaldyn; i++)
-      {
-        if (EulerParam == 0)
-        {
-          // e0 is always NaN here.
-          e[i] = float.NaN;
-        }
-        else if (EulerParam == 1)
-        {
-          // The guard requires a non-zero first value and a non-zero cosine of the second value.
-          // Otherwise the parameter is 0. The division can still be zero if the whole denominator
-          // cancels.
-          if (firstValues[i] != (float)0.0 && cos(secondValues[i]) != 0)
-            e[i] = (firstValues[i] * secondValues[i]) /
-            (firstValues[i] * secondValues[i] + cos(secondValues[i]) *
-            (firstValues[i] * tan(secondValues[i] / (float)2.0) + cos(thirdValues[i]) * sin((thirdValues[i] + PSI[i]) / (float)2.0)));
-          else
-            e[i] = (float)0.0;
-        }
-        else if (EulerParam == 2)
-        {
-          if (firstValues[i] != (float)0.0 && cos(secondValues[i]) != 0)
-            e[i] = -(firstValues[i] * secondValues[i]) / (firstValues[i] * secondValues[i] + cos(secondValues[i]) * (-firstValues[i] * tan(secondValues[i] / (float)2.0) + cos(thirdValues[i]) * sin((thirdValues[i] + PSI[i]) / (float)2.0)));
-          else
-            e[i] = (float)0.0;
-        }
-        else if (EulerParam == 3)
-        {
-          if (firstValues[i] != (float)0.0 && cos(secondValues[i]) != 0)
-            e[i] = ((double)1.0) / (((double)1.0) + cos(secondValues[i]) * (tan(secondValues[i] / ((double)2.0)) + (firstValues[i] * cos(thirdValues[i]) * sin((thirdValues[i] + PSI[i]) / ((double)2.0))) / (secondValues[i] * secondValues[i])));
-          else
-            e[i] = (float)0.0;
-        }
-      }
-      return;
+      Marker1 = GetMarkerNumber(Marker1Name);
+      Marker2 = GetMarkerNumber(Marker2Name);
+      Marker3 = GetMarkerNumber(Marker3Name);
     }
     /// <summary>
     /// Results are precomputed in InitVar. index must be less than nbvaldyn, and InitVar must run
@@ -1437,7 +1143,46 @@ public class CDynAngleVar : CMarkerVariable
     /// </summary>
     public override bool Calvar(int index, out double valeur)
     {
-      valeur = e[index];
+      // The Euler parameters (the unit quaternion e0..e3) of the rotation of the segment's
+      // frame from the laboratory's.
+      valeur = double.NaN;
+      if (!SegmentFrame(index, Marker1, Marker2, Marker3, out double[][] R))
+        return false;
+      double[] q = new double[4];
+      double tr = R[0][0] + R[1][1] + R[2][2];
+      if (tr > 0)
+      {
+        double s = Math.Sqrt(tr + 1.0) * 2;
+        q[0] = 0.25 * s;
+        q[1] = (R[2][1] - R[1][2]) / s;
+        q[2] = (R[0][2] - R[2][0]) / s;
+        q[3] = (R[1][0] - R[0][1]) / s;
+      }
+      else if (R[0][0] > R[1][1] && R[0][0] > R[2][2])
+      {
+        double s = Math.Sqrt(1.0 + R[0][0] - R[1][1] - R[2][2]) * 2;
+        q[0] = (R[2][1] - R[1][2]) / s;
+        q[1] = 0.25 * s;
+        q[2] = (R[0][1] + R[1][0]) / s;
+        q[3] = (R[0][2] + R[2][0]) / s;
+      }
+      else if (R[1][1] > R[2][2])
+      {
+        double s = Math.Sqrt(1.0 + R[1][1] - R[0][0] - R[2][2]) * 2;
+        q[0] = (R[0][2] - R[2][0]) / s;
+        q[1] = (R[0][1] + R[1][0]) / s;
+        q[2] = 0.25 * s;
+        q[3] = (R[1][2] + R[2][1]) / s;
+      }
+      else
+      {
+        double s = Math.Sqrt(1.0 + R[2][2] - R[0][0] - R[1][1]) * 2;
+        q[0] = (R[1][0] - R[0][1]) / s;
+        q[1] = (R[0][2] + R[2][0]) / s;
+        q[2] = (R[1][2] + R[2][1]) / s;
+        q[3] = 0.25 * s;
+      }
+      valeur = q[EulerParam];
       return true;
     }
     public override void GetFrom(CSagaFile stream)
@@ -1460,16 +1205,27 @@ public class CDynAngleVar : CMarkerVariable
     /// <param name="dictionary"></param>
     public static void CompleteDictionary(XmlDictionary dictionary)
     {
-      CVariable.CompleteDictionary(dictionary);
+      CMarkerVariable.CompleteDictionary(dictionary);
+      dictionary.AddKeys(new string[] { XmlElem_CEulerParamVar, "Marker1", "Marker2", "Marker3", "EulerParam" });
     }
     public override void LoadFromXml(XmlReader reader)
     {
       base.LoadFromXml(reader);
+      reader.ReadToFollowing(XmlElem_CEulerParamVar);
+      Marker1Name = reader.GetAttribute("Marker1");
+      Marker2Name = reader.GetAttribute("Marker2");
+      Marker3Name = reader.GetAttribute("Marker3");
+      EulerParam = XmlConvert.ToInt16(reader.GetAttribute("EulerParam") ?? "0");
     }
     public override void PutTo(XmlWriter writer)
     {
       base.PutTo(writer);
-
+      writer.WriteStartElement(XmlElem_CEulerParamVar);
+      writer.WriteAttributeString("Marker1", Marker1Name ?? "");
+      writer.WriteAttributeString("Marker2", Marker2Name ?? "");
+      writer.WriteAttributeString("Marker3", Marker3Name ?? "");
+      writer.WriteAttributeString("EulerParam", XmlConvert.ToString(EulerParam));
+      writer.WriteEndElement();
     }
   }
   #endregion

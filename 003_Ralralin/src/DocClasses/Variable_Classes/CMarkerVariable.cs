@@ -57,6 +57,34 @@ namespace Ralralin.DocClasses.Variable_Classes
         }
 
         /// <summary>
+        /// The rotation matrix (rows of the laboratory axes, columns of the segment's x, y, z) at the
+        /// sample index.
+        /// </summary>
+        protected bool SegmentFrame(int index, int Marker1, int Marker2, int Marker3, out double[][] R)
+        {
+          R = null;
+          float[] a = new float[3], b = new float[3];
+          if (!GetSegment(index, Marker1, Marker2, a) || !GetSegment(index, Marker1, Marker3, b))
+            return false;
+          double[] x = { a[0], a[1], a[2] }, w = { b[0], b[1], b[2] };
+          double[] z = { x[1] * w[2] - x[2] * w[1], x[2] * w[0] - x[0] * w[2], x[0] * w[1] - x[1] * w[0] };
+          double nx = System.Math.Sqrt(x[0] * x[0] + x[1] * x[1] + x[2] * x[2]);
+          double nz = System.Math.Sqrt(z[0] * z[0] + z[1] * z[1] + z[2] * z[2]);
+          if (nx == 0.0 || nz == 0.0)
+            return false;
+          for (int k = 0; k < 3; k++)
+          {
+            x[k] /= nx;
+            z[k] /= nz;
+          }
+          double[] y = { z[1] * x[2] - z[2] * x[1], z[2] * x[0] - z[0] * x[2], z[0] * x[1] - z[1] * x[0] };
+          R = new double[3][];
+          for (int r = 0; r < 3; r++)
+            R[r] = new double[] { x[r], y[r], z[r] };
+          return true;
+        }
+
+        /// <summary>
         /// Coordinate axis (0 x, 1 y, 2 z) of the marker at the sample index, or its speed or
         /// acceleration by central differences.
         /// </summary>
