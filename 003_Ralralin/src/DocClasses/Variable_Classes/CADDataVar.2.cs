@@ -9,8 +9,6 @@ namespace Ralralin.DocClasses.Variable_Classes
 	public partial class CADDataVar
 	{
 		protected string LocalUnit = "";
-		protected int m_iAbsMinEch;
-		protected int m_iAbsMaxEch;
 
 		/// <summary>
 		/// Hidden variables show no menu of their own.

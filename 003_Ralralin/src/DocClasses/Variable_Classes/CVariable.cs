@@ -45,6 +45,11 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public bool Selected;
 		public object Session;
 		protected bool ready;
+		/// <summary>
+		/// First and last samples the variable holds.
+		/// </summary>
+		protected int m_iAbsMinEch;
+		protected int m_iAbsMaxEch;
 		protected string unitBaseName = "";
 
 		public event EventHandler<VariableChangeEventArg> VariableChanged;

@@ -269,7 +269,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		{
 			// Time-to-sample conversion is delegated to the root variable; with no root, every
 			// time maps to sample 0.
-			CUneVarRoot cuneVarRoot = (CUneVarRoot) this.getRoot();
+			CVariable cuneVarRoot = (CVariable) this.getRoot();
 			return cuneVarRoot != null
 				? cuneVarRoot.cTimEch(temps)
 				: 0;
@@ -282,7 +282,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public override double cEchTim(double Ech)
 		{
 			// With no root, -1 is returned as a time, which callers must not take for a real time.
-			CUneVarRoot cuneVarRoot = (CUneVarRoot) this.getRoot();
+			CVariable cuneVarRoot = (CVariable) this.getRoot();
 			return cuneVarRoot != null
 				? cuneVarRoot.cEchTim(Ech)
 				: -1;
@@ -294,7 +294,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public override double GetRate()
 		{
 			// With no root, the rate is -1, so a caller dividing by it gets a negative time.
-			CUneVarRoot cuneVarRoot = (CUneVarRoot) this.getRoot();
+			CVariable cuneVarRoot = (CVariable) this.getRoot();
 			return cuneVarRoot != null
 				? cuneVarRoot.GetRate()
 				: -1;
