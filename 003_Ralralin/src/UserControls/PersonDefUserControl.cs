@@ -454,7 +454,7 @@ namespace Ralralin.UserControls
 
 		EFcBioModel MakeDbContext()
 		{
-			return dbContextFactory.make();
+			return Ralralin.DB.DBSetupForm.GetAppDbContext();
 		}
 
 		void ProfessionLostFocus(object a, EventArgs b)

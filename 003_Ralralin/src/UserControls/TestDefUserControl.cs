@@ -426,7 +426,7 @@ namespace Ralralin.UserControls
 
         private DB.EFcBioModel GetDbContext()
         {
-            return StartupScreen.GetDbContext();
+            return Ralralin.DB.DBSetupForm.GetAppDbContext();
         }
         #endregion
 
@@ -575,7 +575,7 @@ namespace Ralralin.UserControls
             DialogResult dr = DialogResult.Cancel;
             if (testUserCtrl != null && testUserCtrl.TestType == TestType.InEdition)
             {
-                StartupScreen.GetDbContext();
+                GetDbContext();
 
                 string t = $"\"{this._test.TestName}\"";
                 string msg = String.Format("the test {0} has been modified.\n¿Do you want to save it?",
@@ -595,7 +595,7 @@ namespace Ralralin.UserControls
                     // A test with TId 0 is new. If any test in the context has changes and this is
                     // a close rather than a save request, the answer is taken as Yes without
                     // asking.
-                    if (StartupScreen.GetDbContext().Tests.Any(tst => tst.HasChanges()) && dialogResultWhenClose != DialogResult.Cancel)
+                    if (GetDbContext().Tests.Any(tst => tst.HasChanges()) && dialogResultWhenClose != DialogResult.Cancel)
                     {
                         dr = DialogResult.Yes;
                     }
@@ -634,16 +634,16 @@ namespace Ralralin.UserControls
                             //Save test:
                             if (_test.TId == 0)
                             {
-                                StartupScreen.GetDbContext().Tests.Add(_test);
-                                StartupScreen.GetDbContext().PerformLog(LogType.Insert, "Test", _test.TId, _test.TestNumber);
+                                GetDbContext().Tests.Add(_test);
+                                GetDbContext().PerformLog(LogType.Insert, "Test", _test.TId, _test.TestNumber);
                             }
                             else
                             {
-                                StartupScreen.GetDbContext().PerformLog(LogType.Modify, "Test", _test.TId, _test.TestNumber);
+                                GetDbContext().PerformLog(LogType.Modify, "Test", _test.TId, _test.TestNumber);
                             }
                             // SaveChanges must come before the interop files are generated, so
                             // that they are built from the stored test.
-                            StartupScreen.GetDbContext().SaveChanges();
+                            GetDbContext().SaveChanges();
 
                             // Regeneramos los ficheros de documentos aegregados
                             Award1106Interop interop = new Award1106Interop();
@@ -689,7 +689,7 @@ namespace Ralralin.UserControls
                         {
                             // A stored test is reverted through the context instead of being
                             // removed.
-                            StartupScreen.GetDbContext().CancelChanges(_test);
+                            GetDbContext().CancelChanges(_test);
                         }
                         // Recover tells the parent control to reload the test rather than keep
                         // showing the edited copy.

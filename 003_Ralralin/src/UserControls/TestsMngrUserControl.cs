@@ -344,7 +344,7 @@ namespace Ralralin.UserControls
 		{
 			try
 			{
-				return new EFcBioModel(PreferencesManager.CurrentConnexionString);
+				return Ralralin.DB.DBSetupForm.GetAppDbContext();
 			}
 			catch (Exception ex)
 			{

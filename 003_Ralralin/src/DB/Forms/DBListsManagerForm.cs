@@ -13,6 +13,11 @@ namespace Ralralin.DB.Forms
 {
     public partial class DBListsManagerForm : Form
     {
+        public delegate void FillTableDlg(EFcBioModel dbContext, DataTable table);
+        public delegate void DeleteItemDlg(EFcBioModel dbContext, String itemName);
+        public delegate Boolean IsItemAlrExistsDlg(EFcBioModel dbContext, String itemName);
+        public delegate void MergeItemsDlg(EFcBioModel dbContext, String itemName, List<String> mergeItems);
+
         /// <summary>
         /// Describes one reference list shown in the entity combo box: its caption and the
         /// delegates that fill, check, delete and merge its entries. A null delegate means the list

@@ -117,12 +117,11 @@ namespace Ralralin.DB.Forms
         }
 
         /// <summary>
-        /// Requires RegisterAppForm to have been called with a form that implements
-        /// IApplicationForm; otherwise appForm is null.
+        /// A context on the database in use, the one chosen in the database settings.
         /// </summary>
         EFcBioModel SelectedMydb()
         {
-            return appForm.DataBase();
+            return DBSetupForm.GetAppDbContext();
         }
 
         string SqlExceptionAnalyses(string sqlSyntaxProblem)
