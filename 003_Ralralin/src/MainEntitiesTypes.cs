@@ -5,13 +5,16 @@ namespace DB
 namespace Forms
 {
     /// <summary>
-    /// The values are implicit, from 0 to 2.
+    /// The values are implicit, from 0 to 5.
     /// </summary>
     public enum MainEntitiesTypes
     {
       Operator,
       Patient,
-      Test
+      Test,
+      PGP,
+      OPL,
+      Test_Acquisition
     }
 }
 }

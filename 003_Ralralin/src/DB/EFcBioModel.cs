@@ -396,6 +396,7 @@ namespace Ralralin.DB
                 return false;
             CheckProfessionFrom(referent);
             CheckOrganizationFrom(referent);
+            referent.MetadataTimeUTC = DateTime.UtcNow;
             Referents.Add(referent);
             SaveChanges();
             return true;
@@ -414,6 +415,7 @@ namespace Ralralin.DB
                 stored.Copy(referent);
             CheckProfessionFrom(stored);
             CheckOrganizationFrom(stored);
+            stored.MetadataTimeUTC = DateTime.UtcNow;
             SaveChanges();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -307,6 +307,11 @@ namespace Ralralin.DB
         /// numero de telephone du referent
         /// </summary>
         public string Phone { get; set; }
+
+        /// <summary>
+        /// When the referent's record was last written (UTC).
+        /// </summary>
+        public DateTime? MetadataTimeUTC { get; set; }
         /// <summary>
         /// adresse mail du referent
         /// </summary>

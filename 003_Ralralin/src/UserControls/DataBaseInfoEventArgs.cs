@@ -17,6 +17,11 @@ namespace Ralralin.UserControls
         uint _eventKind;
         object _info;
 
+        public DataBaseInfoEventArgs()
+        {
+            _color = Color.Black;
+        }
+
         public DataBaseInfoEventArgs(string text, Color color)
         {
             _text = text;
@@ -125,7 +130,14 @@ namespace Ralralin.UserControls
 
         public string Text { get { return _text; } private set { _text = value; } }
 
-        public Color Color { get { return _color; } private set { _color = value; } }
+        public Color Color { get { return _color; } set { _color = value; } }
+
+        /// <summary>
+        /// The lines of a message to show.
+        /// </summary>
+        public string[] Message { get; set; }
+
+        public FontStyle Style { get; set; } = FontStyle.Regular;
 
         public uint EventKind { get { return _eventKind; } private set { _eventKind = value; } }
 

@@ -256,5 +256,27 @@ namespace Ralralin.Tests.Database
                 Assert.Single(exported.Patients);
             }
         }
+
+        [Fact]
+        public void TheEntitiesViewerListsThePatientsOfTheDatabaseInUse()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10) });
+                db.NewPatient(new Patient("Charles", "Babbage") { BirthDate = new DateTime(1791, 12, 26) });
+            }
+            using (var form = new Form())
+            {
+                var viewer = new Ralralin.DB.Forms.DbMainEntitiesViewerUserControl(Ralralin.DB.Forms.MainEntitiesTypes.Patient) { Dock = DockStyle.Fill };
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.UpdateContents();
+                int[] ids;
+                using (var db = new EFcBioModel())
+                    ids = new[] { db.GetPatientId("Charles", "Babbage"), db.GetPatientId("Ada", "Lovelace") };
+                Assert.Equal(ids, viewer.GetDisplayedPatients());
+            }
+        }
     }
 }

@@ -48,7 +48,7 @@ namespace Ralralin.DB.Forms
 
         public delegate EFcBioModel GetDbContextDlg();
 
-        GetDbContextDlg getDbContextDlg = null;
+        GetDbContextDlg getDbContextDlg = DBSetupForm.GetAppDbContext;
 
         /// <summary>
         /// Holds the search text between refreshes so the filter typed by the user survives a
@@ -59,7 +59,7 @@ namespace Ralralin.DB.Forms
 
         class LastSortState
         {
-            public string Name;
+            public string Name = "Name";
             public System.ComponentModel.ListSortDirection Direction;
         }
 
@@ -249,14 +249,14 @@ namespace Ralralin.DB.Forms
                 case MainEntitiesTypes.Operator:
                     // The ordering key calls ApplyRemovers inside the query. Whether it runs on
                     // the server or on the client depends on how EF Core translates that call.
-                    var res2 = mydb.Operator.OrderBy(pp => ApplyRemovers(pp.Name).ToLower() + ApplyRemovers(pp.FirstName.ToLower()));     // sorting works here
+                    var res2 = mydb.Referents.Include(pp => pp.Person).AsEnumerable().OrderBy(pp => ApplyRemovers(pp.LastName).ToLower() + ApplyRemovers(pp.FirstName.ToLower()));     // sorting works here
 
-                    foreach (Operator p in res2)
+                    foreach (Referent p in res2)
                     {
                         // Null names become "" so that the string columns and the search filter
                         // never see DBNull.
-                        operatorTable.Rows.Add(p.Name ?? "", p.FirstName ?? "", p.MetadataTimeUTC, p.OperatorId);
-                        idByName.Add(p.OperatorId);       // same as the key in the local cache
+                        operatorTable.Rows.Add(p.LastName ?? "", p.FirstName ?? "", (object)p.MetadataTimeUTC ?? DBNull.Value, p.ReferentId);
+                        idByName.Add(p.ReferentId);       // same as the key in the local cache
                     }
                     break;
                 case MainEntitiesTypes.PGP:
@@ -276,7 +276,7 @@ namespace Ralralin.DB.Forms
         {
             EFcBioModel mydb = getDbContextDlg();
 
-            var referentCount = mydb.Operator.Count();
+            var referentCount = mydb.Referents.Count();
             // UpdateSearch() update the datagrid view... surely irrelevant here
 
             var filterString = searchTextBox.Text.Trim();
@@ -328,7 +328,7 @@ namespace Ralralin.DB.Forms
 
             EFcBioModel mydb = getDbContextDlg();
 
-            var referentCount = mydb.Operator.Count();
+            var referentCount = mydb.Patients.Count();
             // UpdateSearch() update the datagrid view... surely irrelevant here
 
             var filterString = searchTextBox.Text.Trim();
@@ -379,14 +379,14 @@ namespace Ralralin.DB.Forms
             patientTable.Columns.Add("Crossing", typeof(string));
             patientTable.Columns.Add("id", typeof(int));
 
-            var query = mydb.Patient.OrderBy(p => p.Name.ToLower()).ThenBy(p => p.FirstName.ToLower());
+            var query = mydb.Patient.OrderBy(p => p.Person.LastName.ToLower()).ThenBy(p => p.Person.FirstName.ToLower());
             var res = query.Select(y => new
             {
-                y.Name,
-                y.FirstName,
+                Name = y.Person.LastName,
+                y.Person.FirstName,
                 y.BirthDate,
-                y.MetadataTimeUTC,
-                CrossValue = y.Center + "/" + y.Crossing.ToString(),
+                MetadataTimeUTC = y.CreationDate,
+                CrossValue = y.SubjectCategory.Group + "/" + y.SubjectCategory.SubGroup,
                 Id = y.PatientId
             });
 
@@ -488,7 +488,7 @@ namespace Ralralin.DB.Forms
         {
             EFcBioModel mydb = getDbContextDlg();
 
-            var res = mydb.Operator.Where(o => o.Name == name && o.FirstName == firstname);
+            var res = mydb.Referents.Include(o => o.Person).Where(o => o.Person.LastName == name && o.Person.FirstName == firstname);
 
             Debug.Assert(res.Count() == 1);
 
@@ -545,7 +545,7 @@ namespace Ralralin.DB.Forms
         {
             EFcBioModel mydb = getDbContextDlg();
 
-            var res = mydb.Patient.Where(o => o.Name == name && o.FirstName == firstname && o.BirthDate == birthDate);
+            var res = mydb.Patient.Include(o => o.Person).Where(o => o.Person.LastName == name && o.Person.FirstName == firstname && o.BirthDate == birthDate);
 
             Debug.Assert(res.Count() == 1);
 
@@ -657,58 +657,13 @@ namespace Ralralin.DB.Forms
             testTable.Columns.Add("DateTimeLocal", typeof(string));
 
             testTable.Clear();
-            IEnumerable<TestThree> res4;
-            if (getDbContextDlg().GetType().FullName == Program.DBCLASSNAMEFORMWORK)
+            int max = 0;
+            foreach (Test p in res3)
             {
-                DbSet<Test_Movella> test_Movella = getDbContextDlg().Set<Test_Movella>();
-                DbSet<Test_DelSys> test_DelSys = getDbContextDlg().Set<Test_DelSys>();
-                DbSet<Test_Ty> test_Ty = getDbContextDlg().Set<Test_Ty>();
-
-                var movellaAcqsTest = getDbContextDlg().Test.Join(
-                    test_Movella,
-                    test => test.TestId,
-                    testMovella => testMovella.TestId,
-                    (test, testMovella) => new TestThree
-                    {
-                        Folder = testMovella.FolderMart,
-                        DateTimeLocal = test.DateTimeLocal.ToString()
-                    });
-
-                var deltaAcqsTest = getDbContextDlg().Test.Join(
-                    test_DelSys,
-                    test => test.TestId,
-                    testDelSys => testDelSys.TestId,
-                    (test, testDelSys) => new TestThree
-                    {
-                        Folder = "",
-                        DateTimeLocal = ""
-                    });
-
-                var myoAcqsTest = getDbContextDlg().Test.Join(
-                    test_Ty,
-                    test => test.TestId,
-                    testMyo => testMyo.TestId,
-                    (test, testMyo) => new TestThree
-                    {
-                        Folder = "",
-                        DateTimeLocal = ""
-                    });
-
-                // Union removes duplicates, so the DelSys and Ty rows, which are all blank,
-                // collapse into at most one empty row.
-                var allAcqsTest = movellaAcqsTest.Union(deltaAcqsTest)
-                    .Union(myoAcqsTest);
-                res4 = allAcqsTest;
-                int max = 0;
-
-                foreach (var p in res4)
-                {
-                    testTable.Rows.Add(p.Folder ?? "", p.DateTimeLocal ?? "");
-                    max++;
-                    // Loads at most 1000 tests, the same limit as for patients.
-                    if (max == 1000)
-                        break;
-                }
+                testTable.Rows.Add(p.Reference ?? "", p.DateTimeCreation.ToString());
+                max++;
+                if (max == 1000)
+                    break;
             }
             return testTable;
         }
@@ -764,6 +719,43 @@ namespace Ralralin.DB.Forms
             // old table. A null testTable throws here.
             initialOperatorTableRowsCount = testTable.Rows.Count;
             TestBindDataTable();
+        }
+
+        /// <summary>
+        /// Shows only the rows whose name or first name contains the text of the search box; all
+        /// rows when it is empty.
+        /// </summary>
+        void ResetSearch()
+        {
+            if (operatorBindingSource == null)
+                return;
+            string text = searchTextBox.Text.Trim().Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("*", "[*]");
+            operatorBindingSource.Filter = text.Length == 0 ? null : $"Name LIKE '%{text}%' OR FirstName LIKE '%{text}%'";
+        }
+
+        void ResetTestSearch(bool keepText)
+        {
+            if (!keepText)
+                searchTextBox.Text = "";
+            if (testBindingSource != null)
+                testBindingSource.Filter = null;
+        }
+
+        void clearSearchButton_Click(object sender, EventArgs e)
+        {
+            searchTextBox.Text = "";
+            ResetSearch();
+        }
+
+        /// <summary>
+        /// The text without its accents, so that names sort as their letters.
+        /// </summary>
+        static string ApplyRemovers(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return "";
+            string decomposed = text.Normalize(System.Text.NormalizationForm.FormD);
+            return new string(decomposed.Where(c => System.Globalization.CharUnicodeInfo.GetUnicodeCategory(c) != System.Globalization.UnicodeCategory.NonSpacingMark).ToArray());
         }
 
         protected override void Dispose(bool disposing)
