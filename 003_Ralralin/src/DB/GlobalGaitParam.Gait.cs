@@ -10,6 +10,11 @@ namespace Ralralin.DB
         /// </summary>
         public static void RecordGlobalGaitParameters(Test test, Ralralin.DocClasses.Gait.GlobalGaitParam lggp, Ralralin.DocClasses.Gait.GlobalGaitParam rggp)
         {
+            foreach (Ralralin.DocClasses.Gait.GlobalGaitParam ggp in new[] { lggp, rggp })
+            {
+                if (ggp != null)
+                    Create((Side)(int)ggp.Side, ggp.StepsCount, test).Copy(ggp);
+            }
         }
         /// <summary>
         /// The parameter is the document-side GlobalGaitParam of the same name. The full namespace
@@ -17,13 +22,31 @@ namespace Ralralin.DB
         /// </summary>
         void Copy(Ralralin.DocClasses.Gait.GlobalGaitParam a)
         {
+            Side = (Side)(int)a.Side;
+            StepsCount = a.StepsCount;
+            Traveling = a.Traveling;
+            TravelDuration = a.TravelDuration;
+            Speed = a.Speed;
+            SpeedN = a.SpeedN;
+            Cadence = a.Cadence;
+            FAPS = a.FAPS;
         }
         /// <summary>
         /// Returns the test results, single one per side - all null if not present
         /// </summary>
         public Ralralin.DocClasses.Gait.GlobalGaitParam GetGlobalGaitParameters()
         {
-            return null;
+            return new Ralralin.DocClasses.Gait.GlobalGaitParam
+            {
+                Side = (Ralralin.DocClasses.Gait.Side)(int)Side,
+                StepsCount = StepsCount,
+                Traveling = Traveling ?? 0,
+                TravelDuration = TravelDuration ?? 0,
+                Speed = Speed ?? 0,
+                SpeedN = SpeedN ?? 0,
+                Cadence = Cadence ?? 0,
+                FAPS = FAPS ?? 0,
+            };
         }
     }
 }

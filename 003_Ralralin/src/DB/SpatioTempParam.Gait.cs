@@ -18,8 +18,8 @@ namespace Ralralin.DB
         {
             // Each side holds up to 20 values per parameter; the same 20 fixes the padding and the
             // Data0..Data19 fields below.
-            var parametersLeft = SpatioTempParam.Create(Ralralin.Side.left, 20, test);
-            var parametersRight = SpatioTempParam.Create(Ralralin.Side.right, 20, test);
+            var parametersLeft = SpatioTempParam.Create(Side.Left, 20, test);
+            var parametersRight = SpatioTempParam.Create(Side.Right, 20, test);
             RalralinDB.db.SpatioTempParam.Add(parametersLeft);
             RalralinDB.db.SpatioTempParam.Add(parametersRight);
             // Saving first gives both rows their generated SpatioTempParamId before that value is
