@@ -124,6 +124,20 @@ namespace Ralralin.DB
 		public DBSetupForm()
 		{
 			InitializeComponent();
+			checkBoxPooling.CheckedChanged += connectionOption_Changed;
+			checkBoxTrustServerCertificate.CheckedChanged += connectionOption_Changed;
+			comboBoxSslMode.SelectedIndexChanged += connectionOption_Changed;
+		}
+
+		/// <summary>
+		/// Copies the pooling, SSL and certificate choices into DBSettings, as the text boxes do.
+		/// </summary>
+		private void connectionOption_Changed(object sender, EventArgs e)
+		{
+			DBSettings.Pooling = checkBoxPooling.Checked ? "true" : "false";
+			DBSettings.TrustServerCertificate = checkBoxTrustServerCertificate.Checked ? "true" : "false";
+			if (comboBoxSslMode.SelectedItem != null)
+				DBSettings.SSLMode = (string)comboBoxSslMode.SelectedItem;
 		}
 
 		/// <summary>
@@ -134,16 +148,18 @@ namespace Ralralin.DB
 			base.OnLoad(e);
 			DBSetup settings = DBSettings;
 			string host = settings.Host, port = settings.Port, userName = settings.UserName, password = settings.Password, databaseName = settings.DatabaseName;
+			string sslMode = settings.SSLMode, pooling = settings.Pooling, trustServerCertificate = settings.TrustServerCertificate;
 			SelectProvider(settings.EngineType);
 			textBoxHost.Text = host;
 			textBoxPort.Text = port;
 			textBoxUserName.Text = userName;
 			textBoxPassword.Text = password;
 			textBoxDatabaseName.Text = databaseName;
-			comboBoxSslMode.SelectedItem = settings.SSLMode;
-			checkBoxTrustServerCertificate.Checked = string.Equals(settings.TrustServerCertificate, "true", StringComparison.OrdinalIgnoreCase);
-			checkBoxPooling.Checked = string.Equals(settings.Pooling, "true", StringComparison.OrdinalIgnoreCase);
-			numericUpDownTimeout.Value = Math.Max(numericUpDownTimeout.Minimum, Math.Min(numericUpDownTimeout.Maximum, settings.ConnectionTimeOut));
+			checkBoxPooling.Checked = string.Equals(pooling, "true", StringComparison.OrdinalIgnoreCase);
+			checkBoxTrustServerCertificate.Checked = string.Equals(trustServerCertificate, "true", StringComparison.OrdinalIgnoreCase);
+			comboBoxSslMode.SelectedItem = sslMode;
+			if (settings.ConnectionTimeOut > 0)
+				numericUpDownTimeout.Value = Math.Max(numericUpDownTimeout.Minimum, Math.Min(numericUpDownTimeout.Maximum, settings.ConnectionTimeOut));
 			textBoxDBpath.Text = settings.DataBasesRootFolder;
 			textBoxDBrootPath.Text = settings.DataBasesRootFolder;
 			textBoxBlobsFolder.Text = settings.DatabaseBlobsFolder;
