@@ -184,6 +184,42 @@ namespace Ralralin.DB.Forms
             }
         }
 
+        /// <summary>
+        /// One row per test that has foot supports, narrowed by the gait search keywords typed in
+        /// the search box; the "id" column holds the test id.
+        /// </summary>
+        DataTable SqlCodeToDataTable()
+        {
+            using (EFcBioModel mydb = SelectedMydb())
+            {
+                DataTable table = new DataTable();
+                table.Columns.Add("id", typeof(int));
+                table.Columns.Add("Patient", typeof(string));
+                table.Columns.Add("Date", typeof(DateTime));
+                table.Columns.Add("Reference", typeof(string));
+                foreach (int testId in mydb.FindTestIdsForGait(searchTextBox.Text))
+                {
+                    Test test = mydb.GetTestFrom(testId);
+                    table.Rows.Add(test.TestId, test.Patient?.FullName, test.DateTimeCreation, test.Reference);
+                }
+                return table;
+            }
+        }
+
+        void ClearInfoTextBox()
+        {
+            infoTextBox.Clear();
+        }
+
+        /// <summary>
+        /// Appends the lines to the information box, in the given colour.
+        /// </summary>
+        void LogInfo(string[] message, Color color, FontStyle style = FontStyle.Regular)
+        {
+            infoTextBox.ForeColor = color;
+            infoTextBox.AppendText(string.Join(Environment.NewLine, message) + Environment.NewLine);
+        }
+
         void CreateDataTableToGridDataTable(DataTable dataTable)
         {
             try
@@ -435,7 +471,7 @@ namespace Ralralin.DB.Forms
         {
             _ =
                 from tid in selectedTestsIds
-                from owner in mydb.Owner.Where(owner => owner.EntityId == tid)
+                from owner in mydb.Tests.Where(owner => owner.TestId == tid)
 
                 select new
                 {
