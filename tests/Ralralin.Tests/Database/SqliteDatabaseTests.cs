@@ -20,6 +20,9 @@ namespace Ralralin.Tests.Database
         public void SetupDialogCreatesTheDatabaseAndItsSettingsComeBackAtTheNextStart()
         {
             string folder = DatabaseSetup.NewFolder();
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            Assert.StartsWith(folder, DBSetupForm.DBSettingsFilename);
+            DBSetupForm.LoadSettings();
             DBSetup settings = DBSetupForm.DBSettings;
             settings.SqlEngine?.Close();
             settings.SqlEngine = null;
