@@ -20,6 +20,7 @@ namespace Ralralin.WirelessSensor
         protected float amplitudeScale = 1f;
         private double[] fbRing = new double[FBLength];
         private int fbCount;
+        private string name;
 
         /// <summary>Samples received and samples lost in the current recording.</summary>
         protected int Recorded, Lost;
@@ -31,6 +32,7 @@ namespace Ralralin.WirelessSensor
         public event EventHandler DataLost;
         public event EventHandler Changed;
 
+        public const string XmlElem_WlChannel = "WlChannel";
         public const string XmlElem_Name = "Name";
         public const string XmlElem_ChannelType = "ChannelType";
         public const string XmlElem_ChannelIndex = "ChannelIndex";
@@ -41,6 +43,8 @@ namespace Ralralin.WirelessSensor
         public const string XmlElem_IsActivated = "IsActivated";
         public const string XmlElem_IsSaved = "IsSaved";
         public const string XmlElem_IsDisplayed = "IsDisplayed";
+        public const string XmlElem_QuaternionComponent = "QuaternionComponent";
+        public const string XmlElem_AngleComponent = "AngleComponent";
 
         protected WlChannel()
         {
@@ -64,7 +68,8 @@ namespace Ralralin.WirelessSensor
         public WlSensorAxis Axis { get; protected set; }
         public WlSensor OwnerSensor { get => ownerSensor; set => ownerSensor = value; }
         public WlSensor Parent => ownerSensor;
-        public string Name { get; set; }
+        /// <summary>Name given to the channel, or its type and suffix.</summary>
+        public string Name { get => name ?? channelType.ToString() + Suffix; set => name = value; }
         public WlSensorMeasurementUnit Unit { get; set; }
         public float GainFactor { get; set; } = 1f;
         public float SampleOffset { get; set; }
@@ -108,8 +113,6 @@ namespace Ralralin.WirelessSensor
             Recorded = Lost = 0;
             dataIdx = -1;
             fbCount = 0;
-            if (string.IsNullOrEmpty(Name))
-                Name = channelType.ToString() + Suffix;
         }
 
         public virtual void PrepareToRecord(double duration)
@@ -208,7 +211,7 @@ namespace Ralralin.WirelessSensor
             ownerSensor = channel.ownerSensor;
             ChannelIndex = channel.ChannelIndex;
             Axis = channel.Axis;
-            Name = channel.Name;
+            name = channel.name;
             Unit = channel.Unit;
             GainFactor = channel.GainFactor;
             SampleOffset = channel.SampleOffset;
@@ -228,7 +231,7 @@ namespace Ralralin.WirelessSensor
             writer.Write((int)channelType);
             writer.Write(ChannelIndex);
             writer.Write((int)Axis);
-            writer.Write(Name ?? "");
+            writer.Write(Name);
             writer.Write((int)Unit);
             writer.Write(GainFactor);
             writer.Write(SampleOffset);
@@ -244,7 +247,7 @@ namespace Ralralin.WirelessSensor
             channelType = (WlChannelTypes)reader.ReadInt32();
             ChannelIndex = reader.ReadInt32();
             Axis = (WlSensorAxis)reader.ReadInt32();
-            Name = reader.ReadString();
+            name = reader.ReadString();
             Unit = (WlSensorMeasurementUnit)reader.ReadInt32();
             GainFactor = reader.ReadSingle();
             SampleOffset = reader.ReadSingle();
@@ -263,17 +266,20 @@ namespace Ralralin.WirelessSensor
 
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
-            foreach (var name in new[] { XmlElem_Name, XmlElem_ChannelType, XmlElem_ChannelIndex, XmlElem_Axis, XmlElem_Unit,
+            foreach (var name in new[] { XmlElem_WlChannel, XmlElem_Name, XmlElem_ChannelType, XmlElem_ChannelIndex, XmlElem_Axis, XmlElem_Unit,
                 XmlElem_GainFactor, XmlElem_SampleOffset, XmlElem_IsActivated, XmlElem_IsSaved, XmlElem_IsDisplayed })
                 AddStringToDictionary(dictionary, name);
         }
 
         /// <summary>
-        /// Writes the channel settings inside the element the caller opened.
+        /// Writes the channel settings, in their own element, inside the element the caller opened; the derived
+        /// channels add theirs after it.
         /// </summary>
         public virtual void PutSetupTo(XmlWriter writer)
         {
-            writer.WriteElementString(XmlElem_Name, Name ?? "");
+            writer.WriteStartElement(XmlElem_WlChannel);
+            if (name != null)
+                writer.WriteElementString(XmlElem_Name, name);
             writer.WriteElementString(XmlElem_ChannelType, channelType.ToString());
             writer.WriteElementString(XmlElem_ChannelIndex, XmlConvert.ToString(ChannelIndex));
             writer.WriteElementString(XmlElem_Axis, Axis.ToString());
@@ -283,18 +289,17 @@ namespace Ralralin.WirelessSensor
             writer.WriteElementString(XmlElem_IsActivated, XmlConvert.ToString(IsActivated));
             writer.WriteElementString(XmlElem_IsSaved, XmlConvert.ToString(IsSaved));
             writer.WriteElementString(XmlElem_IsDisplayed, XmlConvert.ToString(IsDisplayed));
+            writer.WriteEndElement();
         }
 
         /// <summary>
-        /// Expects the reader on the channel's start element: steps into it and reads the settings PutSetupTo wrote,
-        /// leaving the reader on the first element it does not know (or on the end element).
+        /// Expects the reader on the channel's start element: steps into it and into the settings element PutSetupTo
+        /// wrote, reads the settings and leaves the reader on the end of the settings element.
         /// </summary>
         public virtual void GetSetupFrom(XmlReader reader)
         {
-            bool empty = reader.IsEmptyElement;
             reader.ReadStartElement();
-            if (empty)
-                return;
+            reader.ReadStartElement(XmlElem_WlChannel);
             while (reader.IsStartElement())
             {
                 switch (reader.Name)
