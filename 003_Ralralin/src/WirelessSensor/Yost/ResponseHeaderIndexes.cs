@@ -5,7 +5,7 @@ namespace Ralralin.WirelessSensor.Yost
 	/// <summary>
 	/// Fields hold array indices to data in byte array returned for command.
 	/// </summary>
-	public class ResponseHeaderIndexes
+	public partial class ResponseHeaderIndexes
 	{
 		private ResponseHeaderOptions mask;
 		private bool iswirelessHeader;

@@ -17,7 +17,17 @@ namespace Ralralin.WirelessSensor.Yost
         // Following values are used in wireless commands
         LogicalID = 0x10,
         SN = 0x20,
-        DataLength = 0x40
+        DataLength = 0x40,
+
+        LogicalId = LogicalID,
+        ResponseHeader_NoOptions = 0,
+        ResponseHeader_Byte1_SuccessFailure = SuccessFailure,
+        ResponseHeader_Byte4_Timestamp = Timestamp,
+        ResponseHeader_Byte1_CommandEcho = CommandEcho,
+        ResponseHeader_Byte1_AddChecksum = AddChecksum,
+        ResponseHeader_Byte4_LogicalID = LogicalID,
+        ResponseHeader_Byte4_SN = SN,
+        ResponseHeader_Byte1_DataLength = DataLength
     }
 
     /// <summary>
@@ -114,7 +124,27 @@ namespace Ralralin.WirelessSensor.Yost
         SoftwareReset = 0xE2,
         SetBaudRate = 0xE7,
         GetBaudRate = 0xE8,
-        GetSN = 0xED
+        GetSN = 0xED,
+
+        YostDongleSetPanid = 0xC0,
+        YostDongleGetPanid = 0xC1,
+        YostDongleSetAddress = 0xC2,
+        YostDongleGetAddress = 0xC3,
+        YostDongleGetWirelessVersion = 0xC4,
+        YostDongleTransmitData = 0xC5,
+        YostDongleGetDeviceState = 0xC6,
+        YostDongleSetActiveSensors = 0xC7,
+        YostDongleGetActiveSensors = 0xC8,
+        YostDongleStartWirelessStreaming = 0xC9,
+        YostDongleHeartbeat = 0xCA,
+        YostDongleSetOperationMode = 0xCB,
+        YostDongleGetOperationMode = 0xCC,
+        YostDongleGetWirelessStreamingData = 0xCD,
+        YostDongleGetWirelessStreamingDataSlim = 0xCE,
+        YostDongleSetBaudRate = SetBaudRate,
+        YostDongleGetBaudRate = GetBaudRate,
+        YostResetDongle = SoftwareReset,
+        YostDongleStreamingData = 0xFF
     }
 
     /// <summary>
@@ -179,7 +209,16 @@ namespace Ralralin.WirelessSensor.Yost
         RestoreDefaultSettings = 0xE0,
         GetSN = 0xED,
         SetLedColor = 0xEE,
-        GetLedColor = 0xEF
+        GetLedColor = 0xEF,
+
+        YostGetQuaternionData = 0x01,
+        YostGetAccelerometerAndGyroscopeData = 0x25,
+        YostGetMagnetometerData = 0x28,
+        YostGetData = 0x41,
+        YostGetMultipurposeTimer = 0xC6,
+        YostGetSensorConfigWireless = 0xC4,
+        YostGetTimerAbsolute = 0xC7,
+        YostSetTimerAbsolute = 0xC8
     }
 
     /// <summary>
@@ -187,7 +226,8 @@ namespace Ralralin.WirelessSensor.Yost
     /// </summary>
     public enum YostGyroRanges
     {
-        _250dps, _500dps, _1000dps, _2000dps
+        _250dps, _500dps, _1000dps, _2000dps,
+        _250 = _250dps, _500 = _500dps, _1000 = _1000dps, _2000 = _2000dps
     }
 
     /// <summary>
@@ -195,7 +235,7 @@ namespace Ralralin.WirelessSensor.Yost
     /// </summary>
     public enum YostAccelroRanges
     {
-        _2g, _4g, _8g
+        _2g, _4g, _8g, _16g, _32g
     }
 
     /// <summary>

@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Management;
+using Ralralin.WirelessSensor.Yost.API;
 
 namespace Ralralin.WirelessSensor.Yost
 {
     /// <summary>
     /// Class for available serial port detecting and Yost sensor COM port communication.
     /// </summary>
-    public class YostPort : IDisposable
+    public partial class YostPort : IDisposable
     {
         /// <summary>
         /// Created and opened in the constructor; Dispose closes and disposes it, so PortName and
@@ -420,11 +421,16 @@ namespace Ralralin.WirelessSensor.Yost
                 if (!YostCmds.CheckRecvBuffer(ReceiveBuffer, ref ReceiveBufferIdx, ref recvIdx, out senderID, out dataID, out dataSize))
                     break;
 
+                // The reply being handled, which the checks below read from its start.
+                buffer = new byte[dataSize + 4];
+                Buffer.BlockCopy(ReceiveBuffer, recvIdx - dataSize - 4, buffer, 0, dataSize + 4);
+
                 // Move remained data to the left-most of buffer
                 for(int i=0;i<ReceiveBufferIdx;++i)
                 {
                     ReceiveBuffer[i] = ReceiveBuffer[recvIdx++];
                 }
+                recvIdx = 0;
 
                 switch (senderID)
                 {

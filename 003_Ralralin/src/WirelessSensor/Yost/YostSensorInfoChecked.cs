@@ -15,6 +15,8 @@ namespace Ralralin.WirelessSensor.Yost
         public float BatteryVoltage;
         public byte BatteryStatus;
         public int DongleSN;
+        /// <summary>Data packets received for this sensor since the last count was cleared.</summary>
+        public int dataCount;
 
         public YostSensorInfoChecked(byte id, int sid, int dongleSN)
         {
