@@ -188,9 +188,9 @@ namespace Ralralin
         }
 
         /// <summary>
-        /// Throws if no enumeration has run yet, because the device list is still null.
+        /// Throws if no camera list was created yet (CloseAndCreateAgain), because it is still null.
         /// </summary>
-        public bool AviRecordingEnded => Pylon_DevicesInfo.CheckAviRecording();
+        public bool AviRecordingEnded => !_Cameras.CheckAviRecording();
 
         /// <summary>
         /// NOT USED AT TIME !
@@ -392,7 +392,10 @@ namespace Ralralin
                 return null;
             }
             CameraDevice cameraDevices = new CameraDevice(cameraInfo.UsbCameraInfo);
-            GenICamera item = new GenICamera(cameraDevices, useSensorRawData);
+            GenICamera item = new PylonGenICamera(cameraDevices, useSensorRawData);
+            item.AviWritingEnded += OnAviWritingEnded;
+            cameraInfo.AOI.MaxSize = item.GetSensorSize();
+            cameraInfo.guidS = new CaptureBufferGuide(item.Width, item.Height);
             _Cameras.Add(item);
             return item;
         }
@@ -520,7 +523,7 @@ namespace Ralralin
             float maxSide = Math.Max(sensorHeight, sensorWidth);
             switch (position)
             {
-                case AOI_Positions.CENTER:
+                case AOI_Positions.Center:
                     if (maxSide < 2048f)
                     {
                         // e.g. maxSide 1280 and pixelMult 16: (2048-1280)/2 = 384, already a
@@ -531,16 +534,16 @@ namespace Ralralin
                         size.Height -= size.Height % pixelMult;
                     }
                     break;
-                case AOI_Positions.U_LEFT:
-                case AOI_Positions.U_RIGHT:
+                case AOI_Positions.TopLeft:
+                case AOI_Positions.TopRight:
                     if (maxSide < 2048f)
                     {
                         size.Width = (int)((2048f - maxSide) / 2f);
                         size.Width -= size.Width % pixelMult;
                     }
                     break;
-                case AOI_Positions.L_LEFT:
-                case AOI_Positions.L_RIGHT:
+                case AOI_Positions.BottomLeft:
+                case AOI_Positions.BottomRight:
                     if (maxSide < 2048f)
                     {
                         size.Width = (int)((2048f - maxSide) / 2f);

@@ -13,7 +13,7 @@ namespace Ralralin.DB
     /// One stored support phase of a single foot within a walking test. Every measurement is
     /// optional, so a partly analysed step can still be saved.
     /// </summary>
-    public class FootSupport
+    public partial class FootSupport
     {
         /// <summary>
         /// By EF Core convention, a camelCase field that matches a property name becomes that
@@ -50,25 +50,6 @@ namespace Ralralin.DB
         private double? openFootAngle;
         private FootContact footContact;
 
-        #region RecordFootSupports
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void RecordFootSupports(Test test, List<DocClasses.Gait.FootSupport> srcFootSupports)
-        {
-        }
-
-        #endregion
-
-        #region GetFootSupport
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public DocClasses.Gait.FootSupport GetFootSupport()
-        {
-            return null;
-        }
-
-        #endregion
-
         #region MiddleStanceTime
 
         /// <summary>
@@ -80,7 +61,7 @@ namespace Ralralin.DB
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return (Start ?? 0) + (Stance ?? 0) / 2;
             }
         }
 
@@ -99,7 +80,7 @@ namespace Ralralin.DB
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static FootSupport CreateFootSupportUnsafe()
         {
-            return null;
+            return new FootSupport();
         }
 
         /// <summary>
@@ -110,12 +91,13 @@ namespace Ralralin.DB
         public FootSupport(Side side, Test _test0)
         {
             Side = side;
+            _test0?.FootSupports?.Add(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static FootSupport Create(Side side, Test _test0)
         {
-            return null;
+            return new FootSupport(side, _test0);
         }
 
         /// <summary>
@@ -124,8 +106,8 @@ namespace Ralralin.DB
         /// </summary>
         [Key] [Required] public int FootSupportId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => 0;
-            [MethodImpl(MethodImplOptions.NoInlining)] protected set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => footSupportId;
+            [MethodImpl(MethodImplOptions.NoInlining)] protected set => footSupportId = value;
         }
 
         /// <summary>
@@ -145,8 +127,8 @@ namespace Ralralin.DB
         [Required]
         public Side Side
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => default(Side);
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => side;
+            [MethodImpl(MethodImplOptions.NoInlining)] set => side = value;
         }
 
         /// <summary>
@@ -154,8 +136,8 @@ namespace Ralralin.DB
         /// </summary>
         public string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => null;
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => name;
+            [MethodImpl(MethodImplOptions.NoInlining)] set => name = value;
         }
 
         /// <summary>
@@ -326,8 +308,8 @@ namespace Ralralin.DB
         /// </summary>
         public virtual FootContact FootContact
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => null;
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get => footContact;
+            [MethodImpl(MethodImplOptions.NoInlining)] set => footContact = value;
         }
     }
 }

@@ -13,7 +13,7 @@ using Ralralin.Utility_classes;
 using Ralralin.Application_classes;
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.Document_Forms.ViewForms;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 
 namespace Ralralin.DocClasses.Markers_Classes
 {

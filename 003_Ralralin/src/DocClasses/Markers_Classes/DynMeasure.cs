@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.Measure.StaticMeasure;
+using static Ralralin.DocClasses.Measure.StaticMeasure;
 using Ralralin.Document_Forms.MarkersForm;
 using Ralralin.Document_Forms.ViewForms;
 using Ralralin.Utility_classes;

@@ -1,6 +1,7 @@
 using Ralralin.DocClasses.Markers_Classes;
 using SlimDX;
 using System;
+using SAGAInterface;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
