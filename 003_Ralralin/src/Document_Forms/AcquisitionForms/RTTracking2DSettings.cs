@@ -5,9 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
 using Ralralin.DocClasses.Markers_Classes;
-using Ralralin.Graphic_Components;
-using RalralinHelpers;
-using BioHelper;
 using VELDENOR;
 using uEye;
 

@@ -1,8 +1,4 @@
 using Ralralin.DocClasses.Markers_Classes;
-using Ralralin.Log;
-using Ralralin.Tools;
-using Movia.Network;
-using Movia.Properties;
 using SlimDX;
 using System;
 using SAGAInterface;

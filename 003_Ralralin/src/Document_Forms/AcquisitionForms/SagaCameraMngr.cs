@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.DataAccess;
-using Ralralin.DocClasses3D;
 using NLog;
 
 namespace Ralralin.Document_Forms.AcquisitionForms
