@@ -9,6 +9,18 @@ namespace VELDENOR
 	/// </summary> 
 	public class MatrixD
 	{
+		#region 3x3 elements (1-based: M12 is row 1, column 2)
+		public double M11 { get => A[0][0]; set => A[0][0] = value; }
+		public double M12 { get => A[0][1]; set => A[0][1] = value; }
+		public double M13 { get => A[0][2]; set => A[0][2] = value; }
+		public double M21 { get => A[1][0]; set => A[1][0] = value; }
+		public double M22 { get => A[1][1]; set => A[1][1] = value; }
+		public double M23 { get => A[1][2]; set => A[1][2] = value; }
+		public double M31 { get => A[2][0]; set => A[2][0] = value; }
+		public double M32 { get => A[2][1]; set => A[2][1] = value; }
+		public double M33 { get => A[2][2]; set => A[2][2] = value; }
+		#endregion
+
 		#region member variables
 		private double[][] A;
 		private int rows, columns;
@@ -459,6 +471,36 @@ namespace VELDENOR
 			
 			return A;
 		}
+		/// <summary>
+		/// Rotation matrix (column-vector form) of a Rodrigues vector: the rotation of angle |r|
+		/// about r. R = I cos t + (1 - cos t) k kT + sin t [k]x, with k = r / |r|; the identity for
+		/// a null vector.
+		/// </summary>
+		public static MatrixD Rodrigues(VectorD r)
+		{
+			double theta = r.Norm();
+			if (theta < 1e-15)
+				return Identity(3);
+			VectorD k = r / theta;
+			double c = Math.Cos(theta), s = Math.Sin(theta);
+			MatrixD R = MakeSkewSymetricMatrix(k).MulByScalar(s);
+			for (int i = 0; i < 3; i++)
+				for (int j = 0; j < 3; j++)
+					R.A[i][j] += (1 - c) * k[i] * k[j] + (i == j ? c : 0);
+			return R;
+		}
+
+		/// <summary>
+		/// New matrix made of this one with the columns of m added on its right.
+		/// </summary>
+		public MatrixD AddColToRight(MatrixD m)
+		{
+			MatrixD res = new MatrixD(rows, columns + m.columns);
+			res.PutSubMatrix(this, 0, 0);
+			res.PutSubMatrix(m, 0, columns);
+			return res;
+		}
+
 		/// <summary>Use this matrix to calculate the cross product with a vector
 		/// </summary>
 		/// <returns>Returns the unhatted vector</returns>
@@ -1490,26 +1532,26 @@ namespace VELDENOR
 				if (A[0][0] > A[1][1] && A[0][0] > A[2][2]) 
 				{
 					double S = 2 * Math.Sqrt(1 + A[0][0] - A[1][1] - A[2][2]); 
-					qquat[1] = 1 / (2 * S);
-					qquat[2] = (A[0][1] - A[1][0]) / S;
-					qquat[3] = (A[0][2] - A[2][0]) / S;
-					qquat[0] = (A[1][2] - A[2][1]) / S;
+					qquat[1] = S / 4;
+					qquat[2] = (A[0][1] + A[1][0]) / S;
+					qquat[3] = (A[0][2] + A[2][0]) / S;
+					qquat[0] = (A[2][1] - A[1][2]) / S;
 				}
 				else if (A[1][1] > A[2][2]) 
 				{
-					double S = Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
-					qquat[1] = (A[0][1] - A[1][0]) / S;
-					qquat[2] = 1 / (2 * S);
-					qquat[3] = (A[1][2] - A[2][1]) / S;
+					double S = 2 * Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
+					qquat[1] = (A[0][1] + A[1][0]) / S;
+					qquat[2] = S / 4;
+					qquat[3] = (A[1][2] + A[2][1]) / S;
 					qquat[0] = (A[0][2] - A[2][0]) / S;
 				} 
 				else 
 				{
-					double S = Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
-					qquat[1] = (A[0][2] - A[2][0]) / S;
-					qquat[2] = (A[1][2] - A[2][1]) / S;
-					qquat[3] = 1 / (2 * S);
-					qquat[0] = (A[0][1] - A[1][0]) / S;
+					double S = 2 * Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
+					qquat[1] = (A[0][2] + A[2][0]) / S;
+					qquat[2] = (A[1][2] + A[2][1]) / S;
+					qquat[3] = S / 4;
+					qquat[0] = (A[1][0] - A[0][1]) / S;
 				}
 			}
 			return qquat;
@@ -1522,13 +1564,9 @@ namespace VELDENOR
 		{
 			QuaternionD q = new QuaternionD();
 
-			// The branch is chosen by the largest absolute diagonal value, and S comes from that
-			// axis.
-			double maxa = Math.Abs(A[0][0]);
-			double maxb = Math.Abs(A[1][1]);
-			double maxc = Math.Abs(A[2][2]);
-			
-			if (maxa > maxb && maxa > maxc) 
+			// The branch is chosen by the largest diagonal value, and S comes from that axis. The
+			// matrix is read in the row-vector form of QuaternionD.ToRotationMatrix (M12 - M21 = 4wx).
+			if (A[0][0] > A[1][1] && A[0][0] > A[2][2]) 
 			{
 				double S = 2 * Math.Sqrt(1 + A[0][0] - A[1][1] - A[2][2]); 
 
@@ -1537,20 +1575,20 @@ namespace VELDENOR
 				q[2] = (A[0][1] + A[1][0]) / S;
 				q[3] = (A[0][2] + A[2][0]) / S;
 			} 
-			else if (maxb > maxc) 
+			else if (A[1][1] > A[2][2]) 
 			{
-				double S = Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
+				double S = 2 * Math.Sqrt(1 + A[1][1] - A[2][2] - A[0][0]); 
 
-				q[0] = (A[0][2] - A[2][0]) / S;
+				q[0] = (A[2][0] - A[0][2]) / S;
 				q[1] = (A[0][1] + A[1][0]) / S;
 				q[2] = S * 0.25;
 				q[3] = (A[1][2] + A[2][1]) / S;
 			} 
 			else 
 			{
-				double S = Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
+				double S = 2 * Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]); 
 
-				q[0] = (A[0][1] - A[1][0]) / S;;
+				q[0] = (A[0][1] - A[1][0]) / S;
 				q[1] = (A[0][2] + A[2][0]) / S;
 				q[2] = (A[1][2] + A[2][1]) / S;
 				q[3] = S * 0.25;

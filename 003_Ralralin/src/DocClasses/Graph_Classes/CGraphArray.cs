@@ -8,7 +8,6 @@ using System.Xml;
 using System.IO;
 
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocClasses.Common_Graph_Classes;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Graph_Classes
@@ -17,7 +16,7 @@ namespace Ralralin.DocClasses.Graph_Classes
     /// A bindable list of the document's graphs; order is list order, and names are looked up by
     /// first match, so duplicate names resolve to the earliest graph.
     /// </summary>
-    public class CGraphArray :  BindingList<CGraph>
+    public class CGraphArray :  Ralralin.Utility_classes.BindingList<CGraph>
     {
         // XML Identifiers
         public const string XmlElem_CGraphArray = "GraphsList";
@@ -115,7 +114,7 @@ namespace Ralralin.DocClasses.Graph_Classes
         {
             // Elements 
             dictionary.Add(XmlElem_CGraphArray);
-            CHexDocument.CompleteDictionary(dictionary);
+            CGraph.CompleteDictionary(dictionary);
 
             // Documents classes
             CMultiVarGraph.CompleteDictionary(dictionary);
@@ -148,9 +147,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 
             // Load all CurveGraphs (position reader at next node)
             reader.Read();
-            // The loop body runs at least once, so one graph is always read even when the list
-            // element holds no graph.
-            do
+            while (reader.IsStartElement(CMultiVarGraph.XmlElem_CMultiVarGraph))
             {
                 // Every loaded entry becomes a CMultiVarGraph, whatever graph type was saved.
                 CMultiVarGraph graph = new CMultiVarGraph(theDoc);
@@ -158,10 +155,9 @@ namespace Ralralin.DocClasses.Graph_Classes
                 graph.LoadFromXml(reader);
                 this.Add(graph);
 
-                // Advance reader after reSet the file offset
+                // Advance reader past the graph's end
                 reader.Read();
-
-            } while (!reader.EOF);
+            }
 
             return true;
         }
@@ -205,14 +201,19 @@ namespace Ralralin.DocClasses.Graph_Classes
         /// </summary>
         private void LoadFromXml(XmlReader reader, IDocument theDoc)
         {
+            // The text file holds the list in its document element.
+            if (reader.IsStartElement(CBaseXML.XmlElem_SagaDoc))
+                reader.ReadToDescendant(XmlElem_CGraphArray);
+
             // Simple check 
-            if (reader.Name != XmlElem_CGraphArray)
+            if (!reader.IsStartElement(XmlElem_CGraphArray))
+                return;
+            if (reader.IsEmptyElement)
                 return;
 
             // Load all CurveGraphs (position reader at next node)
             reader.Read();
-            // At least one graph read is always attempted after the list element.
-            do
+            while (reader.IsStartElement(CMultiVarGraph.XmlElem_CMultiVarGraph))
             {
                 CMultiVarGraph graph = new CMultiVarGraph(theDoc);
 
@@ -225,10 +226,9 @@ namespace Ralralin.DocClasses.Graph_Classes
 
                 this.Add(graph);
 
-                // Advance reader after reSet the file offset
+                // Advance reader past the graph's end
                 reader.Read();
-
-            } while (!reader.EOF);
+            }
         }
 
 

@@ -5,16 +5,8 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using Ralralin.DocClasses.BaseModel_Classes;
-using Ralralin.DocClasses.FEM_Classes;
-using Ralralin.DocClasses.FEM_Classes.FEMModel;
-using Ralralin.DocClasses.Recording_Classes.RepresentationSetup;
 using Ralralin.DocClasses.Variable_Classes;
-using Ralralin.DocModel_Classes;
-using Ralralin.ObjModel_Classes;
-using Ralralin.UI_classes;
 using Ralralin.Utility_classes;
-using Ralralin.View_classes;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {   
@@ -26,9 +18,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         #region Fields
 
         /// <summary>
-        /// the [FloatCollection] containing the imported variable data
+        /// the [List<float>] containing the imported variable data
         /// </summary>
-        private FloatCollection wData = new FloatCollection();
+        private List<float> wData = new List<float>();
 
         /// <summary>
         /// True if the variable value (sample) is read from stream
@@ -109,7 +101,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <summary>
         /// Return the variable samples buffer
         /// </summary>
-        public FloatCollection Data => wData;
+        public List<float> Data => wData;
 
         /// <summary>
         /// True if the variable value (sample) is read from the [CSagaFile] of the [CDocument] the variable is associated with
