@@ -6,6 +6,11 @@ namespace Ralralin.DocClasses.Pressures
         processing,
         ready,
         newImageCalculated,
+        // what changed, as flags over the states above
+        mVisibility = 0x10,
+        mEvents = 0x20,
+        mEventsVisibility = 0x40,
+        mEventsLayout = 0x80,
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Ralralin.Document_Forms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Gait;
 using Ralralin.DocClasses.TimeEventClasses;
