@@ -15,7 +15,7 @@ namespace Ralralin.Tests.Gait
             for (int i = 0; i < 3; i++)
             {
                 var c = new FootContactWindow(firstStart + 1.2 * i, firstStart + 1.2 * i + 0.7, null);
-                var p = new SPoint3D(firstX + 1.4 * i, 0.0, 0.0);
+                var p = new SPoint3D((float)(firstX + 1.4 * i), 0f, 0f);
                 c.StartPosition = c.EndPosition = c.PositionAtMidTime = p;
                 list.Add(c);
             }

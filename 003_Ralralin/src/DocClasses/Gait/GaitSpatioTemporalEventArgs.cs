@@ -94,7 +94,7 @@ namespace Ralralin.DocClasses.Gait
                 foreach (var c in all)
                 {
                     // a foot in stance does not move: the whole contact stands where the walk is at mid-contact
-                    var p = new DataAccess.SPoint3D(speed * ((c.start + c.end) / 2.0 - t0), 0.0, 0.0);
+                    var p = new DataAccess.SPoint3D((float)(speed * ((c.start + c.end) / 2.0 - t0)), 0f, 0f);
                     c.StartPosition = c.EndPosition = c.PositionAtMidTime = p;
                 }
             }
