@@ -394,7 +394,7 @@ namespace Ralralin.UserControls
 
                     // The test is copied before loading, so the controller does not share the
                     // caller's instance; if the load fails the default capture is used.
-                    if (!captureHostView.LoadCaptureController(Test.Copy(test)))
+                    if (!captureHostView.LoadCaptureController(CopyOfTest(test)))
                         CaptureHostController.LoadDefaultCapture();
                     if (addControlLayoutMenu)
                     {

@@ -1,0 +1,1 @@
+namespace Ralralin.DocClasses.Pressures { public class Footscan { } }
