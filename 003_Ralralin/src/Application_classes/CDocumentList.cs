@@ -47,7 +47,7 @@ namespace Ralralin.Application_classes
 		/// </returns>
 		public CDocument IsDocumentOpened(CDocument aDoc)
 		{
-			return null;
+			return Find(d => d == aDoc || (aDoc.FileName != null && string.Equals(d.FileName, aDoc.FileName, StringComparison.OrdinalIgnoreCase)));
 		}
 
 		/// <summary>
@@ -59,7 +59,8 @@ namespace Ralralin.Application_classes
 		/// </returns>
 		public bool IsSessionFileOpened(string sessionFile)
 		{
-			return true;
+			return string.Equals(_sessionFileName, sessionFile, StringComparison.OrdinalIgnoreCase)
+				|| Find(d => string.Equals(d.FileName, sessionFile, StringComparison.OrdinalIgnoreCase)) != null;
 		}
 
         /// <summary>
@@ -70,10 +71,15 @@ namespace Ralralin.Application_classes
 		{
 			get
 			{
-                return null;
+                return _frontDoc;
             }
             set
 			{
+				if (value == _frontDoc)
+					return;
+				_frontDoc = value;
+				_sessionFileName = value?.FileName;
+				value?.ThisDocIsTheFrontDoc();
 			}
 		}
 
@@ -83,6 +89,10 @@ namespace Ralralin.Application_classes
 		/// <param name="obj"></param>
 		public override void Remove(CDocument obj)
 		{
+			base.Remove(obj);
+			// The last document opened becomes the front one.
+			if (obj == _frontDoc)
+				FrontDoc = Count > 0 ? this[Count - 1] : null;
 		}
 
 		/// <summary>
@@ -91,11 +101,22 @@ namespace Ralralin.Application_classes
 		/// <param name="document"></param>
 		public override int Add(CDocument document)
 		{
-			return 0;
+			// A document is held once.
+			int index = IndexOf(document);
+			return index >= 0 ? index : base.Add(document);
 		}
 
 		private void OnApplicationEvent(object a, EventArgs b)
 		{
+			// The application closes: no document is in front any more. Otherwise the front
+			// document is told again that it is in front.
+			if (b is System.ComponentModel.CancelEventArgs closing)
+			{
+				if (!closing.Cancel)
+					_frontDoc = null;
+			}
+			else
+				_frontDoc?.ThisDocIsTheFrontDoc();
 		}
 	}
 }

@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.Application_Forms;
+using Ralralin.DB;
+using Ralralin.DocClasses;
+using Ralralin.Document_Forms;
+using Xunit;
+
+namespace Ralralin.Tests.Start
+{
+    public class MainWindowTests
+    {
+        private static ToolStripMenuItem Item(MenuStrip menu, string name) => (ToolStripMenuItem)menu.Items.Find(name, true).Single();
+
+        private static MoviaForm StartMainWindow()
+        {
+            MoviaForm moviaForm = new MoviaForm();
+            Assert.True(moviaForm.Initialize());
+            moviaForm.Show();
+            Application.DoEvents();
+            return moviaForm;
+        }
+
+        [Fact]
+        public void MenusOpenPreferencesCaptureSequencerAndDatabaseSetup()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                Item(moviaForm.MainMenuStrip, "preferencesMenuItem").PerformClick();
+                Assert.True(moviaForm.PreferencesForm.Visible);
+
+                Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
+                Assert.True(moviaForm.CaptureSequencer.Visible);
+
+                // The database setup is a dialog: it is closed as soon as it shows.
+                bool dbSetupShown = false;
+                EventHandler closeDialog = (s, e) =>
+                {
+                    DBSetupForm dbSetupForm = Application.OpenForms.OfType<DBSetupForm>().FirstOrDefault();
+                    if (dbSetupForm != null)
+                    {
+                        dbSetupShown = true;
+                        dbSetupForm.Close();
+                    }
+                };
+                Application.Idle += closeDialog;
+                Item(moviaForm.MainMenuStrip, "dbSetupMenuItem").PerformClick();
+                Application.Idle -= closeDialog;
+                Assert.True(dbSetupShown);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void OpenedDocumentHasAWindowThatOpensTheVariablesDefinition()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                CDocument document = new CDocument("walk");
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                Assert.Same(document, moviaForm.FrontDoc);
+                Assert.Same(documentForm, moviaForm.GetFrontIDocumentForm());
+
+                Item(documentForm.MainMenuStrip, "variablesMenuItem").PerformClick();
+                Assert.True(documentForm.VarDefForm.Visible);
+                Assert.Contains(documentForm.VarDefForm, documentForm.OwnedForms);
+
+                documentForm.Close();
+                Assert.Empty(moviaForm.DocList);
+                Assert.Null(moviaForm.FrontDoc);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+    }
+}
