@@ -16,7 +16,7 @@ namespace Ralralin.Document_Forms
 		protected readonly ListBox elementsListBox = new ListBox { Dock = DockStyle.Left, Width = 200, IntegralHeight = false };
 		protected readonly Panel editorPanel = new Panel { Dock = DockStyle.Fill };
 		private readonly PropertyGrid propertyGrid = new PropertyGrid { Dock = DockStyle.Fill };
-		private readonly Button removeButton = new Button { Text = "Remove", Dock = DockStyle.Bottom };
+		protected readonly Button removeButton = new Button { Text = "Remove", Dock = DockStyle.Bottom };
 
 		public DocElementsForm()
 		{

@@ -108,7 +108,7 @@ namespace Ralralin.Document_Forms
             AddItem(setup, "&Microstrain...", ShowMicrostrainSetupForm, "microstrainMenuItem");
 
             ToolStripMenuItem video = new ToolStripMenuItem("&Video") { Name = "videoMenu" };
-            AddItem(video, "&Mixer", () => ShowVideoMixForm(MixingModes.Single), "mixerMenuItem");
+            AddItem(video, "&Mixer", () => ShowVideoMixForm(MixingModes.None), "mixerMenuItem");
             AddItem(video, "&Clap synchronisation...", ShowClapForm, "clapMenuItem");
             AddItem(video, "Camera &pre-calibration...", ShowPreCalibrateCamForm, "preCalibMenuItem");
             AddItem(video, "&Time events images", UpdateTEsImages, "teImagesMenuItem");

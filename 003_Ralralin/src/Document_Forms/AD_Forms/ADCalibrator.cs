@@ -11,12 +11,10 @@ namespace Ralralin.Document_Forms.AD_Forms
 		public ADCalibrator()
 		{
 			Text = "Analog calibration";
+			// The channels are calibrated here, not removed.
+			removeButton.Visible = false;
 		}
 
 		protected override IEnumerable GetElements() => thisDoc.ChanelTab;
-
-		protected override void RemoveElement(object element)
-		{
-		}
 	}
 }

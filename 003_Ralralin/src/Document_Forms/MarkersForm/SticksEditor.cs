@@ -17,7 +17,7 @@ namespace Ralralin.Document_Forms.MarkersForm
 
 		protected override void RemoveElement(object element)
 		{
-			thisDoc.Segments.Remove((Baton)element);
+			thisDoc.Segments.Remove(thisDoc, (Baton)element);
 		}
 	}
 }

@@ -21,6 +21,7 @@ namespace Ralralin.Document_Forms.PlanDefForms
 				PlanEditor editor = plan is CRefPlanPlan ? new PRefPlanEditor() : plan is CTrajAndAxisPlan ? (PlanEditor)new PTrajAxisEditor() : null;
 				if (editor == null)
 					return;
+				editor.RegisterDoc(thisDoc);
 				editor.InitFormWithPlan(plan, false);
 				if (editor.ShowDialog(this) == DialogResult.OK)
 					OnElementChanged(plan);
