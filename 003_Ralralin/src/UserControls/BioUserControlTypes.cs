@@ -14,7 +14,7 @@ namespace Ralralin.UserControls
     /// </summary>
     public enum ReferentColumns { FirstName, LastName, Profession, Organization }
 
-    public enum PatientColumns { FirstName, LastName, BirthDate, Age, Category, Country, TestCount }
+    public enum PatientColumns { FirstName, LastName, BirthDate, Age, Category, Country, TestCount, PatientId }
 
     /// <summary>
     /// Person roles.
@@ -31,6 +31,7 @@ namespace Ralralin.UserControls
     public enum TestColumns
     {
         TestId, Patient, Reference, DateTimeCreation, TestTypeName, VideoCount, BTs, ADs, PFs, Markers3DCount, Markers2DCount,
-        LeftSupportCount, RightSupportCount, AddDocCount
+        LeftSupportCount, RightSupportCount, AddDocCount,
+        EndDate, Source
     }
 }
