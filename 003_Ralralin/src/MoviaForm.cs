@@ -61,7 +61,7 @@ namespace Ralralin
 			MainMenuStrip = mainMenu;
 			contextMenuStrip_Graph.Location = mainMenu.Location;
 			printDocument.PrintPage += PrintDocument_PrintPage;
-			Preferences.PreferencesChanged += (s, e) => testsManager?.UpdateContents();
+			Preferences.PreferencesChanged += (s, e) => testsManager?.OnPreferencesChanged(e);
 		}
 
 		/// <summary>
@@ -89,6 +89,13 @@ namespace Ralralin
 			tabControl.TabPageMoved += (s, e) => WorkSpace.OnWorkSpaceModified();
 
 			Load += (s, e) => { loaded = true; Program.LogStart(); };
+			// Once the window is up, the database is checked (its setup shown when there is none to
+			// use), unless the user chose to skip that query.
+			Shown += (s, e) =>
+			{
+				if (!Properties.Settings.Default.SkipStartingQuery && DBSetupForm.CheckDatabaseSetup())
+					OnDatabaseSelected();
+			};
 			return true;
 		}
 
@@ -146,10 +153,13 @@ namespace Ralralin
 			using (DBSetupForm dbSetupForm = new DBSetupForm())
 				dbSetupForm.ShowDialog(this);
 			if (DBSetupForm.DBSettings.SqlEngine != null)
-			{
-				testsManager.Init();
-				testsManager.UpdateContents();
-			}
+				OnDatabaseSelected();
+		}
+
+		private void OnDatabaseSelected()
+		{
+			testsManager.Init();
+			testsManager.UpdateContents();
 		}
 		#endregion
 

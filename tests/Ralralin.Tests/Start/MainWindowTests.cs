@@ -15,6 +15,8 @@ namespace Ralralin.Tests.Start
 
         private static MoviaForm StartMainWindow()
         {
+            // No database query at start: the tests open the database setup themselves.
+            Properties.Settings.Default.SkipStartingQuery = true;
             MoviaForm moviaForm = new MoviaForm();
             Assert.True(moviaForm.Initialize());
             moviaForm.Show();
