@@ -6,7 +6,7 @@ using static Ralralin.Document_Forms.Microstrain.NodeCommands;
 using static Ralralin.Document_Forms.Microstrain.NodeEEPROM_Maps;
 using static Ralralin.Document_Forms.Microstrain.StationCommands;
 using static Ralralin.Document_Forms.Microstrain.StationEEPROM_Maps;
-using static Ralralin.Utility_classes.BioMath;
+
 
 
 namespace Ralralin.Document_Forms.Microstrain

@@ -50,7 +50,7 @@ namespace Ralralin.Document_Forms.ViewForms
         void GetMixingSubMode();
 
         IDocument Document { get; }
-        List<VideoPanel> VideoPanels { get; }
+        List<IVideoPanel> VideoPanels { get; }
         ProjectorCalibForm ProjectorCalibrationForm { get; set; }
         bool EnterCalibPtsMode { get; }   // true if the video form accept a new calib point
         ToolTip ToolTip { get; }           // Will be set by the subclass

@@ -1,1 +1,0 @@
-namespace Ralralin.DocClasses.Pressures { public class Footscan { } }
