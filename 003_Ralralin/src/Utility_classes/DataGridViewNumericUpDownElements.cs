@@ -153,7 +153,10 @@ namespace Ralralin.Utility_classes
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue,
 			DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Mono's text-box cell puts its own text box in place of this cell's editing control; there the
+			// grid has already made and placed the up-down box.
+			if (Type.GetType("Mono.Runtime") == null)
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			NumericUpDownEditingControl editor = EditingNumericUpDown;
 			if (editor == null)
 				return;
@@ -357,14 +360,13 @@ namespace Ralralin.Utility_classes
 		{
 			get
 			{
-				return this.Value;
+				return GetEditingControlFormattedValue(DataGridViewDataErrorContexts.Formatting);
 			}
 			set
 			{
-				// Only a boxed decimal is accepted; any other type throws InvalidCastException. A
-				// value outside Minimum and Maximum makes NumericUpDown throw
-				// ArgumentOutOfRangeException.
-				this.Value = (decimal)value;
+				// The grid gives the cell's text (or a number); it is kept within Minimum and Maximum.
+				decimal number = Convert.ToDecimal(value, System.Globalization.CultureInfo.CurrentCulture);
+				this.Value = Math.Max(Minimum, Math.Min(Maximum, number));
 			}
 		}
 
@@ -423,7 +425,10 @@ namespace Ralralin.Utility_classes
 
 		public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
 		{
-
+			this.Font = dataGridViewCellStyle.Font;
+			this.ForeColor = dataGridViewCellStyle.ForeColor;
+			// An up-down box cannot be see-through: a transparent cell colour is made opaque.
+			this.BackColor = System.Drawing.Color.FromArgb(255, dataGridViewCellStyle.BackColor);
 		}
 
 		/// <summary>
@@ -431,16 +436,33 @@ namespace Ralralin.Utility_classes
 		/// </summary>
 		public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
 		{
-			return true;
+			// The box keeps the keys that move within or step its value; the grid gets the others
+			// when it wants them.
+			switch (keyData & Keys.KeyCode)
+			{
+				case Keys.Left:
+				case Keys.Right:
+				case Keys.Up:
+				case Keys.Down:
+				case Keys.Home:
+				case Keys.End:
+				case Keys.Delete:
+				case Keys.Back:
+					return true;
+				default:
+					return !dataGridViewWantsInputKey;
+			}
 		}
 		public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
 		{
-			return this.Value;
+			// The cell's formatted values are text, which the grid parses back to a decimal.
+			return this.Value.ToString(System.Globalization.CultureInfo.CurrentCulture);
 		}
 
 		public void PrepareEditingControlForEdit(bool selectAll)
 		{
-
+			if (selectAll)
+				Select(0, Text.Length);
 		}
 
 		/// <summary>
@@ -452,6 +474,9 @@ namespace Ralralin.Utility_classes
 		{
 			// Handler of base class
 			base.OnValueChanged(e);
+			// Tells the grid that the cell is being changed.
+			if (dataGridView != null)
+				EditingControlValueChanged = true;
 
 
 			// Returns early when no handler is attached, so there is no null invocation.

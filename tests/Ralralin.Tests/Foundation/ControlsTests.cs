@@ -33,6 +33,29 @@ namespace Ralralin.Tests.Foundation
         }
 
         [Fact]
+        public void EditingANumericCellCommitsTheValueWithinItsLimits()
+        {
+            using (var form = new Form())
+            {
+                var grid = new DataGridView { Dock = DockStyle.Fill };
+                form.Controls.Add(grid);
+                grid.Columns.Add(new DataGridViewNumericUpDownColumn { Name = "n", Minimum = 0m, Maximum = 20m });
+                form.Show();
+                grid.Rows[grid.Rows.Add()].Cells[0].Value = 3m;
+
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Assert.True(grid.BeginEdit(false));
+                var editor = (NumericUpDownEditingControl)grid.EditingControl;
+                Assert.Equal(3m, editor.Value);
+                Assert.Equal(20m, editor.Maximum);
+                editor.Value = 12m;
+                Assert.True(grid.EndEdit());
+
+                Assert.Equal(12m, grid.Rows[0].Cells[0].Value);
+            }
+        }
+
+        [Fact]
         public void SliderValueBuiltFromDoublesShowsItsValue()
         {
             using (var slider = new SliderValue(Orientation.Horizontal, 0.0, 10.0, 4.0, 1.0, 2))
