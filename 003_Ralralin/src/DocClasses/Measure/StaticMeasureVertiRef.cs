@@ -49,10 +49,8 @@ namespace Ralralin.DocClasses.Measure
                     base.PreviousPt = new Point(base.ScreenPoint.X + 100, base.ScreenPoint.Y);
                     return;
 			    case 2: {
-				    using (FrmQuestion frmQuestion = new FrmQuestion()) {
-					    frmQuestion.SetTree(null, null, null, null, false, false);
-					    frmQuestion.ShowDialog();
-				    }
+				    // The second end fixes the reference.
+				    base.PreviousPt = endPt;
                     break;
                 }
             }
@@ -69,19 +67,9 @@ namespace Ralralin.DocClasses.Measure
 			{
 				if (!base.LockSetRedraw)
 				{
-					if (g.DrawLineMode2 == DrawLine2Mode.Vectorial)
-					{
-						vectorialDrawLine item = new vectorialDrawLine(Color.White, this.EnPt, this.PreviousPt, 10);
-						g.DrawLine2(item);
-						// The label is always "1", the unit length this reference defines.
-						new vectorialDrawText(this.TextColor, this.pointDynText, 10f, null, "1", null, base.PixelUnit);
-					}
-					else
-					{
-						base.DrawText(g, this.pointDynText, "1", 0f, 10f);
+					base.DrawText(g, this.pointDynText, "1", 0f, 10f);
 						g.DrawDragLine(StaticMeasureVertiRef.Pen1, StaticMeasureVertiRef.Pen2, this.EnPt, this.PreviousPt, 0f);
 						base.DrawPoint(g, this.EnPt, this.EndColor, 5);
-					}
 				}
 			}
 			catch
@@ -142,6 +130,22 @@ namespace Ralralin.DocClasses.Measure
 		protected override Color MovColor => Color.Brown;
 
 		protected override Color EndColor => Color.Maroon;
+
+		static readonly Pen Pen1 = new Pen(Color.Black, 3);
+		static readonly Pen Pen2 = new Pen(Color.White, 1);
+
+		Point pointDynText;
+
+		/// <summary>
+		/// Angle of the camera to the plane measured, in degrees.
+		/// </summary>
+		float cameraAngle;
+
+		public float CameraAngle
+		{
+			get { return cameraAngle; }
+			set { cameraAngle = value; }
+		}
 
 		[NotOnlyColorDependent]
 		public static string MeasureType = "Vertical Reference";
