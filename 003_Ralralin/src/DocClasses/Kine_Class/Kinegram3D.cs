@@ -40,7 +40,7 @@ namespace Ralralin.DocClasses.Kine_Class
         private ToolStripMenuItem voltage12VisibleMenuItem;
         private ToolStripMenuItem voltage48VisibleMenuItem;
         private ToolStripMenuItem voltage60VisibleMenuItem;
-        private SagaCamMenuItem camMenuItem;
+        private ToolStripMenuItem camMenuItem;
         private ToolStripMenuItem resetVisibilityItem;
         private ToolStripMenuItem wireframeVisibleMenuItem;
         private ToolStripMenuItem clipSlopeVisibleMenuItem;

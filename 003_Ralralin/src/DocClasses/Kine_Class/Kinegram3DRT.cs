@@ -50,13 +50,13 @@ namespace Ralralin.DocClasses.Kine_Class
 		}
 
 		/// <summary>
-		/// Renaming a marker must also update the measures that refer to its number, or they would
-		/// point to the old number.
+		/// Renaming a marker must also update the dynamic measures that refer to its number, or they
+		/// would point to the old number.
 		/// </summary>
 		public override void SetMarkerNumber(Marker markerToRename, Marker marker)
 		{
             base.SetMarkerNumber(markerToRename, marker);
-			StaticMeasure.RenameMarkerNumber(markerToRename.MarkerNumber, marker.MarkerNumber);
+			thisDoc.DynMeasures.UpdateNumbersFrom(thisDoc.MarkersDef);
 		}
 
 		/// <summary>
