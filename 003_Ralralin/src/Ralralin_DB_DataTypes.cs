@@ -30,7 +30,31 @@ namespace Ralralin
 		{
 			InDatabase = 0,
 			InSharedFolder = 1,
-			Locally = 2
+			Locally = 2,
+			None = 3,
+			Blob = 4,
+			File = 5,
+			SQLServer_Local = 6,
+			Binary_Files = 7,
+			MySQLServer_Online = 8
+		}
+
+		/// <summary>
+		/// Where each storage method puts the blobs: in rows of the database, or in files beside it.
+		/// </summary>
+		public static class DatabaseBlobsStorageMethodsExtensions
+		{
+			public static bool UsesDatabaseRecords(this DatabaseBlobsStorageMethods method)
+			{
+				return method == DatabaseBlobsStorageMethods.InDatabase || method == DatabaseBlobsStorageMethods.Blob
+					|| method == DatabaseBlobsStorageMethods.SQLServer_Local || method == DatabaseBlobsStorageMethods.MySQLServer_Online;
+			}
+
+			public static bool UsesDatabaseFiles(this DatabaseBlobsStorageMethods method)
+			{
+				return method == DatabaseBlobsStorageMethods.InSharedFolder || method == DatabaseBlobsStorageMethods.Locally
+					|| method == DatabaseBlobsStorageMethods.File || method == DatabaseBlobsStorageMethods.Binary_Files;
+			}
 		}
 
         /// <summary>

@@ -48,6 +48,15 @@ namespace Ralralin.DB
         }
 
         /// <summary>
+        /// The test types the capture views are chosen by: force plate (EPF), pressure plate (SPF),
+        /// video and static tests.
+        /// </summary>
+        public static readonly TestType EPF = new TestType("EPF");
+        public static readonly TestType SPF = new TestType("SPF");
+        public static readonly TestType Video = new TestType("Video");
+        public static readonly TestType Static = new TestType("Static");
+
+        /// <summary>
         /// No value is checked here, so a null name produces an entity that fails the Required key
         /// when it is saved.
         /// </summary>
