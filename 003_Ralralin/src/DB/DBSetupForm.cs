@@ -168,6 +168,7 @@ namespace Ralralin.DB
 			radioButtonFirstNameFirst.Checked = settings.NameFirstNameOrder == "1";
 			radioButtonNameFirst.Checked = !radioButtonFirstNameFirst.Checked;
 			nameFirstNameOrderChanged = false;
+			LoadDatabases();
 			UpdateConnectionIndicator();
 		}
 
@@ -343,12 +344,24 @@ namespace Ralralin.DB
 		#endregion
 		private void btn_setDbpath_Click(object sender, EventArgs e)
 		{
+			string folder = BrowseFolder(textBoxDBpath.Text, "Choose the folder that holds the databases.");
+			if (folder != null)
+				ChangeDatabasesRootFolder(folder);
+			LoadDatabases();
+		}
 
+		/// <summary>
+		/// The folder the user picks, starting from start; null when cancelled.
+		/// </summary>
+		private static string BrowseFolder(string start, string description)
+		{
+			using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog { SelectedPath = start, Description = description, ShowNewFolderButton = true })
+				return folderBrowserDialog.ShowDialog() == DialogResult.OK ? folderBrowserDialog.SelectedPath : null;
 		}
 
 		private void textBoxDBpath_DoubleClick(object sender, EventArgs e)
 		{
-
+			btn_setDbpath_Click(sender, e);
 		}
 
 		/// <summary>
@@ -423,7 +436,9 @@ namespace Ralralin.DB
 
 		private void btnSetBlobsFolder_Click(object sender, EventArgs e)
 		{
-
+			string folder = BrowseFolder(textBoxBlobsFolder.Text, "Choose the folder of the documents and videos.");
+			if (folder != null)
+				ChangeDatabaseBlobsFolder(folder);
 		}
 
 		/// <summary>
@@ -436,9 +451,19 @@ namespace Ralralin.DB
 			DBSettings.DataBasesRootFolder = textBoxDBrootPath.Text;
 		}
 
+		/// <summary>
+		/// Lists the selectable databases in the combo box and selects the one in the settings.
+		/// Returns false when there is none.
+		/// </summary>
 		private bool LoadDatabases()
 		{
-			return true;
+			List<DBInfo> infos = DBSettings.DBinfos.ToList();
+			comboBoxDatabases.SelectedIndexChanged -= SelectnDbId_SelectedIndexChanged;
+			comboBoxDatabases.Items.Clear();
+			comboBoxDatabases.Items.AddRange(infos.Select(o => o.Name).ToArray());
+			comboBoxDatabases.SelectedIndex = infos.FindIndex(o => o.DBid == DBSettings.SelectednDbId);
+			comboBoxDatabases.SelectedIndexChanged += SelectnDbId_SelectedIndexChanged;
+			return infos.Count > 0;
 		}
 
 		/// <summary>
@@ -467,9 +492,28 @@ namespace Ralralin.DB
 			}
 		}
 
+		/// <summary>
+		/// Makes the chosen database the one in use, as CheckDatabaseSetup does at start.
+		/// </summary>
 		private void SelectnDbId_SelectedIndexChanged(object sender, EventArgs e)
 		{
-
+			DBInfo selected = DBSettings.DBinfos.FirstOrDefault(o => o.Name == (string)comboBoxDatabases.SelectedItem);
+			if (selected == null)
+				return;
+			DBSettings.SelectednDbId = selected.DBid;
+			SQLengine sqlEngine = DBSettings.CreateSQLengine();
+			System.Exception exception = null;
+			if (sqlEngine != null && sqlEngine.Connect(out exception))
+			{
+				DBSettings.SqlEngine?.Close();
+				DBSettings.SqlEngine = sqlEngine;
+				textBoxDatabaseName.Text = selected.Name;
+				changeReason = DataBaseChangeReason.SelectedDBCompletelyChanged;
+				toolStripStatusLabelInfo.Text = selected.Name;
+			}
+			else
+				toolStripStatusLabelInfo.Text = GetExceptionMessage(exception, "Database not opened");
+			UpdateConnectionIndicator();
 		}
 
 		private void btn_SetUserName_Click(object sender, EventArgs e)
@@ -548,7 +592,7 @@ namespace Ralralin.DB
 
 		private void textBoxBlobsFolder_DoubleClick(object sender, EventArgs e)
 		{
-
+			btnSetBlobsFolder_Click(sender, e);
 		}
 
 		/// <summary>
@@ -673,6 +717,7 @@ namespace Ralralin.DB
 			DBSettings.SelectednDbId = DBSettings.DBinfos.FirstOrDefault(o => o.Name == DBSettings.DatabaseName)?.DBid ?? -1;
 			changeReason = DataBaseChangeReason.databaseCreated;
 			toolStripStatusLabelInfo.Text = "Database created";
+			LoadDatabases();
 			UpdateConnectionIndicator();
 		}
 

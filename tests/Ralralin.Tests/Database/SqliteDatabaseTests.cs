@@ -17,7 +17,7 @@ namespace Ralralin.Tests.Database
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         [Fact]
-        public void SetupDialogCreatesTheDatabaseAndItsSettingsComeBackAtTheNextStart()
+        public void SetupDialogCreatesAndSelectsDatabasesAndItsSettingsComeBackAtTheNextStart()
         {
             string folder = DatabaseSetup.NewFolder();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
@@ -36,6 +36,11 @@ namespace Ralralin.Tests.Database
                 Field<TextBox>(form, "textBoxDatabaseName").Text = "clinic";
                 Field<Button>(form, "buttonCreateDatabase").PerformClick();
                 Assert.True(settings.SqlEngine?.IsOpen, Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
+                Field<TextBox>(form, "textBoxDatabaseName").Text = "annex";
+                Field<Button>(form, "buttonCreateDatabase").PerformClick();
+                Assert.Equal("annex", settings.SqlEngine.DatabaseName);
+                Field<ComboBox>(form, "comboBoxDatabases").SelectedItem = "clinic";
+                Assert.Equal("clinic", settings.SqlEngine.DatabaseName);
                 form.Close();
             }
             Assert.True(File.Exists(Path.Combine(folder, "clinic.db")));
