@@ -555,6 +555,17 @@ namespace Ralralin.DB
         /// <param name="reader">Settings source.</param>
         public static void LoadSettings(System.Xml.XmlReader reader)
         {
+            // Reads back what SaveSettings writes; a missing entry leaves its option as it is.
+            if (reader.MoveToContent() != System.Xml.XmlNodeType.Element || (reader.Name != CategoryName && !reader.ReadToFollowing(CategoryName)))
+                return;
+            System.Xml.Linq.XElement category = System.Xml.Linq.XElement.Load(reader.ReadSubtree());
+            if (bool.TryParse((string)category.Element("CompressExportedDB"), out bool compress))
+                compressExportedDB = compress;
+            if (bool.TryParse((string)category.Element("DeleteExportedDBafterCompress"), out bool delete))
+                deleteExportedDBafterCompress = delete;
+            string folder = (string)category.Element("DatabasesExportFolder");
+            if (folder != null)
+                databasesExportFolder = folder.Length == 0 ? null : folder;
         }
 
         /// <summary>

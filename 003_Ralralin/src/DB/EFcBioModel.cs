@@ -149,7 +149,15 @@ namespace Ralralin.DB
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string Translate(string key)
         {
-            string text = Ralralin.Properties.Resources.ResourceManager?.GetString(key);
+            string text = null;
+            try
+            {
+                text = Ralralin.Properties.Resources.ResourceManager?.GetString(key);
+            }
+            catch (System.Resources.MissingManifestResourceException)
+            {
+            }
+            // Without a translation the keyword is the key without its "db_" prefix.
             return string.IsNullOrEmpty(text) ? key.Replace("db_", "") : text;
         }
         /// <summary>
