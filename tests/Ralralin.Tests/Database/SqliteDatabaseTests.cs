@@ -286,5 +286,21 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(ids, viewer.GetDisplayedPatients());
             }
         }
+
+        [Fact]
+        public void PatientSearchKeywordsSelectBySexAndBirthDate()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10), Gender = Gender.female });
+                db.NewPatient(new Patient("Charles", "Babbage") { BirthDate = new DateTime(1791, 12, 26), Gender = Gender.male });
+                int ada = db.GetPatientId("Ada", "Lovelace");
+                string female = EFcBioModel.PatientSearchKeywords[6], bornAfter = EFcBioModel.PatientSearchKeywords[0];
+                Assert.Equal(new[] { ada }, db.FindPatientIdsBy(new List<string> { female }));
+                Assert.Equal(new[] { ada }, db.FindPatientIdsBy(new List<string> { bornAfter + ":1800-01-01" }));
+                Assert.Equal(2, db.FindPatientIdsBy(new List<string>()).Count);
+            }
+        }
     }
 }
