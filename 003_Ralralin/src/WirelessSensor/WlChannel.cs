@@ -22,14 +22,14 @@ namespace Ralralin.WirelessSensor
         private int fbCount;
         private string name;
 
-        /// <summary>Samples received and samples lost in the current recording.</summary>
-        protected int Recorded, Lost;
+        /// <summary>Whether the channel records, and whether samples were lost in the current recording.</summary>
+        protected bool Recorded, Lost;
         /// <summary>Index of the last sample received, -1 before the first one.</summary>
         protected int dataIdx = -1;
         protected int dataCount;
 
-        public event EventHandler DataReceived;
-        public event EventHandler DataLost;
+        /// <summary>Called when samples arrive, and when samples were lost.</summary>
+        public Action DataReceived, DataLost;
         public event EventHandler Changed;
 
         public const string XmlElem_WlChannel = "WlChannel";
@@ -110,14 +110,15 @@ namespace Ralralin.WirelessSensor
         /// </summary>
         protected virtual void Init()
         {
-            Recorded = Lost = 0;
+            Recorded = Lost = false;
             dataIdx = -1;
             fbCount = 0;
         }
 
         public virtual void PrepareToRecord(double duration)
         {
-            Recorded = Lost = 0;
+            Recorded = true;
+            Lost = false;
             dataIdx = -1;
             fbCount = 0;
         }
@@ -162,16 +163,18 @@ namespace Ralralin.WirelessSensor
         {
             fbRing[fbCount % FBLength] = value;
             fbCount++;
-            Recorded++;
             dataIdx++;
-            DataReceived?.Invoke(this, EventArgs.Empty);
+            DataReceived?.Invoke();
         }
 
-        protected void OnLost(int count = 1)
+        protected void OnLost()
         {
-            Lost += count;
-            DataLost?.Invoke(this, EventArgs.Empty);
+            Lost = true;
+            DataLost?.Invoke();
         }
+
+        /// <summary>Handles the signals a recording broadcasts; the channels that take them override it.</summary>
+        protected virtual void OnBioSignal(WlBiosignalTypes type, double[] data) { }
 
         public virtual void CorrectBias(int indexBeforeLastIdx, double bias) { }
         public virtual void CorrectBiasFB(int beforeIndex, int indexOffset, double bias) { }

@@ -31,6 +31,16 @@ namespace Ralralin.WirelessSensor
         public const string XmlElem_SampleMode = "SampleMode";
         public const string XmlElem_Frequency = "Frequency";
         public const string XmlElem_Tag = "Tag";
+        /// <summary>Attribute carrying a channel's type number.</summary>
+        public const string XmlAttrib_ChanType = "ChanType";
+
+        public static void CompleteDictionary(XmlDictionary dictionary)
+        {
+            foreach (var name in new[] { XmlElem_Name, XmlElem_Number, XmlElem_SID, XmlElem_SensorModel, XmlElem_Manufacturer,
+                XmlElem_SampleMode, XmlElem_Frequency, XmlElem_Tag, XmlAttrib_ChanType })
+                WlChannel.AddStringToDictionary(dictionary, name);
+            WlChannel.CompleteDictionary(dictionary);
+        }
 
         public WlSensor() { }
 
@@ -40,21 +50,21 @@ namespace Ralralin.WirelessSensor
 
         public WlSensor(WlSensorModels sensorModel, ulong sid)
         {
-            int number = 0;
-            Init(sensorModel, ref number, sid);
+            Init(sensorModel, null, sid);
         }
 
         /// <summary>
-        /// Sets the model and identity; number receives the sensor's number among those of its model.
+        /// Sets the model, the identity and the name (the generic name when none is given).
         /// </summary>
-        protected void Init(WlSensorModels sensorModel, ref int number, ulong sid)
+        protected void Init(WlSensorModels sensorModel, string name, ulong sid)
         {
             SensorModel = sensorModel;
             SID = sid;
-            Number = number = (int)(sid % 1000);
-            if (string.IsNullOrEmpty(Name))
-                Name = GenericName;
+            Number = (int)(sid % 1000);
+            Name = string.IsNullOrEmpty(name) ? GenericName : name;
         }
+
+        protected void Init(WlSensorModels sensorModel, string name, int sid) => Init(sensorModel, name, (ulong)sid);
 
         public string Name { get; set; }
         public int Number { get; set; }
@@ -71,6 +81,17 @@ namespace Ralralin.WirelessSensor
         public bool IsDisplayed { get; set; } = true;
         public double SignalMaxDuration { get; set; } = 3600.0;
         public WlCalibration wlCalibration { get; set; } = new WlCalibration();
+        public OperationModes Mode { get; set; }
+        public SubOperationModes SubMode { get; set; }
+        public SamplingModes SamplingMode { get; set; }
+        /// <summary>Bounds of the Delsys data rates, Hz.</summary>
+        public static float MinDelsysDataFrequency { get; set; } = 100f;
+        public static float MaxMinDataFrequency { get; set; } = 4370f;
+        /// <summary>Battery readings (in the sensor's units) bounding its charge states, in ascending order.</summary>
+        public int VoltageLEvelGood2V { get; set; }
+        public int VoltageLEvelChargeable3V { get; set; }
+        public int VoltageLEvelGood3V { get; set; }
+        public int VoltageLevelMax4V { get; set; }
         public WlCalibration Calibration => wlCalibration;
 
         public virtual WlSensorManufacturers Manufacturer { get => manufacturer; set => manufacturer = value; }
@@ -90,20 +111,20 @@ namespace Ralralin.WirelessSensor
         public float SampleRate { get => DataFrequency; set => DataFrequency = value; }
         public virtual int SampleMode { get => sampleMode; set => sampleMode = value; }
         public virtual string[] SampleModes { get => sampleModes; set => sampleModes = value; }
-        public virtual void SetSampleMode(int sampleMode) => SampleMode = sampleMode;
+        protected virtual void SetSampleMode(int sampleMode) => SampleMode = sampleMode;
         public virtual Size3DF Size3D { get => size3D; set => size3D = value; }
         public virtual int EmbeddedOrientationAlgorithmCount => 0;
         public virtual int EmbeddedOrientationAlgorithmNum { get; set; }
 
         public virtual bool CanComputeLinearAccelerations => false;
         public virtual bool FreeAccelerationsUsed => false;
-        public virtual bool GyroScaledByError => false;
+        protected virtual bool GyroScaledByError => false;
         public virtual bool HasEmbeddedCalib => false;
-        public virtual double GyroScaleFactorCorrection => 1.0;
+        protected virtual double GyroScaleFactorCorrection => 1.0;
         public virtual double G => PoseEstimator.G;
 
         public virtual bool Tare() => false;
-        public virtual void CorrectMagneto() { }
+        protected virtual void CorrectMagneto() { }
         public virtual void ComputeLinearAccAndPositions(bool computeAcc = false, bool computePosition = true) { }
 
         /// <summary>Offset the sensor adds to the channels of one type.</summary>

@@ -15,14 +15,17 @@ namespace Ralralin.WirelessSensor
     public enum WlSensorMeasurementUnit { none, AccG, deg_per_sec, tesla, quaternion, deg, mV, ms }
 
     /// <summary>
-    /// Units named by the Delsys channels.
+    /// Unit names of the Delsys channels.
     /// </summary>
-    public enum ChannelUnits { None, mV, g, DegreesPerSecond, uTesla, Newton, kg, ms }
+    public static class ChannelUnits
+    {
+        public const string mV = "mV", g = "g", ms2 = "m/s²", DegreesPerSecond = "°/s", uTesla = "µT", Newton = "N", kg = "kg", ms = "ms";
+    }
 
     /// <summary>
     /// Modes of a sensor system and its sampling.
     /// </summary>
-    public enum OperationModes { SDK_MODE, STANDALONE_MODE }
+    public enum OperationModes { SDK_MODE, STANDALONE_MODE, EMULATE_MODE }
     public enum SubOperationModes { SAMPLING, CONFIGURE }
     public enum SamplingModes { HiFi, PowerSave, UltraStreaming }
 
@@ -158,11 +161,32 @@ namespace Ralralin.WirelessSensor
     }
 
     /// <summary>
+    /// Units of the signals, by WlBiosignalTypes.
+    /// </summary>
+    public static class Utils
+    {
+        public static readonly string[] WlBiosignalUnits = { "mV", "g" };
+    }
+
+    /// <summary>
+    /// Names of the quaternion components.
+    /// </summary>
+    public static class WlSensorQuaternionCompExtensions
+    {
+        public static string GetQuaternionComponentName(this WlSensorQuaternionComp component) => component.ToString();
+    }
+
+    /// <summary>
     /// Sample rates the sensor models stream at.
     /// </summary>
     public static class WlSensorModelsExtensions
     {
-        public static float[] SampleRates(this WlSensorModels model)
+        extension(WlSensorModels model)
+        {
+        public float[] SampleRates => SampleRatesOf(model);
+        }
+
+        static float[] SampleRatesOf(WlSensorModels model)
         {
             switch (model)
             {

@@ -1,8 +1,4 @@
 using System.Linq;
-using Instruments.Sensors;
-using Shimmer.Basic;
-using DelsysAPI.Channels;
-using DelsysAPI.Configuration.Sensors.Trignos;
 
 namespace Ralralin.WirelessSensor.Delsys
 {

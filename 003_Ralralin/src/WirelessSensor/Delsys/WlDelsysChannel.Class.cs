@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 using System.Linq;
-using Shimmer.Basic;
 using M = System.Windows.Forms.MessageBox;
 
 namespace Ralralin.WirelessSensor.Delsys
@@ -56,6 +55,19 @@ namespace Ralralin.WirelessSensor.Delsys
         /// </summary>
         /// <param name="ownerSensor">Owner sensor</param>
         /// <param name="channelType">This channel type</param>
+        /// <summary>
+        /// A channel whose type its Init sets.
+        /// </summary>
+        public WlDelsysChannel(WlDelsysSensor ownerSensor)
+            : this(ownerSensor, 0)
+        {
+        }
+
+        public WlDelsysChannel(WlDelsysSensor ownerSensor, int channelIndex)
+            : base(ownerSensor, WlChannelTypes.NONE, channelIndex)
+        {
+        }
+
         public WlDelsysChannel(WlDelsysSensor ownerSensor, WlChannelTypes channelType)
             : base(ownerSensor, channelType)
         { }

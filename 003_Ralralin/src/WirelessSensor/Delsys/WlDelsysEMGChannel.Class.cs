@@ -1,7 +1,5 @@
 using System;
 using System.Xml;
-using Shimmer.Basic;
-using DelsysAPI.Channels;
 
 namespace Ralralin.WirelessSensor.Delsys
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using Ralralin.WirelessSensor.Delsys;
 using System.Runtime.Versioning;
-using DelsysAPI.Pipelines.Analog;
 
 /// <summary>
 /// WlDelsysFSRChannel.cs: WlChannel specific to Delsys' FSR channels

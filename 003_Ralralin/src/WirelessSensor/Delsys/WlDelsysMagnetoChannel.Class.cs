@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Xml;
-using Shimmer.Basic;
-using Instruments.Sensors;
 using System.Linq;
-using DelsysAPI.Channels;
 
 namespace Ralralin.WirelessSensor.Delsys
 {

@@ -1,6 +1,5 @@
 using System.Xml;
 using Ralralin.WirelessSensor.Delsys;
-using DelsysAPI.Pipelines.Other;
 
 /// <summary>
 /// WlDelsysOrientAccuracyChannel.cs: WlChannel specific to IMU orientations accuracy provided by Delsys' sensors

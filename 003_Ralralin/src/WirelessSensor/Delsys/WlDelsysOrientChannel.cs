@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Ralralin.WirelessSensor.Delsys;
-using DelsysAPI.Pipelines.Other;
 
 /// <summary>
 /// WlDelsysOrientChannel.cs: WlChannel specific to IMU orientations provided by Delsys' sensors

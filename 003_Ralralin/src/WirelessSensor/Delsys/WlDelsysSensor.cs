@@ -3,8 +3,6 @@ using DelsysAPI.Components.Simulated;
 using DelsysAPI.Components.TrignoRf;
 using DelsysAPI.Configurations;
 using DelsysAPI.Pipelines;
-using DelsysAPI.Pipelines.Analog;
-using DelsysAPI.Pipelines.Other;
 using DelsysAPI.Utils;
 using System;
 using System.Collections.Generic;
@@ -208,7 +206,7 @@ namespace Ralralin.WirelessSensor.Delsys
                 return null;
 
             // An unrecognised sensor type gives the unknown model rather than an error.
-            WlSensorModels sensorModel = DelsysSensorTypesToWlSensorModels(sensor.SensorType);
+            WlSensorModels sensorModel = DelsysSensorTypesToWlSensorModels((DelsysSensorTypes)sensor.SensorType);
 
             var s = new WlDelsysSensor(sensorModel, 1);
 
@@ -223,7 +221,7 @@ namespace Ralralin.WirelessSensor.Delsys
             if (sensor == null)
                 return null;
 
-            WlSensorModels sensorModel = DelsysSensorTypesToWlSensorModels(sensor.SensorType);
+            WlSensorModels sensorModel = DelsysSensorTypesToWlSensorModels((DelsysSensorTypes)sensor.SensorType);
 
             var s = new WlDelsysSensor(sensorModel, 1);
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using static Ralralin.Utility_classes.AviCapture;
 using static QSenseInterfaces.CoreInterfaceParser.DataModes;
 using static QSenseInterfaces.CoreInterfaceParser.StateCodes;
 

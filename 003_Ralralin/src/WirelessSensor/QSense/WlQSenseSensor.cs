@@ -1,6 +1,6 @@
 using VELDENOR;
 using QSenseInterfaces;
-using QSenseInterfaces.CoreInterfaceParser;
+using static QSenseInterfaces.CoreInterfaceParser;
 using System;
 using System.Drawing;
 using System.IO;

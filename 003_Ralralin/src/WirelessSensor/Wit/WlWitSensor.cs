@@ -139,8 +139,7 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         private void Init(WlSensorModels sensorModel, int sid = 1)
         {
-            int number = numWitSensor++;
-            Init(sensorModel, ref number, (ulong)sid);
+            Init(sensorModel, "Wit " + numWitSensor++, sid);
             Manufacturer = WlSensorManufacturers.Wit;
             baudRate = BaudRates.b115200;
             bandWidth = BandWidths.bw21;
