@@ -81,6 +81,13 @@ namespace Ralralin.WirelessSensor
         public bool IsDisplayed { get; set; } = true;
         public double SignalMaxDuration { get; set; } = 3600.0;
         public WlCalibration wlCalibration { get; set; } = new WlCalibration();
+        /// <summary>Link of a Movella DOT: its Bluetooth id or USB location, battery, export progress, packets.</summary>
+        public string SensorID { get; set; }
+        public bool HasUsb { get; set; }
+        public long LocationID { get; set; }
+        public int BatteryLevel { get; set; }
+        public uint Progress { get; set; }
+        public List<object> BufferedPackets { get; } = new List<object>();
         public OperationModes Mode { get; set; }
         public SubOperationModes SubMode { get; set; }
         public SamplingModes SamplingMode { get; set; }

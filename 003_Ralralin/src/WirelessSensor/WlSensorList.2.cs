@@ -15,5 +15,6 @@ namespace Ralralin.WirelessSensor
     {
         public int PortNumber { get; set; }
         public string DeviceId { get; set; }
+        public uint Progress { get; set; }
     }
 }

@@ -15,10 +15,16 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         public uint DetectedDOTCount
         {
-            // Always reads 0, so handlers see no sensors whatever was passed to the constructor.
-            get { return 0; }
-            private set { }
+            get { return detectedDOTCount; }
+            private set { detectedDOTCount = value; }
         }
+
+        /// <summary>Share of the expected sensors that were found, %.</summary>
+        public float ConnectedPercent { get; }
+
+        public WlXsDotEndScanEventArgs(int detectedDOTCount, float connectedPercent)
+            : this((uint)detectedDOTCount)
+        { ConnectedPercent = connectedPercent; }
 
         /// <summary>
         /// Initialise une nouvelle instance de la classe WlXsDotEndScanEventArgs

@@ -11,7 +11,7 @@ namespace Ralralin.WirelessSensor.XsDot
   /// <summary>
   /// Encapsulates a wireless XsDot sensor
   /// </summary>
-  public class WlXsDotSensor : WlSensor
+  public partial class WlXsDotSensor : WlSensor
   {
     /// <summary>
     /// Display size of the point light that represents this sensor in 3D views.
