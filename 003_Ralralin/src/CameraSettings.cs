@@ -79,6 +79,19 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)] set;
         }
 
+        /// <summary>
+        /// Locks a group of values while they are changed or saved.
+        /// </summary>
+        protected readonly object LockObject = new object();
+
+        /// <summary>
+        /// Takes over the values of source, camera information included.
+        /// </summary>
+        public void CopyFrom(CameraSettings source)
+        {
+            source.CopyTo(this);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual CameraSettings Copy()
         {

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Runtime.CompilerServices;
+using System.Xml;
 
 namespace Ralralin
 {
@@ -24,6 +26,50 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WhiteBalanceMethod(bool hardware, int algorithm, int model)
         {
+            Hardware = hardware;
+            Algorithm = algorithm;
+            Model = model;
+        }
+
+        public virtual WhiteBalanceMethod Copy()
+        {
+            WhiteBalanceMethod copy = (WhiteBalanceMethod)MemberwiseClone();
+            return copy;
+        }
+
+        public virtual void CopyTo(WhiteBalanceMethod wbMethod)
+        {
+            wbMethod.Hardware = Hardware;
+            wbMethod.Algorithm = Algorithm;
+            wbMethod.Model = Model;
+            wbMethod.AlgorithmName = AlgorithmName;
+            wbMethod.ModelName = ModelName;
+        }
+
+        /// <summary>
+        /// Writes the method as attributes of the element the writer is in.
+        /// </summary>
+        public virtual void Save(XmlWriter writer)
+        {
+            writer.WriteAttributeString("Hardware", Hardware.ToString());
+            writer.WriteAttributeString("Algorithm", Algorithm.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("Model", Model.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("AlgorithmName", AlgorithmName ?? "");
+            writer.WriteAttributeString("ModelName", ModelName ?? "");
+        }
+
+        /// <summary>
+        /// Reads a method from the attributes of the element the reader is on, as Save writes them.
+        /// </summary>
+        public static WhiteBalanceMethod Load(XmlReader reader)
+        {
+            return new WhiteBalanceMethod(bool.Parse(reader.GetAttribute("Hardware")),
+                                          int.Parse(reader.GetAttribute("Algorithm"), CultureInfo.InvariantCulture),
+                                          int.Parse(reader.GetAttribute("Model"), CultureInfo.InvariantCulture))
+            {
+                AlgorithmName = reader.GetAttribute("AlgorithmName"),
+                ModelName = reader.GetAttribute("ModelName"),
+            };
         }
 
         /// <summary>
@@ -33,13 +79,13 @@ namespace Ralralin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool Equivalent(WhiteBalanceMethod wbMethod)
         {
-            return true;
+            return wbMethod != null && Hardware == wbMethod.Hardware && Algorithm == wbMethod.Algorithm && Model == wbMethod.Model;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return null;
+            return string.IsNullOrEmpty(ModelName) ? AlgorithmName : AlgorithmName + " - " + ModelName;
         }
     }
 }

@@ -445,7 +445,7 @@ namespace Ralralin.B3D
         private static void WriteNumbers<T>(XmlWriter writer, string name, T[] values) where T : IFormattable
         {
             if (values != null)
-                writer.WriteAttributeString(name, string.Join(" ", values.Select(v => v.ToString("R", CultureInfo.InvariantCulture))));
+                writer.WriteAttributeString(name, string.Join(" ", values.Select(v => v.ToString(typeof(T) == typeof(int) ? null : "R", CultureInfo.InvariantCulture))));
         }
 
         private static T[] ReadNumbers<T>(string text, Func<string, IFormatProvider, T> parse)
