@@ -90,6 +90,18 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         public virtual SagaCameraModel CameraModel { get { return cameraModel; } protected set { cameraModel = value; } }
         public string CameraTypeName => cameraTypeName;
         public string Id => id;
+        public string IDSerial => id;
+        public int NativeWidth => nResX;
+        public int NativeHeight => nResY;
+        public int MaxFrameRate => maxFrequency;
+        /// <summary>
+        /// The frame rate the camera is set to.
+        /// </summary>
+        public int RecommendedFrameRate => frequency;
+        /// <summary>
+        /// The library computing the sharpness of the images; null for a camera without one.
+        /// </summary>
+        public virtual string SharpnessPath => null;
 
         public System.Drawing.Size NativeSize => new System.Drawing.Size(nResX, nResY);
         public System.Drawing.Size Size => new System.Drawing.Size(resX, resY);

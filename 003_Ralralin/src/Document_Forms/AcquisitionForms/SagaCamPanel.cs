@@ -34,6 +34,17 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
         public MarkersDisplayModes MarkerDisplayMode { get; set; }
 
+        /// <summary>
+        /// The frames the last real-time capture stored.
+        /// </summary>
+        public int FrameStored { get; private set; }
+
+        public ZoneModes ZoneMode
+        {
+            get { return sagaCam.ZoneMode; }
+            set { sagaCam.ZoneMode = value; }
+        }
+
         public bool ShowBackgroudImage
         {
             get { return showBackgroundImage; }
@@ -104,6 +115,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
         public void StartMarkersRTCapture()
         {
+            FrameStored = 0;
             markersRTCaptureRunning = true;
         }
 
@@ -116,7 +128,10 @@ namespace Ralralin.Document_Forms.AcquisitionForms
             {
                 if (!markersRTCaptureRunning)
                     return true;
-                if (sagaCam.DoMarkersRTCapture(false) == null)
+                MarkersCaptureReply reply = sagaCam.DoMarkersRTCapture(false);
+                if (reply != null)
+                    FrameStored += reply.framesCaptured;
+                else
                 {
                     markersRTCaptureRunning = false;
                     sagaCam.DoOnEndMarkersRTCapture();
