@@ -20,6 +20,9 @@ namespace Ralralin.Tests.Database
         public void SetupDialogCreatesTheDatabaseAndItsSettingsComeBackAtTheNextStart()
         {
             string folder = DatabaseSetup.NewFolder();
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            Assert.StartsWith(folder, DBSetupForm.DBSettingsFilename);
+            DBSetupForm.LoadSettings();
             DBSetup settings = DBSetupForm.DBSettings;
             settings.SqlEngine?.Close();
             settings.SqlEngine = null;
@@ -254,6 +257,28 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new byte[] { 7 }, exported.GetDocData(test.DocRecord, DataTypes.Video).Data);
                 Assert.Equal(1.1, test.GlobalGaitParams.Single().Speed);
                 Assert.Single(exported.Patients);
+            }
+        }
+
+        [Fact]
+        public void TheEntitiesViewerListsThePatientsOfTheDatabaseInUse()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10) });
+                db.NewPatient(new Patient("Charles", "Babbage") { BirthDate = new DateTime(1791, 12, 26) });
+            }
+            using (var form = new Form())
+            {
+                var viewer = new Ralralin.DB.Forms.DbMainEntitiesViewerUserControl(Ralralin.DB.Forms.MainEntitiesTypes.Patient) { Dock = DockStyle.Fill };
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.UpdateContents();
+                int[] ids;
+                using (var db = new EFcBioModel())
+                    ids = new[] { db.GetPatientId("Charles", "Babbage"), db.GetPatientId("Ada", "Lovelace") };
+                Assert.Equal(ids, viewer.GetDisplayedPatients());
             }
         }
     }
