@@ -77,6 +77,11 @@ namespace Ralralin.DocClasses.Gait
         public float GaitLineDelta => PositionAtMidTime.Y;
 
         /// <summary>
+        /// Recording the contact belongs to.
+        /// </summary>
+        public Ralralin.DB.Test Test { get; set; }
+
+        /// <summary>
         /// Which part of the support opens the contact, as used in event names ("FC" or "T.O.").
         /// </summary>
         public string LegSupportFeature => heelStrikeType.GaitTypeString();

@@ -147,13 +147,13 @@ namespace Ralralin.DocClasses.Gait
         /// Global foot parameters (lateral, width, ...)      <br></br>
         /// Paramètres globaux de la marche (lateraux, écart, ...)     
         /// </summary>
-        public GlobalGaitParam LeftGlobalGaitParam { get; } = null;
+        public GlobalGaitParam LeftGlobalGaitParam { get; } = new GlobalGaitParam { Side = Side.Left };
 
         /// <summary>
         /// Global foot parameters (lateral, width, ...)      <br></br>
         /// Paramètres globaux de la marche (lateraux, écart, ...)     
         /// </summary>
-        public GlobalGaitParam RightGlobalGaitParam { get; } = null;
+        public GlobalGaitParam RightGlobalGaitParam { get; } = new GlobalGaitParam { Side = Side.Right };
 
         /// <summary>
         /// Connais le suivant d'un pied donné  <br></br>
@@ -297,8 +297,6 @@ namespace Ralralin.DocClasses.Gait
                 rightFootSupportsList.Add(new List<FootSupport>());
                 foreach (FootContactWindow item in leftFootContactsList[i])
                 {
-                    // LeftGlobalGaitParam is initialised to null and has no setter, so this line
-                    // throws unless a derived class supplies a value.
                     LeftGlobalGaitParam.StrideLength += (item.Next != null ? item.Next.ContactCenter - item.ContactCenter : 0.0f);
                     // Running mean: after n values the new mean is old + (x - old) / (n + 1). For
                     // example, old 2, x 5, n 2 gives 2 + 3/3 = 3.
@@ -424,7 +422,7 @@ namespace Ralralin.DocClasses.Gait
                 {
                     for (int j = 0; j < leftFootSupportsList[i].Count; j++)
                     {
-                        stepLemgth += leftFootSupportsList[i][j].Stride;
+                        stepLemgth += (float)(leftFootSupportsList[i][j].Stride ?? 0);
                     }
                     stepLemgth /= leftFootSupportsList[i].Count;
                     LeftLegLength = stepLemgth;
@@ -448,7 +446,7 @@ namespace Ralralin.DocClasses.Gait
                 {
                     for (int j = 0; j < rightFootSupportsList[i].Count; j++)
                     {
-                        stepLemgth += rightFootSupportsList[i][j].Stride;
+                        stepLemgth += (float)(rightFootSupportsList[i][j].Stride ?? 0);
                     }
                     stepLemgth /= rightFootSupportsList[i].Count;
                     RightLegLength = stepLemgth;

@@ -38,6 +38,8 @@ namespace Ralralin.DocClasses.Gait
     {
         Left,
         Right,
+        Both,
+        Missing,
     }
 
     /// <summary>
