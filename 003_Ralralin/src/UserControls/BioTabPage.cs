@@ -440,7 +440,7 @@ namespace Ralralin.UserControls
                     // connection.
                     if (!CaptureHostController.CaptureController.ControllerMachine.NetworkConnectionEstablished && (TaskController.ModuleType != ModuleType.Calibration))
                     {
-                        var response = Message.Show($"{Environment.MachineName} is unable to establish a connection to MoveREC." +
+                        var response = UnifiedMessage.Show($"{Environment.MachineName} is unable to establish a connection to MoveREC." +
                             $"{Environment.NewLine}" +
                             $"Do you want this host to run in 'Dummy mode'?" +
                             $"{Environment.NewLine}" +

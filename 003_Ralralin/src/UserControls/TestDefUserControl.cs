@@ -446,18 +446,12 @@ namespace Ralralin.UserControls
                 if(sender is Ralralin.UserControls.PictureControl )
                 { 
                     Ralralin.UserControls.PictureControl PictPanel = (PictureControl)sender;
-                    Ralralin.UserControls.ImageViewer ImgView = new Ralralin.UserControls.ImageViewer(pbPhoto, new Bitmap(PictPanel.BackgroundImage));
-
-                    ImgView.WindowState = FormWindowState.Maximized;
-                    ImgView.Show();
+                    ShowPictureWindow(new Bitmap(PictPanel.BackgroundImage));
 
                 }
                 else if(sender is System.Windows.Forms.PictureBox && ((System.Windows.Forms.PictureBox)sender).Image != null)
                 {
-                        Ralralin.UserControls.ImageViewer ImgView = new Ralralin.UserControls.ImageViewer(pbPhoto, new Bitmap(((System.Windows.Forms.PictureBox)sender).Image));
-
-                        ImgView.WindowState = FormWindowState.Maximized;
-                        ImgView.Show();
+                        ShowPictureWindow(new Bitmap(((System.Windows.Forms.PictureBox)sender).Image));
                 }
         }
 
@@ -791,6 +785,34 @@ namespace Ralralin.UserControls
                 pbPhoto.Image = value;
                 _isPhotoChanged = true;
             }
+        }
+
+        /// <summary>
+        /// The picture shown while the test has no photo.
+        /// </summary>
+        public Image DefaultImage { get; set; }
+
+        public bool ImageIsDefault { get; set; }
+
+        /// <summary>
+        /// Shows the image as the test's photo; null shows the default picture.
+        /// </summary>
+        public void SetImage(Image image)
+        {
+            ImageIsDefault = image == null;
+            pbPhoto.Image = image ?? DefaultImage;
+            _isPhotoChanged = true;
+        }
+
+        /// <summary>
+        /// Opens the picture alone in a maximized window; the window owns its copy.
+        /// </summary>
+        private static void ShowPictureWindow(Bitmap picture)
+        {
+            Form window = new Form { WindowState = FormWindowState.Maximized, Text = "Photo" };
+            window.Controls.Add(new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Image = picture });
+            window.FormClosed += (s, e) => { picture.Dispose(); window.Dispose(); };
+            window.Show();
         }
         #endregion
 

@@ -340,6 +340,25 @@ namespace Ralralin.UserControls
 
 		public bool HasHidableInfoPanel => true;
 
+		/// <summary>
+		/// The test preview below the list.
+		/// </summary>
+		public bool InfoPanelVisible
+		{
+			get => !splitContainer.Panel2Collapsed;
+			set => SetTestPreviewVisibility(value);
+		}
+
+		public bool VisibleAtStartup { get; set; } = true;
+
+		public SendTo WhereToSend => lastSendToForPrint;
+
+		public int GetWidth() => dgvTests.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + dgvTests.RowHeadersWidth;
+
+		public int GetHeight() => totalHeightToPrint;
+
+		public int GetNbPages() => nbPagesToPrint;
+
 		private EFcBioModel OpenDBContext()
 		{
 			try

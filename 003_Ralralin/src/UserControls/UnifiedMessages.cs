@@ -12,7 +12,7 @@ namespace Ralralin.UserControls
     /// <summary>
     /// A message box with the program's buttons, icons and answers.
     /// </summary>
-    public static class Message
+    public static class UnifiedMessage
     {
         public static UnifiedDialogResult Show(string text, string caption, UnifiedMessageBox buttons, MessageType type)
         {
