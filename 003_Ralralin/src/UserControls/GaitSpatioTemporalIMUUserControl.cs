@@ -16,7 +16,7 @@ using NLog;
 using static NLog.LogLevel;
 
 using static System.Drawing.Color;
-using static Ralralin.DocClasses.docChangeDlg.kdocChange;
+using static Ralralin.DocClasses.kDocChgReasons;
 using static Ralralin.DocClasses.Gait.GaitSpatioTemporalAnalysis;
 using static Ralralin.DocClasses.Gait.FootContactWindow;
 using static Ralralin.DocClasses.Gait.Side;

@@ -69,6 +69,8 @@ namespace Ralralin.Document_Forms.Calibration
         private CalibPointsList calibPoints;
         private CData2DAccess data2DAccess;
         private PreCalibForm.CalibProgress calibProgress;
+        /// <summary>How far the calibration of the current camera has gone.</summary>
+        public enum CalibProgress { Idle, Grabbing, Computing, Done }
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button startButton;
         private System.Windows.Forms.Label cameraLabel;
