@@ -10,6 +10,8 @@ namespace Ralralin
     /// </summary>
     public static class ParseExtensions
     {
+        private static readonly System.Collections.Generic.Dictionary<PropertyInfo, string> languageTexts = new System.Collections.Generic.Dictionary<PropertyInfo, string>();
+
         /// <summary>
         /// Reads <paramref name="text"/> as a <typeparamref name="T"/> in the invariant culture. A missing
         /// text gives the default value; a text that is not a <typeparamref name="T"/> throws a FormatException.
@@ -81,7 +83,9 @@ namespace Ralralin
             {
                 if (property.PropertyType != typeof(string) || !property.CanRead || !property.CanWrite)
                     continue;
-                string pairs = (string)property.GetValue(null);
+                // The texts of all languages are kept from the first call, so the language can change again.
+                if (!languageTexts.TryGetValue(property, out string pairs))
+                    languageTexts[property] = pairs = (string)property.GetValue(null);
                 if (pairs == null)
                     continue;
                 foreach (string pair in pairs.Split(new[] { pairSeparator }, StringSplitOptions.RemoveEmptyEntries))
