@@ -1195,6 +1195,13 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         /// </summary>
         public DatabaseBlobsStorageMethods DocStorageMethod => DatabaseBlobsStorageMethod;
 
+        /// <summary>
+        /// Where added documents go with the blob storage chosen: database rows (BLOB), files of the
+        /// blobs folder (File), or left where they are (FileSystem).
+        /// </summary>
+        public DocClasses.Subsystems DocSubsystemEnabled => DatabaseBlobsStorageMethod.UsesDatabaseRecords() ? DocClasses.Subsystems.BLOB
+            : DatabaseBlobsStorageMethod.UsesDatabaseFiles() ? DocClasses.Subsystems.File : DocClasses.Subsystems.FileSystem;
+
         public string StorageDir => AddedDocumentsFolder;
 
         #endregion

@@ -60,6 +60,12 @@ namespace Ralralin.DB
 
 
 
+        /// <summary>
+        /// The database settings the test is stored with.
+        /// </summary>
+        [NotMapped]
+        public DBSetup DBSetup => DBSetupForm.DBSettings;
+
         #region Mapped_Attributes
 
         /// <summary>
