@@ -11,7 +11,7 @@ namespace Ralralin.DocClasses.Gait
     /// Average of several supports. It also keeps, for each parameter, the standard deviation,
     /// minimum, maximum and the count of non-null values, all indexed by GaitParameterType.
     /// </summary>
-    public class AverageSupport : FootSupport
+    public partial class AverageSupport : FootSupport
     {
         private double?[] parametersSD;
         private double?[] parametersMini;
