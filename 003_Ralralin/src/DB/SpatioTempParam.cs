@@ -84,11 +84,11 @@ namespace Ralralin.DB
         /// <returns>les paramètres crees dans la base</returns>
         public static SpatioTempParam Create(Side side, int count, Test _test0)
         {
-            // The test argument is not linked here either, and the entity is only added to the
-            // context, not saved.
+            // The entity is linked to the test and added to the context, not saved.
             var stp = CreateSpatioTempParamUnsafe();
             stp.Side = side;
             stp.Count = count;
+            _test0?.SpatioTempParams?.Add(stp);
             RalralinDB.db.SpatioTempParam.Add(stp);
             return stp;
         }
