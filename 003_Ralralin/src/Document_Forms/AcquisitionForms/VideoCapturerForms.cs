@@ -337,7 +337,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		/// <summary>
 		/// GainModeMenuItemDS member data
 		/// </summary>
-		GainAutoModes gainAutoModes = GainAutoModes.GainAuto_On;
+		GainAutoModes gainAutoModes = GainAutoModes.Continous;
 
 		/// <summary>
 		/// OnClick is overriden to implement the desired action when this
@@ -363,7 +363,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		/// <summary>
 		/// WhiteBalanceMenuItemDS member data
 		/// </summary>
-		WhiteBalanceModes whiteBalanceModes = WhiteBalanceModes.WhiteBalanceAuto_Off;
+		WhiteBalanceModes whiteBalanceModes = WhiteBalanceModes.Off;
 
 		/// <summary>
 		/// OnClick is overriden to implement the desired action when this
