@@ -206,6 +206,24 @@ namespace Ralralin
             }
         }
 
+        /// <summary>
+        /// The device of the camera shown.
+        /// </summary>
+        public CameraDevice BUDevice => genICamera?.BUDevice;
+
+        /// <summary>
+        /// The control the panel sits in.
+        /// </summary>
+        public Control HostControl => Parent;
+
+        /// <summary>
+        /// Builds the panel's camera menu again, from the camera's current state.
+        /// </summary>
+        public void ReloadPersistedMinicontrol()
+        {
+            BuildContextMenu();
+        }
+
         public VideoDltCalibator DltCalibrator
         {
             

@@ -82,6 +82,54 @@ namespace Ralralin
 			set { sensorShutterMode = value; }
 		}
 
+		// image processing and strobe settings of the camera
+		public bool StrobeEnable { get; set; }
+		public StrobeModes StrobeMode { get; set; }
+		/// <summary>ms</summary>
+		public double StrobeDuration { get; set; }
+		/// <summary>ms</summary>
+		public double StrobeDelay { get; set; }
+		public GenICamStrobeTime StrobeTime { get; set; }
+		public double UserDefinedWhiteBalance { get; set; }
+		public double CCTAdaptAutoSpeed { get; set; }
+		public double CCTAdaptMaxGainDb { get; set; }
+		public double CCTAdaptSetPoint { get; set; }
+		/// <summary>The gain the automatic exposure reached.</summary>
+		public double GainAE { get; set; }
+		public double Lift { get; set; }
+		public double Gamma { get; set; } = 1;
+
+		/// <summary>The exposure in µs.</summary>
+		public double ExposureTimeUs => Exposure * 1000.0;
+
+		public WhiteBalanceModes WhiteBalanceAutoMode
+		{
+			get { return WhiteBalanceMode; }
+			set { WhiteBalanceMode = value; }
+		}
+
+		public WhiteBalanceMethod WbMethod
+		{
+			get { return WhiteBalanceMethod; }
+			set { WhiteBalanceMethod = value; }
+		}
+
+		public List<WhiteBalanceMethod> GetWhiteBalanceMethods() => WhiteBalanceMethods;
+
+		public IEnumerable<Ralralin.Application_Forms.CameraAttribute> GetCameraAttributes() => Ralralin.Application_Forms.CameraAttribute.Attributes;
+
+		/// <summary>
+		/// Opens the device again; restartCapture also starts the live capture.
+		/// </summary>
+		public void OpenBUDevice(bool reopen, bool restartCapture)
+		{
+			if (reopen && cameraDevice.DeviceOpened)
+				cameraDevice.CloseDevice();
+			cameraDevice.OpenDevice();
+			if (restartCapture)
+				StartLiveCapture();
+		}
+
 		public Size GetSensorSize()
 		{
 			return new Size(WidthMax, HeightMax);

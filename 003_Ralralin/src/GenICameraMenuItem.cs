@@ -21,6 +21,11 @@ public class GenICameraMenuItem : System.Windows.Forms.ToolStripMenuItem
 	public GenICameraMenuItem(GenICamera genICamera) {
 		this.genICamera = genICamera;
 	}
+	/// <summary>
+	/// For items whose camera is set later.
+	/// </summary>
+	public GenICameraMenuItem() {
+	}
 	public GenICamera GenICamera
 	{
 		get

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -145,6 +146,16 @@ namespace Ralralin
 		public override int ComputeMaxExposure(float frameRate)
 		{
 			return frameRate <= 0 ? 0 : (int)(1e6f / frameRate);
+		}
+
+		private WhiteBalanceMethod whiteBalanceMethod = new CannedWhiteBalanceMethod();
+
+		public override List<WhiteBalanceMethod> WhiteBalanceMethods => new List<WhiteBalanceMethod> { new CannedWhiteBalanceMethod() };
+
+		public override WhiteBalanceMethod WhiteBalanceMethod
+		{
+			get { return whiteBalanceMethod; }
+			set { whiteBalanceMethod = value; }
 		}
 
 		public override GainAutoModes GainAutoMode

@@ -6,6 +6,10 @@ public class WhiteBalanceMethodMenuItem : GenICameraMenuItem
 {
 	private WhiteBalanceMethod wbMethod;
 	private string wbMethodName;
+	public WhiteBalanceMethodMenuItem(WhiteBalanceMethod wbMethod, GenICamera genICamera) : base(genICamera, wbMethod.ToString()) {
+		this.wbMethod = wbMethod;
+		wbMethodName = wbMethod.ToString();
+	}
 	public WhiteBalanceMethod WbMethod
 	{
 		get
