@@ -17,6 +17,12 @@ namespace Ralralin
         acA640_120gc,
 
         av,
+        Acq450_26gm,
+        Acq450_26gc,
+        Acq180_45gm,
+        Acq180_45gc,
+        Acq90_75gm,
+        Acq90_75gc,
         
         ui122xle_c = 1001,
         ui124xle_c = 1002,
