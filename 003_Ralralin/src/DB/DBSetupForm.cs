@@ -124,6 +124,20 @@ namespace Ralralin.DB
 		public DBSetupForm()
 		{
 			InitializeComponent();
+			checkBoxPooling.CheckedChanged += connectionOption_Changed;
+			checkBoxTrustServerCertificate.CheckedChanged += connectionOption_Changed;
+			comboBoxSslMode.SelectedIndexChanged += connectionOption_Changed;
+		}
+
+		/// <summary>
+		/// Copies the pooling, SSL and certificate choices into DBSettings, as the text boxes do.
+		/// </summary>
+		private void connectionOption_Changed(object sender, EventArgs e)
+		{
+			DBSettings.Pooling = checkBoxPooling.Checked ? "true" : "false";
+			DBSettings.TrustServerCertificate = checkBoxTrustServerCertificate.Checked ? "true" : "false";
+			if (comboBoxSslMode.SelectedItem != null)
+				DBSettings.SSLMode = (string)comboBoxSslMode.SelectedItem;
 		}
 
 		/// <summary>
@@ -134,16 +148,18 @@ namespace Ralralin.DB
 			base.OnLoad(e);
 			DBSetup settings = DBSettings;
 			string host = settings.Host, port = settings.Port, userName = settings.UserName, password = settings.Password, databaseName = settings.DatabaseName;
+			string sslMode = settings.SSLMode, pooling = settings.Pooling, trustServerCertificate = settings.TrustServerCertificate;
 			SelectProvider(settings.EngineType);
 			textBoxHost.Text = host;
 			textBoxPort.Text = port;
 			textBoxUserName.Text = userName;
 			textBoxPassword.Text = password;
 			textBoxDatabaseName.Text = databaseName;
-			comboBoxSslMode.SelectedItem = settings.SSLMode;
-			checkBoxTrustServerCertificate.Checked = string.Equals(settings.TrustServerCertificate, "true", StringComparison.OrdinalIgnoreCase);
-			checkBoxPooling.Checked = string.Equals(settings.Pooling, "true", StringComparison.OrdinalIgnoreCase);
-			numericUpDownTimeout.Value = Math.Max(numericUpDownTimeout.Minimum, Math.Min(numericUpDownTimeout.Maximum, settings.ConnectionTimeOut));
+			checkBoxPooling.Checked = string.Equals(pooling, "true", StringComparison.OrdinalIgnoreCase);
+			checkBoxTrustServerCertificate.Checked = string.Equals(trustServerCertificate, "true", StringComparison.OrdinalIgnoreCase);
+			comboBoxSslMode.SelectedItem = sslMode;
+			if (settings.ConnectionTimeOut > 0)
+				numericUpDownTimeout.Value = Math.Max(numericUpDownTimeout.Minimum, Math.Min(numericUpDownTimeout.Maximum, settings.ConnectionTimeOut));
 			textBoxDBpath.Text = settings.DataBasesRootFolder;
 			textBoxDBrootPath.Text = settings.DataBasesRootFolder;
 			textBoxBlobsFolder.Text = settings.DatabaseBlobsFolder;
@@ -152,6 +168,7 @@ namespace Ralralin.DB
 			radioButtonFirstNameFirst.Checked = settings.NameFirstNameOrder == "1";
 			radioButtonNameFirst.Checked = !radioButtonFirstNameFirst.Checked;
 			nameFirstNameOrderChanged = false;
+			LoadDatabases();
 			UpdateConnectionIndicator();
 		}
 
@@ -327,12 +344,24 @@ namespace Ralralin.DB
 		#endregion
 		private void btn_setDbpath_Click(object sender, EventArgs e)
 		{
+			string folder = BrowseFolder(textBoxDBpath.Text, "Choose the folder that holds the databases.");
+			if (folder != null)
+				ChangeDatabasesRootFolder(folder);
+			LoadDatabases();
+		}
 
+		/// <summary>
+		/// The folder the user picks, starting from start; null when cancelled.
+		/// </summary>
+		private static string BrowseFolder(string start, string description)
+		{
+			using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog { SelectedPath = start, Description = description, ShowNewFolderButton = true })
+				return folderBrowserDialog.ShowDialog() == DialogResult.OK ? folderBrowserDialog.SelectedPath : null;
 		}
 
 		private void textBoxDBpath_DoubleClick(object sender, EventArgs e)
 		{
-
+			btn_setDbpath_Click(sender, e);
 		}
 
 		/// <summary>
@@ -407,7 +436,9 @@ namespace Ralralin.DB
 
 		private void btnSetBlobsFolder_Click(object sender, EventArgs e)
 		{
-
+			string folder = BrowseFolder(textBoxBlobsFolder.Text, "Choose the folder of the documents and videos.");
+			if (folder != null)
+				ChangeDatabaseBlobsFolder(folder);
 		}
 
 		/// <summary>
@@ -420,9 +451,19 @@ namespace Ralralin.DB
 			DBSettings.DataBasesRootFolder = textBoxDBrootPath.Text;
 		}
 
+		/// <summary>
+		/// Lists the selectable databases in the combo box and selects the one in the settings.
+		/// Returns false when there is none.
+		/// </summary>
 		private bool LoadDatabases()
 		{
-			return true;
+			List<DBInfo> infos = DBSettings.DBinfos.ToList();
+			comboBoxDatabases.SelectedIndexChanged -= SelectnDbId_SelectedIndexChanged;
+			comboBoxDatabases.Items.Clear();
+			comboBoxDatabases.Items.AddRange(infos.Select(o => o.Name).ToArray());
+			comboBoxDatabases.SelectedIndex = infos.FindIndex(o => o.DBid == DBSettings.SelectednDbId);
+			comboBoxDatabases.SelectedIndexChanged += SelectnDbId_SelectedIndexChanged;
+			return infos.Count > 0;
 		}
 
 		/// <summary>
@@ -451,9 +492,28 @@ namespace Ralralin.DB
 			}
 		}
 
+		/// <summary>
+		/// Makes the chosen database the one in use, as CheckDatabaseSetup does at start.
+		/// </summary>
 		private void SelectnDbId_SelectedIndexChanged(object sender, EventArgs e)
 		{
-
+			DBInfo selected = DBSettings.DBinfos.FirstOrDefault(o => o.Name == (string)comboBoxDatabases.SelectedItem);
+			if (selected == null)
+				return;
+			DBSettings.SelectednDbId = selected.DBid;
+			SQLengine sqlEngine = DBSettings.CreateSQLengine();
+			System.Exception exception = null;
+			if (sqlEngine != null && sqlEngine.Connect(out exception))
+			{
+				DBSettings.SqlEngine?.Close();
+				DBSettings.SqlEngine = sqlEngine;
+				textBoxDatabaseName.Text = selected.Name;
+				changeReason = DataBaseChangeReason.SelectedDBCompletelyChanged;
+				toolStripStatusLabelInfo.Text = selected.Name;
+			}
+			else
+				toolStripStatusLabelInfo.Text = GetExceptionMessage(exception, "Database not opened");
+			UpdateConnectionIndicator();
 		}
 
 		private void btn_SetUserName_Click(object sender, EventArgs e)
@@ -532,7 +592,7 @@ namespace Ralralin.DB
 
 		private void textBoxBlobsFolder_DoubleClick(object sender, EventArgs e)
 		{
-
+			btnSetBlobsFolder_Click(sender, e);
 		}
 
 		/// <summary>
@@ -657,6 +717,7 @@ namespace Ralralin.DB
 			DBSettings.SelectednDbId = DBSettings.DBinfos.FirstOrDefault(o => o.Name == DBSettings.DatabaseName)?.DBid ?? -1;
 			changeReason = DataBaseChangeReason.databaseCreated;
 			toolStripStatusLabelInfo.Text = "Database created";
+			LoadDatabases();
 			UpdateConnectionIndicator();
 		}
 
