@@ -70,7 +70,7 @@ namespace Ralralin.DocClasses
         {
             int useTestId = testId;
             if (useTestId == -1)
-                useTestId = Test.IdPk;
+                useTestId = Test.TestId;
             return useTestId.ToString() + Path.DirectorySeparatorChar + useFileName;
         }
         public string UsePath {
@@ -791,7 +791,7 @@ namespace Ralralin.DocClasses
                             " Waiting for the change of the file.";
                     break;
             }
-            helpForm.Text = Name + " - " + Test.Name + " (" + SourceName + ")";
+            helpForm.Text = Name + " - " + Test.DisplayName + " (" + SourceName + ")";
             // The handler is added on every call that reaches here, so one form can be subscribed
             // more than once.
             helpForm.FormClosed += new FormClosedEventHandler(HelpForm_FormClosed);

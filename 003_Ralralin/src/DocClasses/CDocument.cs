@@ -137,6 +137,7 @@ namespace Ralralin.DocClasses
 		}
 
 		public bool Changed { get; set; }
+		public bool IsMustBeSavedFlag { get { return Changed; } set { Changed = value; } }
 
 		/// <summary>
 		/// Every variable, plan and graph pointing at oldVar now points at modifiedVar.
@@ -260,6 +261,7 @@ namespace Ralralin.DocClasses
 
 		public SagaBoundingBox BBox { get; set; }
 		public CChannelArray ChanelTab { get; set; }
+		public GenicamHandler theGenicamHandler { get; } = new GenicamHandler();
 		public BlueChannelsList BlueChannels { get; set; }
 		public MicrostrainChannels MicrostrainChannels { get; set; }
 		public WlSensorList WirelessSensors { get; set; }
@@ -269,6 +271,7 @@ namespace Ralralin.DocClasses
 		public CVarArray Variables { get; private set; }
 		public CPlanArray Plans { get; private set; }
 		public CTimeEventArray TimeEvents { get; private set; }
+		public DocEventsTimes DocEvents { get { return new DocEventsTimes(this); } }
 		public CMarkers MarkersDef { get; private set; }
 		public CMarkers Markers { get { return MarkersDef; } }
 		public CSegments Segments { get; private set; }
@@ -743,5 +746,20 @@ namespace Ralralin.DocClasses
 		}
 		#endregion
 
+	}
+	/// <summary>
+	/// The acquisition device of a document's analog channels and its settings.
+	/// </summary>
+	public class GenicamHandler
+	{
+		public class Settings
+		{
+			/// <summary>
+			/// Full-scale input range (V): the channels read from -FullScaleRange to +FullScaleRange.
+			/// </summary>
+			public double FullScaleRange { get; set; } = 10.0;
+		}
+
+		public Settings AcquisitionSettings { get; } = new Settings();
 	}
 }

@@ -60,6 +60,7 @@ namespace Ralralin.DocClasses
         CVarArray Variables { get; }
         CPlanArray Plans { get; }
         CTimeEventArray TimeEvents { get; }
+        DocEventsTimes DocEvents { get; }
         CMarkers MarkersDef { get; }
         CSegments Segments { get; }
         DynMeasures DynMeasures { get; }

@@ -164,7 +164,7 @@ namespace Ralralin.Document_Forms
 
         #region Information
         public string GetNameLabel() => "Name";
-        public string GetNameText() => document.PatientDisplayName ?? document.Name;
+        public string GetNameText() => document.TestDoc?.PatientDisplayName ?? document.Name;
         public string AgeLabel => "Age";
         public string AgeText => document.TestDoc?.Patient?.BirthDate is DateTime birth ? ((int)((DateTime.Today - birth).TotalDays / 365.25)).ToString() : "";
         public string TestNumLabel => "Test";
@@ -172,13 +172,13 @@ namespace Ralralin.Document_Forms
         public string TestReferenceLabel => "Reference";
         public string TestReferenceText => document.TestDoc?.Reference ?? "";
         public string TestTypeLabel => "Type";
-        public string TestTypeText => document.TestType?.TestTypeName ?? "";
+        public string TestTypeText => document.TestDoc?.TestType?.TestTypeName ?? "";
         public string GetDateLabel() => "Date";
-        public string GetDateText() => document.TestDate;
+        public string GetDateText() => document.TestDoc?.DateTimeCreation.ToShortDateString() ?? "";
         public string GetTimeLabel() => "Time";
-        public string GetTimeText() => document.TestTime;
+        public string GetTimeText() => document.TestDoc?.DateTimeCreation.ToShortTimeString() ?? "";
         public string GetCommentLabel() => "Comment";
-        public string GetCommentText() => document.Comment;
+        public string GetCommentText() => document.TestDoc?.Comment ?? "";
 
         public void SetPhoto(string fileName) => document.SetPhoto(fileName);
         public void SetPhoto(Image photo) => document.SetPhoto(photo);
@@ -267,7 +267,7 @@ namespace Ralralin.Document_Forms
                 List<DraleTix.VideoPlayer> videoPlayers = new List<DraleTix.VideoPlayer>();
                 for (int nuVideo = 0; nuVideo < document.NbVideo; nuVideo++)
                 {
-                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer();
+                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer(this, DraleTix.RendererTypes.EVR, nuVideo);
                     videoPlayer.AddSrcFileName(document.GetVideoFileName(nuVideo));
                     videoPlayers.Add(videoPlayer);
                 }

@@ -8,7 +8,6 @@ using Ralralin.DocClasses.Pressures;
 #if IntegratePython
 using Ralralin.PythonIntegration;
 #endif
-using ControlEvents = Ralralin.BasicControls.Controls.ControlEvents;
 using Footscan = Ralralin.DocClasses.Pressures.Footscan;
 using FootscanHandler = Ralralin.DocClasses.Pressures.FootscanHandler;
 using FootscanEventArgs = Ralralin.DocClasses.Pressures.FootscanEventArgs;

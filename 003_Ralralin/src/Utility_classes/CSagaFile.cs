@@ -483,4 +483,33 @@ namespace Ralralin.Utility_classes
 		}
 		#endregion
 	}
+	/// <summary>
+	/// Names and words of the sections of a document file.
+	/// </summary>
+	public static class SagaFile
+	{
+		public const string xVideoImages = "xVideoImages";
+
+		/// <summary>
+		/// Address of this machine's first network card that has one (empty when none).
+		/// </summary>
+		public static byte[] GetCurrentMac()
+		{
+			foreach (var nic in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+			{
+				byte[] mac = nic.GetPhysicalAddress().GetAddressBytes();
+				if (mac.Length > 0)
+					return mac;
+			}
+			return new byte[0];
+		}
+
+		/// <summary>
+		/// The word the video images section of a given version starts with.
+		/// </summary>
+		public static string Get_xVideoImages_MagicWord(int version)
+		{
+			return xVideoImages + version;
+		}
+	}
 }

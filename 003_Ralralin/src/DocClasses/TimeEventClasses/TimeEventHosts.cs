@@ -100,6 +100,47 @@ namespace Ralralin.DocClasses
                 || magicNumber == 0x002A4949 || magicNumber == 0x2A004D4D; // TIFF
         }
     }
+
+    /// <summary>
+    /// Times of a document that its event list measures from: the first event that is not a
+    /// stimulation, the end of the recording, the start of the sequence.
+    /// </summary>
+    public class DocEventsTimes
+    {
+        private readonly IDocument doc;
+
+        public DocEventsTimes(IDocument doc)
+        {
+            this.doc = doc;
+        }
+
+        /// <summary>
+        /// Time (s) of the earliest shown event that is not a stimulation (drawn as a line), -1
+        /// when there is none.
+        /// </summary>
+        public float FirstNonStimTime
+        {
+            get
+            {
+                float first = -1;
+                if (doc.TimeEvents != null)
+                    foreach (TimeEventClasses.TimeEvent te in doc.TimeEvents)
+                        if (te.Visible && te.Time >= 0 && te.Shape != TimeEventClasses.TimeEvent.Shapes.Line && (first < 0 || te.Time < first))
+                            first = te.Time;
+                return first;
+            }
+        }
+
+        /// <summary>
+        /// End of the recording (s).
+        /// </summary>
+        public float FinalTime { get { return (float)doc.Duration; } }
+
+        /// <summary>
+        /// Start of the sequence, in hundredths of a second.
+        /// </summary>
+        public float Time0 { get { return doc.GetDBTime() / 10f; } }
+    }
 }
 
 namespace Ralralin.UI

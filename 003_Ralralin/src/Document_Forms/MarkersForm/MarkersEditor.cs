@@ -68,7 +68,7 @@ namespace Ralralin.Document_Forms.MarkersForm
         {
         }
 
-        private MarkerParam GetMarkerParamRow(int rowIndex)
+        private MarkerParam? GetMarkerParamRow(int rowIndex)
         {
             return null;
         }

@@ -234,7 +234,7 @@ namespace Ralralin.Document_Forms.MarkersForm
         #endregion
         #region To remove
 
-        private MarkerParam GetMarkerParamRow(int rowIndex)
+        private MarkerParam? GetMarkerParamRow(int rowIndex)
         {
             return null;
         }
