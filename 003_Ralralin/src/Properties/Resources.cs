@@ -73,6 +73,24 @@ namespace Ralralin.Properties
             }
         }
 
+        internal static Bitmap OpenBiolab { get => Placeholder("OpenBiolab"); }
+
+        /// <summary>A blank picture, as the bytes of a PNG file.</summary>
+        internal static byte[] empty
+        {
+            get
+            {
+                using (Bitmap bitmap = Placeholder("empty"))
+                using (var stream = new System.IO.MemoryStream())
+                {
+                    bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                    return stream.ToArray();
+                }
+            }
+        }
+
+        internal static string msgWarning { get => "Warning"; }
+
         internal static Bitmap _3dots { get => Placeholder("_3dots"); }
         internal static Bitmap _3dotMax { get => Placeholder("_3dotMax"); }
         internal static Bitmap closeMax { get => Placeholder("closeMax"); }
