@@ -33,6 +33,11 @@ namespace Ralralin
             this.InitializeComponent();
             mtbAdrFields = new MaskedTextBox[] { maskedTextBox1, Pos2, Pos3, Pos4 };
             cSep = '.';
+            for (int i = 0; i < mtbAdrFields.Length; i++)
+            {
+                int fieldIndex = i;
+                mtbAdrFields[i].TextChanged += (sender, e) => OnFieldChanged(fieldIndex);
+            }
         }
         #endregion
 
@@ -65,6 +70,19 @@ namespace Ralralin
         private void OldValueInit(string Value)
         {
 
+        }
+
+        // Signale le changement d'un champ, avec sa valeur quand elle est un octet
+        private void OnFieldChanged(int fieldIndex)
+        {
+            MaskedTextBox field = mtbAdrFields[fieldIndex];
+            string text = field.Text.Replace(field.PromptChar.ToString(), string.Empty).Trim();
+            FieldChangedEvent?.Invoke(this, new FieldChangedEventArgs
+            {
+                FieldIndex = fieldIndex,
+                Text = text,
+                NewValue = byte.TryParse(text, out byte value) ? (object)value : null
+            });
         }
 
 

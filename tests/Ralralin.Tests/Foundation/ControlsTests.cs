@@ -75,8 +75,13 @@ namespace Ralralin.Tests.Foundation
                 var ip = new IPAddressUsrCtrl();
                 form.Controls.Add(ip);
                 form.Show();
+                FieldChangedEventArgs last = null;
+                ip.FieldChangedEvent += (s, e) => last = e;
 
                 ip.Text = "192.168.1.20";
+
+                Assert.Equal(3, last.FieldIndex);
+                Assert.Equal((byte)20, last.NewValue);
 
                 Assert.Equal("192.168.1.20", ip.Text);
                 Assert.Equal(new byte[] { 192, 168, 1, 20 }, ip.IPAddress.GetAddressBytes());
