@@ -26,7 +26,7 @@ namespace Ralralin
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return CameraFinder.Enumerate();
             }
         }
     }

@@ -82,6 +82,11 @@ namespace Ralralin
             return wbMethod != null && Hardware == wbMethod.Hardware && Algorithm == wbMethod.Algorithm && Model == wbMethod.Model;
         }
 
+        /// <summary>
+        /// The name shown for the method.
+        /// </summary>
+        public string Text => ToString();
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {

@@ -238,6 +238,26 @@ namespace Ralralin.Application_Forms
         public string Text { get { return text; } set { text = value; } }
         public string Description { get { return description; } set { description = value; } }
         /// <summary>
+        /// The name the attribute is known by when it changes.
+        /// </summary>
+        public string TagName => text;
+        /// <summary>
+        /// Selected by the user for the camera.
+        /// </summary>
+        public bool Active { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool IsAvailable { get; set; } = true;
+        /// <summary>
+        /// A command runs an action instead of holding a value.
+        /// </summary>
+        public bool IsCommand { get; set; }
+
+        /// <summary>
+        /// The camera's gain mode and white balance mode, as attributes whose changes are told.
+        /// </summary>
+        public static readonly CameraAttribute GainMode = new CameraAttribute("GainMode");
+        public static readonly CameraAttribute WhiteBalanceMode = new CameraAttribute("WhiteBalanceMode");
+        /// <summary>
         /// One static list shared by the whole program. The form edits copies of its items rather
         /// than the items themselves.
         /// </summary>
@@ -295,9 +315,19 @@ namespace Ralralin.Application_Forms
     public class CameraAttributeChangedEventArgs : EventArgs {
         public int CameraNum;
         public CameraAttribute CameraAttribute;
+        public string TagName;
+        public float Value;
         public CameraAttributeChangedEventArgs(int cameraNum, CameraAttribute cameraAttribute) {
             CameraNum = cameraNum;
             CameraAttribute = cameraAttribute;
         }           
+        public CameraAttributeChangedEventArgs(string tagName) {
+            TagName = tagName;
+        }
+        public CameraAttributeChangedEventArgs(CameraAttribute cameraAttribute, float value) {
+            CameraAttribute = cameraAttribute;
+            TagName = cameraAttribute.TagName;
+            Value = value;
+        }
     }
 }
