@@ -26,3 +26,32 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		}
 	}
 }
+
+namespace Ralralin.Document_Forms.AcquisitionForms
+{
+	public partial class ExposureMenuItemDS
+	{
+		/// <summary>
+		/// The item shows and sets an exposure, in microseconds.
+		/// </summary>
+		public ExposureMenuItemDS(VideoCaptureGraph videoCaptureGraph, int exposure)
+			: base(videoCaptureGraph, VideoCapturerContextMenu.ExposureTostring(exposure))
+		{
+			this.exposure = exposure;
+		}
+	}
+
+	/// <summary>
+	/// A video projector saved under its own type, for the projections computed with VELDENOR.
+	/// </summary>
+	public class VP_VELDENOR : VideoProjector
+	{
+		public VP_VELDENOR(int nuVideo, string cameraName) : base(nuVideo, cameraName)
+		{
+		}
+
+		public static new string XmlVP_Element => "VP_VELDENOR";
+
+		public override string TypeString => XmlVP_Element;
+	}
+}
