@@ -8,7 +8,7 @@ namespace Ralralin.DocClasses.Gait
     /// <summary>
     /// Event contains step duration, length, width, speed and cadence
     /// </summary>
-    public class GaitSpatioTemporalEventArgs : EventArgs
+    public partial class GaitSpatioTemporalEventArgs : EventArgs
     {
 
         /// <summary>
