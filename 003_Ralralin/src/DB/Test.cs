@@ -614,7 +614,7 @@ namespace Ralralin.DB
             BTChannelsCount = doc.BTChannelCount;
             Camera3DCount = doc.Camera3DCount;
             Comment = doc.Comment;
-            Duration = doc.Duration;
+            Duration = (float)doc.Duration;
             Frequency = doc.Frequency;
             ForcesPlatesCount = doc.ForcesPlatesCount;
             Marker2DCount = doc.Marker2DCount;

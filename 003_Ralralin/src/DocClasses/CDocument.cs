@@ -288,6 +288,48 @@ namespace Ralralin.DocClasses
 		public CMeasureArray StaticMeasures { get; private set; }
 		public Footscan Footscan { get; set; }
 
+		// What the document keeps of its test's record (Test.UpdateDoc fills them, Test.UpdateWith reads them).
+		public DateTime DateTimeCreation { get; set; } = DateTime.Now;
+		public int BTChannelCount { get; set; }
+		public int Camera3DCount { get; set; }
+		public int ADChannelCount { get; set; }
+		public string Comment { get; set; }
+		public float Frequency { get; set; }
+		public int ForcesPlatesCount { get; set; }
+		public int Marker2DCount { get; set; }
+		public int Marker3DCount { get; set; }
+		public string PatientDisplayName { get; set; }
+		public int Referent1Id { get; set; }
+		public int? Referent2Id { get; set; }
+		public Bitmap Thumbnail { get; set; }
+		public int TestId { get; set; }
+		public string TestDate { get; set; }
+		public string TestTime { get; set; }
+		public DB.TestType TestType { get; set; }
+		public DB.Patient Patient { get; set; }
+		public DB.CaptureView CaptureView { get; set; }
+		public int CaptureViewTypeId { get; set; }
+		public ICollection<DB.GaitRefTest> GaitRefTests { get; set; }
+		public List<DB.SpatioTempParam> SpatioTempParams { get; set; }
+		public List<DB.GlobalGaitParam> GlobalGaitParams { get; set; }
+		public List<DB.FootSupport> FootSupports { get; set; }
+		public DB.AssistiveDevice AssistiveDevice { get; set; }
+		public DB.AmbulatoryAid AmbulatoryAid { get; set; }
+		public DB.DocRecord DocRecord { get; set; }
+		public DB.GaitReference GaitReference { get; set; }
+		public int DocRecordId { get { return DocRecord != null ? DocRecord.DocRecordId : 0; } }
+
+		/// <summary>
+		/// Videos the test recorded: the count its record gives while the files are not loaded.
+		/// </summary>
+		public int VideoCount { get; set; }
+		public int GetVideosCount()
+		{
+			return NbVideo > 0 ? NbVideo : VideoCount;
+		}
+
+		public float VideoFramerate { get { return (float)VideoFrameRate; } set { VideoFrameRate = value; } }
+
 		public IVideoProjector FindProjector(int nuVideo)
 		{
 			return projectors.TryGetValue(nuVideo, out IVideoProjector p) ? p : null;

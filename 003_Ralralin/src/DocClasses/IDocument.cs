@@ -181,6 +181,22 @@ namespace Ralralin.DocClasses
         WlSensorList WlSensors { get; }
         ISagaDocumentForm FormDocument { get; }
         Utility_classes.UndoManager UndoMan { get; }
+
+        // What the document keeps of its test's record.
+        DateTime DateTimeCreation { get; set; }
+        int BTChannelCount { get; set; }
+        int Camera3DCount { get; set; }
+        string Comment { get; set; }
+        float Frequency { get; set; }
+        int ForcesPlatesCount { get; set; }
+        int Marker2DCount { get; set; }
+        int Marker3DCount { get; set; }
+        string PatientDisplayName { get; set; }
+        int Referent1Id { get; set; }
+        int? Referent2Id { get; set; }
+        Bitmap Thumbnail { get; set; }
+        float VideoFramerate { get; set; }
+        int GetVideosCount();
         uint WirelessFlag { get; set; }
 
         CVariable GetVariableByNameEx(string varName);
