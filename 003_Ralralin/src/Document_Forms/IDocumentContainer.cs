@@ -41,6 +41,9 @@ namespace Ralralin.Document_Forms
         void RemoveOwnedForm(Form ownedForm);
         void SaveTest();
 
+        System.Collections.Generic.List<AddedDocument> GetAddedDocuments();
+        void CleanDocContainer();
+
         string GetNameLabel();
         string GetNameText();
 
