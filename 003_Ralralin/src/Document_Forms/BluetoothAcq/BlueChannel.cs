@@ -417,6 +417,16 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 			return ((Ech)*1000.0 /Frequency);
 		}
 
+        /// <summary>
+        /// Whether the channel is among those chosen in the channel list.
+        /// </summary>
+        public bool Selected { get; set; }
+
+        public double GetOffSetDuration()
+        {
+            return mDurationOffsetDelay;
+        }
+
         public void SetOffsetDelay(double delay)
         {
             mDurationOffsetDelay = delay;
