@@ -242,6 +242,7 @@ namespace Ralralin.DocClasses
 
 		public void ThisDocIsTheFrontDoc()
 		{
+			DocumentManager.CurrentDocument = this;
 			BroadcastDocChanged(kDocChgReasons.AllDataChanged, this);
 		}
 
