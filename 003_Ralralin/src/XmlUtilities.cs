@@ -65,6 +65,7 @@ namespace Ralralin
         /// <param name="reader">Reader XML</param>
         public static void SkipElement(XmlReader reader)
         {
+            reader.Skip();
         }
 
         /// <summary>
@@ -403,7 +404,15 @@ namespace Ralralin
         /// <param name="reader">Lecteur XML</param>
         public static String[,] ReadElementAttributes(XmlReader reader)
         {
-            return null;
+            String[,] attributes = new String[reader.AttributeCount, 2];
+            for (int i = 0; i < reader.AttributeCount; i++)
+            {
+                reader.MoveToAttribute(i);
+                attributes[i, 0] = reader.Name;
+                attributes[i, 1] = reader.Value;
+            }
+            reader.MoveToElement();
+            return attributes;
         }
         /// <summary>
         /// Nom de l'application
@@ -455,6 +464,7 @@ namespace Ralralin
         /// <param name="fileName">Nom du fichier</param>
         public static void WriteFileNameElement(XmlWriter writer, string elementName, string fileName)
         {
+            writer.WriteElementString(elementName, fileName ?? string.Empty);
         }
         #region XML Ecriture simple et interfacage
 
