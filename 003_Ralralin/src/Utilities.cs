@@ -343,7 +343,7 @@ namespace Ralralin
 
         public static Rectangle GetBounds(Document_Forms.IDocumentContainer docContainer)
         {
-            return new Rectangle();
+            return (docContainer as Form)?.Bounds ?? new Rectangle();
         }
 
         public static Rectangle AdjustBounds(Rectangle videoScreenRect, bool adaptToWinVers = true)
