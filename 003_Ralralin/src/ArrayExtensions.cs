@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 
 
@@ -19,6 +20,18 @@ namespace Ralralin
             {
                 bools[i] = value;
             }
+        }
+
+        /// <summary>
+        /// The positions of every item that matches, in list order.
+        /// </summary>
+        public static List<int> FindAllPositions<T>(this List<T> list, Predicate<T> match)
+        {
+            List<int> positions = new List<int>();
+            for (int i = 0; i < list.Count; i++)
+                if (match(list[i]))
+                    positions.Add(i);
+            return positions;
         }
     }
 }
