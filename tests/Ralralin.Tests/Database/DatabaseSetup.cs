@@ -77,7 +77,8 @@ namespace Ralralin.Tests.Database
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("RALRALIN_PG_HOST")))
                 return;
             script = FindScript();
-            string output = Bash($". '{script}' >/dev/null && env | grep ^RALRALIN_PG_");
+            int owner = Process.GetCurrentProcess().Id;
+            string output = Bash($"RALRALIN_PG_OWNER={owner} . '{script}' >/dev/null && env | grep ^RALRALIN_PG_");
             foreach (string line in output.Split('\n').Where(l => l.Contains("=")))
                 Environment.SetEnvironmentVariable(line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1).Trim());
             Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("RALRALIN_PG_HOST")),
