@@ -1,29 +1,30 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Ralralin.DocClasses.Gait
 {
     /// <summary>
-    /// One spatio-temporal parameter of a side's average support: its name, its place in the
-    /// stored order and its values (at most 20 are stored).
+    /// One gait parameter measured by the inertial sensors on one side: its value at each support, its name and
+    /// its column among the side's parameters.
     /// </summary>
     public class Parameter
     {
         public List<decimal?> data;
+        public DB.Side side;
         public string parameterName;
+        public int column;
 
-        public Parameter(List<decimal?> data, DB.Side side, string parameterName, int index)
+        public Parameter(List<decimal?> data, DB.Side side, string parameterName, int column)
         {
             this.data = data;
-            Side = side;
+            this.side = side;
             this.parameterName = parameterName;
-            Index = index;
+            this.column = column;
         }
 
-        public DB.Side Side { get; }
-
         /// <summary>
-        /// The parameter's number in the stored order, from 1.
+        /// Mean of the values given (null when there is none).
         /// </summary>
-        public int Index { get; }
+        public decimal? Mean => data.Any(v => v.HasValue) ? data.Where(v => v.HasValue).Average() : null;
     }
 }
