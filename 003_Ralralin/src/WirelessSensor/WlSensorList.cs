@@ -1030,6 +1030,8 @@ namespace Ralralin.WirelessSensor
 
 		public static void LoadSampleModesFiles()
 		{
+			Delsys.WlDelsysSensor.LoadSampleModesFiles();
+			Yost.WlYostSensor.LoadSampleModesFiles();
 		}
 
 		public WlSensorList()
