@@ -549,7 +549,7 @@ namespace Ralralin.WirelessSensor.Wit
         public ReturnRates ReturnRate
         {
             get { return returnRate; }
-            set { returnRate = value; }
+            set { returnRate = value; DataFrequency = ReturnRateValue; }
         }
 
         public int BandWidthValue
