@@ -426,7 +426,7 @@ namespace Ralralin.UserControls
 
         private DB.EFcBioModel GetDbContext()
         {
-            return StartupScreen.GetDbContext();
+            return Ralralin.DB.DBSetupForm.GetAppDbContext();
         }
         #endregion
 
@@ -446,18 +446,12 @@ namespace Ralralin.UserControls
                 if(sender is Ralralin.UserControls.PictureControl )
                 { 
                     Ralralin.UserControls.PictureControl PictPanel = (PictureControl)sender;
-                    Ralralin.UserControls.ImageViewer ImgView = new Ralralin.UserControls.ImageViewer(pbPhoto, new Bitmap(PictPanel.BackgroundImage));
-
-                    ImgView.WindowState = FormWindowState.Maximized;
-                    ImgView.Show();
+                    ShowPictureWindow(new Bitmap(PictPanel.BackgroundImage));
 
                 }
                 else if(sender is System.Windows.Forms.PictureBox && ((System.Windows.Forms.PictureBox)sender).Image != null)
                 {
-                        Ralralin.UserControls.ImageViewer ImgView = new Ralralin.UserControls.ImageViewer(pbPhoto, new Bitmap(((System.Windows.Forms.PictureBox)sender).Image));
-
-                        ImgView.WindowState = FormWindowState.Maximized;
-                        ImgView.Show();
+                        ShowPictureWindow(new Bitmap(((System.Windows.Forms.PictureBox)sender).Image));
                 }
         }
 
@@ -575,7 +569,7 @@ namespace Ralralin.UserControls
             DialogResult dr = DialogResult.Cancel;
             if (testUserCtrl != null && testUserCtrl.TestType == TestType.InEdition)
             {
-                StartupScreen.GetDbContext();
+                GetDbContext();
 
                 string t = $"\"{this._test.TestName}\"";
                 string msg = String.Format("the test {0} has been modified.\n¿Do you want to save it?",
@@ -595,7 +589,7 @@ namespace Ralralin.UserControls
                     // A test with TId 0 is new. If any test in the context has changes and this is
                     // a close rather than a save request, the answer is taken as Yes without
                     // asking.
-                    if (StartupScreen.GetDbContext().Tests.Any(tst => tst.HasChanges()) && dialogResultWhenClose != DialogResult.Cancel)
+                    if (GetDbContext().Tests.Any(tst => tst.HasChanges()) && dialogResultWhenClose != DialogResult.Cancel)
                     {
                         dr = DialogResult.Yes;
                     }
@@ -634,16 +628,16 @@ namespace Ralralin.UserControls
                             //Save test:
                             if (_test.TId == 0)
                             {
-                                StartupScreen.GetDbContext().Tests.Add(_test);
-                                StartupScreen.GetDbContext().PerformLog(LogType.Insert, "Test", _test.TId, _test.TestNumber);
+                                GetDbContext().Tests.Add(_test);
+                                GetDbContext().PerformLog(LogType.Insert, "Test", _test.TId, _test.TestNumber);
                             }
                             else
                             {
-                                StartupScreen.GetDbContext().PerformLog(LogType.Modify, "Test", _test.TId, _test.TestNumber);
+                                GetDbContext().PerformLog(LogType.Modify, "Test", _test.TId, _test.TestNumber);
                             }
                             // SaveChanges must come before the interop files are generated, so
                             // that they are built from the stored test.
-                            StartupScreen.GetDbContext().SaveChanges();
+                            GetDbContext().SaveChanges();
 
                             // Regeneramos los ficheros de documentos aegregados
                             Award1106Interop interop = new Award1106Interop();
@@ -689,7 +683,7 @@ namespace Ralralin.UserControls
                         {
                             // A stored test is reverted through the context instead of being
                             // removed.
-                            StartupScreen.GetDbContext().CancelChanges(_test);
+                            GetDbContext().CancelChanges(_test);
                         }
                         // Recover tells the parent control to reload the test rather than keep
                         // showing the edited copy.
@@ -791,6 +785,34 @@ namespace Ralralin.UserControls
                 pbPhoto.Image = value;
                 _isPhotoChanged = true;
             }
+        }
+
+        /// <summary>
+        /// The picture shown while the test has no photo.
+        /// </summary>
+        public Image DefaultImage { get; set; }
+
+        public bool ImageIsDefault { get; set; }
+
+        /// <summary>
+        /// Shows the image as the test's photo; null shows the default picture.
+        /// </summary>
+        public void SetImage(Image image)
+        {
+            ImageIsDefault = image == null;
+            pbPhoto.Image = image ?? DefaultImage;
+            _isPhotoChanged = true;
+        }
+
+        /// <summary>
+        /// Opens the picture alone in a maximized window; the window owns its copy.
+        /// </summary>
+        private static void ShowPictureWindow(Bitmap picture)
+        {
+            Form window = new Form { WindowState = FormWindowState.Maximized, Text = "Photo" };
+            window.Controls.Add(new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Image = picture });
+            window.FormClosed += (s, e) => { picture.Dispose(); window.Dispose(); };
+            window.Show();
         }
         #endregion
 

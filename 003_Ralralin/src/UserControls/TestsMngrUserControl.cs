@@ -340,11 +340,30 @@ namespace Ralralin.UserControls
 
 		public bool HasHidableInfoPanel => true;
 
+		/// <summary>
+		/// The test preview below the list.
+		/// </summary>
+		public bool InfoPanelVisible
+		{
+			get => !splitContainer.Panel2Collapsed;
+			set => SetTestPreviewVisibility(value);
+		}
+
+		public bool VisibleAtStartup { get; set; } = true;
+
+		public SendTo WhereToSend => lastSendToForPrint;
+
+		public int GetWidth() => dgvTests.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + dgvTests.RowHeadersWidth;
+
+		public int GetHeight() => totalHeightToPrint;
+
+		public int GetNbPages() => nbPagesToPrint;
+
 		private EFcBioModel OpenDBContext()
 		{
 			try
 			{
-				return new EFcBioModel(PreferencesManager.CurrentConnexionString);
+				return Ralralin.DB.DBSetupForm.GetAppDbContext();
 			}
 			catch (Exception ex)
 			{
