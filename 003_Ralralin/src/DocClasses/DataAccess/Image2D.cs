@@ -44,6 +44,14 @@ namespace Ralralin.DocClasses.DataAccess
 			size = aSize;
 		}
 
+		public int X => x;
+
+		public int Y => y;
+
+		public int Size => size;
+
+		public int Number => num;
+
 		public void Set(int[] aPoint2D)
 		{
 			x = aPoint2D[0];
@@ -262,6 +270,49 @@ namespace Ralralin.DocClasses.DataAccess
 
 		public int Length => Points.Length;
 
+		/// <summary>
+		/// The points of the image, under the name the capture code uses.
+		/// </summary>
+		public SPoint2D[] arraySPoint2Ds
+		{
+			get { return Points; }
+			set { Points = value; }
+		}
+
+		/// <summary>
+		/// How many entries of the array hold points found in the image.
+		/// </summary>
+		public int SPoint2DCount { get; set; }
+
+		/// <summary>
+		/// Points below this index carry their marker number; set by whoever numbers them.
+		/// </summary>
+		public int HighestNumber { get; set; }
+
+		/// <summary>
+		/// How many of the points found carry a marker number (num 0 or more).
+		/// </summary>
+		public int NumberedSPoint2DCount
+		{
+			get
+			{
+				int count = 0;
+				for (int i = 0; i < SPoint2DCount; i++)
+				{
+					if (Points[i].num >= 0)
+					{
+						count++;
+					}
+				}
+				return count;
+			}
+		}
+
+		public SPoint2D GetSPoint2D(int idx)
+		{
+			return Points[idx];
+		}
+
 		public Image2D()
 		{
 			// 25 points matches the fixed count read and written by GetFrom and PutTo.
@@ -271,6 +322,15 @@ namespace Ralralin.DocClasses.DataAccess
 		public Image2D(int nbf)
 		{
 			Points = new SPoint2D[nbf];
+		}
+
+		/// <summary>
+		/// An image of count points, held in points when given, else in a new array.
+		/// </summary>
+		public Image2D(int count, SPoint2D[] points)
+		{
+			Points = points ?? new SPoint2D[count];
+			SPoint2DCount = count;
 		}
 
 		public Image2D(Target[] targets)

@@ -570,7 +570,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
         public SPoint2D ToSPoint2D()
         {
-            return new SPoint2D(x, y, size, num);
+            return new SPoint2D(x, y, num, (short)size);
         }
 
         public override string ToString()
