@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Xml;
+using Ralralin.UserControls;
 
 namespace Ralralin
 {
@@ -14,6 +16,15 @@ namespace Ralralin
         public int Model;
         public string AlgorithmName;
         public string ModelName;
+        /// <summary>
+        /// The numbers a vendor's method is told by, each under its name.
+        /// </summary>
+        public List<NumberParameterReadOnly> Parameters = new List<NumberParameterReadOnly>();
+        /// <summary>
+        /// True for a method the camera's maker defines.
+        /// </summary>
+        protected bool isFactory;
+        private string text;
 
         /// <summary>
         /// The parameterless constructor supports field-by-field initialisation.
@@ -85,11 +96,26 @@ namespace Ralralin
         /// <summary>
         /// The name shown for the method.
         /// </summary>
-        public string Text => ToString();
+        public string Text
+        {
+            get { return ToString(); }
+            set { text = value; }
+        }
+
+        /// <summary>
+        /// The value of the parameter of that name; 0 when there is none.
+        /// </summary>
+        public int GetValue(string name)
+        {
+            NumberParameterReadOnly parameter = Parameters.Find(p => p.Name == name);
+            return parameter == null ? 0 : parameter.Value;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
+            if (text != null)
+                return text;
             return string.IsNullOrEmpty(ModelName) ? AlgorithmName : AlgorithmName + " - " + ModelName;
         }
     }
