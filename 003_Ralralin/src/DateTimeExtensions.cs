@@ -24,6 +24,15 @@ namespace Ralralin
             return age;
         }
 
+        /// <summary>
+        /// The program's time of a date: milliseconds from the origin of dates (the recordings' time 0 when they
+        /// have no date).
+        /// </summary>
+        public static double ToMy_DateTime(this DateTime dateTime)
+        {
+            return (dateTime - DateTime.MinValue).TotalMilliseconds;
+        }
+
         public static string ToMoviaString(this DateTime dateTime)
         {
             // Hours are not padded while the other fields are, e.g. 9:05:03.007.

@@ -18,6 +18,28 @@ namespace Ralralin.UserControls
         double t = 0;
 
         public WalkWay WalkWay { get { return ww; } set { ww = value; } }
+
+        float horizontalOffset, verticalOffset;
+
+        /// <summary>
+        /// Shift of the feet drawn (pixels), given by the walkway before it renders.
+        /// </summary>
+        public void SetOffsetToControls(float horizontalOffset, float verticalOffset)
+        {
+            this.horizontalOffset = horizontalOffset;
+            this.verticalOffset = verticalOffset;
+        }
+
+        public float HorizontalOffset => horizontalOffset;
+        public float VerticalOffset => verticalOffset;
+
+        /// <summary>
+        /// Draws the walkway into an area of the panel.
+        /// </summary>
+        public void RenderFrame(System.Drawing.Rectangle area, D2DGraphics g)
+        {
+            OnRender(g);
+        }
         /// <summary>
         /// Setting the time invalidates the control, so moving the time marker triggers a repaint
         /// through OnRender.

@@ -49,6 +49,35 @@ namespace Ralralin.DocClasses.Gait
         /// </remarks>
         public int TravelAxis { get => travelAxis; set => travelAxis = value; }
 
+        /// <summary>
+        /// Width of the drawing (pixels).
+        /// </summary>
+        public double Width { get; set; }
+
+        /// <summary>
+        /// The contacts of the walkway, in the walkway's order.
+        /// </summary>
+        public List<FootContactWindow> Steps => walkwayItems.ConvertAll(s => s.FootContact);
+
+        /// <summary>
+        /// From the start of the first contact to the end of the last one.
+        /// </summary>
+        public FootContactWindow.ContactTimeSpan WalkWayTimeSpan
+        {
+            get
+            {
+                if (walkwayItems.Count == 0)
+                    return default(FootContactWindow.ContactTimeSpan);
+                DateTime start = DateTime.MaxValue, stop = DateTime.MinValue;
+                foreach (FootContactWindow step in Steps)
+                {
+                    if (step.TimeSpan.StartTime < start) start = step.TimeSpan.StartTime;
+                    if (step.TimeSpan.StopTime > stop) stop = step.TimeSpan.StopTime;
+                }
+                return new FootContactWindow.ContactTimeSpan(start, stop);
+            }
+        }
+
         #endregion Fields and Properties
 
         //Constructor method
