@@ -17,7 +17,7 @@ namespace Ralralin.Tests.Database
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         [Fact]
-        public void SetupDialogCreatesTheDatabaseAndItsSettingsComeBackAtTheNextStart()
+        public void SetupDialogCreatesAndSelectsDatabasesAndItsSettingsComeBackAtTheNextStart()
         {
             string folder = DatabaseSetup.NewFolder();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
@@ -36,6 +36,11 @@ namespace Ralralin.Tests.Database
                 Field<TextBox>(form, "textBoxDatabaseName").Text = "clinic";
                 Field<Button>(form, "buttonCreateDatabase").PerformClick();
                 Assert.True(settings.SqlEngine?.IsOpen, Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
+                Field<TextBox>(form, "textBoxDatabaseName").Text = "annex";
+                Field<Button>(form, "buttonCreateDatabase").PerformClick();
+                Assert.Equal("annex", settings.SqlEngine.DatabaseName);
+                Field<ComboBox>(form, "comboBoxDatabases").SelectedItem = "clinic";
+                Assert.Equal("clinic", settings.SqlEngine.DatabaseName);
                 form.Close();
             }
             Assert.True(File.Exists(Path.Combine(folder, "clinic.db")));
@@ -279,6 +284,22 @@ namespace Ralralin.Tests.Database
                 using (var db = new EFcBioModel())
                     ids = new[] { db.GetPatientId("Charles", "Babbage"), db.GetPatientId("Ada", "Lovelace") };
                 Assert.Equal(ids, viewer.GetDisplayedPatients());
+            }
+        }
+
+        [Fact]
+        public void PatientSearchKeywordsSelectBySexAndBirthDate()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10), Gender = Gender.female });
+                db.NewPatient(new Patient("Charles", "Babbage") { BirthDate = new DateTime(1791, 12, 26), Gender = Gender.male });
+                int ada = db.GetPatientId("Ada", "Lovelace");
+                string female = EFcBioModel.PatientSearchKeywords[6], bornAfter = EFcBioModel.PatientSearchKeywords[0];
+                Assert.Equal(new[] { ada }, db.FindPatientIdsBy(new List<string> { female }));
+                Assert.Equal(new[] { ada }, db.FindPatientIdsBy(new List<string> { bornAfter + ":1800-01-01" }));
+                Assert.Equal(2, db.FindPatientIdsBy(new List<string>()).Count);
             }
         }
     }
