@@ -128,7 +128,7 @@ namespace Ralralin.UserControls
                 }
                 // A graph control is stamped with the current Kind, so Kind must be set before
                 // Control for the type to be right.
-                if (Control is Graph) (Control as Graph).GCtype = m_xmlElem_Kind;
+                if (Control is CurvesUserControl) (Control as CurvesUserControl).Kind = m_xmlElem_Kind;
             }
         }
         public TableLayoutPanelCellPosition CellPosition

@@ -236,7 +236,8 @@ namespace Ralralin.Document_Forms.MarkersForm
 
         private MarkerParam GetMarkerParamRow(int rowIndex)
         {
-            return null;
+            // The parameters table has one row a marker parameter, in the order of MarkerParam.
+            return (MarkerParam)rowIndex;
         }
 
         private void RefreshTable()
