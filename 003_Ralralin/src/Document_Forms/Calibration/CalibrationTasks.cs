@@ -1,18 +1,25 @@
 namespace Ralralin.Document_Forms.Calibration
 {
-    /// <summary>
-    /// The tasks of a camera calibration and what one of them gave.
-    /// </summary>
-    public static class CalibrationTasks
-    {
-        public class CalibTaskResult
-        {
-            /// <summary>Index of the camera the task ran on.</summary>
-            public int CamIndex { get; set; }
-            public bool Succeeded { get; set; }
-            /// <summary>Mean reprojection error of the calibration points, in pixels.</summary>
-            public double ResidualError { get; set; }
-            public string Message { get; set; }
-        }
-    }
+	/// <summary>The steps of a camera calibration.</summary>
+	public static class CalibrationTasks
+	{
+		/// <summary>How a calibration step ended.</summary>
+		public enum CalibTaskResult
+		{
+			NotDone,
+			Done,
+			Failed
+		}
+	}
+
+	/// <summary>The points a camera calibration rests on.</summary>
+	public static class CalibrationPoints
+	{
+		/// <summary>One calibration point: where it is in the world and where the camera sees it.</summary>
+		public class CalibPoint
+		{
+			public double X, Y, Z;
+			public float U, V;
+		}
+	}
 }
