@@ -267,7 +267,7 @@ namespace Ralralin.Document_Forms
                 List<DraleTix.VideoPlayer> videoPlayers = new List<DraleTix.VideoPlayer>();
                 for (int nuVideo = 0; nuVideo < document.NbVideo; nuVideo++)
                 {
-                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer();
+                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer(this, Application_classes.Preferences.Video.PlayRendererType, nuVideo);
                     videoPlayer.AddSrcFileName(document.GetVideoFileName(nuVideo));
                     videoPlayers.Add(videoPlayer);
                 }
