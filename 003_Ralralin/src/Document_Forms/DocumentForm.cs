@@ -146,16 +146,6 @@ namespace Ralralin.Document_Forms
         public List<ITestContentForm> ChildForms => OwnedForms.OfType<ITestContentForm>().ToList();
 
         /// <summary>
-        /// The documents added to the test (files, folders) that are saved with it.
-        /// </summary>
-        public List<AddedDocument> GetAddedDocuments() => document.AddedDocuments;
-
-        /// <summary>
-        /// Forgets the added documents once they are saved, so they are not saved twice.
-        /// </summary>
-        public void CleanDocContainer() => document.AddedDocuments.Clear();
-
-        /// <summary>
         /// Saves the test in the database: a new test is added, one already there is updated.
         /// </summary>
         public void SaveTest()
@@ -174,7 +164,7 @@ namespace Ralralin.Document_Forms
 
         #region Information
         public string GetNameLabel() => "Name";
-        public string GetNameText() => document.TestDoc?.PatientDisplayName ?? document.Name;
+        public string GetNameText() => document.PatientDisplayName ?? document.Name;
         public string AgeLabel => "Age";
         public string AgeText => document.TestDoc?.Patient?.BirthDate is DateTime birth ? ((int)((DateTime.Today - birth).TotalDays / 365.25)).ToString() : "";
         public string TestNumLabel => "Test";
@@ -182,13 +172,13 @@ namespace Ralralin.Document_Forms
         public string TestReferenceLabel => "Reference";
         public string TestReferenceText => document.TestDoc?.Reference ?? "";
         public string TestTypeLabel => "Type";
-        public string TestTypeText => document.TestDoc?.TestType?.TestTypeName ?? "";
+        public string TestTypeText => document.TestType?.TestTypeName ?? "";
         public string GetDateLabel() => "Date";
-        public string GetDateText() => document.TestDoc?.DateTimeCreation.ToShortDateString() ?? "";
+        public string GetDateText() => document.TestDate;
         public string GetTimeLabel() => "Time";
-        public string GetTimeText() => document.TestDoc?.DateTimeCreation.ToShortTimeString() ?? "";
+        public string GetTimeText() => document.TestTime;
         public string GetCommentLabel() => "Comment";
-        public string GetCommentText() => document.TestDoc?.Comment ?? "";
+        public string GetCommentText() => document.Comment;
 
         public void SetPhoto(string fileName) => document.SetPhoto(fileName);
         public void SetPhoto(Image photo) => document.SetPhoto(photo);
@@ -277,7 +267,7 @@ namespace Ralralin.Document_Forms
                 List<DraleTix.VideoPlayer> videoPlayers = new List<DraleTix.VideoPlayer>();
                 for (int nuVideo = 0; nuVideo < document.NbVideo; nuVideo++)
                 {
-                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer(this, DraleTix.RendererTypes.EVR, nuVideo);
+                    DraleTix.VideoPlayer videoPlayer = new DraleTix.VideoPlayer(this, Application_classes.Preferences.Video.PlayRendererType, nuVideo);
                     videoPlayer.AddSrcFileName(document.GetVideoFileName(nuVideo));
                     videoPlayers.Add(videoPlayer);
                 }
