@@ -242,7 +242,6 @@ namespace Ralralin.DocClasses
 
 		public void ThisDocIsTheFrontDoc()
 		{
-			DocumentManager.CurrentDocument = this;
 			BroadcastDocChanged(kDocChgReasons.AllDataChanged, this);
 		}
 
