@@ -146,6 +146,16 @@ namespace Ralralin.Document_Forms
         public List<ITestContentForm> ChildForms => OwnedForms.OfType<ITestContentForm>().ToList();
 
         /// <summary>
+        /// The documents added to the test (files, folders) that are saved with it.
+        /// </summary>
+        public List<AddedDocument> GetAddedDocuments() => document.AddedDocuments;
+
+        /// <summary>
+        /// Forgets the added documents once they are saved, so they are not saved twice.
+        /// </summary>
+        public void CleanDocContainer() => document.AddedDocuments.Clear();
+
+        /// <summary>
         /// Saves the test in the database: a new test is added, one already there is updated.
         /// </summary>
         public void SaveTest()
