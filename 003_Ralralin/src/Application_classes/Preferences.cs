@@ -1633,6 +1633,7 @@ namespace Ralralin.Application_classes
             public bool gShowValuesTravelGraph;
             public bool gAddToExistingVar;
             public bool gAddToExistingGraph;
+            public ExportVariablesBaseFrom gExportVariablesBaseFrom;    // range the variables are exported on
             // Time Reference display
             public Utilities.TimeFormat TimeFormat;
             public Ralralin.DocClasses.Graph_Classes.TEsdisplayedMode TimeEventsDisplayedMode;
