@@ -263,6 +263,13 @@ namespace Ralralin.DocClasses
 		public CChannelArray ChanelTab { get; set; }
 		public GenicamHandler theGenicamHandler { get; } = new GenicamHandler();
 		public BlueChannelsList BlueChannels { get; set; }
+		public int NbChannels { get { return BlueChannels != null ? BlueChannels.Count : 0; } }
+		public BlueChannel Channel(int numChannel) { return BlueChannels[numChannel]; }
+
+		/// <summary>
+		/// Set once the document's window closes; the tool forms then leave it alone.
+		/// </summary>
+		public bool IsClosing { get; set; }
 		public MicrostrainChannels MicrostrainChannels { get; set; }
 		public WlSensorList WirelessSensors { get; set; }
 		public CForcePlateArray ForcePlates { get; private set; }

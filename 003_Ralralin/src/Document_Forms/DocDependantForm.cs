@@ -11,6 +11,7 @@ namespace Ralralin.Document_Forms
 	public class DocDependantForm : System.Windows.Forms.Form, ITestContentForm
 	{
 		protected Ralralin.DocClasses.CDocument thisDoc;
+		protected Ralralin.DocClasses.CDocument mCurrentDoc { get { return thisDoc; } }
 		protected bool enterDialog;
 		private IContainer components;
 		protected ToolTip toolTip1;

@@ -72,6 +72,7 @@ namespace Ralralin.Document_Forms
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            document.IsClosing = true;
             document.RemoveDocChangeDlg(OnDocChanged);
             if (document.DocumentContainer == this)
                 document.DocumentContainer = null;

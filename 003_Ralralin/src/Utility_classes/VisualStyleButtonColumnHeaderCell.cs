@@ -29,6 +29,14 @@ namespace Ralralin.Utility_classes
         private VisualStyleRenderer uncheckedRenderer;
 
         /// <summary>
+        /// Calibration of the channel whose column this header heads: its voltage limits, its offset,
+        /// and whether they changed since they were last stored.
+        /// </summary>
+        public double m_MinVoltage, m_MaxVoltage;
+        public short m_VoltageOffset;
+        public bool m_IsDirty;
+
+        /// <summary>
         /// Area of the button inside the cell, kept from painting so a mouse click can be tested
         /// against the part actually drawn.
         /// </summary>
