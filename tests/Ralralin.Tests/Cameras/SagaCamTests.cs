@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Document_Forms.AcquisitionForms;
@@ -39,6 +42,30 @@ namespace Ralralin.Tests.Cameras
             Assert.Equal(3, reply.targetsCounts[0]);
             Assert.Equal(new short[] { 0, 1, -1 }, System.Array.ConvertAll(reply.targets[0], t => t.num));
             Assert.Equal(50, reply.targets[0][2].x);
+        }
+
+        [Fact]
+        public void SetupCommandGoesToTheCameraAsCodeSubCodeThenBigEndianArguments()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var client = new TcpClient())
+            {
+                client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                using (Socket camera = listener.AcceptSocket())
+                {
+                    var cmd = new Saga3rtVCCmd(Saga3rtVCCmd.Cmd.Setup, (byte)Saga3rtVCCmd.SetupSubCmd.SetFrequency);
+                    cmd.Add((short)0x0102);
+                    cmd.Add(0x03040506);
+                    cmd.Send(client.Client);
+
+                    var received = new byte[16];
+                    int count = 0;
+                    while (count < 8) count += camera.Receive(received, count, received.Length - count, SocketFlags.None);
+                    Assert.Equal(new byte[] { 1, 7, 1, 2, 3, 4, 5, 6 }, received.Take(count).ToArray());
+                }
+            }
+            listener.Stop();
         }
     }
 }
