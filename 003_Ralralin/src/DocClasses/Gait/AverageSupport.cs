@@ -45,36 +45,6 @@ namespace Ralralin.DocClasses.Gait
             ComputeAverageSupport(supportsList);
         }
 
-        /// <summary>
-        /// An empty average of the side a stored row belongs to, to be filled from the row's parameters.
-        /// </summary>
-        public static AverageSupport Create(DB.Side side)
-        {
-            return new AverageSupport(side == DB.Side.Right ? Side.Right : Side.Left);
-        }
-
-        /// <summary>
-        /// Parameters measured by the inertial sensors (accelerations, phase times, powers), one value a support.
-        /// </summary>
-        public Parameter ShortMinAccX { get; set; }
-        public Parameter PreImpactPeakAccZ { get; set; }
-        public Parameter ImpactPeakAccZ { get; set; }
-        public Parameter MaxAccX { get; set; }
-        public Parameter GaitCycle { get; set; }
-        public Parameter MidSwingTime { get; set; }
-        public Parameter TangTime { get; set; }
-        public Parameter HeelOffTime { get; set; }
-        public Parameter FootFlatTime { get; set; }
-        public Parameter Impact { get; set; }
-        public Parameter Landing { get; set; }
-        public Parameter CarryOver { get; set; }
-        public Parameter Braking { get; set; }
-        public Parameter Slapping { get; set; }
-        public Parameter Supination { get; set; }
-        public Parameter Push { get; set; }
-        public Parameter Daction { get; set; }
-        public Parameter NegativePeakPower { get; set; }
-
         public double?[] ParametersSD { get => parametersSD; }
         public double?[] ParametersMini { get => parametersMini; }
         public double?[] ParametersMaxi { get => parametersMaxi; }
