@@ -234,9 +234,10 @@ namespace Ralralin.Document_Forms.MarkersForm
         #endregion
         #region To remove
 
-        private MarkerParam GetMarkerParamRow(int rowIndex)
+        private MarkerParam? GetMarkerParamRow(int rowIndex)
         {
-            return null;
+            // The parameters table has one row a marker parameter, in the order of MarkerParam.
+            return (MarkerParam)rowIndex;
         }
 
         private void RefreshTable()
