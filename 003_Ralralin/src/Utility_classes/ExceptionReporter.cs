@@ -1,17 +1,21 @@
 using System;
 using System.Windows.Forms;
+using NLog;
 
 namespace Ralralin
 {
     /// <summary>
-    /// Tells the user about an exception a window caught, and logs it.
+    /// Reports an error caught by a window: written to the log and shown to the user.
     /// </summary>
     public static class ExceptionReporter
     {
-        public static void ReportException(Control owner, Exception exception)
+        private static readonly Logger log = LogManager.GetCurrentClassLogger();
+
+        public static void ReportException(Control source, Exception ex)
         {
-            Utility_classes.Log.Debug("{0}: {1}", owner?.Name, exception);
-            MessageBox.Show(owner, exception.Message, owner?.Text ?? "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            string where = source != null ? source.GetType().Name : "";
+            log.Error(ex, where);
+            Utility_classes.MessageUtilities.ShowError(where + ": " + ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

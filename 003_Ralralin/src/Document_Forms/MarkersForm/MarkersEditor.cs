@@ -68,7 +68,7 @@ namespace Ralralin.Document_Forms.MarkersForm
         {
         }
 
-        private MarkerParam GetMarkerParamRow(int rowIndex)
+        private MarkerParam? GetMarkerParamRow(int rowIndex)
         {
             // The parameters table has one row a marker parameter, in the order of MarkerParam.
             return (MarkerParam)rowIndex;
