@@ -51,7 +51,10 @@ namespace Ralralin.Tests.Database
             settings.EngineType = SQLengineTypes.PostgreSQL;
             settings.DatabaseName = "other";
             settings.DataBasesRootFolder = "";
+            string currentDirectory = Environment.CurrentDirectory;
             DBSetupForm.LoadSettings();
+            // LoadSettings makes the databases folder the current one; other tests read relative paths.
+            Environment.CurrentDirectory = currentDirectory;
 
             Assert.Equal(SQLengineTypes.SQLite, settings.EngineType);
             Assert.Equal("clinic", settings.DatabaseName);
