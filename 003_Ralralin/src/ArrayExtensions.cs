@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System;
 
 
@@ -20,18 +19,6 @@ namespace Ralralin
             {
                 bools[i] = value;
             }
-        }
-
-        /// <summary>
-        /// The indices of all the items that match, in order.
-        /// </summary>
-        public static List<int> FindAllPositions<T>(this List<T> list, Predicate<T> match)
-        {
-            List<int> positions = new List<int>();
-            for (int i = 0; i < list.Count; i++)
-                if (match(list[i]))
-                    positions.Add(i);
-            return positions;
         }
     }
 }
