@@ -18,7 +18,24 @@ namespace Ralralin.Document_Forms.Microstrain
     {
         Unknown,
         Accelerometer,
-        Temperature
+        Temperature,
+        Tilt,
+        GyroX,
+        GyroY,
+        AccelerationX,
+        AccelerationY,
+        /// <summary>
+        /// First of the unit kinds named by MicrostrainChannel.ChannelTypeName; keep it last.
+        /// </summary>
+        Bits
+    }
+
+    /// <summary>
+    /// Sampling rate ids a channel's unitId is compared with.
+    /// </summary>
+    public enum ADDataSamplingRate
+    {
+        MEDIUM_RATE = 1
     }
 
     /// <summary>

@@ -36,6 +36,9 @@ namespace Ralralin.Document_Forms.Microstrain
     // ID# in the control software
     UInt16 controlID;
 
+    // Sampling duration in seconds, set by the station
+    internal double duration;
+
     // Beginning XXXX here ! (3rd word hosting 16-bit serial ID, YYYY structured to represent 
     // monotonically increasing value for each node manufactured)
     UInt16 serialID;
@@ -320,6 +323,25 @@ namespace Ralralin.Document_Forms.Microstrain
     /// </summary>
     /// 
     // ................................................................................
+    // ................................................................................
+    /// <summary>
+    /// ID# in the control software
+    /// </summary>
+    /// 
+    // ................................................................................
+    public UInt16
+    ID
+    {
+      get
+      {
+        return controlID;
+      }
+      set
+      {
+        controlID = value;
+      }
+    }
+
     public string
     Name
     {

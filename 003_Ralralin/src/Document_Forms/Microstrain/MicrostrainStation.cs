@@ -39,6 +39,12 @@ namespace Ralralin.Document_Forms.Microstrain
         private int firmwareOption;
         private string firmwareBranchLevel;
         private SerialPort port = null;
+        private string portName;
+        private int baudRate = defaultBaudRate;
+        private string modelName;
+        private ushort serialID;
+        private ushort microcontrollerID;
+        private string microcontroller;
         private SerialDataReceivedEventHandler ldcDataReceivedHandler = null;
         private SerialDataReceivedEventHandler syncDataReceivedHandler = null;
         #endregion
@@ -57,7 +63,7 @@ namespace Ralralin.Document_Forms.Microstrain
         private int packetCount;
         private byte sequenceNumber;
         private byte expectedSequenceNumber;
-        private uint sweepCount;
+        internal static uint sweepCount;
         private int receivedBytes;
         private ushort lastNodeAddress;
         private bool feedbackEnabled;
@@ -67,14 +73,20 @@ namespace Ralralin.Document_Forms.Microstrain
 
         public MicrostrainStation(string portName)
         {
+            this.portName = portName;
         }
 
         public MicrostrainStation(string portName, int baudRate)
         {
+            this.portName = portName;
+            BaudRate = baudRate;
         }
 
         public MicrostrainStation(ushort modelNumber, ushort serialID, string portName)
         {
+            this.modelNumber = modelNumber;
+            this.serialID = serialID;
+            this.portName = portName;
         }
 
         private void ResetStationInfo()
@@ -355,6 +367,18 @@ namespace Ralralin.Document_Forms.Microstrain
         /// </summary>
         public void DisableBeacon() => SetBeacon(60);
 
+        /// <summary>
+        /// Sends the beacon command with the given value and keeps the time it was sent.
+        /// </summary>
+        private void SetBeacon(int value)
+        {
+            if (port == null || !port.IsOpen)
+                return;
+            byte[] buffer = { StationCommands.EnableBeacon, (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+            port.Write(buffer, 0, buffer.Length);
+            beaconTime = DateTime.UtcNow;
+        }
+
         #region Ping
         public bool ShortPing(ushort nodeAddress)
         {
@@ -375,9 +399,31 @@ namespace Ralralin.Document_Forms.Microstrain
 
         public void StopNodes(bool waitResponse) => StopNodes(waitResponse, false);
 
+        /// <summary>
+        /// Stops every known node, or all nodes at once through the broadcast address.
+        /// </summary>
+        public void StopNodes(bool waitResponse, bool broadcast)
+        {
+            if (broadcast || nodes == null)
+                StopNode(MicrostrainNode.BroadcastAddress);
+            else
+                foreach (MicrostrainNode node in nodes)
+                    StopNode(node.Address);
+            if (waitResponse && nodes != null)
+                CheckNodesStopped(new CheckNodesStoppedParams(waitResponse, null, nodes));
+        }
+
         #region configuration
         public void SetFrequency(int frequencyIdx)
         {
+        }
+
+        /// <summary>
+        /// Keeps the frequency the station's RF options are adjusted to.
+        /// </summary>
+        private void SendAdjustBaseStationRFOptions(int frequency)
+        {
+            this.frequency = frequency;
         }
 
         public void EnableFeedback(bool enable)

@@ -111,7 +111,7 @@ namespace Ralralin.Document_Forms.Microstrain
 			// changes to the copy do not touch these channels.
 			MicrostrainChannels channels = new MicrostrainChannels(this.document);
 			
-			// Copy returns null for a data format other than Integer or Float, so such a channel
+			// Copy returns null for a data format other than Short or Float, so such a channel
 			// adds a null entry to the copy.
 			foreach(MicrostrainChannel _channel in this)
 				channels.Add(_channel.Copy());
@@ -350,7 +350,7 @@ namespace Ralralin.Document_Forms.Microstrain
 
 			// Both supported formats create the same base type; CopyTo carries the field values
 			// across.
-			if (this.dataFormat == ADDataFormat.Integer)
+			if (this.dataFormat == ADDataFormat.Short)
 				clone = new MicrostrainChannel();
 			else if (this.dataFormat == ADDataFormat.Float)
 				clone = new MicrostrainChannel();
@@ -687,7 +687,7 @@ namespace Ralralin.Document_Forms.Microstrain
 			// The subtraction is done in ulong, so a timestamp below sweepCount wraps to a huge
 			// value before the cast to int. The divisor is 20 when unitId equals MEDIUM_RATE, else
 			// 8: for example, a difference of 400 gives 20 at MEDIUM_RATE and 50 otherwise.
-			this.numIndexOffset = (int)((firstTimestamp - MicrostrainStation.sweepCount) / (this.unitId==(int)ADDataSamplingRate.MEDIUM_RATE ? 20 : 8));
+			this.numIndexOffset = (int)((firstTimestamp - MicrostrainStation.sweepCount) / (this.unitId==(int)ADDataSamplingRate.MEDIUM_RATE ? 20u : 8u));
 		}
 
 		public void SetCalibration(ushort[] calibInfo)
