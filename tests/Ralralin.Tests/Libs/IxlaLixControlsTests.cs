@@ -94,6 +94,7 @@ namespace Ralralin.Tests.Libs
                 timer.Enabled = true;
                 Thread.Sleep(200);
                 timer.Enabled = false;
+                Thread.Sleep(30); // a tick already on its way when the timer stopped may still land
                 int atStop = ticks;
                 Assert.InRange(atStop, 8, 25);
                 Thread.Sleep(60);
