@@ -797,7 +797,7 @@ namespace Ralralin.Document_Forms.Microstrain
     // ................................................................................
     public void ReadEEPROM(MicrostrainStation station, UInt16 eepromAddress, ref ushort value)
     {
-      var serialPort = (station).SerialPort;
+      var serialPort = (station).Port;
 
       try
       {
@@ -948,7 +948,7 @@ namespace Ralralin.Document_Forms.Microstrain
     public void WriteEEPROM(MicrostrainStation station, UInt16 eepromAddress, UInt16 value)
     {
       // Donner des étapes d'attente entre les essais
-      var serialPort = station.SerialPort;
+      var serialPort = station.Port;
 
       try
       {
@@ -1183,7 +1183,7 @@ namespace Ralralin.Document_Forms.Microstrain
     // ................................................................................
     public void StopNode(MicrostrainStation station, bool waitResponse)
     {
-      SerialPort serialPort = station.SerialPort;
+      SerialPort serialPort = station.Port;
       try
       {
         byte[] buffer;

@@ -111,6 +111,33 @@ namespace Ralralin.Document_Forms.Microstrain
             }
         }
 
+        /// <summary>
+        /// The node the station is working with.
+        /// </summary>
+        public MicrostrainNode Node
+        {
+            get
+            {
+                return currentNode;
+            }
+        }
+
+        /// <summary>
+        /// The station's address on the wireless network.
+        /// </summary>
+        public ushort NetworkID
+        {
+            get
+            {
+                return baseStationAddress;
+            }
+        }
+
+        /// <summary>
+        /// Sweeps per sampling period; 0 when sampling is continuous.
+        /// </summary>
+        public int SweepStepsCount { get; set; }
+
         public SerialPort Port
         {
             get

@@ -163,6 +163,60 @@ namespace Ralralin.Document_Forms.Microstrain
 		public void UpdateFrom(MicrostrainChannels channels)
 		{
 		}
+
+		/// <summary>
+		/// Adds one channel per description, numbered in the node after the channels already here.
+		/// </summary>
+		public void FillWith(params ChannelDescr[] descriptions)
+		{
+			foreach (ChannelDescr descr in descriptions)
+				this.Add(new MicrostrainChannel(null, descr.ChannelName, this.Count, descr.ChannelType, descr.ChannelUnit));
+		}
+
+		/// <summary>
+		/// Each channel takes the settings of the channel of the same name in the argument, or is
+		/// deactivated when there is none.
+		/// </summary>
+		public void UpdateWith(MicrostrainChannels channels)
+		{
+			foreach (MicrostrainChannel channel in this)
+				channel.UpdateWith(channels);
+		}
+
+		public void AllocData(int samplesCount)
+		{
+			foreach (MicrostrainChannel channel in this)
+				channel.AllocData(samplesCount);
+		}
+
+		public static MicrostrainChannels NewWith(XmlDictionaryReader reader, MicrostrainNode node)
+		{
+			MicrostrainChannels channels = new MicrostrainChannels();
+			while (reader.IsStartElement(MicrostrainChannel.MSC_RootName))
+			{
+				MicrostrainChannel channel = MicrostrainChannel.LoadSettings(reader);
+				if (channel == null)
+					break;
+				channels.Add(channel);
+			}
+			return channels;
+		}
+
+		public void SaveSettings(XmlWriter writer)
+		{
+			foreach (MicrostrainChannel channel in this)
+				channel.SaveSettings(writer);
+		}
+
+		/// <summary>
+		/// Stores the words of a sampled-data packet, in channel order, at the packet's sweep.
+		/// </summary>
+		public void CombineValues(MicrostrainValues values)
+		{
+			UInt16[] words = (values.Value is UInt16[]) ? (UInt16[])values.Value : new UInt16[] { (UInt16)values.Value };
+			for (int i = 0; i < words.Length && i < this.Count; i++)
+				this[i].PushData((short)words[i], values.SweepCount);
+		}
 		#endregion
 
 		#region Properties
@@ -177,6 +231,19 @@ namespace Ralralin.Document_Forms.Microstrain
 				this.document = value;
 			}
 		}
+
+		/// <summary>
+		/// Sampling frequency of the node's channels, all sampled together (0 when there are none).
+		/// </summary>
+		public float Frequency
+		{
+			get
+			{
+				return (this.Count > 0) ? this[0].Frequency : 0;
+			}
+		}
+
+		public bool IgnorePopulatedPackets { get; set; }
 
 		public bool Activated
 		{
@@ -340,6 +407,10 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public MicrostrainChannel(MicrostrainNode node, string name, int numberInNode, ChannelTypes channelType, string unit)
 		{
+			this.name = name;
+			this.numberInNode = numberInNode;
+			this.channelType = channelType;
+			this.unit = unit;
 		}
 		#endregion
 
