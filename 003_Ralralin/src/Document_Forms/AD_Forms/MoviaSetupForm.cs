@@ -21,6 +21,8 @@ namespace Ralralin.Document_Forms.AD_Forms
     public partial class ADSetupForm : DocDependantTBForm
     {
         #region Private Variables
+        private const int NB_MARKERS = 7;
+        private string[] Applicable_file_extensions;
         private NumericUpDown[] axis_lag;
         private CChannelArray channel_array;
 
