@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Xml;
 using System.Windows.Forms;
 using MBTAPI;
+using IxlaLix;
 
 using Ralralin.DocClasses;
 using Ralralin.Utility_classes;
@@ -22,7 +23,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 		// *******************************************************************************
 		static MBTComPort mCommunicationPort = new MBTComPort(5, 921600, 8, false, 1);
 		
-		BlueChannelsList mDisplayedBlueChannelsList;
+		System.Collections.Generic.List<int> mDisplayedBlueChannelsList = new System.Collections.Generic.List<int>();
 		bool mDisplayedBlueChannelsListIsValid;
 		
 		VisualStyleButtonColumnHeaderCell mLastClickedButtonCell;
@@ -65,7 +66,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
             //R403 Menu
             this.muscleSelector.Side = nCondition.Left;
 
-			this.menuStrip1.Hide();
+			this.toolStrip1.Hide();
 
 			// Layout is scaled to the client height. For example, a height of 500 gives 50 for the
 			// title, 11 between rows and 20 for the offset.
@@ -182,7 +183,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 			// The connection is dropped only if this form opened it, so a session already running
 			// when the form opened stays connected.
 			if( !mWasCommunicatingWhenOpening )
-				mDocument_Menus.OFMan.DisconnectCommunication();
+				mCommunicationPort.DetectMode();
 
             this.Close();
         }
