@@ -110,6 +110,9 @@ namespace Ralralin.DB
             [MethodImpl(MethodImplOptions.NoInlining)] protected set => footSupportId = value;
         }
 
+        /// <summary>The test these rows belong to (the key of Test.FootSupports).</summary>
+        public int? TestId { get; set; }
+
         /// <summary>
         /// Nullable, so the position in the sequence may be unknown. Nothing here keeps it unique
         /// or contiguous across the feet of a test.

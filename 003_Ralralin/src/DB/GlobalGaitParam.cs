@@ -79,6 +79,9 @@ namespace Ralralin.DB
             protected set;
         }
 
+        /// <summary>The test these rows belong to (the key of Test.GlobalGaitParams).</summary>
+        public int? TestId { get; set; }
+
         /// <summary>
         /// Side and StepsCount are required and non-nullable, so every row states which side it
         /// describes and how many steps it counted.

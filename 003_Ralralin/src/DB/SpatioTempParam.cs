@@ -100,6 +100,9 @@ namespace Ralralin.DB
         [Key]
         public int SpatioTempParamId { get; protected set; }
 
+        /// <summary>The test these rows belong to (the key of Test.SpatioTempParams).</summary>
+        public int? TestId { get; set; }
+
         /// <summary>
         /// Le côté lors duquel les paramètres ont été mesurés
         /// </summary>

@@ -210,7 +210,7 @@ namespace Ralralin.DB
             get
             {
                 // This format keeps spaces around the slashes; the other display names do not.
-                return "N°" + TestId + ", " + Patient?.Firstname + "\n"
+                return "N°" + TestId + ", " + Patient?.FirstName + "\n"
                     + DateTimeCreation.ToString("dd / MM / yyyy à HH:mm:ss");
             }
         }
@@ -220,7 +220,7 @@ namespace Ralralin.DB
         {
             get
             {
-                return "N°" + TestId + ", " + Patient?.Firstname + "\n(" + Patient?.Name?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
+                return "N°" + TestId + ", " + Patient?.FirstName + "\n(" + Patient?.LastName?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
             }
         }
 
@@ -230,7 +230,7 @@ namespace Ralralin.DB
         {
             get
             {
-                return "N°" + TestId + ", " + Patient?.Firstname + "  (" + Patient?.Name?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
+                return "N°" + TestId + ", " + Patient?.FirstName + "  (" + Patient?.LastName?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
             }
         }
 
@@ -240,8 +240,8 @@ namespace Ralralin.DB
         {
             get
             {
-                return Patient?.Firstname +
-                    "\n(" + Patient?.Name?.ToUpper() + ") " +
+                return Patient?.FirstName +
+                    "\n(" + Patient?.LastName?.ToUpper() + ") " +
                     DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
             }
         }
