@@ -478,7 +478,7 @@ namespace Ralralin.DB
 
         /// <summary>
         /// Replaces all three gait collections with the rows for TestId. Foot supports are sorted
-        /// by timestamp and parameters by ParameterID, then the stored counts are recorded.
+        /// by start time and parameters by key, then the stored counts are recorded.
         /// </summary>
         public void LoadSpatioTempParam(EFcBioModel dbContext)
         {
@@ -487,13 +487,21 @@ namespace Ralralin.DB
             this.GlobalGaitParams = null;
 
             this.FootSupports =
-            dbContext.FootSupport.Where(fs => fs.TestId == TestId)?.OrderBy(fs => fs.Timestamp)?.ToList();
+            dbContext.FootSupport.Where(fs => fs.TestId == TestId)?.OrderBy(fs => fs.Start)?.ToList();
             this.SpatioTempParams =
-            dbContext.SpatioTempParam.Where(stp => stp.TestId == TestId)?.OrderBy(stp => stp.ParameterID)?.ToList();//SpatioTempparams
+            dbContext.SpatioTempParam.Where(stp => stp.TestId == TestId)?.OrderBy(stp => stp.SpatioTempParamId)?.ToList();//SpatioTempparams
             this.GlobalGaitParams =
-            dbContext.GlobalGaitParam.Where(ggp => ggp.TestId == TestId)?.OrderBy(ggp => ggp.ParameterID)?.ToList();
+            dbContext.GlobalGaitParam.Where(ggp => ggp.TestId == TestId)?.OrderBy(ggp => ggp.Id)?.ToList();
 
             this.CheckGaitCountsInDB();
+        }
+
+        /// <summary>
+        /// True when there is nothing to show: no foot supports, or no spatio-temporal rows.
+        /// </summary>
+        public bool AreGaitAnalysisData_not_valid()
+        {
+            return (FootSupports?.Count ?? 0) <= 0 || (SpatioTempParams?.Count ?? 0) <= 0;
         }
 
         /// <summary>
