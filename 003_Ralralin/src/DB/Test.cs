@@ -689,8 +689,8 @@ namespace Ralralin.DB
                 Document.CaptureView = CaptureView;
             // The view type id follows CaptureView whenever it is unset or differs, even if the
             // document already holds another CaptureView object.
-            if (CaptureView != null && (Document.CaptureViewTypeId == 0 || Document.CaptureViewTypeId != CaptureView.CaptureViewTypeId))
-                Document.CaptureViewTypeId = CaptureView.CaptureViewTypeId;
+            if (CaptureView != null && (Document.CaptureViewTypeId == 0 || Document.CaptureViewTypeId != CaptureView.CaptureViewId))
+                Document.CaptureViewTypeId = CaptureView.CaptureViewId;
             if (Document.GaitRefTests == null)
                 Document.GaitRefTests = GaitRefTests;
             if (Document.SpatioTempParams == null)
@@ -739,7 +739,7 @@ namespace Ralralin.DB
                 }
 
                 string pth = "";
-                DocRecord doc = new DocRecord();
+                DocRecord doc = DocRecord.CreateDocRecordUnsafe();
 
                 using (EFcBioModel dbContext = new EFcBioModel())
                 {
@@ -966,7 +966,7 @@ namespace Ralralin.DB
         public int SaveVideosInExportedDB(EFcBioModel dbContext, DatabaseBlobsStorageMethods databaseBlobsStorageMethod, string DatabasesExportRootFolder, int srcVideoCount = -1)
         {
 
-            if (dbContext.CaptureView.Local.Where(b => b.CaptureViewTypeId == Document.CaptureViewTypeId).Count() == 0)
+            if (dbContext.CaptureView.Local.Where(b => b.CaptureViewId == Document.CaptureViewTypeId).Count() == 0)
             {
                 // The back-links from traject parameters and export structures are cut, and
                 // duplicates removed, so that adding the view does not insert each child twice.
