@@ -535,7 +535,7 @@ namespace Ralralin.WirelessSensor
 
 				// The default settings are filled in once and then reused for every sensor that
 				// follows.
-				if (wlInertialSettings == null)  wlInertialSettings = PosesComputationsSettings.Default;
+				if (wlInertialSettings == null)  wlInertialSettings = PosesComputationsSettings.Settings;
 
 				QuaternionD		qR= clb.ComputeAxesRotation(wlInertialSettings.ComputeAxesMainFromJumpForwardDuration); // rotation of quaternion to align sensor axes with test variable axes
 
@@ -565,7 +565,7 @@ namespace Ralralin.WirelessSensor
 				styWl.PelvisModel = wlSensor;
 				clbWl.Gravity[0]= clbWl.Gravity[1]= clbWl.Gravity[2]= 0;
 				// A null Default gives 0 as the error limit.
-				double estimatedErrorMax = PosesComputationsSettings.Default!=null? PosesComputationsSettings.Default.StopEstimationAfterErrorOf: 0.0;
+				double estimatedErrorMax = PosesComputationsSettings.Settings!=null? PosesComputationsSettings.Settings.StopEstimationAfterErrorOf: 0.0;
 				PositionOrientationKalmanFilter kalmanPoseComputation = new PositionOrientationKalmanFilter(wlSensor, accelerometerData, gyroscopeData, wlSensor.MagnetometerData, styWl, clbWl, doc, estimatedErrorMax);
 
 
@@ -603,9 +603,9 @@ namespace Ralralin.WirelessSensor
 			ComputeGaitHumanPoses(test, wls, duration, test.GaitCoordinates == null ? System.Numerics.Quaternion.CreateFromYawPitchRoll((float)(-Math.PI / 180 * 35), 0f, 0f).AsQuaterniond() :
 				test.GaitCoordinates.ComputeOrientationFromVector(test.GaitCoordinates.AccelerationInit));// orientation of the treadmill
 
-			// Moves sensors with no 3D part (Model3DParts.None) after those that have one; every
+			// Moves sensors with no 3D part (Model3DParts.Unknown) after those that have one; every
 			// other pair compares equal.
-			wls.Sort((s1,s2) => s1.Model3D.Part== s2.Model3D.Part? 0: s2.Model3D.Part== Model3DParts.None? -1: s1.Model3D.Part== Model3DParts.None? 1: 0);
+			wls.Sort((s1,s2) => s1.Model3D.Part== s2.Model3D.Part? 0: s2.Model3D.Part== Model3DParts.Unknown? -1: s1.Model3D.Part== Model3DParts.Unknown? 1: 0);
 
 			RegisterModelGraphs(test, wls);
 
@@ -622,9 +622,9 @@ namespace Ralralin.WirelessSensor
 		public static void ComputeGaitHumanPoses(Test test, IEnumerable<WlSensor> sensors, double duration, QuaternionD walkwayOrientation)
 		{	CDocument doc= test.Document;
 
-			CWlInter3DPartOrVar leftFoot= CreateInterPartVariable(doc, "LF", Model3DParts.PelvisCenter, Model3DParts.L_Foot, WlPoseComponents.All, false, EulerSequences.LowerBody, Color.LightSkyBlue, 2);// left foot wrt. pelvis
-			CWlInter3DPartOrVar rightThigh= CreateInterPartVariable(doc, "RT", Model3DParts.PelvisCenter, Model3DParts.R_Thigh, WlPoseComponents.All, false, EulerSequences.LowerBody, Color.LightSkyBlue);// right thigh wrt. pelvis
-			CWlInter3DPartOrVar leftThigh= CreateInterPartVariable(doc, "LT", Model3DParts.PelvisCenter, Model3DParts.L_Thigh, WlPoseComponents.All, false, EulerSequences.LowerBody, Color.LightSkyBlue);// left thigh wrt. pelvis
+			CWlInter3DPartOrVar leftFoot= CreateInterPartVariable(doc, "LF", Model3DParts.Pelvis, Model3DParts.LeftFoot, WlPoseComponents.All, false, EulerSequences.LowerBody, Color.LightSkyBlue, 2);// left foot wrt. pelvis
+			CWlInter3DPartOrVar rightThigh= CreateInterPartVariable(doc, "RT", Model3DParts.Pelvis, Model3DParts.RightThigh, WlPoseComponents.All, false, EulerSequences.LowerBody, Color.LightSkyBlue);// right thigh wrt. pelvis
+			CWlInter3DPartOrVar leftThigh= CreateInterPartVariable(doc, "LT", Model3DParts.Pelvis, Model3DParts.LeftThigh, WlPoseComponents.All, false, EulerSequences.LowerBody, Color.LightSkyBlue);// left thigh wrt. pelvis
 
 			doc.Variables.SortDataByName();
 
@@ -643,7 +643,7 @@ namespace Ralralin.WirelessSensor
 			}
 			catch {	sequence= EulerSequences.Zyx; }
 
-			CWlInter3DPartOrVar feet= CreateInterPartVariable(doc, "RF", Model3DParts.L_Foot, Model3DParts.R_Foot, WlPoseComponents.All, false, sequence, Color.LightSkyBlue, 2);// right foot wrt. left foot
+			CWlInter3DPartOrVar feet= CreateInterPartVariable(doc, "RF", Model3DParts.LeftFoot, Model3DParts.RightFoot, WlPoseComponents.All, false, sequence, Color.LightSkyBlue, 2);// right foot wrt. left foot
 
 			if (!duration.Equals(0.0))
 			{	leftFoot.NewSeries<CGraph2D>();
@@ -661,10 +661,10 @@ namespace Ralralin.WirelessSensor
 				// 1.0 gives about 10 points; floating-point steps may add one more.
 				for(double time= 0.0; time< duration; time+= 0.1)
 				{
-					leftFootGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Left) )== (WlSensorTags.LowerBody | WlSensorTags.Left)), Model3DParts.L_Foot));
-					rightThighGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Right) )== (WlSensorTags.LowerBody | WlSensorTags.Right)), Model3DParts.R_Thigh));
-					leftThighGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Left) )== (WlSensorTags.LowerBody | WlSensorTags.Left)), Model3DParts.L_Thigh));
-					feetGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Right))== (WlSensorTags.LowerBody | WlSensorTags.Right)), Model3DParts.L_Foot));
+					leftFootGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Left) )== (WlSensorTags.LowerBody | WlSensorTags.Left)), Model3DParts.LeftFoot));
+					rightThighGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Right) )== (WlSensorTags.LowerBody | WlSensorTags.Right)), Model3DParts.RightThigh));
+					leftThighGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Left) )== (WlSensorTags.LowerBody | WlSensorTags.Left)), Model3DParts.LeftThigh));
+					feetGraph.Add(time, GetPartPosition(sensors, time, sensors.FirstOrDefault(s => (s.Tag & (WlSensorTags.LowerBody | WlSensorTags.Right))== (WlSensorTags.LowerBody | WlSensorTags.Right)), Model3DParts.LeftFoot));
 				}
 				leftFoot.ValueGraph.Rebuild();
 				rightThigh.ValueGraph.Rebuild();
@@ -702,7 +702,7 @@ namespace Ralralin.WirelessSensor
 				foreach (var ch in ws)
 					ch.Activate= false;
 
-				if (ws.Model3D.Part== Model3DParts.L_Foot)
+				if (ws.Model3D.Part== Model3DParts.LeftFoot)
 				{
 					if (ws.Model3D.Sensors== ModelSensors.HeelAndFootOnSkin)
 					{	WlSensor s2= sensors.FirstOrDefault(se => ( se.Tag& (WlSensorTags.LowerBody | WlSensorTags.Left))== (WlSensorTags.LowerBody | WlSensorTags.Left));
@@ -714,7 +714,7 @@ namespace Ralralin.WirelessSensor
 						ch.Activate= true;
 				}
 
-				if (ws.Model3D.Part== Model3DParts.L_Thigh)
+				if (ws.Model3D.Part== Model3DParts.LeftThigh)
 				{
 					WlSensor s2= sensors.FirstOrDefault(se => ( se.Tag& (WlSensorTags.LowerBody | WlSensorTags.Left))== (WlSensorTags.LowerBody | WlSensorTags.Left));
 					if(s2!= null) foreach (var ch in s2)
