@@ -181,6 +181,7 @@ namespace Ralralin.WirelessSensor
 
         public WlChannel GetChannel(Guid channelId) => channels.FirstOrDefault(c => c.Id == channelId);
         public WlChannel GetChannel(WlChannelTypes channelType) => channels.FirstOrDefault(c => c.ChannelType == channelType);
+        public T GetChannel<T>() where T : WlChannel => channels.OfType<T>().FirstOrDefault();
         public List<WlChannel> GetActiveChannelsOfType(WlChannelTypes channelType) => channels.FindAll(c => c.ChannelType == channelType && c.IsActivated);
         public List<WlChannel> GetDisplayedChannelsOfType(WlChannelTypes channelType) => channels.FindAll(c => c.ChannelType == channelType && c.IsDisplayed);
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Ralralin.WirelessSensor
@@ -6,6 +7,15 @@ namespace Ralralin.WirelessSensor
     {
         /// <summary>Sensors plugged in through USB (docked Movella DOTs).</summary>
         public List<WlUsbSensor> UsbSensors { get; } = new List<WlUsbSensor>();
+
+        /// <summary>Runs the action on every channel of every sensor that the filter accepts.</summary>
+        public void ForEachChannel(Action<WlChannel> action, Func<WlChannel, bool> filter)
+        {
+            foreach (WlSensor sensor in this)
+                foreach (WlChannel channel in sensor)
+                    if (filter(channel))
+                        action(channel);
+        }
     }
 
     /// <summary>

@@ -205,7 +205,7 @@ namespace Ralralin.WirelessSensor
 			{	int count= 0;
 
 				foreach(WlSensor sensor in this)
-					count+= sensor.NZ;
+					count+= sensor.Count;
 
 				return count;
 			}
@@ -216,7 +216,7 @@ namespace Ralralin.WirelessSensor
 			{	int count= 0;
 
 				foreach(WlSensor sensor in this)
-					count+= sensor.IsActivated? sensor.NZ: 0;
+					count+= sensor.IsActivated? sensor.Count: 0;
 
 				return count;
 			}
@@ -226,7 +226,7 @@ namespace Ralralin.WirelessSensor
 			int count= 0;
 
 			foreach(WlSensor sensor in this)
-				count+= sensor.GetActiveChannelsOfType(channelType);
+				count+= sensor.GetActiveChannelsOfType(channelType).Count;
 
 			return count;
 		}
@@ -236,14 +236,14 @@ namespace Ralralin.WirelessSensor
 		}
 		public int DisplayedChannelCount
 		{
-			get{int count= 0;	foreach(WlSensor s in this) { count+= s.IsDisplayed? s.NZ: 0; }	return count; }
+			get{int count= 0;	foreach(WlSensor s in this) { count+= s.IsDisplayed? s.Count: 0; }	return count; }
 		}
 		public int GetDisplayedChannelsOfType(WlChannelTypes channelType)
 		{
 			int count= 0;
 
 			foreach(WlSensor sensor in this)
-				count+= sensor.GetDisplayedChannelsOfType(channelType);
+				count+= sensor.GetDisplayedChannelsOfType(channelType).Count;
 
 			return count;
 		}
