@@ -210,7 +210,7 @@ namespace Ralralin.DB
             get
             {
                 // This format keeps spaces around the slashes; the other display names do not.
-                return "N°" + TestId + ", " + Patient?.Firstname + "\n"
+                return "N°" + TestId + ", " + Patient?.FirstName + "\n"
                     + DateTimeCreation.ToString("dd / MM / yyyy à HH:mm:ss");
             }
         }
@@ -220,7 +220,7 @@ namespace Ralralin.DB
         {
             get
             {
-                return "N°" + TestId + ", " + Patient?.Firstname + "\n(" + Patient?.Name?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
+                return "N°" + TestId + ", " + Patient?.FirstName + "\n(" + Patient?.LastName?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
             }
         }
 
@@ -230,7 +230,7 @@ namespace Ralralin.DB
         {
             get
             {
-                return "N°" + TestId + ", " + Patient?.Firstname + "  (" + Patient?.Name?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
+                return "N°" + TestId + ", " + Patient?.FirstName + "  (" + Patient?.LastName?.ToUpper() + ") " + DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
             }
         }
 
@@ -240,8 +240,8 @@ namespace Ralralin.DB
         {
             get
             {
-                return Patient?.Firstname +
-                    "\n(" + Patient?.Name?.ToUpper() + ") " +
+                return Patient?.FirstName +
+                    "\n(" + Patient?.LastName?.ToUpper() + ") " +
                     DateTimeCreation.ToString("dd/MM/yyyy à HH:mm:ss");
             }
         }
@@ -478,7 +478,7 @@ namespace Ralralin.DB
 
         /// <summary>
         /// Replaces all three gait collections with the rows for TestId. Foot supports are sorted
-        /// by timestamp and parameters by ParameterID, then the stored counts are recorded.
+        /// by start time and parameters by key, then the stored counts are recorded.
         /// </summary>
         public void LoadSpatioTempParam(EFcBioModel dbContext)
         {
@@ -487,13 +487,21 @@ namespace Ralralin.DB
             this.GlobalGaitParams = null;
 
             this.FootSupports =
-            dbContext.FootSupport.Where(fs => fs.TestId == TestId)?.OrderBy(fs => fs.Timestamp)?.ToList();
+            dbContext.FootSupport.Where(fs => fs.TestId == TestId)?.OrderBy(fs => fs.Start)?.ToList();
             this.SpatioTempParams =
-            dbContext.SpatioTempParam.Where(stp => stp.TestId == TestId)?.OrderBy(stp => stp.ParameterID)?.ToList();//SpatioTempparams
+            dbContext.SpatioTempParam.Where(stp => stp.TestId == TestId)?.OrderBy(stp => stp.SpatioTempParamId)?.ToList();//SpatioTempparams
             this.GlobalGaitParams =
-            dbContext.GlobalGaitParam.Where(ggp => ggp.TestId == TestId)?.OrderBy(ggp => ggp.ParameterID)?.ToList();
+            dbContext.GlobalGaitParam.Where(ggp => ggp.TestId == TestId)?.OrderBy(ggp => ggp.Id)?.ToList();
 
             this.CheckGaitCountsInDB();
+        }
+
+        /// <summary>
+        /// True when there is nothing to show: no foot supports, or no spatio-temporal rows.
+        /// </summary>
+        public bool AreGaitAnalysisData_not_valid()
+        {
+            return (FootSupports?.Count ?? 0) <= 0 || (SpatioTempParams?.Count ?? 0) <= 0;
         }
 
         /// <summary>
@@ -681,8 +689,8 @@ namespace Ralralin.DB
                 Document.CaptureView = CaptureView;
             // The view type id follows CaptureView whenever it is unset or differs, even if the
             // document already holds another CaptureView object.
-            if (CaptureView != null && (Document.CaptureViewTypeId == 0 || Document.CaptureViewTypeId != CaptureView.CaptureViewTypeId))
-                Document.CaptureViewTypeId = CaptureView.CaptureViewTypeId;
+            if (CaptureView != null && (Document.CaptureViewTypeId == 0 || Document.CaptureViewTypeId != CaptureView.CaptureViewId))
+                Document.CaptureViewTypeId = CaptureView.CaptureViewId;
             if (Document.GaitRefTests == null)
                 Document.GaitRefTests = GaitRefTests;
             if (Document.SpatioTempParams == null)
@@ -731,7 +739,7 @@ namespace Ralralin.DB
                 }
 
                 string pth = "";
-                DocRecord doc = new DocRecord();
+                DocRecord doc = DocRecord.CreateDocRecordUnsafe();
 
                 using (EFcBioModel dbContext = new EFcBioModel())
                 {
@@ -958,7 +966,7 @@ namespace Ralralin.DB
         public int SaveVideosInExportedDB(EFcBioModel dbContext, DatabaseBlobsStorageMethods databaseBlobsStorageMethod, string DatabasesExportRootFolder, int srcVideoCount = -1)
         {
 
-            if (dbContext.CaptureView.Local.Where(b => b.CaptureViewTypeId == Document.CaptureViewTypeId).Count() == 0)
+            if (dbContext.CaptureView.Local.Where(b => b.CaptureViewId == Document.CaptureViewTypeId).Count() == 0)
             {
                 // The back-links from traject parameters and export structures are cut, and
                 // duplicates removed, so that adding the view does not insert each child twice.
