@@ -525,6 +525,19 @@ namespace Ralralin.Document_Forms.Microstrain
 
     // ................................................................................
     /// <summary>
+    /// Sweeps per sampling period; 0 when sampling is continuous
+    /// </summary>
+    /// 
+    // ................................................................................
+    public int
+    SweepStepsCount
+    {
+      get;
+      set;
+    }
+
+    // ................................................................................
+    /// <summary>
     /// Channels containing data to retrieve from the node
     /// </summary>
     /// 

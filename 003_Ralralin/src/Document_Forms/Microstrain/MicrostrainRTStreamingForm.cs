@@ -74,17 +74,17 @@ namespace Ralralin.Document_Forms.Microstrain
 
             // Title shows the model name, the model number as 4 hex digits and serial ID.serial
             // number as 4 and 6 hex digits.
-            Text = "" + node.modelName + " (" + node.ModelNumber.ToString("X4") + ") "
-                      + node.GetSerialID().ToString("X4") + "." + node.GetSerialNumber().ToString("X6");
+            Text = "" + node.ModelName + " (" + node.ModelNumber.ToString("X4") + ") "
+                      + node.SerialID.ToString("X4") + "." + node.SerialNumber.ToString("X6");
 
             this.station = station;
             this.node = node;
 
             backup = null;
 
-            int channelsCount = node.channelsCount;
+            int channelsCount = node.ActiveChannelsCount;
             // The node mask is read here but not used further in the constructor.
-            int firstChannelIndex = node.GetMask();
+            int firstChannelIndex = node.ChannelMask;
 
             // -1 means no sample capacity has been worked out yet; it depends on the panel size
             // and the sampling rate.

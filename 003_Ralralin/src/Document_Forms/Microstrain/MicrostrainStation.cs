@@ -134,9 +134,15 @@ namespace Ralralin.Document_Forms.Microstrain
         }
 
         /// <summary>
-        /// Sweeps per sampling period; 0 when sampling is continuous.
+        /// Sweeps per sampling period of the station's node; 0 when sampling is continuous.
         /// </summary>
-        public int SweepStepsCount { get; set; }
+        public int SweepStepsCount
+        {
+            get
+            {
+                return currentNode.SweepStepsCount;
+            }
+        }
 
         public SerialPort Port
         {

@@ -376,6 +376,9 @@ namespace Ralralin.Document_Forms.Microstrain
     // document
     private IDocument document;
 
+    // node providing the channel
+    private MicrostrainNode node;
+
     // Corresponding data
     protected ADDataFormat dataFormat;
     private short[] data;
@@ -389,6 +392,7 @@ namespace Ralralin.Document_Forms.Microstrain
     protected int lastReceivedSweepCount;
     protected int dataIdx;
     protected int numIndexOffset;
+    protected bool reportStepUpdateRequired;
     private ushort calibWord0;
     private ushort calibWord1;
     private ushort calibWord2;
@@ -396,6 +400,8 @@ namespace Ralralin.Document_Forms.Microstrain
     // Saving
     public const string MSC_RootName = "MicroStrainChannel";
     protected const string MSC_Data_float = "Data_float";
+    protected const string DataElementName = "data";
+    protected const string SamplesCountAttributeName = "samplesCount";
     [DllImport( "msvcrt.dll" )]
     static private extern void memset( short[] buffer , byte value  ,int size );
     #endregion
@@ -407,6 +413,7 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public MicrostrainChannel(MicrostrainNode node, string name, int numberInNode, ChannelTypes channelType, string unit)
 		{
+			this.node = node;
 			this.name = name;
 			this.numberInNode = numberInNode;
 			this.channelType = channelType;
@@ -498,6 +505,14 @@ namespace Ralralin.Document_Forms.Microstrain
 			set
 			{
 				this.name = value;
+			}
+		}
+
+		public MicrostrainNode Node
+		{
+			get
+			{
+				return this.node;
 			}
 		}
 
