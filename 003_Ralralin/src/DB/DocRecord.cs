@@ -74,6 +74,29 @@ namespace Ralralin.DB
             }
         }
 
+        /// <summary>The test this record was saved for.</summary>
+        public int TestId { get; set; }
+
+        /// <summary>The key of the patient the record belongs to.</summary>
+        public int PfObjectKey { get; set; }
+
+        public string Notes { get; set; }
+
+        /// <summary>Non-zero keeps the record out of the results.</summary>
+        public int ExcludeFromResults { get; set; }
+
+        /// <summary>The store folder the record's files go under, and the record's file name in it.</summary>
+        public string Path { get; set; }
+        public string DirFile { get; set; }
+        public string FileName { get; set; }
+
+        /// <summary>The JPEG thumbnail kept with the record.</summary>
+        public byte[] Thumbnail { get; set; }
+
+        /// <summary>The thumbnail as stored, and where it is stored.</summary>
+        public byte[] ThumbnailStorage { get; set; }
+        public ThumbnailStorageMethod ThumbnailStorageMethod { get; set; }
+
         // Model representation above! - DocumentRecord exists in most cases on its own
         // Without Data (in Query), One may experience problems with the link optimizations/hidden navigationsproperties!
         public virtual ICollection<DocData> DocDataSet
@@ -118,5 +141,11 @@ namespace Ralralin.DB
                 calibrationDocRecords = value;
             }
         }
+    }
+
+    /// <summary>Where a document record's thumbnail is kept.</summary>
+    public enum ThumbnailStorageMethod
+    {
+        Dedicated_Table
     }
 }
