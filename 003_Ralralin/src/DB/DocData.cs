@@ -59,7 +59,7 @@ namespace Ralralin.DB
                 return docDataId;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected set {
+            set {
                 docDataId = value;
             }
         }
@@ -158,5 +158,12 @@ namespace Ralralin.DB
                 partCount = value;
             }
         }
+
+        /// <summary>The record this part belongs to (the other side of DocRecord.DocDataSet).</summary>
+        public virtual DocRecord DocRecord { get; set; }
+        public int? DocRecordId { get; set; }
+
+        /// <summary>The test the part was saved with.</summary>
+        public virtual Test Test { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace Ralralin.DB
         private ICollection<CalibrationDocRecord> calibrationDocRecords;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected DocRecord() { }
+        public DocRecord() { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DocRecord CreateDocRecordUnsafe() { return new DocRecord(); }
@@ -46,7 +46,7 @@ namespace Ralralin.DB
         }
 
         /// <summary>
-        /// The key is assigned by the database and stays zero before the first save.
+        /// The key is assigned by the database and stays zero before the first save; a stub can be given a known key and attached.
         /// </summary>
         [Required]
         [Key]
@@ -57,7 +57,7 @@ namespace Ralralin.DB
                 return docRecordId;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected set {
+            set {
                 docRecordId = value;
             }
         }

@@ -2073,7 +2073,7 @@ namespace Ralralin.DB
             modelBuilder.Entity<Test>().HasMany(t => t.GlobalGaitParams).WithOne().OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<Test>().HasMany(t => t.SpatioTempParams).WithOne().OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<Test>().HasOne(t => t.DocRecord).WithMany().OnDelete(DeleteBehavior.SetNull);
-            modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDataSet).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDataSet).WithOne(d => d.DocRecord).HasForeignKey(d => d.DocRecordId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDefinitionSet).WithOne().OnDelete(DeleteBehavior.Cascade);
 
             // Link tables: EF Core takes a composite key only from HasKey.

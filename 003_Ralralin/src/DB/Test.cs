@@ -842,7 +842,7 @@ namespace Ralralin.DB
                                         dDaD.Test.MeasureSystem = null;
                                     }
                                     dDaD.DocRecord = null;
-                                    dDaD.Id = 0;
+                                    dDaD.DocDataId = 0;
                                     dDaD.DocRecordId = 0;
                                     dbContext.Add(dDaD);
                                     dDaD.DocRecord = doc;
