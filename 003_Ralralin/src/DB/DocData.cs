@@ -165,5 +165,9 @@ namespace Ralralin.DB
 
         /// <summary>The test the part was saved with.</summary>
         public virtual Test Test { get; set; }
+
+        /// <summary>The part's file name, and its format label ("Video", "Vidéo"...).</summary>
+        public string DirFile { get; set; }
+        public string DocFormat { get; set; }
     }
 }
