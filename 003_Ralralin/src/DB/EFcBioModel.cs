@@ -2104,6 +2104,11 @@ namespace Ralralin.DB
 
         public virtual DbSet<RealData4> RealData4s { get; set; }
 
+        /// <summary>The video files of the tests, their file rows and the record thumbnails.</summary>
+        public virtual DbSet<DatasetBinFile> BinFile { get; set; }
+        public virtual DbSet<AnotherBinFile> AnotherBinFile { get; set; }
+        public virtual DbSet<ThumbnailsStorage> ThumbnailsStorage { get; set; }
+
         // Singular names used by the entity classes and Test.
         public DbSet<Test> Test => Tests;
         public DbSet<Patient> Patient => Patients;
