@@ -169,5 +169,11 @@ namespace Ralralin.DB
         /// <summary>The part's file name, and its format label ("Video", "Vidéo"...).</summary>
         public string DirFile { get; set; }
         public string DocFormat { get; set; }
+
+        /// <summary>The part's file bytes and image bytes, and where each is kept.</summary>
+        public byte[] FileStorage { get; set; }
+        public StreamedFileStorageMethod FileStorageMethod { get; set; }
+        public byte[] ImageStorage { get; set; }
+        public StreamedFileStorageMethod ImageStorageMethod { get; set; }
     }
 }
