@@ -2069,9 +2069,9 @@ namespace Ralralin.DB
                 .HasForeignKey<FootContact>("FootSupportId").OnDelete(DeleteBehavior.Cascade);
 
             modelBuilder.Entity<Test>().HasOne(t => t.Patient).WithMany(p => p.Tests).OnDelete(DeleteBehavior.Restrict);
-            modelBuilder.Entity<Test>().HasMany(t => t.FootSupports).WithOne().OnDelete(DeleteBehavior.Cascade);
-            modelBuilder.Entity<Test>().HasMany(t => t.GlobalGaitParams).WithOne().OnDelete(DeleteBehavior.Cascade);
-            modelBuilder.Entity<Test>().HasMany(t => t.SpatioTempParams).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.FootSupports).WithOne().HasForeignKey(f => f.TestId).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.GlobalGaitParams).WithOne().HasForeignKey(g => g.TestId).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.SpatioTempParams).WithOne().HasForeignKey(s => s.TestId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<Test>().HasOne(t => t.DocRecord).WithMany().OnDelete(DeleteBehavior.SetNull);
             modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDataSet).WithOne(d => d.DocRecord).HasForeignKey(d => d.DocRecordId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDefinitionSet).WithOne().OnDelete(DeleteBehavior.Cascade);

@@ -1194,7 +1194,7 @@ namespace Ralralin.DB
         {
             if (DocumentContainer != null)
             {
-                foreach (CAddedDocument addDoc in DocumentContainer.GetAddedDocuments())
+                foreach (AddedDocument addDoc in DocumentContainer.GetAddedDocuments())
                 {
                     System.Numerics.BigInteger storageSize = 0;
 
@@ -1312,7 +1312,7 @@ namespace Ralralin.DB
             if (DocumentContainer != null)
             {
                 Guid guid = DocRecord.csDefaultSoftId;
-                foreach (CAddedDocument addDoc in DocumentContainer.GetAddedDocuments().Where(addedDocument => (addedDocument as AddedDocument).docDataId == guid))
+                foreach (AddedDocument addDoc in DocumentContainer.GetAddedDocuments().Where(addedDocument => (addedDocument as AddedDocument).docDataId == guid))
                 {
 
                     System.Numerics.BigInteger storageSize = 0;
