@@ -2069,11 +2069,11 @@ namespace Ralralin.DB
                 .HasForeignKey<FootContact>("FootSupportId").OnDelete(DeleteBehavior.Cascade);
 
             modelBuilder.Entity<Test>().HasOne(t => t.Patient).WithMany(p => p.Tests).OnDelete(DeleteBehavior.Restrict);
-            modelBuilder.Entity<Test>().HasMany(t => t.FootSupports).WithOne().OnDelete(DeleteBehavior.Cascade);
-            modelBuilder.Entity<Test>().HasMany(t => t.GlobalGaitParams).WithOne().OnDelete(DeleteBehavior.Cascade);
-            modelBuilder.Entity<Test>().HasMany(t => t.SpatioTempParams).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.FootSupports).WithOne().HasForeignKey(f => f.TestId).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.GlobalGaitParams).WithOne().HasForeignKey(g => g.TestId).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Test>().HasMany(t => t.SpatioTempParams).WithOne().HasForeignKey(s => s.TestId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<Test>().HasOne(t => t.DocRecord).WithMany().OnDelete(DeleteBehavior.SetNull);
-            modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDataSet).WithOne().OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDataSet).WithOne(d => d.DocRecord).HasForeignKey(d => d.DocRecordId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<DocRecord>().HasMany(d => d.DocDefinitionSet).WithOne().OnDelete(DeleteBehavior.Cascade);
 
             // Link tables: EF Core takes a composite key only from HasKey.
@@ -2103,6 +2103,11 @@ namespace Ralralin.DB
         public virtual DbSet<PersonInformationLink> PersonInformationLinks { get; set; }
 
         public virtual DbSet<RealData4> RealData4s { get; set; }
+
+        /// <summary>The video files of the tests, their file rows and the record thumbnails.</summary>
+        public virtual DbSet<DatasetBinFile> BinFile { get; set; }
+        public virtual DbSet<AnotherBinFile> AnotherBinFile { get; set; }
+        public virtual DbSet<ThumbnailsStorage> ThumbnailsStorage { get; set; }
 
         // Singular names used by the entity classes and Test.
         public DbSet<Test> Test => Tests;
