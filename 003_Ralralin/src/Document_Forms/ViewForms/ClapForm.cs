@@ -124,7 +124,7 @@ namespace Ralralin.Document_Forms.ViewForms
             if (doc.viewDlg is IVideoForm && (IVideoForm)doc.viewDlg == parentClapControl)
             {
                 document = doc;
-                document.RegisterLocalViewObject(DocChangeHandler);
+                document.AddDocChangeDlg(DocChangeHandler);
             }
         }
 

@@ -69,5 +69,18 @@ namespace Ralralin.Document_Forms.ViewForms
         bool UseAccurateTimer { get; set; }
         void SetPlaybackRateWhenPush();
         void RestorePlaybackRate();
+
+        /// <summary>
+        /// Clap (video synchronisation) state driven by ClapForm: one flux flag and one arrow flag
+        /// per video, the offsets in seconds to apply, and the callback told of video checks.
+        /// </summary>
+        event System.EventHandler<ClapEventArg> ClapSetForAll;
+        List<bool> FluxParcours { get; }
+        List<bool> FluxParcoursArrowsShownOn { get; }
+        List<double> ClapOffsets { get; set; }
+        PilotVideoDlg OnVideoCheckChanged { get; set; }
+        void ClearFluxParcours();
+        void ApplyClap();
+        void ClapChanged();
     }                    // class IVideoForm
 }
