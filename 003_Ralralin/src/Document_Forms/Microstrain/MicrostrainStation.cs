@@ -111,6 +111,39 @@ namespace Ralralin.Document_Forms.Microstrain
             }
         }
 
+        /// <summary>
+        /// The node the station is working with.
+        /// </summary>
+        public MicrostrainNode Node
+        {
+            get
+            {
+                return currentNode;
+            }
+        }
+
+        /// <summary>
+        /// The station's address on the wireless network.
+        /// </summary>
+        public ushort NetworkID
+        {
+            get
+            {
+                return baseStationAddress;
+            }
+        }
+
+        /// <summary>
+        /// Sweeps per sampling period of the station's node; 0 when sampling is continuous.
+        /// </summary>
+        public int SweepStepsCount
+        {
+            get
+            {
+                return currentNode.SweepStepsCount;
+            }
+        }
+
         public SerialPort Port
         {
             get
