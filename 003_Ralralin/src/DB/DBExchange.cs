@@ -265,23 +265,29 @@ namespace Ralralin.DB
             if (!CreateDstDB())
                 return;
             using (EFcBioModel srcEFcModel = GetSrcDbContext())
+                ExportByMode(srcEFcModel);
+        }
+
+        /// <summary>
+        /// Copies what ExportMode names; unknown values fall to a full copy.
+        /// </summary>
+        protected void ExportByMode(EFcBioModel srcEFcModel)
+        {
+            switch (ExportMode)
             {
-                switch (ExportMode)
-                {
-                    default:
-                    case DBExportModes.WholeDB:
-                        ExportWholeDB(srcEFcModel);
-                        break;
-                    case DBExportModes.Referents:
-                        ExportReferents(srcEFcModel);
-                        break;
-                    case DBExportModes.Patients:
-                        ExportPatients(srcEFcModel);
-                        break;
-                    case DBExportModes.Tests:
-                        ExportTests(srcEFcModel);
-                        break;
-                }
+                default:
+                case DBExportModes.WholeDB:
+                    ExportWholeDB(srcEFcModel);
+                    break;
+                case DBExportModes.Referents:
+                    ExportReferents(srcEFcModel);
+                    break;
+                case DBExportModes.Patients:
+                    ExportPatients(srcEFcModel);
+                    break;
+                case DBExportModes.Tests:
+                    ExportTests(srcEFcModel);
+                    break;
             }
         }
 

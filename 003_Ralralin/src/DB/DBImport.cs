@@ -79,29 +79,8 @@ namespace Ralralin.DB
             EFcBioModel srcEFcModel = GetSrcDbContext();
             ApplyAfterGetSrcDbContext(srcEFcModel);
 
-            // The import follows ExportMode, not the importMode argument; unknown values fall to a
-            // full copy.
-            switch (ExportMode)
-            {
-                default:
-                case DBExportModes.WholeDB:
-                    {
-                        ExportWholeDB(srcEFcModel);
-                    }
-                    break;
-
-                case DBExportModes.Referents:
-                    ExportReferents(srcEFcModel);
-                    break;
-
-                case DBExportModes.Patients:
-                    ExportPatients(srcEFcModel);
-                    break;
-
-                case DBExportModes.Tests:
-                    ExportTests(srcEFcModel);
-                    break;
-            }
+            // The import follows ExportMode, not the importMode argument.
+            ExportByMode(srcEFcModel);
         }
 
         private void ApplyAfterGetSrcDbContext(EFcBioModel srcEFcModel)
