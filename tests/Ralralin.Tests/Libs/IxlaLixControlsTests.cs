@@ -91,11 +91,13 @@ namespace Ralralin.Tests.Libs
             {
                 int ticks = 0;
                 timer.Elapsed += (s, e) => Interlocked.Increment(ref ticks);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
                 timer.Enabled = true;
                 Thread.Sleep(200);
                 timer.Enabled = false;
                 int atStop = ticks;
-                Assert.InRange(atStop, 8, 25);
+                // One tick a period, none early: at most elapsed / 10 ticks.
+                Assert.InRange(atStop, 8, watch.ElapsedMilliseconds / 10);
                 Thread.Sleep(60);
                 Assert.Equal(atStop, ticks);
             }
@@ -209,6 +211,7 @@ namespace Ralralin.Tests.Libs
             using (Host(setup))
             {
                 setup.FontFont = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
+                Assert.Equal(FontFamily.GenericSansSerif.Name, setup.FontName);
                 Assert.Equal(12, setup.FontSize);
                 Assert.Equal(FontStyle.Bold, setup.FontStyle);
                 setup.FontSize = 13;
