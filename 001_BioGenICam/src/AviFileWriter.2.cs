@@ -11,8 +11,8 @@ using System.Windows.Forms;
 /// <summary>
 /// Writes the prepared frames into a RIFF AVI file with one video stream and an idx1 index.
 /// Frames already coded by a real-time compressor are stored as they are; raw frames are coded by
-/// the Bayer compressor chosen, or stored uncompressed (8-bit grey with a palette for one byte
-/// pixels, 24-bit BGR otherwise).
+/// the Bayer compressor chosen, or stored uncompressed (8-bit grey with a palette for Mono8,
+/// 24-bit BGR otherwise, Bayer mosaics demosaiced).
 /// </summary>
 public partial class AviFileWriter
 {
@@ -183,8 +183,8 @@ public partial class AviFileWriter
     private unsafe int WriteRiff(BinaryWriter w, BackgroundWorker worker)
     {
         bool raw = this.rtCompressorType == BayerCompressors.none && this.frameCompressor == null;
-        bool grey = raw && RTCompressor.BytesPerPixel(this.pixelFormat) == 1;
-        int bitCount = raw ? (grey ? 8 : 24) : 8 * Math.Min(3, RTCompressor.BytesPerPixel(this.pixelFormat));
+        bool grey = raw && this.pixelFormat == PixelFormatGenICam.Mono8;
+        int bitCount = grey || this.fourCC == "BIC0" ? 8 * Math.Min(3, RTCompressor.BytesPerPixel(this.pixelFormat)) : 24;
         int stride = (this.width * bitCount / 8 + 3) & ~3;
         int rawFrameSize = stride * this.height;
         float rate = this.frameRate > 0 ? this.frameRate : 25f;
