@@ -306,13 +306,13 @@ public partial class AviFileWriter
             w.Write(size);
         }
 
-        w.Seek(4, SeekOrigin.Begin);
+        w.BaseStream.Position = 4;
         w.Write((int)(w.BaseStream.Length - 8));
-        w.Seek((int)maxBytesPerSecPos, SeekOrigin.Begin);
+        w.BaseStream.Position = maxBytesPerSecPos;
         w.Write((int)Math.Min(int.MaxValue, maxSize * (double)rate));
-        w.Seek((int)suggestedPos, SeekOrigin.Begin);
+        w.BaseStream.Position = suggestedPos;
         w.Write(maxSize);
-        w.Seek((int)suggestedStreamPos, SeekOrigin.Begin);
+        w.BaseStream.Position = suggestedStreamPos;
         w.Write(maxSize);
         w.Flush();
         return 0;
@@ -372,8 +372,8 @@ public partial class AviFileWriter
     private static void EndList(BinaryWriter w, long start)
     {
         long end = w.BaseStream.Position;
-        w.Seek((int)(start - 4), SeekOrigin.Begin);
+        w.BaseStream.Position = start - 4;
         w.Write((int)(end - start));
-        w.Seek((int)end, SeekOrigin.Begin);
+        w.BaseStream.Position = end;
     }
 }

@@ -1,5 +1,6 @@
-// Stands in for the DirectShow COM interfaces (strmif.h) that the capture and AVI code hold as
-// native pointers. The stand-in host builds no graph, so these carry no members.
+// Stands in for the DirectShow COM interfaces (strmif.h) that the AVI code holds as native
+// pointers, and for the host's system device enumerator. The stand-in host builds no graph (the
+// interfaces carry no members) and lists no device or compressor.
 public struct IGraphBuilder { }
 
 public struct ICaptureGraphBuilder2 { }
