@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Xml;
 
 namespace VELDENOR
@@ -69,6 +70,24 @@ namespace VELDENOR
             {
                 V[i] = values[i];
             }
+        }
+
+        /// <summary>
+        /// Constructeur du vecteur nul de l'espace (dimension 3).
+        /// </summary>
+        public VectorD() : this(3)
+        {
+        }
+
+        /// <summary>
+        /// Constructeur d'un vecteur de dimension 3.
+        /// </summary>
+        /// <param name="x">composant X</param>
+        /// <param name="y">composant Y</param>
+        /// <param name="z">composant Z</param>
+        public VectorD(double x, double y, double z)
+        {
+            V = new[] { x, y, z };
         }
 
         /// <summary>
@@ -958,6 +977,59 @@ namespace VELDENOR
         }
 
         /// <summary>
+        /// Copie normalisée du vecteur (norme 1).
+        /// </summary>
+        public VectorD Normalized => GetNormalized();
+
+        /// <summary>
+        /// renvoie une copie du vecteur normalisé (norme du vecteur à 1).
+        /// </summary>
+        public VectorD GetUnit() => GetNormalized();
+
+        /// <summary>
+        /// Norme du vecteur.
+        /// </summary>
+        public double Magnitude => Norm();
+
+        /// <summary>
+        /// Norme au carré du vecteur.
+        /// </summary>
+        public double Magnitude2() => NormSq();
+
+        /// <summary>
+        /// Vecteur nul de dimension 3 (une nouvelle instance à chaque appel).
+        /// </summary>
+        public static VectorD Zero => new VectorD(3);
+
+        /// <summary>
+        /// Axe Z unitaire (0, 0, 1) (une nouvelle instance à chaque appel).
+        /// </summary>
+        public static VectorD Zaxis => new VectorD(0.0, 0.0, 1.0);
+
+        /// <summary>
+        /// Tourne le vecteur 3D courant par le quaternion q : v = q v q* (matrice q.ToMatrix()).
+        /// </summary>
+        /// <param name="q">quaternion de rotation (unitaire)</param>
+        public void Rotate(QuaternionD q)
+        {
+            var r = q * new QuaternionD(0.0, V) * q.Conjugate;
+            V[0] = r.X;
+            V[1] = r.Y;
+            V[2] = r.Z;
+        }
+
+        /// <summary>
+        /// renvoie le vecteur 3D tourné par l'inverse du quaternion q : q* v q.
+        /// </summary>
+        /// <param name="q">quaternion de rotation (unitaire)</param>
+        /// <returns>une copie tournée, le vecteur courant reste inchangé</returns>
+        public VectorD RotateInverse(QuaternionD q)
+        {
+            var r = q.Conjugate * new QuaternionD(0.0, V) * q;
+            return new VectorD(r.X, r.Y, r.Z);
+        }
+
+        /// <summary>
         /// Calcule le produit scalaire du vecteur avec un autre vecteur source à partir d'un indice.
         /// </summary>
         /// <param name="v2">vecteur source</param>
@@ -1427,6 +1499,34 @@ namespace VELDENOR
             writer.WriteEndElement();
         }
 
+
+        /// <summary>
+        /// Écrit le vecteur en binaire : la dimension (int) puis les composants (double).
+        /// </summary>
+        public void PutTo(BinaryWriter writer)
+        {
+            writer.Write(V.Length);
+            foreach (var v in V) writer.Write(v);
+        }
+
+        /// <summary>
+        /// Relit un vecteur écrit par PutTo ; la dimension devient celle lue.
+        /// </summary>
+        public void GetFrom(BinaryReader reader)
+        {
+            V = new double[reader.ReadInt32()];
+            for (var i = 0; i < V.Length; i++) V[i] = reader.ReadDouble();
+        }
+
+        /// <summary>
+        /// Crée un vecteur écrit par PutTo.
+        /// </summary>
+        public static VectorD CreateFrom(BinaryReader reader)
+        {
+            var v = new VectorD(0);
+            v.GetFrom(reader);
+            return v;
+        }
 
         /// <summary>
         /// Lecture des valeurs d'un vecteur dans un fichier Xml.
