@@ -16,6 +16,7 @@ namespace Ralralin.B3D
     {
         private int model3DId;
         private string modelName;
+        private string name;
         private string modelFilename;
         private string textureFilename;
         /// <summary>
@@ -62,6 +63,18 @@ namespace Ralralin.B3D
         public Model3DProperties()
         {
         }
+
+        /// <summary>A model shown under a name of its own (a sensor's) and known by its model name.</summary>
+        public Model3DProperties(string name, string modelName)
+        {
+            this.name = name;
+            this.modelName = modelName;
+        }
+
+        /// <summary>Name shown for the model; its model name unless given one.</summary>
+        public string Name { get { return name ?? modelName; } set { name = value; } }
+        /// <summary>The variable that reads the model's orientation.</summary>
+        public object defaultVariable;
 
         /// <summary>
         /// Always returns null, so DistalModel3Ds and ProximalModel3Ds take their empty-list

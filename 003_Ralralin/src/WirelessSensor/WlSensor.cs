@@ -53,6 +53,14 @@ namespace Ralralin.WirelessSensor
             Init(sensorModel, null, sid);
         }
 
+        /// <summary>Samples the feedback buffer holds before it wraps.</summary>
+        public int Data_Capacity_Samples => WlChannel.FBLength;
+        /// <summary>Index of the feedback buffer's next free slot.</summary>
+        public int FirstFreedataIdx { get; set; }
+        public string sensor_id => NumID;
+        public string UnitFormatFromPoseComponent(WlPoseComponents poseComponent) => poseComponent.stdunit_fmt;
+        public virtual string GetDisplayStr() => Name;
+
         /// <summary>
         /// Sets the model, the identity and the name (the generic name when none is given).
         /// </summary>

@@ -19,6 +19,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		const string XmlAttr_Sync = "Synchronized";
 		const string XmlAttr_TimeSync = "TimeSyncIndex";
 		const string XmlAttr_AntiAlias = "AntiAlias";
+		const string XmlElem_MeasurementInformations = "MeasurementInformations";
 
 		/// <summary>
 		/// Names of the variable kinds, indexed by VariableTypes.
@@ -50,6 +51,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		protected int m_iAbsMinEch;
 		protected int m_iAbsMaxEch;
+		/// <summary>Feedback index at the last check for lost data.</summary>
+		protected int miFBDataIdxSav;
 		protected string unitBaseName = "";
 
 		public event EventHandler<VariableChangeEventArg> VariableChanged;
@@ -330,6 +333,28 @@ namespace Ralralin.DocClasses.Variable_Classes
 			Synchronized = XmlConvert.ToBoolean(reader.GetAttribute(XmlAttr_Sync) ?? "true");
 			TimeSyncIndex = XmlConvert.ToInt32(reader.GetAttribute(XmlAttr_TimeSync) ?? "0");
 			AntiAlias = XmlConvert.ToBoolean(reader.GetAttribute(XmlAttr_AntiAlias) ?? "false");
+		}
+
+		/// <summary>
+		/// The name, unit and definition, in an element of their own, for the variables that write
+		/// their settings as elements.
+		/// </summary>
+		protected void WriteMeasurementInformations(XmlWriter writer)
+		{
+			writer.WriteStartElement(XmlElem_MeasurementInformations);
+			writer.WriteAttributeString(XmlAttr_Name, VarName ?? "");
+			writer.WriteAttributeString(XmlAttr_Unit, Unit ?? "");
+			writer.WriteAttributeString(XmlAttr_Definition, Definition ?? "");
+			writer.WriteEndElement();
+		}
+
+		protected void ReadMeasurementInformations(XmlReader reader)
+		{
+			reader.MoveToContent();
+			VarName = reader.GetAttribute(XmlAttr_Name) ?? VarName;
+			Unit = reader.GetAttribute(XmlAttr_Unit) ?? Unit;
+			Definition = reader.GetAttribute(XmlAttr_Definition) ?? Definition;
+			reader.Skip();
 		}
 
 		public virtual void PutTo(XmlWriter writer)

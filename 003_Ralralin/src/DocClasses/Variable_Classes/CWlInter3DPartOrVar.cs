@@ -6,6 +6,7 @@ using Ralralin.B3D;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
 using Ralralin.WirelessSensor;
+using SlimDX;
 using VELDENOR;
 
 namespace Ralralin.DocClasses.Variable_Classes
@@ -28,8 +29,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         WlSensor mySecondSensor = null;
 
         bool mbNameFromSensorChannel = true;
-        Model3DParts myTPart = null;       //ref 3d part tibia
-        Model3DParts myFeetPart = null; //ref 3d part feet
+        Model3DParts? myTPart = null;       //ref 3d part tibia
+        Model3DParts? myFeetPart = null; //ref 3d part feet
+        WlMotionSource myMotionSource = null;
         WlPoseComponents myPoseComponent = WlPoseComponents.YawWx;
 
         bool mbUseEuler = false;
@@ -94,7 +96,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         #region [DESCRIPTION] First part (tibia ref)
 
-        public Model3DParts Model3DPart1
+        public Model3DParts? Model3DPart1
         {
             get => myTPart;
             set
@@ -130,7 +132,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             get
             {
                 if (myTPart is not null)
-                    return myTPart.ParentModel.FileName;
+                    return myTPart.ParentModel.ModelFilename;
                 else
                     return "";
             }
@@ -142,7 +144,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             get
             {
                 if (myTPart is not null)
-                    return myTPart.ParentModel.getFriendlyName();
+                    return myTPart.ParentModel.FriendlyModelName;
                 else
                     return "";
             }
@@ -152,7 +154,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         #region [DESCRIPTION] Second part (noe ref)
 
-        public Model3DParts Model3DPart2
+        public Model3DParts? Model3DPart2
         {
             get
             { return myFeetPart; }
@@ -178,7 +180,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             get
             {
                 if (myFeetPart is not null)
-                    return myFeetPart.ParentModel.FileName;
+                    return myFeetPart.ParentModel.ModelFilename;
                 else
                     return "";
             }
@@ -190,7 +192,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             get
             {
                 if (myFeetPart is not null)
-                    return myFeetPart.ParentModel.getFriendlyName();
+                    return myFeetPart.ParentModel.FriendlyModelName;
                 else
                     return "";
             }
@@ -233,18 +235,43 @@ namespace Ralralin.DocClasses.Variable_Classes
             string ret = "";
 
             if (myTPart is not null)
-                ret = myTPart.ParentModel.getFriendlyName();
+                ret = myTPart.ParentModel.FriendlyModelName;
             else
                 ret = "??";
 
             if (myFeetPart is not null)
-                ret += "/ " + myFeetPart.ParentModel.getFriendlyName();
+                ret += "/ " + myFeetPart.ParentModel.FriendlyModelName;
             else
                 ret += "/??";
 
 
             return ret;
         }
+
+        /// <summary>Name built from the parts while the name follows them, else the name given.</summary>
+        private string MayBeFriendlyName()
+        {
+            if (!mbNameFromSensorChannel)
+                return VarName;
+            return BuildPartsFriendlyName() + " " + myPoseComponent;
+        }
+
+        private static Model3DParts? getPartFromCProjectNamed(string modelName, string instanceName)
+            => CGlobalVar.GetCurrentCProject().GetPart(modelName, instanceName);
+
+        /// <summary>How the parts' orientations are defined (the editor's orientation definition).</summary>
+        public WlPoseComponents PartOrientationScheme { get; set; }
+
+        /// <summary>Sensor on the first part.</summary>
+        public WlSensor MainSensor { get => myMainSensor; set => myMainSensor = value; }
+
+        /// <summary>Sensor on the second part.</summary>
+        public WlSensor SecondSensor { get => mySecondSensor; set => mySecondSensor = value; }
+
+        /// <summary>Motion capture giving the first part's orientation.</summary>
+        public WlMotionSource MotionSource { get => myMotionSource; set => myMotionSource = value; }
+
+        const string AngleUnitFormat = "deg";
 
         #region [DESCRIPTION] EULER USER ACCESS
 
@@ -277,7 +304,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             get
             {
                 // The later of the two writers decides progress, and both sensors must be linked.
-                return FMath.Max(myMainSensor.FirstFreedataIdx, mySecondSensor.FirstFreedataIdx);
+                return Math.Max(myMainSensor.FirstFreedataIdx, mySecondSensor.FirstFreedataIdx);
             }
         }
 
@@ -454,8 +481,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 
                 // Converts tick timestamps into sample indexes. At a Data_Rate of 100, 100,000
                 // ticks make one sample, so 5,000,000 ticks map to sample 50.
-                bool visible = idEn <= (int)(myMotionSource.visibilityExitsAsSimpleList[exitIdx].Item1 / (10000000 / this.myMainSensor.Data_Rate)) &&
-                               idEn >= (int)(myMotionSource.visibilityEntriesAsSimpleList[entryIdx].Item1 / (10000000 / this.myMainSensor.Data_Rate));
+                bool visible = idEn <= (int)(myMotionSource.visibilityExitsAsSimpleList[exitIdx].Item1 / (10000000 / this.myMainSensor.DataFrequency)) &&
+                               idEn >= (int)(myMotionSource.visibilityEntriesAsSimpleList[entryIdx].Item1 / (10000000 / this.myMainSensor.DataFrequency));
 
                 if (visible)
                 {
@@ -507,7 +534,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                             angles = myMotionSource.get_pitch_roll_yaw_quaternion_at(idEn).ToEulerAnglesRad(this.myEulerSequence) - myMainSensor.get_pitch_roll_yaw_quaternion_at(idEn).ToEulerAnglesRad(this.myEulerSequence);
 
                         // convert double array to A3Floats
-                        var csAngles = angles.ToA3Floats();
+                        var csAngles = angles;
 
 
 
@@ -517,31 +544,31 @@ namespace Ralralin.DocClasses.Variable_Classes
                             valeur = (angles[((int)test)-5] - this.myPfCL);
                             
 
-                            UnitFormat = this.GetUnitBaseName();
+                            base.Unit = this.GetUnitBaseName();
                         }
                         else if (test== (int)WlPoseComponents.YawWxInR) // quat angle
                         {
 
 
-                            valeur = csAngles.ToAngle(new A3Floats(1f, 0, 0));
-                            UnitFormat = AngleUnitFormat;
+                            valeur = VectorD.AngleInDgBetween(csAngles, new VectorD(1f, 0, 0));
+                            base.Unit = AngleUnitFormat;
                             // Assigning the same component back has no effect on the value.
                             this.myPoseComponent = WlPoseComponents.YawWxInR;
                         }
                         else if (test== (int)WlPoseComponents.YawWxInP) // quat angle
                         {
-                            valeur = csAngles.ToAngle(new A3Floats(0, 0, 1));
-                            UnitFormat = AngleUnitFormat;
+                            valeur = VectorD.AngleInDgBetween(csAngles, new VectorD(0, 0, 1));
+                            base.Unit = AngleUnitFormat;
                             this.myPoseComponent = WlPoseComponents.YawWxInP;
                         }
                         else if (test== (int)WlPoseComponents.YawWxInY) // quat angle
                         {
-                            valeur = csAngles.ToAngle(new A3Floats(0, 1, 0));
-                            UnitFormat = AngleUnitFormat;
+                            valeur = VectorD.AngleInDgBetween(csAngles, new VectorD(0, 1, 0));
+                            base.Unit = AngleUnitFormat;
                             this.myPoseComponent = WlPoseComponents.YawWxInY;
                         }
 
-                        this.Name = friendlyNameCalculate();
+                        this.Name = MayBeFriendlyName();
                     }
                     else
                     {
@@ -552,8 +579,8 @@ namespace Ralralin.DocClasses.Variable_Classes
                             return true;
                         }
                         valeur = relative.WlSensor_GetPoseComponent(myPoseComponent);
-                        UnitFormat = this.GetUnitBaseName();
-                        this.Name = friendlyNameCalculate();
+                        base.Unit = this.GetUnitBaseName();
+                        this.Name = MayBeFriendlyName();
 
                         if (test >= 5) // test sur les composantes d'euler pour ecrire l'angle utilisé (tibia par exemple)
                         {
@@ -564,10 +591,10 @@ namespace Ralralin.DocClasses.Variable_Classes
                                 case EulerSequences.XYZ:
                                     // Maps the component index onto the chosen sequence, so the
                                     // name shows which angle is used.
-                                    this.WlPoseComponent = WlPoseComponents.EulerXYZ[eulerIdx];
+                                    this.WlPoseComponent = WlPoseComponentsExtensions.EulerXYZComponents[eulerIdx];
                                     break;
                                 case EulerSequences.ZYZ:
-                                    this.WlPoseComponent = WlPoseComponents.EulerZYZ[eulerIdx];
+                                    this.WlPoseComponent = WlPoseComponentsExtensions.EulerZYZComponents[eulerIdx];
                                     break;
                                 default: break;
 
@@ -575,7 +602,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 
 
-                            this.Name = friendlyNameCalculate();
+                            this.Name = MayBeFriendlyName();
                         }
                     }
                 }
@@ -602,8 +629,8 @@ namespace Ralralin.DocClasses.Variable_Classes
             // Also registers the channel variable's keys, because this element reuses its child
             // element names.
             CWlChannelVar.CompleteDictionary(dictionary);
-            dictionary.Add(0x6EC, XmlElem_CWlInter3DPartOrVar);
-            dictionary.Add(0x6F4, XmlElm_UseEulerAngles);
+            dictionary.Add(XmlElem_CWlInter3DPartOrVar);
+            dictionary.Add(XmlElm_UseEulerAngles);
         }
         #endregion
 
@@ -630,14 +657,14 @@ namespace Ralralin.DocClasses.Variable_Classes
             // Defaults are reset before reading so that nothing from a previous load is kept.
             myPoseComponent = WlPoseComponents.YawWx;
             myMainSensor = null;
-            Model3DParts part2 = null;
+            Model3DParts? part2 = null;
 
-            Model3DParts part = null;
+            Model3DParts? part = null;
 
             if (!bEmpty)
             {
                 //........ Tentative de lecture du nom de sensor..........
-                String sTargetSensor = reader.ReadElementString(CSensor.XmlElem_Id);
+                String sTargetSensor = reader.ReadElementString(WlSensor.XmlElem_SID);
                 // Read only to keep the stream aligned; PutTo writes it as an empty string.
                 String sTargetChannel = reader.ReadElementString(CWlChannelVar.XmlElem_Name);
 
@@ -698,7 +725,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
             if (myMainSensor is not null)
             {
-                if ((mVarName.Length <= 0) || (mVarName == "Var voie") || (mVarName == ("Var " + myMainSensor.sensor_id)))
+                if ((VarName.Length <= 0) || (VarName == "Var voie") || (VarName == ("Var " + myMainSensor.sensor_id)))
                     VarName = "var";
             }
 
@@ -726,7 +753,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             //.... Donnees indispensables pour creer variable....
             if (myMainSensor is not null)
             {
-                writer.WriteElementString(CSensor.XmlElem_Id, myMainSensor.sensor_id);
+                writer.WriteElementString(WlSensor.XmlElem_SID, myMainSensor.sensor_id);
                 // Placeholder that keeps the layout the loader expects.
                 writer.WriteElementString(XmlElem_Name, string.Empty);
             }
