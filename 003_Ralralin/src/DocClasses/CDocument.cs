@@ -8,6 +8,7 @@ using System.Threading;
 using System.Xml;
 
 using Ralralin.Application_Forms;
+using Ralralin.B3D;
 using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.DocClasses.Graph_Classes;
@@ -194,6 +195,25 @@ namespace Ralralin.DocClasses
 			return variable;
 		}
 
+		/// <summary>
+		/// The name itself when no variable has it, else the name followed by the first free number.
+		/// </summary>
+		public string GetUniqueName(string baseName)
+		{
+			string name = baseName;
+			for (int n = 2; Variables.GetIndexByName(name) >= 0; n++)
+				name = baseName + " " + n;
+			return name;
+		}
+
+		/// <summary>The 3D models built for the document's sensors.</summary>
+		public List<B3DModelDefinition> B3dModelDefinitions { get; } = new List<B3DModelDefinition>();
+
+		public void addB3dModelDefinition(B3DModelDefinition model)
+		{
+			B3dModelDefinitions.Add(model);
+		}
+
 		public CVariable GetVariableByNameEx(string varName)
 		{
 			return Variables.GetVarByName(varName);
@@ -286,6 +306,8 @@ namespace Ralralin.DocClasses
 		public CVarArray LineVarList { get { return Variables; } }
 		public CTimeEventArray TimeEventArray { get { return TimeEvents; } }
 		public WlSensorList WlSensors { get { return WirelessSensors; } }
+		/// <summary>The wireless system in use: the document's own sensors.</summary>
+		public CDocument activeWlSystem { get { return this; } }
 
 		/// <summary>
 		/// Bits telling which wireless data the document holds.

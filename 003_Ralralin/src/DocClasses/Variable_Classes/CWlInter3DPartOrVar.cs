@@ -273,6 +273,27 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         const string AngleUnitFormat = "deg";
 
+        /// <summary>Where the variable's name comes from.</summary>
+        public NameSelector usedName = new NameSelector();
+
+        /// <summary>The settings the editor gave last.</summary>
+        public WlInter3DPartOrVarComponent usedDataItem = new WlInter3DPartOrVarComponent("", WlPoseComponents.YawWx, "", false, true, WlPoseComponents.YawWx);
+
+        public string SensorName => myMainSensor is null ? usedDataItem.sensorName : myMainSensor.GetDisplayStr();
+
+        /// <summary>Takes the editor's settings: the name, the sensor on the first part and the component read.</summary>
+        public void Init(string name, WlInter3DPartOrVarComponent item)
+        {
+            usedDataItem = item;
+            usedName = item.ToNameSelector();
+            mbNameFromSensorChannel = false;
+            VarName = name;
+            var sensors = (Document as CDocument)?.WlSensors ?? CGlobalVar.CurrentWlSensors;
+            myMainSensor = sensors.Find(s => s.GetDisplayStr() == item.sensorName);
+            WlPoseComponent = item.component;
+            PartOrientationScheme = item.orientationDefinition;
+        }
+
         #region [DESCRIPTION] EULER USER ACCESS
 
         /// <summary>

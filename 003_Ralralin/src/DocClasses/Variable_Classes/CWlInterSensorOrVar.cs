@@ -80,6 +80,27 @@ namespace Ralralin.DocClasses.Variable_Classes
 			set { m_NameFromSensorInfo = value; }
 		}
 
+		/// <summary>Where the variable's name comes from.</summary>
+		public NameSelector usedName = new NameSelector();
+
+		/// <summary>The settings the editor gave last.</summary>
+		public WlInterSensorOrVarComponent usedDataItem = new WlInterSensorOrVarComponent("", Ralralin.WirelessSensor.WlPoseComponents.YawWx, "", false, true, Ralralin.WirelessSensor.WlPoseComponents.YawWx);
+
+		public string SensorName => wlSensor1Name ?? "";
+
+		/// <summary>Takes the editor's settings: the name, the first sensor and the component read.</summary>
+		public void Init(string name, WlInterSensorOrVarComponent item)
+		{
+			usedDataItem = item;
+			usedName = item.ToNameSelector();
+			m_NameFromSensorInfo = false;
+			VarName = name;
+			wlSensor1Name = item.sensorName;
+			var sensors = (Document as CDocument)?.WlSensors ?? CGlobalVar.CurrentWlSensors;
+			cWlSensor1 = sensors.Find(s => s.GetDisplayStr() == item.sensorName);
+			cWlPoseComponents = item.component;
+		}
+
 		/// <summary>
 		/// Le nom du premier capteur sans fil qui est utilisé pour calculer la valeur de la variable.
 		/// </summary>

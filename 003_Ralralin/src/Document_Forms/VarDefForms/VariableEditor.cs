@@ -57,6 +57,12 @@ namespace Ralralin.Document_Forms.VarDefForms
 				InitByDefault(aVariable);
 		}
 
+		/// <summary>Makes the variable the one the editor edits.</summary>
+		protected void SetVariable(CVariable aVariable)
+		{
+			variable = aVariable;
+		}
+
 		protected virtual void InitByDefault(CVariable aVariable)
 		{
 		}

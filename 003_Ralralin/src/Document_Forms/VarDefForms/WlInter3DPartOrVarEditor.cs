@@ -5,10 +5,12 @@ using IxlaLix;
 
 
 
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.B3D;
 using Ralralin.WirelessSensor;
+using VELDENOR;
 
 namespace Ralralin.Document_Forms.VarDefForms
 {
@@ -29,6 +31,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         private CheckBox OrganizationalBodyPlanCheckBox;
         private ComboBox BodyPlanNameComboBox;
         private Label bodyPlanLabel;
+        private ControlsSetter desiredAttributeSetter = new ControlsSetter();
+        private ControlsSetter organizationalBodyPlanSetter = new ControlsSetter();
   
         //--for pocket pc form designer!
         public WlInter3DPartOrVarEditor():base()
@@ -96,7 +100,7 @@ namespace Ralralin.Document_Forms.VarDefForms
         virtual protected void DoInitComponentComboBox(CWlInter3DPartOrVar variable)
         {
             SensorComboBox.Items.Clear();
-            foreach (WlSensor sensor in this.document.activeWlSystem.WlSensors.GetList())
+            foreach (WlSensor sensor in this.document.activeWlSystem.WlSensors)
             {
                 if (sensor == null) continue;
                 this.SensorComboBox.Items.Add(new Model3DProperties(sensor.GetDisplayStr(),CreateATestCube(50)));
@@ -241,7 +245,7 @@ namespace Ralralin.Document_Forms.VarDefForms
                 hpA.AddModelCorner();
             for(int i=0;i<8;i++)
 			{
-                CVector vec = new CVector((float)UTGeneral.fGenerator.Next(-1*size,size),
+                VectorD vec = new VectorD((float)UTGeneral.fGenerator.Next(-1*size,size),
                                           (float)UTGeneral.fGenerator.Next(-1 * size, size),
                                           (float)UTGeneral.fGenerator.Next(-1 * size, size));
                 hpA.SetModelCorner(i, vec);

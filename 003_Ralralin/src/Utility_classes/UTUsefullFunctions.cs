@@ -1,0 +1,56 @@
+using System;
+using System.Windows.Forms;
+
+namespace Ralralin.Utility_classes
+{
+    /// <summary>Helpers the forms share.</summary>
+    public static partial class UTUsefullFunctions
+    {
+        /// <summary>
+        /// Selects the item shown as text; when none is, adds the text as an item and selects it if addIfMissing,
+        /// else selects nothing.
+        /// </summary>
+        public static void UpdateComboSelection(ComboBox comboBox, string text, bool addIfMissing)
+        {
+            for (int i = 0; i < comboBox.Items.Count; i++)
+                if (comboBox.GetItemText(comboBox.Items[i]) == text)
+                {
+                    comboBox.SelectedIndex = i;
+                    return;
+                }
+            if (addIfMissing && !string.IsNullOrEmpty(text))
+                comboBox.SelectedIndex = comboBox.Items.Add(text);
+            else
+                comboBox.SelectedIndex = -1;
+        }
+    }
+
+    public static partial class UTGeneral
+    {
+        /// <summary>The random numbers the program draws.</summary>
+        public static readonly Random fGenerator = new Random();
+    }
+
+    /// <summary>The platforms a form is laid out for; All is the one this build runs on.</summary>
+    public enum Platform
+    {
+        Windows,
+        PocketPC,
+        All = Windows
+    }
+
+    /// <summary>
+    /// Tells the handlers of a form that its controls are being set by code (isSetting), and counts the nested
+    /// setting sequences between SetStart and SetStop.
+    /// </summary>
+    public class ControlsSetter
+    {
+        public bool isSetting;
+        int depth;
+
+        public bool IsInSet => depth > 0;
+        public void ClearSet() => depth = 0;
+        public void SetStart() => depth++;
+        public void SetStop() { if (depth > 0) depth--; }
+    }
+}
