@@ -7,10 +7,10 @@ namespace Ralralin.Utility_classes
     public static partial class UTUsefullFunctions
     {
         /// <summary>
-        /// Selects the item shown as text; when none is, adds the text as an item and selects it if addIfMissing,
-        /// else selects nothing.
+        /// Selects the item shown as text; when none is, selects the first item if selectFirstIfMissing, else
+        /// nothing.
         /// </summary>
-        public static void UpdateComboSelection(ComboBox comboBox, string text, bool addIfMissing)
+        public static void UpdateComboSelection(ComboBox comboBox, string text, bool selectFirstIfMissing)
         {
             for (int i = 0; i < comboBox.Items.Count; i++)
                 if (comboBox.GetItemText(comboBox.Items[i]) == text)
@@ -18,10 +18,7 @@ namespace Ralralin.Utility_classes
                     comboBox.SelectedIndex = i;
                     return;
                 }
-            if (addIfMissing && !string.IsNullOrEmpty(text))
-                comboBox.SelectedIndex = comboBox.Items.Add(text);
-            else
-                comboBox.SelectedIndex = -1;
+            comboBox.SelectedIndex = selectFirstIfMissing && comboBox.Items.Count > 0 ? 0 : -1;
         }
     }
 

@@ -772,12 +772,10 @@ namespace Ralralin.DocClasses.Variable_Classes
             writer.WriteStartElement(XmlElem_CWlInter3DPartOrVar);
 
             //.... Donnees indispensables pour creer variable....
-            if (myMainSensor is not null)
-            {
-                writer.WriteElementString(WlSensor.XmlElem_SID, myMainSensor.sensor_id);
-                // Placeholder that keeps the layout the loader expects.
-                writer.WriteElementString(XmlElem_Name, string.Empty);
-            }
+            // Written with or without a sensor: the loader always reads these two elements.
+            writer.WriteElementString(WlSensor.XmlElem_SID, myMainSensor is not null ? myMainSensor.sensor_id : "");
+            // Placeholder that keeps the layout the loader expects.
+            writer.WriteElementString(XmlElem_Name, string.Empty);
 
             //...........................debut contenu specifique.............................................
 

@@ -105,8 +105,8 @@ namespace Ralralin.Document_Forms.VarDefForms
                 if (sensor == null) continue;
                 this.SensorComboBox.Items.Add(new Model3DProperties(sensor.GetDisplayStr(),CreateATestCube(50)));
             }
-            UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
             SensorComboBox.DisplayMember = "Name";
+            UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
             
             Component_combo.Items.Clear();
             foreach (WlPoseComponents item in Enum.GetValues(typeof(WlPoseComponents))){

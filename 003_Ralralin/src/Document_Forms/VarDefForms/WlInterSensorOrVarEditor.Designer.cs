@@ -112,6 +112,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.bodyPlanLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.OrganizationalBodyPlanCheckBox.CheckedChanged += new System.EventHandler(this.OnUseOrganizationalBodyPlanCheckBox_CheckChanged);
             this.SensorComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSensorComboBox_SelChanged);
+            this.SelectedNameRadioBut.CheckedChanged += new System.EventHandler(this.OnAttributeRadioButtonChanged);
             this.Component_combo.SelectedIndexChanged += new System.EventHandler(this.OnComponent_combo_SelChanged);
             //
             // WlInterSensorOrVarEditor

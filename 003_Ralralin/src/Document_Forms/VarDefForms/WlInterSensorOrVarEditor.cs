@@ -113,8 +113,8 @@ namespace Ralralin.Document_Forms.VarDefForms
                 if (sensor == null) continue;
                 this.SensorComboBox.Items.Add(new Model3DProperties(sensor.GetDisplayStr(),CreateATestCube(50)));
             }
-            UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
             SensorComboBox.DisplayMember = "Name";
+            UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
 
             //---also stored as data in items
             Component_combo.Items.Clear();
