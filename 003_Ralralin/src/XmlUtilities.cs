@@ -384,6 +384,33 @@ namespace Ralralin
         }
 
         /// <summary>
+        /// The text of the element elementName the reader is on, the reader left on its end tag;
+        /// defaultValue when the reader is on another node or the content can't be read.
+        /// </summary>
+        public static string SafeReadElementContentAsString(this XmlReader reader, string elementName, string defaultValue)
+        {
+            if (reader.NodeType != XmlNodeType.Element || reader.Name != elementName)
+                return defaultValue;
+            try
+            {
+                return reader.ReadString();
+            }
+            catch (XmlException)
+            {
+                return defaultValue;
+            }
+        }
+
+        /// <summary>
+        /// The element's text as a boolean ("True"/"False" as bool.ToString writes it, any case);
+        /// defaultValue when it is missing or not a boolean.
+        /// </summary>
+        public static bool SafeReadElementContentAsBoolean(this XmlReader reader, string elementName, bool defaultValue)
+        {
+            return bool.TryParse(SafeReadElementContentAsString(reader, elementName, null), out bool value) ? value : defaultValue;
+        }
+
+        /// <summary>
         /// Lit des données de type image à partir d'un XML element courant
         /// </summary>
         /// <param name="reader">Lecteur XML</param>

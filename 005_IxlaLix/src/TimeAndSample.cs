@@ -29,6 +29,13 @@ namespace IxlaLix
         /// </summary>
         public System.DateTime MsTime { get; set; }
 
+        /// <summary>
+        /// The interval shown (s): its start, its end, and the current time within it.
+        /// </summary>
+        public double TimeStart { get; set; }
+        public double TimeStop { get; set; }
+        public double TimeCurrent { get; set; }
+
         public double Frequency
         {
             get

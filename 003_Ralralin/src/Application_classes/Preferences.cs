@@ -483,9 +483,9 @@ namespace Ralralin.Application_classes
                 return (1 + (dim - 1) / f) * f;
             }
             /// <summary>
-            /// Falls back to the document manager's current directory while no folder has been set.
+            /// Falls back to the folder of the front document (the working folder with none) while no folder has been set.
             /// </summary>
-            public string VideoScreenExportFolder => videoScreenExportFolder == null ? DocumentManager.CurrentDir : videoScreenExportFolder;
+            public string VideoScreenExportFolder => videoScreenExportFolder == null ? (Program.MainApplication?.FrontDoc?.GetDefaultExportFolder() ?? System.Environment.CurrentDirectory) : videoScreenExportFolder;
 
             public float GetSizeFactor(SizeRatios scaleMode)
             {

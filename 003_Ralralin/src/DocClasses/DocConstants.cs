@@ -55,6 +55,17 @@ namespace Ralralin.DocClasses
     }
 
     /// <summary>
+    /// Bounds shared by the views of a session. Times are in milliseconds.
+    /// </summary>
+    public static class PViewGlobals
+    {
+        /// <summary>
+        /// The longest session (one hour), the bound of a time while no session is known.
+        /// </summary>
+        public const int maxSessionDuration = 3600 * 1000;
+    }
+
+    /// <summary>
     /// Numbering starts at 1 and later members take implicit values, so inserting a member shifts
     /// the value of every member after it.
     /// </summary>

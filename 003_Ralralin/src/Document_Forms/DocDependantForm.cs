@@ -172,6 +172,38 @@ namespace Ralralin.Document_Forms
 			}
 		}
 
+		/// <summary>
+		/// Settings changed in the form and not yet recorded.
+		/// </summary>
+		protected bool Modified { get; private set; }
+
+		/// <summary>
+		/// Set by the handlers of the form's controls when a value differs from the recorded one.
+		/// </summary>
+		protected bool MModified
+		{
+			get { return Modified; }
+			set { Modified = value; }
+		}
+
+		/// <summary>
+		/// The dialog asking whether the changes are recorded (Yes), dropped (No) or the form stays
+		/// open (Cancel); made on first use and kept.
+		/// </summary>
+		protected Form ShowDocChangesDlg(Form dlg)
+		{
+			if (dlg != null && !dlg.IsDisposed)
+				return dlg;
+			dlg = new Form { Text = Text, FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(300, 90) };
+			dlg.Controls.Add(new Label { Text = "Record the changes?", Location = new System.Drawing.Point(12, 12), AutoSize = true });
+			string[] texts = { "Yes", "No", "Cancel" };
+			DialogResult[] results = { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
+			for (int i = 0; i < texts.Length; i++)
+				dlg.Controls.Add(new Button { Text = texts[i], DialogResult = results[i], Location = new System.Drawing.Point(12 + i * 94, 52), Size = new System.Drawing.Size(84, 26) });
+			dlg.CancelButton = (IButtonControl)dlg.Controls[3];
+			return dlg;
+		}
+
 		public virtual void DoOnClosing()
 		{
 		}

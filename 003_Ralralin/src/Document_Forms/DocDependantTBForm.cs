@@ -400,19 +400,19 @@ namespace Ralralin.Document_Forms
 
         #region HandleMenus
         /// <summary>
-        /// The document must be a VideoForestDoc or the cast throws. The cache is cleared before
-        /// the analysis is refreshed, so the refresh cannot reuse old results.
+        /// The variables' computed values are cleared before the views are refreshed, so the
+        /// refresh cannot reuse old results.
         /// </summary>
         protected virtual void DoUpdateSession()
         {
-            ((View.Order.VideoForestDoc)document).clearCache();
-            document.mainSession.RefreshAnalysis();
+            foreach (var variable in thisDoc.Variables)
+                variable.OnNewDataCaptured();
+            thisDoc.Repaint();
         }
 
         protected virtual void DoPreview()
         {
-            PrintableDocPreview ppp = new PrintableDocPreview(this);
-            ppp.ShowDialog();
+            Program.MainApplication.DoPreview(this, this);
         }
 
         public SendTo WhereToSend
@@ -422,20 +422,17 @@ namespace Ralralin.Document_Forms
 
         protected virtual void DoSendTo()
         {
-            // The target is reset to Screen before the dialog opens, so a cancelled dialog leaves
-            // Screen rather than the previous choice.
-            SendPrintableDocTo ppp = new SendPrintableDocTo(((View.Order.VideoForestDoc)document).mainSession, this);
-                        whereToSend = SendTo.Screen;
-            if (ppp.ShowDialog()==DialogResult.OK)
-                whereToSend = ppp.SendResult;
+            // The print dialog of the main window lets the user send the pages to the printer or
+            // to a file.
+            whereToSend = SendTo.printer;
+            Program.MainApplication.DoPrint(this, whereToSend, this);
         }
 
         #endregion
         #region <<< Event handlers
         private void printSetupToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            PageSetup ps = new PageSetup(this);
-            ps.ShowDialog();
+            Program.MainApplication.DoPageSetup();
         }
         private void printToolStripSplitButton_ButtonClick(object sender, System.EventArgs e)
         {

@@ -1,6 +1,7 @@
 using Ralralin.DocClasses;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 
@@ -12,7 +13,7 @@ namespace Ralralin.Document_Forms
     /// </summary>
     public class FromToForm : DocDependantForm
     {
-        docChangeDlg docChgDlg;
+        Form docChgDlg;
 
         /// <summary>
         /// The explicit values keep the four modes distinct; derived forms store and compare them.
@@ -66,7 +67,7 @@ namespace Ralralin.Document_Forms
                 // within its range.
                 ToNumericUpDown.Maximum =
                     FromNumericUpDown.Maximum =
-                    (decimal)document.mainSession.MainTimer.MarkesIn;
+                    (decimal)System.Math.Round(thisDoc.Duration * 1000);
 				fromTimeRadioButton.Enabled = true;
 				toTimeRadioButton.Enabled = true;
                 FromNumericUpDown.Value = 0;
@@ -75,7 +76,7 @@ namespace Ralralin.Document_Forms
 				ToNumericUpDown.Value= ToNumericUpDown.Maximum;
 			} 
             else if ((reason & kDocChgReasons.sessionFileNameChanged)!=0)
-				Text = "Specify Start/End for " + document.mainSession.SFileName;
+				Text = "Specify Start/End for " + thisDoc.FileName;
         }
         private void DoClose(object sender, System.EventArgs e)
         {
@@ -146,7 +147,7 @@ namespace Ralralin.Document_Forms
                 return;
             // Event names are fetched on every drop-down, so events added since the last opening
             // appear. Null leaves the list empty.
-            string[] teNames = document.mainSession.TENames();
+            string[] teNames = thisDoc.TimeEvents?.Select(te => te.Name).ToArray();
             fromTEComboBox.Items.Clear();
             if (teNames != null)
                 fromTEComboBox.Items.AddRange(teNames);
@@ -199,7 +200,7 @@ namespace Ralralin.Document_Forms
         {
             if (!toGroupBox.Enabled)
                 return;
-            string[] teNames = document.mainSession.TENames();
+            string[] teNames = thisDoc.TimeEvents?.Select(te => te.Name).ToArray();
             toTEComboBox.Items.Clear();
             if (teNames != null)
                 toTEComboBox.Items.AddRange(teNames);

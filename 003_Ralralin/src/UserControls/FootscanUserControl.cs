@@ -40,7 +40,8 @@ namespace Ralralin.UserControls
 
         Footscan footscan;
         FootscanHandler footscanHandler;
-        IxlaLix.TimeAndSample timeAndSample;
+        IxlaLix.TimeAndSample timeAndSample = new IxlaLix.TimeAndSample();
+        bool plotCleared;
         ToolStripMenuItem checkedMenuItem;
 
         bool isUpdating;
@@ -107,7 +108,7 @@ namespace Ralralin.UserControls
         public void Init(CDocument doc, List<(string, object)> additionalParameters = null)
         {
             document = doc;
-            footscan = doc.FootscanItem;
+            footscan = doc.Footscan;
             footscanHandler = footscan.Handler;
 
             if (Kind == ControlKind.Normal)
@@ -115,11 +116,12 @@ namespace Ralralin.UserControls
                 toolStrip1.Visible = true;
                 contextMenuStrip1.Enabled = true;
 
-                var streamSize = App.GetMainFormInstance().VideoSynchro.VideosIntervalDuration;
+                // The document's working sequence of its videos, in ms.
+                var streamSize = doc.GetFNTime() - doc.GetDBTime();
                 if (streamSize > 0)
                 {
-                    timeAndSample.TimeStart = App.GetMainFormInstance().VideoSynchro.VideosIntervalStart;
-                    timeAndSample.TimeStop = App.GetMainFormInstance().VideoSynchro.VideosIntervalEnd;
+                    timeAndSample.TimeStart = doc.GetDBTime() / 1000.0;
+                    timeAndSample.TimeStop = doc.GetFNTime() / 1000.0;
                 }
                 else
                     timeAndSample.TimeStop = footscanHandler.Duration / 1000.0;
@@ -186,8 +188,8 @@ namespace Ralralin.UserControls
             verticalAxisButton.Checked = footscan.ShowVerticalAxis;
             verticalValuesButton.Checked = footscan.ShowVerticalValues;
             eventsButton.Checked = footscan.ShowEvents;
-            eventsLayoutSplitButton.Image = footscan.EventsLayout == "h" ? global::Ralralin.Properties._Images.Images.GetInstance().Horizontal :
-                                                    global::Ralralin.Properties._Images.Images.GetInstance().Vertical;
+            eventsLayoutSplitButton.Image = footscan.EventsLayout == "h" ? global::Ralralin.Properties.Resources.HorizontalyFirst :
+                                                    global::Ralralin.Properties.Resources.VerticalyFirst;
             toolStripMenuItem4.Checked = false;
             toolStripMenuItem5.Checked = false;
 
@@ -202,6 +204,67 @@ namespace Ralralin.UserControls
             timeAndSample.TimeCurrent = time;
         }
 
+        /// <summary>
+        /// Draws the steps again: their outline, their centre-of-pressure path and the events.
+        /// </summary>
+        void ReBuildPlot()
+        {
+            plotCleared = false;
+            panel1.Invalidate();
+        }
+
+        void ClearPlot()
+        {
+            plotCleared = true;
+            panel1.Invalidate();
+        }
+
+        void RefreshEventsDisplay()
+        {
+            eventsStatusLabel.Text = footscan.Events.Count + " events";
+            eventsStatusLabel.Visible = footscan.HasEvents();
+            progressBar.Visible = false;
+            ReBuildPlot();
+        }
+
+        /// <summary>
+        /// The plate fills the panel: each step's outline and centre-of-pressure path in plate
+        /// cells, and the events as ticks along the bottom over the interval shown.
+        /// </summary>
+        void panel1_Paint(object sender, PaintEventArgs e)
+        {
+            if (plotCleared || footscan == null || !footscan.Visible || footscan.Steps.Count == 0)
+                return;
+            int plateWidth = 1, plateHeight = 1;
+            foreach (var step in footscan.Steps)
+            {
+                plateWidth = Math.Max(plateWidth, step.Descriptor.Left + step.Descriptor.Width);
+                plateHeight = Math.Max(plateHeight, step.Descriptor.Bottom + step.Descriptor.Height);
+            }
+            float scale = Math.Min((float)panel1.Width / plateWidth, (float)panel1.Height / plateHeight);
+            foreach (var step in footscan.Steps)
+            {
+                Pen pen = step.Descriptor.LeftRight ? Pens.Blue : Pens.Red;
+                e.Graphics.DrawRectangle(pen, step.Descriptor.Left * scale, step.Descriptor.Bottom * scale, step.Descriptor.Width * scale, step.Descriptor.Height * scale);
+                if (step.CoPGraphicsPath != null)
+                {
+                    GraphicsState state = e.Graphics.Save();
+                    e.Graphics.ScaleTransform(scale, scale);
+                    e.Graphics.DrawPath(pen, step.CoPGraphicsPath);
+                    e.Graphics.Restore(state);
+                }
+                if (footscan.ShowText)
+                    e.Graphics.DrawString(step.StartTime.ToString("0.00"), Font, Brushes.Black, step.Descriptor.Left * scale, step.Descriptor.Bottom * scale);
+            }
+            double span = timeAndSample.TimeStop - timeAndSample.TimeStart;
+            if (footscan.ShowEvents && span > 0)
+                foreach (var ev in footscan.Events)
+                {
+                    float x = (float)((ev.time - timeAndSample.TimeStart) / span * panel1.Width);
+                    e.Graphics.DrawLine(Pens.Green, x, panel1.Height - 8, x, panel1.Height);
+                }
+        }
+
         #endregion
 
         #region Delegate Events
@@ -214,7 +277,7 @@ namespace Ralralin.UserControls
             switch (reason)
             {
                 case kDocChgReasons.ChgFootscan1:
-                    TagUserControl.UpdateTableView(reason, info, document);
+                    ReBuildPlot();
                     break;
                 case kDocChgReasons.ChangeFootscan:
                     var reasons = (FootscanReasons)info;
@@ -227,8 +290,8 @@ namespace Ralralin.UserControls
 
                     if ((reasons & FootscanReasons.mEventsLayout) != 0)
                         eventsLayoutSplitButton.Image = (footscan.EventsLayout == "h") ?
-                                            global::Ralralin.Properties._Images.Images.GetInstance().Horizontal :
-                                             global::Ralralin.Properties._Images.Images.GetInstance().Vertical;
+                                            global::Ralralin.Properties.Resources.HorizontalyFirst :
+                                             global::Ralralin.Properties.Resources.VerticalyFirst;
                     break;
             }
         }
@@ -245,8 +308,8 @@ namespace Ralralin.UserControls
         private void OnFootscanEvent(
             FootscanEventArgs   args) {
 
-            switch (args.EventType) {
-                case (int)kFootEventType.Two:
+            switch (args.Reason) {
+                case FootscanReasons.mEvents:
                     isDetectingEvents = false;
                     break;
             }
@@ -311,13 +374,13 @@ namespace Ralralin.UserControls
         private void horizontalLayoutMenuItem_Click(object sender, EventArgs e)
         {
             footscan.EventsLayout = "h";
-            eventsLayoutSplitButton.Image = global::Ralralin.Properties._Images.Images.GetInstance().Horizontal;
+            eventsLayoutSplitButton.Image = global::Ralralin.Properties.Resources.HorizontalyFirst;
         }
 
         private void verticalLayoutMenuItem_Click(object sender, EventArgs e)
         {
             footscan.EventsLayout = "v";
-            eventsLayoutSplitButton.Image = global::Ralralin.Properties._Images.Images.GetInstance().Vertical;
+            eventsLayoutSplitButton.Image = global::Ralralin.Properties.Resources.VerticalyFirst;
         }
 
         private void detectEventsButton_Click(object sender, EventArgs e)
@@ -350,19 +413,12 @@ namespace Ralralin.UserControls
         {
             footscan.ClearEvents();
             footscan.Modified = true;
-            Controller.OnChanged(footscan, kDocChgReasons.ChangeFootscan, FootscanReasons.mEvents);
+            document.BroadcastDocChanged(kDocChgReasons.ChangeFootscan, FootscanReasons.mEvents);
         }
 
         protected virtual void DoPreview()
         {
-            PrintPreviewDialog dlg =
-                App.GetMainFormInstance().GetPrintPreviewDialog(whereToSend, ControlKind.FooTscanCtrl);
-
-            if (dlg == null)
-                return;
-
-            dlg.ShowDialog(this);
-            dlg.Dispose();
+            Program.MainApplication.DoPreview(this, this);
         }
 
         private void printPreviewMenuItem_Click(object sender, EventArgs e)
@@ -395,6 +451,8 @@ namespace Ralralin.UserControls
 
         void HandleEvent(object sender, EventArgs e)
         {
+            OnFootscanEvent((FootscanEventArgs)e);
+            OnFootscanChanged(((FootscanEventArgs)e).Reason);
         }
 
         void meanButton_Click(object sender, EventArgs e)

@@ -102,11 +102,11 @@ namespace Ralralin.DocClasses.DataAccess
 		}
 
 		/// <summary>
-		/// A data frame is usable when it holds at least a header and whole points.
+		/// A data frame is usable when it holds at least one marker.
 		/// </summary>
-		public static bool IsDataFProper(int[] dataF)
+		public static bool IsDataFProper(MarkersDataF dataF)
 		{
-			return dataF != null && dataF.Length > Const.nbObjectsInter;
+			return dataF != null && dataF.Mat.GetLength(1) > 0;
 		}
 	}
 

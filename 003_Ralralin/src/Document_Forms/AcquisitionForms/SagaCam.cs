@@ -85,6 +85,10 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         public List<Image2D> Data2D => null;
 
         public int Number { get { return numInSystem; } set { numInSystem = value; } }
+        /// <summary>
+        /// The camera's number in the system, which identifies its replies and its view.
+        /// </summary>
+        public int ID => numInSystem;
 
         public virtual SagaCamType CameraType { get { return cameraType; } protected set { cameraType = value; } }
         public virtual SagaCameraModel CameraModel { get { return cameraModel; } protected set { cameraModel = value; } }
@@ -443,7 +447,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
     /// <summary>
     /// Result of one capture call: per-frame target arrays, with a separate count per frame.
     /// </summary>
-    public class MarkersCaptureReply
+    public partial class MarkersCaptureReply
     {
         public SagaCam sagaCam;
         public int framesCaptured;
@@ -451,6 +455,33 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         public int[] targetsCounts;
         public VCTarget[][] targets;
         public int camerNumber;
+
+        /// <summary>
+        /// Set when the capture was stopped: the reply then carries no markers to show.
+        /// </summary>
+        public bool Stopped;
+
+        public int ID => camerNumber;
+
+        /// <summary>
+        /// The markers of the last frame captured: rows x, y and number, one column per marker.
+        /// </summary>
+        public MarkersDataF DataF
+        {
+            get
+            {
+                int last = framesCaptured - 1;
+                int count = last >= 0 ? targetsCounts[last] : 0;
+                MarkersDataF dataF = new MarkersDataF(count);
+                for (int i = 0; i < count; i++)
+                {
+                    dataF.Mat[0, i] = targets[last][i].x;
+                    dataF.Mat[1, i] = targets[last][i].y;
+                    dataF.Mat[2, i] = targets[last][i].num;
+                }
+                return dataF;
+            }
+        }
 
         public MarkersCaptureReply(SagaCam sagaCam, int nuCam, int frameCount)
         {
@@ -496,6 +527,43 @@ namespace Ralralin.Document_Forms.AcquisitionForms
                 // HighestNumber 2 and three points, the numbers are p0, p1, -1.
                 targets[Im][i].num = (i < im2d.HighestNumber) ? (short)im2d.GetSPoint2D(i).Number : (short)-1;
             }
+        }
+    }
+
+    /// <summary>
+    /// What a markers capture on a background worker is asked to do, for one camera.
+    /// </summary>
+    public class MarkersCaptureAsyncArgs
+    {
+        public SagaCam Camera;
+        public double dGrabTimeout;
+        public int ImageType;
+        public bool INeedReply;
+        public bool PixelCorrectionIsActivated;
+        public int ReplySize;
+    }
+
+    /// <summary>
+    /// One markers capture on the camera ID, with its settings; Reply holds what the camera gave.
+    /// </summary>
+    public class MarkersCapture
+    {
+        public MarkersCapture(int id)
+        {
+            ID = id;
+        }
+
+        public int ID { get; }
+        public double DGrabTimeout { get; set; }
+        public int ImageType { get; set; }
+        public bool INeedReply { get; set; }
+        public bool PixelCorrectionIsActivated { get; set; }
+        public int ReplySize { get; set; }
+        public MarkersCaptureReply Reply { get; private set; }
+
+        public void RunOnOneCamera(SagaCam camera)
+        {
+            Reply = camera.DoMarkersCapture();
         }
     }
 

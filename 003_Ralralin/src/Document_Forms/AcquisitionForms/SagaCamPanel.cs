@@ -23,6 +23,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
             if (sagaCam.DeadZones == null)
                 sagaCam.DeadZones = new DeadZones();
             PictureBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
+            PictureBox.Paint += PictureBox_Paint;
             Controls.Add(PictureBox);
         }
 
@@ -33,6 +34,49 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         public DeadZones DeadZones => sagaCam.DeadZones;
 
         public MarkersDisplayModes MarkerDisplayMode { get; set; }
+
+        /// <summary>
+        /// The markers of the last capture reply, drawn over the image.
+        /// </summary>
+        public CaptureResults Results { get; } = new CaptureResults();
+
+        public class CaptureResults
+        {
+            /// <summary>
+            /// Held while DataF and Params are swapped or read, so they always go together.
+            /// </summary>
+            public readonly object SyncLocker = new object();
+            public DocClasses.DataAccess.MarkersDataF DataF;
+            public int[] Params;
+        }
+
+        /// <summary>
+        /// The image is redrawn with the panel, so new markers show.
+        /// </summary>
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            base.OnInvalidated(e);
+            PictureBox.Invalidate();
+        }
+
+        /// <summary>
+        /// Draws a cross on each marker of the last reply, at the image's scale.
+        /// </summary>
+        private void PictureBox_Paint(object sender, PaintEventArgs e)
+        {
+            lock (Results.SyncLocker)
+            {
+                if (Results.DataF == null || sagaCam.NativeWidth == 0 || sagaCam.NativeHeight == 0)
+                    return;
+                float scaleX = (float)PictureBox.Width / sagaCam.NativeWidth, scaleY = (float)PictureBox.Height / sagaCam.NativeHeight;
+                for (int i = 0; i < Results.DataF.Mat.GetLength(1); i++)
+                {
+                    float x = (float)Results.DataF.Mat[0, i] * scaleX, y = (float)Results.DataF.Mat[1, i] * scaleY;
+                    e.Graphics.DrawLine(Pens.Red, x - 4, y, x + 4, y);
+                    e.Graphics.DrawLine(Pens.Red, x, y - 4, x, y + 4);
+                }
+            }
+        }
 
         /// <summary>
         /// The frames the last real-time capture stored.

@@ -12,6 +12,10 @@ namespace Ralralin.Document_Forms.AcquisitionForms
     {
         protected SagaCamPanelList sagaCamPanels = new SagaCamPanelList();
         protected BackgroundWorker markersCaptureBackGndWorker;
+        /// <summary>
+        /// A markers capture is under way; cleared once its reply is shown.
+        /// </summary>
+        protected volatile bool m_isCapturing;
 
         public SagaCamViewer()
         {
@@ -19,6 +23,11 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         }
 
         public SagaCamPanelList SagaCamPanels => sagaCamPanels;
+
+        /// <summary>
+        /// The camera panels, by camera number.
+        /// </summary>
+        protected SagaCamPanelList Views => sagaCamPanels;
 
         /// <summary>
         /// Builds the workers of the captures; a viewer that captures otherwise overrides it.

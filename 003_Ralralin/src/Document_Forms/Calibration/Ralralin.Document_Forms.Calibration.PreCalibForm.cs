@@ -125,6 +125,32 @@ namespace Ralralin.Document_Forms.Calibration
             calibWorker.RunWorkerCompleted += CalibWorker_RunWorkerCompleted;
         }
 
+        /// <summary>
+        /// Grabs the markers of the current camera once, for the calibration points.
+        /// </summary>
+        private void CalibWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            calibProgress = CalibProgress.Grabbing;
+            if (currentCamIndex < 0 || currentCamIndex >= sagaCamPanels.Count)
+                return;
+            e.Result = sagaCamPanels[currentCamIndex].SagaCam.DoMarkersCapture();
+        }
+
+        /// <summary>
+        /// Shows the grabbed markers; the step is done when the camera gave a reply.
+        /// </summary>
+        private void CalibWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            MarkersCaptureReply reply = e.Error == null && !e.Cancelled ? e.Result as MarkersCaptureReply : null;
+            calibTask = reply != null ? CalibrationTasks.CalibTaskResult.Done : CalibrationTasks.CalibTaskResult.Failed;
+            calibProgress = CalibProgress.Idle;
+            if (reply != null)
+            {
+                grabCount++;
+                ProcessCaptureReply(reply);
+            }
+        }
+
         protected override void OnClosing(CancelEventArgs e)
         {
             // Grabbing is stopped before the base close runs, so no capture keeps running after

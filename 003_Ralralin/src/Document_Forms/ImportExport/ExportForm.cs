@@ -88,7 +88,7 @@ namespace Ralralin.Document_Forms.ImportExport
 			InitializeComponent();
 			// The variable array is built once, from whatever document is current when the form is
 			// created.
-			m_dVarArray = GenerateVar(Ralralin.DocumentManager.CurrentDocument);   // Initialze var array from current doc
+			m_dVarArray = GenerateVar(Program.MainApplication?.FrontDoc);   // Initialze var array from current doc
 		}
 
 		private void OnDocChanged(object sender, EventArgs e)

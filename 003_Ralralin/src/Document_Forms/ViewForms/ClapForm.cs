@@ -121,7 +121,7 @@ namespace Ralralin.Document_Forms.ViewForms
             if (document == doc)
                 return;
 
-            if (doc.viewDlg is IVideoForm && (IVideoForm)doc.viewDlg == parentClapControl)
+            if (doc.DocumentContainer?.VideoMixer != null && doc.DocumentContainer.VideoMixer == parentClapControl)
             {
                 document = doc;
                 document.AddDocChangeDlg(DocChangeHandler);
@@ -150,8 +150,8 @@ namespace Ralralin.Document_Forms.ViewForms
         }
         private void DocChangeHandler(kDocChgReasons a, object b)
         {
-            DocClasses.CDocument currDoc = document.mainSession.activeDocument;
-            if (currDoc.viewDlg is IVideoForm && (IVideoForm)currDoc.viewDlg == parentClapControl)
+            DocClasses.CDocument currDoc = document;
+            if (currDoc.DocumentContainer?.VideoMixer != null && currDoc.DocumentContainer.VideoMixer == parentClapControl)
                 UpdateFromParent();
         }
         /// <summary>
@@ -281,9 +281,7 @@ namespace Ralralin.Document_Forms.ViewForms
             // Without a registered document, only the local flag is set.
             if (document == null)
                 return;
-            string env = ((View.Order.VideoForestDoc)document.mainSession.activeDocument).
-                DocObjectEnv(document.mainSession.activeDocument.viewDlg);
-            document.mainSession.notifyAllDocs(this, kDocChgReasons.modified, (object)(env));
+            document.BroadcastDocChanged(kDocChgReasons.modified, (object)parentClapControl);
         }
 
         public event PilotVideoDlg OnVideoClapChanged;
