@@ -273,6 +273,12 @@ namespace Ralralin.Document_Forms
                 MessageBox.Show(this, "The document has no video.", Text);
                 return;
             }
+            // The clap acts on the videos of the open video view.
+            if (!MixerOpened())
+            {
+                MessageBox.Show(this, "No video view is open on this document.", Text);
+                return;
+            }
             ShowTool(ref clapper, () =>
             {
                 List<DraleTix.VideoPlayer> videoPlayers = new List<DraleTix.VideoPlayer>();
