@@ -6,6 +6,7 @@ namespace Ralralin
     public static partial class Resource
     {
         public static string strNotSupportedInvalid => "Operation not supported or invalid here";
+        public static string strBaseVariableNotLoaded => "The base variable is not loaded";
 
         /// <summary>
         /// Image of an added document (blank, as the program's other images are).

@@ -60,6 +60,15 @@ namespace Ralralin.Utility_classes
 			return value == null ? 0 : XmlConvert.ToInt32(value);
 		}
 
+		/// <summary>
+		/// 0 when the attribute is absent.
+		/// </summary>
+		public static double GetDoubleAttribute(this XmlReader reader, VarType name)
+		{
+			string value = reader.GetAttribute(name.ToString());
+			return value == null ? 0.0 : XmlConvert.ToDouble(value);
+		}
+
 		public static byte GetByteAttribute(this XmlReader reader, VarType name)
 		{
 			string value = reader.GetAttribute(name.ToString());

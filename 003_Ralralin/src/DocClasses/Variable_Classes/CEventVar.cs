@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Ralralin.DocClasses.AD_Classes;
+using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Variable_Classes
@@ -120,15 +121,15 @@ namespace Ralralin.DocClasses.Variable_Classes
             valeur = 0;
 
             // The index is useless: we always rely on the time for acquiring the sample to be shown...
-            double time = document.GetAnimation().TimeShown;
+            double time = document.GetCurrentTime();
 
             // let's find the events ...
-            foreach (CEvent evt in document.Events.GetEvents())
+            foreach (TimeEvent evt in document.TimeEvents)
             {
-                string eventName = evt.GetName();
+                string eventName = evt.Name;
                 if (HighLevelBaseEventName.Equals(eventName))
                 {
-                    if (evt.IsMomentaryEvent())
+                    if (IsMomentaryEvent(evt))
                     {
                         // buffer up the lowlevel[first frame] and highlevel[second frame]momentary events so that this check is done only once
                         var bufferedMomentaries = this.bufferedMomentaryLevel;
@@ -144,7 +145,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                             else
                             {
                                 int eventFrame;
-                                (valeur, eventFrame) = evt.GetValue();
+                                (valeur, eventFrame) = GetValue(evt);
                                 double eventValue = valeur;
 
                                 // This looks for an earlier entry whose value differs and whose
@@ -156,12 +157,12 @@ namespace Ralralin.DocClasses.Variable_Classes
                                 bufferedMomentaries.Add(new Tuple<int, double>(eventFrame, valeur));
 
                                 // re-calculate the frequency
-                                var globalSamplingRate = document.GetAnimation().prate();
+                                var globalSamplingRate = GetRate();
                                 if (item != null)
                                 {
                                     // The fill count is at least the animation sample count. A
                                     // zero frame gap here makes the division infinite.
-                                    var fillFrames = Math.Max(globalSamplingRate / ((eventFrame - item.Item1) / (double)bufferedMomentaryLevel.Count), document.Parent.GetAnimation().GetSampleNumber());
+                                    var fillFrames = Math.Max(globalSamplingRate / ((eventFrame - item.Item1) / (double)bufferedMomentaryLevel.Count), document.GetNbImage());
 
                                     var newTotCount = bufferedMomentaryLevel.Count + globalSamplingRate / (double)eventFrame;
 
@@ -188,7 +189,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                         else
                         {
                             // new collection
-                            var item2 = evt.GetValue().Item1;
+                            var item2 = GetValue(evt).Item1;
                             // First entry: frame 0 for a positive first value, otherwise the value
                             // plus 1.
                             var item1 = (int)(item2 > 0 ? 0 : item2 + 1);
@@ -198,10 +199,10 @@ namespace Ralralin.DocClasses.Variable_Classes
                             bufferedMomentaryLevel.Add(new Tuple<int, double>(item1, value));
 
                             // compute how many frames are needed
-                            var globalSamplingRate = document.GetAnimation().prate();
+                            var globalSamplingRate = GetRate();
                             // No padding is added when the value or the start frame is 0, or when
                             // the two are equal.
-                            var totFrames = (item2 == 0 || item1 == 0 || item2 == item1 ? 0 : Math.Max(globalSamplingRate / (item2 - item1), document.Parent.GetAnimation().GetSampleNumber()));
+                            var totFrames = (item2 == 0 || item1 == 0 || item2 == item1 ? 0 : Math.Max(globalSamplingRate / (item2 - item1), document.GetNbImage()));
                             // expand the collection with intermediate values
                             for (int i = 0; i < totFrames; i++)
                             {
@@ -221,7 +222,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                         {
                             // The displayed time is floored and matched to the nearest buffered
                             // frame. The index argument is not used.
-                            int nearestFrame = bufferedMomentaryLevel.FindClosestIndex(Math.Floor(time));
+                            int nearestFrame = FindClosestIndex(bufferedMomentaryLevel, Math.Floor(time));
 
                             valeur = bufferedMomentaryLevel[nearestFrame].Item2;
                         }
@@ -231,13 +232,43 @@ namespace Ralralin.DocClasses.Variable_Classes
                     else //interval event
                     {
                         //test if an event occurs
-                        valeur = (time >= evt.GetStartTime() && time < evt.GetEndTime()) ? 1 : 0; //logical ok
+                        valeur = (time >= evt.Time - evt.DelayBefore && time < evt.Time + evt.DelayAfter) ? 1 : 0; //logical ok
                         break;
                     }
                 }
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// A momentary event has no delay before or after its time; the others span an interval.
+        /// </summary>
+        static bool IsMomentaryEvent(TimeEvent evt)
+        {
+            return evt.DelayBefore == 0 && evt.DelayAfter == 0;
+        }
+
+        /// <summary>
+        /// The level an event brings (high for the high-level event, low for the low-level one) and
+        /// the image where it happens.
+        /// </summary>
+        (double, int) GetValue(TimeEvent evt)
+        {
+            double level = evt.Name == LowLevelBaseEventName ? LowLevelValue : HighLevelValue;
+            return (level, document.ConvTimeToImage((double)evt.Time));
+        }
+
+        /// <summary>
+        /// Index of the buffered level whose frame is the nearest to the frame given.
+        /// </summary>
+        static int FindClosestIndex(List<Tuple<int, double>> levels, double frame)
+        {
+            int closest = 0;
+            for (int i = 1; i < levels.Count; i++)
+                if (Math.Abs(levels[i].Item1 - frame) < Math.Abs(levels[closest].Item1 - frame))
+                    closest = i;
+            return closest;
         }
 
         #region XML-functions
@@ -252,10 +283,10 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 XmlElem_CEventVar,
 
-                VarType.LOW_LEVEL_BASE_EVENT_NAME_TYPE,
-                VarType.LOW_LEVEL_VALUE_TYPE,
-                VarType.HIGH_LEVEL_BASE_EVENT_NAME_TYPE,
-                VarType.HIGH_LEVEL_VALUE_TYPE
+                VarType.LOW_LEVEL_BASE_EVENT_NAME_TYPE.ToString(),
+                VarType.LOW_LEVEL_VALUE_TYPE.ToString(),
+                VarType.HIGH_LEVEL_BASE_EVENT_NAME_TYPE.ToString(),
+                VarType.HIGH_LEVEL_VALUE_TYPE.ToString()
             });
         }
 

@@ -20,6 +20,10 @@ namespace Ralralin.DocClasses.Variable_Classes
     CVariable baseVar;
     EventHandler<VariableChangeEventArg> baseVarChangedHandler;
     public const string XmlElem_CInheritedVar = "CInheritedVar";
+    /// <summary>
+    /// Put before the source's name to name its EMG envelope.
+    /// </summary>
+    public const string EmgEnveloppePrefix = "s_EMGENV_";
 
     //////////////////////////////////////////////////////////////////////////////
     public override CVariable Copy()
@@ -42,11 +46,11 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// <summary>
     /// The variable this one inherits from.
     /// </summary>
-    private CVariable BaseVar
+    public CVariable BaseVar
     {
       get{ 
         if (this.baseVar == null)
-          this.baseVar = this.Session.Variables.GetVarFromName(BaseVarName);
+          this.baseVar = this.document.Variables.GetVarByName(BaseVarName);
         return this.baseVar;
       } 
       set{
@@ -54,14 +58,12 @@ namespace Ralralin.DocClasses.Variable_Classes
         // previous base never reach this variable.
         if (this.baseVar != value) {
           if (this.baseVar != null) {
-            this.baseVar.VariableObserverList.RemoveObserver(this);
             this.baseVar.VariableChanged -= this.baseVarChangedHandler;
           }
           this.baseVar = value;
           if (this.baseVar != null) {
             // les Is3DVar Is3DAngleVar peuvent influer sur le calcul du pied de VGRF
             // idem pour unité (cf CSagaDoc.ProcessDataListOfVar, qui calcule les moments corrigés du pertubation)
-            this.baseVar.VariableObserverList.AddObserver(this, true);
             this.baseVarChangedHandler = this.OnBaseVariableChanged;
             this.baseVar.VariableChanged += this.baseVarChangedHandler;
           }
@@ -77,7 +79,7 @@ namespace Ralralin.DocClasses.Variable_Classes
       // Only the current base is subscribed, so any other sender means the subscription
       // bookkeeping is wrong.
       Debug.Assert(sender == this.BaseVar); // we can't be observing another variable
-      this.OnVariableChanged(e);
+      this.OnVariableChanged(e.Reason, e.Info);
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -98,17 +100,15 @@ namespace Ralralin.DocClasses.Variable_Classes
       // loaded here.
       if (baseVar == null || this.BaseVar == null)
       {
-        CWarn warning = new CWarn(Resource.strBaseVariableNotLoaded);
+        Erreurs.CBioUserException warning = new Erreurs.CBioUserException(Resource.strBaseVariableNotLoaded);
         throw warning;
       }
-      // Enters the base's data-port critical section; CleanUp exits it, so the two calls must stay
-      // paired.
-      DSagaDoc.TryEnterCriticalSectionCounted(this.BaseVar.csdataPort, "1");
+      this.BaseVar.InitVar();
 
-      this.is3DVar = this.BaseVar.Is3DVar;
-      this.isForcePlate = this.BaseVar.IsForcePlate;
-      this.isVGRF = this.BaseVar.IsVGRF;
-      this.isMomentum = this.BaseVar.IsMomentum;
+      this.Is3DVar = this.BaseVar.Is3DVar;
+      this.IsForcePlate = this.BaseVar.IsForcePlate;
+      this.IsVGRF = this.BaseVar.IsVGRF;
+      this.IsMomentum = this.BaseVar.IsMomentum;
       this.IsEmgVar = this.BaseVar.IsEmgVar;
     }
     /////////////////////////////////////////////////////////////////////////////////
@@ -125,8 +125,6 @@ namespace Ralralin.DocClasses.Variable_Classes
       if (this.BaseVar != null) {
         this.BaseVar.SetUpUse(usage);
       }
-      if(this.Session != null)
-        this.IsMarkerVar = this.Session.IsMarker(System.IO.Path.GetFileNameWithoutExtension(Name));
       // The variable counts as an angle when the unit base is "rad".
       this.Is3DAngleVar = (GetUnitBaseName() == "rad");
     }
@@ -137,7 +135,15 @@ namespace Ralralin.DocClasses.Variable_Classes
     public override void CleanUp()
     {
       // Throws if the base cannot be resolved, since BaseVar is dereferenced.
-      DSagaDoc.ExitCriticalSection(this.BaseVar.csdataPort);
+      this.BaseVar.CleanUp();
+    }
+    /////////////////////////////////////////////////////////////////////////////////
+    /// <summary>
+    /// A marker variable when its base is one.
+    /// </summary>
+    public override bool IsMarkerVar()
+    {
+      return this.BaseVar != null && this.BaseVar.IsMarkerVar();
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -146,9 +152,8 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// <param name="index"></param>
     public override bool Calvar(int index, out double valeur)
 			{ 
-				valeur = EVARIABLES.DNAN;
-				// Always returns no value; values for this variable are not produced here.
-				return false;
+				// The value is the base's value at the same sample.
+				return this.BaseVar.Calvar(index, out valeur);
 			}
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -211,7 +216,7 @@ namespace Ralralin.DocClasses.Variable_Classes
       newVar.BaseVarName = srcVariable.Name;
       // Setting the property subscribes the new variable to the source's changes.
       newVar.BaseVar = srcVariable;
-      newVar.Name = DocGlobals.EmgEnveloppePrefix + newVar.BaseVarName;
+      newVar.Name = EmgEnveloppePrefix + newVar.BaseVarName;
 
       return newVar;
     }
@@ -230,9 +235,7 @@ namespace Ralralin.DocClasses.Variable_Classes
       // The base name is element text written right after the base fields, matching PutTo.
       BaseVarName = reader.ReadString();
 
-      // The base is attached once the session has a variable of that name, which may happen after
-      // this variable has loaded.
-      this.Session.NotifyWhenSet(BaseVarName, (CInheritedVar theVar, object obj) => { theVar.BaseVar = (CVariable)obj; }, this, typeof(CVariable));
+      // The base is found by name when first used (BaseVar), as it may load after this variable.
 
       // With no trailing node the element closes here; otherwise one node is skipped before the
       // end tag.

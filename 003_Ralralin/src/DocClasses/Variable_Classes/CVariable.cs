@@ -46,6 +46,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public object Session;
 		protected bool ready;
 		/// <summary>
+		/// Set when the definition changed since the variable was last initialised.
+		/// </summary>
+		public bool VariableChg;
+		/// <summary>
 		/// First and last samples the variable holds.
 		/// </summary>
 		protected int m_iAbsMinEch;
@@ -139,6 +143,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public virtual bool IsMicrostrainVar() { return false; }
 		public virtual bool IsWirelessVar => false;
 		public virtual bool IsWirelessInertialVar => false;
+		/// <summary>
+		/// What the variable measures, for the variables computed from it.
+		/// </summary>
+		public bool Is3DVar, Is3DAngleVar, IsForcePlate, IsVGRF, IsMomentum, IsEmgVar;
 		#endregion
 
 		#region Computing

@@ -26,7 +26,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             base.InitFormWithVariable(variable, varIsNew);
             // The variable list is filled on every init, not in the constructor.
             FillVariablesComboBox(VarComboBox);
-            SetVarComboBox(VarComboBox, (variable as CAttachedVariable).ReferencedVariable);
+            SetVarComboBox(VarComboBox, (variable as CInheritedVar).BaseVar);
         }
 
         private void MainContainer_BindingListChanged(object sender, Utility_classes.BindingListChangeEventArgs e)
@@ -75,8 +75,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         protected override void EndEdit()
         {
             base.EndEdit();
-            (this.EditedVariable as CAttachedVariable).ReferencedVariable = ((VarComboBox.SelectedItem as Utility_classes.BindingSourceItem<CVariable>)?.Item);
-            (this.EditedVariable as CAttachedVariable).ReferencedVariableMarkersList = InheritedVarList.ToList();
+            (this.EditedVariable as CInheritedVar).BaseVar = ((VarComboBox.SelectedItem as Utility_classes.BindingSourceItem<CVariable>)?.Item);
+            (this.EditedVariable as CInheritedVar).BaseVarName = (this.EditedVariable as CInheritedVar).BaseVar?.VarName;
         }
 
         protected override void Dispose(bool disposing)

@@ -15,6 +15,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 		protected CDocument document;
 		protected CVariable variable;
 		protected bool isNewVariable;
+		bool ending;
 
 		public event EventHandler FormChanged;
 
@@ -32,8 +33,13 @@ namespace Ralralin.Document_Forms.VarDefForms
 		{
 			get
 			{
-				if (variable != null)
-					EndEdit();
+				// EndEdit of the editors reads EditedVariable: it is ended once.
+				if (variable != null && !ending)
+				{
+					ending = true;
+					try { EndEdit(); }
+					finally { ending = false; }
+				}
 				return variable;
 			}
 		}
@@ -82,6 +88,32 @@ namespace Ralralin.Document_Forms.VarDefForms
 				return;
 			foreach (Marker m in document.MarkersDef)
 				comboBox.Items.Add(m);
+		}
+
+		/// <summary>
+		/// Fills the combo with the document's variables, each shown by its name.
+		/// </summary>
+		protected void FillVariablesComboBox(ComboBox comboBox)
+		{
+			comboBox.Items.Clear();
+			if (document == null)
+				return;
+			foreach (CVariable v in document.Variables)
+				comboBox.Items.Add(new Utility_classes.BindingSourceItem<CVariable>(v.VarName, v));
+		}
+
+		/// <summary>
+		/// Selects the variable's entry; none when it is not listed.
+		/// </summary>
+		protected void SetVarComboBox(ComboBox comboBox, CVariable aVariable)
+		{
+			comboBox.SelectedIndex = -1;
+			for (int i = 0; i < comboBox.Items.Count; i++)
+				if ((comboBox.Items[i] as Utility_classes.BindingSourceItem<CVariable>)?.Item == aVariable)
+				{
+					comboBox.SelectedIndex = i;
+					return;
+				}
 		}
 
 		protected void SetMarkerComboBox(ComboBox comboBox, string markerName)
