@@ -40,10 +40,13 @@ namespace Ralralin.Document_Forms.VarDefForms
         public override void InitFormWithVariable(CVariable aVariable, bool varIsNew)
         {
             base.InitFormWithVariable(aVariable, varIsNew);
-            // Both markers are set from the CTwoMkrVar; subclasses add more markers after this
-            // call.
-            SetMarkerComboBox(Marker1ComboBox, (aVariable as CTwoMkrVar).Marker1);
-            SetMarkerComboBox(Marker2ComboBox, (aVariable as CTwoMkrVar).Marker2);
+            // Both markers are set from the two-marker variable (an angle, Euler angle or Euler
+            // parameter); subclasses add more markers after this call.
+            string[] markers = aVariable is CAngleVar angle ? new[] { angle.Marker1Name, angle.Marker2Name }
+                : aVariable is CEulerAngVar euler ? new[] { euler.Marker1Name, euler.Marker2Name }
+                : aVariable is CEulerParamVar param ? new[] { param.Marker1Name, param.Marker2Name } : new string[2];
+            SetMarkerComboBox(Marker1ComboBox, markers[0]);
+            SetMarkerComboBox(Marker2ComboBox, markers[1]);
         }
 
         protected override void Dispose(bool disposing)

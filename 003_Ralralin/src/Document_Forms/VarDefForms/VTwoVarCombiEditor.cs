@@ -80,7 +80,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             // 
             // VTwoVarCombiEditor
             // 
-            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.EqualLabel);
             this.Controls.Add(this.SecondVariableComboBox);
             this.Controls.Add(this.OperatorComboBox);
@@ -115,7 +115,8 @@ namespace Ralralin.Document_Forms.VarDefForms
 	{
 		if (varIsNew)
 		{
-			this.VarName = this.document.GetUniqueVarName("combi var");
+			aVariable.VarName = "combi var";
+			this.document.Variables.ValidVarName(aVariable);
 			//--we only need to set the new var name the first time the var is added
 		}
 		// The base call needs the document, so the document checks below come after it.
@@ -123,19 +124,22 @@ namespace Ralralin.Document_Forms.VarDefForms
 
 		// Two variables are needed to combine; with fewer, the dialog result is set to Cancel and
 		// nothing else is filled.
-		if (this.document.variables.Count <2)
+		if (this.document.Variables.Count <2)
 		{
-			this.DialogResult = DialogResult.Cancel;
+			Form form = this.FindForm();
+			if (form != null)
+				form.DialogResult = DialogResult.Cancel;
             return;
 		}
 		CTwoVarCombiVar cVarVar = aVariable as CTwoVarCombiVar;
-        UTUsefullFunctions.SetComboBoxItemsFromStringEnum(OperatorComboBox, typeof(TwoCombiVarOperators));
+        OperatorComboBox.Items.Clear();
+        OperatorComboBox.Items.AddRange(Enum.GetNames(typeof(kInterVarOp)));
 		// Falls back to the first operator when the variable's operator text matches no item.
 		int opId = 0;
 		for (int id = 0; id<OperatorComboBox.Items.Count; id++)
 		{
 			string item = (string)OperatorComboBox.Items[id];
-            if (cVarVar.theOperator.ToString() == item)
+            if (cVarVar.GetOperand().ToString() == item)
 			{
                 opId = id;
 				break;
@@ -144,22 +148,22 @@ namespace Ralralin.Document_Forms.VarDefForms
 		}
 		this.OperatorComboBox.SelectedIndex = opId;
         FirstVariableComboBox.Items.Clear();
-		List<CVariable> varlist = this.document.variables.GetList();
+		IEnumerable<CVariable> varlist = this.document.Variables;
 		foreach (CVariable tempVar in varlist)
 		{
             FirstVariableComboBox.Items.Add(tempVar);
 		}
 		// The second list can only be filtered once the first variable is known; it holds only
 		// variables with the same data type as the first.
-		if (cVarVar.firstVariableName != "")
+		if (!string.IsNullOrEmpty(cVarVar.VarName1))
 		{
-			CVariable var1 = this.document.variables.GetVarByVarName(cVarVar.firstVariableName);
+			CVariable var1 = this.document.Variables.GetVarByName(cVarVar.VarName1);
             this.FirstVariableComboBox.SelectedItem = var1;
 			//---cannot select the second combo box before the first one is known and the var combo box is filled
 			SecondVariableComboBox.Items.Clear();
 			foreach (CVariable tempVar in FirstVariableComboBox.Items)
 			{
-				if (tempVar.GetRalralinDataType() == var1.GetRalralinDataType())
+				if (tempVar.GetUnitBaseName() == var1.GetUnitBaseName())
 					SecondVariableComboBox.Items.Add(tempVar);
 			}
 		}
@@ -167,17 +171,13 @@ namespace Ralralin.Document_Forms.VarDefForms
 			this.FirstVariableComboBox.SelectedIndex = 0;
 		// An empty second name selects index 0, so the second list must not be empty at this
 		// point.
-		if (cVarVar.secondVariableName != "")
+		if (!string.IsNullOrEmpty(cVarVar.VarName2))
 		{
-			CVariable var2 = this.document.variables.GetVarByVarName(cVarVar.secondVariableName);
+			CVariable var2 = this.document.Variables.GetVarByName(cVarVar.VarName2);
 			this.SecondVariableComboBox.SelectedItem = var2;
 		}
 		else
 			this.SecondVariableComboBox.SelectedIndex = 0;
-        if (cVarVar.varIsLinkedToDefinition)
-        {
-            this.renameLinkedDefinition = true;
-        }
 	}
 
 		/// <summary>
@@ -190,8 +190,8 @@ namespace Ralralin.Document_Forms.VarDefForms
 		SecondVariableComboBox.Items.Clear();
 		foreach (CVariable var in this.FirstVariableComboBox.Items)
 		{
-            CVariable.RalralinDataType type = var.GetRalralinDataType();
-			if (type == var1.GetRalralinDataType())
+            string type = var.GetUnitBaseName();
+			if (type == var1.GetUnitBaseName())
 				SecondVariableComboBox.Items.Add(var);
 		}
 		if (this.SecondVariableComboBox.Items.Count >0)
@@ -207,9 +207,14 @@ namespace Ralralin.Document_Forms.VarDefForms
 			CVariable var1 = (CVariable)this.FirstVariableComboBox.SelectedItem;
 			CVariable var2 = (CVariable)this.SecondVariableComboBox.SelectedItem;
 			//---initialize an operator string
-            TwoCombiVarOperators theOp = 
-                (TwoCombiVarOperators) Enum.Parse(typeof(TwoCombiVarOperators),(string)this.OperatorComboBox.SelectedItem);
-            ((CTwoVarCombiVar)this.variable).Init(VarName, var1.name, var2.name, theOp);
+            kInterVarOp theOp = 
+                (kInterVarOp) Enum.Parse(typeof(kInterVarOp),(string)this.OperatorComboBox.SelectedItem);
+            CTwoVarCombiVar combiVar = (CTwoVarCombiVar)this.variable;
+            combiVar.VarName1 = var1.name;
+            combiVar.VarName2 = var2.name;
+            combiVar.Variable1 = var1;
+            combiVar.Variable2 = var2;
+            combiVar.SetOperand(theOp);
 				base.EndEdit();
 
 		}

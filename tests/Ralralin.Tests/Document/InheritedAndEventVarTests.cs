@@ -1,0 +1,48 @@
+using Ralralin.DocClasses.TimeEventClasses;
+using Ralralin.DocClasses.Variable_Classes;
+using Xunit;
+
+namespace Ralralin.Tests.Document
+{
+	public class InheritedAndEventVarTests
+	{
+		[Fact]
+		public void AnInheritedVariableFollowsItsSourceVariable()
+		{
+			var doc = DocumentFixture.Build();
+			var x = new CCoor3DVar { VarName = "x1", MarkerName = "M1", Axis = 0 };
+			doc.RegisterOrReplaceVariable(x);
+			var inherited = CInheritedVar.BuildEmgEnvelope(x);
+			doc.RegisterOrReplaceVariable(inherited);
+			bool told = false;
+			inherited.VariableChanged += (s, e) => told = true;
+			inherited.InitVar();
+			Assert.Equal("s_EMGENV_x1", inherited.VarName);
+			Assert.True(inherited.Calvar(2, out double value));
+			Assert.Equal(2.0, value, 5);
+
+			// The source now follows M2 (x = i + 3): the inherited variable is told and follows.
+			x.Merge(new CCoor3DVar { VarName = "x1", MarkerName = "M2", Axis = 0 });
+			inherited.InitVar();
+			Assert.True(told);
+			Assert.True(inherited.Calvar(2, out value));
+			Assert.Equal(5.0, value, 5);
+		}
+
+		[Fact]
+		public void AnEventVariableIsOneDuringItsEventOnly()
+		{
+			var doc = DocumentFixture.Build();
+			doc.TimeEvents.Add(new TimeEvent("Contact", "C", 0.02f) { DelayAfter = 0.02f });
+			var ev = new CEventVar { VarName = "contact", HighLevelBaseEventName = "Contact" };
+			doc.RegisterOrReplaceVariable(ev);
+
+			doc.SetCurrentTime(0.03, null);
+			Assert.True(ev.Calvar(3, out double value));
+			Assert.Equal(1.0, value);
+			doc.SetCurrentTime(0.01, null);
+			Assert.True(ev.Calvar(1, out value));
+			Assert.Equal(0.0, value);
+		}
+	}
+}
