@@ -189,7 +189,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         return FindAll(v => v is CBluetoothAngleVar).Count;
     }
     public int CountFPVar(CForcePlate aFP) {
-        return FindAll(v => v.IsForcePlateVar()).Count;
+        return FindAll(v => v.IsForcePlateVar() && ((CForcePlateVar)v).GetFP() == aFP).Count;
     }
     public int CountMarkerVar(int f2DEtOu3D) {
         // 0 counts every marker variable, 1 the 2D ones, 2 the 3D ones.

@@ -1,4 +1,5 @@
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using System;
@@ -32,21 +33,15 @@ namespace Ralralin.Document_Forms.VarDefForms
             {
                 // A new variable starts on the next free force plate.
                 SetForcePlateNumCB(GetNextForcePlateToUse());
-                DataRowView row = GetRowFromSuitableTableRow(null);
-                SetDeviceComboBox(DeviceComboBox, row == null ? null : GetDevice(row["Reference"].ToString()));
-                SetChannelComboBox((CBioDevice)DeviceComboBox.SelectedItem, ChannelComboBox, row == null ? null : new CSystemAndSensorDevChan(DbCon.CreateChannelSetFromMATDBString(row["Reference"].ToString(), DataChannelKind.Unknown), DbCon).GetDev());
                 // The apply-original option is hidden for new variables.
                 ApplyOriginalCheckBox.Visible = false;
             }
             else
             {
-                SetDeviceComboBox(DeviceComboBox, GetDevice((aVariable as CFPVar).ReferencedMATDBExpression));
-                SetChannelComboBox((CBioDevice)DeviceComboBox.SelectedItem, ChannelComboBox,
-                    (aVariable as CFPVar).Device);
-
+                SetForcePlateNumCB((aVariable as CForcePlateVar).GetNumberOfFP());
                 // The combo is zero-based and FPNum one-based, so plate 1 is index 0; EndEdit adds
                 // the 1 back.
-                FPNumComboBox.SelectedIndex = (aVariable as CFPVar).FPNum - 1;
+                FPNumComboBox.SelectedIndex = (aVariable as CForcePlateVar).GetNumberOfFP() - 1;
                 // Custom drawing is attached only when editing an existing variable.
                 FPNumComboBox.DrawItem += FPNumComboBox_DrawItem;
             }
@@ -56,8 +51,50 @@ namespace Ralralin.Document_Forms.VarDefForms
         {
             base.EndEdit();
 
-            (this.EditedVariable as CFPVar).FPNum = FPNumComboBox.SelectedIndex + 1;
-            (this.EditedVariable as CFPVar).Device = ((ChannelComboBox.SelectedItem as BindingSourceItem<CSystemAndSensorDevChan>)?.Item as CSystemAndSensorDevChan)?.GetDev();
+            (this.EditedVariable as CForcePlateVar).SetNumberOfFP((short)(FPNumComboBox.SelectedIndex + 1));
+        }
+
+        /// <summary>
+        /// Lists the document's plates by number (1 to the plate count) and selects the plate given.
+        /// </summary>
+        protected void SetForcePlateNumCB(int fpNum)
+        {
+            FPNumComboBox.Items.Clear();
+            int count = document == null ? 0 : document.ForcePlates.Count;
+            for (int n = 1; n <= count; n++)
+                FPNumComboBox.Items.Add(n.ToString());
+            FPNumComboBox.SelectedIndex = fpNum >= 1 && fpNum <= count ? fpNum - 1 : -1;
+        }
+
+        /// <summary>
+        /// The first plate that no variable uses yet; the first plate when all are used.
+        /// </summary>
+        protected int GetNextForcePlateToUse()
+        {
+            int count = document == null ? 0 : document.ForcePlates.Count;
+            for (int n = 1; n <= count; n++)
+                if (!IsForceplateInUse(n))
+                    return n;
+            return 1;
+        }
+
+        /// <summary>
+        /// True when a variable of the document reads the plate of that number.
+        /// </summary>
+        bool IsForceplateInUse(int fpNum)
+        {
+            CForcePlate fp = document?.ForcePlates.Find(p => p.GetNumberOfFP() == fpNum);
+            return fp != null && document.Variables.CountFPVar(fp) > 0;
+        }
+
+        /// <summary>
+        /// Fills an axis combo (X, Y, Z) and selects the axis given.
+        /// </summary>
+        protected static void FillAxisComboBox(ComboBox comboBox, int axis)
+        {
+            if (comboBox.Items.Count == 0)
+                comboBox.Items.AddRange(new object[] { "X", "Y", "Z" });
+            comboBox.SelectedIndex = axis;
         }
 
         private void FPNumComboBox_DrawItem(object sender, DrawItemEventArgs e)
@@ -65,7 +102,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             Brush brush;
             // The check takes the one-based plate number; a plate in use is drawn black on white,
             // a free one white on red.
-            if (cuaTableEntryDetails1.IsForceplateInUse(e.Index + 1))
+            if (IsForceplateInUse(e.Index + 1))
             {
                 e.Graphics.FillRectangle(Brushes.White, e.Bounds);
                 brush = Brushes.Black;

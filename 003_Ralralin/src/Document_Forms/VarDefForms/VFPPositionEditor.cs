@@ -15,46 +15,22 @@ namespace Ralralin.Document_Forms.VarDefForms
         public VFPPositionEditor()
         {
             InitializeComponent();
-            if (!this.DesignMode)
-            {
-                try
-                {
-                    FillMarkersComboBox(MarkerComboBox);
-                }
-                catch (Exception e)
-                {
-                    Console.Write(e.Message);
-                }
-            }
         }
 
         public override void InitFormWithVariable(CVariable aVariable, bool varIsNew)
         {
             base.InitFormWithVariable(aVariable, varIsNew);
 
-            if (varIsNew)
-            {
-                // The plate is set before the marker lookup, which reads the selected plate index.
-                SetForcePlateNumCB(GetNextForcePlateToUse());
-                SetMarkerComboBox(MarkerComboBox, cuaTableEntryDetails1.VarArray.GetMarkerInfo().Where(m => Utility.cMiscUtilityFunctions.Get_Row_Index_from_forceplate_markerset((FPNumComboBox.SelectedIndex + 1), cuaTableEntryDetails1.VarArray.GetMarkerInfo()) == Utility.cMiscUtilityFunctions.Get_Row_Index_from_forceplate_markerset((FPNumComboBox.SelectedIndex + 1), m)).FirstOrDefault());
-            }
-            else
-            {
-                // The two radio buttons are set as opposites; X true means the X axis, otherwise
-                // Y.
-                XRadioButton.Checked = (aVariable as CFPPositionVar).X;
-                YRadioButton.Checked = !(aVariable as CFPPositionVar).X;
-                SetMarkerComboBox(MarkerComboBox, (aVariable as CFPPositionVar).Marker);
-            }
+            // The two radio buttons are set as opposites: X, otherwise Y; a new variable is on X.
+            XRadioButton.Checked = varIsNew || (aVariable as CPositionPFVar).GetAxis() == 0;
+            YRadioButton.Checked = !XRadioButton.Checked;
         }
 
         protected override void EndEdit()
         {
             base.EndEdit();
 
-            (this.EditedVariable as CFPPositionVar).FPNum = FPNumComboBox.SelectedIndex + 1;
-            (this.EditedVariable as CFPPositionVar).X = XRadioButton.Checked;
-            (this.EditedVariable as CFPPositionVar).Marker = (MarkerComboBox.SelectedItem as CVarMarker);
+            (this.EditedVariable as CPositionPFVar).SetAxis((short)(XRadioButton.Checked ? 0 : 1));
         }
 
         protected override void Dispose(bool disposing)
