@@ -22,6 +22,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.ChannelLabel = new System.Windows.Forms.Label();
             this.ChannelTextBox = new System.Windows.Forms.TextBox();
             this.InfoLabel = new System.Windows.Forms.Label();
+            this.nameTextBox = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
             //
             // ImportGroupBox
@@ -87,6 +88,13 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.VarNameLabel.TabIndex = 7;
             this.VarNameLabel.Text = "VarName";
             this.VarNameLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            //
+            // nameTextBox
+            //
+            this.nameTextBox.Location = new System.Drawing.Point(110, 296);
+            this.nameTextBox.Name = "nameTextBox";
+            this.nameTextBox.Size = new System.Drawing.Size(155, 20);
+            this.nameTextBox.TabIndex = 16;
             //
             // ConvertButton
             //
@@ -171,6 +179,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.Controls.Add(this.SourceTypeComboBox);
             this.Controls.Add(this.ConvertButton);
             this.Controls.Add(this.VarNameLabel);
+            this.Controls.Add(this.nameTextBox);
             this.Controls.Add(this.ReferenceTextBox);
             this.Controls.Add(this.DimensionsGridView);
             this.Controls.Add(this.DimensionsGridLabel);

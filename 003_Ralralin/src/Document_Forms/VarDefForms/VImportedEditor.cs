@@ -26,9 +26,7 @@ namespace Ralralin.Document_Forms.VarDefForms
         private System.Windows.Forms.Label ChannelLabel;
         private System.Windows.Forms.TextBox ChannelTextBox;
         private System.Windows.Forms.Label InfoLabel;
-        private int tempInteger = 0;
-        private System.EventHandler<BindingListChangeEventArgs> mainContainerChanged;
-        private CVarArray tempVarArray = null;
+        private System.Windows.Forms.TextBox nameTextBox;
 
         /// <summary>
         /// Editor for imported variables with one or more dimensions.
@@ -70,47 +68,32 @@ namespace Ralralin.Document_Forms.VarDefForms
             // Filled once; later calls keep the existing items.
             if (SourceTypeComboBox.Items.Count == 0)
             {
-                foreach (string s in Enum.GetNames(typeof(Ralralin.DocClasses.VStandardComponentTypes)))
+                foreach (string s in Enum.GetNames(typeof(CImportedVar.DependencyModes)))
                 {
                     SourceTypeComboBox.Items.Add(s);
                 }
             }
         }
 
+        /// <summary>
+        /// Shows how the imported values are produced: the mode, the external program (reference),
+        /// the variables it reads (channel) and whether it runs (active).
+        /// </summary>
         public override void InitFormWithVariable(CVariable aVariable, bool varIsNew)
         {
-            // Works on a clone, so dimension and name changes go to tempVarArray until EndEdit.
-            tempVarArray = (CVarArray)aVariable.Clone();
             // Reset to 1 before the base init so a value from an earlier variable does not carry
             // over.
             DimensionsUpDown.Value = 1;
             base.InitFormWithVariable(aVariable, varIsNew);
             FillImportSourceComboBox();
+            nameTextBox.Text = aVariable.VarName;
             if (!varIsNew)
             {
-                // An empty expression gives an empty string, leaving the source and channel unset.
-                string s = (aVariable as CImportedVariable).ReferencedMATDBExpression.Length == 0 ? "" : (aVariable as CImportedVariable).ReferencedMATDBExpression.ToString();
-                ReferenceTextBox.Text = s;
-
-                nameTextBox.Text = aVariable.GetVarName();
-                // The stored count is one less than the control shows, so 2 stored dimensions
-                // display as 3.
-                DimensionsUpDown.Value = ((CImportedVariable)aVariable).GetNumberOfDimensions()+1;
-                // References containing "Mas" select the last source type; others show the text
-                // after the first '.' as the channel.
-                if (s.Length>0)
-                    if (s.Contains("Mas"))
-                    {
-                        SourceTypeComboBox.SelectedIndex = Enum.GetNames(typeof(Ralralin.DocClasses.VStandardComponentTypes)).Length-1;
-                    }
-                    else
-                    {
-                        // IndexOf returns -1 without a '.', so the whole string is taken as the
-                        // channel.
-                        ChannelTextBox.Text = s.Substring(s.IndexOf('.') + 1);
-                        SourceTypeComboBox.SelectedItem = ((CImportedVariable)aVariable).STDType.ToString();
-                    }
-                IsActiveCheckBox.Checked = ((CImportedVariable)aVariable).IsActive;
+                CImportedVar imported = (CImportedVar)aVariable;
+                ReferenceTextBox.Text = imported.ExecProgramPath;
+                ChannelTextBox.Text = string.Join(" ", imported.DependencyVarList);
+                SourceTypeComboBox.SelectedItem = imported.DependencyMode.ToString();
+                IsActiveCheckBox.Checked = imported.ExternDependency;
             }
         }
 
@@ -122,41 +105,22 @@ namespace Ralralin.Document_Forms.VarDefForms
                 DimensionsUpDown.Value = 1;
             }
 
+            VarName = nameTextBox.Text;
             base.EndEdit();
 
-            this.tempVarArray.VarName = nameTextBox.Text;
-            this.tempVarArray.SetNumberOfDimensions((int)DimensionsUpDown.Value);
-            (this.EditedVariable as CImportedVariable).IsActive = IsActiveCheckBox.Checked;
-            ((CImportedVariable)this.EditedVariable).InputData.Columns[0].ColumnName = ((CImportedVariable)this.EditedVariable).VarName;
+            CImportedVar imported = (CImportedVar)this.EditedVariable;
+            imported.ExternDependency = IsActiveCheckBox.Checked;
+            imported.ExecProgramPath = ReferenceTextBox.Text;
+            imported.DependencyVarList = ChannelTextBox.Text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
-            // Integer variables are limited to one dimension; the value is reset but not re-saved,
-            // since the dimension count was already written above.
-            if (cuaTableEntryDetails1.Type == VariableType.CINTEGER && DimensionsUpDown.Value > 1)
-            {
-                MessageBox.Show("Integer-Variables can only have one dimension!", "Note", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                DimensionsUpDown.Value = 1;
-            }
-            else if (DimensionsUpDown.Value == 1)
-            {
-                // Rename and child renaming happen only in the one-dimension case.
-                this.tempVarArray.SetNumberOfDimensions((int)DimensionsUpDown.Value);
-                (this.EditedVariable as CImportedVariable).VarName = nameTextBox.Text;
-                (this.EditedVariable as CImportedVariable).UpdateChildrenVarNames(nameTextBox.Text);
-
-                if(tempVarArray.GetVarName()=="New Variable0")
-                {
-                    MessageBox.Show("Failed,","Message");
-                }
-            }
-
-            // A missing or unparseable source type falls back to TOFR_UNSET instead of throwing.
+            // A missing or unparseable mode falls back to the first one instead of throwing.
             try
             {
-                (this.EditedVariable as CImportedVariable).STDType = SourceTypeComboBox.SelectedItem == null ? VStandardComponentTypes.TOFR_UNSET : (VStandardComponentTypes)Enum.Parse(typeof(VStandardComponentTypes), (string)SourceTypeComboBox.SelectedItem);
+                imported.DependencyMode = SourceTypeComboBox.SelectedItem == null ? CImportedVar.DependencyModes.OtherVariable : (CImportedVar.DependencyModes)Enum.Parse(typeof(CImportedVar.DependencyModes), (string)SourceTypeComboBox.SelectedItem);
             }
             catch
             {
-                (this.EditedVariable as CImportedVariable).STDType = VStandardComponentTypes.TOFR_UNSET;
+                imported.DependencyMode = CImportedVar.DependencyModes.OtherVariable;
             }
         }
 
