@@ -44,5 +44,20 @@ namespace Ralralin.Tests.Document
 			Assert.True(ev.Calvar(1, out value));
 			Assert.Equal(0.0, value);
 		}
+
+		[Fact]
+		public void AnEventVariableKeepsItsLevelsInTheVariablesList()
+		{
+			var doc = DocumentFixture.Build();
+			doc.RegisterOrReplaceVariable(new CEventVar { VarName = "contact", LowLevelBaseEventName = "Off", LowLevelValue = -2, HighLevelBaseEventName = "Contact", HighLevelValue = 3 });
+			var loaded = new CVarArray(doc);
+			loaded.LoadFromXml(doc.Variables.ToXmlBinary());
+
+			var ev = Assert.IsType<CEventVar>(loaded.GetVarByName("contact"));
+			Assert.Equal("Off", ev.LowLevelBaseEventName);
+			Assert.Equal(-2.0, ev.LowLevelValue);
+			Assert.Equal("Contact", ev.HighLevelBaseEventName);
+			Assert.Equal(3.0, ev.HighLevelValue);
+		}
 	}
 }

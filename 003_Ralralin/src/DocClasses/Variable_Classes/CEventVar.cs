@@ -293,6 +293,8 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void LoadFromXml(XmlReader reader)
         {
             base.LoadFromXml(reader);
+            // The levels are in the class's own element, inside the variable's one (see PutTo).
+            reader.ReadToFollowing(XmlElem_CEventVar);
 
             //read the private variables
             LowLevelBaseEventName = reader.GetAttribute(VarType.LOW_LEVEL_BASE_EVENT_NAME_TYPE);
