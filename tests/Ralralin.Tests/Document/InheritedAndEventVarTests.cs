@@ -22,7 +22,7 @@ namespace Ralralin.Tests.Document
 			Assert.Equal(2.0, value, 5);
 
 			// The source now follows M2 (x = i + 3): the inherited variable is told and follows.
-			x.Merge(new CCoor3DVar { VarName = "x1", MarkerName = "M2", Axis = 0 });
+			x.Merge(new CCoor3DVar { VarName = "x1", MarkerName = "M2", Axis = 0, Document = doc });
 			inherited.InitVar();
 			Assert.True(told);
 			Assert.True(inherited.Calvar(2, out value));
