@@ -778,6 +778,10 @@ public class CDynAngleVar : CMarkerVariable
     #region interface implémentation
     public short Axis;  //MEAS_DIRECTION
 		public bool Absolute;
+    /// <summary>
+    /// Kept with the variable; the document holds no treadmill data to scale by.
+    /// </summary>
+    public bool ScaleToTreadmill;
     private CEulerAngVar[] angleVars;
     private double[] angleValues;
 
@@ -794,6 +798,7 @@ public class CDynAngleVar : CMarkerVariable
       base.Copy(aVariable);
 			Axis = evar.Axis;
 			Absolute = evar.Absolute;
+			ScaleToTreadmill = evar.ScaleToTreadmill;
 		}
 
     public override string GetUnitBaseName()
@@ -844,7 +849,8 @@ public class CDynAngleVar : CMarkerVariable
       double turn = AccordToUnit(2 * Math.PI);
       if (delta > turn / 2) delta -= turn;
       if (delta < -turn / 2) delta += turn;
-      valeur = delta * GetRate() / 2.0;
+      bool perFrame = Unit == VarUnits.AngVelocityUnitNames[(int)AngVelocityUnitType.degree_per_frame];
+      valeur = delta * (perFrame ? 1.0 : GetRate()) / 2.0;
       if (Absolute)
         valeur = Math.Abs(valeur);
       return true;
@@ -882,11 +888,10 @@ public class CDynAngleVar : CMarkerVariable
 		#endregion
 	}
 
-  public class CEulerAngVar : CMarkerVariable
+  public class CEulerAngVar : CEulerVar
   {
     public const string XmlElem_CEulerAngVar = "CEulerAngVar";
     protected short AngleUnit;
-    public string Marker1Name, Marker2Name, Marker3Name;
     
 		public short EulerAngle;
 
@@ -936,6 +941,10 @@ public class CDynAngleVar : CMarkerVariable
       Marker1 = GetMarkerNumber(Marker1Name);
       Marker2 = GetMarkerNumber(Marker2Name);
       Marker3 = GetMarkerNumber(Marker3Name);
+      // The unit chosen in the editor, when it names one.
+      short unit = VarUnits.AngleTypeOf(Unit);
+      if (unit >= 0)
+        AngleUnit = unit;
     }
     #region Algorithms et outils
 
@@ -1063,14 +1072,22 @@ public class CDynAngleVar : CMarkerVariable
     }
     #endregion
   }
-  public class CEulerParamVar : CMarkerVariable
+  public class CEulerParamVar : CEulerVar
   {
     public const string XmlElem_CEulerParamVar = "CEulerParamVar";
     protected static string[] Unit ;
 
-    public string Marker1Name, Marker2Name, Marker3Name;
     protected short Marker1, Marker2, Marker3;
     public short EulerParam; 
+
+    /// <summary>
+    /// The Euler parameter the variable gives.
+    /// </summary>
+    public virtual CParameterSet ParameterSet
+    {
+      get { return CParameterSet.EulerParams[EulerParam]; }
+      set { if (value != null) EulerParam = value.Index; }
+    }
 
     #region Interface CMarkerVariable
 

@@ -83,6 +83,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                 AngleUnit = hisVar.AngleUnit;
                 SpeedOrAcc = hisVar.SpeedOrAcc;
                 Axis = hisVar.Axis;
+                UseOffset = hisVar.UseOffset;
                 // The formula variables and cached speeds are not shared with the source. They are
                 // rebuilt on demand by SetupEulerSpeedVar, because they hold a reference to this
                 // instance's document.
@@ -131,261 +132,176 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void InitVar()
         {
             base.InitVar();
-            // New variables start as formulas, so prepvar and Calvar go through
-            // SetupEulerSpeedVar.
-            Definition = kFormulaDef;
             SetUnitBaseName("Dg/sec");
+            // The unit chosen in the editor, when it names one.
+            short unit = VarUnits.AngleTypeOf(((CVariable)this).Unit);
+            if (unit >= 0)
+                AngleUnit = unit;
+            wEulerParams = null;
+            SetupEulerSpeedVar(4, -1);
         }
 
         /// <summary>
-        /// Rebuild the members wEulerParams to compute the angular velocity
-        /// when Action = kSpeedAction && propType = kFormulaDef
+        /// In offset mode the speed is counted from its value at the first sample it has.
+        /// </summary>
+        public bool UseOffset;
+
+        /// <summary>
+        /// The parts e1, e2, e3 of the Euler parameters are along x, y, z: they choose the Axis.
+        /// </summary>
+        public override CParameterSet ParameterSet
+        {
+            get { return CParameterSet.EulerParams[Axis + 1]; }
+            set { if (value != null) Axis = (short)Math.Max(0, value.Index - 1); }
+        }
+
+        /// <summary>
+        /// Rebuild the members wEulerParams: one variable for each Euler parameter e0..e3 of the
+        /// segment of this variable's markers.
         /// </summary>
         private void SetupEulerSpeedVar(int nbParams, int lastFrame)
         {
-            // An invalid axis or a non-formula definition only clears the cache. The rebuild below
-            // still runs and indexes EulerFunctionNamesByAxis with Axis.
-            if (Definition != kFormulaDef || Axis < kXAxis || Axis > kZAxis)
-            {
-                wEulerParams = null;
-            }
-
-            // The frame flag feeds the rebuild test below. X in frame coordinates, and Z
-            // otherwise, always force a rebuild.
-            bool inFrameCoord = IsGlocalOrLocal();
-
-            // The exponent is 1 for speed and 2 for acceleration. It is used for both the
-            // parameter power and the $deltat power in the formula.
-            int speed_acc_multiplier = 1;
-            switch (SpeedOrAcc)
-            {
-            case kSpeed:
-                speed_acc_multiplier = 1;
-                break;
-            case kAccelerate:
-                speed_acc_multiplier = 2;
-                break;
-            }
-
-            // Rebuild when there is no cache, when the count changed, or when this variable's own
-            // prepvar reports non-zero. Note that prepvar in formula mode calls back into this
-            // method.
-            if ((wEulerParams == null) ||
-                (wEulerParams.Length != nbParams) ||
-                (prepvar(nbParams, lastFrame, out _, out _) != 0) ||
-               ((inFrameCoord == true) && (Axis == kXAxis)) ||
-               ((inFrameCoord == false) && (Axis == kZAxis)))
+            if ((wEulerParams == null) || (wEulerParams.Length != nbParams))
             {
                 wEulerParams = new CEulerParamVar[nbParams];
-                // The temporary array only exists so that the formulas can be parsed and their
-                // memory allocated. The variables are removed from it again below.
-                CVarArray vv = new CVarArray(wEulerParams, CVarArray.kTotSize + 1);
-                String name;
                 for (int i = 0; i < nbParams; i++)
                 {
                     wEulerParams[i] = new CEulerParamVar();
-                    name = "t_eparam" + IntToStr(i);
-                    wEulerParams[i].SetObjName(name);
-                    wEulerParams[i].Param = i;
-                    wEulerParams[i].Definition = this.Definition;
-                    wEulerParams[i].document = this.document;
-                    wEulerParams[i].inLocalCoordinateSystem = this.inLocalCoordinateSystem;
-                    vv.InsertVar(i, name, wEulerParams[i], false);
-                    // InputFormula is set to empty before the real text, so the setter always sees
-                    // a change.
-                    wEulerParams[i].InputFormula = "";
-                    // Example with name t_eparam0 and acceleration:
-                    // "pow(t_eparam0,2)*f(t_eparam0)/pow($deltat,2)", where f is the axis function
-                    // name.
-                    wEulerParams[i].InputFormula = string.Format("pow({0},{1})*{2}({0})/pow($deltat,{1})", name, speed_acc_multiplier, EulerFunctionNamesByAxis[Axis]);
-                }
-                // This must run before PrepareMemory, so that every keyword in the formulas is
-                // resolved first.
-                CBaseModel.CheckVarsForKeywords(vv);
-
-                //must set the local memory here,
-                //to be sure each var has allocated its memory
-                vv.PrepareMemory();
-
-                //remove the added variables from the object
-                for (int i = 0; i < nbParams; i++)
-                {
-                    // Removing the variables from vv leaves wEulerParams as the only owner.
-                    vv.RemoveVariable(wEulerParams[i]);
+                    wEulerParams[i].Copy(this);
+                    wEulerParams[i].EulerParam = (short)i;
+                    wEulerParams[i].InitVar();
                 }
 
-                // Cached speeds are tied to the old formulas, so they are dropped on every
+                // Cached speeds are tied to the old parameters, so they are dropped on every
                 // rebuild.
                 angularSpeeds = null;
             }
         }
 
         /// <summary>
-        /// Make the necessary conversions to use the variable in memory.
-        /// If output in another unit than the internal unit is required (f.ex. AngleUnit), one must override this method in the descendant class.
-        /// When overriding, one can call this "base"-function to do the "normal" work.
+        /// The Euler parameters at the sample index, on the side of q (q and -q are the same
+        /// rotation).
         /// </summary>
-        /// <param name="usage"></param>
-        public override void SetUpUse(bool usage)
+        private bool GetEulerParams(int index, double[] q, double[] side)
         {
-            // Joint variables never take the base unit conversion.
-            base.SetUpUse(usage && (!IsJointAVar()));
+            double dot = 0.0;
+            for (int i = 0; i < 4; i++)
+            {
+                if (!wEulerParams[i].Calvar(index, out q[i]))
+                    return false;
+                dot += side == null ? 0.0 : q[i] * side[i];
+            }
+            if (dot < 0.0)
+                for (int i = 0; i < 4; i++)
+                    q[i] = -q[i];
+            return true;
         }
 
         /// <summary>
-        /// 
+        /// The angular speed (radians a second) about Axis of the laboratory at the sample index:
+        /// w = 2 (e0 de - de0 e + e x de), with the time derivatives de by central differences.
         /// </summary>
-        /// <param name="P"></param>
-        /// <param name="D"></param>
+        private bool GetOmega(int index, out double omega)
+        {
+            omega = double.NaN;
+            double[] q = new double[4], qm = new double[4], qp = new double[4], dq = new double[4];
+            if (!GetEulerParams(index, q, null) || !GetEulerParams(index - 1, qm, q) || !GetEulerParams(index + 1, qp, q))
+                return false;
+            for (int i = 0; i < 4; i++)
+                dq[i] = (qp[i] - qm[i]) * GetRate() / 2.0;
+            int a = Axis + 1, b = (Axis + 1) % 3 + 1, c = (Axis + 2) % 3 + 1;
+            omega = 2.0 * (q[0] * dq[a] - dq[0] * q[a] + q[b] * dq[c] - q[c] * dq[b]);
+            return true;
+        }
+
+        /// <summary>
+        /// The speed, or the acceleration, in radians, at the sample index.
+        /// </summary>
+        private bool ComputeSample(int index, out double valeur)
+        {
+            if (SpeedOrAcc != kAccelerate)
+                return GetOmega(index, out valeur);
+            valeur = double.NaN;
+            if (!GetOmega(index - 1, out double before) || !GetOmega(index + 1, out double after))
+                return false;
+            valeur = (after - before) * GetRate() / 2.0;
+            return true;
+        }
+
+        public override void SetUpUse(bool usage)
+        {
+            base.SetUpUse(usage);
+        }
+
+        /// <summary>
+        /// Computes the samples P to D (only P when D is not given) into the cache Calvar reads.
+        /// </summary>
         public override void IN_SOMD(int P, int D = -1)
         {
-            // Unused variables are not computed, and OnCalculationDone is not raised for them.
-            if (!m_bUsed)
+            // Unused variables are not computed.
+            if (!Used)
                 return;
-
-            // Waits at most 4 s for the protection event, then continues whether or not it was
-            // signalled.
-            m_pProtectionEvent.WaitOne(4000);
-
-            m_bCompletelyCalculated = false;
-
-            // A negative P is passed to ComputeSample as it is. Otherwise the loop covers exactly
-            // the single sample P.
-            if (P < 0)
-                ComputeSample(P);
-            else
-            {
-                for (int i = Math.Max(0, P); i <= P; i++)
-                    ComputeSample(i);
-            }
-
-            CancelRecalc = false;
-
-            // Example: at 100 Hz with r_deltat = 0.01, the factor is 0.01 for speed and 0.0001 for
-            // acceleration. It is then multiplied by the unit conversion for AngleUnit 1 or 2.
-            m_dLocalCalibrationFactor = 1 * r_deltat;
-            switch (SpeedOrAcc)
-            {
-                case kSpeed:
-                    break;
-                case kAccelerate:
-                    m_dLocalCalibrationFactor = r_deltat * r_deltat;
-                    break;
-            } // other cases cannot happen
-            switch (AngleUnit)
-            {
-                case 1: m_dLocalCalibrationFactor *= CCalibration.DG2RD; break;
-                case 2: m_dLocalCalibrationFactor *= CCalibration.DG2GRAD; break;
-            }
-            // The completion flag is raised and the event is set before OnCalculationDone, so
-            // handlers see a finished state.
-            m_bCompletelyCalculated = true;
-            m_pProtectionEvent.Set();
-            OnCalculationDone();
+            SetupEulerSpeedVar(4, D);
+            for (int i = Math.Max(0, P); i <= Math.Max(P, D); i++)
+                M_SOM_D(i);
         }
 
         public override void M_SOM_D(int index)
         {
             base.M_SOM_D(index);
-            double valeur;
-            // When Calvar fails, the stored sample is left unchanged.
-            bool b = Calvar(index, out valeur);
-            if (!b)
+            // When the value can't be computed, the stored sample is left unchanged.
+            if (index < 0 || !ComputeValue(index, out double valeur))
                 return;
-
-            if (!CancelRecalc)
+            if (angularSpeeds == null || angularSpeeds.Length <= index)
             {
-                // During a cancel, the current m_FlValue is stored instead of a scaled result.
-                SetVarValue(index, valeur * m_dLocalCalibrationFactor);
+                int from = angularSpeeds == null ? 0 : angularSpeeds.Length;
+                Array.Resize(ref angularSpeeds, Math.Max(index + 1, nbvaldyn));
+                for (int i = from; i < angularSpeeds.Length; i++)
+                    angularSpeeds[i] = double.NaN;
             }
-            else
-            {
-                SetVarValue(index, m_FlValue);
-            }
+            angularSpeeds[index] = valeur;
         }
 
-        /// <summary>
-        /// prepvar
-        /// </summary>
-        /// <param name="P"></param>
-        /// <param name="D"></param>
-        /// <param name="PS"></param>
-        /// <param name="DS"></param>
-        /// <returns></returns>
         public override int prepvar(int P, int D, out int PS, out int DS)
         { 
-            // Non-formula and non-Relement definitions pass P and D through unchanged and report
-            // success.
-            switch (Definition) 
-            { 
-                case kRelementDef:
-                    
-                    if (IsAngularVarAtKomodROI() ) 
-                    { 
-                        // is it a speed or an acceleration
-                        var speed_acc_multiplier = 1;
-                        switch (SpeedOrAcc) 
-                        {
-                            case kSpeed: speed_acc_multiplier = 1; break;
-                            case kAccelerate: speed_acc_multiplier = 2; break;
-                        }
-                        return prepvar_CalulationAngularSpeedVar(P, D, out PS, out DS, speed_acc_multiplier);
-                    }
-                    else
-                        return base.prepvar(P, D, out PS, out DS);
-                case kFormulaDef: 
-                    {
-                        // rebuild the expression (just in case) 
-                        SetupEulerSpeedVar(totlength, D);
-                        // Only the first formula parameter decides the return value.
-                        int retval = wEulerParams[0].prepvar(P, D, out _, out _);
-
-                        PS = ComputePS(P);
-                        DS = ComputeDS(D);
-                        return retval;
-                    }
-                default: 
-                    PS = P;
-                    DS = D;
-                    return 0; 
-            }
+            SetupEulerSpeedVar(4, D);
+            return base.prepvar(P, D, out PS, out DS);
         }
 
         public override bool Calvar(int index, out double valeur)
         {
-            valeur = 0;
-
-            // settotalvalue runs before the cancel check, so totalvalue is updated even when the
-            // calculation is then abandoned.
-            settotalvalue(index);
-
-            //note: very important to check AutomatematicallyDeconnectedWithCrash and not IsAutomathematicallyDeconnected !!!
-            if (!AutomatematicallyDeconnectedWithCrash && CancelRecalc)
-                return false;
-
-            switch (Definition)
+            if (angularSpeeds != null && index >= 0 && index < angularSpeeds.Length && !double.IsNaN(angularSpeeds[index]))
             {
-                case kRelementDef:
-                    if (IsAngularVarAtKomodROI())
+                valeur = angularSpeeds[index];
+                return true;
+            }
+            SetupEulerSpeedVar(4, -1);
+            return ComputeValue(index, out valeur);
+        }
+
+        /// <summary>
+        /// The value in the variable's unit, counted from the first sample's in offset mode.
+        /// </summary>
+        private bool ComputeValue(int index, out double valeur)
+        {
+            if (!ComputeSample(index, out valeur))
+                return false;
+            if (UseOffset)
+            {
+                for (int i = 0; i < index; i++)
+                    if (ComputeSample(i, out double first))
                     {
-                        return RelementParamCalvarSetup(index, 0, out valeur);
-                    }else
-                        return Calvar(index, ref totalvalue, m_Body, Axis);
-                case kFormulaDef:
-                    try
-                    {
-                        // The -1 passed as lastFrame is forwarded to prepvar inside the rebuild
-                        // test.
-                        SetupEulerSpeedVar(totlength, -1);
-                        return wEulerParams[0].Calvar(index, out valeur);
-                    }
-                    catch (Exception)
-                    {
-                        // Rethrown unchanged. The try block adds no handling.
-                        throw;
+                        valeur -= first;
+                        break;
                     }
             }
-            // Definitions other than Relement and formula report success with a value of 0.
+            // From radians to the unit: degrees, radians or grads.
+            switch (AngleUnit)
+            {
+                case 1: break;
+                case 2: valeur *= 200.0 / Math.PI; break;
+                default: valeur *= 180.0 / Math.PI; break;
+            }
             return true;
         }
 
@@ -440,15 +356,17 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 XmlElem_CEulerSpeedVar,
 
-                VarType.ANGLE_UNIT_TYPE,
-                VarType.SPEED_OR_ACC_TYPE,
-                VarType.AXIS_TYPE
+                VarType.ANGLE_UNIT_TYPE.ToString(),
+                VarType.SPEED_OR_ACC_TYPE.ToString(),
+                VarType.AXIS_TYPE.ToString(),
+                "UseOffset"
             });
         }
 
         public override void LoadFromXml(XmlReader reader)
         {
             base.LoadFromXml(reader);
+            reader.ReadToFollowing(XmlElem_CEulerSpeedVar);
 
             //read the private variables
             AngleUnit = (short)reader.GetIntAttribute(VarType.ANGLE_UNIT_TYPE);
@@ -456,6 +374,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             // GetUnitBaseName.
             SpeedOrAcc = (short)reader.GetIntAttribute(VarType.SPEED_OR_ACC_TYPE);
             Axis = (short)reader.GetIntAttribute(VarType.AXIS_TYPE);
+            UseOffset = XmlConvert.ToBoolean(reader.GetAttribute("UseOffset") ?? "false");
         }
 
 
@@ -470,6 +389,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                 writer.WriteAttribute(VarType.ANGLE_UNIT_TYPE, (int)(uint)AngleUnit);
                 writer.WriteAttribute(VarType.SPEED_OR_ACC_TYPE, (int)(uint)SpeedOrAcc);
                 writer.WriteAttribute(VarType.AXIS_TYPE, (int)(uint)Axis);
+                writer.WriteAttributeString("UseOffset", XmlConvert.ToString(UseOffset));
             }
             writer.WriteEndElement(); //XmlElem_CEulerSpeedVar
         }

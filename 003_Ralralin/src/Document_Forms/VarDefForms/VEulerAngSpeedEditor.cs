@@ -1,4 +1,5 @@
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using System;
@@ -60,9 +61,9 @@ namespace Ralralin.Document_Forms.VarDefForms
             base.EndEdit();
             (this.EditedVariable as CEulerAngSpeedVar).Unit = ((string)UnitComboBox.SelectedItem).VarUnitToAngVelocityUnit();
             (this.EditedVariable as CEulerAngSpeedVar).ScaleToTreadmill = ScaleToTreadmillCheckBox.Checked;
-            (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as BindingSourceItem<CVarMarker>)?.Item;
-            (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as BindingSourceItem<CVarMarker>)?.Item;
-            (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as BindingSourceItem<CVarMarker>)?.Item;
+            (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as Marker);
         }
 
         protected override void Dispose(bool disposing)

@@ -1,4 +1,5 @@
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using System;
 using System.Windows.Forms;
@@ -22,6 +23,7 @@ namespace Ralralin.Document_Forms.VarDefForms
         {
             InitializeComponent();
 
+            FillUnitsComboBox(UnitComboBox, AngVelocityUnitType.degree_per_second);
             if (!this.DesignMode)
             {
                 try
@@ -45,13 +47,13 @@ namespace Ralralin.Document_Forms.VarDefForms
             SetMarkerComboBox(Marker1ComboBox, (aVariable as CEulerVar).Marker1);
             SetMarkerComboBox(Marker2ComboBox, (aVariable as CEulerVar).Marker2);
             SetMarkerComboBox(Marker3ComboBox, (aVariable as CEulerVar).Marker3);
-            SetParameterSetComboBox(ParameterSetComboBox, (aVariable as CEulerParamSpeedVar).ParameterSet);
+            SetParameterSetComboBox(ParameterSetComboBox, (aVariable as CEulerSpeedVar).ParameterSet);
             // The two radio buttons are set as exact opposites so exactly one mode is shown.
-            UseEulerRadioButton.Checked = !(aVariable as CEulerParamSpeedVar).UseOffset;
-            UseOffsetRadioButton.Checked = (aVariable as CEulerParamSpeedVar).UseOffset;
+            UseEulerRadioButton.Checked = !(aVariable as CEulerSpeedVar).UseOffset;
+            UseOffsetRadioButton.Checked = (aVariable as CEulerSpeedVar).UseOffset;
             // Offset mode uses the "degrees extra zero" string form of the unit; EndEdit must
             // convert back with the matching variant or the unit changes on save.
-            UnitComboBox.SelectedItem = UseOffsetRadioButton.Checked ? (aVariable as CEulerParamSpeedVar).Unit.ToVarUnitStringDegreesExtraZero() : (aVariable as CEulerParamSpeedVar).Unit.ToVarUnitString();
+            UnitComboBox.SelectedItem = UseOffsetRadioButton.Checked ? (aVariable as CEulerSpeedVar).Unit.ToVarUnitStringDegreesExtraZero() : (aVariable as CEulerSpeedVar).Unit.ToVarUnitString();
         }
 
         protected override void EndEdit()
@@ -60,12 +62,12 @@ namespace Ralralin.Document_Forms.VarDefForms
             // picks which string conversion to use.
             base.EndEdit();
 
-            (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as CVarMarker);
-            (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as CVarMarker);
-            (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as CVarMarker);
-            (this.EditedVariable as CEulerParamSpeedVar).ParameterSet = (ParameterSetComboBox.SelectedItem as CParameterSet);
-            (this.EditedVariable as CEulerParamSpeedVar).UseOffset = UseOffsetRadioButton.Checked;
-            (this.EditedVariable as CEulerParamSpeedVar).Unit = UseOffsetRadioButton.Checked ? ((string)UnitComboBox.SelectedItem).VarUnitToAngVelocityUnitDegreesExtraZero() : ((string)UnitComboBox.SelectedItem).VarUnitToAngVelocityUnit();
+            (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerSpeedVar).ParameterSet = (ParameterSetComboBox.SelectedItem as CParameterSet);
+            (this.EditedVariable as CEulerSpeedVar).UseOffset = UseOffsetRadioButton.Checked;
+            (this.EditedVariable as CEulerSpeedVar).Unit = UseOffsetRadioButton.Checked ? ((string)UnitComboBox.SelectedItem).VarUnitToAngVelocityUnitDegreesExtraZero() : ((string)UnitComboBox.SelectedItem).VarUnitToAngVelocityUnit();
         }
 
         protected override void Dispose(bool disposing)

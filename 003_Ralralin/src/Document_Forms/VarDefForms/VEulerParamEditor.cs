@@ -1,3 +1,4 @@
+using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using System;
 using System.Windows.Forms;
@@ -55,9 +56,9 @@ namespace Ralralin.Document_Forms.VarDefForms
             base.EndEdit();
 
             ////// Markers:
-            (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as CVarMarker);
-            (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as CVarMarker);
-            (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as CVarMarker);
+            (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as Marker);
             (this.EditedVariable as CEulerParamVar).ParameterSet = (ParameterSetComboBox.SelectedItem as CParameterSet);
         }
 

@@ -15,6 +15,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 		protected CDocument document;
 		protected CVariable variable;
 		protected bool isNewVariable;
+		private bool ending;
 
 		public event EventHandler FormChanged;
 
@@ -32,8 +33,13 @@ namespace Ralralin.Document_Forms.VarDefForms
 		{
 			get
 			{
-				if (variable != null)
-					EndEdit();
+				// The editors' EndEdit write through EditedVariable itself: end the edit once.
+				if (variable != null && !ending)
+				{
+					ending = true;
+					try { EndEdit(); }
+					finally { ending = false; }
+				}
 				return variable;
 			}
 		}
