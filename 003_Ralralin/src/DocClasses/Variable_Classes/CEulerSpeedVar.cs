@@ -13,8 +13,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     {
         /// <summary>
         /// Values stored in SpeedOrAcc: kSpeed gives an angular speed, kAccelerate an angular
-        /// acceleration. Both the formula exponent and the calibration factor are chosen from this
-        /// value.
+        /// acceleration: the speed differentiated once more.
         /// </summary>
         public const short kSpeed = 0;
         public const short kAccelerate = 1;
@@ -35,9 +34,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         public short Axis = 0;		//0->X, 1->Y, 2->Z
 
         /// <summary>
-        /// The expression used to calculate the Euler Speed
+        /// The Euler parameters e0..e3 of the segment, the speed is computed from
         /// </summary>
-        private CEulerParamVar[] wEulerParams = null;			//used if Definition == "formula"
+        private CEulerParamVar[] wEulerParams = null;
 
         /// <summary>
         /// Both tables are indexed by AngleUnit, so AngleUnit must stay within 0..2 or
@@ -112,7 +111,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         public void SetAngleUnit(short aUnit)
         {
             // No range check is done here. A value outside 0..2 breaks GetUnitBaseName, and
-            // IN_SOMD applies no conversion for it.
+            // the values are given in degrees for it.
             AngleUnit = aUnit;
         }
 		
