@@ -15,7 +15,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 		protected CDocument document;
 		protected CVariable variable;
 		protected bool isNewVariable;
-		private bool ending;
+		bool ending;
 
 		public event EventHandler FormChanged;
 
@@ -33,7 +33,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 		{
 			get
 			{
-				// The editors' EndEdit write through EditedVariable itself: end the edit once.
+				// EndEdit of the editors reads EditedVariable: it is ended once.
 				if (variable != null && !ending)
 				{
 					ending = true;
