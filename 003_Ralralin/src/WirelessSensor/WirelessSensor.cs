@@ -41,6 +41,12 @@ namespace Ralralin.WirelessSensor
 			Height = height;
 			Depth = depth;
 		}
+
+		/// <summary>Width, height and depth given as doubles.</summary>
+		public static Size3DF CastDoubles(double[] size)
+		{
+			return new Size3DF((float)size[0], (float)size[1], (float)size[2]);
+		}
 	}
 	/// <summary>
 	/// Fields are public and mutable, so handlers sharing one instance see each other's changes.

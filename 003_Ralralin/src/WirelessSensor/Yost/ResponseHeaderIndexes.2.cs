@@ -22,6 +22,9 @@ namespace Ralralin.WirelessSensor.Yost
             }
         }
 
+        /// <summary>Index the first slot would take: the indexes count from the start of the frame.</summary>
+        public int HeaderStart => WirelessHeader ? 7 : 5;
+
         /// <summary>Bytes a header slot takes, 0 when the options leave it out.</summary>
         public int SlotLength(int bit)
         {

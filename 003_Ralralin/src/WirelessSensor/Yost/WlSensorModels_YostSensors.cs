@@ -36,7 +36,7 @@ namespace Ralralin.WirelessSensor.Yost
     public enum WlAxisSystems
     {
         LH_XrightYupZforward, RH_XrightYforwardZup, RH_XupYrightZforward,
-        LH_XforwardYrightZup, LH_XupYforwardZright, RH_XforwardYupZright, RH_XforwardYleftZup
+        LH_XforwardYrightZup, LH_XupYforwardZright, RH_XforwardYupZright, RH_XforwardYleftZup, RH_XforwardZdownYleft
     }
 
     /// <summary>
@@ -45,6 +45,23 @@ namespace Ralralin.WirelessSensor.Yost
     public enum YostCompassRanges
     {
         _880mGauss, _1300mGauss, _1900mGauss, _2500mGauss, _4000mGauss, _4700mGauss, _5600mGauss, _8100mGauss
+    }
+
+    /// <summary>
+    /// Data a sensor streams: calibrated (normalized) vectors, orientation.
+    /// </summary>
+    [System.Flags]
+    public enum YostOutputModes : uint
+    {
+        CAL = 0x1, ORIENT = 0x2
+    }
+
+    /// <summary>
+    /// Replies of the wireless master the driver logs.
+    /// </summary>
+    public enum GenuineXbusMessage : byte
+    {
+        WIRELESS_MASTER_READ_IRAT_COMMAND = YostDongleCmds.YostDongleGetDeviceState
     }
 
     public enum YostFilterMode

@@ -51,6 +51,12 @@ namespace Ralralin.WirelessSensor.Yost
 			}
 		}
 
+		/// <summary>The sensors stream at the rate the program sets.</summary>
+		public bool VariableFrequency => true;
+
+		/// <summary>The ports the sensors stream through.</summary>
+		public List<YostPort> DataServers => YostPort.YostPorts;
+
 		public WlSensorList WirelessSensors
 		{
 			get => wirelessSensors;
@@ -83,7 +89,7 @@ namespace Ralralin.WirelessSensor.Yost
 			// We cannot write unless the output has been disabled earlier, which is handled
 			// in Stop. Thus we write AHRS enable flags and values during PrepareToRecord
 			// rather than waiting for Start.
-			if (AppPrefs.YostIMU)
+			if (WlYostSensor.YostEmbeddedAlgorithm == YostFilterMode.IMU)
 				wirelessSensors.ForEach(ss => ((WlYostSensor)ss).WriteAHRS());
 		}
 

@@ -73,6 +73,16 @@ namespace Ralralin.WirelessSensor.Yost
 
 		private float[] missing_sequences;
 
+		/// <summary>
+		/// Sequence number and time (ms) of each sample in dataTracker, slot by slot.
+		/// </summary>
+		protected List<float> sequenceTracker, massDataTracker;
+
+		/// <summary>
+		/// Time of LateStartTimeBase at which the current recording started.
+		/// </summary>
+		public static TimeSpan LateStartTimeOffsetTime { get; private set; }
+
 
 		public const string XmlElem_WlYostChannel = "WlYostChannel";
 
@@ -80,6 +90,24 @@ namespace Ralralin.WirelessSensor.Yost
 		/// Create an empty channel.
 		/// </summary>
 		protected WlYostChannel() { }
+
+		/// <summary>
+		/// Create a channel of one of the derived kinds, whose type follows from the kind.
+		/// </summary>
+		protected WlYostChannel(WlYostSensor ownerSensor, int channelIndex = 0, WlSensorAxis axis = WlSensorAxis.NONE)
+				: base(ownerSensor, WlChannelTypes.NONE, channelIndex, axis)
+		{
+			channelType = this is WlYostAcceleroChannel ? WlChannelTypes.kAccelerometers
+					: this is WlYostGyroChannel ? WlChannelTypes.kGyroscope
+					: this is WlYostMagnetoChannel ? WlChannelTypes.kMagnetometers
+					: this is WlYostQuaternionChannel ? WlChannelTypes.kQuaternions
+					: WlChannelTypes.kEulerAngles;
+			isIMU = true;
+		}
+
+		public new WlYostSensor OwnerSensor => base.OwnerSensor as WlYostSensor;
+
+		public WlYostSensor YostWlSensor => OwnerSensor;
 
 		/// <summary>
 		/// Create a channel belonging to the specified sensor.
@@ -128,13 +156,11 @@ namespace Ralralin.WirelessSensor.Yost
 			expectedDataCount = DataCount;
 			if (expectedDataCount > FBdataLength)
 				throw new Exception("WlChange11::Init: insufficient space in data buffer.");
-			if (ChannelType == WlChannelTypes.kGyroscope)
-			{
-				// Sized from sequenceTracker at Init time. Only gyroscope channels get these
-				// arrays, and PushData indexes them on every channel type.
-				seq_data = new float[sequenceTracker.Count];
-				missing_sequences = new float[sequenceTracker.Count];
-			}
+			// One slot per sample, and one past the last for samples beyond the expected count.
+			sequenceTracker = new List<float>();
+			massDataTracker = new List<float>();
+			seq_data = new float[FBdataLength + 1];
+			missing_sequences = new float[FBdataLength + 1];
 			dataTracker = new List<float>();
 			lostFlags = new List<bool>();
 			FBdata = new float[FBdataLength];
@@ -152,7 +178,7 @@ namespace Ralralin.WirelessSensor.Yost
 
 		public override object RawData => null;	// Not applicable.
 
-		public override bool FrequencyIsProgrammable => ((WlYostMonitorController)OwnerSensor.OwnerMonitorController).VariableFrequency
+		public override bool FrequencyIsProgrammable => ((WlYost)OwnerSensor.OwnerMonitorController).VariableFrequency
 				// Assume that if external hardware clock is not in use, then the
 				//  input is enabled by the internal conversion start pulse at
 				//  the user-programmable sampling frequency.
@@ -192,6 +218,8 @@ namespace Ralralin.WirelessSensor.Yost
 		/// <param name="duration">The presumptive duration of the upcoming recording, in seconds.</param>
 		public override void PrepareToRecord(double duration)
 		{
+			// A new recording starts from empty buffers.
+			Init();
 			// Zero is passed to the base on purpose. The sample count comes from the sensor's
 			// ExpectedDataCount, not from the duration.
 			base.PrepareToRecord(0);
@@ -260,7 +288,7 @@ namespace Ralralin.WirelessSensor.Yost
 					}
 					Ralralin.Utility_classes.Log.Debug(recordedData[j].ToString());
 				}
-				j = FBDataIdx;
+				j = FBDataIdx + 1;
 				// Any slots between the last received sample and the expected count are filled
 				// with NaN and marked lost.
 				while (j < expectedDataCount)
@@ -275,7 +303,7 @@ namespace Ralralin.WirelessSensor.Yost
 				float[] targetArray = new float[expectedDataCount];
 				try
 				{
-					Ralralin.Utility_classes.Log.Debug(recordingNumber + ") RecordedDataCount: " + recordedData.Count + " Pointer: " + AddrRecData +
+					Ralralin.Utility_classes.Log.Debug(recordingNumber + ") RecordedDataCount: " + recordedData.Count + " Pointer: " + FBDataIdx +
 							"\nTarget Array Length: " + targetArray.Length);
 
 					// Copies into a local array that is then discarded. A failed copy is only
@@ -307,20 +335,50 @@ namespace Ralralin.WirelessSensor.Yost
 			}
 		}
 
+		/// <summary>
+		/// Starts the time base of the samples received without a timestamp channel, from this recording on.
+		/// </summary>
+		private void LateStart()
+		{
+			if (!WlYostSensor.LateStartTimeBase.IsRunning)
+				WlYostSensor.LateStartTimeBase.Start();
+			LateStartTimeOffsetTime = WlYostSensor.LateStartTimeBase.Elapsed;
+		}
+
+		/// <summary>
+		/// Marks the channel lost when a sample of the recording was missing.
+		/// </summary>
+		private void PostprocessData()
+		{
+			if (recordedLostFlags.Contains(true))
+				OnLost();
+		}
+
+		private static string obj2string<T>(IEnumerable<T> values) => string.Join(" ", values);
+
+		/// <summary>
+		/// Samples of the last recording.
+		/// </summary>
+		protected List<float> DiagnosticData => recordedData;
+
 		public virtual void PushData(float data, uint di)
 		{
 			// A sequence number of 0 is treated as no sample and ignored.
 			if ((dataTracker != null) && (di != 0))
 			{
+				// Slot of a sequence number already received, else the next one.
+				int seqIdx = sequenceTracker.IndexOf(di);
+				if (seqIdx < 0)
+					seqIdx = sequenceTracker.Count;
 				// A stored value of 0 means the slot is unset. The first value is kept, and
 				// repeats are only checked in debug builds.
-				if (seq_data[this.sequenceTracker.IndexOf(di)] == 0)
+				if (seq_data[seqIdx] == 0)
 				{
-					seq_data[this.sequenceTracker.IndexOf(di)] = Convert.ToSingle(data);
+					seq_data[seqIdx] = Convert.ToSingle(data);
 				}
 				else
 				{
-					System.Diagnostics.Debug.Assert(seq_data[this.sequenceTracker.IndexOf(di)] == data);
+					System.Diagnostics.Debug.Assert(seq_data[seqIdx] == data);
 				}
 				// Point to data items for timing.
 				WlYostChannel timeChannel = OwnerSensor.ChannelsByType[WlChannelTypes.kTimestamp] as WlYostChannel;
@@ -333,9 +391,9 @@ namespace Ralralin.WirelessSensor.Yost
 				{
 					// If the data was missed, then missing sequences would contain the time that was missed.
 					// In that case, it allows us to fill out the time array, and the data array, with the interpolated data.
-					if (missing_sequences[this.sequenceTracker.IndexOf(di)] != 0)
+					if (missing_sequences[seqIdx] != 0)
 					{
-						Ralralin.Utility_classes.Log.Debug("Adding Missing: " + missing_sequences[this.sequenceTracker.IndexOf(di)]);
+						Ralralin.Utility_classes.Log.Debug("Adding Missing: " + missing_sequences[seqIdx]);
 						double s_1 = 0;
 						double s_2 = 0;
 						if (this.ChannelType == WlChannelTypes.kGyroscope)
@@ -358,8 +416,8 @@ namespace Ralralin.WirelessSensor.Yost
 
 						// Example: with 3 missing samples div is 0.25, and the loop fills the
 						// values at i=2,1,0, which are s_1 + (s_2−s_1)×0.5, ×0.25 and ×0.
-						float div = (float)1 / ((float)missing_sequences[this.sequenceTracker.IndexOf(di)] + 1f);
-						for (int i = (int)missing_sequences[this.sequenceTracker.IndexOf(di)] - 1; i >= 0; i--)
+						float div = (float)1 / ((float)missing_sequences[seqIdx] + 1f);
+						for (int i = (int)missing_sequences[seqIdx] - 1; i >= 0; i--)
 						{
 							timeIndex = dataTracker.Count;
 							float jfloat = (float)i;
@@ -400,7 +458,7 @@ namespace Ralralin.WirelessSensor.Yost
 					}
 					else
 					{
-						massDataTracker.Add((WlYostSensor.LateStartTimeBase - WlYostChannel.LateStartTimeOffsetTime).ElapsedMilliseconds);
+						massDataTracker.Add((float)(WlYostSensor.LateStartTimeBase.Elapsed - WlYostChannel.LateStartTimeOffsetTime).TotalMilliseconds);
 					}
 					FBDataIdx++;
 				}
@@ -576,12 +634,10 @@ namespace Ralralin.WirelessSensor.Yost
 			if (DiagnosticData != null)
 			{
 				// Number of data items to write in back-memory.
-				writer.Write(DiagnosticData.Interval);
+				writer.Write(DiagnosticData.Count);
 
 				// Write entire back-memory sample array.
-				byte[] byteBuffer = new byte[DiagnosticData.Interval * sizeof(float)];
-				// DiagnosticData.Interval sets the byte count, so it must not exceed
-				// recordedData.Count or BlockCopy throws.
+				byte[] byteBuffer = new byte[DiagnosticData.Count * sizeof(float)];
 				Buffer.BlockCopy(recordedData.ToArray(), 0, byteBuffer, 0, byteBuffer.Length);
 				writer.Write(byteBuffer);
 			}

@@ -4,6 +4,8 @@ using System.IO;
 using Ralralin.WirelessSensor;
 using Ralralin.WirelessSensor.Yost.API;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 
 namespace Ralralin.WirelessSensor.Yost
 {
@@ -22,13 +24,20 @@ namespace Ralralin.WirelessSensor.Yost
 
         YostPort _yostPort = null;
         int _sensorNumber = -1;
-        Size3DF _sensorSize = null;
+        Size3DF _sensorSize = new Size3DF();
         readonly bool _allUsed = false;
         uint _firstRealtimeTimestamp = 0;
         uint _lastRealtimeTimestamp = 0;
         uint _warmupRealtimeTimestamp = 0;
         uint _redundancies = 0;
         int _ByteCountBeforeStreaming = 0;
+
+        private int _FrequencyRatio = 1;
+        /// <summary>Stream rates (Hz) of the model by their divider of its highest rate.</summary>
+        private Dictionary<int, float> _FrequencyRatios;
+
+        /// <summary>Runs once the port took the new embedded filter mode.</summary>
+        private Action unifiedFilterSensorListener;
 
         private static YostCompassRanges _compassRange = YostCompassRanges._1300mGauss;
 
@@ -55,12 +64,15 @@ namespace Ralralin.WirelessSensor.Yost
 
         public WlYostSensor() { }
 
-        public WlYostSensor(WlSensorModels sensorModel) { Initialize(sensorModel); }
-        public WlYostSensor(WlSensorModels sensorModel, int sid) { Initialize(sensorModel); }
+        public WlYostSensor(WlSensorModels sensorModel) : base(sensorModel) { Initialize(sensorModel); }
+        public WlYostSensor(WlSensorModels sensorModel, int sid) : base(sensorModel, sid) { Initialize(sensorModel); }
 
         private void Initialize(WlSensorModels sensorModel, int frequencyRatio = 1)
         {
             _FrequencyRatio = frequencyRatio;
+            float[] rates = sensorModel.SampleRates;
+            _FrequencyRatios = rates.ToDictionary(r => (int)(rates.Max() / r));
+            CreateChannels();
 
             InitFromWlInertialSensorSettings();
 
@@ -69,6 +81,65 @@ namespace Ralralin.WirelessSensor.Yost
         }
 
         public override  bool IsYostModel => true;
+
+        /// <summary>
+        /// The channels, in the order of the values of a streamed sample after its timestamp: the tared
+        /// orientation as a quaternion (X, Y, Z, W) and as Euler angles (pitch, yaw, roll, rad), then the
+        /// normalized gyroscope, accelerometer and compass vectors.
+        /// </summary>
+        private void CreateChannels()
+        {
+            int index = 0;
+            AddChannel(new WlYostChannel(this, WlChannelTypes.kTimestamp, index++));
+            foreach (var component in new[] { WlSensorQuaternionComp.X, WlSensorQuaternionComp.Y, WlSensorQuaternionComp.Z, WlSensorQuaternionComp.W })
+                AddChannel(new WlYostQuaternionChannel(this, index++, component));
+            foreach (var angle in new[] { WlSensorAngleComp.Pitch, WlSensorAngleComp.Yaw, WlSensorAngleComp.Roll })
+                AddChannel(new WlYostAngleChannel(this, index++, angle));
+            foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+                AddChannel(new WlYostGyroChannel(this, index++, axis));
+            foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+                AddChannel(new WlYostAcceleroChannel(this, index++, axis));
+            foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+                AddChannel(new WlYostMagnetoChannel(this, index++, axis));
+        }
+
+        public float BatteryPercent { get; set; }
+        public float BatteryVoltage { get; set; }
+        public byte BatteryStatus { get; set; }
+
+        /// <summary>Slot of the sensor on its dongle (its logical id), -1 before it is connected.</summary>
+        public int LogicalId => _sensorNumber;
+
+        /// <summary>
+        /// Streams through the port as the sensor of the dongle slot the info names.
+        /// </summary>
+        public void Connect(YostPort port, YostSensorInfoChecked info)
+        {
+            YostPort = port;
+            _sensorNumber = info.Id;
+            DongleSN = info.DongleSN;
+            port.Attach(this, info);
+        }
+
+        /// <summary>The driver of the Yost system.</summary>
+        public WlYost OwnerMonitorController => WlSensorList.Yost;
+
+        /// <summary>Samples each channel expects in the coming recording.</summary>
+        public int ExpectedDataCount { get; private set; }
+
+        /// <summary>Time base of the samples that come without a timestamp.</summary>
+        public static Stopwatch LateStartTimeBase { get; } = new Stopwatch();
+
+        public string GetQuaternionComponentString(WlSensorQuaternionComp component) => component.GetQuaternionComponentName();
+
+        public string GetAngleComponentString(WlSensorAngleComp component) => component.ToString();
+
+        /// <summary>Full scales of the normalized vectors: g, °/s, and tesla (the compass ranges are in mGauss).</summary>
+        public float GetAcceleroOutputRange() => 2 << AcceleroScale;
+
+        public float GetGyroOutputRange() => 250 << GyroScale;
+
+        public float GetMagenticOutputRange() => float.Parse(CompassRange.ToString().Trim('_').Replace("mGauss", ""), System.Globalization.CultureInfo.InvariantCulture) * 1e-7f;
 
         public override void InitFromWlInertialSensorSettings()
         {
@@ -116,7 +187,7 @@ namespace Ralralin.WirelessSensor.Yost
             return null;
         }
 
-        YostPort YostPort
+        internal YostPort YostPort
         {
             get => _yostPort;
             set
@@ -175,7 +246,7 @@ namespace Ralralin.WirelessSensor.Yost
             // The size table is indexed as accelScale * 3 + gyroScale, so the pair (accel 1, gyro
             // 2) reads entry 5. Both values come from the port and fall back to 0 when there is no
             // port.
-            _sensorSize = Ralralin.Numerics.Size3DF.CastDoubles(HmDtSensorSizes._sensorSizes[accelScale * 3 + gyroScale]);
+            _sensorSize = Size3DF.CastDoubles(HmDtSensorSizes._sensorSizes[accelScale * 3 + gyroScale]);
         }
 
         public void Configure(YostPort port)
@@ -258,7 +329,45 @@ namespace Ralralin.WirelessSensor.Yost
                 };
 
                 PortCritical(() => target.EmbeddedOrientationAlgorithmNum = (int)mode);
+                unifiedFilterSensorListener();
             }
+        }
+
+        private void filterModeSetEmbededAlgorithm(YostFilterMode mode) => YostEmbeddedAlgorithm = mode;
+
+        private void memorizeAxisSystemSensorListener(int axisSystem) => _axisSystem = (WlAxisSystems)axisSystem;
+
+        /// <summary>Oversampling (samples averaged per output sample) of every axis.</summary>
+        public static int OversampleRate { get; set; } = 1;
+
+        private void setAxisFilterParameters(YostPort port = null)
+        {
+            PortCritical(() => (port ?? YostPort).OversampleRate = OversampleRate);
+        }
+
+        /// <summary>Z down instead of up: the triad of the other handedness.</summary>
+        private void reverseTriadDirection(YostPort port) => port.AxisDirections ^= YostAxisSystem.Zneg;
+
+        /// <summary>
+        /// Writes the settings to the device: the ranges of the sample mode, the compass range, the embedded
+        /// filter, the axis system and the outputs.
+        /// </summary>
+        private void SetupToSDK()
+        {
+            if (SampleMode >= 0 && SampleMode < SensorsSampleModesList.Count)
+            {
+                YostSensorsSampleModes mode = SensorsSampleModesList[SampleMode];
+                SetAccelRange((YostAccelroRanges)mode.AccelScale);
+                SetGyroRange((YostGyroRanges)mode.GyroScale);
+                if (mode.CalibrationMode.HasValue)
+                    CalibrationMode = mode.CalibrationMode.Value;
+                if (mode.AutoCalibrate)
+                    AutoCalibrateGyro();
+            }
+            SetCompassRange(CompassRange);
+            SetEmbeddedAlgorithm(YostEmbeddedAlgorithm);
+            SetAxisSystem(AxisSystem);
+            ConfigureOutputs();
         }
 
         private void SetAxisSystem(WlAxisSystems axisSystem, YostPort port = null)
@@ -317,13 +426,19 @@ namespace Ralralin.WirelessSensor.Yost
                 // The single parameter byte is 4, and the second byte stays 0. The command is
                 // treated as failed only when the read returns a negative result.
                 parameters[0] = 4;
-                int result = YostPort.SafeReadCommand(130, parameters, 2, out readCount, 0u, false, DT.Instance.LocalNow);
+                int result = YostPort.SafeReadCommand(130, parameters, 2, out readCount, 0u, false, DateTime.Now);
                 if (result < 0)
                 {
                     return false;
                 }
             }
             return true;
+        }
+
+        /// <summary>Writes which sensors the orientation filter uses: all but the compass in IMU mode.</summary>
+        public void WriteAHRS()
+        {
+            PortCritical(() => YostPort.CompassEnabled = YostEmbeddedAlgorithm != YostFilterMode.IMU);
         }
 
         public void AutoCalibrateGyro()
@@ -339,6 +454,7 @@ namespace Ralralin.WirelessSensor.Yost
             // for it.
             if (duration > SignalMaxDuration)
                 duration = SignalMaxDuration;
+            ExpectedDataCount = (int)Math.Ceiling(duration * DataFrequency);
             base.PrepareToRecord(duration);
 
             PrepareStreaming();
@@ -368,6 +484,22 @@ namespace Ralralin.WirelessSensor.Yost
                 FirstTimestamp = di;
 
             LastTimestamp = di;
+
+            // The timestamp (µs) goes to the timestamp channel in ms, the sample's floats to the other
+            // channels in their order.
+            int end = idx + length;
+            foreach (WlChannel channel in channels)
+            {
+                if (!(channel is WlYostChannel yostChannel))
+                    continue;
+                if (yostChannel.ChannelType == WlChannelTypes.kTimestamp)
+                    yostChannel.PushData(di / 1000f, di);
+                else if (idx + sizeof(float) <= end)
+                {
+                    yostChannel.PushData(BitConverter.ToSingle(data, idx) * yostChannel.GainFactor, di);
+                    idx += sizeof(float);
+                }
+            }
         }
 
         public override bool CanComputeLinearAccelerations => true;
@@ -468,7 +600,15 @@ namespace Ralralin.WirelessSensor.Yost
 
         public override void PutTo(BinaryWriter writer)
         {
+            base.PutTo(writer);
+            writer.Write(DongleSN);
         }
+
+        /// <summary>Reads the part every sensor writes.</summary>
+        public void GetDefaultFrom(BinaryReader reader, int version) => base.GetFrom(reader, version);
+
+        /// <summary>The stream rate of the frequency ratio.</summary>
+        public void SetWirelessFrequency() => SampleRate = _FrequencyRatios[_FrequencyRatio];
 
         public static WlYostSensor CreateFrom(BinaryReader reader, int version, WlSensorModels sensorModel)
         {
@@ -491,8 +631,10 @@ namespace Ralralin.WirelessSensor.Yost
             return sensorY;
         }
 
+        /// <summary>Reads the Yost part, which follows the part every sensor writes.</summary>
         public override void  GetFrom (BinaryReader reader, int version)
     {
+            DongleSN = reader.ReadInt32();
     }
 
         public static void CompleteDictionary(XmlDictionary dictionary)

@@ -41,9 +41,10 @@ namespace Ralralin.WirelessSensor.Yost
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Init()
 		{
+			base.Init();
 			// The gain comes from the owner sensor's accelerometer output range, so Init needs
 			// OwnerSensor and its YostWl to be set.
-			GainFactor = base.OwnerSensor.YostWl.GetAcceleroOutputRange();
+			GainFactor = base.YostWlSensor.GetAcceleroOutputRange();
 			SampleOffset = default(float);
 			Unit = WlSensorMeasurementUnit.AccG;
 		}
@@ -189,9 +190,10 @@ namespace Ralralin.WirelessSensor.Yost
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Init()
 		{
+			base.Init();
 			// The gain follows the owner sensor's configured gyro output range, and the unit is
 			// degrees per second.
-			GainFactor = base.OwnerSensor.YostWl.GetGyroOutputRange();
+			GainFactor = base.YostWlSensor.GetGyroOutputRange();
 			SampleOffset = default(float);
 			Unit = WlSensorMeasurementUnit.deg_per_sec;
 		}
@@ -319,8 +321,9 @@ namespace Ralralin.WirelessSensor.Yost
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Init()
 		{
+			base.Init();
 			// The gain follows the owner sensor's magnetic output range, and the unit is tesla.
-			GainFactor = base.OwnerSensor.YostWl.GetMagenticOutputRange();
+			GainFactor = base.YostWlSensor.GetMagenticOutputRange();
 			SampleOffset = default(float);
 			Unit = WlSensorMeasurementUnit.tesla;
 		}
@@ -410,7 +413,7 @@ namespace Ralralin.WirelessSensor.Yost
 	/// </summary>
 	public class WlYostQuaternionChannel : WlYostChannel, IQuaternionChannel
 	{
-		private WlSensorQuaternionComp quaternionComponent;
+		private WlSensorQuaternionComp quaternionComponent = (WlSensorQuaternionComp)(-1);
 
 		private float[] scaleMinValues;
 
@@ -442,6 +445,7 @@ namespace Ralralin.WirelessSensor.Yost
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Init()
 		{
+			base.Init();
 			// Quaternion components are used unscaled, with a gain of 1 and no offset.
 			GainFactor = 1f;
 			SampleOffset = default(float);
@@ -551,7 +555,7 @@ namespace Ralralin.WirelessSensor.Yost
 				// QuaternionComponent. The base reader must leave the reader on that element.
 				// Going through the property rather than the field also renames the channel from
 				// the loaded value.
-				QuaternionComponent = (WlSensorQuaternionComp)reader.ReadElementName("QuaternionComponent", 4096);
+				QuaternionComponent = (WlSensorQuaternionComp)reader.ReadElementContentAsInt("QuaternionComponent", "");
 			}
 		}
 
@@ -563,7 +567,7 @@ namespace Ralralin.WirelessSensor.Yost
 			// Written after the base setup so GetSetupFrom can read the fields back in the same
 			// order. The component is stored as an int, so reordering the enum would change what
 			// saved setups load as.
-			writer.WriteElementName("QuaternionComponent", (int)QuaternionComponent, 4096);
+			writer.WriteElementString("QuaternionComponent", XmlConvert.ToString((int)QuaternionComponent));
 			writer.WriteEndElement();
 		}
 	}
@@ -575,7 +579,7 @@ namespace Ralralin.WirelessSensor.Yost
 	/// </summary>
 	public class WlYostAngleChannel : WlYostChannel
 	{
-		private WlSensorAngleComp angleComponent;
+		private WlSensorAngleComp angleComponent = (WlSensorAngleComp)(-1);
 
 		private float[] scaleMinValues;
 
@@ -606,8 +610,9 @@ namespace Ralralin.WirelessSensor.Yost
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Init()
 		{
+			base.Init();
 			// The gain is the library's degree constant, so raw angle samples come out in degrees.
-			GainFactor = MathLib.DegConst;
+			GainFactor = (float)(180.0 / System.Math.PI);
 			SampleOffset = default(float);
 			Unit = WlSensorMeasurementUnit.deg;
 		}
@@ -710,7 +715,7 @@ namespace Ralralin.WirelessSensor.Yost
 				// Reads in the same order PutSetupTo writes: base fields first, then
 				// AngleComponent. Setting the property also refreshes Name from the loaded
 				// component.
-				AngleComponent = (WlSensorAngleComp)reader.ReadElementName("AngleComponent", 4096);
+				AngleComponent = (WlSensorAngleComp)reader.ReadElementContentAsInt("AngleComponent", "");
 			}
 		}
 
@@ -721,7 +726,7 @@ namespace Ralralin.WirelessSensor.Yost
 			base.PutSetupTo(writer);
 			// Written after the base fields to match the read order in GetSetupFrom. The value is
 			// stored as an int, so the enum order is part of the saved format.
-			writer.WriteElementName("AngleComponent", (int)AngleComponent, 4096);
+			writer.WriteElementString("AngleComponent", XmlConvert.ToString((int)AngleComponent));
 			writer.WriteEndElement();
 		}
 	}
@@ -739,6 +744,22 @@ namespace Ralralin.WirelessSensor.Yost
 		public List<string> SampleModes;
 
 		public int DefaultMode;
+
+		/// <summary>
+		/// Device settings of the mode: range indexes, and the output and calibration modes to write
+		/// (null keeps the device's).
+		/// </summary>
+		public int AccelScale, GyroScale;
+
+		public uint? OutputControl;
+
+		public int? CalibrationMode;
+
+		public bool AutoCalibrate;
+
+		public YostSensorsSampleModes()
+		{
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public YostSensorsSampleModes(string SensorModel, List<string> SampleModes, int DefaultMode)

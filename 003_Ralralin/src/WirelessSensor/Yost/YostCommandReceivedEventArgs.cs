@@ -31,5 +31,9 @@ namespace Ralralin.WirelessSensor.Yost
         public YostSensorCmds SensorCmd;
         public YostDongleCmds DongleCmd;
         public bool Succeeded;
+
+        /// <summary>Byte of the command replied to, and the reply's payload when it was kept.</summary>
+        public byte Command => DongleCmd != YostDongleCmds.Unkown ? (byte)DongleCmd : (byte)SensorCmd;
+        public byte[] Data;
     }
 }

@@ -442,10 +442,12 @@ namespace Ralralin.WirelessSensor.Yost
                                 if (this.WireResponseHeaderEnabled && dataID == (int)YostDongleCmds.YostDongleStreamingData)
                                 {
                                     DataCount++;
+                                    PushStreamingData(buffer, dataSize, WireRHI);
                                 }
                                 else if (this.WirelessResponseHeaderEnabled && dataID == (int)YostSensorCmds.YostGetData)
                                 {
                                     DataCount++;
+                                    PushStreamingData(buffer, dataSize, WirelessRHI);
                                 }
                                 else // Handle command reply
                                 {
