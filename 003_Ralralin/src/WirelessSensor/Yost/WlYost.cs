@@ -26,9 +26,40 @@ namespace Ralralin.WirelessSensor.Yost
 
 		public WlYost() { }
 
+		/// <summary>
+		/// Opens the dongles' ports, then asks each dongle (and each port the program already holds) for its serial
+		/// number and for the sensor at each logical id. The sensors join wirelessSensors as the replies come;
+		/// doOnSensorsDetected runs when a dongle has answered for all of its ids. False when there is no port.
+		/// </summary>
 		public bool Init(WlSensorList wirelessSensors, Action doOnSensorsDetected)
 		{
-			return true;
+			WirelessSensors = wirelessSensors;
+			doSensorsDetected = doOnSensorsDetected;
+			WlSensorList.Yost = this;
+			if (YostPort.YostPorts == null)
+				YostPort.YostPorts = new List<YostPort>();
+			foreach (var dongle in GetDongles())
+			{
+				if (YostPort.IsPortUsed(dongle.PortName))
+					continue;
+				try
+				{
+					YostPort.Open(dongle.PortName);
+				}
+				catch (Exception e)
+				{
+					Log.Debug("Yost dongle {0} ({1}) does not open: {2}", dongle.PortName, dongle.Name, e.Message);
+				}
+			}
+			ports = new List<YostPort>(YostPort.YostPorts);
+			foreach (YostPort port in ports)
+			{
+				port.CommandReceivedInStream -= YostSensorCommandReceived;
+				port.CommandReceivedInStream += YostSensorCommandReceived;
+				port.Listening = true;
+				port.SendDongleCommand(YostDongleCmds.GetSN);
+			}
+			return ports.Count > 0;
 		}
 
 		/// <summary>
@@ -66,7 +97,23 @@ namespace Ralralin.WirelessSensor.Yost
 		/// <summary>
 		/// Callers must handle a null result, because no dongle list is built here.
 		/// </summary>
-		public static List<(string PortName, string Name)> GetDongles() => null;
+		public static List<(string PortName, string Name)> GetDongles()
+		{
+			var dongles = new List<(string PortName, string Name)>();
+			try
+			{
+				using (var searcher = new ManagementObjectSearcher("SELECT DeviceID, Name FROM Win32_SerialPort"))
+					foreach (ManagementObject port in searcher.Get())
+						if (port["Name"]?.ToString().IndexOf("Dongle", StringComparison.OrdinalIgnoreCase) >= 0)
+							dongles.Add((port["DeviceID"].ToString(), port["Name"].ToString()));
+			}
+			catch (Exception e)
+			{
+				// No device query on this system.
+				Log.Debug("Yost dongles are not listed: {0}", e.Message);
+			}
+			return dongles;
+		}
 
 		private void prepareSensorPolling()
 		{
@@ -83,8 +130,8 @@ namespace Ralralin.WirelessSensor.Yost
 		/// <param name="duration">Next recording duration in seconds.</param>
 		public void PrepareToRecord(double duration)
 		{
-			// Prepare the channels for recording.
-			wirelessSensors.ForEach(s => s.Channels.ForEach(c => c.PrepareToRecord(duration)));
+			// Prepare the sensors and their channels for recording.
+			wirelessSensors.ForEach(s => s.PrepareToRecord(duration));
 
 			// We cannot write unless the output has been disabled earlier, which is handled
 			// in Stop. Thus we write AHRS enable flags and values during PrepareToRecord
@@ -113,6 +160,7 @@ namespace Ralralin.WirelessSensor.Yost
 		{
 			// Wait until the recording timer has stopped.
 			while (recTimer != null && recTimer.Enabled) { }
+			wirelessSensors.ForEach(s => ((WlYostSensor)s).StartStreaming());
 		}
 
 		private void turnOnPolling()
@@ -128,6 +176,7 @@ namespace Ralralin.WirelessSensor.Yost
 			// Cleared before the channels end recording, so the fast logging state never outlives
 			// the current recording.
 			fastLogStarted = false;
+			wirelessSensors.ForEach(s => ((WlYostSensor)s).Stop());
 
 			// Each channel copies its samples into recordedData here, so Stop must run before any
 			// of that data is read or saved.
@@ -140,8 +189,34 @@ namespace Ralralin.WirelessSensor.Yost
 		{
 			Log.Debug("-YostSensorCommandReceived-" + e.Command.ToString());
 			byte[] receivedData = e.Data;
+			YostPort dongle = sender as YostPort;
 			switch (e.Command)
 			{
+				case (byte)YostDongleCmds.GetSN:
+					if (!e.Succeeded)
+						break;
+					dongle.DongleSN = BitConverter.ToInt32(receivedData, 0);
+					dongle.RequestSerialAt(0);
+					break;
+				case (byte)YostDongleCmds.GetSNatID:
+					{
+						byte id = dongle.SerialRequestId;
+						int sid = e.Succeeded ? BitConverter.ToInt32(receivedData, 0) : 0;
+						if (sid != 0)
+						{
+							var info = new YostSensorInfoChecked(id, sid, dongle.DongleSN);
+							WlYostSensor sensor = WlYostSensor.CreateFrom(info) ?? new WlYostSensor(WlSensorModels.YOST_WIRELESS, sid);
+							WlPool.Instance.Add(sensor);
+							sensor.Connect(dongle, info);
+							lock (wirelessSensors)
+								wirelessSensors.Add(sensor);
+						}
+						if (id + 1 < WlYostSensor.MaxSensorsByDongle)
+							dongle.RequestSerialAt((byte)(id + 1));
+						else
+							doSensorsDetected?.Invoke();
+					}
+					break;
 				default:
 					// The command is matched in the default branch so the byte value of the enum
 					// can be compared with the received command.

@@ -281,9 +281,9 @@ namespace Ralralin.WirelessSensor.Yost
 						Ralralin.Utility_classes.Log.Debug("Problemed Channel: " + ChannelType + ChannelIndex.ToString() + Axis);
 						Ralralin.Utility_classes.Log.Debug("Channelcount: " + recordingNumber);
 						Ralralin.Utility_classes.Log.Debug("Sequence count: " + ((WlYostChannel)OwnerSensor.Channels[0]).FBDataIdx);
-						Ralralin.Utility_classes.Log.Debug("if no problem was found on alignment the current channel:" + ((WlYostChannel)OwnerSensor.Channels[0]).dataTracker.Count);
+						Ralralin.Utility_classes.Log.Debug("if no problem was found on alignment the current channel:" + ((WlYostChannel)OwnerSensor.Channels[0]).dataTracker?.Count);
 						Ralralin.Utility_classes.Log.Debug("FBDataIdx should be the same across both: current " + FBDataIdx + "sequences: " + ((WlYostChannel)OwnerSensor.Channels[0]).FBDataIdx);
-						Ralralin.Utility_classes.Log.Debug("dataTracker should be the same across both: current " + dataTracker.Count + " sequences: " + ((WlYostChannel)OwnerSensor.Channels[0]).dataTracker.Count);
+						Ralralin.Utility_classes.Log.Debug("dataTracker should be the same across both: current " + dataTracker.Count + " sequences: " + ((WlYostChannel)OwnerSensor.Channels[0]).dataTracker?.Count);
 						Ralralin.Utility_classes.Log.Debug("if everything breaks: delete this log, revert the change on yost channel, and run again. The problem resolves itself sometimes");
 					}
 					Ralralin.Utility_classes.Log.Debug(recordedData[j].ToString());

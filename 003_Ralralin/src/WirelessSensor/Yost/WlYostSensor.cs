@@ -175,7 +175,7 @@ namespace Ralralin.WirelessSensor.Yost
             foreach (var sensor in WlPool.Instance.GetItemsById(WlSensorManufacturers.Yost))
             {
                 var wlYostSensor = (WlYostSensor)sensor;
-                if (yostSensorInfo.Id != wlYostSensor.SID)
+                if ((ulong)yostSensorInfo.Sid != wlYostSensor.SID)
                     continue;
 
                 wlYostSensor.BatteryPercent = yostSensorInfo.BatteryPercent;

@@ -159,6 +159,16 @@ namespace Ralralin.WirelessSensor.Yost
             return sensorInfos.Count;
         }
 
+        /// <summary>Logical id whose sensor serial number was asked for last.</summary>
+        public byte SerialRequestId { get; private set; }
+
+        /// <summary>Asks the dongle for the serial number of the sensor at a logical id (0: none there).</summary>
+        public void RequestSerialAt(byte logicalId)
+        {
+            SerialRequestId = logicalId;
+            SendDongleCommand(YostDongleCmds.GetSNatID, new[] { logicalId }, 1);
+        }
+
         /// <summary>Streams the sensor's samples to it.</summary>
         public void Attach(WlYostSensor sensor, YostSensorInfoChecked info)
         {

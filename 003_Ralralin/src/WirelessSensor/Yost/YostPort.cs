@@ -536,6 +536,15 @@ namespace Ralralin.WirelessSensor.Yost
                                     {
                                         CommandReceivedInStream?.Invoke(this, new YostCommandReceivedEventArgs(this, YostDongleCmds.YostDongleHeartbeat));
                                     }
+                                    else if ((YostDongleCmds)dataID == YostDongleCmds.GetSN || (YostDongleCmds)dataID == YostDongleCmds.GetSNatID)
+                                    {
+                                        // A serial number: the dongle's, or that of the sensor at the logical id asked for.
+                                        YostCommandReceivedEventArgs yostCmd = new YostCommandReceivedEventArgs(this, (YostDongleCmds)dataID);
+                                        yostCmd.Succeeded = dataSize == 4;
+                                        yostCmd.Data = new byte[dataSize];
+                                        Buffer.BlockCopy(buffer, dataStartIdx, yostCmd.Data, 0, dataSize);
+                                        CommandReceivedInStream?.Invoke(this, yostCmd);
+                                    }
                                 }
                             }
                         }

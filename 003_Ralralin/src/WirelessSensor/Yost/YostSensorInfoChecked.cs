@@ -3,8 +3,8 @@ using Ralralin.WirelessSensor.Yost.API;
 namespace Ralralin.WirelessSensor.Yost
 {
     /// <summary>
-    /// Dongle report for one sensor. CreateFrom matches it to a pooled sensor through Id, compared
-    /// against the sensor's SID.
+    /// Dongle report for one sensor: its logical id on the dongle and its serial number. CreateFrom
+    /// matches it to a pooled sensor through Sid, compared against the sensor's SID.
     /// </summary>
     public class YostSensorInfoChecked
     { 
