@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml;
 using Ralralin.WirelessSensor;
 using Ralralin.WirelessSensor.Yost;
 using Xunit;
@@ -66,8 +69,11 @@ namespace Ralralin.Tests.Wireless
             return value;
         }
 
-        [Fact]
-        public void DetectedSensorStreamsSamplesIntoItsChannels()
+        /// <summary>
+        /// Plays a dongle on a pseudo-terminal: it tells its serial number and that of its sensor at logical id 0, then
+        /// streams four samples of that sensor, mixed with samples of another sensor and a corrupt one.
+        /// </summary>
+        static WlYostSensor RecordedSensor()
         {
             int baudrate = YostPort.Baudrate;
             YostPort.Baudrate = 115200;
@@ -77,7 +83,6 @@ namespace Ralralin.Tests.Wireless
                 var yost = new WlYost();
                 var sensors = new WlSensorList();
                 bool detected = false;
-                WlYostSensor sensor;
                 try
                 {
                     Assert.True(yost.Init(sensors, () => detected = true));
@@ -88,7 +93,7 @@ namespace Ralralin.Tests.Wireless
                     Assert.Equal(new byte[] { 1 }, Await(pty, 0xD0, 1));
                     pty.Send(Reply(0xD0, new byte[4])); // no sensor at logical id 1
                     Assert.True(PtyPair.WaitFor(() => detected));
-                    sensor = (WlYostSensor)Assert.Single(sensors);
+                    var sensor = (WlYostSensor)Assert.Single(sensors);
                     Assert.Equal(777UL, sensor.SID);
 
                     yost.PrepareToRecord(1.0);
@@ -104,22 +109,57 @@ namespace Ralralin.Tests.Wireless
                     }
                     Assert.True(PtyPair.WaitFor(() => sensor.LastTimestamp == 4000));
                     yost.Stop();
+                    return sensor;
                 }
                 finally
                 {
                     port.Close();
                     YostPort.Baudrate = baudrate;
                 }
-
-                Assert.Equal(4.0, sensor.Channels[0].GetData(3, out double time) ? time : 0, 6); // ms
-                Assert.Equal(-0.5, Value<WlYostQuaternionChannel>(sensor, 1, 0), 6);
-                Assert.Equal(1.5, Value<WlYostQuaternionChannel>(sensor, 2, 2), 6);
-                Assert.Equal(0.4 * 180 / Math.PI, Value<WlYostAngleChannel>(sensor, 0, 3), 3);
-                Assert.Equal(-0.75 * 250, Value<WlYostGyroChannel>(sensor, 1, 2), 3);    // ±250 °/s
-                Assert.Equal(0.5 * 2, Value<WlYostAcceleroChannel>(sensor, 0, 3), 6);    // ±2 g
-                Assert.Equal(-0.5 * 1.3e-4, Value<WlYostMagnetoChannel>(sensor, 2, 1), 9); // 1300 mG in T
-                Assert.True(double.IsNaN(Value<WlYostAcceleroChannel>(sensor, 0, 4)));   // not received
             }
+        }
+
+        [Fact]
+        public void DetectedSensorStreamsSamplesIntoItsChannels()
+        {
+            var sensor = RecordedSensor();
+
+            Assert.Equal(4.0, sensor.Channels[0].GetData(3, out double time) ? time : 0, 6); // ms
+            Assert.Equal(-0.5, Value<WlYostQuaternionChannel>(sensor, 1, 0), 6);
+            Assert.Equal(1.5, Value<WlYostQuaternionChannel>(sensor, 2, 2), 6);
+            Assert.Equal(0.4 * 180 / Math.PI, Value<WlYostAngleChannel>(sensor, 0, 3), 3);
+            Assert.Equal(-0.75 * 250, Value<WlYostGyroChannel>(sensor, 1, 2), 3);    // ±250 °/s
+            Assert.Equal(0.5 * 2, Value<WlYostAcceleroChannel>(sensor, 0, 3), 6);    // ±2 g
+            Assert.Equal(-0.5 * 1.3e-4, Value<WlYostMagnetoChannel>(sensor, 2, 1), 9); // 1300 mG in T
+            Assert.True(double.IsNaN(Value<WlYostAcceleroChannel>(sensor, 0, 4)));   // not received
+        }
+
+        [Fact]
+        public void RecordedSensorComesBackFromTheDocumentAndItsSetupFromXml()
+        {
+            var sensor = RecordedSensor();
+            sensor.Channels[5].IsDisplayed = false;
+
+            var stream = new MemoryStream();
+            sensor.PutTo(new BinaryWriter(stream));
+            stream.Position = 0;
+            var loaded = WlYostSensor.CreateFrom(new BinaryReader(stream), WlSensor.FileVersion, sensor.SensorModel);
+            Assert.Equal(sensor.DongleSN, loaded.DongleSN);
+            Assert.Equal(sensor.Select(c => (c.GetType(), c.Name, c.IsDisplayed)), loaded.Select(c => (c.GetType(), c.Name, c.IsDisplayed)));
+            Assert.Equal(1.5, Value<WlYostQuaternionChannel>(loaded, 2, 2), 6);
+
+            var text = new StringBuilder();
+            using (var writer = XmlWriter.Create(text))
+                sensor.PutSetupTo(writer);
+            var fromXml = new WlYostSensor(WlSensorModels.YOST_WIRELESS);
+            using (var reader = XmlReader.Create(new StringReader(text.ToString())))
+            {
+                reader.MoveToContent();
+                fromXml.GetSetupFrom(reader);
+            }
+            Assert.Equal((sensor.Name, sensor.SID), (fromXml.Name, fromXml.SID));
+            Assert.Equal(sensor.Select(c => (c.GetType(), c.ChannelType, c.Name, c.Axis, c.IsDisplayed)),
+                         fromXml.Select(c => (c.GetType(), c.ChannelType, c.Name, c.Axis, c.IsDisplayed)));
         }
     }
 }

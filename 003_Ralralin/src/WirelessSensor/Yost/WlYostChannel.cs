@@ -630,8 +630,10 @@ namespace Ralralin.WirelessSensor.Yost
 		{
 			base.PutTo(writer);
 
-			// Only if this channel was actually recorded to.
-			if (DiagnosticData != null)
+			// Only if this channel was actually recorded to; else an empty record.
+			if (DiagnosticData == null)
+				writer.Write(0);
+			else
 			{
 				// Number of data items to write in back-memory.
 				writer.Write(DiagnosticData.Count);
@@ -647,8 +649,7 @@ namespace Ralralin.WirelessSensor.Yost
 		{
 			base.GetFrom(reader, version);
 
-			// Only if the sensor is recording.
-			if (reader.PeekChar() >= 0)
+			// The record PutTo writes, possibly empty.
 			{
 				int interval = reader.ReadInt32();
 				byte[] readData = reader.ReadBytes(interval * sizeof(float));
@@ -674,6 +675,12 @@ namespace Ralralin.WirelessSensor.Yost
 			// members from XML.
 
 			base.GetSetupFrom(reader);
+			reader.ReadEndElement();
+			reader.ReadEndElement();
+			// A channel of this class closes the element the sensor wrote around it; the derived ones close
+			// theirs after their own fields.
+			if (GetType() == typeof(WlYostChannel))
+				reader.ReadEndElement();
 		}
 
 		public override void PutSetupTo(XmlWriter writer)

@@ -465,6 +465,7 @@ namespace Ralralin.WirelessSensor.Yost
             // The setup is pushed to the device before the input is flushed and the data-available
             // flags are set. Stale input is therefore dropped after any reconfiguration.
             PortCritical(SetupToSDK);
+            FirstTimestamp = LastTimestamp = 0;
 
             if (YostPort.FlushingControl)
                 YostPort.FlushInput();
@@ -647,13 +648,29 @@ namespace Ralralin.WirelessSensor.Yost
             // Nothing more since now
         }
 
+        /// <summary>
+        /// Expects the reader on the sensor's element; reads the common settings and the channels. The dongle is
+        /// learned again when the sensor is found.
+        /// </summary>
         public override void GetSetupFrom(XmlReader reader)
         {
+            reader.ReadStartElement(XmlElem_WlYostSensor);
+            base.GetSetupFrom(reader);
+            reader.ReadEndElement();
         }
 
         public override WlChannel GetChannelToLoad(XmlReader reader)
         {
-            return null;
+            switch (reader.Name)
+            {
+                case WlYostChannel.XmlElem_WlYostChannel: return new WlYostChannel(this, WlChannelTypes.NONE);
+                case WlYostAcceleroChannel.XmlElem_WlYostAcceleroChannel: return new WlYostAcceleroChannel(this);
+                case WlYostGyroChannel.XmlElem_WlYostGyroChannel: return new WlYostGyroChannel(this);
+                case WlYostMagnetoChannel.XmlElem_WlYostMagnetoChannel: return new WlYostMagnetoChannel(this);
+                case WlYostQuaternionChannel.XmlElem_WlYostQuaternionChannel: return new WlYostQuaternionChannel(this);
+                case WlYostAngleChannel.XmlElem_WlYostAngleChannel: return new WlYostAngleChannel(this);
+                default: return null;
+            }
         }
 
         public override void PutSetupTo(XmlWriter writer)

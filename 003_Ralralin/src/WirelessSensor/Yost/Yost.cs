@@ -140,6 +140,8 @@ namespace Ralralin.WirelessSensor.Yost
 			if (reader.IsStartElement("WlYostAcceleroChannel"))
 			{
 				base.GetSetupFrom(reader);
+				reader.ReadEndElement();
+				reader.ReadEndElement();
 			}
 		}
 
@@ -273,6 +275,8 @@ namespace Ralralin.WirelessSensor.Yost
 			if (reader.IsStartElement("WlYostGyroChannel"))
 			{
 				base.GetSetupFrom(reader);
+				reader.ReadEndElement();
+				reader.ReadEndElement();
 			}
 		}
 
@@ -394,6 +398,8 @@ namespace Ralralin.WirelessSensor.Yost
 			if (reader.IsStartElement("WlYostMagnetoChannel"))
 			{
 				base.GetSetupFrom(reader);
+				reader.ReadEndElement();
+				reader.ReadEndElement();
 			}
 		}
 
@@ -556,6 +562,8 @@ namespace Ralralin.WirelessSensor.Yost
 				// Going through the property rather than the field also renames the channel from
 				// the loaded value.
 				QuaternionComponent = (WlSensorQuaternionComp)reader.ReadElementContentAsInt("QuaternionComponent", "");
+				reader.ReadEndElement();
+				reader.ReadEndElement();
 			}
 		}
 
@@ -716,6 +724,8 @@ namespace Ralralin.WirelessSensor.Yost
 				// AngleComponent. Setting the property also refreshes Name from the loaded
 				// component.
 				AngleComponent = (WlSensorAngleComp)reader.ReadElementContentAsInt("AngleComponent", "");
+				reader.ReadEndElement();
+				reader.ReadEndElement();
 			}
 		}
 
