@@ -57,11 +57,11 @@ namespace Ralralin.WirelessSensor.Yost
     }
 
     /// <summary>
-    /// Replies of the wireless master the driver logs.
+    /// Messages of a wireless master the driver logs. No reply of the Yost dongle carries one.
     /// </summary>
     public enum GenuineXbusMessage : byte
     {
-        WIRELESS_MASTER_READ_IRAT_COMMAND = YostDongleCmds.YostDongleGetDeviceState
+        WIRELESS_MASTER_READ_IRAT_COMMAND = YostDongleCmds.Unkown
     }
 
     public enum YostFilterMode

@@ -95,7 +95,7 @@ namespace Ralralin.WirelessSensor.Yost
 		}
 
 		/// <summary>
-		/// Callers must handle a null result, because no dongle list is built here.
+		/// The serial ports the system names as dongles; empty where the system has no device query.
 		/// </summary>
 		public static List<(string PortName, string Name)> GetDongles()
 		{
