@@ -9,5 +9,9 @@ namespace Ralralin.DB
         /// </summary>
         [NotMapped]
         public double Length => Duration;
+
+        /// <summary>Frame of the walkway, when the test gives it (null otherwise).</summary>
+        [NotMapped]
+        public GaitCoordinates GaitCoordinates { get; set; }
     }
 }

@@ -59,6 +59,14 @@ namespace Ralralin.DB
         [NotMapped]
         public CDocument Document { get; set; }//ne sera pas mappé
 
+        /// <summary>The setup the test was recorded with.</summary>
+        [NotMapped]
+        public TestExperiment Experiment { get; set; } = new TestExperiment();
+
+        /// <summary>The wireless sensors recorded in the test: those of its document.</summary>
+        [NotMapped]
+        public WlSensorRecords WlSRecords => new WlSensorRecords { Sensors = Document?.WirelessSensors ?? new Ralralin.WirelessSensor.WlSensorList() };
+
         #endregion
 
         #region Propriétés non sauvegardées dans la BD

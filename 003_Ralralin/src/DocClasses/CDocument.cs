@@ -160,6 +160,20 @@ namespace Ralralin.DocClasses
 			changedEvent?.Invoke(reason, info);
 		}
 
+		/// <summary>Marks the document changed and tells the views its variables changed.</summary>
+		public void UpdateVariablesChange()
+		{
+			Changed = true;
+			BroadcastDocChanged(kDocChgReasons.AllDataChanged, Variables);
+		}
+
+		/// <summary>Tells the views the variables changed, then the graphs.</summary>
+		public void UpdateVariablesAndGraphsChange()
+		{
+			UpdateVariablesChange();
+			BroadcastDocChanged(kDocChgReasons.MainGraphChanged, Graphs);
+		}
+
 		public void ConfirmNewData(kDocChgReasons reason = kDocChgReasons.NewDataCollected)
 		{
 			Changed = true;
@@ -192,6 +206,15 @@ namespace Ralralin.DocClasses
 				Variables.Add(variable);
 			Changed = true;
 			return variable;
+		}
+
+		/// <summary>
+		/// Registers (or replaces) an empty data variable of the given name and derivation order, for a
+		/// computation to fill.
+		/// </summary>
+		public CVariable RegisterOrReplaceVariable(string varName, int derivationOrder = 0)
+		{
+			return RegisterOrReplaceVariable(new CImportedVar { VarName = varName, Deriv = (DerivationOrders)derivationOrder });
 		}
 
 		public CVariable GetVariableByNameEx(string varName)

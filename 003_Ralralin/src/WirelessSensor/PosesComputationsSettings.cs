@@ -43,6 +43,22 @@ namespace Ralralin.WirelessSensor
     public bool ComputeOrientations { get; set; }
 
     /// <summary>
+    /// Order of the Kalman pose computation: orientation (from the biases) with the magnetometer, then the
+    /// position with it or not.
+    /// </summary>
+    public bool ComputeOrientation { get; set; }
+    public bool ComputeOrientationFromBiases { get; set; }
+    public bool ComputeOrientationWithMagnetometer { get; set; }
+    public bool ComputePositionWithMagnetometer { get; set; }
+    public bool ComputeBiasesThenOrientationThenPositionWithMagnetometer { get; set; }
+
+    /// <summary>Duration (s) of the forward jump the main axes are taken from.</summary>
+    public double ComputeAxesMainFromJumpForwardDuration { get; set; }
+
+    /// <summary>Estimated position error (m) after which the positions are no longer estimated; 0: never.</summary>
+    public double StopEstimationAfterErrorOf { get; set; }
+
+    /// <summary>
     /// Set this flag to true if you encounter troubles while computing the initial pose orientation using the magnetometer 
     /// algorithm (for instance when an electronic untoched the unit). 
     /// </summary>

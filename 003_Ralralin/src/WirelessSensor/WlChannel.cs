@@ -24,6 +24,7 @@ namespace Ralralin.WirelessSensor
 
         /// <summary>Whether the channel records, and whether samples were lost in the current recording.</summary>
         protected bool Recorded, Lost;
+        public bool DataWereLost => Lost;
         /// <summary>Index of the last sample received, -1 before the first one.</summary>
         protected int dataIdx = -1;
         protected int dataCount;
@@ -190,6 +191,21 @@ namespace Ralralin.WirelessSensor
                 v[i] = this[i];
             return v;
         }
+
+        /// <summary>
+        /// Channel data read in order into a series (a new one when none is given), each sample stamped with its
+        /// time.
+        /// </summary>
+        public ValueSeriesWithTimeCursor AsVectorD(ValueSeriesWithTimeCursor series)
+        {
+            series = series ?? new ValueSeriesWithTimeCursor(1);
+            for (int i = 0; i < DataCount; i++)
+                series.Add(StartTime + Time(i), this[i]);
+            return series;
+        }
+
+        /// <summary>Positions computed for the channel's sensor.</summary>
+        public ValueSeriesWithTimeCursor PositionsC => ownerSensor?.Positions;
 
         public virtual string GetDisplayStr() => (ownerSensor != null ? ownerSensor.Name + Separator : "") + Name;
 

@@ -256,7 +256,7 @@ namespace Ralralin.WirelessSensor
 		public void ActivateEMGChannelsOfMode(EmgModes emgMode, bool activate)
 		{
 			// The cast to EmgChannel relies on every channel of Type EMG being an EmgChannel.
-			ForEachChannel(ch => {ch.Activate= activate;}, ch => ch.Type== WlChannelTypes.EMG && ((EmgChannel)ch).Mode== emgMode);
+			ForEachChannel(ch => {ch.Activate= activate;}, ch => ch.Type== WlChannelTypes.EMG && ((Delsys.WlDelsysEMGChannel)ch).EmgMode== emgMode);
 		}
 		public void DisplayChannelsOfType(WlChannelTypes channelType, bool display)
 		{
@@ -352,7 +352,7 @@ namespace Ralralin.WirelessSensor
 		public VectorD GetStartPosition(Model3DParts part3D, ref double time, bool zeroX= false, bool zeroY= false, bool zeroZ= true)
 		{	WlChannel pch= null;
 
-			foreach(WlSensor ws in this.FindAll(s => s.Model3D.Part== part3D))
+			foreach(WlSensor ws in this.FindAll(s => s.Model3D.Model3DPart== part3D))
 				if ((pch= ws.GetChannel<PositionChannel>())!= null)
 					break;
 
@@ -361,7 +361,7 @@ namespace Ralralin.WirelessSensor
 			// to flag a constant pose.
 			if (pch== null)
 			{	VectorD v= new VectorD(0.0,0.0,0.0);
-				foreach (WlSensor wls in this.FindAll(s => s.Model3D.Part== part3D))
+				foreach (WlSensor wls in this.FindAll(s => s.Model3D.Model3DPart== part3D))
 				if (wls.CurrentPose!= null)
 				for(int k= 0; k< 3; ++k)
 					v[k]+= wls.CurrentPose.Position[k]/wls.Model3D.Config.Pelvis.ParentConnectionLocation[k];
@@ -377,7 +377,7 @@ namespace Ralralin.WirelessSensor
 			{	PositionChannel pch1= (PositionChannel) pch;
 				// time is an output here, set to the channel's start. ComputePart3DPosition
 				// instead reads the cursor at the time the caller passes in.
-				time= pch.Time.StartStop.Start;
+				time= pch1.Time.StartStop.Start;
 
 				ValueSeries x= pch1[0]; x.CursorAt= time;
 				ValueSeries y= pch1[1]; y.CursorAt= time;
@@ -394,9 +394,9 @@ namespace Ralralin.WirelessSensor
 		}
 
 		public VectorD GetFootStartPosition(Model3DParts part3D, ref double time, bool zeroX= false, bool zeroY= false, bool zeroZ= true)
-		{	WlChannel lch= null, rch= null;
+		{	OptionalPositionChannel lch= null, rch= null;
 
-			foreach(WlSensor ws in this.FindAll(s => s.Model3D.Part== part3D))
+			foreach(WlSensor ws in this.FindAll(s => s.Model3D.Model3DPart== part3D))
 				switch(ws.Model3D.LrMode)
 				{
 					case WlSensorLeftOrRight.Left:
@@ -455,8 +455,8 @@ namespace Ralralin.WirelessSensor
 		}
 		public VectorD ComputePartDistances(Model3DParts part3d1, Model3DParts part3d2)
 		{
-			WlSensor sensor1= this.Find(s => s.Model3D.Part== part3d1);
-			WlSensor sensor2= this.Find(s => s.Model3D.Part== part3d2);
+			WlSensor sensor1= this.Find(s => s.Model3D.Model3DPart== part3d1);
+			WlSensor sensor2= this.Find(s => s.Model3D.Model3DPart== part3d2);
 
 			return sensor2[0].PositionsC.ValuesAt(0.0).AsVectorD - sensor1[0].PositionsC.ValuesAt(0.0).AsVectorD;
 		}
@@ -464,14 +464,14 @@ namespace Ralralin.WirelessSensor
 		public VectorD ComputePart3DPosition(Model3DParts part3D, ref double time, bool zeroX= false, bool zeroY= false, bool zeroZ= true)
 		{	WlChannel pch= null;
 
-			foreach(WlSensor ws in this.FindAll(s => s.Model3D.Part== part3D))
+			foreach(WlSensor ws in this.FindAll(s => s.Model3D.Model3DPart== part3D))
 				if ((pch= ws.GetChannel<PositionChannel>())!= null)
 					break;
 
 			if (pch== null)
 			{	VectorD v= new VectorD(0.0,0.0,0.0);
 
-				foreach (WlSensor wls in this.FindAll(s => s.Model3D.Part== part3D))
+				foreach (WlSensor wls in this.FindAll(s => s.Model3D.Model3DPart== part3D))
 				if (wls.CurrentPose!= null)
 				for(int k= 0; k< 3; ++k)
 					v[k]+= wls.CurrentPose.Position[k]/wls.Model3D.Config.Pelvis.ParentConnectionLocation[k];
@@ -521,11 +521,11 @@ namespace Ralralin.WirelessSensor
 
 			if (LogManager.GetCurrentClassLogger().IsDebugEnabled) LogManager.GetCurrentClassLogger().Debug("ComputePoses Start");
 			CDocument		doc= test.Document;
-			Variables		vars= doc.Variables;
+			CVarArray		vars= doc.Variables;
 			WlSensorList	wls = test.WlSRecords.Sensors;
 
 			vars.SortDataByName();
-			foreach(var v in vars) v.markDep();
+			foreach(var v in vars) v.SetUpUse(true);
 
 			foreach(WlSensor wlSensor in wls)
 			{
@@ -605,7 +605,7 @@ namespace Ralralin.WirelessSensor
 
 			// Moves sensors with no 3D part (Model3DParts.Unknown) after those that have one; every
 			// other pair compares equal.
-			wls.Sort((s1,s2) => s1.Model3D.Part== s2.Model3D.Part? 0: s2.Model3D.Part== Model3DParts.Unknown? -1: s1.Model3D.Part== Model3DParts.Unknown? 1: 0);
+			wls.Sort((s1,s2) => s1.Model3D.Model3DPart== s2.Model3D.Model3DPart? 0: s2.Model3D.Model3DPart== Model3DParts.Unknown? -1: s1.Model3D.Model3DPart== Model3DParts.Unknown? 1: 0);
 
 			RegisterModelGraphs(test, wls);
 
@@ -702,7 +702,7 @@ namespace Ralralin.WirelessSensor
 				foreach (var ch in ws)
 					ch.Activate= false;
 
-				if (ws.Model3D.Part== Model3DParts.LeftFoot)
+				if (ws.Model3D.Model3DPart== Model3DParts.LeftFoot)
 				{
 					if (ws.Model3D.Sensors== ModelSensors.HeelAndFootOnSkin)
 					{	WlSensor s2= sensors.FirstOrDefault(se => ( se.Tag& (WlSensorTags.LowerBody | WlSensorTags.Left))== (WlSensorTags.LowerBody | WlSensorTags.Left));
@@ -714,7 +714,7 @@ namespace Ralralin.WirelessSensor
 						ch.Activate= true;
 				}
 
-				if (ws.Model3D.Part== Model3DParts.LeftThigh)
+				if (ws.Model3D.Model3DPart== Model3DParts.LeftThigh)
 				{
 					WlSensor s2= sensors.FirstOrDefault(se => ( se.Tag& (WlSensorTags.LowerBody | WlSensorTags.Left))== (WlSensorTags.LowerBody | WlSensorTags.Left));
 					if(s2!= null) foreach (var ch in s2)
@@ -954,11 +954,11 @@ namespace Ralralin.WirelessSensor
 
 					if (ch.Type== WlChannelTypes.EMG)
 					{
-						var chEmg= (EmgChannel) ch;
+						var chEmg= (Delsys.WlDelsysEMGChannel) ch;
 
-						writer.WriteAttributeString("Mode", CXmlHelper.XmlStringFromEmgMode(chEmg.Mode));
+						writer.WriteAttributeString("Mode", CXmlHelper.XmlStringFromEmgMode(chEmg.EmgMode));
 
-						if (chEmg.Mode== EmgModes.Envelope || chEmg.Mode== EmgModes.EnvelopeFullRange)
+						if (chEmg.EmgMode== EmgModes.Envelope || chEmg.EmgMode== EmgModes.EnvelopeFullRange)
 						{
 							writer.WriteStartElement("RectifySignal");
 							writer.WriteString(chEmg.RectifySignal? "true": "false");

@@ -13,7 +13,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// <summary>
     /// Relative 3D angle between two inertial sensors attached to two 3D model parts.
     /// </summary>
-    public class CWlInter3DPartOrVar : CVariable,
+    public partial class CWlInter3DPartOrVar : CVariable,
 
                                        IWlChannelVar
     // NEW 2010 11 26 to handle 3D angle inter 2 Wl SENSOR of type Inertial

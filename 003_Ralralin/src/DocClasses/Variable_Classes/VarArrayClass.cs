@@ -198,6 +198,18 @@ namespace Ralralin.DocClasses.Variable_Classes
     public int GetIndexByName(string searchedName) {
         return FindIndex(v => v.VarName == searchedName);
     }
+    /// <summary>Removes the variable of that name, if there is one.</summary>
+    public bool RemoveByName(string name) {
+        int index = GetIndexByName(name);
+        if (index < 0)
+            return false;
+        RemoveAt(index);
+        return true;
+    }
+    /// <summary>Sorts the variables by name (ordinal order).</summary>
+    public void SortDataByName() {
+        Sort((v1, v2) => string.CompareOrdinal(v1.VarName, v2.VarName));
+    }
     public CVariable GetVarByName(string SearchedName) {
         return Find(v => v.VarName == SearchedName);
     }

@@ -135,6 +135,11 @@ namespace Ralralin.WirelessSensor.Delsys
             }
         }
 
+        /// <summary>In the envelope modes: whether the signal is rectified before the envelope is taken, and the
+        /// envelope's cut-off frequency, Hz.</summary>
+        public bool RectifySignal { get; set; } = true;
+        public double EnvelopeCutOff { get; set; } = 6.0;
+
         public override string ChannelTypeName { get { return "EMG" + (UniqueChannelInType? "" : ChannelIndex.ToString()) + " [" + Utils.WlBiosignalUnits[(int)WlBiosignalTypes.EMG] + "]"; } }
 
         public override float[] ScaleMinValues
