@@ -336,6 +336,8 @@ namespace Ralralin.Utility_classes
 		bool valueHasChanged = false;
 		int rowIndex;
 		public EventHandler<NumericUpDownCurrValueArgs> EditingNumericUpDown_CurrentValueChangedHdl;
+		/// <summary>Value before the last change.</summary>
+		private decimal lastValue;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NumericUpDownEditingControl() : base()
@@ -474,6 +476,8 @@ namespace Ralralin.Utility_classes
 		{
 			// Handler of base class
 			base.OnValueChanged(e);
+			decimal previous = lastValue;
+			lastValue = Value;
 			// Tells the grid that the cell is being changed.
 			if (dataGridView != null)
 				EditingControlValueChanged = true;
@@ -483,7 +487,7 @@ namespace Ralralin.Utility_classes
 			if (EditingNumericUpDown_CurrentValueChangedHdl == null)
 				return;
 			// An event handler has previously been added, raise the event.
-			NumericUpDownCurrValueArgs CurrargBla = new NumericUpDownCurrValueArgs(this.Value);
+			NumericUpDownCurrValueArgs CurrargBla = new NumericUpDownCurrValueArgs(this.Value) { oldValue = (int)previous };
 			EditingNumericUpDown_CurrentValueChangedHdl(this, CurrargBla);
 
 		}
@@ -498,6 +502,9 @@ namespace Ralralin.Utility_classes
 	public class NumericUpDownCurrValueArgs : EventArgs
 	{
 		public decimal Value;
+		/// <summary>The value as an integer, and the value before this change.</summary>
+		public int currentValue => (int)Value;
+		public int oldValue;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NumericUpDownCurrValueArgs(decimal value)

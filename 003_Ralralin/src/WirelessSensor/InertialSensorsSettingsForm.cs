@@ -131,6 +131,21 @@ namespace Ralralin.WirelessSensor
             base.DoOnClosing();
         }
 
+        /// <summary>Keeps the filter choice of the form for the next computations.</summary>
+        void SaveGUISettings()
+        {
+            doABFilter = DoInertialFilterRadBtn.Checked;
+        }
+
+        /// <summary>Forgets the cameras and sensors the tracking was set up with.</summary>
+        void ClearMoveMonInertialData()
+        {
+            camAxisAdjustments = null;
+            camOrientations = null;
+            sensorIds = null;
+            trackingBonesEnabled = null;
+        }
+
         public static string CategoryName => categoryName;
 
         /// <summary>
@@ -140,6 +155,14 @@ namespace Ralralin.WirelessSensor
         {
             Window_Documentation window_Documentation = new Window_Documentation(12);
             window_Documentation.Show();
+        }
+
+        /// <summary>The trajectory window the trimming is set on, when one is open.</summary>
+        public SmartTrackWindow Window_SmartTrack { get; set; }
+
+        private void DoInertialFilterRadBtn_CheckedChanged(object sender, EventArgs e)
+        {
+            UpdateTrajectoryTrimming();
         }
 
         void UpdateTrajectoryTrimming()
@@ -176,6 +199,29 @@ namespace Ralralin.WirelessSensor
 
         private void SensorGridView_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
+        }
+
+        public enum ModelFileKind { Model, Texture }
+
+        /// <summary>Folder each kind of file was last taken from.</summary>
+        static readonly string[] lastFolders = new string[2];
+
+        /// <summary>
+        /// Asks for a file of the kind given, starting in the folder the last one of that kind came from.
+        /// </summary>
+        DialogResult ShowOpenFileDialog(IntPtr ownerWindowHandle, string filterName, string filterPatterns, ModelFileKind kind, out string selectedFilePath, bool multiselect)
+        {
+            selectedFilePath = null;
+            using (var dialog = new OpenFileDialog { Filter = filterName + "|" + filterPatterns, Multiselect = multiselect, InitialDirectory = lastFolders[(int)kind] ?? "" })
+            {
+                DialogResult result = dialog.ShowDialog(Control.FromHandle(ownerWindowHandle));
+                if (result == DialogResult.OK)
+                {
+                    selectedFilePath = dialog.FileName;
+                    lastFolders[(int)kind] = Path.GetDirectoryName(dialog.FileName);
+                }
+                return result;
+            }
         }
 
         /// <summary>
@@ -260,6 +306,9 @@ namespace Ralralin.WirelessSensor
             }
         }
 
+        /// <summary>Cameras the tracking found: those whose orientation is known.</summary>
+        int noOfTrackingCamerasPresent => camOrientations?.Length ?? 0;
+
         /// <summary>Assigns the camera selected in the results grid to the sensor of that row</summary>
         private void inertialCameraResultsDataGridView_CellMouseDown(object sender, DataGridViewCellEventArgs e)
         {
@@ -275,7 +324,7 @@ namespace Ralralin.WirelessSensor
                 // the same order as the list.
                 if (noOfTrackingCamerasPresent > 0)
                 {
-                    WlInertialSensorList[e.RowIndex].SetCameraFromUuid(latestValue);
+                    WlInertialSensorSettings.WlInertialSensorSettingsList[e.RowIndex].SetCameraFromUuid(latestValue);
                 }
             }
         }
@@ -313,6 +362,18 @@ namespace Ralralin.WirelessSensor
             doABFilter = LoadDoABFilter(reader);
             doKalmanFilter = LoadDoKalmanFilter(reader);
             imu9CompleteKalmanFilter = LoadImu9CompleteKalmanFilter(reader);
+        }
+
+        static bool LoadDoABFilter(XmlReader reader) => ReadFlag(reader, "doABFilter", doABFilter);
+        static bool LoadDoKalmanFilter(XmlReader reader) => ReadFlag(reader, "doKalmanFilter", doKalmanFilter);
+        static bool LoadImu9CompleteKalmanFilter(XmlReader reader) => ReadFlag(reader, "imu9CompleteKalmanFilter", imu9CompleteKalmanFilter);
+
+        /// <summary>The flag of the next element of that name, or the current value when there is none or it is not a boolean.</summary>
+        static bool ReadFlag(XmlReader reader, string name, bool current)
+        {
+            if (!reader.ReadToFollowing(name))
+                return current;
+            return bool.TryParse(reader.ReadString(), out bool value) ? value : current;
         }
 
         #endregion

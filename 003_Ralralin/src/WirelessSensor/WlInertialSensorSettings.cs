@@ -47,6 +47,9 @@ namespace Ralralin.WirelessSensor
         public QuaternionD Qref { get { return _QorientationCorr; } set { _QorientationCorr = value; } }
         public QuaternionD Qrepcal { get { return _QrepCalib; } set { _QrepCalib = value; } }
         public Model3DParts Model3DPart { get { return _Model3DPart; } set { _Model3DPart = value; } }
+        /// <summary>Camera (its id) the sensor is tracked by.</summary>
+        public string CameraUuid { get; private set; }
+        public void SetCameraFromUuid(string uuid) => CameraUuid = uuid;
 
         public static List<WlInertialSensorSettings> WlInertialSensorSettingsList { get => _WlInertialSensorSettingsList; private set => _WlInertialSensorSettingsList = value; }
 
