@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Ralralin.B3D;
-using Ralralin.DocClasses;
 using VELDENOR;
 
 namespace Ralralin.WirelessSensor
@@ -43,12 +41,6 @@ namespace Ralralin.WirelessSensor
         private static readonly WlChannelTypes[] acceleroTypes = { WlChannelTypes.ACC, WlChannelTypes.Accelero, WlChannelTypes.acceleroChannelType, WlChannelTypes.kAccelerometers, WlChannelTypes.sensorAccelero };
         private static readonly WlChannelTypes[] gyroTypes = { WlChannelTypes.GYRO, WlChannelTypes.Gyro, WlChannelTypes.gyroChannelType, WlChannelTypes.kGyroscope, WlChannelTypes.sensorGyro };
         private static readonly WlChannelTypes[] magnetoTypes = { WlChannelTypes.MAGN, WlChannelTypes.Magneto, WlChannelTypes.magnetoChannelType, WlChannelTypes.kMagnetometers, WlChannelTypes.sensorMagneto };
-
-        /// <summary>Reads a sensor PutTo wrote.</summary>
-        public WlSensor(BinaryReader reader, CDocument doc)
-        {
-            GetFrom(reader, FileVersion);
-        }
 
         public WlSensorModel3D Model3D { get; set; } = new WlSensorModel3D();
         /// <summary>Last pose computed.</summary>
