@@ -58,8 +58,10 @@ namespace Ralralin.WirelessSensor
         /// <summary>When the sensor was found by scans.</summary>
         public List<DateTime> DetectedTimes { get; } = new List<DateTime>();
 
-        /// <summary>Type of the first channel (NONE without channels).</summary>
-        public WlChannelTypes Type => channels.Count > 0 ? channels[0].Type : WlChannelTypes.NONE;
+        /// <summary>Accelero for an inertial sensor (one with accelerometers, whatever its family calls them), else
+        /// the type of its first channel (NONE without channels).</summary>
+        public WlChannelTypes Type => channels.Any(c => acceleroTypes.Contains(c.Type)) ? WlChannelTypes.Accelero
+            : channels.Count > 0 ? channels[0].Type : WlChannelTypes.NONE;
 
         /// <summary>Bit k set when channel k (of the first 16) lost samples in the recording.</summary>
         public uint ChannelFlags
