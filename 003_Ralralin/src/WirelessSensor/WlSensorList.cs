@@ -1031,7 +1031,7 @@ namespace Ralralin.WirelessSensor
 		public static void LoadSampleModesFiles()
 		{
 			Delsys.WlDelsysSensor.LoadSampleModesFiles();
-			Yost.WlYostSensor.LoadSampleModesFiles();
+			Ralralin.WirelessSensor.Yost.WlYostSensor.LoadSampleModesFiles();
 		}
 
 		public WlSensorList()
