@@ -146,6 +146,9 @@ namespace Ralralin.WirelessSensor
             return true;
         }
 
+        /// <summary>Ring index the next sample goes to.</summary>
+        public int FirstFreeFBDataIdx => fbCount % FBLength;
+
         protected virtual bool GetData4Interpol(int index, out double value) => GetData(index, out value);
         protected virtual bool GetData4Smooth(int index, out double value) => GetData(index, out value);
         protected virtual void SetData4Interpol(int index, double value) { }

@@ -53,6 +53,47 @@ namespace Ralralin.WirelessSensor
             Init(sensorModel, null, sid);
         }
 
+        /// <summary>Id the variables file the sensor under.</summary>
+        public string sensor_id => NumID;
+
+        /// <summary>Samples the feedback ring of each channel holds.</summary>
+        public int Data_Capacity_Samples => WlChannel.FBLength;
+
+        /// <summary>Ring index the next sample of the sensor goes to (its channels are fed together).</summary>
+        public int FirstFreedataIdx => channels.Count > 0 ? channels[0].FirstFreeFBDataIdx : 0;
+
+        /// <summary>Unit of a pose component: radians for angles, m/s² for accelerations, none for quaternion terms.</summary>
+        public string UnitFormatFromPoseComponent(WlPoseComponents poseComponent)
+        {
+            switch (poseComponent)
+            {
+                case WlPoseComponents.roll: case WlPoseComponents.pitch: case WlPoseComponents.yaw:
+                case WlPoseComponents.Roll: case WlPoseComponents.Pitch: case WlPoseComponents.Yaw:
+                case WlPoseComponents.Tilt: case WlPoseComponents.Twist: case WlPoseComponents.Pan:
+                case WlPoseComponents.EulerXYZ: case WlPoseComponents.EulerZYZ: case WlPoseComponents.YawWx:
+                case WlPoseComponents.YawWxInP: case WlPoseComponents.YawWxInR: case WlPoseComponents.YawWxInY:
+                    return "rad";
+                case WlPoseComponents.X: case WlPoseComponents.Y: case WlPoseComponents.Z:
+                    return "m";
+                case WlPoseComponents.VX: case WlPoseComponents.VY: case WlPoseComponents.VZ:
+                    return "m/s";
+                case WlPoseComponents.AccX: case WlPoseComponents.AccY: case WlPoseComponents.AccZ: case WlPoseComponents.acc:
+                case WlPoseComponents.FilAccX: case WlPoseComponents.FilAccY: case WlPoseComponents.FilAccZ: case WlPoseComponents.FilAcc:
+                case WlPoseComponents.AX: case WlPoseComponents.AY: case WlPoseComponents.AZ:
+                    return "m/s²";
+                case WlPoseComponents.accXVar: case WlPoseComponents.accYVar: case WlPoseComponents.accZVar: case WlPoseComponents.accVar:
+                    return "(m/s²)²";
+                default:
+                    return "";
+            }
+        }
+
+        public string GetDisplayStr() => string.IsNullOrEmpty(Name) ? GenericName : Name;
+
+        /// <summary>Clock ticks of the sensor's last sample, and of its start of synchronisation (-1 once it is lost).</summary>
+        public long TimeStamp { get; set; }
+        public long Synchro_Initial { get; set; }
+
         /// <summary>
         /// Sets the model, the identity and the name (the generic name when none is given).
         /// </summary>

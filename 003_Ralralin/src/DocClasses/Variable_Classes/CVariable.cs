@@ -89,6 +89,14 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public virtual void Copy(CVariable aVariable)
 		{
+			CopyParams(aVariable);
+		}
+
+		/// <summary>
+		/// The common fields only, for the overrides of Copy that call it on their base.
+		/// </summary>
+		protected virtual void CopyParams(CVariable aVariable)
+		{
 			document = aVariable.document;
 			VarName = aVariable.VarName;
 			Unit = aVariable.Unit;
@@ -101,11 +109,6 @@ namespace Ralralin.DocClasses.Variable_Classes
 			localBlankingTo = aVariable.localBlankingTo;
 			AntiAlias = aVariable.AntiAlias;
 			unitBaseName = aVariable.unitBaseName;
-		}
-
-		protected virtual void CopyParams(CVariable aVariable)
-		{
-			Copy(aVariable);
 		}
 
 		/// <summary>
@@ -343,6 +346,32 @@ namespace Ralralin.DocClasses.Variable_Classes
 			writer.WriteAttributeString(XmlAttr_AntiAlias, XmlConvert.ToString(AntiAlias));
 		}
 		#endregion
+
+		const string XmlElem_Measurement = "Measurement";
+
+		/// <summary>
+		/// Name, unit and definition of a variable whose element carries no common attributes
+		/// (the wireless variables), as one element inside the variable's own.
+		/// </summary>
+		protected void WriteMeasurementInformations(XmlWriter writer)
+		{
+			writer.WriteStartElement(XmlElem_Measurement);
+			writer.WriteAttributeString(XmlAttr_Name, VarName ?? "");
+			writer.WriteAttributeString(XmlAttr_Unit, Unit ?? "");
+			writer.WriteAttributeString(XmlAttr_Definition, Definition ?? "");
+			writer.WriteEndElement();
+		}
+
+		protected void ReadMeasurementInformations(XmlReader reader)
+		{
+			reader.MoveToContent();
+			if (!reader.IsStartElement(XmlElem_Measurement))
+				return;
+			VarName = reader.GetAttribute(XmlAttr_Name) ?? "";
+			Unit = reader.GetAttribute(XmlAttr_Unit) ?? "";
+			Definition = reader.GetAttribute(XmlAttr_Definition) ?? "";
+			reader.Skip();
+		}
 
 		public virtual void AddItemTo(ContextMenuStrip menu)
 		{

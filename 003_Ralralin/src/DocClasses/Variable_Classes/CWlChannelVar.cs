@@ -5,6 +5,7 @@ using System.Xml;
 using System.Xml.XPath;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
+using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
 
 public partial class CWlChannelVar : CVariable,
@@ -22,6 +23,8 @@ IWlChannelVar
     private string varname = "";
     private string UserUnit = "";
     private bool mbNameFromSensorChannel = true;
+    /// <summary>Ring index saved at the previous DataLost check.</summary>
+    private int miFBDataIdxSav;
 
     /// <summary>Copie l'objet 'this' dans un objet de type CWlChannelVar.</summary>
     public override CVariable Copy()
@@ -30,7 +33,7 @@ IWlChannelVar
         // must always copy the same set of fields.
         var newvar = new CWlChannelVar();
 
-        Copy(newvar);
+        newvar.Copy(this);
 
         return newvar;
     }
@@ -92,7 +95,7 @@ IWlChannelVar
             {
                 if (channel.Parent is WlSensor)
                 {
-                    return ((WlSensor)channel.Parent).channelName(channel);
+                    return channel.Name;
                 }
             }
 
@@ -117,6 +120,12 @@ IWlChannelVar
             }
         }
     }
+
+    /// <summary>Sensor and channel names, as the channel shows them.</summary>
+    private string channelFriendlyName => channel.GetDisplayStr();
+
+    /// <summary>Channels a saved variable may be linked to again: those the sensor acquires.</summary>
+    protected virtual bool IsChannelAccepted(WlChannel aChannel) => aChannel.IsActivated;
 
     #endregion [DESCRIPTION] WL Channel Access
 
@@ -215,7 +224,7 @@ IWlChannelVar
 
     public override double GetRate()
     {
-        return FREQUENTIEL.B_ACQUIS_ECH;
+        return channel is not null ? channel.Rate : base.GetRate();
     }
 
     public override string GetUnitBaseName()
@@ -227,11 +236,13 @@ IWlChannelVar
     {
     }
 
+    /// <summary>
+    /// The sample the channel recorded at the index; false without a channel or a sample there.
+    /// </summary>
     public override bool Calvar(int index, out double valeur)
     {
-        // Values come from the channel buffer, never from Calvar, so any call to it is reported as
-        // a bug.
-        throw new CBioBugException("outch !");
+        valeur = EVARIABLES.DNAN;
+        return channel is not null && channel.GetData(index, out valeur);
     }
 
     #endregion [DESCRIPTION] CVariable abstract method implementation
@@ -246,8 +257,7 @@ IWlChannelVar
     {
         // These binary XML dictionary keys must match between the writer and the reader of a
         // project file; changing one breaks files that are already saved.
-        dictionary.Add(0x06F0, XmlElem_CWlChannelVar);
-        dictionary.Add(0x06e5, XmlElem_NameFromSensorChannel);
+        dictionary.AddKeys(new[] { XmlElem_CWlChannelVar, XmlElem_NameFromSensorChannel });
     }
 
     #endregion [DESCRIPTION] Files IO
@@ -285,24 +295,24 @@ IWlChannelVar
             String sTargetChannel = reader.ReadElementString(XmlElem_Name);
             //........ Tentative de lecture de l'id du capteur..........
 
-            String sTargetSensor = reader.ReadElementString(CSensor.XmlElem_Id);
+            String sTargetSensor = reader.ReadElementString(WlSensor.XmlElem_SID);
             //........ Tentative de recherche de channel dans la liste des capteurs chargés..........
 
-            foreach (var sensor in CGlobalVar.GWlSensorsFromTCP1)
+            foreach (var sensor in Document.WirelessSensors)
             {
                 // Only the first sensor with the wanted id is searched; the break below leaves the
                 // sensor loop whether or not a channel matched.
                 if (sensor.sensor_id != sTargetSensor)
                     continue;
 
-                foreach (WlChannel channel in sensor.channels.Values)
+                foreach (WlChannel channel in sensor.Channels)
                 {
                     if (!IsChannelAccepted(channel))
                         continue;
 
                     if (channel is not null)
                     {
-                        if (channel.name == sTargetChannel)
+                        if (channel.Name == sTargetChannel)
                         {
                             //............ La correspondance est réussie ? on construit la variable .............
                             this.channel = channel;
@@ -346,7 +356,7 @@ IWlChannelVar
 
         // Default or empty names are swapped for the channel's friendly name; a name the user
         // chose is left as it is.
-        var qb = (mVarName.Length <= 0) || mVarName == "Var voie" || mVarName == ("Var " + SensorName);
+        var qb = (VarName.Length <= 0) || VarName == "Var voie" || VarName == ("Var " + SensorName);
 
         if (qb && (channel is not null))
         {
@@ -367,10 +377,9 @@ IWlChannelVar
             // Writes the name and then the id, the order LoadFromXml reads them in. Nothing is
             // written without a channel, which matches the bEmpty path only if the element is also
             // written empty.
-            writer.WriteElementString(XmlElem_Name, channel.name);
-            // The id is saved from the node address, while loading compares it with sensor_id, so
-            // the two must produce the same string.
-            writer.WriteElementString(CSensor.XmlElem_Id, channel.Parent.node.address.ToString());
+            writer.WriteElementString(XmlElem_Name, channel.Name);
+            // The id is saved as sensor_id, which loading compares it with.
+            writer.WriteElementString(WlSensor.XmlElem_SID, channel.Parent.sensor_id);
         }
 
         //...........................debut contenu specifique.............................................

@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Diagnostics.Contracts;
 using System.Xml;
 using System.Xml.XPath;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
+using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
 
 namespace Ralralin.DocClasses.Variable_Classes
@@ -21,6 +23,8 @@ namespace Ralralin.DocClasses.Variable_Classes
         WlPoseComponents   myPoseComponent  ;
 
         bool mbNameFromSensorChannel = true;
+        /// <summary>Ring index saved at the previous DataLost check.</summary>
+        int miFBDataIdxSav;
         public const string XmlElem_CWlInertialVar = "CWlInertialVar";
 
         /// <summary>Copie l'objet 'this' dans un objet de type CWlInertialVar.</summary>
@@ -28,7 +32,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             CWlInertialVar newvar = new CWlInertialVar();
 
-            Copy(newvar);
+            newvar.Copy(this);
 
             return newvar;
         }
@@ -96,6 +100,9 @@ namespace Ralralin.DocClasses.Variable_Classes
                     this.VarName = "";
             }
         }
+        /// <summary>Sensor name and pose component.</summary>
+        private string channelFriendlyName => $"{mySensor.GetDisplayStr()} {myPoseComponent}";
+
         private void UpdatePoseComponentInfo()
         {
 
@@ -187,7 +194,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                     // channelsRate of 100 means 200 expected samples.
                     var timediff = (mySensor.TimeStamp - mySensor.Synchro_Initial)/10000000.0;
 
-                    var nbSample = timediff * this.mySensor.channelsRate;
+                    var nbSample = timediff * this.mySensor.DataFrequency;
                     int nbPts = this.GetDataCountReceivedBetween(miFBDataIdxSav, FirstFreeFBDataIdx);
 
                     // Advances the saved index past the samples that were expected but not
@@ -247,7 +254,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         public override double GetRate()
         {
-            return FREQUENTIEL.B_ACQUIS_ECH;
+            return mySensor is not null ? mySensor.DataFrequency : base.GetRate();
         }
 
         public override string GetUnitBaseName()
@@ -280,7 +287,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             // Dictionary key for the element name; it must stay stable for saved files to read
             // back.
-            dictionary.Add(0x7CA, XmlElem_CWlInertialVar);
+            dictionary.AddKeys(new[] { XmlElem_CWlInertialVar });
         }
         #endregion
 
@@ -313,13 +320,13 @@ namespace Ralralin.DocClasses.Variable_Classes
             if (!bEmpty)
             {
                 //........ Tentative de lecture du nom de sensor..........
-                String sTarget = reader.ReadElementString(CSensor.XmlElem_Id);
+                String sTarget = reader.ReadElementString(WlSensor.XmlElem_SID);
 
-                foreach (WlSensor sensor in CGlobalVar.CurrentWlSensors)
+                foreach (WlSensor sensor in Document.WirelessSensors)
                 {
-                    // Only IMU nodes are considered. Without a break, the last matching sensor
+                    // Only IMU sensors (with an orientation channel) are considered. Without a break, the last matching sensor
                     // wins if ids repeat.
-                    if (sensor.node.type != ENodeType.Imu)
+                    if (!sensor.Any(c => c is IQuaternionChannel || c is IQuaternionComp))
                         continue;
 
                     if (sensor.sensor_id == sTarget)
@@ -360,7 +367,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
             if (mySensor is not null)
             {
-                bool qb = (mVarName.Length <= 0) || (mVarName == "Var voie") || (mVarName == ("Var " + SensorName));
+                bool qb = (VarName.Length <= 0) || (VarName == "Var voie") || (VarName == ("Var " + SensorName));
                 if (qb)
                     VarName = this.channelFriendlyName;
             }
@@ -378,7 +385,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 // Without a sensor, neither the flag nor the measurement data is written, yet
                 // LoadFromXml always reads the flag, so such an element must be empty.
-                writer.WriteElementString(CSensor.XmlElem_Id, mySensor.sensor_id);
+                writer.WriteElementString(WlSensor.XmlElem_SID, mySensor.sensor_id);
 
                 //...........................debut contenu specifique.............................................
 
