@@ -98,6 +98,18 @@ namespace Ralralin.DocClasses
 			name = aName;
 		}
 
+		/// <summary>The base name, or the base name and the first number no variable of the document is named with.</summary>
+		public string GetUniqueName(string baseName)
+		{
+			string name = baseName;
+			for (int n = 1; Variables.GetIndexByName(name) >= 0; n++)
+				name = baseName + " " + n;
+			return name;
+		}
+
+		/// <summary>The wireless system the document acquires with.</summary>
+		public CDocument activeWlSystem => this;
+
 		#region Copy and changes
 		/// <summary>
 		/// A copy holding the document's definitions (variables, plans, graphs, markers, sticks,

@@ -90,6 +90,10 @@ namespace Ralralin.WirelessSensor
 
         public string GetDisplayStr() => string.IsNullOrEmpty(Name) ? GenericName : Name;
 
+        /// <summary>What an inertial sensor streams: with the quaternion all its data, or angles, free accelerations, angular velocities and magnetic field.</summary>
+        public enum MeasurementMode { HIGH_ACCURACY_QUARTERNION, PACKETNR_ESTIMATEDANGLE_FREEACC_ANGVEL_MAG }
+        public MeasurementMode wlMeasurementMode { get; set; }
+
         /// <summary>Clock ticks of the sensor's last sample, and of its start of synchronisation (-1 once it is lost).</summary>
         public long TimeStamp { get; set; }
         public long Synchro_Initial { get; set; }

@@ -25,6 +25,9 @@ namespace Ralralin.WirelessSensor
 		public  const string 				XmlElem_WirelessSensors= "WirelessSensors";
 		private static LowerBodyDisplayModes	lowerBodyDisplayMode= LowerBodyDisplayModes.PreservePelvisLinkAndWidths;
 
+		/// <summary>The sensors as a plain list.</summary>
+		public List<WlSensor> GetList() => this;
+
 		[SuppressMessage("Major Code Smell", "S2372:Exceptions should not be thrown from property getters", Justification = "<Pending>")]
 		public WlSensor this[string sensorName]
 		{

@@ -73,6 +73,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 			set { VarName = value; }
 		}
 
+		/// <summary>Where the editors take the variable's name from.</summary>
+		public NameSelector usedName = new NameSelector();
+
 		public virtual bool Ready
 		{
 			get { return ready; }

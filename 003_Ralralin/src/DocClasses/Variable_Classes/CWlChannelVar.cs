@@ -121,6 +121,43 @@ IWlChannelVar
         }
     }
 
+    /// <summary>Element of the editor's selector strip the variable was chosen with.</summary>
+    public int radio_button_index;
+
+    /// <summary>
+    /// Takes the editor's choice: the name, the channel (or the component channel of it, when one is
+    /// chosen) and the selector element.
+    /// </summary>
+    public void Init(string name, WlChannel aChannel, WlChannel component, int elementID)
+    {
+        this.VarName = name;
+        this.channel = component ?? aChannel;
+        this.radio_button_index = elementID;
+    }
+
+    /// <summary>The selector strip's elements are the channels of the document's sensors, in order.</summary>
+    public IxlaLix.IHitItemDefinition GetHitUEToolStripItemDefinition()
+    {
+        var channels = new System.Collections.Generic.List<WlChannel>();
+        if (Document is not null)
+            foreach (WlSensor sensor in Document.WirelessSensors)
+                channels.AddRange(sensor);
+        return new ChannelsHitDefinition(channels);
+    }
+
+    private class ChannelsHitDefinition : IxlaLix.IHitItemDefinition
+    {
+        private readonly System.Collections.Generic.List<WlChannel> channels;
+
+        public ChannelsHitDefinition(System.Collections.Generic.List<WlChannel> channels) => this.channels = channels;
+
+        public bool SectionSelectorExist => false;
+        private WlChannel At(int elementID) => elementID >= 0 && elementID < channels.Count ? channels[elementID] : null;
+        public object getHitChannelName(int elementID) => At(elementID)?.Name ?? "";
+        public string getHitMuscleName(int elementID) => At(elementID)?.GetDisplayStr() ?? "";
+        public object getWlChannelForElementID(int elementID) => At(elementID);
+    }
+
     /// <summary>Sensor and channel names, as the channel shows them.</summary>
     private string channelFriendlyName => channel.GetDisplayStr();
 

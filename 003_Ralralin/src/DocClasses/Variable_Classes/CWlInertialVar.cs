@@ -100,6 +100,25 @@ namespace Ralralin.DocClasses.Variable_Classes
                     this.VarName = "";
             }
         }
+        /// <summary>Data item chosen in the editor (its first three letters: ang, acc, fre, mag).</summary>
+        public string dataItem = "";
+
+        /// <summary>The sensor as the editor lists it.</summary>
+        public string sensorName => mySensor is not null ? mySensor.GetDisplayStr() : "";
+
+        /// <summary>
+        /// Takes the editor's choice: the name, the sensor listed as sensorText, the data item, and whether the
+        /// name is the one typed (else from the names list).
+        /// </summary>
+        public void Init(string name, string sensorText, string item, bool selectedName)
+        {
+            this.VarName = name;
+            this.mySensor = Document?.WirelessSensors.FirstOrDefault(s => s.GetDisplayStr() == sensorText);
+            this.dataItem = item;
+            usedName.UsedName = selectedName ? NameSelector.Name_Type.Used_Only_For_This_Var : NameSelector.Name_Type.From_Names_List;
+            usedName.Name = name;
+        }
+
         /// <summary>Sensor name and pose component.</summary>
         private string channelFriendlyName => $"{mySensor.GetDisplayStr()} {myPoseComponent}";
 

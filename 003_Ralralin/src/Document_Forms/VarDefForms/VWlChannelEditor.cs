@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Security.Policy;
 
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using IxlaLix;
@@ -29,6 +32,13 @@ namespace Ralralin.Document_Forms.VarDefForms
         protected RadioButton SelectedNameRadioBut;
         protected RadioButton NameFieldRadioBut;
         private MuscleSelectorToolStrip ueToolStrip1;
+        private readonly ControlSetter channelSetter = new ControlSetter();
+        private readonly ControlSetter MuscleNameSetter = new ControlSetter();
+        private readonly List<WlChannel> hitDefinition = new List<WlChannel>();
+        /// <summary>Whether the combo boxes may be clicked.</summary>
+        private bool Topographic_selector;
+        /// <summary>Names list file the names combo comes from.</summary>
+        protected string usedNamesListFileName = "";
         
 
         //---workaround constructor for pocket pc form designer
@@ -223,10 +233,10 @@ namespace Ralralin.Document_Forms.VarDefForms
             WlChannel selectedItem = null;
             // Falls back to the first channel when none matches the variable's channel name; this
             // needs at least one channel in the active system.
-            foreach(WlChannel channel in this.document.activeWlSystem.WlChannels.channelLookupTable.Keys)
+            foreach(WlChannel channel in this.document.activeWlSystem.WlSensors.SelectMany(sensor => sensor))
             {
                 this.ChannelComboBox.Items.Add(channel);
-                if (channel.name == variable.ChannelName)
+                if (channel.Name == variable.ChannelName)
                         selectedItem = channel;
             }
             //---select the channel of the variable
@@ -246,7 +256,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 
             var.Init(VarName, (WlChannel) this.ChannelComboBox.SelectedItem,(WlChannel) this.Component_combo.SelectedItem, ueToolStrip1.SelectedElementID);
             var.usedName.UsedName = NameSelector.Name_Type.Used_Only_For_This_Var;
-            var.usedName.Name = variable.name;
+            var.usedName.Name = variable.Name;
             base.EndEdit();
 
             //---inherited method must be called after modification to the variable
@@ -274,7 +284,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             if (usenames)
             {
                 //try find the muscle name in the names file
-                int index = NameListComboBox.FindStringExact(variable.name);
+                int index = NameListComboBox.FindStringExact(variable.Name);
                 if (index >=0 )
                     NameListComboBox.SelectedIndex = index;
             }
@@ -328,7 +338,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 
             //---reset the combo box according to the hitted cell
             this.channelSetter.SetStart();
-            WlChannel ch = ueToolStrip1.HitItemDefinition.getWlChannelForElementID(e.ElementHitted.ID);
+            WlChannel ch = (WlChannel)ueToolStrip1.HitItemDefinition.getWlChannelForElementID(e.ElementHitted.ID);
             ChannelComboBox.SelectedItem = ch;
             if (this.SelectedNameRadioBut.Checked == true)
             {

@@ -57,6 +57,12 @@ namespace Ralralin.Document_Forms.VarDefForms
 				InitByDefault(aVariable);
 		}
 
+		/// <summary>The variable the panel edits (the form's copy).</summary>
+		protected void SetVariable(CVariable aVariable)
+		{
+			variable = aVariable;
+		}
+
 		protected virtual void InitByDefault(CVariable aVariable)
 		{
 		}

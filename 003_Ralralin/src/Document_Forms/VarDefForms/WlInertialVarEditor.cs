@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
@@ -23,6 +24,7 @@ namespace Ralralin.Document_Forms.VarDefForms
         private ComboBox DataItemComboBox;
         protected RadioButton NameFieldRadioBut;
         private RadioButton SelectedNameRadioBut;   //--radio button 0,1,2
+        private readonly ControlSetter comboBoxSetter = new ControlSetter();
 
         //--for pocket pc form designer!
         public WlInertialVarEditor() : base()	{ InitializeComponent(); }
