@@ -1,0 +1,40 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.WirelessSensor;
+using Ralralin.WirelessSensor.Wit;
+using Xunit;
+
+namespace Ralralin.Tests.Wireless
+{
+    public class WirelessVariablesTests
+    {
+        [Fact]
+        public void ChannelVariableReadsTheSensorsRecordedSamplesAfterReload()
+        {
+            var sensor = WlWitSensor.CreateFrom("ttyUSB3");
+            sensor.PrepareToRecord(1.0);
+            var channel = (WlWitChannel)sensor[1];
+            foreach (double v in new[] { 0.5, -1.25, 3.0, 7.5 })
+                channel.PushData(v);
+            var doc = new CDocument();
+            doc.WirelessSensors.Add(sensor);
+
+            var saved = new CWlChannelVar { Document = doc };
+            saved.Init("Foot gyro", sensor[0], channel, 0);
+            var text = new StringBuilder();
+            using (var writer = XmlWriter.Create(text))
+                saved.PutTo(writer);
+            var loaded = new CWlChannelVar { Document = doc };
+            using (var reader = XmlReader.Create(new StringReader(text.ToString())))
+                loaded.LoadFromXml(reader);
+
+            Assert.Same(channel, loaded.Channel);
+            Assert.Equal(new[] { -1.25, 7.5 }, new[] { 1, 3 }.Select(i => loaded.Calvar(i, out double value) ? value : double.NaN));
+            Assert.False(loaded.Calvar(4, out _));
+        }
+    }
+}
