@@ -193,7 +193,7 @@ namespace Ralralin.DocClasses.Variable_Classes
           // Changing the angle mode re-runs InitVar and reapplies usage so dependents see the new
           // output.
           this.InitVar();
-          SetUpUse(this.used);
+          SetUpUse(this.Used);
         }
       } 
     }

@@ -5,6 +5,7 @@ using IxlaLix;
 
 
 
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.B3D;
@@ -26,6 +27,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         private CheckBox OrganizationalBodyPlanCheckBox;
         private ComboBox BodyPlanNameComboBox;
         private Label bodyPlanLabel;
+        private readonly ControlSetter desiredAttributeSetter = new ControlSetter();
+        private readonly ControlSetter organizationalBodyPlanSetter = new ControlSetter();
   
         //--for pocket pc form designer!
         public Wl3DPartDataVarEditor():base()
