@@ -415,6 +415,40 @@ namespace VELDENOR
 				return Math.Atan2( 2 * ( q0 * q3 + q1 * q2 ), q00 + q11 - q22 - q33 );
 			}
 		}
+
+		/// <summary>
+		/// First angle (radians) of the Euler decomposition in the sequence.
+		/// </summary>
+		public double EulerAngleForSequence( EulerSequences sequence )
+		{
+			this.ToEuler( out double first, out _, out _, sequence );
+			return first;
+		}
+
+		/// <summary>
+		/// Swing-twist decomposition q = swing * twist, twist about Z: QTwist is the twist angle, QTilt the
+		/// angle of the swing and QPan the direction of its axis in the XY plane (radians).
+		/// </summary>
+		public double QTwist => 2 * Math.Atan2( this.V[ 3 ], this.V[ 0 ] );
+
+		public double QTilt
+		{
+			get
+			{
+				double q0 = this.V[ 0 ], q3 = this.V[ 3 ];
+				double s = Math.Sqrt( ( q0 * q0 + q3 * q3 ) / this.NormSq() );
+				return 2 * Math.Acos( Math.Min( 1.0, s ) );
+			}
+		}
+
+		public double QPan
+		{
+			get
+			{
+				double q0 = this.V[ 0 ], q1 = this.V[ 1 ], q2 = this.V[ 2 ], q3 = this.V[ 3 ];
+				return Math.Atan2( q1 * q3 + q2 * q0, q1 * q0 - q2 * q3 );
+			}
+		}
 		#endregion
 		#region operators
 

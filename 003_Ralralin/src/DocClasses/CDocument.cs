@@ -284,6 +284,7 @@ namespace Ralralin.DocClasses
 		public bool IsClosing { get; set; }
 		public MicrostrainChannels MicrostrainChannels { get; set; }
 		public WlSensorList WirelessSensors { get; set; }
+		public bool IsAnalog { get { return Voies.Count == 0 && ChanelTab.Count > 0; } }
 		public CForcePlateArray ForcePlates { get; private set; }
 		public List<AddedDocument> AddedDocuments { get; private set; }
 		public CGraphArray Graphs { get; private set; }

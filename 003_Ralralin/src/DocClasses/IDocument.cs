@@ -54,6 +54,8 @@ namespace Ralralin.DocClasses
         BlueChannelsList BlueChannels { get; set; }
         MicrostrainChannels MicrostrainChannels { get; set; }
         WlSensorList WirelessSensors { get; set; }
+        /// <summary>The document holds analog channels and no video.</summary>
+        bool IsAnalog { get; }
         CForcePlateArray ForcePlates { get; }
         List<AddedDocument> AddedDocuments { get; }
         CGraphArray Graphs { get; }

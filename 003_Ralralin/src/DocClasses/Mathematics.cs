@@ -14,6 +14,13 @@ namespace Ralralin.DocClasses
         /// <summary>
         /// Euclidean distance between two points.
         /// </summary>
+        /// <summary>The angle (radians) brought into ]-pi, pi].</summary>
+        public static double NormalizeAngle(double angle)
+        {
+            angle = Math.IEEERemainder(angle, 2 * Math.PI);
+            return angle <= -Math.PI ? angle + 2 * Math.PI : angle;
+        }
+
         public static double Distance(SPoint3D? p0, SPoint3D? p1)
         {
             SPoint3D a = p0.Value, b = p1.Value;

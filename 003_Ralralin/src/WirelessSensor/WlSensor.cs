@@ -90,6 +90,25 @@ namespace Ralralin.WirelessSensor
 
         public string GetDisplayStr() => string.IsNullOrEmpty(Name) ? GenericName : Name;
 
+        /// <summary>
+        /// Orientation recorded at the sample index, from the sensor's quaternion channels; null when one of its
+        /// components is missing there.
+        /// </summary>
+        public VELDENOR.QuaternionD GetQuaternion(int index)
+        {
+            var q = new double[4];
+            var found = new bool[4];
+            foreach (var channel in channels)
+                if (channel is IQuaternionChannel qc)
+                {
+                    int c = (int)qc.QuaternionComponent;
+                    if (!channel.GetData(index, out q[c]))
+                        return null;
+                    found[c] = true;
+                }
+            return found.All(f => f) ? new VELDENOR.QuaternionD(q[0], q[1], q[2], q[3]) : null;
+        }
+
         /// <summary>What an inertial sensor streams: with the quaternion all its data, or angles, free accelerations, angular velocities and magnetic field.</summary>
         public enum MeasurementMode { HIGH_ACCURACY_QUARTERNION, PACKETNR_ESTIMATEDANGLE_FREEACC_ANGVEL_MAG }
         public MeasurementMode wlMeasurementMode { get; set; }

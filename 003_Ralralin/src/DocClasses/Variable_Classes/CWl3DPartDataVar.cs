@@ -1,10 +1,12 @@
 using System;
+using System.Linq;
 using System.Xml;
 using VELDENOR;
 using Ralralin.B3D;
 using Ralralin.WirelessSensor;
 using Ralralin.DocClasses;
 using System.Windows.Forms;
+using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {
@@ -52,6 +54,45 @@ namespace Ralralin.DocClasses.Variable_Classes
     /////////////////////////////////////////////////////////////////////////////////
     public override bool IsWirelessVar { get { return true; } }
 
+    /// <summary>The variable gives 3D data, as a quaternion (or angles of it).</summary>
+    public bool Is3DVar;
+    public bool quaternionVar;
+    /// <summary>Label of the sensor when the variable's name is not the sensor's.</summary>
+    public string BaseVarName { get; set; } = "";
+    /// <summary>Body plan the editor files the variable under, and whether it does.</summary>
+    public string bodyPlanName = "";
+    public bool useOrganizationalBodyPlan;
+
+    public string SensorName => this.WlSensor != null ? this.WlSensor.GetDisplayStr() : this.BaseVarName;
+
+    /// <summary>The sensor's name, which InitVar finds the sensor again by.</summary>
+    string GetName() => this.WlSensor.Name;
+
+    void UpdateName()
+    {
+      if (this.nameFromSensorInfo)
+        this.Name = GetName();
+    }
+
+    /// <summary>
+    /// Takes the editor's choice: the name, the pose component named by componentText (others leave it),
+    /// the sensor label, the body plan, and whether the name is the one typed (else from the names list).
+    /// </summary>
+    public void Init(string name, string componentText, string sensorLabel, string bodyPlan, bool organizationalBodyPlan, bool selectedName)
+    {
+      this.Name = name;
+      if (Enum.TryParse(componentText, true, out WlPoseComponents component))
+        this.wlPoseComponent = component;
+      this.BaseVarName = sensorLabel;
+      this.nameFromSensorInfo = false;
+      this.bodyPlanName = bodyPlan;
+      this.useOrganizationalBodyPlan = organizationalBodyPlan;
+      usedName.UsedName = !selectedName ? NameSelector.Name_Type.From_Names_List
+        : organizationalBodyPlan ? NameSelector.Name_Type.Used_Only_For_This_Var : NameSelector.Name_Type.Used_Entry_Area;
+      usedName.Name = name;
+      InitVar();
+    }
+
     public bool NameFromSensorInfo { 
       get{ return this.nameFromSensorInfo; }
       set{
@@ -68,17 +109,17 @@ namespace Ralralin.DocClasses.Variable_Classes
 
     public Model3DProperties Model3D{
       get{ 
-        // A part whose model is the No3DModel placeholder counts as having no model.
-        if (this.model3DPart == null || this.model3DPart.Model3D.Name == DNames.No3DModel)
+        // A part without a model among the human parts (Unknown) counts as having no model.
+        if (this.model3DPart == null || Model3Ds.HumanParts[this.model3DPart] == null)
           return null;
         else
-          return this.model3DPart.Model3D; 
+          return Model3Ds.HumanParts[this.model3DPart]; 
       }
     }
 
     public string Part3DName {
       get{ 
-        return (this.model3DPart == null) ? "NoPart" : this.model3DPart.Name;
+        return (this.model3DPart == null) ? "NoPart" : this.model3DPart.ToString();
       }
     }
 
@@ -95,9 +136,8 @@ namespace Ralralin.DocClasses.Variable_Classes
     /////////////////////////////////////////////////////////////////////////////////
     public int FirstFreeFBDataIdx {
       get {
-        // Each read moves the first free index to one past the last index.
-        this.DataList.FirstFreeDataIdx = this.DataList.LastIndex + 1;
-        return this.DataList.FirstFreeDataIdx;
+        // The sensor's ring index; throws without a sensor.
+        return this.WlSensor.FirstFreedataIdx;
       }
     }
     /////////////////////////////////////////////////////////////////////////////////
@@ -122,7 +162,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// Nombre d'échantillons capturés en image
     /// </summary>
     public override int NbEc2Im() {
-      return Session.NbEc2Im();
+      return base.NbEc2Im();
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -130,14 +170,14 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// ce dNbEc2Im ne sera utilisé que dans la figure 2D, pour le tracé continu.
     /// </summary>
     public override double dNbEc2Im() {
-      return Session.dNbEc2Im();
+      return base.dNbEc2Im();
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
     /// Indique le numéro d'échantillon en cours de traitement (N° d'échantillon first = 1)
     /// </summary>
     public override int NuEchIm(int Im){
-      return this.BaseVar.NuEchIm(Im);
+      return base.NuEchIm(Im);
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -145,7 +185,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// </summary>
     public override int cTimEch(double temps)
     {
-      return this.BaseVar.cTimEch(temps);
+      return base.cTimEch(temps);
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -153,11 +193,11 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// </summary>
     public override double cEchTim(double Ech)
     {
-      return this.BaseVar.cEchTim(Ech);
+      return base.cEchTim(Ech);
     }
     /////////////////////////////////////////////////////////////////////////////////
     public override double GetRate() {
-      return DataList.Rate;
+      return WlSensor != null ? WlSensor.DataFrequency : base.GetRate();
     }
     /////////////////////////////////////////////////////////////////////////////////
     /// <summary>
@@ -175,9 +215,10 @@ namespace Ralralin.DocClasses.Variable_Classes
     {
 			if (Document != null && !Document.IsAnalog)
 			{
-				// The sensor is looked up by the variable's name, and only for non-analog
-				// documents.
-				WlSensor = this.Session.WlSensorManager.SensorForLabel(Name);
+				// The sensor is looked up by its label: the variable's name, or the one saved when
+				// the name is not the sensor's; only for non-analog documents.
+				string label = this.nameFromSensorInfo ? Name : this.BaseVarName;
+				WlSensor = Document.WirelessSensors.Find(s => s.Name == label);
 			}
       if (WlSensor != null)
         UpdateName();
@@ -200,7 +241,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     /////////////////////////////////////////////////////////////////////////////////
     public EulerSequences EulerSequence {
       get {return this.eulerSequence;}
-      set {this.eulerSequence = value; this.VariableChg = true;}
+      set {this.eulerSequence = value; this.OnVariableChanged(0, this);}
     }
     /////////////////////////////////////////////////////////////////////////////////
       /// <summary>
@@ -218,40 +259,40 @@ namespace Ralralin.DocClasses.Variable_Classes
         case WlPoseComponents.Quaternion:
           if (useEulerAngles)
           {
-            CQuaternion q;
+            QuaternionD q;
             // A missing quaternion leaves the NaN value and returns false.
-            if ((q = WlSensor.SwappedQuaternionArray[index]) != null)
+            if ((q = WlSensor.GetQuaternion(index)) != null)
             {
-              valeur = CQuaternion.EulerAngleForSequence(q, this.eulerSequence);
-              valeur = CMathTools.NormalizeAngle(valeur);
+              valeur = q.EulerAngleForSequence(this.eulerSequence);
+              valeur = Mathematics.NormalizeAngle(valeur);
               result = true;
             }
           }
           else
           {
-            CQuaternion q;
-            if ((q = WlSensor.SwappedQuaternionArray[index]) != null)
+            QuaternionD q;
+            if ((q = WlSensor.GetQuaternion(index)) != null)
             {
               valeur = q.Angle;
-              valeur = CMathTools.NormalizeAngle(valeur);
+              valeur = Mathematics.NormalizeAngle(valeur);
               result = true;
             }
           }
           break;
          case WlPoseComponents.Pan:
-          CQuaternion qPan;
+          QuaternionD qPan;
           // Pan, tilt and twist return true even when the quaternion is missing, with a NaN value.
-          valeur = (qPan = WlSensor.SwappedQuaternionArray[index]) == null ? EVARIABLES.DNAN : qPan.QPan;
+          valeur = (qPan = WlSensor.GetQuaternion(index)) == null ? EVARIABLES.DNAN : qPan.QPan;
           result = true;
           break;
          case WlPoseComponents.Tilt:
-          CQuaternion qTilt;
-          valeur = (qTilt = WlSensor.SwappedQuaternionArray[index]) == null ? EVARIABLES.DNAN : qTilt.QTilt;
+          QuaternionD qTilt;
+          valeur = (qTilt = WlSensor.GetQuaternion(index)) == null ? EVARIABLES.DNAN : qTilt.QTilt;
           result = true;
           break;
       case WlPoseComponents.Twist:
-          CQuaternion qTwist;
-          valeur = ((qTwist = WlSensor.SwappedQuaternionArray[index]) == null)?EVARIABLES.DNAN:qTwist.QTwist;
+          QuaternionD qTwist;
+          valeur = ((qTwist = WlSensor.GetQuaternion(index)) == null)?EVARIABLES.DNAN:qTwist.QTwist;
           result = true;
           break;
       }
