@@ -426,29 +426,11 @@ namespace VELDENOR
 		}
 
 		/// <summary>
-		/// Swing-twist decomposition q = swing * twist, twist about Z: QTwist is the twist angle, QTilt the
-		/// angle of the swing and QPan the direction of its axis in the XY plane (radians).
+		/// Pan, tilt and twist (radians): the Euler angles of the ZYZ sequence.
 		/// </summary>
-		public double QTwist => 2 * Math.Atan2( this.V[ 3 ], this.V[ 0 ] );
-
-		public double QTilt
-		{
-			get
-			{
-				double q0 = this.V[ 0 ], q3 = this.V[ 3 ];
-				double s = Math.Sqrt( ( q0 * q0 + q3 * q3 ) / this.NormSq() );
-				return 2 * Math.Acos( Math.Min( 1.0, s ) );
-			}
-		}
-
-		public double QPan
-		{
-			get
-			{
-				double q0 = this.V[ 0 ], q1 = this.V[ 1 ], q2 = this.V[ 2 ], q3 = this.V[ 3 ];
-				return Math.Atan2( q1 * q3 + q2 * q0, q1 * q0 - q2 * q3 );
-			}
-		}
+		public double QPan { get { this.ToEuler( out double a, out _, out _, EulerSequences.ZYZ ); return a; } }
+		public double QTilt { get { this.ToEuler( out _, out double a, out _, EulerSequences.ZYZ ); return a; } }
+		public double QTwist { get { this.ToEuler( out _, out _, out double a, EulerSequences.ZYZ ); return a; } }
 		#endregion
 		#region operators
 

@@ -3,39 +3,51 @@ using System.Windows.Forms;
 
 namespace Ralralin.Utility_classes
 {
-	public static class UTUsefullFunctions
-	{
-		/// <summary>
-		/// Selects the item shown as text; when there is none, an editable combo takes the text if setText.
-		/// </summary>
-		public static void UpdateComboSelection(ComboBox combo, string text, bool setText)
-		{
-			int index = combo.FindStringExact(text ?? "");
-			if (index >= 0)
-				combo.SelectedIndex = index;
-			else if (setText && combo.DropDownStyle != ComboBoxStyle.DropDownList)
-				combo.Text = text ?? "";
-		}
-	}
+    /// <summary>Helpers the forms share.</summary>
+    public static partial class UTUsefullFunctions
+    {
+        /// <summary>
+        /// Selects the item shown as text; when none is, selects the first item if selectFirstIfMissing, else
+        /// nothing.
+        /// </summary>
+        public static void UpdateComboSelection(ComboBox comboBox, string text, bool selectFirstIfMissing)
+        {
+            for (int i = 0; i < comboBox.Items.Count; i++)
+                if (comboBox.GetItemText(comboBox.Items[i]) == text)
+                {
+                    comboBox.SelectedIndex = i;
+                    return;
+                }
+            comboBox.SelectedIndex = selectFirstIfMissing && comboBox.Items.Count > 0 ? 0 : -1;
+        }
+    }
 
-	/// <summary>
-	/// The platform the program runs on (All), to compare with the ones some forms set up for.
-	/// </summary>
-	public static class Platform
-	{
-		public static PlatformID All => Environment.OSVersion.Platform;
-		public const PlatformID Windows = PlatformID.Win32NT;
-	}
+    public static partial class UTGeneral
+    {
+        /// <summary>The random numbers the program draws.</summary>
+        public static readonly Random fGenerator = new Random();
+    }
 
-	/// <summary>
-	/// Flag a form raises while it sets its controls itself, so that their handlers don't take it for an edit.
-	/// </summary>
-	public class ControlSetter
-	{
-		public bool isSetting;
+    /// <summary>The platforms a form is laid out for; All is the one this build runs on.</summary>
+    public enum Platform
+    {
+        Windows,
+        PocketPC,
+        All = Windows
+    }
 
-		public void SetStart() { isSetting = true; }
-		public void SetStop() { isSetting = false; }
-		public void ClearSet() { isSetting = false; }
-	}
+    /// <summary>
+    /// Tells the handlers of a form that its controls are being set by code (isSetting), and counts the nested
+    /// setting sequences between SetStart and SetStop.
+    /// </summary>
+    public class ControlsSetter
+    {
+        public bool isSetting;
+        int depth;
+
+        public bool IsInSet => depth > 0;
+        public void ClearSet() => depth = 0;
+        public void SetStart() => depth++;
+        public void SetStop() { if (depth > 0) depth--; }
+    }
 }

@@ -59,6 +59,8 @@ namespace Ralralin.DocClasses.Variable_Classes
     public bool quaternionVar;
     /// <summary>Label of the sensor when the variable's name is not the sensor's.</summary>
     public string BaseVarName { get; set; } = "";
+    /// <summary>Where the editor takes the variable's name from.</summary>
+    public NameSelector usedName = new NameSelector();
     /// <summary>Body plan the editor files the variable under, and whether it does.</summary>
     public string bodyPlanName = "";
     public bool useOrganizationalBodyPlan;

@@ -23,8 +23,6 @@ IWlChannelVar
     private string varname = "";
     private string UserUnit = "";
     private bool mbNameFromSensorChannel = true;
-    /// <summary>Ring index saved at the previous DataLost check.</summary>
-    private int miFBDataIdxSav;
 
     /// <summary>Copie l'objet 'this' dans un objet de type CWlChannelVar.</summary>
     public override CVariable Copy()
@@ -120,6 +118,9 @@ IWlChannelVar
             }
         }
     }
+
+    /// <summary>Where the editor takes the variable's name from.</summary>
+    public NameSelector usedName = new NameSelector();
 
     /// <summary>Element of the editor's selector strip the variable was chosen with.</summary>
     public int radio_button_index;

@@ -23,8 +23,6 @@ namespace Ralralin.DocClasses.Variable_Classes
         WlPoseComponents   myPoseComponent  ;
 
         bool mbNameFromSensorChannel = true;
-        /// <summary>Ring index saved at the previous DataLost check.</summary>
-        int miFBDataIdxSav;
         public const string XmlElem_CWlInertialVar = "CWlInertialVar";
 
         /// <summary>Copie l'objet 'this' dans un objet de type CWlInertialVar.</summary>
@@ -100,6 +98,9 @@ namespace Ralralin.DocClasses.Variable_Classes
                     this.VarName = "";
             }
         }
+        /// <summary>Where the editor takes the variable's name from.</summary>
+        public NameSelector usedName = new NameSelector();
+
         /// <summary>Data item chosen in the editor (its first three letters: ang, acc, fre, mag).</summary>
         public string dataItem = "";
 

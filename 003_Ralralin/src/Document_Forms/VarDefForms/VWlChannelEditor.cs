@@ -32,8 +32,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         protected RadioButton SelectedNameRadioBut;
         protected RadioButton NameFieldRadioBut;
         private MuscleSelectorToolStrip ueToolStrip1;
-        private readonly ControlSetter channelSetter = new ControlSetter();
-        private readonly ControlSetter MuscleNameSetter = new ControlSetter();
+        private readonly ControlsSetter channelSetter = new ControlsSetter();
+        private readonly ControlsSetter MuscleNameSetter = new ControlsSetter();
         private readonly List<WlChannel> hitDefinition = new List<WlChannel>();
         /// <summary>Whether the combo boxes may be clicked.</summary>
         private bool Topographic_selector;

@@ -57,7 +57,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 				InitByDefault(aVariable);
 		}
 
-		/// <summary>The variable the panel edits (the form's copy).</summary>
+		/// <summary>Makes the variable the one the editor edits.</summary>
 		protected void SetVariable(CVariable aVariable)
 		{
 			variable = aVariable;

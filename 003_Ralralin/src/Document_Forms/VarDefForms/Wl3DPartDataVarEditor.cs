@@ -9,6 +9,7 @@ using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.B3D;
+using VELDENOR;
 
 namespace Ralralin.Document_Forms.VarDefForms
 {
@@ -27,8 +28,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         private CheckBox OrganizationalBodyPlanCheckBox;
         private ComboBox BodyPlanNameComboBox;
         private Label bodyPlanLabel;
-        private readonly ControlSetter desiredAttributeSetter = new ControlSetter();
-        private readonly ControlSetter organizationalBodyPlanSetter = new ControlSetter();
+        private readonly ControlsSetter desiredAttributeSetter = new ControlsSetter();
+        private readonly ControlsSetter organizationalBodyPlanSetter = new ControlsSetter();
   
         //--for pocket pc form designer!
         public Wl3DPartDataVarEditor():base()
@@ -222,7 +223,7 @@ namespace Ralralin.Document_Forms.VarDefForms
                 hpA.AddModelCorner();
             for(int i=0;i<8;i++)
 			{
-                CVector vec = new CVector((float)UTGeneral.fGenerator.Next(-1*size,size),
+                VectorD vec = new VectorD((float)UTGeneral.fGenerator.Next(-1*size,size),
                                           (float)UTGeneral.fGenerator.Next(-1 * size, size),
                                           (float)UTGeneral.fGenerator.Next(-1 * size, size));
                 hpA.SetModelCorner(i, vec);

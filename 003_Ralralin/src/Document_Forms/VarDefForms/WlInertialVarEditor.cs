@@ -24,7 +24,7 @@ namespace Ralralin.Document_Forms.VarDefForms
         private ComboBox DataItemComboBox;
         protected RadioButton NameFieldRadioBut;
         private RadioButton SelectedNameRadioBut;   //--radio button 0,1,2
-        private readonly ControlSetter comboBoxSetter = new ControlSetter();
+        private readonly ControlsSetter comboBoxSetter = new ControlsSetter();
 
         //--for pocket pc form designer!
         public WlInertialVarEditor() : base()	{ InitializeComponent(); }
