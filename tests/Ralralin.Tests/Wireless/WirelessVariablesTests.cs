@@ -36,5 +36,41 @@ namespace Ralralin.Tests.Wireless
             Assert.Equal(new[] { -1.25, 7.5 }, new[] { 1, 3 }.Select(i => loaded.Calvar(i, out double value) ? value : double.NaN));
             Assert.False(loaded.Calvar(4, out _));
         }
+
+        static (CDocument, WlWitSensor) DocumentWithQuarterTurnAboutZ()
+        {
+            var sensor = WlWitSensor.CreateFrom("ttyUSB4");
+            sensor.PrepareToRecord(1.0);
+            double h = System.Math.Sqrt(0.5);
+            foreach (var channel in sensor.OfType<WlWitQuaternionChannel>())
+                channel.PushData(new[] { h, 0.0, 0.0, h }[(int)channel.QuaternionComponent]);
+            var doc = new CDocument();
+            doc.WirelessSensors.Add(sensor);
+            return (doc, sensor);
+        }
+
+        [Fact]
+        public void InertialVariableGivesThePoseComponentInItsUnit()
+        {
+            var (doc, sensor) = DocumentWithQuarterTurnAboutZ();
+            var variable = new CWlInertialVar { Document = doc };
+            variable.Init("Yaw", sensor.GetDisplayStr(), "ang", true);
+            variable.WlPoseComponent = WlPoseComponents.Yaw;
+
+            Assert.True(variable.Calvar(0, out double yaw));
+            Assert.Equal((90.0, "deg"), (System.Math.Round(yaw, 3), variable.Unit));
+            Assert.False(variable.Calvar(1, out _));
+        }
+
+        [Fact]
+        public void PartVariableGivesTheRotationAngleOfItsSensor()
+        {
+            var (doc, sensor) = DocumentWithQuarterTurnAboutZ();
+            var variable = new CWl3DPartDataVar { Document = doc };
+            variable.Init("Foot angle", "Quaternion", sensor.Name, "", false, true);
+
+            Assert.True(variable.Calvar(0, out double angle));
+            Assert.Equal(System.Math.PI / 2, angle, 4);
+        }
     }
 }

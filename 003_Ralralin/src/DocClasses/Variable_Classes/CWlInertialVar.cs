@@ -292,9 +292,18 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         }
 
+        /// <summary>
+        /// The pose component of the orientation the sensor recorded at the index, in the unit GetUnitFormat
+        /// gives; false without a sensor or an orientation there.
+        /// </summary>
         public override bool Calvar(int index, out double valeur)
         {
-            throw new CBioBugException("outch !");
+            valeur = EVARIABLES.DNAN;
+            VELDENOR.QuaternionD q = mySensor?.GetQuaternion(index);
+            if (q == null)
+                return false;
+            valeur = new SlimDX.Quaternion((float)q.X, (float)q.Y, (float)q.Z, (float)q.W).WlSensor_GetPoseComponent(myPoseComponent);
+            return true;
         }
         #endregion
 

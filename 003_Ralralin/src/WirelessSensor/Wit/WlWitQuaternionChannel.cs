@@ -6,7 +6,7 @@ namespace Ralralin.WirelessSensor.Wit
     /// <summary>
     /// Carries one quaternion component, and that component's name is used as the channel suffix.
     /// </summary>
-    public class WlWitQuaternionChannel : WlWitChannel, IWlWitChannelWithOneValue
+    public class WlWitQuaternionChannel : WlWitChannel, IWlWitChannelWithOneValue, IQuaternionChannel
     {
         public const string XmlElem_WlWitQuaternionChannel = "WlWitQuaternionChannel";
 
