@@ -240,7 +240,8 @@ namespace Ralralin.Document_Forms.VarDefForms
             buildModel.FindConvexArea_Upper_Driver();
             buildModel.FindConvexArea_Lower_Driver();
             buildModel.ConvertModelFacesInformationToCString();
-            this.document.addB3dModelDefinition(buildModel);
+            // The constructor's sample entries are built before the form has a document.
+            this.document?.addB3dModelDefinition(buildModel);
             return buildModel.OBB.Name;
         }
 
