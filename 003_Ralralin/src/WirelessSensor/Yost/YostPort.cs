@@ -442,10 +442,12 @@ namespace Ralralin.WirelessSensor.Yost
                                 if (this.WireResponseHeaderEnabled && dataID == (int)YostDongleCmds.YostDongleStreamingData)
                                 {
                                     DataCount++;
+                                    PushStreamingData(buffer, dataSize, WireRHI);
                                 }
                                 else if (this.WirelessResponseHeaderEnabled && dataID == (int)YostSensorCmds.YostGetData)
                                 {
                                     DataCount++;
+                                    PushStreamingData(buffer, dataSize, WirelessRHI);
                                 }
                                 else // Handle command reply
                                 {
@@ -533,6 +535,15 @@ namespace Ralralin.WirelessSensor.Yost
                                     else if ((YostDongleCmds)dataID == YostDongleCmds.YostDongleHeartbeat)
                                     {
                                         CommandReceivedInStream?.Invoke(this, new YostCommandReceivedEventArgs(this, YostDongleCmds.YostDongleHeartbeat));
+                                    }
+                                    else if ((YostDongleCmds)dataID == YostDongleCmds.GetSN || (YostDongleCmds)dataID == YostDongleCmds.GetSNatID)
+                                    {
+                                        // A serial number: the dongle's, or that of the sensor at the logical id asked for.
+                                        YostCommandReceivedEventArgs yostCmd = new YostCommandReceivedEventArgs(this, (YostDongleCmds)dataID);
+                                        yostCmd.Succeeded = dataSize == 4;
+                                        yostCmd.Data = new byte[dataSize];
+                                        Buffer.BlockCopy(buffer, dataStartIdx, yostCmd.Data, 0, dataSize);
+                                        CommandReceivedInStream?.Invoke(this, yostCmd);
                                     }
                                 }
                             }
