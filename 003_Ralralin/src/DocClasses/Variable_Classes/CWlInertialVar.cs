@@ -353,9 +353,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 
                 foreach (WlSensor sensor in Document.WirelessSensors)
                 {
-                    // Only IMU sensors (with an orientation channel) are considered. Without a break, the last matching sensor
+                    // Only inertial sensors are considered. Without a break, the last matching sensor
                     // wins if ids repeat.
-                    if (!sensor.Any(c => c is IQuaternionChannel || c is IQuaternionComp))
+                    if (sensor.Type != WlChannelTypes.Accelero)
                         continue;
 
                     if (sensor.sensor_id == sTarget)
