@@ -5,9 +5,11 @@ using IxlaLix;
 
 
 
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.B3D;
+using VELDENOR;
 
 namespace Ralralin.Document_Forms.VarDefForms
 {
@@ -26,6 +28,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         private CheckBox OrganizationalBodyPlanCheckBox;
         private ComboBox BodyPlanNameComboBox;
         private Label bodyPlanLabel;
+        private readonly ControlsSetter desiredAttributeSetter = new ControlsSetter();
+        private readonly ControlsSetter organizationalBodyPlanSetter = new ControlsSetter();
   
         //--for pocket pc form designer!
         public Wl3DPartDataVarEditor():base()
@@ -219,7 +223,7 @@ namespace Ralralin.Document_Forms.VarDefForms
                 hpA.AddModelCorner();
             for(int i=0;i<8;i++)
 			{
-                CVector vec = new CVector((float)UTGeneral.fGenerator.Next(-1*size,size),
+                VectorD vec = new VectorD((float)UTGeneral.fGenerator.Next(-1*size,size),
                                           (float)UTGeneral.fGenerator.Next(-1 * size, size),
                                           (float)UTGeneral.fGenerator.Next(-1 * size, size));
                 hpA.SetModelCorner(i, vec);
@@ -236,7 +240,8 @@ namespace Ralralin.Document_Forms.VarDefForms
             buildModel.FindConvexArea_Upper_Driver();
             buildModel.FindConvexArea_Lower_Driver();
             buildModel.ConvertModelFacesInformationToCString();
-            this.document.addB3dModelDefinition(buildModel);
+            // The constructor's sample entries are built before the form has a document.
+            this.document?.addB3dModelDefinition(buildModel);
             return buildModel.OBB.Name;
         }
 
