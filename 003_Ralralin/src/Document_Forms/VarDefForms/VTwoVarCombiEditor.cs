@@ -210,8 +210,8 @@ namespace Ralralin.Document_Forms.VarDefForms
             kInterVarOp theOp = 
                 (kInterVarOp) Enum.Parse(typeof(kInterVarOp),(string)this.OperatorComboBox.SelectedItem);
             CTwoVarCombiVar combiVar = (CTwoVarCombiVar)this.variable;
-            combiVar.VarName1 = var1.name;
-            combiVar.VarName2 = var2.name;
+            combiVar.VarName1 = var1.Name;
+            combiVar.VarName2 = var2.Name;
             combiVar.Variable1 = var1;
             combiVar.Variable2 = var2;
             combiVar.SetOperand(theOp);
