@@ -24,4 +24,19 @@ namespace Ralralin.DB
     {
         DatabaseRecord
     }
+
+    public static class StreamedFileStorageMethodExtensions
+    {
+        /// <summary>True when the bytes are kept in the entity's own row.</summary>
+        public static bool IsEntityStored(this StreamedFileStorageMethod method)
+        {
+            return method == StreamedFileStorageMethod.DatabaseRecord;
+        }
+
+        /// <summary>True when the bytes are kept in the entity's row as a blob.</summary>
+        public static bool IsEntityStored_And_BLOB(this StreamedFileStorageMethod method)
+        {
+            return method == StreamedFileStorageMethod.DatabaseRecord;
+        }
+    }
 }

@@ -90,6 +90,23 @@ namespace Ralralin.DB
         public string DirFile { get; set; }
         public string FileName { get; set; }
 
+        /// <summary>
+        /// What the record is, copied from the record a new test starts from: the database link,
+        /// document class and type, creating program, class and subject keys, trial type and name.
+        /// </summary>
+        public string DBLink { get; set; }
+        public string DocClass { get; set; }
+        public string DocType { get; set; }
+        public string CrPgmId { get; set; }
+        public int PfClassKey { get; set; }
+        public int SubjectKey { get; set; }
+        public string TrialType { get; set; }
+        public string TrialName { get; set; }
+
+        /// <summary>The link a record gets by default, and the folder its files go in.</summary>
+        public const string csDefaultBDLink = "RalralinDB";
+        public const string csFilesFolderName = "Files";
+
         /// <summary>The JPEG thumbnail kept with the record.</summary>
         public byte[] Thumbnail { get; set; }
 

@@ -1058,6 +1058,10 @@ namespace Ralralin.DB
                 test.Patient = Patients.Find(test.Patient.PatientId) ?? test.Patient;
             else if (test.Patient != null)
                 CheckPatient(test.Patient);
+            if (test.CaptureView != null && test.CaptureView.CaptureViewId != 0)
+                test.CaptureView = CaptureViews.Find(test.CaptureView.CaptureViewId) ?? test.CaptureView;
+            if (test.GaitReference != null && test.GaitReference.GaitReferenceId != 0)
+                test.GaitReference = GaitReferences.Find(test.GaitReference.GaitReferenceId) ?? test.GaitReference;
             CheckTestTypeOf(test);
             CheckMeasureSystemsOf(test);
             CheckAmbulatoryAidsOf(test);

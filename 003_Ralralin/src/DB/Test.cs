@@ -720,7 +720,7 @@ namespace Ralralin.DB
             {
                 // Keeps the record built so far so its class, type and trial fields can seed the
                 // new DocRecord. It throws if UpdateDoc left DocRecord null.
-                DocRecord copy = Document.DocRecord;
+                DocRecord copy = Document.DocRecord ?? DocRecord.CreateDocRecordUnsafe();
                 Document.DocRecord = null;
                 this.Referent2Id =
                     Indexer.getFileIndex(
@@ -739,11 +739,11 @@ namespace Ralralin.DB
                 }
 
                 string pth = "";
-                DocRecord doc = DocRecord.CreateDocRecordUnsafe();
+                DocRecord doc = DocRecord.Create(new byte[0]);
 
                 using (EFcBioModel dbContext = new EFcBioModel())
                 {
-                    pth = SpawnInstaller.getSpatialScriptsExecutionSettings(dbContext).FilesStoreRootFolderPath;
+                    pth = DBSetup.DatabaseBlobsFolder;
 
                     doc.DBLink = DocRecord.csDefaultBDLink;
 
@@ -754,7 +754,7 @@ namespace Ralralin.DB
                     // Assumes the patient is already saved and not null; the cast throws when
                     // PatientId is null.
                     doc.PfObjectKey = (int)this.Patient.PatientId;
-                    doc.SubjectKey = Document.ReferenceID; // Mesure pas encore sauvée l'essai est nouveau
+                    doc.SubjectKey = Document.TestId; // Mesure pas encore sauvée l'essai est nouveau
                     doc.Notes = this.Comment;
                     doc.TrialType = copy.TrialType;
                     doc.TrialName = copy.TrialName;
@@ -777,26 +777,31 @@ namespace Ralralin.DB
                         // With no capture view yet, the database default for the test type is
                         // used: EPF, SPF, Video or Static. Other types, or a missing default,
                         // leave the document without one.
-                        CaptureView captureview = new CaptureView();
+                        // The default view of a test type is the view named after it.
+                        CaptureView captureview = null;
                         if (this.TestType == TestType.EPF)
-                            captureview = dbContext.CaptureView.Where(b => b.CaptureViewTypeId == CaptureViewType.DEFAULT_EPF_VIEW_ID).FirstOrDefault();
+                            captureview = dbContext.CaptureView.Where(b => b.Name == TestType.EPF.TestTypeName).FirstOrDefault();
                         else if (this.TestType == TestType.SPF)
-                            captureview = dbContext.CaptureView.Where(b => b.CaptureViewTypeId == CaptureViewType.DEFAULT_SPF_VIEW_ID).FirstOrDefault();
+                            captureview = dbContext.CaptureView.Where(b => b.Name == TestType.SPF.TestTypeName).FirstOrDefault();
                         else if (this.TestType == TestType.Video)
-                            captureview = dbContext.CaptureView.Where(b => b.CaptureViewTypeId == CaptureViewType.DEFAULT_VIDEO_VIEW_ID).FirstOrDefault();
+                            captureview = dbContext.CaptureView.Where(b => b.Name == TestType.Video.TestTypeName).FirstOrDefault();
                         else if (this.TestType == TestType.Static)
-                            captureview = dbContext.CaptureView.Where(b => b.CaptureViewTypeId == CaptureViewType.DEFAULT_STATIC_VIEW_ID).FirstOrDefault();
+                            captureview = dbContext.CaptureView.Where(b => b.Name == TestType.Static.TestTypeName).FirstOrDefault();
                         if (captureview != null)
                         {
                             Document.CaptureView = captureview;
                         }
                     }
-                    dbContext.Add(Document);
-                    dbContext.SaveChanges();
+                    // The test row is the document's row: it carries the record and the view.
+                    DocRecord = doc;
+                    CaptureView = Document.CaptureView;
+                    dbContext.NewTest(this);
                     // The key exists only after SaveChanges, and the video save below relies on
                     // it.
-                    this.TestId = Document.TestId;
+                    Document.TestId = this.TestId;
+                    doc.TestId = this.TestId;
                     SaveVideosInExportedDB(dbContext, Ralralin.Properties.Settings.Default.DatabaseBlobsStorageMethod, Ralralin.Properties.Settings.Default.DatabasesRootFolder);
+                    dbContext.SaveChanges();
                 }
                 try
                 {
@@ -815,37 +820,14 @@ namespace Ralralin.DB
                             {
                                 foreach (DocData dDaD in ad.DocDatas)
                                 {
-                                    // Each DocData gets a new empty Test whose navigation links
-                                    // are all cleared. Adding the DocData therefore cannot insert
-                                    // or attach the patient or other shared rows. DocRecord is set
-                                    // back after Add, so the data links to the new record.
-                                    dDaD.Test = Test.CreateTestUnsafe();
-
-                                    if (dDaD.Test != null)
-                                    {
-                                        dDaD.Test.Patient = null;
-
-                                        dDaD.Test.AmbulatoryAid = null;
-                                        dDaD.Test.AssistiveDevice = null;
-                                        dDaD.Test.CaptureView = null;
-                                        dDaD.Test.AssistiveDevice = null;
-
-                                        dDaD.Test.FootSupports = null;
-                                        dDaD.Test.GaitRefTests = null;
-                                        dDaD.Test.GaitReference = null;
-                                        dDaD.Test.GlobalGaitParams = null;
-                                        dDaD.Test.SpatioTempParams = null;
-                                        dDaD.Test.TestType = null;
-
-                                        dDaD.Test.ViewTests = null;
-
-                                        dDaD.Test.MeasureSystem = null;
-                                    }
+                                    // The data is tied to the new record by its key only, so
+                                    // adding it cannot insert or attach the test, the patient or
+                                    // other shared rows again.
+                                    dDaD.Test = null;
                                     dDaD.DocRecord = null;
                                     dDaD.DocDataId = 0;
-                                    dDaD.DocRecordId = 0;
+                                    dDaD.DocRecordId = doc.DocRecordId;
                                     dbContext.Add(dDaD);
-                                    dDaD.DocRecord = doc;
                                     dbContext.SaveChanges();
                                 }
                             }
@@ -881,13 +863,11 @@ namespace Ralralin.DB
                             else if (Ralralin.Properties.Settings.Default.DatabaseBlobsStorageMethod == DatabaseBlobsStorageMethods.Binary_Files)
                             {
                                 var document = Document.ListVideos;
-                                // Uses the group's exam path only when the document belongs to
-                                // another group. A missing path becomes "".
-                                string Prefix = (Document.Popliste == null || Document.Popliste.GroupId == 0 || Document.Popliste.GroupId ==
-                    Document.DocRecord.DocRecordId) ? (Document.ExamPath ?? "") : (Document.Popliste.ExamPath ?? "");
+                                // The record's store folder; a missing path becomes "".
+                                string Prefix = Document.DocRecord.Path ?? "";
                                 // Prefix is never null at this point, so the store-folder fallback
                                 // does not apply.
-                                Prefix = Prefix ?? SpawnInstaller.getSpatialScriptsExecutionSettings(dbContext).FilesStoreRootFolderPath;
+                                Prefix = Prefix ?? DBSetup.DatabaseBlobsFolder;
                                 // Ensures a single trailing backslash before the files folder is
                                 // appended. An empty prefix stays empty.
                                 Prefix = (string.IsNullOrEmpty(Prefix) == false && Prefix[Prefix.Length - 1] != '\\' ? Prefix + "\\" : Prefix + "");
@@ -911,8 +891,9 @@ namespace Ralralin.DB
                             {
                                 throw new Exception("MySQLServer_Online blob storage not correctly implemented yet");
                             }
-                            else
+                            else if (!Ralralin.Properties.Settings.Default.DatabaseBlobsStorageMethod.UsesDatabaseRecords())
                             {
+                                // Database records were written with the test by SaveVideosInExportedDB.
                                 throw new Exception("Not implemented yet");
                             }
                         }
@@ -945,9 +926,8 @@ namespace Ralralin.DB
         /// </summary>
         public int SaveNewVideos(EFcBioModel dbContext)
         {
-            string Prefix = (Document.Popliste == null || Document.Popliste.GroupId == 0 || Document.Popliste.GroupId ==
-                ((int?)Document.DocRecordId ?? 0)) ? (Document.ExamPath ?? "") : (Document.Popliste.ExamPath ?? "");
-            Prefix = Prefix ?? SpawnInstaller.getSpatialScriptsExecutionSettings(dbContext).FilesStoreRootFolderPath;
+            string Prefix = Document.DocRecord?.Path ?? "";
+            Prefix = Prefix ?? DBSetup.DatabaseBlobsFolder;
             if (Prefix != null && Prefix.Length > 0)
             {
                 string concaten = Prefix;
@@ -966,23 +946,8 @@ namespace Ralralin.DB
         public int SaveVideosInExportedDB(EFcBioModel dbContext, DatabaseBlobsStorageMethods databaseBlobsStorageMethod, string DatabasesExportRootFolder, int srcVideoCount = -1)
         {
 
-            if (dbContext.CaptureView.Local.Where(b => b.CaptureViewId == Document.CaptureViewTypeId).Count() == 0)
+            if (CaptureView != null && dbContext.CaptureView.Local.Where(b => b.CaptureViewId == Document.CaptureViewTypeId).Count() == 0)
             {
-                // The back-links from traject parameters and export structures are cut, and
-                // duplicates removed, so that adding the view does not insert each child twice.
-                foreach (var capview in this.CaptureView.Trajects.Where(traject => traject.CaptureViewTypeId == this.CaptureView.CaptureViewTypeId))
-                {
-                    capview.TrajectParams = capview.TrajectParams?.Distinct().ToList();
-                    capview.ExportTrajectStructures = capview.ExportTrajectStructures?.Distinct().ToList();
-                    foreach (var trajpar in capview.TrajectParams)
-                    {
-                        trajpar.CaptureViewTraject = null;
-                    }
-                    foreach (var traj in capview.ExportTrajectStructures)
-                    {
-                        traj.CaptureView = null;
-                    }
-                }
                 dbContext.CaptureView.Add(this.CaptureView);
             }
 
@@ -1020,34 +985,24 @@ namespace Ralralin.DB
             }
             dbContext.SaveChanges();
 
-            foreach (var docdata in DocumentContainer.GetSubjectDataDocuments())
-            {
-                docdata.DocRecordId = 0;
-                dbContext.DocData.Add(docdata);
-            }
-
-            int SavedVideosCount = this.Document.ListVideos.Count;
+            List<DatasetBinFile> videos = Document.ListVideos;
+            int SavedVideosCount = videos.Count;
             LogManager.GetCurrentClassLogger().Trace("videoNumber = " + SavedVideosCount);
 
-            // A stub attached by key so that only ThumbnailStorage is written: it is cleared now,
-            // and filled further down unless files are used.
-            var docToUpdate = new DocRecord
-            {
-                DocRecordId = Document.DocRecordId,
-                ThumbnailStorageMethod = ThumbnailStorageMethod.Dedicated_Table
-            };
-            dbContext.DocRecord.Attach(docToUpdate);
+            // The record saved with the test: its thumbnail is cleared now, and filled further
+            // down unless files are used.
+            var docToUpdate = Document.DocRecord;
+            docToUpdate.ThumbnailStorageMethod = ThumbnailStorageMethod.Dedicated_Table;
             docToUpdate.ThumbnailStorage = null;
-            dbContext.Entry(docToUpdate).Property(p => p.ThumbnailStorage).IsModified = true;
 
             string filesFolder = null;
             var fs = databaseBlobsStorageMethod.UsesDatabaseFiles();
             if (fs)
             {
                 filesFolder = null;
-                // Blob files go beside the first database file that still exists. If none exists,
+                // Blob files go beside the database file when it exists. If it does not,
                 // filesFolder stays null and the file names are written without a folder.
-                foreach (var dbPath in Director.LastDBDirectories)
+                foreach (var dbPath in new[] { dbContext.DbPath })
                 {
                     if (File.Exists(dbPath))
                     {
@@ -1058,7 +1013,7 @@ namespace Ralralin.DB
                     }
                 }
             }
-            foreach (DatasetBinFile video in Document.ListVideos)
+            foreach (DatasetBinFile video in videos)
             {
                 dbContext.BinFile.Add(video);
 
@@ -1084,15 +1039,15 @@ namespace Ralralin.DB
             }
 
 
-            if (Document.ListTreeImages.Count != 0)
+            if (Document.Thumbnail != null)
             {
-                // Only the first tree image is stored as the thumbnail. The file variant takes its
-                // name from the first figure, so ListFigures must not be empty.
-                var thumbnailImg = Document.ListTreeImages[0];// old thumbnail method: with 1 thumbnail
+                // The document's thumbnail is stored as JPEG. The file variant is named after the
+                // record's file.
+                var thumbnailImg = CStd.ImageToByteArray(Document.Thumbnail, ImageFormat.Jpeg);
 
                 if (databaseBlobsStorageMethod.UsesDatabaseFiles())
                 {
-                    string name = Document.ListFigures[0].PictFileName;
+                    string name = Document.DocRecord.DirFile + ".jpg";
                     File.WriteAllBytes(filesFolder + "ThumbNail" + @"\" + name, (byte[])thumbnailImg);
                 }
 
@@ -1110,10 +1065,6 @@ namespace Ralralin.DB
                     docToUpdate.ThumbnailStorage = thumbnailImg;
                 }
             }
-
-            dbContext.DocRecord.Add(Document.DocRecord);
-            dbContext.Document.Add(Document);
-            dbContext.ViewTest.Local.Where(b => b.CaptureViewTypeId == Document.CaptureViewTypeId).ToList().ForEach(b => Document.ViewTests.Add(b));
 
             return SavedVideosCount;
         }
@@ -1147,7 +1098,7 @@ namespace Ralralin.DB
             if (fs)
             {
                 filesFolder = null;
-                foreach (var dbPath in Director.LastDBDirectories)
+                foreach (var dbPath in new[] { dbContext.DbPath })
                 {
                     if (File.Exists(dbPath))
                     {
@@ -1198,7 +1149,7 @@ namespace Ralralin.DB
                 {
                     System.Numerics.BigInteger storageSize = 0;
 
-                    var filesFolder = Document.PopListeAssoDBFilesFlderPath;
+                    var filesFolder = DBSetup.DatabaseBlobsFolder + Path.DirectorySeparatorChar;
 
                     foreach (DocData dDaD in addDoc.DocDatas)
                     {
@@ -1248,19 +1199,18 @@ namespace Ralralin.DB
 
                     // Expects an unsaved record with id 0 in DocRecordsList; if none is found,
                     // docRecord is null and the Attach throws.
-                    var docRecord = Document.DocRecordsList.FirstOrDefault(e => e.DocRecordId == (Int32?)0);
+                    var docRecord = Document.DocRecord;
                     dbContext.DocRecord.Attach(docRecord);
-                    docRecord.Test = null;
 
                     // A DocData counts as video when its extension is mov and its format is video
                     // in French, English or Spanish spelling, ignoring case.
-                    dbContext.AddRange(from DocData data in docRecord.DocDataList
+                    dbContext.AddRange(from DocData data in docRecord.DocDataSet
                                        where CStd.getExtension(data.DirFile) == "mov" &&
                                        (data.DocFormat.ToLower().CompareTo("video") == 0 ||
                                        data.DocFormat.ToLower().CompareTo("vidéo") == 0 ||
                                        data.DocFormat.ToLower().CompareTo("vídeo") == 0
                                        )
-                                       select new DatasetBinFile(dbContext)
+                                       select new DatasetBinFile
                                        {
                                            Nom = data.DirFile,
                                            Video = data.FileStorage,
@@ -1268,7 +1218,7 @@ namespace Ralralin.DB
                                        });
                     StreamedFile_Utilities.StoreAllBlobsOf(dbContext, docRecord);
 
-                    storageSize += docRecord.DocDataList.Sum(data =>
+                    storageSize += docRecord.DocDataSet.Sum(data =>
                                        (CStd.getExtension(data.DirFile) == "mov" &&
                                        (data.DocFormat.ToLower().CompareTo("video") == 0 ||
                                        data.DocFormat.ToLower().CompareTo("vidéo") == 0 ||
@@ -1281,10 +1231,10 @@ namespace Ralralin.DB
                         dbContext.DocRecord.Attach(docRecord);
                         dbContext.DocRecord.Update(docRecord);
                     }
-                    if (docRecord.DocDataList != null && docRecord.DocDataList.Count > 0)
+                    if (docRecord.DocDataSet != null && docRecord.DocDataSet.Count > 0)
                     {
                         int i = 0;
-                        foreach (var docdata in docRecord.DocDataList)
+                        foreach (var docdata in docRecord.DocDataSet)
                         {
                             // Numbers the rows from 0 in list order before they are added.
                             docdata.DocDataId = i++;
@@ -1293,7 +1243,6 @@ namespace Ralralin.DB
                         dbContext.SaveChanges();
                     }
                     Document.DocRecord.FileName = Document.DocRecord.DirFile;
-                    Document.DocRecord.Test = null;
                     return ((int?)Document.DocRecord.TestId) ?? 0;
                 }// foreach addDoc
             }// if DocumentContainer != null
@@ -1311,25 +1260,26 @@ namespace Ralralin.DB
         {
             if (DocumentContainer != null)
             {
-                Guid guid = DocRecord.csDefaultSoftId;
-                foreach (AddedDocument addDoc in DocumentContainer.GetAddedDocuments().Where(addedDocument => (addedDocument as AddedDocument).docDataId == guid))
+                Guid guid = Guid.Empty;
+                foreach (AddedDocument addDoc in DocumentContainer.GetAddedDocuments().Where(addedDocument => (addedDocument as AddedDocument).Guid == guid))
                 {
 
                     System.Numerics.BigInteger storageSize = 0;
 
-                    var filesFolder = Document.PopListeAssoDBFilesFlderPath;
+                    var filesFolder = DBSetup.DatabaseBlobsFolder + Path.DirectorySeparatorChar;
 
                     foreach (DocData dDaD in addDoc.DocDatas)
                     {
                         DocRecord _Doc = null;
-                        var serialNumber = dDaD.GetDocCode();
+                        // The record and test the data came from in the source database.
+                        var serialNumber = Tuple.Create(dDaD.DocRecordId ?? 0, srcTestId);
                         var copy = _Doc = Document.DocRecord;
 
                         dbContext.Add(dDaD);
 
                         _Doc.TestId = TestId;
 
-                        _Doc.AddedDoc = dDaD.DirFile;
+                        _Doc.FileName = dDaD.DirFile;
                         _Doc.DocClass = copy.DocClass;
                         _Doc.DocType = copy.DocType;
 
@@ -1388,17 +1338,16 @@ namespace Ralralin.DB
                         dbContext.SaveChanges();
                     }// foreach dDaDa
 
-                    var docRecord = Document.DocRecordsList.FirstOrDefault(e => e.DocRecordId == 0);
+                    var docRecord = Document.DocRecord;
                     dbContext.DocRecord.Attach(docRecord);
-                    docRecord.Test = null;
 
-                    dbContext.AddRange(from DocData data in docRecord.DocDataList
+                    dbContext.AddRange(from DocData data in docRecord.DocDataSet
                                        where CStd.getExtension(data.DirFile) == "mov" &&
                                        (data.DocFormat.ToLower().CompareTo("video") == 0 ||
                                        data.DocFormat.ToLower().CompareTo("vidéo") == 0 ||
                                        data.DocFormat.ToLower().CompareTo("vídeo") == 0
                                        )
-                                       select new DatasetBinFile(dbContext)
+                                       select new DatasetBinFile
                                        {
                                            Nom = data.DirFile,
                                            Video = data.FileStorage,
@@ -1406,7 +1355,7 @@ namespace Ralralin.DB
                                        });
                     StreamedFile_Utilities.StoreAllBlobsOf(dbContext, docRecord);
 
-                    storageSize += docRecord.DocDataList.Sum(data =>
+                    storageSize += docRecord.DocDataSet.Sum(data =>
                                        (CStd.getExtension(data.DirFile) == "mov" &&
                                        (data.DocFormat.ToLower().CompareTo("video") == 0 ||
                                        data.DocFormat.ToLower().CompareTo("vidéo") == 0 ||
@@ -1419,10 +1368,10 @@ namespace Ralralin.DB
                         dbContext.DocRecord.Attach(docRecord);
                         dbContext.DocRecord.Update(docRecord);
                     }
-                    if (docRecord.DocDataList != null && docRecord.DocDataList.Count > 0)
+                    if (docRecord.DocDataSet != null && docRecord.DocDataSet.Count > 0)
                     {
                         int i = 0;
-                        foreach (var docdata in docRecord.DocDataList)
+                        foreach (var docdata in docRecord.DocDataSet)
                         {
                             docdata.DocDataId = i++;
                             dbContext.DocData.Add(docdata);
@@ -1430,7 +1379,6 @@ namespace Ralralin.DB
                         dbContext.SaveChanges();
                     }
                     Document.DocRecord.FileName = Document.DocRecord.DirFile;
-                    Document.DocRecord.Test = null;
 
 
                     return (int?)Document.DocRecord.TestId ?? 0;
@@ -1448,16 +1396,8 @@ namespace Ralralin.DB
         {
             UpdateDoc();
 
-            var docToUpdate = new DocRecord
-            {
-                DocRecordId = Document.DocRecordId,
-                ThumbnailStorageMethod = ThumbnailStorageMethod.Dedicated_Table
-            };
-            dbContext.DocRecord.Attach(docToUpdate);
-            docToUpdate.ThumbnailStorage = Document.DocRecord.ThumbnailStorage;
-            dbContext.Entry(docToUpdate).Property(p => p.ThumbnailStorage).IsModified = true;
-
-            dbContext.Document.Update(Document);
+            // The test is the document's row; its record, when loaded, is written with it.
+            dbContext.Test.Update(this);
             dbContext.SaveChanges();
         }//mise à jours du document
 
@@ -1507,17 +1447,6 @@ namespace Ralralin.DB
             if (Document.DocRecord == null)
                 UpdateDoc();
 
-            var docToUpdate = new DocRecord
-            {
-                DocRecordId = Document.DocRecordId,
-                ThumbnailStorageMethod = ThumbnailStorageMethod.Dedicated_Table
-            };
-            dbContext.DocRecord.Attach(docToUpdate);
-            docToUpdate.ThumbnailStorage = Document.DocRecord.ThumbnailStorage;
-            dbContext.Entry(docToUpdate).Property(p => p.ThumbnailStorage).IsModified = true;
-
-
-            dbContext.Document.Update(Document);
             dbContext.SaveChanges();
 
 
@@ -1532,15 +1461,6 @@ namespace Ralralin.DB
         public int SaveCalibrationTestAsso(EFcBioModel dbContext)
         {
             dbContext.Test.Update(this);
-            var docToUpdate = new DocRecord
-            {
-                DocRecordId = Document.DocRecordId,
-                ThumbnailStorageMethod = ThumbnailStorageMethod.Dedicated_Table
-            };
-            dbContext.DocRecord.Attach(docToUpdate);
-            docToUpdate.ThumbnailStorage = Document.DocRecord.ThumbnailStorage;
-            dbContext.Entry(docToUpdate).Property(p => p.ThumbnailStorage).IsModified = true;
-            dbContext.Document.Update(Document);
             return dbContext.SaveChanges();
         }//mise à jours du test
 
@@ -1555,7 +1475,7 @@ namespace Ralralin.DB
             int i = 0;
             foreach (Ralralin.DocClasses.AddedDocument addDoc in DocumentContainer.GetAddedDocuments())
             {
-                if (addDoc.GetDocData(0) == Ralralin.DocClasses.AddedDocument.docRemoved)
+                if (addDoc.StorageMethod == DatabaseBlobsStorageMethods.None)
                 {
                     toRemove[i++] = addDoc;
                 }
@@ -1568,10 +1488,10 @@ namespace Ralralin.DB
             {
                 foreach (var remItem in toRemove)
                 {
-                    if (remItem._tmpDocName != null)
+                    if (remItem.DeleteAfterUse)
                     {
-                        if (File.Exists(remItem._tmpDocName))
-                            File.Delete(remItem._tmpDocName);
+                        if (File.Exists(remItem.SourcePath))
+                            File.Delete(remItem.SourcePath);
                     }
                     DocumentContainer.GetAddedDocuments().Remove(remItem);
                 }

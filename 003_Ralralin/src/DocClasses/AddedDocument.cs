@@ -409,6 +409,20 @@ namespace Ralralin.DocClasses
                     writer.Write(FileData);
             }
         }
+        /// <summary>
+        /// The document as the data part a test's record stores it in.
+        /// </summary>
+        public List<DocData> DocDatas
+        {
+            get
+            {
+                DocData docData = DocData.CreateDocDataUnsafe();
+                docData.DataType = DataTypes.AddedDocument;
+                docData.Data = ToBinary();
+                docData.DirFile = Name;
+                return new List<DocData> { docData };
+            }
+        }
         public static AddedDocument CreateFrom(byte[] data, Test test) {
             AddedDocument ad = CreateFrom(data);
             ad.Test = test;

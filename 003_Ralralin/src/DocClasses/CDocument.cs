@@ -623,6 +623,24 @@ namespace Ralralin.DocClasses
 		}
 
 		/// <summary>
+		/// The document's video files that exist, read as rows of the test's BinFile table.
+		/// </summary>
+		public List<DB.DatasetBinFile> ListVideos
+		{
+			get
+			{
+				var videos = new List<DB.DatasetBinFile>();
+				foreach (string f in videoFileNames)
+					if (File.Exists(f))
+					{
+						byte[] bytes = File.ReadAllBytes(f);
+						videos.Add(new DB.DatasetBinFile { DocRecordId = DocRecordId, TestId = TestId, Nom = Path.GetFileName(f), Video = bytes, ByteCount = bytes.Length, Description = "Video", CrDate = File.GetCreationTime(f) });
+					}
+				return videos;
+			}
+		}
+
+		/// <summary>
 		/// The shortest of the videos' durations (the common part of the recordings).
 		/// </summary>
 		public double ComputeDuration(double[] durations)
