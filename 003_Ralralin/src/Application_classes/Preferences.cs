@@ -2472,6 +2472,24 @@ namespace Ralralin.Application_classes
             eventHandler?.Invoke(null, preferencesChangedEventArgs);
         }
 
+        /// <summary>
+        /// The preference of that name: the public field or property of a category that has it,
+        /// or the type's default when no category has it.
+        /// </summary>
+        public static T Get<T>(string name)
+        {
+            foreach (System.Reflection.FieldInfo category in typeof(Preferences).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            {
+                object pref = category.GetValue(null);
+                if (pref == null || !category.FieldType.IsClass || category.FieldType.Namespace?.StartsWith("System") == true)
+                    continue;
+                object value = category.FieldType.GetField(name)?.GetValue(pref) ?? category.FieldType.GetProperty(name)?.GetValue(pref);
+                if (value is T found)
+                    return found;
+            }
+            return default(T);
+        }
+
         #region GetPreferences & PutPreferences : XML
         /// <summary>
         /// Reads every category from the preferences file, when there is one.

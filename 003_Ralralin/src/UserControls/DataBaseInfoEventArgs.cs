@@ -139,6 +139,11 @@ namespace Ralralin.UserControls
 
         public FontStyle Style { get; set; } = FontStyle.Regular;
 
+        /// <summary>
+        /// The control the information comes from.
+        /// </summary>
+        public System.Windows.Forms.UserControl OriginatingUserControl { get; set; }
+
         public uint EventKind { get { return _eventKind; } private set { _eventKind = value; } }
 
         /// <summary>

@@ -61,11 +61,13 @@ namespace Ralralin.UserControls
 			this.btnRefresh.Size = new System.Drawing.Size(60, 23);
 			this.btnRefresh.TabIndex = 1;
 			this.btnRefresh.Text = "Refresh";
+			this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
 			this.btnViewTest.Location = new System.Drawing.Point(275, 3);
 			this.btnViewTest.Name = "btnViewTest";
 			this.btnViewTest.Size = new System.Drawing.Size(60, 23);
 			this.btnViewTest.TabIndex = 2;
 			this.btnViewTest.Text = "View";
+			this.btnViewTest.Click += new System.EventHandler(this.btnViewTest_Click);
 			this.btnEditTest.Location = new System.Drawing.Point(341, 3);
 			this.btnEditTest.Name = "btnEditTest";
 			this.btnEditTest.Size = new System.Drawing.Size(60, 23);

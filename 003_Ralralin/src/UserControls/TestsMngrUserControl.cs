@@ -89,12 +89,10 @@ namespace Ralralin.UserControls
 
 		public void OnPreferencesChanged(PreferencesChangedEventArgs e)
 		{
-			AppPreferences preferences = e.Preferences;
-
-			if (e.OnlyAppearance || e.ChangedPrefs.Contains("PreviewTest"))
+			if (e.GeneralitiesPrefChanged)
 			{
-				bool visible = preferences.GetValue<bool>("PreviewTest");
-				bool split = preferences.GetValue<bool>("PreviewTestSplit");
+				bool visible = Preferences.Get<bool>("PreviewTest");
+				bool split = Preferences.Get<bool>("PreviewTestSplit");
 				SetTestPreviewVisibility(split || visible);
 			}
 		}
@@ -263,23 +261,23 @@ namespace Ralralin.UserControls
 			if (dialog.ShowDialog().Equals(DialogResult.OK))
 			{
 				bool dirLocal = Preferences.Get<bool>("UpdateTestsDirectory");
-				string tempDir = AppDirs.TempAppsFiles;
+				string tempDir = Managers.PathManager.TempPath;
 
 				var ofd = dialog.OpenFileDialog;
 				string[] fileNames = ofd.FileNames;
 
 				// A single file from the temp folder is loaded as a binary Test into the edit
 				// control, which must already be set because it is used here without a null check.
-				if (fileNames[0].Contains(AppDirs.TempAppsFiles) && fileNames.Length == 1)
+				if (fileNames[0].Contains(Managers.PathManager.TempPath) && fileNames.Length == 1)
 				{
 					EditTestUC.EditingMode = false;
 					EditTestUC.CreateMode = true;
-					EditTestUC.FetchedTest = BioLib.FileUtil.LoadRawDataFromBinaryFile<Test>(fileNames[0]);
+					EditTestUC.FetchedTest = Test.ReadRecordFile(fileNames[0], patient);
 				}
 				else if (fileNames.Contains(tempDir) && dirLocal || !dirLocal)
 				{
 					// getting test from .XML Files -> External
-					string ext = BioLib.FileUtil.GetFileExtension(fileNames[0]);
+					string ext = CStd.getExtension(fileNames[0]);
 
 					if (ext == "xml")
 					{
@@ -305,7 +303,7 @@ namespace Ralralin.UserControls
 
 					BeginInvoke((MethodInvoker)delegate
 					{
-						Test.Import(patient, out fileNames, true);
+						Test.Import(patient, fileNames);
 					});
 				}
 				else

@@ -1,0 +1,154 @@
+namespace Ralralin.UserControls
+{
+	using DB;
+	using Microsoft.EntityFrameworkCore;
+	using System;
+	using System.Collections.Generic;
+	using System.Linq;
+	using System.Windows.Forms;
+
+	/// <summary>
+	/// The tests list: the tests of the database, kept to the selected patient and to the filter
+	/// text, with the current test's preview below.
+	/// </summary>
+	public partial class TestsMngrUserControl
+	{
+		private List<Test> storedTests = new List<Test>();
+		private string textFilter;
+		private PictureBox picTestPreview;
+
+		/// <summary>
+		/// The columns of the list, by the test property each shows.
+		/// </summary>
+		private static readonly string[] listColumns = { "TestId", "PatientName", "PatientFirstName", "DateTimeCreation", "Reference", "Comment", "VideoCount" };
+
+		/// <summary>
+		/// Reads the tests of the database with their patients and shows those the filter keeps.
+		/// A database that can't be read is reported through LastSqlCommandStatus.
+		/// </summary>
+		private void dsTestsRefresh()
+		{
+			ShowLoading(1);
+			InitSqlCommandLabelStatus();
+			try
+			{
+				using (EFcBioModel dbContext = OpenDBContext())
+				{
+					if (dbContext == null)
+						throw SqlError;
+					storedTests = dbContext.Test.Include(t => t.Patient).ThenInclude(p => p.Person).Include(t => t.TestType).Include(t => t.DocRecord)
+						.OrderByDescending(t => t.DateTimeCreation).ToList();
+				}
+			}
+			catch (Exception ex)
+			{
+				ActionNoDbContextError();
+				UpdateLabelSqlStatus(false);
+				ShowLoading(0);
+				OnLastSqlCommandStatus(new DataBaseInfoEventArgs(GetExceptionSqlMessage(ex, "Tests"), 3));
+				return;
+			}
+			UpdateLabelSqlStatus(true);
+			dsFilter(textFilter);
+			OnNewDataBaseTestInfo(new DataBaseInfoEventArgs($"{nbTestsDisplayed} / {storedTests.Count} tests", 1));
+		}
+
+		/// <summary>
+		/// Shows the tests of the selected patient (all tests when none is selected) whose
+		/// patient, reference or comment hold the filter text; a null filter keeps the last one.
+		/// </summary>
+		private void dsFilter(string filter)
+		{
+			if (filter != null)
+				textFilter = filter;
+			Patient patient = cboPatients.SelectedData as Patient;
+			IEnumerable<Test> tests = storedTests;
+			if (patient != null)
+				tests = tests.Where(t => t.Patient?.PatientId == patient.PatientId);
+			if (!string.IsNullOrEmpty(textFilter))
+				tests = tests.Where(t => ((t.Patient?.FullName ?? "") + " " + t.Reference + " " + t.Comment)
+					.IndexOf(textFilter, StringComparison.OrdinalIgnoreCase) >= 0);
+
+			if (dgvTests.Columns.Count == 0)
+			{
+				dgvTests.AutoGenerateColumns = false;
+				foreach (string name in listColumns)
+					dgvTests.Columns.Add(new DataGridViewTextBoxColumn { Name = name, DataPropertyName = name, HeaderText = TableColumnsUnitTranslator.ProperLanguageAndUnit(name, "Tests", index: 1) });
+			}
+			if (bsDisplayedTests == null)
+			{
+				bsDisplayedTests = new BindingSource();
+				bsDisplayedTests.CurrentChanged += (s, e) => display();
+				dgvTests.DataSource = bsDisplayedTests;
+			}
+			bsDisplayedTests.DataSource = tests.ToList();
+			nbTestsDisplayed = bsDisplayedTests.Count;
+			display();
+		}
+
+		/// <summary>
+		/// Applies the filter again, after reading the database again when asked.
+		/// </summary>
+		private void RefreshFilter(bool reload)
+		{
+			if (reload)
+				dsTestsRefresh();
+			else
+				dsFilter(null);
+		}
+
+		/// <summary>
+		/// Shows the current test's photo and name in the preview.
+		/// </summary>
+		private void display()
+		{
+			test = bsDisplayedTests?.Current as Test;
+			if (picTestPreview == null || splitContainer.Panel2Collapsed)
+				return;
+			picTestPreview.Image = test?.PhotoToDisplay;
+			toolTip.SetToolTip(picTestPreview, test?.DisplayName3);
+		}
+
+		private void SetTestPreviewVisibility(bool visible)
+		{
+			if (picTestPreview == null)
+			{
+				picTestPreview = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Name = "picTestPreview" };
+				splitContainer.Panel2.Controls.Add(picTestPreview);
+			}
+			splitContainer.Panel2Collapsed = !visible;
+			display();
+		}
+
+		/// <summary>
+		/// The wait cursor while a reading is under way (from 1 to 99 percent).
+		/// </summary>
+		private void ShowLoading(int percent)
+		{
+			UseWaitCursor = percent > 0 && percent < 100;
+		}
+
+		/// <summary>
+		/// The ids of the selected tests, in the list's order.
+		/// </summary>
+		private List<int> GetSelectedTests()
+		{
+			return dgvTests.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index)
+				.Select(r => r.DataBoundItem as Test).Where(t => t != null).Select(t => t.TestId).ToList();
+		}
+
+		/// <summary>
+		/// Opens the current test.
+		/// </summary>
+		private void btnViewTest_Click(object sender, EventArgs e)
+		{
+			if (bsDisplayedTests?.Current is Test current)
+				OpenTest?.Invoke(this, new TestEventArgs(TestEventKinds.Open, current));
+		}
+
+		private void btnRefresh_Click(object sender, EventArgs e)
+		{
+			RefreshFilter(true);
+		}
+	}
+}
