@@ -31,5 +31,8 @@ namespace Ralralin.DB
         public DateTime CrDate { get; set; }
 
         public StreamedFileStorageMethod VideoStorageMethod { get; set; }
+
+        /// <summary>True while the video is not stored yet.</summary>
+        public bool IsChanged() => BinFileId == 0;
     }
 }

@@ -1040,6 +1040,32 @@ namespace Ralralin.DB
         /// exceptTest leaves the test entity itself untouched while its related entities get state.
         /// Used to stop Entity Framework from reinserting rows that already exist.
         /// </summary>
+        /// <summary>
+        /// Drops the unsaved edits of a test: a new test leaves the context, a stored one gets
+        /// its stored values back.
+        /// </summary>
+        public void CancelChanges(Test test)
+        {
+            if (test == null)
+                return;
+            Microsoft.EntityFrameworkCore.ChangeTracking.EntityEntry<Test> entry = Entry(test);
+            if (entry.State == EntityState.Added)
+                entry.State = EntityState.Detached;
+            else if (entry.State == EntityState.Modified)
+            {
+                entry.CurrentValues.SetValues(entry.OriginalValues);
+                entry.State = EntityState.Unchanged;
+            }
+        }
+
+        /// <summary>
+        /// Writes what was done to a row (its table, key and description) to the program's log.
+        /// </summary>
+        public void PerformLog(LogType logType, string table, int id, string description)
+        {
+            NLog.LogManager.GetCurrentClassLogger().Info($"{DataBaseName}: {logType} {table} {id} {description}");
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetTestStateUnchanged(Test test, EntityState state = EntityState.Unchanged, bool exceptTest = false)
         {

@@ -101,6 +101,12 @@ namespace Ralralin.DB
         [NotMapped]
         public int AddedDocumentCount { get; set; } = 0;
 
+        /// <summary>
+        /// The videos given to the test while it is edited; those not stored yet count as changed.
+        /// </summary>
+        [NotMapped]
+        public List<DatasetBinFile> AssignedVideos { get; } = new List<DatasetBinFile>();
+
 
         [NotMapped]
         public bool WirelessSensorsSettedUp { get; set; } = true;

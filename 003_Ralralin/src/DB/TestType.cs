@@ -57,6 +57,13 @@ namespace Ralralin.DB
         public static readonly TestType Static = new TestType("Static");
 
         /// <summary>
+        /// The states of a test a control hosts: being edited, or to be read again after its
+        /// edits were discarded.
+        /// </summary>
+        public static readonly TestType InEdition = new TestType("InEdition");
+        public static readonly TestType Recover = new TestType("Recover");
+
+        /// <summary>
         /// No value is checked here, so a null name produces an entity that fails the Required key
         /// when it is saved.
         /// </summary>

@@ -190,6 +190,8 @@ namespace Ralralin.UserControls
             {
                 components.Dispose();
             }
+            if (disposing)
+                dbContext?.Dispose();
             base.Dispose(disposing);
         }
 
@@ -424,9 +426,12 @@ namespace Ralralin.UserControls
             return str;
         }
 
+        /// <summary>
+        /// The context the edited test is read, tracked and saved in, one for the control.
+        /// </summary>
         private DB.EFcBioModel GetDbContext()
         {
-            return Ralralin.DB.DBSetupForm.GetAppDbContext();
+            return dbContext ?? (dbContext = Ralralin.DB.DBSetupForm.GetAppDbContext());
         }
         #endregion
 
@@ -498,7 +503,7 @@ namespace Ralralin.UserControls
         {
             _editable = true;
 
-            _test = GetDbContext().Tests.First(t => t.IdTest == idTest);
+            _test = GetDbContext().Tests.First(t => t.TestId == idTest);
             GetTestEditables();
 
             btnEdit.Enabled = false;
@@ -540,7 +545,7 @@ namespace Ralralin.UserControls
         /// </summary>
         public bool CheckFields()
         {
-            if (dtpTestDate.SelectedDateTime == DateTime.MinValue)
+            if (dtpTestDate.DateTime == DateTime.MinValue)
             {
                 MessageBox.Show("Debe rellenar la fecha de realización del ensayo", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -571,25 +576,25 @@ namespace Ralralin.UserControls
             {
                 GetDbContext();
 
-                string t = $"\"{this._test.TestName}\"";
+                string t = $"\"{this._test.DisplayName3}\"";
                 string msg = String.Format("the test {0} has been modified.\n¿Do you want to save it?",
                  t);
 
                 // A test with a nonzero TId is already stored, so the user is only asked when
                 // HasChanges reports edits. If it has no edits, the final else picks No and
                 // nothing is asked.
-                if (_test.TId != 0 && _test.HasChanges())
+                if (_test.TestId != 0 && HasChanges(_test))
                 {
                     dr = MessageBox.Show(msg,
                     DB.Local.RTranslation.GetDataEnum(MsgID.SaveChanges),
                     MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                 }
-                else if (_test.TId == 0)
+                else if (_test.TestId == 0)
                 {
                     // A test with TId 0 is new. If any test in the context has changes and this is
                     // a close rather than a save request, the answer is taken as Yes without
                     // asking.
-                    if (GetDbContext().Tests.Any(tst => tst.HasChanges()) && dialogResultWhenClose != DialogResult.Cancel)
+                    if (GetDbContext().ChangeTracker.Entries<Test>().Any(tst => HasChanges(tst.Entity)) && dialogResultWhenClose != DialogResult.Cancel)
                     {
                         dr = DialogResult.Yes;
                     }
@@ -626,14 +631,14 @@ namespace Ralralin.UserControls
                         if (Validations.ValidateTest(_test).HasErrors == false)
                         {
                             //Save test:
-                            if (_test.TId == 0)
+                            if (_test.TestId == 0)
                             {
                                 GetDbContext().Tests.Add(_test);
-                                GetDbContext().PerformLog(LogType.Insert, "Test", _test.TId, _test.TestNumber);
+                                GetDbContext().PerformLog(LogType.Insert, "Test", _test.TestId, _test.Reference);
                             }
                             else
                             {
-                                GetDbContext().PerformLog(LogType.Modify, "Test", _test.TId, _test.TestNumber);
+                                GetDbContext().PerformLog(LogType.Modify, "Test", _test.TestId, _test.Reference);
                             }
                             // SaveChanges must come before the interop files are generated, so
                             // that they are built from the stored test.
@@ -669,11 +674,11 @@ namespace Ralralin.UserControls
                     case DialogResult.No:
                         #region Discard if No
                         //If No: discard test and recover from memory to cancel changes
-                        if (_test.TId == 0)
+                        if (_test.TestId == 0)
                         {
                             try
                             {
-                                _test.TestDefParams.TestDef.Tests.Remove(_test);
+                                _test.Patient.Tests.Remove(_test);
 
                             }
                             catch(Exception){
