@@ -167,6 +167,11 @@ namespace Ralralin.DB
         }
 
         /// <summary>
+        /// The patient as lists show it: the full name.
+        /// </summary>
+        public override string ToString() => FullName;
+
+        /// <summary>
         /// Returns last- and firstname of the person space separated.
         /// </summary>
         [NotMapped]

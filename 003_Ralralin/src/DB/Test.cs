@@ -1404,10 +1404,6 @@ namespace Ralralin.DB
 
             // The test is the document's row; its record, when loaded, is written with it.
             dbContext.Test.Update(this);
-            // A reference not loaded with the test keeps its stored link.
-            foreach (var reference in dbContext.Entry(this).References.Where(r => r.CurrentValue == null && r.Metadata.IsDependentToPrincipal()))
-                foreach (var property in reference.Metadata.ForeignKey.Properties)
-                    dbContext.Entry(this).Property(property.Name).IsModified = false;
             dbContext.SaveChanges();
         }//mise à jours du document
 

@@ -23,6 +23,15 @@ namespace Ralralin.UserControls
 		private static readonly string[] listColumns = { "TestId", "PatientName", "PatientFirstName", "DateTimeCreation", "Reference", "Comment", "VideoCount" };
 
 		/// <summary>
+		/// The rows of a look-up table of the database in use: the patients, with their names.
+		/// </summary>
+		private static IEnumerable<object> ReadLookUpTable(IxlaLix.TablesLkUp table)
+		{
+			using (EFcBioModel dbContext = DBSetupForm.GetAppDbContext())
+				return dbContext.Patient.Include(p => p.Person).ToList();
+		}
+
+		/// <summary>
 		/// Reads the tests of the database with their patients and shows those the filter keeps.
 		/// A database that can't be read is reported through LastSqlCommandStatus.
 		/// </summary>

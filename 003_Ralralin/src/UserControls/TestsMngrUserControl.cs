@@ -70,6 +70,7 @@ namespace Ralralin.UserControls
 
 		public void Init()
 		{
+			AutoCompleteTextBox.LookUp = ReadLookUpTable;
 			cboPatients.Init(TablesLkUp.Patient);
 		}
 
