@@ -88,9 +88,11 @@ namespace Ralralin.UserControls
 			{
 				bsDisplayedTests = new BindingSource();
 				bsDisplayedTests.CurrentChanged += (s, e) => display();
-				dgvTests.DataSource = bsDisplayedTests;
 			}
 			bsDisplayedTests.DataSource = tests.ToList();
+			// Given its source anew, the grid reads the rows' values again.
+			dgvTests.DataSource = null;
+			dgvTests.DataSource = bsDisplayedTests;
 			nbTestsDisplayed = bsDisplayedTests.Count;
 			display();
 		}

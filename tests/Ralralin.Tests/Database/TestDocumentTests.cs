@@ -130,7 +130,7 @@ namespace Ralralin.Tests.Database
 
                 using (var db = new EFcBioModel())
                     manager.SelectPatient(db.GetPatientFrom("Ada", "Lovelace"));
-                Assert.Equal(new[] { "Ada", "Ada" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["PatientFirstName"].Value));
+                Assert.Equal(new[] { "Ada", "Ada" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["PatientFirstName"].Value));
 
                 Field<Button>(manager, "btnViewTest").PerformClick();
                 Assert.Equal(new DateTime(2026, 1, 3), opened.DateTimeCreation);
