@@ -189,7 +189,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         return FindAll(v => v is CBluetoothAngleVar).Count;
     }
     public int CountFPVar(CForcePlate aFP) {
-        return FindAll(v => v.IsForcePlateVar()).Count;
+        return FindAll(v => v.IsForcePlateVar() && ((CForcePlateVar)v).GetFP() == aFP).Count;
     }
     public int CountMarkerVar(int f2DEtOu3D) {
         // 0 counts every marker variable, 1 the 2D ones, 2 the 3D ones.
@@ -197,6 +197,18 @@ namespace Ralralin.DocClasses.Variable_Classes
     }
     public int GetIndexByName(string searchedName) {
         return FindIndex(v => v.VarName == searchedName);
+    }
+    /// <summary>Removes the variable of that name, if there is one.</summary>
+    public bool RemoveByName(string name) {
+        int index = GetIndexByName(name);
+        if (index < 0)
+            return false;
+        RemoveAt(index);
+        return true;
+    }
+    /// <summary>Sorts the variables by name (ordinal order).</summary>
+    public void SortDataByName() {
+        Sort((v1, v2) => string.CompareOrdinal(v1.VarName, v2.VarName));
     }
     public CVariable GetVarByName(string SearchedName) {
         return Find(v => v.VarName == SearchedName);
