@@ -415,6 +415,22 @@ namespace VELDENOR
 				return Math.Atan2( 2 * ( q0 * q3 + q1 * q2 ), q00 + q11 - q22 - q33 );
 			}
 		}
+
+		/// <summary>
+		/// First angle (radians) of the Euler decomposition in the sequence.
+		/// </summary>
+		public double EulerAngleForSequence( EulerSequences sequence )
+		{
+			this.ToEuler( out double first, out _, out _, sequence );
+			return first;
+		}
+
+		/// <summary>
+		/// Pan, tilt and twist (radians): the Euler angles of the ZYZ sequence.
+		/// </summary>
+		public double QPan { get { this.ToEuler( out double a, out _, out _, EulerSequences.ZYZ ); return a; } }
+		public double QTilt { get { this.ToEuler( out _, out double a, out _, EulerSequences.ZYZ ); return a; } }
+		public double QTwist { get { this.ToEuler( out _, out _, out double a, EulerSequences.ZYZ ); return a; } }
 		#endregion
 		#region operators
 

@@ -96,6 +96,14 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public virtual void Copy(CVariable aVariable)
 		{
+			CopyParams(aVariable);
+		}
+
+		/// <summary>
+		/// The common fields only, for the overrides of Copy that call it on their base.
+		/// </summary>
+		protected virtual void CopyParams(CVariable aVariable)
+		{
 			document = aVariable.document;
 			VarName = aVariable.VarName;
 			Unit = aVariable.Unit;
@@ -108,11 +116,6 @@ namespace Ralralin.DocClasses.Variable_Classes
 			localBlankingTo = aVariable.localBlankingTo;
 			AntiAlias = aVariable.AntiAlias;
 			unitBaseName = aVariable.unitBaseName;
-		}
-
-		protected virtual void CopyParams(CVariable aVariable)
-		{
-			Copy(aVariable);
 		}
 
 		/// <summary>

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Xml.XPath;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
+using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
 
 public partial class CWlChannelVar : CVariable,
@@ -30,7 +31,7 @@ IWlChannelVar
         // must always copy the same set of fields.
         var newvar = new CWlChannelVar();
 
-        Copy(newvar);
+        newvar.Copy(this);
 
         return newvar;
     }
@@ -92,7 +93,7 @@ IWlChannelVar
             {
                 if (channel.Parent is WlSensor)
                 {
-                    return ((WlSensor)channel.Parent).channelName(channel);
+                    return channel.Name;
                 }
             }
 
@@ -117,6 +118,52 @@ IWlChannelVar
             }
         }
     }
+
+    /// <summary>Where the editor takes the variable's name from.</summary>
+    public NameSelector usedName = new NameSelector();
+
+    /// <summary>Element of the editor's selector strip the variable was chosen with.</summary>
+    public int radio_button_index;
+
+    /// <summary>
+    /// Takes the editor's choice: the name, the channel (or the component channel of it, when one is
+    /// chosen) and the selector element.
+    /// </summary>
+    public void Init(string name, WlChannel aChannel, WlChannel component, int elementID)
+    {
+        this.VarName = name;
+        this.channel = component ?? aChannel;
+        this.radio_button_index = elementID;
+    }
+
+    /// <summary>The selector strip's elements are the channels of the document's sensors, in order.</summary>
+    public IxlaLix.IHitItemDefinition GetHitUEToolStripItemDefinition()
+    {
+        var channels = new System.Collections.Generic.List<WlChannel>();
+        if (Document is not null)
+            foreach (WlSensor sensor in Document.WirelessSensors)
+                channels.AddRange(sensor);
+        return new ChannelsHitDefinition(channels);
+    }
+
+    private class ChannelsHitDefinition : IxlaLix.IHitItemDefinition
+    {
+        private readonly System.Collections.Generic.List<WlChannel> channels;
+
+        public ChannelsHitDefinition(System.Collections.Generic.List<WlChannel> channels) => this.channels = channels;
+
+        public bool SectionSelectorExist => false;
+        private WlChannel At(int elementID) => elementID >= 0 && elementID < channels.Count ? channels[elementID] : null;
+        public object getHitChannelName(int elementID) => At(elementID)?.Name ?? "";
+        public string getHitMuscleName(int elementID) => At(elementID)?.GetDisplayStr() ?? "";
+        public object getWlChannelForElementID(int elementID) => At(elementID);
+    }
+
+    /// <summary>Sensor and channel names, as the channel shows them.</summary>
+    private string channelFriendlyName => channel.GetDisplayStr();
+
+    /// <summary>Channels a saved variable may be linked to again: those the sensor acquires.</summary>
+    protected virtual bool IsChannelAccepted(WlChannel aChannel) => aChannel.IsActivated;
 
     #endregion [DESCRIPTION] WL Channel Access
 
@@ -215,7 +262,7 @@ IWlChannelVar
 
     public override double GetRate()
     {
-        return FREQUENTIEL.B_ACQUIS_ECH;
+        return channel is not null ? channel.Rate : base.GetRate();
     }
 
     public override string GetUnitBaseName()
@@ -227,11 +274,13 @@ IWlChannelVar
     {
     }
 
+    /// <summary>
+    /// The sample the channel recorded at the index; false without a channel or a sample there.
+    /// </summary>
     public override bool Calvar(int index, out double valeur)
     {
-        // Values come from the channel buffer, never from Calvar, so any call to it is reported as
-        // a bug.
-        throw new CBioBugException("outch !");
+        valeur = EVARIABLES.DNAN;
+        return channel is not null && channel.GetData(index, out valeur);
     }
 
     #endregion [DESCRIPTION] CVariable abstract method implementation
@@ -246,8 +295,7 @@ IWlChannelVar
     {
         // These binary XML dictionary keys must match between the writer and the reader of a
         // project file; changing one breaks files that are already saved.
-        dictionary.Add(0x06F0, XmlElem_CWlChannelVar);
-        dictionary.Add(0x06e5, XmlElem_NameFromSensorChannel);
+        dictionary.AddKeys(new[] { XmlElem_CWlChannelVar, XmlElem_NameFromSensorChannel });
     }
 
     #endregion [DESCRIPTION] Files IO
@@ -285,24 +333,24 @@ IWlChannelVar
             String sTargetChannel = reader.ReadElementString(XmlElem_Name);
             //........ Tentative de lecture de l'id du capteur..........
 
-            String sTargetSensor = reader.ReadElementString(CSensor.XmlElem_Id);
+            String sTargetSensor = reader.ReadElementString(WlSensor.XmlElem_SID);
             //........ Tentative de recherche de channel dans la liste des capteurs chargés..........
 
-            foreach (var sensor in CGlobalVar.GWlSensorsFromTCP1)
+            foreach (var sensor in Document.WirelessSensors)
             {
                 // Only the first sensor with the wanted id is searched; the break below leaves the
                 // sensor loop whether or not a channel matched.
                 if (sensor.sensor_id != sTargetSensor)
                     continue;
 
-                foreach (WlChannel channel in sensor.channels.Values)
+                foreach (WlChannel channel in sensor.Channels)
                 {
                     if (!IsChannelAccepted(channel))
                         continue;
 
                     if (channel is not null)
                     {
-                        if (channel.name == sTargetChannel)
+                        if (channel.Name == sTargetChannel)
                         {
                             //............ La correspondance est réussie ? on construit la variable .............
                             this.channel = channel;
@@ -346,7 +394,7 @@ IWlChannelVar
 
         // Default or empty names are swapped for the channel's friendly name; a name the user
         // chose is left as it is.
-        var qb = (mVarName.Length <= 0) || mVarName == "Var voie" || mVarName == ("Var " + SensorName);
+        var qb = (VarName.Length <= 0) || VarName == "Var voie" || VarName == ("Var " + SensorName);
 
         if (qb && (channel is not null))
         {
@@ -367,10 +415,9 @@ IWlChannelVar
             // Writes the name and then the id, the order LoadFromXml reads them in. Nothing is
             // written without a channel, which matches the bEmpty path only if the element is also
             // written empty.
-            writer.WriteElementString(XmlElem_Name, channel.name);
-            // The id is saved from the node address, while loading compares it with sensor_id, so
-            // the two must produce the same string.
-            writer.WriteElementString(CSensor.XmlElem_Id, channel.Parent.node.address.ToString());
+            writer.WriteElementString(XmlElem_Name, channel.Name);
+            // The id is saved as sensor_id, which loading compares it with.
+            writer.WriteElementString(WlSensor.XmlElem_SID, channel.Parent.sensor_id);
         }
 
         //...........................debut contenu specifique.............................................

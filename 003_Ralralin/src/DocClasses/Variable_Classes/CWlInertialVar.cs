@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Diagnostics.Contracts;
 using System.Xml;
 using System.Xml.XPath;
 using Ralralin.Erreurs;
 using Ralralin.Localisation;
+using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
 
 namespace Ralralin.DocClasses.Variable_Classes
@@ -28,7 +30,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             CWlInertialVar newvar = new CWlInertialVar();
 
-            Copy(newvar);
+            newvar.Copy(this);
 
             return newvar;
         }
@@ -96,6 +98,31 @@ namespace Ralralin.DocClasses.Variable_Classes
                     this.VarName = "";
             }
         }
+        /// <summary>Where the editor takes the variable's name from.</summary>
+        public NameSelector usedName = new NameSelector();
+
+        /// <summary>Data item chosen in the editor (its first three letters: ang, acc, fre, mag).</summary>
+        public string dataItem = "";
+
+        /// <summary>The sensor as the editor lists it.</summary>
+        public string sensorName => mySensor is not null ? mySensor.GetDisplayStr() : "";
+
+        /// <summary>
+        /// Takes the editor's choice: the name, the sensor listed as sensorText, the data item, and whether the
+        /// name is the one typed (else from the names list).
+        /// </summary>
+        public void Init(string name, string sensorText, string item, bool selectedName)
+        {
+            this.VarName = name;
+            this.mySensor = Document?.WirelessSensors.FirstOrDefault(s => s.GetDisplayStr() == sensorText);
+            this.dataItem = item;
+            usedName.UsedName = selectedName ? NameSelector.Name_Type.Used_Only_For_This_Var : NameSelector.Name_Type.From_Names_List;
+            usedName.Name = name;
+        }
+
+        /// <summary>Sensor name and pose component.</summary>
+        private string channelFriendlyName => $"{mySensor.GetDisplayStr()} {myPoseComponent}";
+
         private void UpdatePoseComponentInfo()
         {
 
@@ -187,7 +214,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                     // channelsRate of 100 means 200 expected samples.
                     var timediff = (mySensor.TimeStamp - mySensor.Synchro_Initial)/10000000.0;
 
-                    var nbSample = timediff * this.mySensor.channelsRate;
+                    var nbSample = timediff * this.mySensor.DataFrequency;
                     int nbPts = this.GetDataCountReceivedBetween(miFBDataIdxSav, FirstFreeFBDataIdx);
 
                     // Advances the saved index past the samples that were expected but not
@@ -247,7 +274,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         public override double GetRate()
         {
-            return FREQUENTIEL.B_ACQUIS_ECH;
+            return mySensor is not null ? mySensor.DataFrequency : base.GetRate();
         }
 
         public override string GetUnitBaseName()
@@ -265,9 +292,18 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         }
 
+        /// <summary>
+        /// The pose component of the orientation the sensor recorded at the index, in the unit GetUnitFormat
+        /// gives; false without a sensor or an orientation there.
+        /// </summary>
         public override bool Calvar(int index, out double valeur)
         {
-            throw new CBioBugException("outch !");
+            valeur = EVARIABLES.DNAN;
+            VELDENOR.QuaternionD q = mySensor?.GetQuaternion(index);
+            if (q == null)
+                return false;
+            valeur = new SlimDX.Quaternion((float)q.X, (float)q.Y, (float)q.Z, (float)q.W).WlSensor_GetPoseComponent(myPoseComponent);
+            return true;
         }
         #endregion
 
@@ -280,7 +316,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             // Dictionary key for the element name; it must stay stable for saved files to read
             // back.
-            dictionary.Add(0x7CA, XmlElem_CWlInertialVar);
+            dictionary.AddKeys(new[] { XmlElem_CWlInertialVar });
         }
         #endregion
 
@@ -313,13 +349,13 @@ namespace Ralralin.DocClasses.Variable_Classes
             if (!bEmpty)
             {
                 //........ Tentative de lecture du nom de sensor..........
-                String sTarget = reader.ReadElementString(CSensor.XmlElem_Id);
+                String sTarget = reader.ReadElementString(WlSensor.XmlElem_SID);
 
-                foreach (WlSensor sensor in CGlobalVar.CurrentWlSensors)
+                foreach (WlSensor sensor in Document.WirelessSensors)
                 {
-                    // Only IMU nodes are considered. Without a break, the last matching sensor
+                    // Only inertial sensors are considered. Without a break, the last matching sensor
                     // wins if ids repeat.
-                    if (sensor.node.type != ENodeType.Imu)
+                    if (sensor.Type != WlChannelTypes.Accelero)
                         continue;
 
                     if (sensor.sensor_id == sTarget)
@@ -360,7 +396,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
             if (mySensor is not null)
             {
-                bool qb = (mVarName.Length <= 0) || (mVarName == "Var voie") || (mVarName == ("Var " + SensorName));
+                bool qb = (VarName.Length <= 0) || (VarName == "Var voie") || (VarName == ("Var " + SensorName));
                 if (qb)
                     VarName = this.channelFriendlyName;
             }
@@ -378,7 +414,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             {
                 // Without a sensor, neither the flag nor the measurement data is written, yet
                 // LoadFromXml always reads the flag, so such an element must be empty.
-                writer.WriteElementString(CSensor.XmlElem_Id, mySensor.sensor_id);
+                writer.WriteElementString(WlSensor.XmlElem_SID, mySensor.sensor_id);
 
                 //...........................debut contenu specifique.............................................
 
