@@ -173,7 +173,7 @@ namespace Ralralin.Application_Forms
 						AddRows(grid, value, GetMembers(valueType), prefix + member.Name + ".");
 					continue;
 				}
-				int index = grid.Rows.Add(prefix + member.Name, value == null ? "" : TypeDescriptor.GetConverter(valueType).ConvertToString(value));
+				int index = grid.Rows.Add(prefix + member.Name, value == null ? "" : valueType.IsEnum ? value.ToString() : TypeDescriptor.GetConverter(valueType).ConvertToString(value));
 				grid.Rows[index].Tag = new KeyValuePair<object, MemberInfo>(owner, member);
 			}
 		}

@@ -2329,7 +2329,7 @@ namespace Ralralin.Application_classes
 
             public string CategoryName => "Keyboard";
 
-            public string[] AllowedKeyStrings;
+            public string[] AllowedKeyStrings = Enum.GetNames(typeof(Keys));
 
             public List<KeyFunction> KeyFunctions;
 

@@ -11,7 +11,11 @@ namespace Ralralin.Tests.Start
 {
     public class MainWindowTests
     {
-        private static ToolStripMenuItem Item(MenuStrip menu, string name) => (ToolStripMenuItem)menu.Items.Find(name, true).Single();
+        // Mono's ToolStripItemCollection.Find doesn't look into drop-down items: the menus are walked here.
+        private static ToolStripMenuItem Item(MenuStrip menu, string name) => Items(menu.Items).Single(i => i.Name == name);
+
+        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
+            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
 
         private static MoviaForm StartMainWindow()
         {

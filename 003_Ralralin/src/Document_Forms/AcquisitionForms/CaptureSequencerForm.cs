@@ -16,7 +16,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
 		#region  ABSTRAKTION
 		private IApplicationForm AppFormRef;
-		private CaptureSequencer captureSequencerRef;
+		private CaptureSequencer captureSequencerRef = CaptureSequencer.Sequencer ?? new CaptureSequencer();
 		#endregion
 
 		private System.Windows.Forms.CheckBox chkDoGaitAnalysis;
@@ -163,7 +163,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		}
 
 		#region  ABSTRAKTION
-		public void RegisterAppForm(Form anIAppForm){ } 
+		public void RegisterAppForm(Form anIAppForm){ AppFormRef = anIAppForm as IApplicationForm; } 
 		public override void Refresh() { }
 
 		#endregion
