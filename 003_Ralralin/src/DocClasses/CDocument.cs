@@ -327,6 +327,11 @@ namespace Ralralin.DocClasses
 		public CMarkers Markers { get { return MarkersDef; } }
 		public CSegments Segments { get; private set; }
 		public CSegments Batons { get { return Segments; } }
+		/// <summary>
+		/// Tolerances of the segments (body) model, indexed by BodyModelFlagsIndex.
+		/// </summary>
+		public float[] SegmentsModelFlags { get; } = new float[Enum.GetValues(typeof(Computer3D.BodyModelFlagsIndex)).Length];
+		public float SegmentsModelFlagReadAccess(Computer3D.BodyModelFlagsIndex index) { return SegmentsModelFlags[(int)index]; }
 		public CVarArray LineVarList { get { return Variables; } }
 		public CTimeEventArray TimeEventArray { get { return TimeEvents; } }
 		public WlSensorList WlSensors { get { return WirelessSensors; } }

@@ -102,7 +102,7 @@ namespace Ralralin.DocClasses.Computer3D
         public BodyModel(CDocument doc)
         {
             curDoc = doc;
-            data3D = doc.DataAccess.Data3DAccess;
+            data3D = doc.Data3DPath;
 
             lengthRatioTolerance = doc.SegmentsModelFlagReadAccess(BodyModelFlagsIndex.LengthRectificationTolerance);
             PconnectTolerance = doc.SegmentsModelFlagReadAccess(BodyModelFlagsIndex.PconnectTolerance);

@@ -34,12 +34,8 @@ namespace Ralralin.DocClasses.Computer3D
             get { return mSeuilDistGroupe; }
         }
 
-        private SPoint3D mPoint3D = null; // coordonnées calculées 
-        public SPoint3D P3D
-        {
-            get { return mPoint3D; }
-            set { mPoint3D = value ;  }
-        }
+        private SPoint3D mPoint3D; // coordonnées calculées 
+        public ref SPoint3D P3D => ref mPoint3D;
 
         private double mDisparity;
         /// <summary>
@@ -58,8 +54,8 @@ namespace Ralralin.DocClasses.Computer3D
         /// </summary>
         static public void SetSeuilDistGroupe(Matching3DLevel matching3DLevel)
         {
-            mSeuilDistGroupe = matching3DLevel == Matching3DLevel.kMatching3DBestOnly ? 40.0 :
-                              matching3DLevel == Matching3DLevel.kMatching3DGoodEnough ? 80.0 : 200.0;
+            mSeuilDistGroupe = matching3DLevel == Matching3DLevel.VeryHigh ? 40.0 :
+                              matching3DLevel == Matching3DLevel.High ? 80.0 : 200.0;
         }
 
         private int mNumber = -1;
@@ -122,7 +118,7 @@ namespace Ralralin.DocClasses.Computer3D
         {
             if (Count == 0)
             { // init first cameras and coordinates
-                P3D = (CSPoint3D)aPoint3D.P.Clone();
+                P3D = aPoint3D.P;
                 Marque = aPoint3D.flags;
             }
             else
@@ -140,7 +136,7 @@ namespace Ralralin.DocClasses.Computer3D
         {
             if (Count == 0)
             { // init first cameras and coordinates
-                P3D = (CSPoint3D)aPoint3D.P.Clone();
+                P3D = aPoint3D.P;
                 Marque = aPoint3D.flags;
             }
             else
@@ -164,7 +160,7 @@ namespace Ralralin.DocClasses.Computer3D
             // point, and Marque is cleared.
             if (Count < 2)
             {
-                P3D.X = P3D.Y = P3D.Z = 0.0;
+                P3D.X = P3D.Y = P3D.Z = 0;
                 Marque = 0;
             }
             else
@@ -172,14 +168,14 @@ namespace Ralralin.DocClasses.Computer3D
                 double Count_P3DX = Count * P3D.X;
                 double Count_P3DY = Count * P3D.Y;
                 double Count_P3DZ = Count * P3D.Z;
-                // When the point or its coordinates are null, the current mean is subtracted
+                // When the point is null, the current mean is subtracted
                 // instead, which leaves that mean unchanged.
-                double xA = aPoint3D != null && aPoint3D.P != null ? aPoint3D.P.X : mPoint3D.X;
-                double yA = aPoint3D != null && aPoint3D.P != null ? aPoint3D.P.Y : mPoint3D.Y;
-                double zA = aPoint3D != null && aPoint3D.P != null ? aPoint3D.P.Z : mPoint3D.Z;
-                mPoint3D.X = (Count_P3DX - xA) / (Count - 1);
-                mPoint3D.Y = (Count_P3DY - yA) / (Count - 1);
-                mPoint3D.Z = (Count_P3DZ - zA) / (Count - 1);
+                double xA = aPoint3D != null ? aPoint3D.P.X : mPoint3D.X;
+                double yA = aPoint3D != null ? aPoint3D.P.Y : mPoint3D.Y;
+                double zA = aPoint3D != null ? aPoint3D.P.Z : mPoint3D.Z;
+                mPoint3D.X = (float)((Count_P3DX - xA) / (Count - 1));
+                mPoint3D.Y = (float)((Count_P3DY - yA) / (Count - 1));
+                mPoint3D.Z = (float)((Count_P3DZ - zA) / (Count - 1));
             }
             return r;
 	    }
@@ -192,7 +188,7 @@ namespace Ralralin.DocClasses.Computer3D
             base.RemoveAt(index);
 			if (Count < 2)
 			{
-				P3D.X = P3D.Y = P3D.Z = 0.0;
+				P3D.X = P3D.Y = P3D.Z = 0;
 				Marque = 0;
 			}
 			else
@@ -203,23 +199,25 @@ namespace Ralralin.DocClasses.Computer3D
                 double xA = mPoint3D.X;
                 double yA = mPoint3D.Y;
                 double zA = mPoint3D.Z;
-                mPoint3D.X = (Count_P3DX - xA) / (Count - 1);
-                mPoint3D.Y = (Count_P3DY - yA) / (Count - 1);
-                mPoint3D.Z = (Count_P3DZ - zA) / (Count - 1);
+                mPoint3D.X = (float)((Count_P3DX - xA) / (Count - 1));
+                mPoint3D.Y = (float)((Count_P3DY - yA) / (Count - 1));
+                mPoint3D.Z = (float)((Count_P3DZ - zA) / (Count - 1));
             }
             return 1;
         }
 
         public void GetP3D(VectorD v)
         {
-            v.SetXYZ(P3D.X, P3D.Y, P3D.Z);
+            v.X = P3D.X;
+            v.Y = P3D.Y;
+            v.Z = P3D.Z;
         }
 
         public void SetP3D(VectorD v)
         {
-            P3D.X = v.X;
-            P3D.Y = v.Y;
-            P3D.Z = v.Z;
+            P3D.X = (float)v.X;
+            P3D.Y = (float)v.Y;
+            P3D.Z = (float)v.Z;
         }
 
         /// <summary>
@@ -242,18 +240,14 @@ namespace Ralralin.DocClasses.Computer3D
                 for (int j = 0; j < 2; j++)
                 {
                     Point2D p2d = j == 0 ? this[i].P1 : this[i].P2;
-                    MTABPosition mtabPosition = new MTABPosition();
-                    mtabPosition.X = p2d.Index;
-                    mtabPosition.Y = Im;  //Numéro d'image
-                    mtabPosition.Z = number;     //Numéro du marqueur
-                    data2DPaths[p2d.Camera].DAMTAB.PutPosition(data2DPaths[p2d.Camera].ActualSubject3, mtabPosition);
+                    data2DPaths[p2d.Camera].GetImage(Im).Points[p2d.Index].num = (short)number;     //Numéro du marqueur
                 }
             }
         }
 
         public void RecordPoint3DToDocument(int Im, int number, CData3DAccess data3DPath)
         {
-            data3DPath.LAPoint3d.PutTrackPoint3D(Im, number, P3D); // Enregistrement des composantes X Y Z du point trouvé pour l'image
+            data3DPath.Set3DCoordinatesAtIm(Im, number, P3D); // Enregistrement des composantes X Y Z du point trouvé pour l'image
         }
 
         /// <summary>
@@ -264,7 +258,7 @@ namespace Ralralin.DocClasses.Computer3D
             bool IsGroupInBoundingBox = true;
             foreach (Point3D p3d in this)
             {
-                IsGroupInBoundingBox &= aBoundingBox.Contains(p3d.P);
+                IsGroupInBoundingBox &= aBoundingBox.IsInside(p3d.P);
             }
 
             return IsGroupInBoundingBox;
@@ -438,9 +432,9 @@ namespace Ralralin.DocClasses.Computer3D
                 }
 
                 average = Count;
-                P3D.X = SumX / average;
-                P3D.Y = SumY / average;
-                P3D.Z = SumZ / average;
+                P3D.X = (float)(SumX / average);
+                P3D.Y = (float)(SumY / average);
+                P3D.Z = (float)(SumZ / average);
             }        
         }
     }
@@ -534,7 +528,7 @@ namespace Ralralin.DocClasses.Computer3D
             for (int i = 0; i < Count; i++)
             {
                 SPoint3D point3D = this[i].P3D;
-                if (!aBoundingBox.Contains(point3D))
+                if (!aBoundingBox.IsInside(point3D))
                 {
                     for (int j = 0; j < this[i].Count; j++)
                         srcPoint3DList.SetFlags(this[i][j].P1.Index, Point3D.kPoint3DInhibited);
@@ -566,7 +560,7 @@ namespace Ralralin.DocClasses.Computer3D
                 if (this[i].Count < 2)
                 {
                     for (int j = 0; j < this[i].Count; j++)
-                        SaIO.Info("Camera: {0}, Index: {1}", this[i][j].P1.Camera, this[i][j].P1.Index);
+                        Utilities.LogMessage("Info", "Camera: {0}, Index: {1}", this[i][j].P1.Camera, this[i][j].P1.Index);
                     RemoveAt(i--);
                 }
             }
@@ -651,7 +645,7 @@ namespace Ralralin.DocClasses.Computer3D
                 }
             }
             if (best > 1)
-                SaIO.Info("Number in groups: {0}", number);
+                Utilities.LogMessage("Info", "Number in groups: {0}", number);
 
             return groupR;
         }
@@ -692,9 +686,9 @@ namespace Ralralin.DocClasses.Computer3D
             double d = Math.Sqrt((p3d1.X - p3d2.X) * (p3d1.X - p3d2.X) + 
                                  (p3d1.Y - p3d2.Y) * (p3d1.Y - p3d2.Y) + 
                                  (p3d1.Z - p3d2.Z) * (p3d1.Z - p3d2.Z));
-            p3d1.X -= (d - WL) * (p3d1.X - p3d2.X) / d;
-            p3d1.Y -= (d - WL) * (p3d1.Y - p3d2.Y) / d;
-            p3d1.Z -= (d - WL) * (p3d1.Z - p3d2.Z) / d;
+            p3d1.X -= (float)((d - WL) * (p3d1.X - p3d2.X) / d);
+            p3d1.Y -= (float)((d - WL) * (p3d1.Y - p3d2.Y) / d);
+            p3d1.Z -= (float)((d - WL) * (p3d1.Z - p3d2.Z) / d);
             // SPoint3D may be a reference, in which case this assignment is redundant; it is kept
             // so the result does not depend on that.
             group3d1.P3D = p3d1;

@@ -37,7 +37,7 @@ namespace Ralralin.DocClasses.Kine_Class
         /// Création d'un item de menu correspondant à un capteur sans fil (affiche le numéro de série du capteur)
         /// </summary>
         /// <param name="sensor">Capteur sans fil</param>
-        public WlSensorMenuItem(Ralralin.WirelessSensor.WlSensor sensor) : this(sensor, sensor.SerialNumber)
+        public WlSensorMenuItem(Ralralin.WirelessSensor.WlSensor sensor) : this(sensor, sensor.SID.ToString())
         {
         }
 
