@@ -11,6 +11,8 @@ using Ralralin.DocClasses;
 using Ralralin.DocClasses.Gait;
 using Ralralin.Utility_classes;
 using static Ralralin.UserControls.GaitReportUserControl;
+using FootSupport = Ralralin.DocClasses.Gait.FootSupport;
+using GlobalGaitParam = Ralralin.DocClasses.Gait.GlobalGaitParam;
 
 
 namespace Ralralin.UserControls
@@ -167,6 +169,21 @@ namespace Ralralin.UserControls
             StrideSpeed,
             OpenFootAngle,
         };
+
+        /// <summary>
+        /// Rows of the summary table: the averages of each side, then the global parameters of each side.
+        /// </summary>
+        public enum SummaryRowKinds { LeftAverage, RightAverage, LeftGlobal, RightGlobal };
+
+        /// <summary>
+        /// A fixed term key and the term used for it in the report.
+        /// </summary>
+        public class TermAsso
+        {
+            public string Key;
+            public string Term;
+            public TermAsso(string key, string term) { Key = key; Term = term; }
+        }
 
         /// <summary>
         /// The test argument is optional, so the control can be created with no test, for example

@@ -23,6 +23,8 @@ using static Ralralin.DocClasses.kDocChgReasons;
 using static System.Windows.Forms.Application;
 using Timer = System.Windows.Forms.Timer;
 using unvell.D2DLib;
+using FootSupport = Ralralin.DocClasses.Gait.FootSupport;
+using Side = Ralralin.DocClasses.Gait.Side;
 
 
 namespace Ralralin.UserControls
