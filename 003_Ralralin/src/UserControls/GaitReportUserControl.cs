@@ -13,6 +13,7 @@ using Ralralin.Utility_classes;
 using static Ralralin.UserControls.GaitReportUserControl;
 using FootSupport = Ralralin.DocClasses.Gait.FootSupport;
 using GlobalGaitParam = Ralralin.DocClasses.Gait.GlobalGaitParam;
+using Side = Ralralin.DocClasses.Gait.Side;
 
 
 namespace Ralralin.UserControls
@@ -196,6 +197,11 @@ namespace Ralralin.UserControls
             // The walkway panel is created after InitializeComponent, so designer-made controls
             // exist before it does.
             gaitWalkWayPanel = new D2DWalkWayPanel();
+            gaitWalkWayPanel.Dock = DockStyle.Fill;
+            walkWayPanel.Controls.Add(gaitWalkWayPanel);
+            PA = test;
+            ConfigureDataGridView();
+            ConfigureDataGridView2();
         }
 
         private void WalkWayPanel_MouseDown(object sender, EventArgs e)
@@ -213,12 +219,14 @@ namespace Ralralin.UserControls
 
         private static string GetTermToUse(string TermName)
         {
-            return null;
+            // the chosen term, once the terms form has set one; the fixed term otherwise
+            var asso = TermAssociations?.Find(a => a.Key == TermName);
+            return asso?.Term ?? TermName;
         }
 
         private string FormatTerm(string term, params string[] parameters)
         {
-            return null;
+            return string.Format(GetTermToUse(term), parameters);
         }
 
         private void UpdateTerms()
@@ -227,7 +235,7 @@ namespace Ralralin.UserControls
 
         private string GetPrintedLabel(string term)
         {
-            return null;
+            return GetTermToUse(term);
         }
 
         public void ShowTermToUseForm()
@@ -252,16 +260,35 @@ namespace Ralralin.UserControls
         private int SampleWindow { get { return 0; } set { } }
         #endregion
 
-        public static LengthUnits LengthUnit { get { return default(LengthUnits); } set { } }
-        private static bool TimeInSec { get { return true; } set { } }
-        private static bool FlipWalkay { get { return true; } set { } }
+        public static LengthUnits LengthUnit { get { return _LengthUnit; } set { _LengthUnit = value; } }
+        private static bool TimeInSec { get { return _TimeInSec; } set { _TimeInSec = value; } }
+        private static bool FlipWalkay { get { return _FlipWalkay; } set { _FlipWalkay = value; } }
         public bool WalkWayPanelVisible { get { return true; } set { } }
 
-        int DataGridParamIdxs2DataGridViewIdx(GaitDataGridParamIdxs a) { return 0; }
-        GaitDataGridParamIdxs DataGridViewIdx2DataGridParamIdxs(int a) { return default(GaitDataGridParamIdxs); }
+        int DataGridParamIdxs2DataGridViewIdx(GaitDataGridParamIdxs a)
+        {
+            // the position among the visible parameters; -1 for a hidden one
+            if (!GaitDataGridParamsVisible[(int)a])
+                return -1;
+            int idx = 0;
+            for (int i = 0; i < (int)a; i++)
+                if (GaitDataGridParamsVisible[i])
+                    idx++;
+            return idx;
+        }
+        GaitDataGridParamIdxs DataGridViewIdx2DataGridParamIdxs(int a)
+        {
+            for (int i = 0; i < GaitDataGridParamsVisible.Length; i++)
+                if (GaitDataGridParamsVisible[i] && a-- == 0)
+                    return (GaitDataGridParamIdxs)i;
+            return GaitDataGridParamIdxs.SupportName;
+        }
         SupportParameters DataGridParamIdxs2TableRow(GaitDataGridParamIdxs a)
         {
-            return default(SupportParameters);
+            // the name and the start of a support are no spatio-temporal parameter
+            if (a == GaitDataGridParamIdxs.SupportName || a == GaitDataGridParamIdxs.Start)
+                return SupportParameters.ParamsCount;
+            return (SupportParameters)Enum.Parse(typeof(SupportParameters), a.ToString());
         }
         Color TableRowBackColor(int i)
         {
@@ -280,6 +307,10 @@ namespace Ralralin.UserControls
 
         void ConfigureDataGridView()
         {
+            supportsDataGridView.Columns.Clear();
+            for (int i = 0; i < GaitDataGridParamsVisible.Length; i++)
+                if (GaitDataGridParamsVisible[i])
+                    supportsDataGridView.Columns.Add(((GaitDataGridParamIdxs)i).ToString(), GetPrintedLabel(((GaitDataGridParamIdxs)i).ToString()));
         }
 
         private void averagesDataGridView_SelectionChanged(object sender, EventArgs e)
@@ -307,19 +338,72 @@ namespace Ralralin.UserControls
 
         private void AddSupportRow(FootSupport support)
         {
+            var cells = new object[VisibleParamsCount()];
+            for (int i = 0; i < cells.Length; i++)
+            {
+                GaitDataGridParamIdxs param = DataGridViewIdx2DataGridParamIdxs(i);
+                if (param == GaitDataGridParamIdxs.SupportName)
+                    cells[i] = support.Name ?? support.FootContact?.Name;
+                else if (param == GaitDataGridParamIdxs.Start)
+                    cells[i] = FormaTimetGaitParam("0.000", support.FootContact?.start);
+                else
+                    cells[i] = FormatParam(param, support.Parameters[(int)DataGridParamIdxs2TableRow(param)]);
+            }
+            supportsDataGridView.Rows.Add(cells);
+        }
+
+        /// <summary>
+        /// A parameter in its display unit: lengths and times are converted, the others are shown as computed.
+        /// </summary>
+        private static string FormatParam(GaitDataGridParamIdxs param, double? value, double? sd = null)
+        {
+            switch (param)
+            {
+                case GaitDataGridParamIdxs.StepLength:
+                case GaitDataGridParamIdxs.StrideLength:
+                    return sd == null ? FormatLengthGaitParam("0.000", value) : FormatLengthGaitParam("0.000", value, " ± 0.000", sd);
+                case GaitDataGridParamIdxs.Stance:
+                case GaitDataGridParamIdxs.Swing:
+                case GaitDataGridParamIdxs.SingleSupport:
+                case GaitDataGridParamIdxs.DoubleSupport:
+                case GaitDataGridParamIdxs.TerminalStance:
+                case GaitDataGridParamIdxs.Step:
+                case GaitDataGridParamIdxs.Stride:
+                    return sd == null ? FormaTimetGaitParam("0.000", value) : FormaTimetGaitParam("0.000", value, " ± 0.000", sd);
+                default:
+                    return sd == null ? FormatGaitParam("0.000", value) : FormatGaitParam("0.000", value, " ± 0.000", sd);
+            }
         }
 
         private string LengthUnitName
         {
-            get { return null; }
+            get { return LengthUnit.ToString(); }
         }
 
         private void AddAverageRow(AverageSupport average)
         {
+            var cells = new object[VisibleParamsCount()];
+            for (int i = 0; i < cells.Length; i++)
+            {
+                GaitDataGridParamIdxs param = DataGridViewIdx2DataGridParamIdxs(i);
+                if (param == GaitDataGridParamIdxs.SupportName)
+                    cells[i] = average.Side == Side.Left ? GaitEventNames.LeftStr : GaitEventNames.RightStr;
+                else if (param != GaitDataGridParamIdxs.Start)
+                {
+                    int row = (int)DataGridParamIdxs2TableRow(param);
+                    cells[i] = FormatParam(param, average.Parameters[row], average.ParametersSD?[row]);
+                }
+            }
+            int idx = averagesDataGridView.Rows.Add(cells);
+            averagesDataGridView.Rows[idx].Tag = average.Side == Side.Left ? SummaryRowKinds.LeftAverage : SummaryRowKinds.RightAverage;
         }
 
         private void ConfigureDataGridView2()
         {
+            averagesDataGridView.Columns.Clear();
+            for (int i = 0; i < GaitDataGridParamsVisible.Length; i++)
+                if (GaitDataGridParamsVisible[i])
+                    averagesDataGridView.Columns.Add(((GaitDataGridParamIdxs)i).ToString(), GetPrintedLabel(((GaitDataGridParamIdxs)i).ToString()));
         }
 
         private void supportsDataGridView_SelectionChanged(object sender, EventArgs e)
@@ -344,15 +428,32 @@ namespace Ralralin.UserControls
 
         private int VisibleParamsCount()
         {
-            return 0;
+            return Array.FindAll(GaitDataGridParamsVisible, v => v).Length;
         }
 
         private void FillAveragesTable()
         {
+            averagesDataGridView.Rows.Clear();
+            foreach (var average in new[] { LeftSide, RightSide })
+                if (average != null)
+                    AddAverageRow(average);
+            foreach (var global in new[] { LeftGlobalParams, RightGlobalParams })
+                if (global != null)
+                    AddGlobalParamRow(global);
         }
 
         private void AddGlobalParamRow(GlobalGaitParam globalParam)
         {
+            // the side, then the steps, the distance travelled, its duration, the speed and the cadence
+            var cells = new object[Math.Max(VisibleParamsCount(), 6)];
+            cells[0] = globalParam.Side == Side.Left ? GaitEventNames.LeftStr : GaitEventNames.RightStr;
+            cells[1] = globalParam.StepsCount.ToString();
+            cells[2] = FormatLengthGaitParam("0.000", globalParam.Traveling);
+            cells[3] = FormaTimetGaitParam("0.000", globalParam.TravelDuration);
+            cells[4] = FormatGaitParam("0.000", globalParam.Speed);
+            cells[5] = FormatGaitParam("0.0", globalParam.Cadence);
+            int idx = averagesDataGridView.Rows.Add(cells);
+            averagesDataGridView.Rows[idx].Tag = globalParam.Side == Side.Left ? SummaryRowKinds.LeftGlobal : SummaryRowKinds.RightGlobal;
         }
 
         private Color SummaryCellColor(GaitReportUserControl.SummaryRowKinds row, int column)
@@ -379,6 +480,18 @@ namespace Ralralin.UserControls
 
         public void ShowGaitReport(GaitSpatioTemporalEventArgs gaitSpatioTemporalResult)
         {
+            Supports = gaitSpatioTemporalResult?.FootSupports ?? new List<FootSupport>();
+            LeftSide = gaitSpatioTemporalResult?.LeftAverageSupport;
+            RightSide = gaitSpatioTemporalResult?.RightAverageSupport;
+            LeftGlobalParams = gaitSpatioTemporalResult?.LeftGlobalGaitParam;
+            RightGlobalParams = gaitSpatioTemporalResult?.RightGlobalGaitParam;
+            wasDataAvailable = Supports.Count > 0;
+
+            supportsDataGridView.Rows.Clear();
+            foreach (var support in Supports)
+                AddSupportRow(support);
+            FillAveragesTable();
+            UpdateWalkWayPanel();
         }
 
         private void copyButton_Click(object sender, EventArgs e)
@@ -391,6 +504,10 @@ namespace Ralralin.UserControls
 
         private void UpdateWalkWayPanel()
         {
+            // the walkway sorts the list it is given: it gets its own copy
+            _WalkWay = wasDataAvailable ? new WalkWay(new List<FootSupport>(Supports)) { Flip = FlipWalkay } : null;
+            gaitWalkWayPanel.WalkWay = _WalkWay;
+            gaitWalkWayPanel.Invalidate();
         }
 
         /// <summary>
@@ -399,7 +516,9 @@ namespace Ralralin.UserControls
         /// </summary>
         public static string FormatGaitParam(string format, double? value)
         {
-            return null;
+            if (s_NoValueText == null)
+                s_NoValueText = "-";
+            return value.HasValue && !double.IsNaN(value.Value) ? value.Value.ToString(format) : s_NoValueText;
         }
 
         /// <summary>
@@ -408,27 +527,29 @@ namespace Ralralin.UserControls
         /// </summary>
         public static string FormaTimetGaitParam(string format, double? value)
         {
-            return null;
+            return FormatGaitParam(format, ConvToTimeDisplayUnit(value));
         }
 
         public static string FormatLengthGaitParam(string format, double? value)
         {
-            return null;
+            return FormatGaitParam(format, ConvToLengthDisplayUnit(value));
         }
 
         public static string FormatGaitParam(string format1, double? value1, string format2, double? value2)
         {
-            return null;
+            // the second value (a deviation) is left out when there is none
+            string text = FormatGaitParam(format1, value1);
+            return value2.HasValue && !double.IsNaN(value2.Value) ? text + value2.Value.ToString(format2) : text;
         }
 
         public static string FormaTimetGaitParam(string format1, double? value1, string format2, double? value2)
         {
-            return null;
+            return FormatGaitParam(format1, ConvToTimeDisplayUnit(value1), format2, ConvToTimeDisplayUnit(value2));
         }
 
         public static string FormatLengthGaitParam(string format1, double? value1, string format2, double? value2)
         {
-            return null;
+            return FormatGaitParam(format1, ConvToLengthDisplayUnit(value1), format2, ConvToLengthDisplayUnit(value2));
         }
 
         private void LengthUnitMenuItem_Click(object sender, EventArgs e)
@@ -595,7 +716,7 @@ namespace Ralralin.UserControls
 
         public static string CategoryName
         {
-            get { return null; }
+            get { return "Gait report"; }
         }
 
         #region methods for resultdataexports
@@ -619,15 +740,35 @@ namespace Ralralin.UserControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            components = new System.ComponentModel.Container();
+            tableLayoutPanel = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 3 };
+            supportsDataGridView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false };
+            averagesDataGridView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false };
+            walkWayPanel = new Panel { Dock = DockStyle.Fill };
+            toolTip = new ToolTip(components);
+            contextMenuStrip = new ContextMenuStrip(components);
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 50f));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 25f));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 25f));
+            tableLayoutPanel.Controls.Add(supportsDataGridView, 0, 0);
+            tableLayoutPanel.Controls.Add(averagesDataGridView, 0, 1);
+            tableLayoutPanel.Controls.Add(walkWayPanel, 0, 2);
+            supportsDataGridView.ContextMenuStrip = contextMenuStrip;
+            Controls.Add(tableLayoutPanel);
+            Name = "GaitReportUserControl";
+            Size = new Size(800, 600);
         }
 
         string IHostableControl.Name
         {
-            get { return null; }
+            get { return CategoryName; }
         }
     }
 

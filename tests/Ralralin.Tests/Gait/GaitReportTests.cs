@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.DocClasses.DataAccess;
+using Ralralin.DocClasses.Gait;
+using Ralralin.UserControls;
+using Xunit;
+
+namespace Ralralin.Tests.Gait
+{
+    public class GaitReportTests
+    {
+        // Contacts of 700 ms every 1200 ms per foot, 140 cm apart: the report's units (ms, cm).
+        static List<FootContactWindow> Contacts(double firstStart, float firstX)
+        {
+            var list = new List<FootContactWindow>();
+            for (int i = 0; i < 3; i++)
+            {
+                var c = new FootContactWindow(firstStart + 1200 * i, firstStart + 1200 * i + 700, null);
+                c.StartPosition = c.EndPosition = c.PositionAtMidTime = new SPoint3D(firstX + 140f * i, 0f, 0f);
+                list.Add(c);
+            }
+            return list;
+        }
+
+        static List<DataGridView> Grids(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => c is DataGridView g ? new List<DataGridView> { g } : Grids(c)).ToList();
+
+        [Fact]
+        public void ReportShowsEverySupportAndTheAveragesInDisplayUnits()
+        {
+            var gait = GaitSpatioTemporalEventArgs.Create(Contacts(0, 0f), Contacts(600, 70f), 0);
+            using (var report = new GaitReportUserControl())
+            {
+                report.CreateControl();
+                report.ShowGaitReport(gait);
+
+                var grids = Grids(report);
+                DataGridView supports = grids[0], averages = grids[1];
+                Assert.Equal(6, supports.Rows.Count);
+                Assert.Equal("0.700", supports.Rows[0].Cells["Stance"].Value);
+                Assert.Equal("1.200", supports.Rows[0].Cells["Stride"].Value);
+                Assert.Equal("1.400", supports.Rows[0].Cells["StrideLength"].Value);
+                // the last left support has no following one: no stride
+                Assert.Equal("-", supports.Rows[4].Cells["Stride"].Value);
+                // averages of each side, then their global parameters (steps, travel in m)
+                Assert.Equal(4, averages.Rows.Count);
+                Assert.StartsWith("1.200", (string)averages.Rows[0].Cells["Stride"].Value);
+                Assert.Equal("3", averages.Rows[2].Cells[1].Value);
+                Assert.Equal("2.800", averages.Rows[2].Cells[2].Value);
+            }
+        }
+    }
+}
