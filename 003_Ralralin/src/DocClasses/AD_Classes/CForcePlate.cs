@@ -256,6 +256,11 @@ namespace Ralralin.DocClasses.AD_Classes
 		/// </summary>
 		public PointD GetOrigine() => new PointD(Location[0], Location[1], Location[2]);
 
+		/// <summary>
+		/// Height of the plate's top surface in the laboratory (z of its origin).
+		/// </summary>
+		public double Elevation => Location[2];
+
 		public void SetOrigine(PointD origine)
 		{
 			Location[0] = (float)origine.X;

@@ -247,7 +247,7 @@ namespace Ralralin.DocClasses.Gait
                 return;
 
             // get vertical of the forcePlate
-            var elevation = this.docMarkerOwner.Walkway.Items[platformIdx].Elevation;
+            var elevation = this.docMarkerOwner.ForcePlates[platformIdx].Elevation;
 
             // Local copies let the type test below check the two values together before either is
             // cast.
@@ -303,6 +303,63 @@ namespace Ralralin.DocClasses.Gait
         #endregion
 
         #region find methods
+
+        /// <summary>
+        /// The vertical ground reaction of the force plate the marker stands on: among the plates
+        /// whose top surface is at topSurfaceZ, the one nearest to the marker (x, y) at its stance
+        /// frame (the frame where it is the slowest, below the mid-height of its path).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void FindGroundReaction(int polynomialDegree, CDoubleVar topSurfaceZ, CCoor3DVarOrg coordinates, CCoor3DVarOrg firstDerivative, out CForcePFVar groundReaction)
+        {
+            groundReaction = null;
+            var plates = this.docMarkerOwner.ForcePlates;
+            if (plates == null || coordinates.Count == 0)
+                return;
+
+            double zMin = double.MaxValue, zMax = double.MinValue;
+            for (int i = 0; i < coordinates.Count; i++)
+            {
+                zMin = Math.Min(zMin, coordinates[2, i]);
+                zMax = Math.Max(zMax, coordinates[2, i]);
+            }
+            int stance = -1;
+            double slowest = double.MaxValue;
+            for (int i = 0; i < coordinates.Count; i++)
+            {
+                double speed = Math.Sqrt(firstDerivative[0, i] * firstDerivative[0, i] + firstDerivative[1, i] * firstDerivative[1, i] + firstDerivative[2, i] * firstDerivative[2, i]);
+                if (coordinates[2, i] <= (zMin + zMax) / 2 && speed < slowest)
+                {
+                    slowest = speed;
+                    stance = i;
+                }
+            }
+            if (stance < 0)
+                return;
+
+            int nearest = -1;
+            double nearestDistance = double.MaxValue;
+            for (int k = 0; k < plates.Count; k++)
+            {
+                if (plates[k].Elevation != topSurfaceZ.DefaultValue)
+                    continue;
+                var origin = plates[k].GetOrigine();
+                double dx = origin.X - coordinates[0, stance], dy = origin.Y - coordinates[1, stance];
+                if (dx * dx + dy * dy < nearestDistance)
+                {
+                    nearestDistance = dx * dx + dy * dy;
+                    nearest = k;
+                }
+            }
+            if (nearest < 0)
+                return;
+
+            groundReaction = new CForcePFVar { Document = this.docMarkerOwner };
+            groundReaction.SetNumberOfFP((short)(nearest + 1));
+            groundReaction.SetAxis(2);
+            groundReaction.SetInGlocalAxis(true);
+            groundReaction.Name = CForcePFVar.MakeVarName(plates[nearest], 2);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 #pragma warning disable CS1591 // Sem documentação XML para o tipo ou membro visível publicamente
@@ -402,8 +459,74 @@ namespace Ralralin.DocClasses.Gait
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<FootContactWindow> FindFootContactsWindows(float startAndEndTimeMargin = 0.0f)
         {
-            return null;
+            // the heel (marker) and forefoot trajectories; the heel alone when there is no forefoot marker
+            var heel = (this.markerCoordinates ?? this.marker.CollectCoordinates(this.docMarkerOwner)) as CCoor3DVarOrg;
+            var toe = (this.forefootMarkerCoordinates ?? this.forefootMarker?.CollectCoordinates(this.docMarkerOwner)) as CCoor3DVarOrg ?? heel;
+            this.footContactsWindows = new List<FootContactWindow>();
+            if (heel == null || heel.Count == 0 || heel.Rate <= 0)
+                return this.footContactsWindows;
+
+            // a marker is on the floor while its height is within a tenth of its vertical travel above its lowest point
+            bool[] heelDown = OnFloor(heel), toeDown = OnFloor(toe);
+            int n = Math.Min(heel.Count, toe.Count);
+            int marginFrames = (int)Math.Round(startAndEndTimeMargin * heel.Rate);
+            FootContactWindow previous = null;
+            for (int i = 0; i < n; i++)
+            {
+                if (!heelDown[i] && !toeDown[i])
+                    continue;
+                int first = i;
+                while (i + 1 < n && (heelDown[i + 1] || toeDown[i + 1]))
+                    i++;
+                int last = i;
+                // a contact cut by the start or the end of the recording is no whole contact
+                if (first == 0 || last == n - 1)
+                    continue;
+
+                // terminal stance: from the heel rise to the toe off
+                int heelOff = last;
+                while (heelOff > first && !heelDown[heelOff])
+                    heelOff--;
+                int startIdx = Math.Max(first - marginFrames, 0), endIdx = Math.Min(last + marginFrames, n - 1);
+                var window = new FootContactWindow(startIdx, endIdx, startIdx / heel.Rate, endIdx / heel.Rate, this.footContactsWindows.Count, this.marker?.Name)
+                {
+                    Side = this.side,
+                    heelStrikeType = heelDown[first] ? Event.GaitType.FirstContact : Event.GaitType.None,
+                    toeOffType = toeDown[last] ? Event.GaitType.ToeOff : Event.GaitType.None,
+                    terminalStanceStartIdx = heelOff,
+                    terminalStanceStart = heelOff / heel.Rate,
+                    StartPosition = Position(heel, first),
+                    EndPosition = Position(toe, last),
+                    ForeFootStartPosition = Position(toe, first),
+                    ForeFootEndPosition = Position(toe, last),
+                    PositionAtMidTime = Position(heel, (first + last) / 2),
+                };
+                if (previous != null)
+                    previous.Next = window;
+                previous = window;
+                this.footContactsWindows.Add(window);
+            }
+            return this.footContactsWindows;
         }
+
+        private static bool[] OnFloor(CCoor3DVarOrg coordinates)
+        {
+            double zMin = double.MaxValue, zMax = double.MinValue;
+            for (int i = 0; i < coordinates.Count; i++)
+            {
+                if (double.IsNaN(coordinates[2, i]))
+                    continue;
+                zMin = Math.Min(zMin, coordinates[2, i]);
+                zMax = Math.Max(zMax, coordinates[2, i]);
+            }
+            var down = new bool[coordinates.Count];
+            for (int i = 0; i < coordinates.Count; i++)
+                down[i] = coordinates[2, i] <= zMin + (zMax - zMin) / 10;
+            return down;
+        }
+
+        private static SPoint3D Position(CCoor3DVarOrg coordinates, int idx) =>
+            new SPoint3D((float)coordinates[0, idx], (float)coordinates[1, idx], (float)coordinates[2, idx]);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 #pragma warning disable CS1591 // Sem documentação XML para o tipo ou membro visível publicamente
@@ -446,7 +569,7 @@ namespace Ralralin.DocClasses.Gait
         private GaitType FormatGaitType(float startAndEndTimeMargin = 0.0f)
 #pragma warning restore CS1591 // Sem documentação XML para o tipo ou membro visível publicamente
         {
-            return GaitType.None;
+            return GaitType.autre;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 using Ralralin.Utility_classes;
+using Ralralin.DocClasses.Variable_Classes;
 
 namespace Ralralin.DocClasses.Markers_Classes
 {
@@ -248,6 +249,41 @@ namespace Ralralin.DocClasses.Markers_Classes
             // recording can have gaps.
             get { return index; }
             set { index = value; }
+        }
+
+        /// <summary>
+        /// The coordinates last collected for the marker (see CollectCoordinates).
+        /// </summary>
+        public CCoor3DVar Coordinates { get; set; }
+
+        /// <summary>
+        /// The marker's x, y and z at every frame of the document's 3D data (NaN where the marker is
+        /// missing), at the document's frame rate; kept as Coordinates.
+        /// </summary>
+        public CCoor3DVar CollectCoordinates(IDocument workingDoc)
+        {
+            var axes = CollectAxes(workingDoc);
+            Coordinates = new CCoor3DVarOrg(axes[0], axes[1], axes[2], workingDoc.VideoFrameRate) { MarkerName = Name, Document = workingDoc };
+            return Coordinates;
+        }
+
+        public CDoubleVar CollectXCoordinates(IDocument workingDoc) => new CDoubleVarOrg(CollectAxes(workingDoc)[0], workingDoc.VideoFrameRate);
+        public CDoubleVar CollectYCoordinates(IDocument workingDoc) => new CDoubleVarOrg(CollectAxes(workingDoc)[1], workingDoc.VideoFrameRate);
+        public CDoubleVar CollectZCoordinates(IDocument workingDoc) => new CDoubleVarOrg(CollectAxes(workingDoc)[2], workingDoc.VideoFrameRate);
+
+        private double[][] CollectAxes(IDocument workingDoc)
+        {
+            var data = workingDoc?.Data3DPath;
+            int n = data?.NbImages ?? 0;
+            var axes = new[] { new double[n], new double[n], new double[n] };
+            var p = new float[3];
+            for (int i = 0; i < n; i++)
+            {
+                bool found = data.Get3DCoordinatesAtIm(i, index, p);
+                for (int axis = 0; axis < 3; axis++)
+                    axes[axis][i] = found ? p[axis] : double.NaN;
+            }
+            return axes;
         }
 
         /// <summary>

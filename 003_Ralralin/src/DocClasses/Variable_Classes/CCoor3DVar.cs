@@ -39,6 +39,46 @@ namespace Ralralin.DocClasses.Variable_Classes
 			MarkerName = aMarkerName;
 		}
 
+		/// <summary>
+		/// Values used for a sample where the marker is missing, one per axis (x, y, z).
+		/// </summary>
+		protected double[] AxisDefaultValues = { double.NaN, double.NaN, double.NaN };
+
+		public void SetXAxisDefaultValue(double value) { AxisDefaultValues[0] = value; }
+		public void SetYAxisDefaultValue(double value) { AxisDefaultValues[1] = value; }
+		public void SetZAxisDefaultValue(double value) { AxisDefaultValues[2] = value; }
+
+		/// <summary>
+		/// The displacement variable of the marker of the coordinates, and the first derivative of
+		/// the coordinates (central differences at the document's frame rate; the first and last
+		/// samples take the one-sided difference). The derivative is computed only for sampled
+		/// coordinates (CCoor3DVarOrg); it is null otherwise.
+		/// </summary>
+		public static void GetDisplacementAndDerivatives(IDocument doc, CCoor3DVar coordinates, out CDisplacementVar displacement, out CCoor3DVar firstDerivative)
+		{
+			displacement = null;
+			firstDerivative = null;
+			if (coordinates == null)
+				return;
+			displacement = new CDisplacementVar { Document = doc };
+			displacement.SetMarkerName(coordinates.MarkerName);
+			if (!(coordinates is CCoor3DVarOrg org))
+				return;
+			int n = org.Count;
+			var d = new double[3][];
+			for (int axis = 0; axis < 3; axis++)
+			{
+				double[] v = org.Values[axis];
+				d[axis] = new double[n];
+				for (int i = 0; i < n; i++)
+				{
+					int i0 = System.Math.Max(i - 1, 0), i1 = System.Math.Min(i + 1, n - 1);
+					d[axis][i] = i1 > i0 ? (v[i1] - v[i0]) * org.Rate / (i1 - i0) : 0.0;
+				}
+			}
+			firstDerivative = new CCoor3DVarOrg(d[0], d[1], d[2], org.Rate) { MarkerName = org.MarkerName, Document = doc, Deriv = DerivationOrders.kVitesse };
+		}
+
 
 		public override void InitVar()
 		{
