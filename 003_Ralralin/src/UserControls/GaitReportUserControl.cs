@@ -200,8 +200,11 @@ namespace Ralralin.UserControls
             gaitWalkWayPanel.Dock = DockStyle.Fill;
             walkWayPanel.Controls.Add(gaitWalkWayPanel);
             PA = test;
+            if (PA != null)
+                PA.GaitSpatioTemporalAnalysisLoaded += Test_GaitSpatioTemporalComputed;
             ConfigureDataGridView();
             ConfigureDataGridView2();
+            FillToolStripMenuItems();
         }
 
         private void WalkWayPanel_MouseDown(object sender, EventArgs e)
@@ -231,6 +234,9 @@ namespace Ralralin.UserControls
 
         private void UpdateTerms()
         {
+            foreach (DataGridView grid in new[] { supportsDataGridView, averagesDataGridView })
+                foreach (DataGridViewColumn column in grid.Columns)
+                    column.HeaderText = GetPrintedLabel(column.Name);
         }
 
         private string GetPrintedLabel(string term)
@@ -240,10 +246,20 @@ namespace Ralralin.UserControls
 
         public void ShowTermToUseForm()
         {
+            TermsToUse = new Utility_classes.TermToUseForm(TermAssociations.ConvertAll(a => new KeyValuePair<string, string>(a.Key, a.Term)));
+            TermsToUse.FormClosing += TermToUseFormClosing;
+            TermsToUse.Show(this);
         }
 
         private void TermToUseFormClosing(object sender, FormClosingEventArgs e)
         {
+            foreach (var term in TermsToUse.Terms)
+            {
+                var asso = TermAssociations.Find(a => a.Key == term.Key);
+                if (asso != null && !string.IsNullOrEmpty(term.Value))
+                    asso.Term = term.Value;
+            }
+            UpdateTerms();
         }
 
         private int VisibleRowCount
@@ -255,7 +271,7 @@ namespace Ralralin.UserControls
 
         public bool AntiAlias { get { return true; } set { } }
 
-        public double CurrentTime { get { return 0; } set { } }
+        public double CurrentTime { get { return gaitWalkWayPanel.CurrentTime; } set { gaitWalkWayPanel.CurrentTime = value; } }
         private int WalkwayPosition { get { return 0; } set { } }
         private int SampleWindow { get { return 0; } set { } }
         #endregion
@@ -424,6 +440,7 @@ namespace Ralralin.UserControls
 
         private void termsButton_Click(object sender, EventArgs e)
         {
+            ShowTermToUseForm();
         }
 
         private int VisibleParamsCount()
@@ -476,6 +493,7 @@ namespace Ralralin.UserControls
 
         private void Test_GaitSpatioTemporalComputed(object sender, Ralralin.DocClasses.Gait.GaitSpatioTemporalEventArgs e)
         {
+            ShowGaitReport(e);
         }
 
         public void ShowGaitReport(GaitSpatioTemporalEventArgs gaitSpatioTemporalResult)
@@ -496,10 +514,41 @@ namespace Ralralin.UserControls
 
         private void copyButton_Click(object sender, EventArgs e)
         {
+            Clipboard.SetText(TablesText());
+        }
+
+        /// <summary>
+        /// Both tables as text: one line per row, the cells separated by tabs, each table under its headers.
+        /// </summary>
+        private string TablesText()
+        {
+            var text = new System.Text.StringBuilder();
+            foreach (DataGridView grid in new[] { supportsDataGridView, averagesDataGridView })
+            {
+                var headers = new List<string>();
+                foreach (DataGridViewColumn column in grid.Columns)
+                    headers.Add(column.HeaderText);
+                text.AppendLine(string.Join("\t", headers));
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    var cells = new List<string>();
+                    foreach (DataGridViewCell cell in row.Cells)
+                        cells.Add(cell.Value?.ToString() ?? "");
+                    text.AppendLine(string.Join("\t", cells));
+                }
+                text.AppendLine();
+            }
+            return text.ToString();
         }
 
         private void printButton_Click(object sender, EventArgs e)
         {
+            using (var document = new PrintDocument())
+            using (var dialog = new PrintPreviewDialog { Document = document })
+            {
+                document.PrintPage += (s, pe) => PrintContents(pe, pe.Graphics, pe.MarginBounds.Top);
+                dialog.ShowDialog(this);
+            }
         }
 
         private void UpdateWalkWayPanel()
@@ -554,18 +603,29 @@ namespace Ralralin.UserControls
 
         private void LengthUnitMenuItem_Click(object sender, EventArgs e)
         {
+            LengthUnit = (LengthUnits)((ToolStripMenuItem)sender).Tag;
+            ShowGaitReport(new GaitSpatioTemporalEventArgs(Supports, LeftSide, RightSide, LeftGlobalParams, RightGlobalParams));
         }
 
         private void TimeUnitMenuItem_Click(object sender, EventArgs e)
         {
+            TimeInSec = !TimeInSec;
+            ShowGaitReport(new GaitSpatioTemporalEventArgs(Supports, LeftSide, RightSide, LeftGlobalParams, RightGlobalParams));
         }
 
         private void FlipWalkwayMenuItem_Click(object sender, EventArgs e)
         {
+            FlipWalkay = !FlipWalkay;
+            UpdateWalkWayPanel();
         }
 
         private void FillToolStripMenuItems()
         {
+            contextMenuStrip.Items.Clear();
+            foreach (LengthUnits unit in Enum.GetValues(typeof(LengthUnits)))
+                contextMenuStrip.Items.Add(new ToolStripMenuItem(unit.ToString(), null, LengthUnitMenuItem_Click) { Tag = unit, Checked = unit == LengthUnit });
+            contextMenuStrip.Items.Add(new ToolStripMenuItem("s", null, TimeUnitMenuItem_Click) { Checked = TimeInSec });
+            contextMenuStrip.Items.Add(new ToolStripMenuItem("Flip", null, FlipWalkwayMenuItem_Click) { Checked = FlipWalkay });
         }
 
 
@@ -630,7 +690,7 @@ namespace Ralralin.UserControls
 
         #region IHostableControl Members
 
-        public ControlKind Kind { get { return default(ControlKind); } set { } }
+        public ControlKind Kind { get { return kind; } set { kind = value; } }
 
         public Ralralin.DocClasses.IDocument Document
         {
@@ -673,20 +733,20 @@ namespace Ralralin.UserControls
 
         public virtual int GetWidth()
         {
-            return 0;
+            return (int)Math.Ceiling(CalcSize().Width);
         }
 
         public virtual int GetHeight()
         {
-            return 0;
+            return (int)Math.Ceiling(CalcSize().Height);
         }
 
         public int GetNbPages()
         {
-            return 0;
+            return 1;
         }
 
-        public SendTo WhereToSend { get { return default(SendTo); } set { } }
+        public SendTo WhereToSend { get { return whereToSend; } set { whereToSend = value; } }
 
         Color NumericalColor2(int i, int k)
         {
@@ -706,11 +766,37 @@ namespace Ralralin.UserControls
 
         public void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
         {
+            // both tables, one line per row, each cell in a column as wide as the widest text of the report
+            SizeF cell = CellSize(g);
+            float y = vOffset;
+            foreach (var line in TablesText().Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+            {
+                string[] cells = line.Split('\t');
+                for (int i = 0; i < cells.Length; i++)
+                    g.DrawString(cells[i], Font, Brushes.Black, i * cell.Width, y);
+                y += cell.Height;
+            }
+        }
+
+        private SizeF CellSize(Graphics g)
+        {
+            var size = new SizeF(0f, Font.GetHeight(g));
+            foreach (var line in TablesText().Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+                foreach (var text in line.Split('\t'))
+                    size.Width = Math.Max(size.Width, g.MeasureString(text, Font).Width);
+            return size;
         }
 
         private SizeF CalcSize()
         {
-            return SizeF.Empty;
+            using (var bitmap = new Bitmap(1, 1))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                SizeF cell = CellSize(g);
+                int columns = Math.Max(supportsDataGridView.Columns.Count, averagesDataGridView.Columns.Count);
+                int lines = TablesText().Split(new[] { Environment.NewLine }, StringSplitOptions.None).Length;
+                return new SizeF(columns * cell.Width, lines * cell.Height);
+            }
         }
         #endregion
 
@@ -727,6 +813,18 @@ namespace Ralralin.UserControls
         /// </summary>
         public static void LoadSettings(System.Xml.XmlReader reader)
         {
+            if (!reader.ReadToFollowing("GaitReport"))
+                return;
+            if (Enum.TryParse(reader.GetAttribute("LengthUnit"), out LengthUnits unit))
+                LengthUnit = unit;
+            if (bool.TryParse(reader.GetAttribute("TimeInSec"), out bool timeInSec))
+                TimeInSec = timeInSec;
+            if (bool.TryParse(reader.GetAttribute("FlipWalkway"), out bool flip))
+                FlipWalkay = flip;
+            string visible = reader.GetAttribute("VisibleParams");
+            if (visible != null)
+                for (int i = 0; i < visible.Length && i < GaitDataGridParamsVisible.Length; i++)
+                    GaitDataGridParamsVisible[i] = visible[i] == '1';
         }
 
         /// <summary>
@@ -734,12 +832,20 @@ namespace Ralralin.UserControls
         /// </summary>
         public static void SaveSettings(System.Xml.XmlWriter writer)
         {
+            writer.WriteStartElement("GaitReport");
+            writer.WriteAttributeString("LengthUnit", LengthUnit.ToString());
+            writer.WriteAttributeString("TimeInSec", TimeInSec.ToString());
+            writer.WriteAttributeString("FlipWalkway", FlipWalkay.ToString());
+            writer.WriteAttributeString("VisibleParams", string.Concat(Array.ConvertAll(GaitDataGridParamsVisible, v => v ? "1" : "0")));
+            writer.WriteEndElement();
         }
 
         #endregion
 
         protected override void Dispose(bool disposing)
         {
+            if (PA != null)
+                PA.GaitSpatioTemporalAnalysisLoaded -= Test_GaitSpatioTemporalComputed;
             if (disposing && components != null)
                 components.Dispose();
             base.Dispose(disposing);
@@ -748,18 +854,28 @@ namespace Ralralin.UserControls
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            tableLayoutPanel = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 3 };
+            tableLayoutPanel = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 4 };
             supportsDataGridView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false };
             averagesDataGridView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false };
             walkWayPanel = new Panel { Dock = DockStyle.Fill };
             toolTip = new ToolTip(components);
             contextMenuStrip = new ContextMenuStrip(components);
+            copyButton = new Button { Text = "Copy", AutoSize = true };
+            printButton = new Button { Text = "Print", AutoSize = true };
+            termsButton = new Button { Text = "Terms", AutoSize = true };
+            copyButton.Click += copyButton_Click;
+            printButton.Click += printButton_Click;
+            termsButton.Click += termsButton_Click;
+            var buttonsPanel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+            buttonsPanel.Controls.AddRange(new Control[] { copyButton, printButton, termsButton });
             tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 50f));
             tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 25f));
             tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 25f));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             tableLayoutPanel.Controls.Add(supportsDataGridView, 0, 0);
             tableLayoutPanel.Controls.Add(averagesDataGridView, 0, 1);
             tableLayoutPanel.Controls.Add(walkWayPanel, 0, 2);
+            tableLayoutPanel.Controls.Add(buttonsPanel, 0, 3);
             supportsDataGridView.ContextMenuStrip = contextMenuStrip;
             Controls.Add(tableLayoutPanel);
             Name = "GaitReportUserControl";
