@@ -30,10 +30,14 @@ namespace Ralralin.Tests.Gait
         public void ReportShowsEverySupportAndTheAveragesInDisplayUnits()
         {
             var gait = GaitSpatioTemporalEventArgs.Create(Contacts(0, 0f), Contacts(600, 70f), 0);
-            using (var report = new GaitReportUserControl())
+            using (var form = new Form())
             {
-                report.CreateControl();
+                var report = new GaitReportUserControl { Dock = DockStyle.Fill };
+                form.Controls.Add(report);
+                form.Show();
                 report.ShowGaitReport(gait);
+                form.Refresh();
+                Application.DoEvents();
 
                 var grids = Grids(report);
                 DataGridView supports = grids[0], averages = grids[1];
