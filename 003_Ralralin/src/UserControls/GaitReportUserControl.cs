@@ -11,6 +11,9 @@ using Ralralin.DocClasses;
 using Ralralin.DocClasses.Gait;
 using Ralralin.Utility_classes;
 using static Ralralin.UserControls.GaitReportUserControl;
+using FootSupport = Ralralin.DocClasses.Gait.FootSupport;
+using GlobalGaitParam = Ralralin.DocClasses.Gait.GlobalGaitParam;
+using Side = Ralralin.DocClasses.Gait.Side;
 
 
 namespace Ralralin.UserControls
@@ -169,6 +172,21 @@ namespace Ralralin.UserControls
         };
 
         /// <summary>
+        /// Rows of the summary table: the averages of each side, then the global parameters of each side.
+        /// </summary>
+        public enum SummaryRowKinds { LeftAverage, RightAverage, LeftGlobal, RightGlobal };
+
+        /// <summary>
+        /// A fixed term key and the term used for it in the report.
+        /// </summary>
+        public class TermAsso
+        {
+            public string Key;
+            public string Term;
+            public TermAsso(string key, string term) { Key = key; Term = term; }
+        }
+
+        /// <summary>
         /// The test argument is optional, so the control can be created with no test, for example
         /// by the designer.
         /// </summary>
@@ -179,6 +197,14 @@ namespace Ralralin.UserControls
             // The walkway panel is created after InitializeComponent, so designer-made controls
             // exist before it does.
             gaitWalkWayPanel = new D2DWalkWayPanel();
+            gaitWalkWayPanel.Dock = DockStyle.Fill;
+            walkWayPanel.Controls.Add(gaitWalkWayPanel);
+            PA = test;
+            if (PA != null)
+                PA.GaitSpatioTemporalAnalysisLoaded += Test_GaitSpatioTemporalComputed;
+            ConfigureDataGridView();
+            ConfigureDataGridView2();
+            FillToolStripMenuItems();
         }
 
         private void WalkWayPanel_MouseDown(object sender, EventArgs e)
@@ -196,29 +222,44 @@ namespace Ralralin.UserControls
 
         private static string GetTermToUse(string TermName)
         {
-            return null;
+            // the chosen term, once the terms form has set one; the fixed term otherwise
+            var asso = TermAssociations?.Find(a => a.Key == TermName);
+            return asso?.Term ?? TermName;
         }
 
         private string FormatTerm(string term, params string[] parameters)
         {
-            return null;
+            return string.Format(GetTermToUse(term), parameters);
         }
 
         private void UpdateTerms()
         {
+            foreach (DataGridView grid in new[] { supportsDataGridView, averagesDataGridView })
+                foreach (DataGridViewColumn column in grid.Columns)
+                    column.HeaderText = GetPrintedLabel(column.Name);
         }
 
         private string GetPrintedLabel(string term)
         {
-            return null;
+            return GetTermToUse(term);
         }
 
         public void ShowTermToUseForm()
         {
+            TermsToUse = new Utility_classes.TermToUseForm(TermAssociations.ConvertAll(a => new KeyValuePair<string, string>(a.Key, a.Term)));
+            TermsToUse.FormClosing += TermToUseFormClosing;
+            TermsToUse.Show(this);
         }
 
         private void TermToUseFormClosing(object sender, FormClosingEventArgs e)
         {
+            foreach (var term in TermsToUse.Terms)
+            {
+                var asso = TermAssociations.Find(a => a.Key == term.Key);
+                if (asso != null && !string.IsNullOrEmpty(term.Value))
+                    asso.Term = term.Value;
+            }
+            UpdateTerms();
         }
 
         private int VisibleRowCount
@@ -230,21 +271,40 @@ namespace Ralralin.UserControls
 
         public bool AntiAlias { get { return true; } set { } }
 
-        public double CurrentTime { get { return 0; } set { } }
+        public double CurrentTime { get { return gaitWalkWayPanel.CurrentTime; } set { gaitWalkWayPanel.CurrentTime = value; } }
         private int WalkwayPosition { get { return 0; } set { } }
         private int SampleWindow { get { return 0; } set { } }
         #endregion
 
-        public static LengthUnits LengthUnit { get { return default(LengthUnits); } set { } }
-        private static bool TimeInSec { get { return true; } set { } }
-        private static bool FlipWalkay { get { return true; } set { } }
+        public static LengthUnits LengthUnit { get { return _LengthUnit; } set { _LengthUnit = value; } }
+        private static bool TimeInSec { get { return _TimeInSec; } set { _TimeInSec = value; } }
+        private static bool FlipWalkay { get { return _FlipWalkay; } set { _FlipWalkay = value; } }
         public bool WalkWayPanelVisible { get { return true; } set { } }
 
-        int DataGridParamIdxs2DataGridViewIdx(GaitDataGridParamIdxs a) { return 0; }
-        GaitDataGridParamIdxs DataGridViewIdx2DataGridParamIdxs(int a) { return default(GaitDataGridParamIdxs); }
+        int DataGridParamIdxs2DataGridViewIdx(GaitDataGridParamIdxs a)
+        {
+            // the position among the visible parameters; -1 for a hidden one
+            if (!GaitDataGridParamsVisible[(int)a])
+                return -1;
+            int idx = 0;
+            for (int i = 0; i < (int)a; i++)
+                if (GaitDataGridParamsVisible[i])
+                    idx++;
+            return idx;
+        }
+        GaitDataGridParamIdxs DataGridViewIdx2DataGridParamIdxs(int a)
+        {
+            for (int i = 0; i < GaitDataGridParamsVisible.Length; i++)
+                if (GaitDataGridParamsVisible[i] && a-- == 0)
+                    return (GaitDataGridParamIdxs)i;
+            return GaitDataGridParamIdxs.SupportName;
+        }
         SupportParameters DataGridParamIdxs2TableRow(GaitDataGridParamIdxs a)
         {
-            return default(SupportParameters);
+            // the name and the start of a support are no spatio-temporal parameter
+            if (a == GaitDataGridParamIdxs.SupportName || a == GaitDataGridParamIdxs.Start)
+                return SupportParameters.ParamsCount;
+            return (SupportParameters)Enum.Parse(typeof(SupportParameters), a.ToString());
         }
         Color TableRowBackColor(int i)
         {
@@ -263,6 +323,10 @@ namespace Ralralin.UserControls
 
         void ConfigureDataGridView()
         {
+            supportsDataGridView.Columns.Clear();
+            for (int i = 0; i < GaitDataGridParamsVisible.Length; i++)
+                if (GaitDataGridParamsVisible[i])
+                    supportsDataGridView.Columns.Add(((GaitDataGridParamIdxs)i).ToString(), GetPrintedLabel(((GaitDataGridParamIdxs)i).ToString()));
         }
 
         private void averagesDataGridView_SelectionChanged(object sender, EventArgs e)
@@ -290,19 +354,72 @@ namespace Ralralin.UserControls
 
         private void AddSupportRow(FootSupport support)
         {
+            var cells = new object[VisibleParamsCount()];
+            for (int i = 0; i < cells.Length; i++)
+            {
+                GaitDataGridParamIdxs param = DataGridViewIdx2DataGridParamIdxs(i);
+                if (param == GaitDataGridParamIdxs.SupportName)
+                    cells[i] = support.Name ?? support.FootContact?.Name;
+                else if (param == GaitDataGridParamIdxs.Start)
+                    cells[i] = FormaTimetGaitParam("0.000", support.FootContact?.start);
+                else
+                    cells[i] = FormatParam(param, support.Parameters[(int)DataGridParamIdxs2TableRow(param)]);
+            }
+            supportsDataGridView.Rows.Add(cells);
+        }
+
+        /// <summary>
+        /// A parameter in its display unit: lengths and times are converted, the others are shown as computed.
+        /// </summary>
+        private static string FormatParam(GaitDataGridParamIdxs param, double? value, double? sd = null)
+        {
+            switch (param)
+            {
+                case GaitDataGridParamIdxs.StepLength:
+                case GaitDataGridParamIdxs.StrideLength:
+                    return sd == null ? FormatLengthGaitParam("0.000", value) : FormatLengthGaitParam("0.000", value, " ± 0.000", sd);
+                case GaitDataGridParamIdxs.Stance:
+                case GaitDataGridParamIdxs.Swing:
+                case GaitDataGridParamIdxs.SingleSupport:
+                case GaitDataGridParamIdxs.DoubleSupport:
+                case GaitDataGridParamIdxs.TerminalStance:
+                case GaitDataGridParamIdxs.Step:
+                case GaitDataGridParamIdxs.Stride:
+                    return sd == null ? FormaTimetGaitParam("0.000", value) : FormaTimetGaitParam("0.000", value, " ± 0.000", sd);
+                default:
+                    return sd == null ? FormatGaitParam("0.000", value) : FormatGaitParam("0.000", value, " ± 0.000", sd);
+            }
         }
 
         private string LengthUnitName
         {
-            get { return null; }
+            get { return LengthUnit.ToString(); }
         }
 
         private void AddAverageRow(AverageSupport average)
         {
+            var cells = new object[VisibleParamsCount()];
+            for (int i = 0; i < cells.Length; i++)
+            {
+                GaitDataGridParamIdxs param = DataGridViewIdx2DataGridParamIdxs(i);
+                if (param == GaitDataGridParamIdxs.SupportName)
+                    cells[i] = average.Side == Side.Left ? GaitEventNames.LeftStr : GaitEventNames.RightStr;
+                else if (param != GaitDataGridParamIdxs.Start)
+                {
+                    int row = (int)DataGridParamIdxs2TableRow(param);
+                    cells[i] = FormatParam(param, average.Parameters[row], average.ParametersSD?[row]);
+                }
+            }
+            int idx = averagesDataGridView.Rows.Add(cells);
+            averagesDataGridView.Rows[idx].Tag = average.Side == Side.Left ? SummaryRowKinds.LeftAverage : SummaryRowKinds.RightAverage;
         }
 
         private void ConfigureDataGridView2()
         {
+            averagesDataGridView.Columns.Clear();
+            for (int i = 0; i < GaitDataGridParamsVisible.Length; i++)
+                if (GaitDataGridParamsVisible[i])
+                    averagesDataGridView.Columns.Add(((GaitDataGridParamIdxs)i).ToString(), GetPrintedLabel(((GaitDataGridParamIdxs)i).ToString()));
         }
 
         private void supportsDataGridView_SelectionChanged(object sender, EventArgs e)
@@ -323,19 +440,37 @@ namespace Ralralin.UserControls
 
         private void termsButton_Click(object sender, EventArgs e)
         {
+            ShowTermToUseForm();
         }
 
         private int VisibleParamsCount()
         {
-            return 0;
+            return Array.FindAll(GaitDataGridParamsVisible, v => v).Length;
         }
 
         private void FillAveragesTable()
         {
+            averagesDataGridView.Rows.Clear();
+            foreach (var average in new[] { LeftSide, RightSide })
+                if (average != null)
+                    AddAverageRow(average);
+            foreach (var global in new[] { LeftGlobalParams, RightGlobalParams })
+                if (global != null)
+                    AddGlobalParamRow(global);
         }
 
         private void AddGlobalParamRow(GlobalGaitParam globalParam)
         {
+            // the side, then the steps, the distance travelled, its duration, the speed and the cadence
+            var cells = new object[Math.Max(VisibleParamsCount(), 6)];
+            cells[0] = globalParam.Side == Side.Left ? GaitEventNames.LeftStr : GaitEventNames.RightStr;
+            cells[1] = globalParam.StepsCount.ToString();
+            cells[2] = FormatLengthGaitParam("0.000", globalParam.Traveling);
+            cells[3] = FormaTimetGaitParam("0.000", globalParam.TravelDuration);
+            cells[4] = FormatGaitParam("0.000", globalParam.Speed);
+            cells[5] = FormatGaitParam("0.0", globalParam.Cadence);
+            int idx = averagesDataGridView.Rows.Add(cells);
+            averagesDataGridView.Rows[idx].Tag = globalParam.Side == Side.Left ? SummaryRowKinds.LeftGlobal : SummaryRowKinds.RightGlobal;
         }
 
         private Color SummaryCellColor(GaitReportUserControl.SummaryRowKinds row, int column)
@@ -358,22 +493,70 @@ namespace Ralralin.UserControls
 
         private void Test_GaitSpatioTemporalComputed(object sender, Ralralin.DocClasses.Gait.GaitSpatioTemporalEventArgs e)
         {
+            ShowGaitReport(e);
         }
 
         public void ShowGaitReport(GaitSpatioTemporalEventArgs gaitSpatioTemporalResult)
         {
+            Supports = gaitSpatioTemporalResult?.FootSupports ?? new List<FootSupport>();
+            LeftSide = gaitSpatioTemporalResult?.LeftAverageSupport;
+            RightSide = gaitSpatioTemporalResult?.RightAverageSupport;
+            LeftGlobalParams = gaitSpatioTemporalResult?.LeftGlobalGaitParam;
+            RightGlobalParams = gaitSpatioTemporalResult?.RightGlobalGaitParam;
+            wasDataAvailable = Supports.Count > 0;
+
+            supportsDataGridView.Rows.Clear();
+            foreach (var support in Supports)
+                AddSupportRow(support);
+            FillAveragesTable();
+            UpdateWalkWayPanel();
         }
 
         private void copyButton_Click(object sender, EventArgs e)
         {
+            Clipboard.SetText(TablesText());
+        }
+
+        /// <summary>
+        /// Both tables as text: one line per row, the cells separated by tabs, each table under its headers.
+        /// </summary>
+        private string TablesText()
+        {
+            var text = new System.Text.StringBuilder();
+            foreach (DataGridView grid in new[] { supportsDataGridView, averagesDataGridView })
+            {
+                var headers = new List<string>();
+                foreach (DataGridViewColumn column in grid.Columns)
+                    headers.Add(column.HeaderText);
+                text.AppendLine(string.Join("\t", headers));
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    var cells = new List<string>();
+                    foreach (DataGridViewCell cell in row.Cells)
+                        cells.Add(cell.Value?.ToString() ?? "");
+                    text.AppendLine(string.Join("\t", cells));
+                }
+                text.AppendLine();
+            }
+            return text.ToString();
         }
 
         private void printButton_Click(object sender, EventArgs e)
         {
+            using (var document = new PrintDocument())
+            using (var dialog = new PrintPreviewDialog { Document = document })
+            {
+                document.PrintPage += (s, pe) => PrintContents(pe, pe.Graphics, pe.MarginBounds.Top);
+                dialog.ShowDialog(this);
+            }
         }
 
         private void UpdateWalkWayPanel()
         {
+            // the walkway sorts the list it is given: it gets its own copy
+            _WalkWay = wasDataAvailable ? new WalkWay(new List<FootSupport>(Supports)) { Flip = FlipWalkay } : null;
+            gaitWalkWayPanel.WalkWay = _WalkWay;
+            gaitWalkWayPanel.Invalidate();
         }
 
         /// <summary>
@@ -382,7 +565,9 @@ namespace Ralralin.UserControls
         /// </summary>
         public static string FormatGaitParam(string format, double? value)
         {
-            return null;
+            if (s_NoValueText == null)
+                s_NoValueText = "-";
+            return value.HasValue && !double.IsNaN(value.Value) ? value.Value.ToString(format) : s_NoValueText;
         }
 
         /// <summary>
@@ -391,43 +576,56 @@ namespace Ralralin.UserControls
         /// </summary>
         public static string FormaTimetGaitParam(string format, double? value)
         {
-            return null;
+            return FormatGaitParam(format, ConvToTimeDisplayUnit(value));
         }
 
         public static string FormatLengthGaitParam(string format, double? value)
         {
-            return null;
+            return FormatGaitParam(format, ConvToLengthDisplayUnit(value));
         }
 
         public static string FormatGaitParam(string format1, double? value1, string format2, double? value2)
         {
-            return null;
+            // the second value (a deviation) is left out when there is none
+            string text = FormatGaitParam(format1, value1);
+            return value2.HasValue && !double.IsNaN(value2.Value) ? text + value2.Value.ToString(format2) : text;
         }
 
         public static string FormaTimetGaitParam(string format1, double? value1, string format2, double? value2)
         {
-            return null;
+            return FormatGaitParam(format1, ConvToTimeDisplayUnit(value1), format2, ConvToTimeDisplayUnit(value2));
         }
 
         public static string FormatLengthGaitParam(string format1, double? value1, string format2, double? value2)
         {
-            return null;
+            return FormatGaitParam(format1, ConvToLengthDisplayUnit(value1), format2, ConvToLengthDisplayUnit(value2));
         }
 
         private void LengthUnitMenuItem_Click(object sender, EventArgs e)
         {
+            LengthUnit = (LengthUnits)((ToolStripMenuItem)sender).Tag;
+            ShowGaitReport(new GaitSpatioTemporalEventArgs(Supports, LeftSide, RightSide, LeftGlobalParams, RightGlobalParams));
         }
 
         private void TimeUnitMenuItem_Click(object sender, EventArgs e)
         {
+            TimeInSec = !TimeInSec;
+            ShowGaitReport(new GaitSpatioTemporalEventArgs(Supports, LeftSide, RightSide, LeftGlobalParams, RightGlobalParams));
         }
 
         private void FlipWalkwayMenuItem_Click(object sender, EventArgs e)
         {
+            FlipWalkay = !FlipWalkay;
+            UpdateWalkWayPanel();
         }
 
         private void FillToolStripMenuItems()
         {
+            contextMenuStrip.Items.Clear();
+            foreach (LengthUnits unit in Enum.GetValues(typeof(LengthUnits)))
+                contextMenuStrip.Items.Add(new ToolStripMenuItem(unit.ToString(), null, LengthUnitMenuItem_Click) { Tag = unit, Checked = unit == LengthUnit });
+            contextMenuStrip.Items.Add(new ToolStripMenuItem("s", null, TimeUnitMenuItem_Click) { Checked = TimeInSec });
+            contextMenuStrip.Items.Add(new ToolStripMenuItem("Flip", null, FlipWalkwayMenuItem_Click) { Checked = FlipWalkay });
         }
 
 
@@ -492,7 +690,7 @@ namespace Ralralin.UserControls
 
         #region IHostableControl Members
 
-        public ControlKind Kind { get { return default(ControlKind); } set { } }
+        public ControlKind Kind { get { return kind; } set { kind = value; } }
 
         public Ralralin.DocClasses.IDocument Document
         {
@@ -535,20 +733,20 @@ namespace Ralralin.UserControls
 
         public virtual int GetWidth()
         {
-            return 0;
+            return (int)Math.Ceiling(CalcSize().Width);
         }
 
         public virtual int GetHeight()
         {
-            return 0;
+            return (int)Math.Ceiling(CalcSize().Height);
         }
 
         public int GetNbPages()
         {
-            return 0;
+            return 1;
         }
 
-        public SendTo WhereToSend { get { return default(SendTo); } set { } }
+        public SendTo WhereToSend { get { return whereToSend; } set { whereToSend = value; } }
 
         Color NumericalColor2(int i, int k)
         {
@@ -568,17 +766,43 @@ namespace Ralralin.UserControls
 
         public void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
         {
+            // both tables, one line per row, each cell in a column as wide as the widest text of the report
+            SizeF cell = CellSize(g);
+            float y = vOffset;
+            foreach (var line in TablesText().Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+            {
+                string[] cells = line.Split('\t');
+                for (int i = 0; i < cells.Length; i++)
+                    g.DrawString(cells[i], Font, Brushes.Black, i * cell.Width, y);
+                y += cell.Height;
+            }
+        }
+
+        private SizeF CellSize(Graphics g)
+        {
+            var size = new SizeF(0f, Font.GetHeight(g));
+            foreach (var line in TablesText().Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+                foreach (var text in line.Split('\t'))
+                    size.Width = Math.Max(size.Width, g.MeasureString(text, Font).Width);
+            return size;
         }
 
         private SizeF CalcSize()
         {
-            return SizeF.Empty;
+            using (var bitmap = new Bitmap(1, 1))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                SizeF cell = CellSize(g);
+                int columns = Math.Max(supportsDataGridView.Columns.Count, averagesDataGridView.Columns.Count);
+                int lines = TablesText().Split(new[] { Environment.NewLine }, StringSplitOptions.None).Length;
+                return new SizeF(columns * cell.Width, lines * cell.Height);
+            }
         }
         #endregion
 
         public static string CategoryName
         {
-            get { return null; }
+            get { return "Gait report"; }
         }
 
         #region methods for resultdataexports
@@ -589,6 +813,18 @@ namespace Ralralin.UserControls
         /// </summary>
         public static void LoadSettings(System.Xml.XmlReader reader)
         {
+            if (!reader.ReadToFollowing("GaitReport"))
+                return;
+            if (Enum.TryParse(reader.GetAttribute("LengthUnit"), out LengthUnits unit))
+                LengthUnit = unit;
+            if (bool.TryParse(reader.GetAttribute("TimeInSec"), out bool timeInSec))
+                TimeInSec = timeInSec;
+            if (bool.TryParse(reader.GetAttribute("FlipWalkway"), out bool flip))
+                FlipWalkay = flip;
+            string visible = reader.GetAttribute("VisibleParams");
+            if (visible != null)
+                for (int i = 0; i < visible.Length && i < GaitDataGridParamsVisible.Length; i++)
+                    GaitDataGridParamsVisible[i] = visible[i] == '1';
         }
 
         /// <summary>
@@ -596,21 +832,59 @@ namespace Ralralin.UserControls
         /// </summary>
         public static void SaveSettings(System.Xml.XmlWriter writer)
         {
+            writer.WriteStartElement("GaitReport");
+            writer.WriteAttributeString("LengthUnit", LengthUnit.ToString());
+            writer.WriteAttributeString("TimeInSec", TimeInSec.ToString());
+            writer.WriteAttributeString("FlipWalkway", FlipWalkay.ToString());
+            writer.WriteAttributeString("VisibleParams", string.Concat(Array.ConvertAll(GaitDataGridParamsVisible, v => v ? "1" : "0")));
+            writer.WriteEndElement();
         }
 
         #endregion
 
         protected override void Dispose(bool disposing)
         {
+            if (PA != null)
+                PA.GaitSpatioTemporalAnalysisLoaded -= Test_GaitSpatioTemporalComputed;
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            components = new System.ComponentModel.Container();
+            tableLayoutPanel = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 4 };
+            supportsDataGridView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false };
+            averagesDataGridView = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false };
+            walkWayPanel = new Panel { Dock = DockStyle.Fill };
+            toolTip = new ToolTip(components);
+            contextMenuStrip = new ContextMenuStrip(components);
+            copyButton = new Button { Text = "Copy", AutoSize = true };
+            printButton = new Button { Text = "Print", AutoSize = true };
+            termsButton = new Button { Text = "Terms", AutoSize = true };
+            copyButton.Click += copyButton_Click;
+            printButton.Click += printButton_Click;
+            termsButton.Click += termsButton_Click;
+            var buttonsPanel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+            buttonsPanel.Controls.AddRange(new Control[] { copyButton, printButton, termsButton });
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 50f));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 25f));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 25f));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            tableLayoutPanel.Controls.Add(supportsDataGridView, 0, 0);
+            tableLayoutPanel.Controls.Add(averagesDataGridView, 0, 1);
+            tableLayoutPanel.Controls.Add(walkWayPanel, 0, 2);
+            tableLayoutPanel.Controls.Add(buttonsPanel, 0, 3);
+            supportsDataGridView.ContextMenuStrip = contextMenuStrip;
+            Controls.Add(tableLayoutPanel);
+            Name = "GaitReportUserControl";
+            Size = new Size(800, 600);
         }
 
         string IHostableControl.Name
         {
-            get { return null; }
+            get { return CategoryName; }
         }
     }
 
