@@ -122,7 +122,7 @@ namespace Ralralin.UserControls
         /// </summary>
         private bool InsertWidthValid(IHostableControl compControlLayout, bool above)
         {
-            int column = compControlLayout.CellPosition.Column;
+            int column = compControlLayout.CellPosition().Column;
             foreach (ControlsRowLayout controlsRowLayout in this)
             {
                 // IndexOf(int) matches on a window of (ColumnSpan - 1) / 2 columns either side of
@@ -148,8 +148,8 @@ namespace Ralralin.UserControls
 
         private bool InsertHeightValid(IHostableControl compControlLayout, bool atLeft)
         {
-            int rowSpan = compControlLayout.CellPosition.RowSpan;
-            int column = compControlLayout.CellPosition.Column;
+            int rowSpan = compControlLayout.CellPosition().RowSpan;
+            int column = compControlLayout.CellPosition().Column;
             // One extra column is allowed, so that a new column placed at the side can still fit.
             int columnCount = ColumnCount+1;
             // This indexes this[0] up to this[rowSpan - 1], so the table must hold at least
@@ -183,12 +183,12 @@ namespace Ralralin.UserControls
         private ControlLayout ControlLayoutWith(IHostableControl compControlLayout)
         {
             // create a TableLayoutPanelCellPosition with the new row appropriately setup.
-            ControlsRowLayout controlsRowLayout = this[compControlLayout.CellPosition.Row];
+            ControlsRowLayout controlsRowLayout = this[compControlLayout.CellPosition().Row];
             // Find returns null when no control covers the column; the next lines then throw
             // NullReferenceException.
-            ControlLayout controlLayout = controlsRowLayout.Find(compControlLayout.CellPosition.Column, compControlLayout.CellPosition.ColumnSpan);
+            ControlLayout controlLayout = controlsRowLayout.Find(compControlLayout.CellPosition().Column, compControlLayout.CellPosition().ColumnSpan);
             // The new cell sits one row below the reference, at the same column.
-            TableLayoutPanelCellPosition cellPosition = new TableLayoutPanelCellPosition(compControlLayout.CellPosition.Column, compControlLayout.CellPosition.Row + 1);
+            TableLayoutPanelCellPosition cellPosition = new TableLayoutPanelCellPosition(compControlLayout.CellPosition().Column, compControlLayout.CellPosition().Row + 1);
             ControlLayout newControlLayout = new ControlLayout(null, cellPosition, controlLayout.RowSpan, controlLayout.ColumnSpan);
             return newControlLayout;
         }

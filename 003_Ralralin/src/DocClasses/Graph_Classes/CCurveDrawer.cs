@@ -8,6 +8,9 @@ using System.Drawing.Drawing2D;
 
 namespace Ralralin.DocClasses.Graph_Classes
 {
+    // Called once a curve drawer has run past the right edge of the drawing area
+    public delegate void EndDrawCallBack();
+
     /// <summary>
     /// Draws one variable of a multi-variable graph as successive post rectangles, left to right,
     /// stopping once the drawing area width is used up.

@@ -24,26 +24,26 @@ namespace Ralralin.DocClasses.Graph_Classes
       vectorsJoined = joinVectors;
       // The old value is captured when the command is built, not when Do runs. Build the command
       // before changing JoinFpVertors, or Undo restores the new value.
-      oldValJoinFp = graph.JoinFpVertors;
+      oldValJoinFp = graph.joinEndVectors;
       }
 
 
     //-----------------------------------------------------------------------------
     public override void Do()
       {
-      graph.JoinFpVertors=vectorsJoined;
+      graph.joinEndVectors=vectorsJoined;
       }
 
     //-----------------------------------------------------------------------------
     public override void Undo()
       {
-      graph.JoinFpVertors=oldValJoinFp;
+      graph.joinEndVectors=oldValJoinFp;
       }
 
     //-----------------------------------------------------------------------------
     public override void Redo()
       {
-      graph.JoinFpVertors=vectorsJoined;
+      graph.joinEndVectors=vectorsJoined;
       }
 
     //-----------------------------------------------------------------------------
@@ -64,6 +64,8 @@ namespace Ralralin.DocClasses.Graph_Classes
     public short nuPF;            // Forceplate index
     public short  Axis;
     public const string XmlElem_CFPGraph = "CFPGraph";
+    public const string IOElem_Version = "Version";
+    public const string XmlElem_Axis = "Axis";
 
     //=============================================================================
     public CFPGraph()
@@ -214,6 +216,8 @@ namespace Ralralin.DocClasses.Graph_Classes
 
 
     public const string XmlElem_CFPTravelGraph = "CFPTravelGraph";
+    public const string XmlElem_showFPAxis = "showFPAxis";
+    public const string XmlElem_showFPFrame = "showFPFrame";
 
     //=============================================================================
     public CFPTravelGraph()
@@ -263,6 +267,27 @@ namespace Ralralin.DocClasses.Graph_Classes
       // The frame is drawn first, so curves drawn by the base appear on top of it.
       DrawForcePlateFrame();
       base.DrawContent();
+      }
+
+
+
+    //-----------------------------------------------------------------------------
+    // Draws the outline of plate nuPF, in the scale of the travel curve
+    private void DrawForcePlateFrame()
+      {
+      if (!showFPFrame || currGraphics==null || Doc==null || CurveGraphics==0)
+        return;
+      CForcePlate plate = Doc.ForcePlates.FirstOrDefault(fp => fp.nuForcePlate==nuPF);
+      if (plate==null)
+        return;
+      // Plate values in its own axes are centred on the plate
+      double cx = plate.inLocalCoordinateSystem ? 0.0 : plate.GetOrigine().X;
+      double cy = plate.inLocalCoordinateSystem ? 0.0 : plate.GetOrigine().Y;
+      Curve curve = GetCurve(CurveGraphics-1);
+      Point p1 = curve.ValueToPoint(cx-plate.itsLength/2.0, cy-plate.itsWidth/2.0);
+      Point p2 = curve.ValueToPoint(cx+plate.itsLength/2.0, cy+plate.itsWidth/2.0);
+      using (Pen pen = new Pen(CurveColor))
+        currGraphics.DrawRectangle(pen, Math.Min(p1.X,p2.X), Math.Min(p1.Y,p2.Y), Math.Abs(p2.X-p1.X), Math.Abs(p2.Y-p1.Y));
       }
 
 
@@ -360,7 +385,7 @@ namespace Ralralin.DocClasses.Graph_Classes
       // This is a toggle: the new value is always the opposite of the current one. The change goes
       // through executeCommand so that it can be undone.
       var cmd = new UndoCmd_ShowFPFrame(this,!showFPFrame);
-      executeCommand(cmd);
+      DoCmd(cmd);
       }
 
 
@@ -371,7 +396,7 @@ namespace Ralralin.DocClasses.Graph_Classes
       // This is a toggle: the new value is always the opposite of the current one. The change goes
       // through executeCommand so that it can be undone.
       var cmd = new UndoCmd_ShowFPAxis(this,!showFPAxis);
-      executeCommand(cmd);
+      DoCmd(cmd);
       }
 
     //-----------------------------------------------------------------------------

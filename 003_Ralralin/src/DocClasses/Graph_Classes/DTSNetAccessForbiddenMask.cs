@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
@@ -77,6 +78,16 @@ namespace Ralralin.DocClasses.Graph_Classes
         protected Bitmap[] markBM;
         protected List<Bitmap> TEmarkBM;
         protected List<Bitmap> TETitleBM;
+
+        // The variables read on each axis
+        protected CVariable theVariableX => List.Count > kVar_X ? List[kVar_X] : null;
+        protected CVariable theVariable => List.Count > kVar_Y ? List[kVar_Y] : null;
+        // Number of marks the graph holds
+        protected int nbMark => markPt == null ? 0 : markPt.Length;
+        // Left edge of the curve zone on screen
+        protected int MinScreen_X => DrawingRect.Left;
+        // Samples of the X variable per pixel of the curve zone
+        protected double conv => DrawingRect.Width > 0 ? (double)(LastGoodIndexX - FirstGoodIndexX) / DrawingRect.Width : 0.0;
 
         int shadowReticWidth;
         public Color CurveColor;
@@ -170,7 +181,7 @@ namespace Ralralin.DocClasses.Graph_Classes
             pasx = 20;
 
             // compute approximatively the number of unit by pixel for Y axis
-            int conv = (int)theVariable.RoundUp;
+            int conv = (int)(theVariable.MaxValDyn - theVariable.MinValDyn);
 
             // Example: RoundUp 250 gives Log10 2.39, floor 2, divisor 100, ratio 2.5, ceiling 3,
             // so a DY of 300 gives YTest 100. The cast to int truncates, so conv must be at least
@@ -179,7 +190,7 @@ namespace Ralralin.DocClasses.Graph_Classes
             // This is the same scaling applied to the sample period 1 / SamplingFrequency. At 1000
             // Hz the period is 0.001, its power of ten is 0.001, the ratio is 1, and XTest equals
             // DX.
-            int XTest = (int)(DX / Math.Ceiling((1 / theVariable.SamplingFrequency) / Math.Pow(10, (long)Math.Floor(Math.Log10((1 / theVariable.SamplingFrequency))))));
+            int XTest = (int)(DX / Math.Ceiling((1 / theVariable.GetRate()) / Math.Pow(10, (long)Math.Floor(Math.Log10((1 / theVariable.GetRate()))))));
 
             // The range check is symmetric, so a negative span caused by an inverted axis is
             // tested by its magnitude.
@@ -191,6 +202,70 @@ namespace Ralralin.DocClasses.Graph_Classes
                 && XTest > -20)
                 pasx = 20;
 
+        }
+
+        /// <summary>
+        /// One curve of the graph: a Y variable drawn against an X variable, with its points in the
+        /// curve zone for the displayed window and the value ranges they were scaled from.
+        /// </summary>
+        protected class Curve
+        {
+            public CVariable VarX;
+            public CVariable VarY;
+            public Point[] Points = new Point[0];
+            public double MinX, MaxX, MinY, MaxY;
+            public Rectangle Zone;
+
+            public Point ValueToPoint(double x, double y)
+            {
+                double dx = MaxX > MinX ? MaxX - MinX : 1.0;
+                double dy = MaxY > MinY ? MaxY - MinY : 1.0;
+                return new Point(Zone.Left + (int)Math.Round((x - MinX) * Zone.Width / dx),
+                    Zone.Bottom - (int)Math.Round((y - MinY) * Zone.Height / dy));
+            }
+        }
+
+        private readonly List<Curve> curves = new List<Curve>();
+
+        // One curve for each pair of variables (X, Y)
+        protected int CurveGraphics => List.Count / 2;
+
+        protected Curve GetCurve(int index)
+        {
+            while (curves.Count <= index)
+                curves.Add(new Curve());
+            curves[index].VarX = List[2 * index + kVar_X];
+            curves[index].VarY = List[2 * index + kVar_Y];
+            return curves[index];
+        }
+
+        /// <summary>
+        /// Computes the points of the curve for the displayed images, scaled on the ranges of both
+        /// variables over that window.
+        /// </summary>
+        protected void GetCurvePoints(Curve curve)
+        {
+            var xs = new List<double>();
+            var ys = new List<double>();
+            for (int im = Debut; im <= Fin; im++)
+                if (curve.VarX.Calvar(curve.VarX.NuEchIm(im), out double x) && curve.VarY.Calvar(curve.VarY.NuEchIm(im), out double y))
+                {
+                    xs.Add(x);
+                    ys.Add(y);
+                }
+            curve.Zone = DrawingRect;
+            if (xs.Count == 0)
+            {
+                curve.Points = new Point[0];
+                return;
+            }
+            curve.MinX = xs.Min();
+            curve.MaxX = xs.Max();
+            curve.MinY = ys.Min();
+            curve.MaxY = ys.Max();
+            curve.Points = new Point[xs.Count];
+            for (int i = 0; i < xs.Count; i++)
+                curve.Points[i] = curve.ValueToPoint(xs[i], ys[i]);
         }
 
         public override void InitMoveables()
@@ -281,7 +356,7 @@ namespace Ralralin.DocClasses.Graph_Classes
             // rounding up. For example, an offset of 37 px times conv 2.5 gives 92.5, which
             // becomes index 93.
             index = (int)Math.Floor((markPt[MarkNumber].X - MinScreen_X) * conv + 0.5);
-            time = theVariableX.GetTime(index);
+            time = theVariableX.cEchTim(index);
 
             return true;
         }
@@ -489,7 +564,7 @@ namespace Ralralin.DocClasses.Graph_Classes
         public const int kVar_Axy = 2;
         private int forceVectorsDistance;
         private int[] lineMarkList;
-        private IntCollection movePixelX = new IntCollection();
+        private VELDENOR.Int32Collection movePixelX = new VELDENOR.Int32Collection();
         private int xx;
         private int yy;
         /// <summary>
