@@ -45,6 +45,10 @@ namespace Ralralin.WirelessSensor
         public WlSensorModel3D Model3D { get; set; } = new WlSensorModel3D();
         /// <summary>Last pose computed.</summary>
         public WlPose CurrentPose { get; set; }
+        /// <summary>Poses recorded sample by sample; a lost sample keeps a pose marked PoseLost.</summary>
+        public List<WlPose> Poses { get; set; } = new List<WlPose>();
+        /// <summary>Which computed data the sensor's recording holds.</summary>
+        public WlSensorDatas Datas { get; set; } = new WlSensorDatas();
         /// <summary>Positions computed from the data, x, y, z in metres.</summary>
         public ValueSeriesWithTimeCursor Positions { get; set; }
         public bool PositionsComputed => Positions != null && Positions.NRecs > 0;

@@ -240,6 +240,159 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         #endregion
 
+        #region [DESCRIPTION] Poses access
+
+        object one_Properties;
+        /// <summary>
+        /// What the variable shows; WirelessLineProperties link it to the sensor of that number in the document
+        /// and to the pose component.
+        /// </summary>
+        public object One_Properties
+        {
+            get => one_Properties;
+            set
+            {
+                one_Properties = value;
+                if (value is WirelessLineProperties props)
+                {
+                    mySensor = Document?.WirelessSensors.FirstOrDefault(s => s.Number == props.WlSensorIOrigin) ?? mySensor;
+                    WlPoseComponent = props.WlMeasureType;
+                }
+            }
+        }
+
+        /// <summary>Samples the variable holds when only the poses received count.</summary>
+        public int BlockWidth { get; set; }
+
+        /// <summary>Values computed over lost poses, by pose index.</summary>
+        readonly System.Collections.Generic.Dictionary<int, double> computedValues = new System.Collections.Generic.Dictionary<int, double>();
+
+        /// <summary>
+        /// Value at the pose index: the one computed there for a lost pose, else the component of the pose the
+        /// sensor received (NaN when the pose is lost or missing).
+        /// </summary>
+        public double getI(int index)
+        {
+            if (computedValues.TryGetValue(index, out double value))
+                return value;
+            return ReceivedValue(index, out value) ? value : double.NaN;
+        }
+
+        bool ReceivedValue(int index, out double value)
+        {
+            value = double.NaN;
+            var poses = mySensor?.Poses;
+            if (poses == null || index < 0 || index >= poses.Count || poses[index].PoseLost)
+                return false;
+            WlPose pose = poses[index];
+            switch (myPoseComponent)
+            {
+                case WlPoseComponents.X: value = pose.X; break;
+                case WlPoseComponents.Y: value = pose.Y; break;
+                case WlPoseComponents.Z: value = pose.Z; break;
+                case WlPoseComponents.VX: value = pose.VX; break;
+                case WlPoseComponents.VY: value = pose.VY; break;
+                case WlPoseComponents.VZ: value = pose.VZ; break;
+                case WlPoseComponents.AX: case WlPoseComponents.AccX: value = pose.AccX; break;
+                case WlPoseComponents.AY: case WlPoseComponents.AccY: value = pose.AccY; break;
+                case WlPoseComponents.AZ: case WlPoseComponents.AccZ: value = pose.AccZ; break;
+                case WlPoseComponents.QW: case WlPoseComponents.q0: value = pose.QW; break;
+                case WlPoseComponents.QX: case WlPoseComponents.q1: value = pose.QX; break;
+                case WlPoseComponents.QY: case WlPoseComponents.q2: value = pose.QY; break;
+                case WlPoseComponents.QZ: case WlPoseComponents.q3: value = pose.QZ; break;
+                default: value = pose.GetValue(myPoseComponent); break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Least-squares polynomial (coefficients from degree 0) through the received values at the indices given,
+        /// x counted from origin; null, with Var.Err.Errno -9, when there are too few of them.
+        /// </summary>
+        double[] FitReceived(System.Collections.Generic.IEnumerable<int> indices, int degree, double origin, bool weighted, int holeStart, int holeEnd)
+        {
+            int n = degree + 1;
+            var ata = new VELDENOR.MatrixD(n, n);
+            var atb = new VELDENOR.VectorD(n);
+            int count = 0;
+            foreach (int i in indices)
+            {
+                if (!ReceivedValue(i, out double y))
+                    continue;
+                double x = i - origin;
+                // Weighted: a sample counts less the farther it lies from the hole.
+                double w = weighted ? 1.0 / (1.0 + Math.Max(0, Math.Max(holeStart - i, i - holeEnd))) : 1.0;
+                for (int r = 0; r < n; r++)
+                {
+                    atb[r] += w * Math.Pow(x, r) * y;
+                    for (int c = 0; c < n; c++)
+                        ata[r, c] += w * Math.Pow(x, r + c);
+                }
+                count++;
+            }
+            VELDENOR.VectorD coefs = count >= n ? VELDENOR.Cholesky.Solve(ata, atb) : null;
+            if (coefs == null)
+            {
+                Var.Err.Errno = -9;
+                Var.Err.Errelem = VarName;
+                return null;
+            }
+            Var.Err.Errno = 0;
+            var result = new double[n];
+            for (int r = 0; r < n; r++)
+                result[r] = coefs[r];
+            return result;
+        }
+
+        static double Polynomial(double[] coefs, double x)
+        {
+            double y = 0.0;
+            for (int r = coefs.Length - 1; r >= 0; r--)
+                y = y * x + coefs[r];
+            return y;
+        }
+
+        /// <summary>
+        /// Fits a line through the received values of the window [origin - 1 + fromX, origin - 1 + toX] (x counted
+        /// from the sample before the hole that starts at start) and writes it over the lost poses start to
+        /// start + lastOffset whose x lies in [fromT, toT]. slope is per sample, atOrigin the line's value at origin.
+        /// On too few received values Var.Err.Errno is -9 and nothing is written.
+        /// </summary>
+        public void ComputeCoefsD(bool weighted, int start, out double slope, out double atOrigin, int lastOffset, double fromX, double toX, double fromT, double toT, double origin)
+        {
+            slope = atOrigin = 0.0;
+            int before = start - 1;
+            var window = System.Linq.Enumerable.Range(before + (int)Math.Ceiling(fromX), Math.Max(0, (int)Math.Floor(toX) - (int)Math.Ceiling(fromX) + 1));
+            double[] line = FitReceived(window, 1, origin, weighted, start, start + lastOffset);
+            if (line == null)
+                return;
+            atOrigin = line[0];
+            slope = line[1];
+            for (int i = start; i <= start + lastOffset; i++)
+            {
+                double x = i - before;
+                if (x >= fromT && x <= toT)
+                    computedValues[i] = Polynomial(line, i - origin);
+            }
+        }
+
+        /// <summary>
+        /// Smooths the lost pose at index from the values of source: a least-squares polynomial of the degree
+        /// through the received values of degree + 1 poses on either side of the hole [origin, index - offsetToEnd),
+        /// evaluated at index.
+        /// </summary>
+        public void qIlnT26qpi(CWlInertialVar source, int index, int degree, int offsetToEnd, double origin)
+        {
+            int holeStart = (int)origin, holeEnd = index - offsetToEnd;
+            var around = System.Linq.Enumerable.Range(holeStart - degree - 1, degree + 1)
+                .Concat(System.Linq.Enumerable.Range(holeEnd, degree + 1));
+            double[] coefs = source.FitReceived(around, degree, origin, false, holeStart, holeEnd - 1);
+            if (coefs != null)
+                computedValues[index] = Polynomial(coefs, index - origin);
+        }
+
+        #endregion
+
         #region CVariable abstract method implementation
 
         public override int NbEc2Im()
