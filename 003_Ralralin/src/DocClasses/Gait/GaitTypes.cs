@@ -9,6 +9,16 @@ namespace Ralralin.DocClasses.Gait
     }
 
     /// <summary>
+    /// Which signal of an inertial sensor marks the foot contacts: the acceleration peak of the impact, or the
+    /// stillness of the gyroscope while the foot is flat.
+    /// </summary>
+    public enum GaitContactType
+    {
+        MaxAccTBBC,
+        GyrZeroVelocityContactTBBC,
+    }
+
+    /// <summary>
     /// Bit mask, so it can be combined with other flags in a uint.
     /// </summary>
     public struct GaitFlags
