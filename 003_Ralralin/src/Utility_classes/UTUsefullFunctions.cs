@@ -26,6 +26,12 @@ namespace Ralralin.Utility_classes
     {
         /// <summary>The random numbers the program draws.</summary>
         public static readonly Random fGenerator = new Random();
+
+        /// <summary>The lines of a text file, one string a line; none when the file is missing.</summary>
+        public static System.Collections.Generic.List<string> ReadTextFileToListOfStrings(string fileName)
+        {
+            return System.IO.File.Exists(fileName) ? new System.Collections.Generic.List<string>(System.IO.File.ReadAllLines(fileName)) : new System.Collections.Generic.List<string>();
+        }
     }
 
     /// <summary>The platforms a form is laid out for; All is the one this build runs on.</summary>

@@ -31,20 +31,20 @@ namespace Ralralin.Document_Forms.MarkersForm
         /// The item text defaults to the marker's label.
         /// </summary>
         public MarkerMenuItem(Marker marker)
-            : this(marker, marker.Label)
+            : this(marker, marker.Name)
         {
         }
 
         public Ralralin.DocClasses.Markers_Classes.Marker Marker
         {
-            get { return null; }
-            set { }
+            get { return marker; }
+            set { marker = value; }
         }
 
         public Ralralin.DocClasses.Markers_Classes.Marker MarkerToRename
         {
-            get { return null; }
-            set { }
+            get { return markerToRename; }
+            set { markerToRename = value; }
         }
 
         /// <summary>
@@ -52,15 +52,15 @@ namespace Ralralin.Document_Forms.MarkersForm
         /// label number; for example, LabelNum 7 shows "7".
         /// </summary>
         public MarkerMenuItem(Marker marker, Marker markerToRename)
-            : this(markerToRename, textItem: "" + markerToRename.LabelNum)
+            : this(markerToRename, textItem: "" + markerToRename.Number)
         {
             Marker = marker;
             // The tooltip replaces %fromLabel% with the label of the marker being renamed and
             // %toLabel% with the label of the target marker.
-            ToolTipText = CineContextMenu.GetLocalizedText("ToolTipText").Replace("%fromLabel%", markerToRename.Label).Replace("%toLabel%", marker.Label);
+            ToolTipText = CineContextMenu.GetLocalizedText("ToolTipText").Replace("%fromLabel%", markerToRename.Name).Replace("%toLabel%", marker.Name);
         }
 
-        public object Info { get => null; set { } }
+        public object Info { get => info; set => info = value; }
     }
 
 	/// <summary>
@@ -81,16 +81,16 @@ namespace Ralralin.Document_Forms.MarkersForm
         /// The item text defaults to the baton's label.
         /// </summary>
         public BatonMenuItem(Baton baton)
-            : this(baton, baton.Label)
+            : this(baton, baton.Name)
         {
         }
 
         public Baton Baton
         {
-            get { return null; }
-            set { }
+            get { return baton; }
+            set { baton = value; }
         }
 
-        public object Info { get => null; set { } }
+        public object Info { get => info; set => info = value; }
     }
 }

@@ -55,6 +55,9 @@ namespace Ralralin.Document_Forms.MarkersForm
 
         bool EnforceVerticalPressures { get; set; }
 
+        /// <summary>How the view's context menu last closed; the menu sets it back to ItemClicked on closing.</summary>
+        ToolStripDropDownCloseReason ContextMenuStripItemsClickedBehaivor { get; set; }
+
         /// <summary>
         /// Read-only access to the 2D data shown in the view.
         /// </summary>
