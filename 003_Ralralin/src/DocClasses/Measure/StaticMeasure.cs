@@ -244,6 +244,77 @@ namespace Ralralin.DocClasses.Measure
 			return new Point(to.X + (p.X - from.X) * to.Width / from.Width, to.Y + (p.Y - from.Y) * to.Height / from.Height);
 		}
 
+		/// <summary>
+		/// Where the text goes at distance from pt in the direction angle (degrees, counter-clockwise
+		/// on screen), kept inside the view.
+		/// </summary>
+		protected Point PlaceText(Point pt, float angle, int distance)
+		{
+			double a = angle * Math.PI / 180.0;
+			return PlaceText(pt, (int)Math.Round(distance * Math.Cos(a)), -(int)Math.Round(distance * Math.Sin(a)));
+		}
+
+		/// <summary>True while the measure is built by the code (loading), false while the user draws it.</summary>
+		public bool ByTheCode { get; set; }
+
+		/// <summary>The vertex and the end of the horizontal axis drawn from it.</summary>
+		protected Point[] dynAxisPoint = new Point[2];
+		protected Point Pt1Video;
+
+		protected void MakeDynAxisPoint(Point center, int radius)
+		{
+			dynAxisPoint[0] = center;
+			dynAxisPoint[1] = new Point(center.X + radius, center.Y);
+		}
+
+		/// <summary>
+		/// The dragged point pt, kept inside the video: a drag from the point from that leaves the
+		/// picture stops at its edge.
+		/// </summary>
+		protected Point fixPoint(Point from, Point pt)
+		{
+			if (videoSize.Width <= 0 || videoSize.Height <= 0)
+				return pt;
+			return new Point(Math.Max(0, Math.Min(pt.X, videoSize.Width - 1)), Math.Max(0, Math.Min(pt.Y, videoSize.Height - 1)));
+		}
+
+		/// <summary>Degrees of the direction from p0 to p1, counter-clockwise on screen.</summary>
+		protected float AngleBetweenTwoPoints(Point p0, Point p1)
+		{
+			return GetAngleToHoriz(p1, p0);
+		}
+
+		protected float FixAngleTo0_360(float angle)
+		{
+			angle %= 360f;
+			return angle < 0f ? angle + 360f : angle;
+		}
+
+		/// <summary>The angle folded onto 0 to 90 degrees from the nearest horizontal: 100 gives 80, 190 gives 10.</summary>
+		protected float FixAngleTo0_90(float angle)
+		{
+			angle = FixAngleTo0_360(angle) % 180f;
+			return angle > 90f ? 180f - angle : angle;
+		}
+
+		/// <summary>A point of the view in the native video.</summary>
+		protected Point NativeVideoPoint(Point pt)
+		{
+			if (videoRect.Width <= 0 || videoRect.Height <= 0 || nativeRect.Width <= 0 || nativeRect.Height <= 0)
+				return pt;
+			return Rescale(pt, videoRect, nativeRect);
+		}
+
+		/// <summary>Hook for the measures that follow the vertical shift of an animated view; none here.</summary>
+		protected virtual void ApplyYAnimationShift()
+		{
+		}
+
+		public static Color GetRandomColor()
+		{
+			return Color.FromArgb(Ralralin.Utility_classes.UTGeneral.fGenerator.Next(256), Ralralin.Utility_classes.UTGeneral.fGenerator.Next(256), Ralralin.Utility_classes.UTGeneral.fGenerator.Next(256));
+		}
+
 		protected void DrawText(UGraphics g, Point where, string text, float angle, float size)
 		{
 			using (Font f = new Font(FontFamily.GenericSansSerif, size))
@@ -380,6 +451,22 @@ namespace Ralralin.DocClasses.Measure
 			Ralralin.Utility_classes.XmlDictionaryExtensions.AddKeys(dictionary, new string[] { XmlElem_ClassName, "Name", "Camera", "Time", "Unit", "Measure" });
 		}
 
+		/// <summary>A point written as an element with its coordinates as attributes.</summary>
+		public static void PutPointIn(XmlWriter writer, Point pt, string elementName, int nbCoords)
+		{
+			writer.WriteStartElement(elementName);
+			writer.WriteAttributeString("X", XmlConvert.ToString(pt.X));
+			if (nbCoords > 1)
+				writer.WriteAttributeString("Y", XmlConvert.ToString(pt.Y));
+			writer.WriteEndElement();
+		}
+
+		public static Point GetPtFrom(XmlReader reader)
+		{
+			string y = reader.GetAttribute("Y");
+			return new Point(XmlConvert.ToInt32(reader.GetAttribute("X")), y == null ? 0 : XmlConvert.ToInt32(y));
+		}
+
 		public virtual void PutTo(XmlWriter writer)
 		{
 			writer.WriteElementString("Name", name ?? "");
@@ -433,8 +520,8 @@ namespace Ralralin.DocClasses.Measure
 		}
 
 		/// <summary>
-		/// Factory from a stored type string such as a subclass's MeasureType; as written it always
-		/// returns null.
+		/// Factory from a stored type string such as a subclass's MeasureType; null for a type it
+		/// does not know.
 		/// </summary>
 		public static StaticMeasure CreateMeasure(string measureType)
 		{
@@ -442,6 +529,10 @@ namespace Ralralin.DocClasses.Measure
 				return new StaticMeasureAngle3P();
 			if (measureType == StaticMeasureAngle2V.MeasureType)
 				return new StaticMeasureAngle2V();
+			if (measureType == StaticMeasureAngleH.MeasureType)
+				return new StaticMeasureAngleH();
+			if (measureType == StaticMeasureAngleV.MeasureType)
+				return new StaticMeasureAngleV();
 			return null;
 		}
 

@@ -127,13 +127,14 @@ namespace Ralralin.DocClasses.Measure
                     // then the sense is set to Nought so later recomputes take the plain newAngle
                     // minus start path.
                     if (!base.ByTheCode) {
-                        if (this.theAngleSense == StaticMeasure.AngleSense.InTrigo) {
+                        if (this.theAngleSense == StaticMeasure.AngleSense.antiClockwise) {
                             this.sweepAngle = -this.sweepAngle;
                         }
-                        this.theAngleSense = StaticMeasure.AngleSense.Nought;
+                        this.theAngleSense = StaticMeasure.AngleSense.stdClockwise;
                     }
                     this.PreviousPt = base.fixPoint(base.PreviousPt, this.Pt0);
                     this.pointDynText = base.PlaceText(this.Pt1, base.FixAngleTo0_360(this.startAngle + this.sweepAngle / 2f), 70);
+                    base.CurrentPhase++;
                     break;
                 default:
                     this.MeasureFinished(this);
@@ -158,47 +159,20 @@ namespace Ralralin.DocClasses.Measure
 			{
 				if (!base.LockSetRedraw)
 				{
-					if (g.DrawLineMode2 == DrawLine2Mode.Vectorial)
+					// The matrix is a copy of the current one, translated to the measure
+					// origin, and disposed at the end of the block.
+					using (Matrix freeMatrix = g.GetNewMatrix())
 					{
-						string s = base.MeasureText(this.Measure, 360f);
-						// The text anchor point is drawn only when it differs from the axis point,
-						// to avoid two dots on the same spot.
+						freeMatrix.Translate(this.ScreenPoint.X, this.ScreenPoint.Y);
+						this.DrawAnglePie(g, this.Pt0, this.Pt1, this.Pt2, this.pieBrush, this.anglePen, this.startAngle, this.sweepAngle);
+						float textAngle = base.FixAngleTo0_360(this.startAngle + this.sweepAngle / 2f);
+						string s2 = base.MeasureText;
 						if (this.pointDynText != this.dynAxisPoint[1])
 						{
 							base.DrawPoint(g, this.pointDynText, this.MovColor, 5);
 						}
+						base.DrawText(g, this.pointDynText, s2, textAngle, 10f);
 						base.DrawPoint(g, this.dynAxisPoint[1], this.MovColor, 5);
-						vectorialDrawAngle2 vectorialDrawAngle = new vectorialDrawAngle2(this.anglePen.Color, this.Pt0, this.Pt1, this.Pt2, this.sweepAngle, 8, this.TextColor, base.PixelUnit, s, null);
-						g.DrawLine2(vectorialDrawAngle, 10);
-						vectorialDrawAngle.UpdateTextCenter();
-						g.DrawLine2(vectorialDrawAngle.backLine, 20);
-						g.DrawLine2(vectorialDrawAngle.cursorLine, 20);
-						Vector2D textDirection = new Vector2D(this.dynAxisPoint[1], this.pointDynText);
-						vectorialDrawText vectorialDrawText = new vectorialDrawText(this.TextColor, this.pointDynText, 10f, null, s, null, base.PixelUnit);
-						// The label is pushed 20 units further along the axis-to-text direction so
-						// it clears the arc.
-						Vector2D textOffset = vectorialDrawText.textRectangle.TranslationTowards(textDirection, 20f);
-						vectorialDrawText.Translate(textOffset);
-						g.DrawLine2(vectorialDrawText, 30);
-					}
-					else
-					{
-						// The matrix is a copy of the current one, translated to the measure
-						// origin, and disposed at the end of the block.
-						using (IFreeMatrix freeMatrix = g.GetNewMatrix())
-						{
-							freeMatrix.CopyAbsolutMatrix(g);
-							freeMatrix.TranslateAbsolut(this.ScreenPoint.X, this.ScreenPoint.Y);
-							this.DrawAnglePie(g, this.Pt0, this.Pt1, this.Pt2, this.pieBrush, this.anglePen, this.startAngle, this.sweepAngle);
-							float textAngle = base.FixAngleTo0_360(this.startAngle + this.sweepAngle / 2f);
-							string s2 = base.MeasureText(this.Measure, 360f);
-							if (this.pointDynText != this.dynAxisPoint[1])
-							{
-								base.DrawPoint(g, this.pointDynText, this.MovColor, 5);
-							}
-							base.DrawText(g, this.pointDynText, s2, textAngle, 10f);
-							base.DrawPoint(g, this.dynAxisPoint[1], this.MovColor, 5);
-						}
 					}
 				}
 			}
@@ -224,7 +198,7 @@ namespace Ralralin.DocClasses.Measure
 		protected virtual float ComputeSweepAngle(float newAngle)
 		{
             float result;
-			if (this.theAngleSense == StaticMeasure.AngleSense.InTrigo)
+			if (this.theAngleSense == StaticMeasure.AngleSense.antiClockwise)
 			{
 				result = this.startAngle - newAngle;
 			}
@@ -242,7 +216,7 @@ namespace Ralralin.DocClasses.Measure
 		public static float ComputeSweepAngle(float newAngle, float startAngle, StaticMeasure.AngleSense theAngleSense)
 		{
             float sweep;
-			if (theAngleSense == StaticMeasure.AngleSense.InTrigo)
+			if (theAngleSense == StaticMeasure.AngleSense.antiClockwise)
 			{
 				sweep = startAngle - newAngle;
 			}
@@ -259,7 +233,9 @@ namespace Ralralin.DocClasses.Measure
 
 		protected override void AdaptPointsToNativeVideo()
 		{
-            base.AdaptPointsToNativeVideo(this.Pt0Video, base.Pt1Video, this.Pt2Video);
+            this.Pt0Video = base.NativeVideoPoint(this.Pt0);
+            base.Pt1Video = base.NativeVideoPoint(this.Pt1);
+            this.Pt2Video = base.NativeVideoPoint(this.Pt2);
 		}
 
 		public static void CompleteDictionary(XmlDictionary dictionary)
@@ -343,7 +319,7 @@ namespace Ralralin.DocClasses.Measure
 				this.Pt1 = MeasureBinaryIO.ReadPoint(bReader);
 				this.Pt2 = MeasureBinaryIO.ReadPoint(bReader);
 				this.startAngle = (this.sweepAngle = 0f);
-				this.theAngleSense = StaticMeasure.AngleSense.Nought;
+				this.theAngleSense = StaticMeasure.AngleSense.stdClockwise;
 				return;
 			}
 			this.measureValue = bReader.ReadSingle();
@@ -372,7 +348,7 @@ namespace Ralralin.DocClasses.Measure
 		/// <summary>
 		/// Starts counter-clockwise; after the first interactive arm it becomes Nought.
 		/// </summary>
-		protected StaticMeasure.AngleSense theAngleSense = StaticMeasure.AngleSense.InTrigo;
+		protected StaticMeasure.AngleSense theAngleSense = StaticMeasure.AngleSense.antiClockwise;
 
 		[NotOnlyColorDependent]
 		public static string MeasureType = "Ang/Hor";

@@ -50,7 +50,7 @@ namespace Ralralin.DocClasses.Measure
 		public new static float ComputeSweepAngle(float newAngle, float startAngle, StaticMeasure.AngleSense theAngleSense)
 		{
             float sweep;
-			if (theAngleSense == StaticMeasure.AngleSense.InTrigo)
+			if (theAngleSense == StaticMeasure.AngleSense.antiClockwise)
 			{
 				sweep = startAngle - newAngle;
 			}
