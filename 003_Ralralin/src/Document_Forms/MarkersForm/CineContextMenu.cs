@@ -144,7 +144,7 @@ namespace Ralralin.Document_Forms.MarkersForm
 
 		public static string GetLocalizedText(string textCode)
 		{
-			return null;
+			return LocalizationResource.GetText(LocalizationResource.Localization_Widget, textCode);
 		}
 
 		/// <summary>
