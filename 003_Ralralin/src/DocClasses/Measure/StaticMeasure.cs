@@ -156,6 +156,7 @@ namespace Ralralin.DocClasses.Measure
 		public StaticMeasure()
 		{
 			CommonInit();
+			CreateGraphicObjects();
 		}
 
 		/// <summary>
@@ -166,6 +167,7 @@ namespace Ralralin.DocClasses.Measure
 			container = control;
 			this.videoSize = videoSize;
 			CommonInit();
+			CreateGraphicObjects();
 			OnMouseDown(startPoint);
 		}
 

@@ -124,7 +124,7 @@ namespace Ralralin.DocClasses.Measure
                     this.startAngle = this.FixStartAngle(this.previousAngle);
                     this.sweepAngle = this.ComputeSweepAngle(base.FixAngleTo0_360(base.AngleBetweenTwoPoints(this.Pt0, this.Pt2)));
                     // For interactive input a counter-clockwise sense flips the sweep sign once,
-                    // then the sense is set to Nought so later recomputes take the plain newAngle
+                    // then the sense is set to stdClockwise so later recomputes take the plain newAngle
                     // minus start path.
                     if (!base.ByTheCode) {
                         if (this.theAngleSense == StaticMeasure.AngleSense.antiClockwise) {
@@ -346,7 +346,7 @@ namespace Ralralin.DocClasses.Measure
 		protected float previousAngle;
 
 		/// <summary>
-		/// Starts counter-clockwise; after the first interactive arm it becomes Nought.
+		/// Starts counter-clockwise; after the first interactive arm it becomes stdClockwise.
 		/// </summary>
 		protected StaticMeasure.AngleSense theAngleSense = StaticMeasure.AngleSense.antiClockwise;
 
