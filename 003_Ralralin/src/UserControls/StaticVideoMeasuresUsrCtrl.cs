@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.Measure;
 using System.Xml;
 using Ralralin.UserControls;
 using Ralralin.Utility_classes;
@@ -87,13 +88,13 @@ namespace Ralralin.UserControls
         /// </summary>
         public void Init(IDocument doc, List<(string Name, object Value)> additionalParameters = null)
         {
-            VideoDocument videoDocument = doc as VideoDocument;
+            IDocument videoDocument = doc;
 
             itsDocument = doc;
             // The measure list is given this control before binding, so it already knows its view
             // when the grid starts reading rows.
-            videoDocument.VideoMeasures.InitControl(this);
-            VideoMeasuresGrid.DataSource = videoDocument.VideoMeasures;
+            videoDocument.StaticMeasures.InitControl(this);
+            VideoMeasuresGrid.DataSource = videoDocument.StaticMeasures;
 
             // Delete is enabled from the cell selection, but btnDel_Click acts only on whole
             // selected rows.
@@ -129,13 +130,13 @@ namespace Ralralin.UserControls
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            VideoDocument videoDocument = itsDocument as VideoDocument;
-            RowsMeasures measure = new RowsMeasures();
-            videoDocument.VideoMeasures.Add(measure);
+            IDocument videoDocument = itsDocument;
+            StaticMeasure measure = new StaticMeasure();
+            videoDocument.StaticMeasures.Add(measure);
             // The new row is appended last, so its index is Count - 1; the grid needs a column
-            // named "Nom" or the indexer throws.
-            int idx = videoDocument.VideoMeasures.Count - 1;
-            VideoMeasuresGrid.CurrentCell = VideoMeasuresGrid.Rows[idx].Cells["Nom"];
+            // named after the Name property or the indexer throws.
+            int idx = videoDocument.StaticMeasures.Count - 1;
+            VideoMeasuresGrid.CurrentCell = VideoMeasuresGrid.Rows[idx].Cells[nameof(MeasureParam.Name)];
         }
 
         private void btnDel_Click(object sender, System.EventArgs e)
@@ -143,7 +144,7 @@ namespace Ralralin.UserControls
             DataGridView dgView = VideoMeasuresGrid;
             if (dgView.SelectedRows.Count > 0)
             {
-                VideoDocument videoDocument = itsDocument as VideoDocument;
+                IDocument videoDocument = itsDocument;
                 DataGridViewSelectedRowCollection selectedRows = dgView.SelectedRows;
                 // Walks backwards so earlier removals do not shift the rows still to be removed.
                 for (int i = selectedRows.Count - 1; i >= 0; i--)
@@ -152,7 +153,7 @@ namespace Ralralin.UserControls
                     // Row 0 is never deleted, even when selected.
                     if (row.Index != 0)
                     {
-                        videoDocument.VideoMeasures.RemoveAt(row.Index);
+                        videoDocument.StaticMeasures.RemoveAt(row.Index);
                     }
                 }
             }
