@@ -37,7 +37,7 @@ namespace Ralralin.DocClasses
 	/// them (variables, plans, graphs, measures, time events), with the current time and the
 	/// animation that moves it.
 	/// </summary>
-	public class CDocument : IDocument
+	public class CDocument : IDocument, IOrthogonalViewer
 	{
 		public const string DefNSUri = "http://www.ralralin.org/SagaDoc";
 		public const string XmlElem_SagaDoc = "SagaDoc";
@@ -291,6 +291,7 @@ namespace Ralralin.DocClasses
 		public SessionPaths Infoman { get; private set; }
 		public VoieVideo3DList Voies { get; private set; }
 		public CData3DAccess Data3DPath { get; set; }
+		public List<Trajectory> Trajectories => new List<Trajectory> { new Trajectory(this) };
 		public CData2DAccess Data2DPath { get; set; }
 		public CALH2_WorldToCam0Ref WorldToCam0RefFrame { get; set; }
 		public CALH2_ModelList CameraModels { get; set; }

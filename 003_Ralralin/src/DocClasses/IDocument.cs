@@ -44,6 +44,7 @@ namespace Ralralin.DocClasses
         SessionPaths Infoman { get; }
         VoieVideo3DList Voies { get; }
         CData3DAccess Data3DPath { get; }
+        CData2DAccess Data2DPath { get; }
         CALH2_WorldToCam0Ref WorldToCam0RefFrame { get; }
         CALH2_ModelList CameraModels { get; }
 

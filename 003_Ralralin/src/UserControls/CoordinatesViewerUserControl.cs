@@ -104,7 +104,7 @@ namespace Ralralin.UserControls
 
 
 			MarkerCoordRow mcr;
-			Vec3D v;
+			VELDENOR.VectorD v;
 			var Pts2D = Document.GetAllPoints2DAsList;
 			var Pts3D = Document.GetAllPoints3DAsList;
 
@@ -112,7 +112,7 @@ namespace Ralralin.UserControls
 			// everything, so their place in the order is not fixed.
 			Pts3D?.Sort((ptA, ptB) => {
 					if (ptA.Tag == null || ptB.Tag == null) return 0;
-					else  return ptA.Tag.NameTag.CompareTo(ptB.Tag.NameTag); 
+					else  return ptA.Tag.Name.CompareTo(ptB.Tag.Name); 
 				}
 			);
 			if (Pts2D != null)
@@ -121,13 +121,13 @@ namespace Ralralin.UserControls
 				{
 					String name;
 					if (Pts2D[i].Tag != null)
-						name = Pts2D[i].Tag.NameTag;
+						name = Pts2D[i].Tag.Name;
 					else
 						name = "Point 2D #"+i.ToString();
 
 					mcr = new MarkerCoordRow(name, Pts2D[i]);
 					// 2D rows fill only Number, Name, X and Y; the "Z or Size" column stays empty.
-					MarkerCoordDataGrid.Rows.Add(new object[] {(i+1).ToString(), mcr.Name, Utils.FormatOptimStringSingleDouble(Pts2D[i].M_X),Utils.FormatOptimStringSingleDouble(Pts2D[i].M_Y)});
+					MarkerCoordDataGrid.Rows.Add(new object[] {(i+1).ToString(), mcr.Name, Utils.FormatOptimStringSingleDouble(Pts2D[i].X),Utils.FormatOptimStringSingleDouble(Pts2D[i].Y)});
 				}
 			}
 			if (Pts3D != null)
@@ -136,11 +136,11 @@ namespace Ralralin.UserControls
 				{
 					String name;
 					if (Pts3D[i].Tag != null)
-						name = Pts3D[i].Tag.NameTag;
+						name = Pts3D[i].Tag.Name;
 					else
 						name = "Point 3D #"+i.ToString();
 				
-					v = Pts3D[i].ToVec3D();
+					v = Pts3D[i].ToVectorD();
 					// The row number for a 3D point is offset by the trajectory's marker count so
 					// it follows those markers; this needs a document that is an IOrthogonalViewer
 					// with at least one trajectory.
@@ -148,12 +148,12 @@ namespace Ralralin.UserControls
 
 					String size;
 					if (Pts3D[i].Tag != null)
-						size = Utils.FormatOptimStringSingleDouble(Pts3D[i].Tag.SizeInMM);
+						size = Utils.FormatOptimStringSingleDouble(Pts3D[i].Tag.Radius * 2);
 					else
 						size = "0";
 					// The grid's first column restarts at 1 for the 3D points, so 2D and 3D rows
 					// can share numbers.
-					MarkerCoordDataGrid.Rows.Add(new object[] {(i+1).ToString(),mcr.Name, Utils.FormatOptimStringSingleDouble(Pts3D[i].M_X), Utils.FormatOptimStringSingleDouble(Pts3D[i].M_Y), Utils.FormatOptimStringSingleDouble(Pts3D[i].M_Z), size });
+					MarkerCoordDataGrid.Rows.Add(new object[] {(i+1).ToString(),mcr.Name, Utils.FormatOptimStringSingleDouble(Pts3D[i].X), Utils.FormatOptimStringSingleDouble(Pts3D[i].Y), Utils.FormatOptimStringSingleDouble(Pts3D[i].Z), size });
 				}
 			}
 		}
@@ -250,23 +250,23 @@ namespace Ralralin.UserControls
 
 
 
-		CVarArray BuildPrintDatas()
+		List<object> BuildPrintDatas()
 		{
-			var retval = new CVarArray();
+			var retval = new List<object>();
 			int cpt = 0;
 
 
-			var markerFields = new CVarArray();
-			var row1 = new CVarArray();
+			var markerFields = new List<object>();
+			var row1 = new List<object>();
 			while (row1.Count < 2)
 				row1.Add("");
 				
 			
-			var header = new CVarArray();
+			var header = new List<object>();
 			foreach (DataGridViewColumn col in MarkerCoordDataGrid.Columns)
 			{
 					row1[0] = col.HeaderText;
-				header.Add(row1.Copy());
+				header.Add(row1.ToList());
 			}
 
 			markerFields.Add(header);
@@ -276,12 +276,12 @@ namespace Ralralin.UserControls
 			{
 				foreach (DataGridViewCell col in row.Cells)
 					row1.Add(col.Value);
-				markerFields.Add(row1.Copy());
+				markerFields.Add(row1.ToList());
 				row1.Clear();
 				cpt++;
 			}
 
-			markerFields.CopyTo(retval);
+			retval.AddRange(markerFields);
 
 
 
@@ -296,8 +296,8 @@ namespace Ralralin.UserControls
 
 
 
-			var headersinfo = new CVarArray();
-			var row2 = new CVarArray();
+			var headersinfo = new List<object>();
+			var row2 = new List<object>();
 			row2.Add("");
 			// Each detail row is padded to ten cells; only the first two carry a label and a
 			// value.
@@ -306,61 +306,60 @@ namespace Ralralin.UserControls
 
 			row2[0] = "Acquisition number: ";
 			row2[1] = (Document as IOrthogonalViewer).Trajectories[0].FrequentationNumber;
-			headersinfo.Add(row2.Copy());
-			// After Clear the next assignments still index cells 0 and 1, so this relies on Clear
-			// leaving the cells in place.
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			// Each detail row starts again from ten empty cells.
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Acquisition start date: ";
 			row2[1] = (Document as IOrthogonalViewer).Trajectories[0].TimingInfo.StartDate.ToString();
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Acquisition duration: ";
 			row2[1] = Utils.FormatOptimStringSingleDouble((Document as IOrthogonalViewer).Trajectories[0].TimingInfo.Duration) + " sec";
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Image count: ";
 			row2[1] = (Document as IOrthogonalViewer).Trajectories[0].TimingInfo.ImageCount;
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Images per second: ";
 			row2[1] = Utils.FormatOptimStringSingleDouble((Document as IOrthogonalViewer).Trajectories[0].TimingInfo.ImagesPerSecond) + " Hz";
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Camera type: ";
 			row2[1] = (Document as IOrthogonalViewer).Trajectories[0].TimingInfo.CameraType;
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Camera hardware trigger: ";
 			row2[1] = (Document as IOrthogonalViewer).Trajectories[0].TimingInfo.CameraHardwareTrigName;
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Camera rotative angle: ";
 			row2[1] = Utils.FormatOptimStringSingleDouble((Document as IOrthogonalViewer).Trajectories[0].TimingInfo.CameraRotativeAngle) + " deg";
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			row2[0] = "Recording device: ";
 			row2[1] = (Document as IOrthogonalViewer).Trajectories[0].TimingInfo.RecordingDevice;
-			headersinfo.Add(row2.Copy());
-			row2.Clear();
+			headersinfo.Add(row2.ToList());
+			row2 = Enumerable.Repeat<object>("", 10).ToList();
 
 			// Each related device adds one title/content row after the fixed recording details.
 			foreach (var subInfo in (Document as IOrthogonalViewer).Trajectories[0].TimingInfo.DevicesRelated)
 			{
 				row2[0] = subInfo.Title;
 				row2[1] = subInfo.Content;
-				headersinfo.Add(row2.Copy());
-				row2.Clear();
+				headersinfo.Add(row2.ToList());
+				row2 = Enumerable.Repeat<object>("", 10).ToList();
 			}
 
-			headersinfo.CopyTo(retval);
+			retval.AddRange(headersinfo);
 
 
 
@@ -464,9 +463,9 @@ namespace Ralralin.UserControls
 						if (indexes[1] < charactersFitted)
 							text2 += string.Concat(new string[]
 							{
-							text.Substring(0, Document.PrintColsSize()[0].ToInt32() - 1),
+							text.Substring(0, Document.PrintColsSize()[0] - 1),
 							"\"W\".\"H\"",
-							text.Substring(Document.PrintColsSize()[0].ToInt32(), charactersFitted - Document.PrintColsSize()[0].ToInt32()),
+							text.Substring(Document.PrintColsSize()[0], charactersFitted - Document.PrintColsSize()[0]),
 							"..."
 							});
 						else
@@ -761,9 +760,9 @@ namespace Ralralin.UserControls
 		{
 			Number = number.ToString();
 			Name = name;
-			X = pt3d.M_X.ToString();
-			Y = pt3d.M_Y.ToString();
-			ZorSize = pt3d.M_Z.ToString();
+			X = pt3d.X.ToString();
+			Y = pt3d.Y.ToString();
+			ZorSize = pt3d.Z.ToString();
 		}
 
 		/// <summary>
