@@ -152,8 +152,8 @@ namespace Ralralin.UserControls
 					else
 						size = "0";
 					// The grid's first column restarts at 1 for the 3D points, so 2D and 3D rows
-					// can share numbers.
-					MarkerCoordDataGrid.Rows.Add(new object[] {(i+1).ToString(),mcr.Name, Utils.FormatOptimStringSingleDouble(Pts3D[i].X), Utils.FormatOptimStringSingleDouble(Pts3D[i].Y), Utils.FormatOptimStringSingleDouble(Pts3D[i].Z), size });
+					// can share numbers; the size finds no column of its own and is left out.
+					MarkerCoordDataGrid.Rows.Add(new object[] {(i+1).ToString(),mcr.Name, Utils.FormatOptimStringSingleDouble(Pts3D[i].X), Utils.FormatOptimStringSingleDouble(Pts3D[i].Y), Utils.FormatOptimStringSingleDouble(Pts3D[i].Z), size }.Take(MarkerCoordDataGrid.ColumnCount).ToArray());
 				}
 			}
 		}
