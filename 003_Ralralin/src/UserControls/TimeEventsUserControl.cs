@@ -102,36 +102,36 @@ namespace Ralralin.UserControls
             // The grid gets three button columns, two tagged "Add" and one "Del"; the tag is what
             // identifies a button column's role, so two columns can share it.
             DataGridViewButtonColumn addColumn1 = new DataGridViewButtonColumn();
-            addColumn1.HeaderText = Translate("󠀁[󠀂󠀂󠀀󠀀󠀁");
+            addColumn1.HeaderText = Translate.FromResx("󠀁[󠀂󠀂󠀀󠀀󠀁");
             // MinimumWidth keeps each add button at 25 pixels or more when the grid shrinks; the
             // delete column sets none.
             addColumn1.Width = 40;
             addColumn1.DisplayIndex = 1;
             addColumn1.MinimumWidth = 25;
             addColumn1.Resizable = DataGridViewTriState.False;
-            addColumn1.Text = Translate("󠀁[󠀂󠀈󠀀󠀁");
-            addColumn1.ToolTipText = Translate("󠀁[󠀂󠀆󠀀󠀁");
+            addColumn1.Text = Translate.FromResx("󠀁[󠀂󠀈󠀀󠀁");
+            addColumn1.ToolTipText = Translate.FromResx("󠀁[󠀂󠀆󠀀󠀁");
             addColumn1.Tag = "Add";
             addColumn1.UseColumnTextForButtonValue = true;
             dataGridView.Columns.Add(addColumn1);
 
             DataGridViewButtonColumn addColumn = new DataGridViewButtonColumn();
-            addColumn.HeaderText = Translate("󠀁[󠀂󠀂󠀇󠀁");
+            addColumn.HeaderText = Translate.FromResx("󠀁[󠀂󠀂󠀇󠀁");
             addColumn.Width = 30;
             addColumn.DisplayIndex = 2;
             addColumn.MinimumWidth = 25;
             addColumn.Resizable = DataGridViewTriState.False;
-            addColumn.ToolTipText = Translate("󠀁[󠀂󠀆󠀁");
+            addColumn.ToolTipText = Translate.FromResx("󠀁[󠀂󠀆󠀁");
             addColumn.Tag = "Add";
             addColumn.UseColumnTextForButtonValue = true;
             dataGridView.Columns.Add(addColumn);
 
             DataGridViewButtonColumn delColumn = new DataGridViewButtonColumn();
-            delColumn.HeaderText = Translate("󠀁[󠀂󠀂󠀈󠀁");
+            delColumn.HeaderText = Translate.FromResx("󠀁[󠀂󠀂󠀈󠀁");
             delColumn.Width = 30;
             delColumn.DisplayIndex = 3;
             delColumn.Resizable = DataGridViewTriState.False;
-            delColumn.ToolTipText = Translate("󠀁[󠀂󠀆󠀁");
+            delColumn.ToolTipText = Translate.FromResx("󠀁[󠀂󠀆󠀁");
             delColumn.Tag = "Del";
             delColumn.UseColumnTextForButtonValue = true;
             dataGridView.Columns.Add(delColumn);
@@ -162,7 +162,7 @@ namespace Ralralin.UserControls
         {
 
             document = doc;
-            CTimeEventArray tea = document.TimeEventArray;
+            CTimeEventArray tea = document.TimeEvents;
             TEAC = tea;
 
             UnselectCategory();
@@ -205,7 +205,7 @@ namespace Ralralin.UserControls
                 if (labels != null)
                     LabelsTec = labels.GetTimeEventCategories(currentF_R_Text);
 
-                CategoriesInDocument.AddRange(document.TimeEventArray.TimeEventCategories);
+                CategoriesInDocument.AddRange(document.TimeEvents.TimeEventCategories);
 
                 foreach (TimeEventCategory tec in LabelsTec)
                 {
@@ -269,7 +269,7 @@ namespace Ralralin.UserControls
 
                 int keysIndex = 0;
 
-                if (document.TimeEventArray != null)
+                if (document.TimeEvents != null)
                 {
                     foreach (TimeEventCategory tec in CategoriesInDocument)
                     {
@@ -277,7 +277,7 @@ namespace Ralralin.UserControls
                         {
                             // A category that already shows a shortcut keeps it and does not use
                             // up one of the three keys.
-                            if (this.currentF_R_Text.Equals(tetype) && keysIndex < keys.Count && tec.ShortcutKeyDisplayString.Length == 0)
+                            if (tetype.Equals(this.currentF_R_Text) && keysIndex < keys.Count && tec.ShortcutKeyDisplayString.Length == 0)
                             {
                                 tec.ShortcutKeys = keys[keysIndex];
 
@@ -292,7 +292,7 @@ namespace Ralralin.UserControls
                 }
 
                 if (document is DrawingData)
-                    labels = document.GetOrLoadDocument<Labels>(DocumentManager.GetDocumentFullPath(labels, document));
+                    labels = document.GetOrLoadDocument<Labels>(Labels.FullPathOf(document));
             }
 
             // The first button is selected by default so a category is always current when any
@@ -340,7 +340,7 @@ namespace Ralralin.UserControls
 
             int curCatIndex = 0;
 
-            currentTimeEventCategory = TEAC.TimeEventCategories[curCatIndex];
+            currentTimeEventCategory = currently_null ? new TimeEventCategory(null, false) : TEAC.TimeEventCategories[curCatIndex];
 
             if (currently_null)
             {
@@ -407,6 +407,9 @@ namespace Ralralin.UserControls
                 if (rowIndex == 0)
                 {
                     CloadNextLine(true, false);
+
+                    if (currentLOTE == null)
+                        break;
                 }
                 else
                 {
@@ -417,9 +420,9 @@ namespace Ralralin.UserControls
 
                         // A cell takes an event only when the event type matches the type of that
                         // column in the first category.
-                        if (currentTimeEvent.TimeEventType.CompareTo(TEAC.TimeEventCategories[0].TimeEventTypes[colIndex]) == 0)
+                        if (currentTimeEvent.Type.CompareTo(TEAC.TimeEventCategories[0].TimeEventTypes[colIndex]) == 0)
                         {
-                            c.Value = currentTimeEvent.Note;
+                            c.Value = currentTimeEvent.Name;
 
                             c.Tag = currentTimeEvent;
                         }
@@ -429,13 +432,13 @@ namespace Ralralin.UserControls
 
                             if (currentTimeEvent != null)
                             {
-                                if (currentTimeEvent.Timestamp.TotalSeconds <= (11 * 60 + 41) * 60 + 41.4)
+                                if (TimeSpan.FromMilliseconds(currentTimeEvent.Time).TotalSeconds <= (11 * 60 + 41) * 60 + 41.4)
                                 {
-                                    Render(">>>  CLoadNextLine 1:" + save_rI.ToString() + "  TE:" + currentTimeEvent.Timestamp.ToString());
+                                    Render(">>>  CLoadNextLine 1:" + save_rI.ToString() + "  TE:" + TimeSpan.FromMilliseconds(currentTimeEvent.Time).ToString());
                                 }
                                 else
                                 {
-                                    Render("   Render CLoadNextLine 2:" + save_rI.ToString() + "  TE:" + currentTimeEvent.Timestamp.ToString());
+                                    Render("   Render CLoadNextLine 2:" + save_rI.ToString() + "  TE:" + TimeSpan.FromMilliseconds(currentTimeEvent.Time).ToString());
                                 }
                             }
                         }
@@ -451,7 +454,7 @@ namespace Ralralin.UserControls
             }
 
             // The progress bar marks that more events exist than rows were loaded.
-            if (dataGridView.Rows.Count < TEAC.TimeEvents.Count)
+            if (TEAC != null && dataGridView.Rows.Count < TEAC.TimeEvents.Count)
             {
                 progressBar.Visible = true;
             }
@@ -526,7 +529,7 @@ namespace Ralralin.UserControls
             if (document == null)
                 return;
 
-            document.TimeEventArray.SelectCategory(null);
+            document.TimeEvents.SelectCategory(null);
 
             RefreshEventButtons();
 
@@ -632,7 +635,7 @@ namespace Ralralin.UserControls
                 // with nothing to undo turns it off.
                 undoUpB.Image = recSprites.GetRecImage(RecSpriteIndex.Square_Grey);
 
-                undoUpB.Pressed = false;
+                undoUpB.Checked = false;
 
                 undoUpB.Enabled = false;
             }
@@ -680,18 +683,18 @@ namespace Ralralin.UserControls
         {
             // A click toggles the button; opening builds a new autocomplete form each time, owned
             // by the parent form.
-            if (!autocomplSend.Pressed)
+            if (!autocomplSend.Checked)
             {
                 bool invalidCategoriesNotNull;
 
-                autocomplSend.Pressed = true;
+                autocomplSend.Checked = true;
                 autocomplSend.Image = recSprites.GetRecImage(RecSpriteIndex.Rec_Settings_Pressed);
 
                 autoCompF = new AutocomplTEventsForm();
                 autoCompF.Owner = this.FindForm();
 
                 if (autoCompF != null)
-                    autoCompF.FormClosed += delegate { autocomplSend.Pressed = false; autocomplSend.Image = recSprites.GetRecImage(RecSpriteIndex.Rec_Settings); };
+                    autoCompF.FormClosed += delegate { autocomplSend.Checked = false; autocomplSend.Image = recSprites.GetRecImage(RecSpriteIndex.Rec_Settings); };
 
                 // Plan gets ReloadTypeNameButtons so it can rebuild the categories itself; its
                 // result decides whether they are reloaded once more after the form is shown.
@@ -706,7 +709,7 @@ namespace Ralralin.UserControls
             }
             else
             {
-                autocomplSend.Pressed = false;
+                autocomplSend.Checked = false;
                 autocomplSend.Image = recSprites.GetRecImage(RecSpriteIndex.Rec_Settings);
             }
         }
@@ -722,7 +725,7 @@ namespace Ralralin.UserControls
 
         private void UpdateAutocomplButtonImage()
         {
-            autocomplSend.Image = recSprites.GetRecImage(autocomplSend.Pressed ? RecSpriteIndex.Rec_Settings_Pressed : RecSpriteIndex.Rec_Settings_Focused);
+            autocomplSend.Image = recSprites.GetRecImage(autocomplSend.Checked ? RecSpriteIndex.Rec_Settings_Pressed : RecSpriteIndex.Rec_Settings_Focused);
         }
 
         private void SendToComboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -1026,11 +1029,11 @@ namespace Ralralin.UserControls
         /// </summary>
         public static void LoadSettings(XmlReader reader)
         {
-            IDocument document = DocumentManager.CurrentDocument;
+            IDocument document = Program.MainApplication?.FrontDoc;
 
             if (document != null)
             {
-                NrbsAndSwcForm form = document.FindForm<NrbsAndSwcForm>();
+                Form form = document.FindForm<Form>();
                 TimeEventsUserControl viewerControl = null;
 
                 if (form != null)
@@ -1058,11 +1061,11 @@ namespace Ralralin.UserControls
         /// </summary>
         public static void SaveSettings(XmlWriter writer)
         {
-            IDocument document = DocumentManager.CurrentDocument;
+            IDocument document = Program.MainApplication?.FrontDoc;
 
             if (document != null)
             {
-                NrbsAndSwcForm form = document.FindForm<NrbsAndSwcForm>();
+                Form form = document.FindForm<Form>();
                 TimeEventsUserControl viewerControl = null;
 
                 if (form != null)

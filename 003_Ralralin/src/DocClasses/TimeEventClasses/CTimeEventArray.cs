@@ -291,6 +291,40 @@ namespace Ralralin.DocClasses.TimeEventClasses
             private set { _categories = value; ; }
         }
 
+        /// <summary>
+        /// The events as a list.
+        /// </summary>
+        public List<TimeEvent> TimeEvents => this.ToList();
+
+        /// <summary>
+        /// The categories with their events read from this array; the selected one keeps its flag.
+        /// </summary>
+        public List<TimeEventCategory> TimeEventCategories
+        {
+            get
+            {
+                CheckCategories();
+                return _categories.Select(name =>
+                {
+                    var tec = new TimeEventCategory(name, name == _selectedCategory) { Owner = this };
+                    IEnumerator<TimeEvent> e = tec.GetEnumerator();
+                    while (e.MoveNext())
+                        tec.TimeEvents.Add(e.Current);
+                    return tec;
+                }).ToList();
+            }
+        }
+
+        private string _selectedCategory;
+
+        /// <summary>
+        /// Selects the category new events go to; null selects none.
+        /// </summary>
+        public void SelectCategory(TimeEventCategory category)
+        {
+            _selectedCategory = category?.Name;
+        }
+
         public event EventHandler CategoriesChanged
         {
             add { _categoriesChanged += value; }

@@ -513,6 +513,26 @@ namespace Ralralin.DocClasses.TimeEventClasses
         {
         }
         /// <summary>
+        /// Files the event's images were saved to.
+        /// </summary>
+        public List<System.IO.FileInfo> ImageFiles = new List<System.IO.FileInfo>();
+
+        /// <summary>
+        /// Gives another event this one's name, time, category, type, description, shape and colour.
+        /// </summary>
+        public void CopyTo(TimeEvent target)
+        {
+            target.name = name;
+            target.shortName = shortName;
+            target.time = time;
+            target.Category = Category;
+            target.Type = Type;
+            target.description = description;
+            target.Shape = Shape;
+            target.Color = Color;
+        }
+
+        /// <summary>
         /// create and initialize a copy of the event
         /// </summary>
         /// <returns>Return the copy of of the event</returns>
