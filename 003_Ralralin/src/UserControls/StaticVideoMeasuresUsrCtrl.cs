@@ -316,6 +316,7 @@ namespace Ralralin.UserControls
             // 
             // VideoMeasuresGrid
             // 
+            this.VideoMeasuresGrid.AllowUserToAddRows = false;
             this.VideoMeasuresGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.VideoMeasuresGrid.Name = "VideoMeasuresGrid";
             // 

@@ -129,7 +129,7 @@ namespace Ralralin.UserControls
         /// </summary>
         private void UpdateColorArchives(DataGridViewCell cell)
         {
-            if (!(cell?.Tag is TimeEvent te) || !tec_is_loaded)
+            if (!(cell?.Tag is TimeEvent te))
                 return;
             string name = Convert.ToString(cell.Value);
             if (name == te.Name)
