@@ -92,10 +92,18 @@ namespace Ralralin.UserControls
                 dataGridView.CurrentCell = row.Cells[TypeColumn(TypeOf(line[0])).Index];
         }
 
+        /// <summary>
+        /// The column of an event type: the first type takes the event column, others get one each.
+        /// </summary>
         private DataGridViewColumn TypeColumn(string type)
         {
             type = type ?? "";
-            if (!dataGridView.Columns.Contains(type))
+            if (!dataGridView.Columns.Contains(type) && eventColumn.HeaderText.Length == 0)
+            {
+                eventColumn.Name = type;
+                eventColumn.HeaderText = type;
+            }
+            else if (!dataGridView.Columns.Contains(type))
             {
                 int index = dataGridView.Columns.Add(type, type);
                 dataGridView.Columns[index].SortMode = DataGridViewColumnSortMode.NotSortable;

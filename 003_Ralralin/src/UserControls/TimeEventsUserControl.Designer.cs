@@ -23,6 +23,7 @@ namespace Ralralin.UserControls
         private System.Windows.Forms.ToolStripButton recB1;
         private System.Windows.Forms.ToolStripButton recB2;
         private System.Windows.Forms.ToolStripButton autocomplSend;
+        private System.Windows.Forms.DataGridViewTextBoxColumn eventColumn;
 
         private void InitializeComponent()
         {
@@ -52,6 +53,7 @@ namespace Ralralin.UserControls
             this.imagePL = new System.Windows.Forms.Panel();
             this.dataRep = new System.Windows.Forms.Panel();
             this.dataGridView = new System.Windows.Forms.DataGridView();
+            this.eventColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.imgSizeMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mi_small = new System.Windows.Forms.ToolStripMenuItem("Small");
@@ -131,6 +133,10 @@ namespace Ralralin.UserControls
             // dataGridView
             // 
             this.dataGridView.AllowUserToAddRows = false;
+            this.dataGridView.Columns.Add(this.eventColumn);
+            this.eventColumn.Name = "eventColumn";
+            this.eventColumn.HeaderText = "";
+            this.eventColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.dataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView.Name = "dataGridView";
             this.dataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellValueChanged);

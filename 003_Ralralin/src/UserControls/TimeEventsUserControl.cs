@@ -1158,8 +1158,7 @@ namespace Ralralin.UserControls
 
                 foreach (TimeEvent te in LOTE.Item2)
                 {
-                    // Every group-size-th event goes to no row: the pending row is added and the
-                    // counter reset, so that event is never added.
+                    // A full group makes a row before the event starts the next one.
                     if (i == LOTE.Item1)
                     {
                         dataGridView.AlreadyAddedRow(LOTE_2);
@@ -1168,13 +1167,14 @@ namespace Ralralin.UserControls
 
                         i = 0;
                     }
-                    else
-                    {
-                        LOTE_2.Add(te);
 
-                        i++;
-                    }
+                    LOTE_2.Add(te);
+
+                    i++;
                 }
+
+                if (LOTE_2.Count > 0)
+                    dataGridView.AlreadyAddedRow(LOTE_2);
             }
 
             RefreshEventButtons();

@@ -67,11 +67,11 @@ namespace Ralralin.Tests.Forms
 				ctrl.CreateControl();
 				ctrl.Init(doc);
 				DataGridView grid = Grid(ctrl);
-				grid.CurrentCell = grid.Rows[0].Cells["Gait"];
+				grid.CurrentCell = grid.Rows[1].Cells["Gait"];
 
 				ctrl.Controls.Find("upTime", true).Single().Text = (150.5f).ToString();
 
-				Assert.Equal(150.5f, doc.TimeEvents.Single(te => te.Name == "Lift").Time);
+				Assert.Equal(150.5f, doc.TimeEvents.Single(te => te.Name == "Strike").Time);
 			}
 		}
 	}
