@@ -378,7 +378,8 @@ namespace Ralralin.UserControls
 
         private void DrawGridBorder(DataGridView grid, Rectangle bounds)
         {
-            if (grid == null)
+            // Only a cell on the grid's right or bottom edge can cover the frame.
+            if (grid == null || bounds.Right < grid.ClientSize.Width - 1 && bounds.Bottom < grid.ClientSize.Height - 1)
                 return;
             using (Graphics g = grid.CreateGraphics())
                 g.DrawRectangle(SystemPens.ControlDark, 0, 0, grid.Width - 1, grid.Height - 1);
