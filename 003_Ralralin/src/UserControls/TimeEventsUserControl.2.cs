@@ -429,12 +429,12 @@ namespace Ralralin.UserControls
         private Margins current_Margins() => new PageSettings().Margins;
 
         /// <summary>
-        /// Saves the document's events and starts reading them again from the first.
+        /// The grid's events go back to the document: it is marked changed so they are saved with it.
         /// </summary>
         private void CGToF()
         {
-            if (!string.IsNullOrEmpty(document?.FileName))
-                TEAC.SaveXml(Path.ChangeExtension(document.FileName, ".events.xml"));
+            TEAC.CheckCategories();
+            document.Changed = true;
         }
 
         private void WGotoTF()
