@@ -541,6 +541,48 @@ namespace Ralralin.DB
         }
 
         /// <summary>
+        /// Body height in centimetres, kept in Size (metres).
+        /// </summary>
+        [NotMapped]
+        public int Height_cm
+        {
+            get => (int)Math.Round(_size * 100);
+            set => _size = value / 100f;
+        }
+
+        /// <summary>
+        /// Body height in inches.
+        /// </summary>
+        public int Height_in { get; set; }
+
+        /// <summary>
+        /// Upper arm, lower arm length and hand width, in centimetres.
+        /// </summary>
+        public int U_arm_len { get; set; }
+        public int B_arm_len { get; set; }
+        public int Hand_width { get; set; }
+
+        /// <summary>
+        /// Middle name, medical record number, diagnosis group and the file the portrait came from.
+        /// </summary>
+        public string name_middle { get; set; }
+        public string MRN { get; set; }
+        public string DiagnosisGroup { get; set; }
+        public string Portrait_src { get; set; }
+
+        /// <summary>
+        /// Positions in the handedness, hand dominance and education lists.
+        /// </summary>
+        public int HandednessIndex { get; set; }
+        public int Hand_Dominance { get; set; }
+        public int Educationindex { get; set; }
+
+        /// <summary>
+        /// Whether the patient id serves as the subject id.
+        /// </summary>
+        public bool PkIdIsSubjectId { get; set; }
+
+        /// <summary>
         /// BiometricParameterset of the person. Needed for some tests.
         /// </summary>
         public virtual BiometricParameterSet BiometricParameterSet

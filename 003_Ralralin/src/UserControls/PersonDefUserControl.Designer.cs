@@ -16,6 +16,10 @@ namespace Ralralin.UserControls
             this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.toolStripMenuItem1, this.toolStripMenuItem2, this.toolStripSeparator1, this.toolStripMenuItem3, this.toolStripMenuItem4 });
             this.contextMenuStrip.Name = "contextMenuStrip";
+            this.toolStripMenuItem1.Text = "Make changes";
+            this.toolStripMenuItem1.Click += new System.EventHandler(this.MenuMakeChangesClick);
+            this.toolStripMenuItem2.Text = "Discard changes";
+            this.toolStripMenuItem2.Click += new System.EventHandler(this.MenuDiscardChangesClick);
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.mrnTextBox = new System.Windows.Forms.TextBox();
@@ -235,6 +239,7 @@ namespace Ralralin.UserControls
             this.professionComboBox.Size = new System.Drawing.Size(262, 21);
             this.professionComboBox.TabIndex = 19;
             this.professionComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.professionComboBox.Leave += new System.EventHandler(this.ProfessionLostFocus);
             //
             // label11
             //
@@ -351,6 +356,7 @@ namespace Ralralin.UserControls
             this.saveButton.Size = new System.Drawing.Size(262, 21);
             this.saveButton.TabIndex = 34;
             this.saveButton.Text = "save";
+            this.saveButton.Click += new System.EventHandler(this.SaveChangesClick);
             //
             // cancelButton
             //
@@ -359,6 +365,7 @@ namespace Ralralin.UserControls
             this.cancelButton.Size = new System.Drawing.Size(262, 21);
             this.cancelButton.TabIndex = 35;
             this.cancelButton.Text = "cancel";
+            this.cancelButton.Click += new System.EventHandler(this.MenuDiscardChangesClick);
             //
             // saveCancelPanel
             //
@@ -383,6 +390,7 @@ namespace Ralralin.UserControls
             this.diagnosisGroupComboBox.Size = new System.Drawing.Size(262, 21);
             this.diagnosisGroupComboBox.TabIndex = 38;
             this.diagnosisGroupComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.diagnosisGroupComboBox.Items.AddRange(new object[] { "None" });
             //
             // handednessComboBox
             //
@@ -391,6 +399,7 @@ namespace Ralralin.UserControls
             this.handednessComboBox.Size = new System.Drawing.Size(262, 21);
             this.handednessComboBox.TabIndex = 40;
             this.handednessComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.handednessComboBox.Items.AddRange(new object[] { "Right", "Left", "Ambidextrous" });
             //
             // label17
             //
@@ -408,6 +417,7 @@ namespace Ralralin.UserControls
             this.educationComboBox.Size = new System.Drawing.Size(262, 21);
             this.educationComboBox.TabIndex = 42;
             this.educationComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.educationComboBox.Items.AddRange(new object[] { "None", "Primary", "Secondary", "Higher" });
             //
             // subjectIdCheckBox
             //
@@ -471,6 +481,7 @@ namespace Ralralin.UserControls
             this.handDominanceComboBox.Size = new System.Drawing.Size(262, 21);
             this.handDominanceComboBox.TabIndex = 50;
             this.handDominanceComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.handDominanceComboBox.TextChanged += new System.EventHandler(this.HandDominanceTextChanged);
             //
             // label20
             //
@@ -571,6 +582,13 @@ namespace Ralralin.UserControls
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
             this.portraitPictureBox.ContextMenuStrip = this.contextMenuStrip;
+            this.portraitPictureBox.AllowDrop = true;
+            this.portraitPictureBox.DragDrop += new System.Windows.Forms.DragEventHandler(this.PortraitDragDrop);
+            this.portraitPictureBox.DragEnter += new System.Windows.Forms.DragEventHandler(this.PortraitDragEnter);
+            this.portraitPictureBox.DragOver += new System.Windows.Forms.DragEventHandler(this.PortraitDragOver);
+            this.portraitPictureBox.DragLeave += new System.EventHandler(this.PortraitDragLeave);
+            this.firstNameTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.FieldValidating);
+            this.lastNameTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.FieldValidating);
             this.AutoScroll = true;
             this.Name = "PersonDefUserControl";
             this.Size = new System.Drawing.Size(600, 1676);

@@ -26,6 +26,10 @@ namespace Ralralin.UserControls
 		List<string> dbHandDominances;
 		List<int> dbGenders;
 		bool _inUpdate;
+		// The person shown, and the names it is stored under.
+		Patient _person;
+		string _storedFirstName;
+		string _storedLastName;
 
 		private System.ComponentModel.IContainer components;
 		private Label label1;
@@ -197,7 +201,7 @@ namespace Ralralin.UserControls
             handednessComboBox.SelectedIndex = 0;
             handDominanceComboBox.SelectedIndex = 0; // 0 = Right
             educationComboBox.SelectedIndex = 0;
-            ShowPerson(MakeNewPerson());
+            ShowPerson(Patient.CreatePatientUnsafe());
             IsInEdit = true;
             ShowEditMode();
         }
@@ -239,23 +243,25 @@ namespace Ralralin.UserControls
             // subject's data.
             _undo_mgr.Clear();
 
-            firstNameTextBox.Text = person.name_first;     // First Name
+            _person = person;
+            _storedFirstName = person.FirstName;
+            _storedLastName = person.LastName;
+            firstNameTextBox.Text = person.FirstName;     // First Name
             middleNameTextBox.Text = person.name_middle;    // Middle Name
-            lastNameTextBox.Text = person.name_last;      // family name
+            lastNameTextBox.Text = person.LastName;      // family name
 
-            // A person with both key parts zero counts as not yet stored, and gets today as the
-            // birth date.
-            if (person.PK_id == 0 && person.PK_time == 0) { birthDatePicker.Value = DateTime.Now; }
-            else { birthDatePicker.Value = person.BirthAsDate; }
+            // A person with a zero key counts as not yet stored, and gets today as the birth date.
+            if (person.PatientId == 0) { birthDatePicker.Value = DateTime.Now; }
+            else { birthDatePicker.Value = person.BirthDate; }
 
             PortraitHasChanged = false;
             FilePathOfPortrait = person.Portrait_src;
             UpdateTableLayoutPanel(person);
             mrnTextBox.Text = person.MRN;
-            cellPhoneTextBox.Text = person.CellPhone;
-            emailTextBox.Text = person.Email;
+            cellPhoneTextBox.Text = person.Phone;
+            emailTextBox.Text = person.Mail;
 
-            if (person.Sex == (int)Sex_lookup.Female) // Otherwise, male is default.
+            if (person.Gender == Gender.female) // Otherwise, male is default.
             {
                 femaleRadioButton.Checked = true;
             }
@@ -280,7 +286,7 @@ namespace Ralralin.UserControls
             lowerArmNumericUpDown.Value = System.Convert.ToDecimal(person.B_arm_len);
             handWidthNumericUpDown.Value = System.Convert.ToDecimal(person.Hand_width);
 
-            professionComboBox.Text = person.Profession;
+            professionComboBox.Text = person.Profession?.ProfessionId;
             // An index that is not in the list falls back to the first entry instead of failing
             // the whole display.
             try { handednessComboBox.SelectedIndex = person.HandednessIndex; }
@@ -313,12 +319,11 @@ namespace Ralralin.UserControls
         /// the person supplied with any changes made.</returns>
         public Patient GetPerson(Patient person = null)
         {
-            if (person == null) { person = new Patient(); } // If person doesn't exist, create new person
-            person.name_first = firstNameTextBox.Text;
+            if (person == null) { person = Patient.CreatePatientUnsafe(); } // If person doesn't exist, create new person
+            person.FirstName = firstNameTextBox.Text;
             person.name_middle = middleNameTextBox.Text;
-            person.name_last = lastNameTextBox.Text;
-            // The birth date is stored as an ISO-style text date, for example 2001-03-09.
-            person.Birth = birthDatePicker.Value.ToString("yyyy-MM-dd");
+            person.LastName = lastNameTextBox.Text;
+            person.BirthDate = birthDatePicker.Value.Date;
 
             // Note that the event handler is called as the user navigates fields on the form.
             // The handler can import a corresponding picture. As this method
@@ -326,16 +331,16 @@ namespace Ralralin.UserControls
             // update the picture here.
 
             person.MRN = mrnTextBox.Text;
-            person.CellPhone = cellPhoneTextBox.Text;
-            person.Email = emailTextBox.Text;
+            person.Phone = cellPhoneTextBox.Text;
+            person.Mail = emailTextBox.Text;
 
             if (femaleRadioButton.Checked == true)
             {
-                person.Sex = (int)(Sex_lookup.Female);
+                person.Gender = Gender.female;
             }
             else
             {
-                person.Sex = (int)Sex_lookup.Male;
+                person.Gender = Gender.male;
             }
 
             person.Height_cm = System.Convert.ToInt32(heightNumericUpDown.Value);
@@ -345,7 +350,7 @@ namespace Ralralin.UserControls
             person.U_arm_len = System.Convert.ToInt32(upperArmNumericUpDown.Value);
             person.B_arm_len = System.Convert.ToInt32(lowerArmNumericUpDown.Value);
             person.Hand_width = System.Convert.ToInt32(handWidthNumericUpDown.Value);
-            person.Profession = professionComboBox.Text;
+            person.Profession = professionComboBox.Text.IsNullOrEmpty() ? null : new Profession(professionComboBox.Text);
             person.Hand_Dominance = handDominanceComboBox.SelectedIndex;
             person.DiagnosisGroup = diagnosisGroupComboBox.Text;
             // The education value comes from a lookup, not from the combo box index that
@@ -417,12 +422,12 @@ namespace Ralralin.UserControls
         /// creating a private contrtuctor that initializes from the outside.</remarks>
         public void SetHelpers(EFcBioModel dbContext)
 		{
-			dbProfessions = ProfessionsController.GetProfessions(dbContext).ToList();
+			dbProfessions = dbContext.GetProfessions().ToList();
 			HelperProfessions = dbProfessions.ToArray();
-			dbHandDominances = HandDominancesController.GetHandDominances(dbContext, forMenu: (int)LeftAndRight.Yes).ToList();
+			dbHandDominances = new List<string> { Side.Right.ToString(), Side.Left.ToString() };
 			HelperHandDominances = dbHandDominances.ToArray();
 			// Genders are kept as their key values only, not display names.
-			dbGenders = GenderController.controlGetGenders(dbContext).Select(g => g.PK_id).ToList();
+			dbGenders = Enum.GetValues(typeof(Gender)).Cast<int>().ToList();
 			HelperGenders = dbGenders.ToArray();
 			// Expensive operations are only done here.
 			if (_iViewer != null)
@@ -450,6 +455,59 @@ namespace Ralralin.UserControls
 			{
 				LoadComboBoxFromHelper(professionComboBox, value);
 			}
+		}
+
+		public string[] HelperHandDominances
+		{
+			set
+			{
+				LoadComboBoxFromHelper(handDominanceComboBox, value);
+			}
+		}
+
+		/// <summary>
+		/// Offers only the genders the database knows.
+		/// </summary>
+		public int[] HelperGenders
+		{
+			set
+			{
+				maleRadioButton.Visible = value.Contains((int)Gender.male);
+				femaleRadioButton.Visible = value.Contains((int)Gender.female);
+			}
+		}
+
+		/// <summary>
+		/// Centimetres in an inch.
+		/// </summary>
+		const double CM_Conversion_Factor = 2.54;
+
+		/// <summary>
+		/// Whether the portrait was replaced, dropped or edited since the person was shown.
+		/// </summary>
+		public bool PortraitHasChanged { get; private set; }
+
+		/// <summary>
+		/// File the portrait was last loaded from.
+		/// </summary>
+		public string FilePathOfPortrait { get; private set; }
+
+		void PersonHasHadAnEdit()
+		{
+			_changed = true;
+		}
+
+		// Shows the stored portrait of the person, or the default image when there is none.
+		void UpdateTableLayoutPanel(Patient person)
+		{
+			if (person.Portrait == null) { _iViewer.InitImage(); }
+			else { _iViewer.SetImage(person.GetPortrait()); }
+		}
+
+		// Education is stored as its position in the education list.
+		int EducationID_lookup()
+		{
+			return educationComboBox.SelectedIndex;
 		}
 
 		EFcBioModel MakeDbContext()
@@ -491,6 +549,17 @@ namespace Ralralin.UserControls
 			ReadOnlyControlClick(null, null); // Disable Edit Tree
 		}
 
+		// While editing, the menu entry that starts editing is of no use.
+		void ReadOnlyControlClick(object sender, EventArgs e)
+		{
+			toolStripMenuItem1.Enabled = !saveCancelPanel.Visible;
+		}
+
+		void EditPatientWidget()
+		{
+			ShowEditMode();
+		}
+
 		void MenuMakeChangesClick(object sender, EventArgs e)
 		{
 			EditPatientWidget();
@@ -517,8 +586,17 @@ namespace Ralralin.UserControls
 			IsInEdit = false;
 			if (CheckSubjectInfo())
 			{
+				Patient person = GetPerson(_person);
+				bool newPerson = person.PatientId == 0;
+				using (EFcBioModel db = MakeDbContext())
+				{
+					if (newPerson) { db.NewPatient(person); }
+					else { db.UpdatePatient(_storedFirstName, _storedLastName, person); }
+				}
+				_storedFirstName = person.FirstName;
+				_storedLastName = person.LastName;
 				EditingEndedHandler?.Invoke(this, new EditingEndedEventArgs(
-					GetPerson(), newPerson: false, canceled: false, changed: true));
+					person, newPerson: newPerson, canceled: false, changed: true));
 
 				// Reloading the profession list resets the selection to the first item, so the old
 				// index is saved and put back after.
@@ -565,17 +643,19 @@ namespace Ralralin.UserControls
 					// shown.
 					if (newProfessions.Count() != professionComboBox.Items.Count)
 					{
-						switch ((DialogResult)DefDlgFactory.Dialogs().
-							Question("Update the professions to include " +
-							string.Join(",", newProfessions.Except(dbProfessions).ToArray()),
-							MessageBoxButtons.YesNo))
+						switch (new MessageBoxDialog("Update the professions to include " +
+							string.Join(",", newProfessions.Except(dbProfessions).ToArray()), "",
+							MessageBoxButtons.YesNo, MessageBoxIcon.Question).ShowDialog())
 						{
 							case DialogResult.Yes:
 								// The union removes duplicates, so names already stored are
 								// written once.
-								ProfessionsController.Write2DB_POCO(dbProfessions.Union(newProfessions).Select(i
-									=> new Profession { profession = i }).ToList());
-								dbProfessions = ProfessionsController.GetProfessions(MakeDbContext()).ToList();
+								using (EFcBioModel db = MakeDbContext())
+								{
+									dbProfessions.Union(newProfessions).ToList().ForEach(i => db.CheckProfession(new Profession(i)));
+									db.SaveChanges();
+									dbProfessions = db.GetProfessions().ToList();
+								}
 								LoadComboBoxFromHelper(professionComboBox, dbProfessions.ToArray());
 								professionComboBox.SelectedItem = professionComboBox.Items[0];
 								break;
