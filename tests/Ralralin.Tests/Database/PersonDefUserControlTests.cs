@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ralralin.DB;
+using Ralralin.UserControls;
+using Xunit;
+
+namespace Ralralin.Tests.Database
+{
+    [Collection("Database")]
+    public class PersonDefUserControlTests
+    {
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        static PersonDefUserControl NewPersonOnScreen(Form form)
+        {
+            using (var db = new EFcBioModel())
+            {
+                db.Professions.Add(new Profession("Nurse"));
+                db.SaveChanges();
+            }
+            var control = new PersonDefUserControl();
+            form.Controls.Add(control);
+            form.Show();
+            using (var db = new EFcBioModel())
+                control.SetHelpers(db);
+            control.NewPerson();
+            Field<TextBox>(control, "firstNameTextBox").Text = "Ada";
+            Field<DateTimePicker>(control, "birthDatePicker").Value = new DateTime(1815, 12, 10);
+            Field<TextBox>(control, "mrnTextBox").Text = "MRN-7";
+            Field<ComboBox>(control, "professionComboBox").SelectedItem = "Nurse";
+            Field<RadioButton>(control, "femaleRadioButton").Checked = true;
+            return control;
+        }
+
+        [Fact]
+        public void SavingANewPersonStoresThePatient()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var form = new Form())
+            {
+                PersonDefUserControl control = NewPersonOnScreen(form);
+                Field<TextBox>(control, "lastNameTextBox").Text = "Lovelace";
+                EditingEndedEventArgs ended = null;
+                control.EditingEnded += (s, e) => ended = e;
+                Field<Button>(control, "saveButton").PerformClick();
+                Assert.True(ended.NewPerson);
+            }
+            using (var db = new EFcBioModel())
+            {
+                Patient stored = db.GetPatientFrom("Ada", "Lovelace", new DateTime(1815, 12, 10));
+                Assert.Equal("MRN-7", stored.MRN);
+                Assert.Equal(Gender.female, stored.Gender);
+                Assert.Equal("Nurse", db.Patients.Select(p => p.Profession.ProfessionId).Single());
+            }
+        }
+
+        [Fact]
+        public void APersonWithoutALastNameIsRefused()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var form = new Form())
+            {
+                PersonDefUserControl control = NewPersonOnScreen(form);
+                bool ended = false;
+                control.EditingEnded += (s, e) => ended = true;
+                string message = null;
+                var closer = new Timer { Interval = 100 };
+                closer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    if (box == null) return;
+                    message = box.Text;
+                    box.Close();
+                };
+                closer.Start();
+                Field<Button>(control, "saveButton").PerformClick();
+                closer.Stop();
+                Assert.False(ended);
+                Assert.Equal("Missing/incorrect entry, more information is needed.", message);
+                Assert.False(control.IsInEdit);
+            }
+            using (var db = new EFcBioModel())
+                Assert.Empty(db.Patients);
+        }
+    }
+}
