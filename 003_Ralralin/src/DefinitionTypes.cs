@@ -12,7 +12,18 @@ namespace Ralralin
             Graphs,				// Graph
             Markers,			// Marker or anatomic point
             Segments,			// Segment or body part or Refsys
-            DynamicMeasures     // Dynamic Measures : variable whose duration corresponds to something and that have processing in addition to evaluation and graphing
+            DynamicMeasures,    // Dynamic Measures : variable whose duration corresponds to something and that have processing in addition to evaluation and graphing
+            DynMeasures = DynamicMeasures,
+            // Reference lists of the database lists manager
+            Professions,
+            Organizations,
+            Testtypes,
+            MeasureSystems,
+            AmbulatoryAids,
+            AssistiveDevices,
+            Categories,
+            CaptureViews,
+            Views
         }
     }
 }

@@ -122,6 +122,12 @@ public class SubjectCategory
 	public string Group  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 	public string SubGroup  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 	public string Description  { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+
+	/// <summary>
+	/// Archived entries stay for old records; default entries are offered first.
+	/// </summary>
+	public bool? IsArchive { get; set; }
+	public bool? IsDefault { get; set; }
 }
   }
 }

@@ -40,6 +40,12 @@ namespace Ralralin.DB
 		}
 
 		/// <summary>
+		/// Archived entries stay for old records; default entries are offered first.
+		/// </summary>
+		public bool? IsArchive { get; set; }
+		public bool? IsDefault { get; set; }
+
+		/// <summary>
 		/// For the persistence layer. Id -1 and an empty name mark a record that has not been
 		/// stored yet.
 		/// </summary>

@@ -138,5 +138,11 @@ namespace Ralralin.DB
                 description = value;
             }
         }
+
+        /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
     }
 }

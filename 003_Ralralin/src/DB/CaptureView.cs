@@ -73,6 +73,17 @@ namespace Ralralin.DB
             }
         }
 
+        /// <summary>
+        /// Description shown in the lists manager.
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
+
         [Required]
         public byte[] XmlDefinition {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -108,6 +108,12 @@ namespace Ralralin.DB
             get;
             set;
         }
+
+        /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
         #endregion
 
         #region Navigation Properties

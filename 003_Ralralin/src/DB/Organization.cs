@@ -164,6 +164,12 @@ namespace Ralralin.DB
         }
 
         /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
+
+        /// <summary>
         /// The logo for this organization
         /// </summary>
         public byte[] Logo

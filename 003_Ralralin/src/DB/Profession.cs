@@ -61,6 +61,12 @@ namespace Ralralin.DB
         public string Description { get => _description; set => _description = value; }
 
         /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
+
+        /// <summary>
         /// Collection of persons that have the profession
         /// </summary>
         public virtual ICollection<Referent> Referents { get => _referents; protected set => _referents = value; }

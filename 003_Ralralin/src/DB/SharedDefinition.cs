@@ -31,6 +31,17 @@ namespace Ralralin.DB
         public string Filename { get; set; }
 
         /// <summary>
+        /// Description shown in the lists manager.
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
+
+        /// <summary>
         /// Constructor for the purpose of entity framework only. Do not use.
         /// </summary>
         protected SharedDefinition() { }

@@ -48,6 +48,12 @@ namespace Ralralin.DB
         }
 
         /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
+
+        /// <summary>
         /// The test types the capture views are chosen by: force plate (EPF), pressure plate (SPF),
         /// video and static tests.
         /// </summary>

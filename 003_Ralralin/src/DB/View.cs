@@ -18,6 +18,17 @@ namespace Ralralin.DB
         /// </summary>
         [Required]
         public string Name { get; set; }
+
+        /// <summary>
+        /// Description shown in the lists manager.
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Archived entries stay for old records; default entries are offered first.
+        /// </summary>
+        public bool? IsArchive { get; set; }
+        public bool? IsDefault { get; set; }
         /// <summary>
         /// Gets or sets the actual definition of the view as a binary.
         /// </summary>

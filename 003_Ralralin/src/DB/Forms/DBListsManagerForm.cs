@@ -33,9 +33,8 @@ namespace Ralralin.DB.Forms
             private MergeItemsDlg _merge_dlg;
 
             /// <summary>
-            /// The caption is shown in the combo box. Its position in _def_managers must match the
-            /// DefinitionTypes order, because OnListControlSelectedRowChanged casts the selected
-            /// index to DefinitionTypes.
+            /// The caption is shown in the combo box. Its position in _def_managers must match
+            /// _def_types, which OnListControlSelectedRowChanged reads by the selected index.
             /// </summary>
             public string DbEntityName { get => _db_name; set => _db_name = value; }
             public IItemEditor ItemEditor { get => _edit_dlg; set => _edit_dlg = value; }
@@ -98,13 +97,15 @@ namespace Ralralin.DB.Forms
         public DBListsManagerForm()
         {
             InitializeComponent();
+            for (int i = 0; i < _def_managers.Length; i++)
+                _def_managers[i].ItemEditor = new DbListItemEditor(_def_types[i], _def_managers[i], _item_panel, _item_name_box, _item_description_box);
+            _edit_item_editor = _def_managers[0].ItemEditor;
         }
 
         /// <summary>
         /// One entry per reference list. The array order is the combo order, and the combo order is
-        /// the DefinitionTypes order. Categories reuse the profession check, delete and merge
-        /// delegates, so those operations act on the professions tables. The last five lists have
-        /// no existence check, and from "Вид проекции" onward no list has a merge delegate.
+        /// the _def_types order. The last five lists have no existence check, and categories and
+        /// the lists from "Вид проекции" onward have no merge delegate.
         /// </summary>
         private DbListDescription[] _def_managers = new DbListDescription[]
         {
@@ -146,9 +147,9 @@ namespace Ralralin.DB.Forms
                                         ItemEditor = null },
             new DbListDescription() {   DbEntityName = "Категории пациентов",
                                         FillListItemsTable = FillDataTableWithCategories,
-                                        IsItemAlrExists = IsProfessionAlreadyExists,
-                                        DeleteItem = DeleteProfessionItem,
-                                        MergeItems = MergeProfessions,
+                                        IsItemAlrExists = IsCategoryAlreadyExists,
+                                        DeleteItem = DeleteCategoryItem,
+                                        MergeItems = null,
                                         ItemEditor = null },
                     new DbListDescription() {   DbEntityName = "Видеофайл контрольной камеры",
                                         FillListItemsTable = FillDataTableWithCaptureViews,
@@ -210,6 +211,17 @@ namespace Ralralin.DB.Forms
         /// Every operation gets its own short-lived context, so no tracked entities carry over
         /// between a delete, a merge and the refresh that follows.
         /// </summary>
+        /// <summary>
+        /// The kind of each list, in the combo order.
+        /// </summary>
+        static readonly DefinitionTypes[] _def_types =
+        {
+            DefinitionTypes.Professions, DefinitionTypes.Organizations, DefinitionTypes.Testtypes, DefinitionTypes.MeasureSystems,
+            DefinitionTypes.AmbulatoryAids, DefinitionTypes.AssistiveDevices, DefinitionTypes.Categories, DefinitionTypes.CaptureViews,
+            DefinitionTypes.Views, DefinitionTypes.Plans, DefinitionTypes.Variables, DefinitionTypes.Graphs,
+            DefinitionTypes.Markers, DefinitionTypes.Segments, DefinitionTypes.DynMeasures,
+        };
+
         EFcBioModel CreateEFcBioModel()
         {
             return new EFcBioModel();
@@ -343,30 +355,30 @@ namespace Ralralin.DB.Forms
                     var professions = dbContext.Professions
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.ProfessionId);
 
                     foreach (var definition in professions)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.ProfessionId, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
                 case DefinitionTypes.Organizations:
                     var organizations = dbContext.Organizations
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.OrganizationId);
 
 
                     foreach (var definition in organizations)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.OrganizationId, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.Testtypes:
-                    var testtypes = dbContext.Testtypes
+                    var testtypes = dbContext.TestTypes
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.TestTypeName);
 
                     foreach (var definition in testtypes)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.TestTypeName, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.MeasureSystems:
@@ -400,13 +412,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Categories:
-                    var categories = dbContext.Categories
+                    var categories = dbContext.SubjectCategories
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.CategoryName);
 
                     foreach (var definition in categories)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.CategoryName, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                  case DefinitionTypes.CaptureViews:
@@ -433,63 +445,63 @@ namespace Ralralin.DB.Forms
 
 
                 case DefinitionTypes.Plans:
-                    var plans = dbContext.CustomPlans
+                    var plans = dbContext.SharedDefinitions.Where(item => item.DefType == DefinitionTypes.Plans)
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.Filename);
 
                     foreach (var definition in plans)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.Filename, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.Variables:
-                    var variables = dbContext.CustomVariables
+                    var variables = dbContext.SharedDefinitions.Where(item => item.DefType == DefinitionTypes.Variables)
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.Filename);
 
                     foreach (var definition in variables)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.Filename, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.Graphs:
-                    var graphs = dbContext.CustomGraphs
+                    var graphs = dbContext.SharedDefinitions.Where(item => item.DefType == DefinitionTypes.Graphs)
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.Filename);
 
                     foreach (var definition in graphs)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.Filename, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.Markers:
-                    var markers = dbContext.CustomMarkers
+                    var markers = dbContext.SharedDefinitions.Where(item => item.DefType == DefinitionTypes.Markers)
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.Filename);
 
                     foreach (var definition in markers)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.Filename, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.Segments:
-                    var segments = dbContext.CustomSegments
+                    var segments = dbContext.SharedDefinitions.Where(item => item.DefType == DefinitionTypes.Segments)
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.Filename);
 
                     foreach (var definition in segments)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.Filename, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 case DefinitionTypes.DynMeasures:
-                    var averages = dbContext.CustomAverages
+                    var averages = dbContext.SharedDefinitions.Where(item => item.DefType == DefinitionTypes.DynMeasures)
                         .OrderByDescending(item => item.IsDefault == true)
                         .ThenBy(item => item.IsArchive == true)
-                        .ThenBy(item => item.Name);
+                        .ThenBy(item => item.Filename);
 
                     foreach (var definition in averages)
-                        AddDefinitionRow(definition.Name, definition.Description, definition.IsArchive, definition.IsDefault);
+                        AddDefinitionRow(definition.Filename, definition.Description, definition.IsArchive, definition.IsDefault);
                     break;
 
                 default:
@@ -502,15 +514,15 @@ namespace Ralralin.DB.Forms
         /// </summary>
         static Boolean IsProfessionAlreadyExists(EFcBioModel dbContext, String itemName)
         {
-            return dbContext.Professions.Any(item => item.Name == itemName);
+            return dbContext.Professions.Any(item => item.ProfessionId == itemName);
         }
         static Boolean IsOrganizationAlreadyExists(EFcBioModel dbContext, String itemName)
         {
-            return dbContext.Organizations.Any(item => item.Name == itemName);
+            return dbContext.Organizations.Any(item => item.OrganizationId == itemName);
         }
         static Boolean IsTestTypeAlreadyExists(EFcBioModel dbContext, String itemName)
         {
-            return dbContext.Testtypes.Any(item => item.Name == itemName);
+            return dbContext.TestTypes.Any(item => item.TestTypeName == itemName);
         }
         static Boolean IsMeasureSystemAlreadyExists(EFcBioModel dbContext, String itemName)
         {
@@ -526,6 +538,11 @@ namespace Ralralin.DB.Forms
         }
 
 
+        static Boolean IsCategoryAlreadyExists(EFcBioModel dbContext, String itemName)
+        {
+            return dbContext.SubjectCategories.Any(item => item.CategoryName == itemName);
+        }
+
         static Boolean IsCaptureViewAlreadyExists(EFcBioModel dbContext, String itemName)
         {
             return dbContext.CaptureViews.Any(item => item.Name == itemName);
@@ -538,393 +555,164 @@ namespace Ralralin.DB.Forms
 
         static Boolean IsPlansDefAlreadyExists(EFcBioModel dbContext, String itemName)
         {
-            return dbContext.CustomPlans.Any(item => item.Name == itemName);
+            return dbContext.SharedDefinitions.Any(item => item.DefType == DefinitionTypes.Plans && item.Filename == itemName);
         }
 
         static Boolean IsVariablesDefAlreadyExists(EFcBioModel dbContext, String itemName)
         {
-            return dbContext.CustomVariables.Any(item => item.Name == itemName);
+            return dbContext.SharedDefinitions.Any(item => item.DefType == DefinitionTypes.Variables && item.Filename == itemName);
         }
 
 
         /// <summary>
-        /// Merging rewrites the stored profession name in imported patient lists and in protocols
-        /// to itemName. The entries being merged stay in the professions table. One SaveChanges at
-        /// the end writes both updates together.
+        /// Merging points the patients and referents of the merged professions at itemName. The
+        /// entries being merged stay in the professions table. One SaveChanges at the end writes
+        /// both updates together.
         /// </summary>
         static void MergeProfessions(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<ImportedPatientsList> importedPatients = dbContext.ImportedPatientsLists
-                                                    .Where(patt => mergeItems.Contains(patt.Profession));
-            foreach (var patt in importedPatients)
-                patt.Profession = itemName;
-
-            IQueryable<Protocol> profLinkedEntities = dbContext.Protocols
-                                                .Where(proto => mergeItems.Contains(proto.Profession));
-            foreach (var proto in profLinkedEntities)
-                proto.Profession = itemName;
+            Profession target = dbContext.CheckProfession(new Profession(itemName));
+            foreach (var patt in dbContext.Patients.Where(patt => mergeItems.Contains(patt.Profession.ProfessionId)).ToList())
+                patt.Profession = target;
+            foreach (var proto in dbContext.Referents.Where(proto => mergeItems.Contains(proto.Profession.ProfessionId)).ToList())
+                proto.Profession = target;
             dbContext.SaveChanges();
         }
 
         static void MergeOrganizations(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<ImportedPatientsList> importedPatients = dbContext.ImportedPatientsLists
-                                                    .Where(patt => mergeItems.Contains(patt.Organization));
-            foreach (var patt in importedPatients)
-                patt.Organization = itemName;
-
-            IQueryable<Protocol> orgLinkedEntities = dbContext.Protocols
-                                                .Where(item => mergeItems.Contains(item.Organization));
-            foreach (var item in orgLinkedEntities)
-                item.Organization = itemName;
+            var target = dbContext.Organizations.Find(itemName) ?? dbContext.Organizations.Add(new Organization(itemName)).Entity;
+            foreach (var item in dbContext.Referents.Where(item => mergeItems.Contains(item.Organization.OrganizationId)).ToList())
+                item.Organization = target;
             dbContext.SaveChanges();
         }
 
         /// <summary>
-        /// Test types are referenced by name only in test results, so that is the only table
-        /// rewritten.
+        /// Test types are referenced only by tests, so that is the only table rewritten.
         /// </summary>
         static void MergeTestTypes(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<TestResult> testTypesLinkedEntities = dbContext.TestResults
-                                                    .Where(item => mergeItems.Contains(item.TestType));
-            foreach (var item in testTypesLinkedEntities)
-                item.TestType = itemName;
+            var target = dbContext.TestTypes.Find(itemName) ?? dbContext.TestTypes.Add(new TestType(itemName)).Entity;
+            foreach (var item in dbContext.Tests.Where(item => mergeItems.Contains(item.TestType.TestTypeName)).ToList())
+                item.TestType = target;
             dbContext.SaveChanges();
         }
 
         static void MergeMeasureSystems(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<Protocol> measureSysLinkedEntities = dbContext.Protocols
-                                                    .Where(item => mergeItems.Contains(item.MeasureSystem));
-            foreach (var item in measureSysLinkedEntities)
-                item.MeasureSystem = itemName;
+            var target = dbContext.GetMeasureSystem(itemName) ?? dbContext.MeasureSystems.Add(new MeasureSystem(itemName, null)).Entity;
+            foreach (var item in dbContext.Tests.Where(item => mergeItems.Contains(item.MeasureSystem.Name)).ToList())
+                item.MeasureSystem = target;
             dbContext.SaveChanges();
         }
 
         static void MergeAmbulatoryAids(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<Protocol> ambuAidsLinkedEntities = dbContext.Protocols
-                                                            .Where(item => mergeItems.Contains(item.AmbulatoryAid));
-            foreach (var item in ambuAidsLinkedEntities)
-                item.AmbulatoryAid = itemName;
+            var target = dbContext.AmbulatoryAids.FirstOrDefault(aid => aid.Name == itemName) ?? dbContext.AmbulatoryAids.Add(new AmbulatoryAid(itemName, null)).Entity;
+            foreach (var item in dbContext.Tests.Where(item => mergeItems.Contains(item.AmbulatoryAid.Name)).ToList())
+                item.AmbulatoryAid = target;
             dbContext.SaveChanges();
         }
 
         static void MergeAssistiveDevs(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<Protocol> assiDevsLinkedEntities = dbContext.Protocols
-                                                        .Where(item => mergeItems.Contains(item.AssistiveDevice));
-            foreach (var item in assiDevsLinkedEntities)
-                item.AssistiveDevice = itemName;
+            var target = dbContext.AssistiveDevices.FirstOrDefault(dev => dev.Name == itemName) ?? dbContext.AssistiveDevices.Add(new AssistiveDevice(itemName, null)).Entity;
+            foreach (var item in dbContext.Tests.Where(item => mergeItems.Contains(item.AssistiveDevice.Name)).ToList())
+                item.AssistiveDevice = target;
             dbContext.SaveChanges();
         }
 
         /// <summary>
-        /// Capture views are referenced through the View column of capture names.
+        /// Capture views are referenced by the tests captured with them.
         /// </summary>
         static void MergeCaptureViews(EFcBioModel dbContext, String itemName, List<String> mergeItems)
         {
-            IQueryable<CaptureName> captViewsLinkedEntities = dbContext.CaptureNames
-                                                                    .Where(item => mergeItems.Contains(item.View));
-            foreach (var item in captViewsLinkedEntities)
-                item.View = itemName;
+            var target = dbContext.CaptureViews.FirstOrDefault(cv => cv.Name == itemName) ?? dbContext.CaptureViews.Add(new CaptureView(itemName, new byte[0])).Entity;
+            foreach (var item in dbContext.Tests.Where(item => mergeItems.Contains(item.CaptureView.Name)).ToList())
+                item.CaptureView = target;
             dbContext.SaveChanges();
         }
 
         /// <summary>
-        /// Linked records are detached before the profession row is removed, because they refer to
-        /// it by name. Each stage calls SaveChanges, so a failure part way through leaves the
-        /// earlier stages committed.
+        /// Patients and referents are detached from the profession before its row is removed.
         /// </summary>
         public static void DeleteProfessionItem(EFcBioModel dbContext, String itemName)
         {
-            // 1.1. Использование должности - в таблицах protocols_db, ImportedPatientsLists
-            IQueryable<Protocol> professionLinkedEntities = dbContext.Protocols.Where(item => item.Profession == itemName);
-            foreach (var item in professionLinkedEntities)
-                item.Profession = null;
-
-            IQueryable<ImportedPatientsList> importedPatients = dbContext.ImportedPatientsLists
-                                                    .Where(patt => patt.Profession == itemName);
-            foreach (var item in importedPatients)
-                item.Profession = null;
-
-            // 1.2. Использование должности - типовые предустановки
-            // Исправляю путём удаления дубликатов
-            IQueryable<tbl_DefaultsProfession> professionsDubls = dbContext.DefaultsProfessions
-                .Where(item => item.ProfessionID == dbContext.Professions
-                                                    .Where(prof => prof.Name == itemName)
-                                                    .Select(profi => profi.ProfessionId).First());
-            foreach (var item in professionsDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            // The profession row goes last, after its default presets, so no preset row still
-            // points at it when it is deleted.
-            IQueryable<Profession> professionItems = dbContext.Professions.Where(item => item.Name == itemName);
-            foreach (var item in professionItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
+            dbContext.RemoveProfession(itemName);
         }
 
         /// <summary>
-        /// Same sequence as for professions: null the name in protocols and imported lists, remove
-        /// the default presets by id, then remove the organization row.
+        /// Referents are detached from the organization before its row is removed.
         /// </summary>
         public static void DeleteOrganizationItem(EFcBioModel dbContext, String itemName)
         {
-            // Использование учреждения - в таблицах protocols_db, ImportedPatientsLists
-            IQueryable<Protocol> organizationLinkedEntities = dbContext.Protocols.Where(item => item.Organization == itemName);
-            foreach (var item in organizationLinkedEntities)
-                item.Organization = null;
-
-            IQueryable<ImportedPatientsList> importedPatients = dbContext.ImportedPatientsLists
-                                                    .Where(patt => patt.Organization == itemName);
-            foreach (var item in importedPatients)
-                item.Organization = null;
-
-
-            // 2.3: Удаление учреждения - ссылки
-
-            IQueryable<DefaultsOrganization> organizationsDubls = dbContext.DefaultsOrganizations
-                .Where(item => item.OrganizationID == dbContext.Organizations
-                                                    .Where(org => org.Name == itemName)
-                                                    .Select(orga => orga.OrganizationId).First());
-            foreach (var item in organizationsDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-
-            IQueryable<Organization> organizationItems = dbContext.Organizations.Where(item => item.Name == itemName);
-            foreach (var item in organizationItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
+            dbContext.RemoveOrganization(itemName);
         }
 
         /// <summary>
-        /// Removing a test type removes its dependent data rather than nulling it. The steps are
-        /// sensor data matched by capture file prefix, then test results, capture names and custom
-        /// variables of that type, then presets and the type row. The dependent block runs only
-        /// when at least one test result uses the type.
+        /// Tests are detached from the test type before its row is removed.
         /// </summary>
         public static void DeleteTesttypeItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.8: Удаление типа теста - ссылки
-
-            IQueryable<TestResult> testtTypesLinkedEntities = dbContext.TestResults.Where(item => item.TestType == itemName);
-            if (testtTypesLinkedEntities.Count() > 0)
-            {
-                // Sensor data is matched by the capture file name prefix built from the type name,
-                // not by a key column.
-                IQueryable<SensorsData> testtTypesSensLinkedEntities = dbContext.SensorsData
-                    .Where(item => item.CaptureFileName.StartsWith(GetCaptureFilePrefix(itemName)));
-                if (testtTypesSensLinkedEntities.Count() > 0)
-                {
-                    foreach (var item in testtTypesSensLinkedEntities)
-                        dbContext.Entry(item).State = EntityState.Deleted;
-                    // Sensor data is saved away before its test results are deleted.
-                    dbContext.SaveChanges();
-                }
-
-                foreach (var item in testtTypesLinkedEntities)
-                    dbContext.Entry(item).State = EntityState.Deleted;
-                dbContext.SaveChanges();
-
-                IQueryable<CaptureName> captNameItems = dbContext.CaptureNames.Where(item => item.TestType == itemName);
-                foreach (var item in captNameItems)
-                    dbContext.Entry(item).State = EntityState.Deleted;
-                dbContext.SaveChanges();
-
-                IQueryable<CustomVariable> variableDefLinkedEntities = dbContext.CustomVariables.Where(item => item.TestType == itemName);
-                foreach (var item in variableDefLinkedEntities)
-                    dbContext.Entry(item).State = EntityState.Deleted;
-
-                dbContext.SaveChanges();
-            }
-
-            // 3.13: Удаление типа тестирования - типовые предустановки
-            IQueryable<DefaultsTestType> testTypesDubls = dbContext.DefaultsTestTypes
-                .Where(item => item.TestTypeId == dbContext.Testtypes
-                                                        .Where(tt => tt.Name == itemName)
-                                                        .Select(test => test.TestTypeId).First());
-            foreach (var item in testTypesDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<Testtype> testTypeItems = dbContext.Testtypes.Where(item => item.Name == itemName);
-            foreach (var item in testTypeItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
+            dbContext.RemoveTestType(itemName);
         }
 
         /// <summary>
-        /// Plan-variable links go first, then the variables that use this measure system, then
-        /// presets, then the measure system row. The link query compares against the first matching
-        /// variable only.
+        /// Tests are detached from the measure system before its row is removed.
         /// </summary>
         public static void DeleteMeasureSystemItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.14: Удаление измерительной системы - ссылки
-            IQueryable<CustomVariableInPlan> varInPlanLinkedEntities = dbContext.CustomVariableInPlans
-                .Where(item => item.CustomVariable == dbContext.CustomVariables
-                                                            .Where(vari => vari.MeasureSystem == itemName)
-                                                            .Select(vari => vari.CustomVariable).First());
-            foreach (var item in varInPlanLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<CustomVariable> variableDefLinkedEntities = dbContext.CustomVariables.Where(item => item.MeasureSystem == itemName);
-            foreach (var item in variableDefLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            // 3.15: Удаление измерительной системы - типовые предустановки
-            IQueryable<DefaultsMeasureSystem> measuresDubls = dbContext.DefaultsMeasureSystems
-                .Where(item => item.MeasureSystemId == dbContext.MeasureSystems
-                                                            .Where(ms => ms.Name == itemName)
-                                                            .Select(meas => meas.MeasureSystemId).First());
-            foreach (var item in measuresDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<MeasureSystem> measuresItems = dbContext.MeasureSystems.Where(item => item.Name == itemName);
-            foreach (var item in measuresItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
+            dbContext.RemoveMeasureSystem(itemName);
         }
 
         /// <summary>
-        /// Protocols keep their record and only lose the walking-aid value, which is set to null.
+        /// Tests keep their record and only lose the walking aid, which is set to null.
         /// </summary>
         public static void DeleteAmbulatoryAidItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.8: Удаление вида ходунков - ссылки
-            IQueryable<Protocol> ambuAidsLinkedEntities = dbContext.Protocols.Where(item => item.AmbulatoryAid == itemName);
-            foreach (var item in ambuAidsLinkedEntities)
-                item.AmbulatoryAid = null;
-            dbContext.SaveChanges();
-
-            // 3.9: Удаление вида ходунков - типовые предустановки
-            IQueryable<DefaultsAmbulatoryAid> ambuAidsDubls = dbContext.DefaultsAmbulatoryAids
-                .Where(item => item.AmbulatoryAidId == dbContext.AmbulatoryAids
-                                                        .Where(aid => aid.Name == itemName)
-                                                        .Select(amb => amb.AmbulatoryAidId).First());
-            foreach (var item in ambuAidsDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<AmbulatoryAid> ambuAidsItems = dbContext.AmbulatoryAids.Where(item => item.Name == itemName);
-            foreach (var item in ambuAidsItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveAmbulatoryAid(itemName);
         }
 
         public static void DeleteAssistiveDeviceItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.10: Удаление вида ассистирующего устройства - ссылки
-            IQueryable<Protocol> assiDevsLinkedEntities = dbContext.Protocols.Where(item => item.AssistiveDevice == itemName);
-            foreach (var item in assiDevsLinkedEntities)
-                item.AssistiveDevice = null;
-            dbContext.SaveChanges();
-
-            // 3.11: Удаление ассистирующего устройства - типовые предустановки
-            IQueryable<DefaultsAssistiveDevice> assiDevsDubls = dbContext.DefaultsAssistiveDevices
-                .Where(item => item.AssistiveDeviceId == dbContext.AssistiveDevices
-                                                                .Where(dev => dev.Name == itemName)
-                                                                .Select(assistiDev => assistiDev.AssistiveDeviceId).First());
-            foreach (var item in assiDevsDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<AssistiveDevice> assiDevsItems = dbContext.AssistiveDevices.Where(item => item.Name == itemName);
-            foreach (var item in assiDevsItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveAssistiveDevice(itemName);
         }
 
         /// <summary>
-        /// Capture names that use this view are deleted, not nulled.
+        /// Tests are detached from the capture view before its row is removed.
         /// </summary>
+        public static void DeleteCategoryItem(EFcBioModel dbContext, String itemName)
+        {
+            dbContext.RemoveSubjectCategory(itemName);
+        }
+
         public static void DeleteCaptureViewItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.8: Удаление видов проекции - ссылки
-            IQueryable<CaptureName> captViewsLinkedEntities = dbContext.CaptureNames.Where(item => item.View == itemName);
-            foreach (var item in captViewsLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            // 3.9: Удаление вида проекции - типовые предустановки
-            IQueryable<DefaultsCaptureView> captViewsDubls = dbContext.DefaultsCaptureViews
-                .Where(item => item.CaptureViewId == dbContext.CaptureViews
-                                                    .Where(cv => cv.Name == itemName)
-                                                    .Select(capv => capv.CaptureViewId).First());
-            foreach ( var item in captViewsDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<CaptureView> captViewsItems = dbContext.CaptureViews.Where(item => item.Name == itemName);
-            foreach ( var item in captViewsItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveCaptureView(itemName);
         }
 
         /// <summary>
-        /// Test results recorded with this view are deleted outright.
+        /// The view's links to tests go with it.
         /// </summary>
         public static void DeleteViewItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.8: Удаление видов проекции - ссылки
-            IQueryable<TestResult> viewsLinkedEntities = dbContext.TestResults.Where(item => item.View == itemName);
-            foreach (var item in viewsLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            // 3.9: Удаление вида проекции - типовые предустановки
-            IQueryable<DefaultsView> VewsDubls = dbContext.DefaultsViews
-                .Where(item => item.ViewId == dbContext.Views.Where(v => v.Name == itemName)
-                .Select(vie => vie.ViewId).First());
-            foreach (var item in VewsDubls)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
-
-            IQueryable<View> viewsItems = dbContext.Views.Where(item => item.Name == itemName);
-            foreach (var item in viewsItems)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveView(itemName);
         }
 
         /// <summary>
-        /// Only sensor data whose capture file name starts with the plan's prefix is removed. The
-        /// plan row itself is not touched here.
+        /// Removes the plan's shared definition.
         /// </summary>
         public static void DeletePlansDefItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.8: Удаление плана - ссылки
-
-            IQueryable<SensorsData> testtTypesSensLinkedEntities = dbContext.SensorsData
-                .Where(item => item.CaptureFileName.StartsWith(GetCaptureFilePrefix(itemName)));
-            if (testtTypesSensLinkedEntities.Count() > 0)
-            {
-                foreach (var item in testtTypesSensLinkedEntities)
-                    dbContext.Entry(item).State = EntityState.Deleted;
-                dbContext.SaveChanges();
-            }
+            dbContext.RemoveSharedDefinition(itemName, DefinitionTypes.Plans);
         }
 
         /// <summary>
-        /// Removes the plan links that name this variable. The variable definition itself stays.
+        /// Removes the variable's shared definition.
         /// </summary>
         public static void DeleteVariablesDefItem(EFcBioModel dbContext, String itemName)
         {
-            IQueryable<CustomVariableInPlan> varInPlanLinkedEntities = dbContext.CustomVariableInPlans
-                .Where(item => item.CustomVariable == itemName);
-            foreach (var item in varInPlanLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveSharedDefinition(itemName, DefinitionTypes.Variables);
         }
 
         /// <summary>
@@ -932,41 +720,22 @@ namespace Ralralin.DB.Forms
         /// </summary>
         public static void DeleteGraphsDefItem(EFcBioModel dbContext, String itemName)
         {
-            IQueryable<TestResult> testResultLinkedEntities = dbContext.TestResults.Where(item => item.CustomGraph == itemName);
-            if (testResultLinkedEntities.Count() > 0)
-            {
-                foreach (var item in testResultLinkedEntities)
-                    dbContext.Entry(item).State = EntityState.Deleted;
-                dbContext.SaveChanges();
-            }
+            dbContext.RemoveSharedDefinition(itemName, DefinitionTypes.Graphs);
         }
 
         public static void DeleteMarkersDefItem(EFcBioModel dbContext, String itemName)
         {
-            // 3.15: Для маркеров - связанная таблица, ссылающаяся на них - таблица сostum_markers_in_plan
-            IQueryable<CustomMarkerInPlan> markersInPlanLinkedEntities = dbContext.CustomMarkerInPlans.Where(item => item.CustomMarker == itemName);
-            foreach (var item in markersInPlanLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveSharedDefinition(itemName, DefinitionTypes.Markers);
         }
 
         public static void DeleteSegmentsDefItem(EFcBioModel dbContext, String itemName)
         {
-            // ССылки - в custom_segments_in_plan
-            IQueryable<CustomSegmentInPlan> segmentsInPlanLinkedEntities = dbContext.CustomSegmentInPlans
-                .Where(item => item.CustomSegment == itemName);
-            foreach (var item in segmentsInPlanLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveSharedDefinition(itemName, DefinitionTypes.Segments);
         }
 
         public static void DeleteDynMeasuresDefItem(EFcBioModel dbContext, String itemName)
         {
-            IQueryable<CustomAverageInPlan> averageInPlanLinkedEntities = dbContext.CustomAverageInPlans
-               .Where(item => item.CustomAverage == itemName);
-            foreach (var item in averageInPlanLinkedEntities)
-                dbContext.Entry(item).State = EntityState.Deleted;
-            dbContext.SaveChanges();
+            dbContext.RemoveSharedDefinition(itemName, DefinitionTypes.DynMeasures);
         }
 
         /// <summary>
@@ -1365,10 +1134,10 @@ namespace Ralralin.DB.Forms
             string selected_name = item.Cells[0].Value + "";
 
             string record_name;
-            switch ((DefinitionTypes)_entities_combo.SelectedIndex)
+            switch (_def_types[_entities_combo.SelectedIndex])
             {
                 case DefinitionTypes.Professions:
-                    var profession_query = CreateEFcBioModel().Professions.Where(rec => rec.Name == selected_name);
+                    var profession_query = CreateEFcBioModel().Professions.Where(rec => rec.ProfessionId == selected_name);
                     // The column is typed Boolean and filled through "== true", so the cast never
                     // sees DBNull for rows added by the fill.
                     default_entity = (Boolean)item.Cells[3].Value == true;
@@ -1376,7 +1145,7 @@ namespace Ralralin.DB.Forms
                         readonly_name = true;
                     else if (profession_query.Any())
                     {
-                        record_name = (profession_query.First() as Profession).Name;
+                        record_name = (profession_query.First() as Profession).ProfessionId;
 
                         _create_item_btn.Enabled = true;
 
@@ -1389,13 +1158,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Organizations:
-                    var organization_query = CreateEFcBioModel().Organizations.Where(rec => rec.Name == selected_name);
+                    var organization_query = CreateEFcBioModel().Organizations.Where(rec => rec.OrganizationId == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (organization_query.Any())
                     {
-                        record_name = (organization_query.First() as Organization).Name;
+                        record_name = (organization_query.First() as Organization).OrganizationId;
 
                         _create_item_btn.Enabled = true;
                         readonly_name = record_name == tbl_Organizations.DefaultRecordName ||
@@ -1405,13 +1174,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Testtypes:
-                    var tesetype_query = CreateEFcBioModel().Testtypes.Where(rec => rec.Name == selected_name);
+                    var tesetype_query = CreateEFcBioModel().TestTypes.Where(rec => rec.TestTypeName == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (tesetype_query.Any())
                     {
-                        record_name = (tesetype_query.First() as Testtype).Name;
+                        record_name = (tesetype_query.First() as TestType).TestTypeName;
 
                         _create_item_btn.Enabled = true;
                         readonly_name = record_name == tbl_Testtypes.DefaultRecordName ||
@@ -1469,13 +1238,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Categories:
-                    var categories_query = CreateEFcBioModel().Categories.Where(rec => rec.Name == selected_name);
+                    var categories_query = CreateEFcBioModel().SubjectCategories.Where(rec => rec.CategoryName == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (categories_query.Any())
                     {
-                        record_name = (categories_query.First() as Category).Name;
+                        record_name = (categories_query.First() as SubjectCategory).CategoryName;
 
                         _create_item_btn.Enabled = true;
                         readonly_name = record_name == tbl_Categories.DefaultRecordName ||
@@ -1518,13 +1287,13 @@ namespace Ralralin.DB.Forms
 
 
                 case DefinitionTypes.Plans:
-                    var plans_query = CreateEFcBioModel().CustomPlans.Where(rec => rec.Name == selected_name);
+                    var plans_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Plans && rec.Filename == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (plans_query.Any())
                     {
-                        record_name = (plans_query.First() as CustomPlan).Name;
+                        record_name = (plans_query.First() as SharedDefinition).Filename;
 
                         _create_item_btn.Enabled = true;
                         // For plans and the list kinds after it, edit is switched off whenever a
@@ -1540,13 +1309,13 @@ namespace Ralralin.DB.Forms
                     // Variables, graphs, markers, segments and dynamic measures are looked up in
                     // the plan link lists, so an entry that no plan uses leaves readonly_name
                     // unchanged.
-                    var variables_query = CreateEFcBioModel().CustomPlanVariablesList.Where(rec => rec.CustomVariable == selected_name);
+                    var variables_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Variables && rec.Filename == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (variables_query.Any())
                     {
-                        record_name = (variables_query.First() as CustomPlanVariablesList).CustomVariable;
+                        record_name = (variables_query.First() as SharedDefinition).Filename;
 
                         _create_item_btn.Enabled = true;
                         _edit_item_btn.Enabled = false;
@@ -1557,13 +1326,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Graphs:
-                    var graphs_query = CreateEFcBioModel().CustomPlanGraphsList.Where(rec => rec.CustomGraph == selected_name);
+                    var graphs_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Graphs && rec.Filename == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (graphs_query.Any())
                     {
-                        record_name = (graphs_query.First() as CustomPlanGraphsList).CustomGraph;
+                        record_name = (graphs_query.First() as SharedDefinition).Filename;
 
                         _create_item_btn.Enabled = true;
                         _edit_item_btn.Enabled = false;
@@ -1574,13 +1343,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Markers:
-                    var markers_query = CreateEFcBioModel().CustomPlanMarkersList.Where(rec => rec.CustomMarker == selected_name);
+                    var markers_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Markers && rec.Filename == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (markers_query.Any())
                     {
-                        record_name = (markers_query.First() as CustomPlanMarkersList).CustomMarker;
+                        record_name = (markers_query.First() as SharedDefinition).Filename;
 
                         _create_item_btn.Enabled = true;
                         _edit_item_btn.Enabled = false;
@@ -1591,13 +1360,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.Segments:
-                    var segments_query = CreateEFcBioModel().CustomPlanSegmentsList.Where(rec => rec.CustomSegment == selected_name);
+                    var segments_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Segments && rec.Filename == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (segments_query.Any())
                     {
-                        record_name = (segments_query.First() as CustomPlanSegmentsList).CustomSegment;
+                        record_name = (segments_query.First() as SharedDefinition).Filename;
 
                         _create_item_btn.Enabled = true;
                         _edit_item_btn.Enabled = false;
@@ -1608,13 +1377,13 @@ namespace Ralralin.DB.Forms
                     break;
 
                 case DefinitionTypes.DynMeasures:
-                    var averages_query = CreateEFcBioModel().CustomPlanAveragesList.Where(rec => rec.CustomAverage == selected_name);
+                    var averages_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.DynMeasures && rec.Filename == selected_name);
                     default_entity = (Boolean)item.Cells[3].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (averages_query.Any())
                     {
-                        record_name = (averages_query.First() as CustomPlanAveragesList).CustomAverage;
+                        record_name = (averages_query.First() as SharedDefinition).Filename;
 
                         _create_item_btn.Enabled = true;
                         _edit_item_btn.Enabled = false;
