@@ -334,8 +334,8 @@ namespace Ralralin.DB.Forms
                                             new DataColumn("id", System.Type.GetType("System.String"))  { ReadOnly = true, Caption = "id"},
                                             new DataColumn("name", System.Type.GetType("System.String"))  { ReadOnly = true, Caption = "Название"},
                                             new DataColumn("description", System.Type.GetType("System.String"))  { ReadOnly = true, Caption = "Описание"},
-                                            new DataColumn("arch", System.Type.GetType("System.Boolean"))  { ReadOnly = true, Caption = "Архивная"},
-                                            new DataColumn("default", System.Type.GetType("System.Boolean"))  { ReadOnly = true, Caption = "Используется по умолчанию"}
+                                            new DataColumn("arch", System.Type.GetType("System.Boolean"))  { ReadOnly = true, DefaultValue = false, Caption = "Архивная"},
+                                            new DataColumn("default", System.Type.GetType("System.Boolean"))  { ReadOnly = true, DefaultValue = false, Caption = "Используется по умолчанию"}
             });
 
             // The id cell and the name cell both receive the name, so the name is the row key
@@ -793,7 +793,7 @@ namespace Ralralin.DB.Forms
                 // Appending an empty string turns a null cell value into "" instead of throwing.
                 _edit_item_editor.DisplayItem(CreateEFcBioModel(), selectedItem.Cells[0].Value + "");
                 _create_item_btn.Enabled =
-                _edit_item_btn.Enabled = !selectedItem.Cells[_arch_col_inx].Value.Equals(true);    // Признак "Архивная запись"
+                _edit_item_btn.Enabled = !Equals(selectedItem.Cells[_arch_col_inx].Value, true);    // Признак "Архивная запись"
 
                 _edit_item_editor.Enabled = 
                 _save_item_btn.Enabled =
@@ -805,12 +805,14 @@ namespace Ralralin.DB.Forms
 
         /// <summary>
         /// -1 means "reload the remembered list". Setting SelectedIndex refreshes the grid only
-        /// when the index actually changes.
+        /// when the index actually changes, so the same list is reloaded directly.
         /// </summary>
         private void SetDbEntitiyIndex(int index = -1)
         {
             if (index == -1)
                 index = _last_entity_index;
+            if (_entities_combo.SelectedIndex == index)
+                OnEntityComboDataChanged(this, EventArgs.Empty);
             _entities_combo.SelectedIndex = index == -1 ? 0 : index;
         }
 
@@ -829,6 +831,7 @@ namespace Ralralin.DB.Forms
             if (newDescription == null)
                 return;
             _edit_item_editor = newDescription.ItemEditor;
+            _last_entity_index = _entities_combo.SelectedIndex;
             DataTable def_table = GetDefItemEditorContent();
             // Clear removes only the rows. The fill then rebuilds the columns.
             def_table.Clear();
@@ -1044,10 +1047,6 @@ namespace Ralralin.DB.Forms
 
                 EFcBioModel dbContext = CreateEFcBioModel();
 
-                // The last row is captured before the refill, so the cursor can be moved to it
-                // afterwards.
-                DataGridViewRow lastRow = selectedRow.DataGridView.Rows[selectedRow.DataGridView.RowCount - 1];
-
                 var delete_doc = $"Запись \"{itemName}\" подлежит удалению. Продолжить операцию?";
                 dlgResult = MessageBox.Show(delete_doc, "Подтверждение",
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -1062,12 +1061,13 @@ namespace Ralralin.DB.Forms
                 _bindingSource.CurrentItemChanged -= OnListControlSelectedRowChanged;
                 dbContext.SaveChanges();
                 SetDbEntitiyIndex();
-                ListControl.CurrentCell = lastRow.Cells[0];
+                // The refill replaces the rows, so the cursor goes to the last row of the new ones.
+                ListControl.CurrentCell = ListControl.Rows[ListControl.RowCount - 1].Cells[(int)SharedTableDef.Name];
                 ShowCurrentItem();
                 SetButtonStates();
                 // Uses the arch flag of the row selected before the delete.
                 _create_item_btn.Enabled =
-                _edit_item_btn.Enabled = !selectedRow.Cells[_arch_col_inx].Value.Equals(true);
+                _edit_item_btn.Enabled = !Equals(selectedRow.Cells[_arch_col_inx].Value, true);
                 _bindingSource.CurrentItemChanged += OnListControlSelectedRowChanged;
             }
         }
@@ -1106,7 +1106,7 @@ namespace Ralralin.DB.Forms
 
             bool readonly_name = true;
             bool default_entity = false;
-            var currItem = _entities_combo.Items[_entities_combo.SelectedIndex] as DbListDescription;
+            var currItem = _entities_combo.SelectedItem as DbListDescription;
             if (currItem == null)
                 return;
 

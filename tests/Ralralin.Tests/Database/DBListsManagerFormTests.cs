@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ralralin.DB;
+using Ralralin.DB.Forms;
+using Xunit;
+
+namespace Ralralin.Tests.Database
+{
+    [Collection("Database")]
+    public class DBListsManagerFormTests
+    {
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        static string[] Names(DataGridView grid) =>
+            grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value as string).ToArray();
+
+        // Answers every question box that opens with Yes.
+        static Timer AnswerYes(Form owner)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != owner);
+                box?.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void AnEntryIsAddedAndDeleted()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.Professions.Add(new Profession("Doctor"));
+                db.SaveChanges();
+            }
+            using (var form = new DBListsManagerForm())
+            {
+                form.Show();
+                var grid = Field<DataGridView>(form, "ListControl");
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Field<Button>(form, "_create_item_btn").PerformClick();
+                Field<TextBox>(form, "_item_name_box").Text = "Nurse";
+                Field<TextBox>(form, "_item_description_box").Text = "Ward nurse";
+                Field<Button>(form, "_save_item_btn").PerformClick();
+                Assert.Equal(new[] { "Doctor", "Nurse" }, Names(grid));
+                using (var db = new EFcBioModel())
+                    Assert.Equal("Ward nurse", db.GetProfession("Nurse").Description);
+
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                using (AnswerYes(form))
+                    Field<Button>(form, "_remove_item_btn").PerformClick();
+                Assert.Equal(new[] { "Doctor" }, Names(grid));
+            }
+            using (var db = new EFcBioModel())
+                Assert.Equal(new[] { "Doctor" }, db.GetProfessions());
+        }
+    }
+}
