@@ -60,5 +60,29 @@ namespace Ralralin.Tests.Database
             using (var db = new EFcBioModel())
                 Assert.Equal(new[] { "Doctor" }, db.GetProfessions());
         }
+
+        [Fact]
+        public void RenamingAProfessionMovesItsPatients()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10), Profession = new Profession("Doctor") });
+            using (var form = new DBListsManagerForm())
+            {
+                form.Show();
+                var grid = Field<DataGridView>(form, "ListControl");
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                // Choosing the list again shows the selected entry and offers to edit it.
+                var lists = Field<ComboBox>(form, "_entities_combo");
+                lists.SelectedIndex = 1;
+                lists.SelectedIndex = 0;
+                Field<Button>(form, "_edit_item_btn").PerformClick();
+                Field<TextBox>(form, "_item_name_box").Text = "Physician";
+                Field<Button>(form, "_save_item_btn").PerformClick();
+                Assert.Equal(new[] { "Physician" }, Names(grid));
+            }
+            using (var db = new EFcBioModel())
+                Assert.Equal("Physician", db.Patients.Select(p => p.Profession.ProfessionId).Single());
+        }
     }
 }

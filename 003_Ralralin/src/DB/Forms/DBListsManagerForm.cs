@@ -1400,7 +1400,7 @@ namespace Ralralin.DB.Forms
             }
 
             // The final edit state is the AND of the state set above and readonly_name.
-            _edit_item_btn.Enabled &= readonly_name;
+            _edit_item_btn.Enabled &= !readonly_name;
         }
 
         /// <summary>
