@@ -732,7 +732,8 @@ namespace Ralralin.DB
                 stored.PkIdIsSubjectId = patient.PkIdIsSubjectId;
                 stored.ShoeSize = patient.ShoeSize;
                 stored.SubjectCategory = patient.SubjectCategory;
-                stored.Profession = patient.Profession;
+                // Resolved before it is set, so a detached profession of a stored name is not added again.
+                stored.Profession = patient.Profession == null ? null : CheckProfession(patient.Profession);
             }
             CheckPatient(stored);
             SaveChanges();

@@ -85,5 +85,32 @@ namespace Ralralin.Tests.Database
             using (var db = new EFcBioModel())
                 Assert.Empty(db.Patients);
         }
+
+        [Fact]
+        public void EditingAStoredPatientUpdatesItsRecord()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            var birth = new DateTime(1815, 12, 10);
+            using (var db = new EFcBioModel())
+                db.NewPatient(new Patient("Ada", "Byron") { BirthDate = birth, Profession = new Profession("Nurse") });
+            using (var form = new Form())
+            {
+                var control = new PersonDefUserControl();
+                form.Controls.Add(control);
+                form.Show();
+                using (var db = new EFcBioModel())
+                {
+                    control.SetHelpers(db);
+                    control.EditPerson(db.GetPatientFrom(db.GetPatientId("Ada", "Byron")));
+                }
+                Field<TextBox>(control, "lastNameTextBox").Text = "Lovelace";
+                Field<Button>(control, "saveButton").PerformClick();
+            }
+            using (var db = new EFcBioModel())
+            {
+                Assert.Null(db.GetPatientFrom("Ada", "Byron"));
+                Assert.Equal(birth, db.GetPatientFrom("Ada", "Lovelace").BirthDate);
+            }
+        }
     }
 }
