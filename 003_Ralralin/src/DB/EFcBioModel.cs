@@ -718,9 +718,22 @@ namespace Ralralin.DB
                 stored.Gender = patient.Gender;
                 stored.Size = patient.Size;
                 stored.Weight = patient.Weight;
+                stored.Height_in = patient.Height_in;
+                stored.U_arm_len = patient.U_arm_len;
+                stored.B_arm_len = patient.B_arm_len;
+                stored.Hand_width = patient.Hand_width;
+                stored.name_middle = patient.name_middle;
+                stored.MRN = patient.MRN;
+                stored.DiagnosisGroup = patient.DiagnosisGroup;
+                stored.Portrait_src = patient.Portrait_src;
+                stored.HandednessIndex = patient.HandednessIndex;
+                stored.Hand_Dominance = patient.Hand_Dominance;
+                stored.Educationindex = patient.Educationindex;
+                stored.PkIdIsSubjectId = patient.PkIdIsSubjectId;
                 stored.ShoeSize = patient.ShoeSize;
                 stored.SubjectCategory = patient.SubjectCategory;
-                stored.Profession = patient.Profession;
+                // Resolved before it is set, so a detached profession of a stored name is not added again.
+                stored.Profession = patient.Profession == null ? null : CheckProfession(patient.Profession);
             }
             CheckPatient(stored);
             SaveChanges();
