@@ -63,9 +63,9 @@ namespace Ralralin
         int videoWidth = 0;
         bool isUpdateMenuExposure = false;
         /// <summary>
-        /// Markers are drawn as bitmaps unless another display mode is chosen.
+        /// Markers are drawn as crosses unless another display mode is chosen.
         /// </summary>
-        MarkersDisplayModes markersDisplayMode = MarkersDisplayModes.MARKERS_BITMAP;
+        MarkersDisplayModes markersDisplayMode = MarkersDisplayModes.Cross;
         Pen penCrossDot = null;
         Font fontIndexes = null;
         SolidBrush brushIndexes = null;

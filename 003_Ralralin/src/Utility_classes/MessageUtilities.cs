@@ -90,6 +90,15 @@ namespace Ralralin.Utility_classes
         }
 
         /// <summary>
+        /// displays the message of an exception under the title "errTitleCode"
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static DialogResult ShowError(string errTitleCode, Exception excep)
+        {
+            return MessageBox.Show(excep.Message, GetString(errTitleCode) ?? errTitleCode, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
         /// displays an error message from Type.ErrorMessages resource with the strings "titleCode" and "messCode"
         /// </summary>
         /// <param name="errTitleCode"></param>

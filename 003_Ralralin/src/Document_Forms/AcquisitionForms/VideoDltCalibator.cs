@@ -58,6 +58,10 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			get;
 		}
 
+		public VideoDltCalibator(int nuVideo, string cameraName) : base(nuVideo, cameraName)
+		{
+		}
+
 		static VideoDltCalibator()
 		{
 			// Renaming any of these strings changes the keys that every instance shares, so values
