@@ -71,6 +71,10 @@ namespace Ralralin
         SolidBrush brushIndexes = null;
         SolidBrush brushMeasurementAxis = null;
         Bitmap singleImage = null;
+        /// <summary>
+        /// The camera thread replaces the image while the panel may be drawing it.
+        /// </summary>
+        readonly object imageLock = new object();
         bool endCalibAuto = false;
         IDocument document;
         /// <summary>
@@ -154,11 +158,15 @@ namespace Ralralin
         {
             get { return Size.Empty; }
         }
+        /// <summary>
+        /// A copy of the image shown now (the camera thread replaces and disposes the shown one).
+        /// </summary>
         public Bitmap CurrentImage
         {
             get 
             {
-                return singleImage;
+                lock (imageLock)
+                    return (Bitmap)singleImage?.Clone();
             }
         }
         public Bitmap CameraBitmap
@@ -279,8 +287,12 @@ namespace Ralralin
         /// </summary>
         public void Display(Bitmap imToDisplay, TargetsEventArgs targetsToDisplayEvtArgs)
         {
-            Bitmap previous = singleImage;
-            singleImage = (Bitmap)imToDisplay.Clone();
+            Bitmap previous;
+            lock (imageLock)
+            {
+                previous = singleImage;
+                singleImage = (Bitmap)imToDisplay.Clone();
+            }
             previous?.Dispose();
             targetsToDisplay = targetsToDisplayEvtArgs;
             Invalidate();
@@ -297,7 +309,11 @@ namespace Ralralin
         #endregion ---- Public Property
         protected override void OnRender(D2DGraphics g)
         {
-            
+            lock (imageLock)
+            {
+                if (singleImage != null)
+                    g.DrawBitmap(singleImage, new D2DRect(0, 0, Width, Height));
+            }
         }
         void this_EndThresholdAuto(object sender, ThresholdAutoEventArgs e)
         {

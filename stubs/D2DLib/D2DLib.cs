@@ -81,6 +81,11 @@ namespace unvell.D2DLib
                 Graphics.DrawLine(pen, start, end);
         }
 
+        public void DrawBitmap(Bitmap bitmap, D2DRect destRect)
+        {
+            Graphics.DrawImage(bitmap, (RectangleF)destRect);
+        }
+
         public void DrawText(string text, D2DColor color, string fontName, float fontSize, float x, float y)
         {
             using (var font = new Font(fontName, fontSize))
