@@ -89,6 +89,8 @@ namespace Ralralin
         Font fontMeasures;
         bool measuresDisplayed;
         List<PointD> calibImagePoints;
+        bool useEmbeddedPhotoHandler;
+        GenICamContextMenu genICamContextMenu;
         #region ---- Events 
 
         public event EventHandler<TargetsEventArgs> TargetsCaptured;
@@ -104,7 +106,9 @@ namespace Ralralin
         public GenICamPanel(GenICamera genICamera, int videoIdx, bool useEmbeddedPhotoHandler)
         {
             this.videoIdx = videoIdx;
+            this.useEmbeddedPhotoHandler = useEmbeddedPhotoHandler;
             GenICamera = genICamera;
+            BuildContextMenu();
         }
         public GenICamPanel()
         {
@@ -246,7 +250,7 @@ namespace Ralralin
 
         public GenICamContextMenu GenICamCntxtMenu { get
             {
-                return null;
+                return genICamContextMenu;
             }
         }
 
@@ -257,7 +261,9 @@ namespace Ralralin
         }
         public void BuildContextMenu()
         {
-            
+            genICamContextMenu?.Dispose();
+            genICamContextMenu = new GenICamContextMenu(this, useEmbeddedPhotoHandler);
+            ContextMenuStrip = genICamContextMenu;
         }
         void mnuItemLockImage_Click(object sender, EventArgs e)
         {

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Basler.Pylon;
+using Xunit;
+
+namespace Ralralin.Tests.Cameras
+{
+    public class CameraMenuTests
+    {
+        [Fact]
+        public void TheConnectItemOfThePanelMenuClosesAndReopensTheCameraAndRestartsTheLiveImage()
+        {
+            var keys = new Dictionary<string, string>
+            {
+                { CameraInfoKey.FriendlyName, "Basler acA1300-30gm (21000002)" },
+                { CameraInfoKey.ModelName, "acA1300-30gm" },
+                { CameraInfoKey.SerialNumber, "21000002" },
+            };
+            var device = new EmulatedCameraInfo(keys, 32, 24, n => new byte[32 * 24]);
+            CameraFinder.Connect(device);
+            var manager = new GenICameraManager();
+            try
+            {
+                manager.RefreshCameraList();
+                CameraInfoList cameras = manager.GetCameraListInfo(false);
+                manager.CloseAndCreateAgain();
+                GenICamera camera = manager.CreateNextCamera(cameras, false);
+                var panel = new GenICamPanel(camera, 0, false);
+                camera.AllowedToDisplay = true;
+                ToolStripItem connect = panel.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Connect to BU Device");
+
+                connect.PerformClick();
+                Assert.False(camera.BUDevice.DeviceOpened);
+
+                connect.PerformClick();
+                Assert.True(camera.BUDevice.DeviceOpened);
+                var watch = Stopwatch.StartNew();
+                while (panel.CurrentImage == null && watch.ElapsedMilliseconds < 10000)
+                    Thread.Sleep(20);
+                Assert.NotNull(panel.CurrentImage);
+                manager.StopCapture(true);
+            }
+            finally
+            {
+                manager.Dispose();
+                CameraFinder.Disconnect(device);
+            }
+        }
+    }
+}
