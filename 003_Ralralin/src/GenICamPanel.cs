@@ -63,14 +63,18 @@ namespace Ralralin
         int videoWidth = 0;
         bool isUpdateMenuExposure = false;
         /// <summary>
-        /// Markers are drawn as bitmaps unless another display mode is chosen.
+        /// Markers are drawn as crosses unless another display mode is chosen.
         /// </summary>
-        MarkersDisplayModes markersDisplayMode = MarkersDisplayModes.MARKERS_BITMAP;
+        MarkersDisplayModes markersDisplayMode = MarkersDisplayModes.Cross;
         Pen penCrossDot = null;
         Font fontIndexes = null;
         SolidBrush brushIndexes = null;
         SolidBrush brushMeasurementAxis = null;
         Bitmap singleImage = null;
+        /// <summary>
+        /// The camera thread replaces the image while the panel may be drawing it.
+        /// </summary>
+        readonly object imageLock = new object();
         bool endCalibAuto = false;
         IDocument document;
         /// <summary>
@@ -85,6 +89,8 @@ namespace Ralralin
         Font fontMeasures;
         bool measuresDisplayed;
         List<PointD> calibImagePoints;
+        bool useEmbeddedPhotoHandler;
+        GenICamContextMenu genICamContextMenu;
         #region ---- Events 
 
         public event EventHandler<TargetsEventArgs> TargetsCaptured;
@@ -100,7 +106,9 @@ namespace Ralralin
         public GenICamPanel(GenICamera genICamera, int videoIdx, bool useEmbeddedPhotoHandler)
         {
             this.videoIdx = videoIdx;
+            this.useEmbeddedPhotoHandler = useEmbeddedPhotoHandler;
             GenICamera = genICamera;
+            BuildContextMenu();
         }
         public GenICamPanel()
         {
@@ -154,11 +162,15 @@ namespace Ralralin
         {
             get { return Size.Empty; }
         }
+        /// <summary>
+        /// A copy of the image shown now (the camera thread replaces and disposes the shown one).
+        /// </summary>
         public Bitmap CurrentImage
         {
             get 
             {
-                return singleImage;
+                lock (imageLock)
+                    return (Bitmap)singleImage?.Clone();
             }
         }
         public Bitmap CameraBitmap
@@ -238,7 +250,7 @@ namespace Ralralin
 
         public GenICamContextMenu GenICamCntxtMenu { get
             {
-                return null;
+                return genICamContextMenu;
             }
         }
 
@@ -249,7 +261,9 @@ namespace Ralralin
         }
         public void BuildContextMenu()
         {
-            
+            genICamContextMenu?.Dispose();
+            genICamContextMenu = new GenICamContextMenu(this, useEmbeddedPhotoHandler);
+            ContextMenuStrip = genICamContextMenu;
         }
         void mnuItemLockImage_Click(object sender, EventArgs e)
         {
@@ -279,8 +293,12 @@ namespace Ralralin
         /// </summary>
         public void Display(Bitmap imToDisplay, TargetsEventArgs targetsToDisplayEvtArgs)
         {
-            Bitmap previous = singleImage;
-            singleImage = (Bitmap)imToDisplay.Clone();
+            Bitmap previous;
+            lock (imageLock)
+            {
+                previous = singleImage;
+                singleImage = (Bitmap)imToDisplay.Clone();
+            }
             previous?.Dispose();
             targetsToDisplay = targetsToDisplayEvtArgs;
             Invalidate();
@@ -297,7 +315,11 @@ namespace Ralralin
         #endregion ---- Public Property
         protected override void OnRender(D2DGraphics g)
         {
-            
+            lock (imageLock)
+            {
+                if (singleImage != null)
+                    g.DrawBitmap(singleImage, new D2DRect(0, 0, Width, Height));
+            }
         }
         void this_EndThresholdAuto(object sender, ThresholdAutoEventArgs e)
         {
