@@ -168,7 +168,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
 
             public Image GetDefaultPhoto()
@@ -244,7 +244,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -318,7 +318,7 @@ namespace Ralralin.Application_classes
                     writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Views, null).ToString());
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -689,7 +689,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -825,7 +825,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -980,7 +980,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(this, null).ToString());
                     }
                 }
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
 
             private void Delsys_Copy(Preferences.WirelessSensorsPref a)
@@ -1162,7 +1162,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.SagaCameras, null).ToString());
                     }
                 }
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
             public int videoLiveShutter;
             public bool UndistordOnCamera = true;
@@ -1217,7 +1217,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -1285,7 +1285,7 @@ namespace Ralralin.Application_classes
                         writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis, null).ToString());
                     }
                 }
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
 
             }
 
@@ -1336,7 +1336,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.General, null).ToString());
                         }
                     }
-                    writer.WriteEndElement();
+                    writer.WriteFullEndElement();
                 }
             }
 
@@ -1398,7 +1398,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.Oscillogram, null).ToString());
                         }
                     }
-                    writer.WriteEndElement();
+                    writer.WriteFullEndElement();
                 }
             }
 
@@ -1453,7 +1453,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.Trigger, null).ToString());
                         }
                     }
-                    writer.WriteEndElement();
+                    writer.WriteFullEndElement();
                 }
             }
 
@@ -1504,7 +1504,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.GenerateVar, null).ToString());
                         }
                     }
-                    writer.WriteEndElement();
+                    writer.WriteFullEndElement();
                 }
             }
         }
@@ -1564,7 +1564,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -1615,7 +1615,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -1727,7 +1727,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -1826,7 +1826,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -1915,7 +1915,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -1974,7 +1974,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -2029,7 +2029,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -2219,7 +2219,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -2307,7 +2307,7 @@ namespace Ralralin.Application_classes
                     writer.WriteStartElement(XmlElm_KeyFunction);
                     writer.WriteElementString("MoviaFunction", Name);
                     writer.WriteElementString("Key", KeyString);
-                    writer.WriteEndElement();
+                    writer.WriteFullEndElement();
                 }
             }
 
@@ -2395,9 +2395,9 @@ namespace Ralralin.Application_classes
                     writer.WriteStartElement("KeyFunction");
                     writer.WriteElementString("MoviaFunction", keyFunction.Name);
                     writer.WriteElementString("Key", keyFunction.KeyString);
-                    writer.WriteEndElement();
+                    writer.WriteFullEndElement();
                 }
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
@@ -2576,7 +2576,7 @@ namespace Ralralin.Application_classes
                 Import.PutPreferences(writer);
                 B3DView.PutPreferences(writer);
                 Keyboard.PutPreferences(writer);
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
         }
 
