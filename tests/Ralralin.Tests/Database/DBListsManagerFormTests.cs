@@ -23,7 +23,7 @@ namespace Ralralin.Tests.Database
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != owner);
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != owner && f.Modal);
                 box?.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
             };
             timer.Start();

@@ -70,7 +70,7 @@ namespace Ralralin.Tests.Database
                 var closer = new Timer { Interval = 100 };
                 closer.Tick += (s, e) =>
                 {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Modal);
                     if (box == null) return;
                     message = box.Text;
                     box.Close();
