@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Ralralin.Application_classes;
 using Ralralin.Application_Forms;
 using Ralralin.DB;
+using Ralralin.DB.Forms;
 using Ralralin.DocClasses;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.AcquisitionForms;
@@ -135,6 +136,11 @@ namespace Ralralin
 			ToolStripMenuItem database = new ToolStripMenuItem("&Database") { Name = "databaseMenu" };
 			database.DropDownItems.Add(new ToolStripMenuItem("&Setup...", null, (s, e) => ShowDBSetup()) { Name = "dbSetupMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Tests", null, (s, e) => tabControl.SelectedTab = testsPage) { Name = "testsMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("New &patient...", null, (s, e) => ShowPersonDefinition(new PersonDefUserControl())) { Name = "newPatientMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("New &operator...", null, (s, e) => ShowPersonDefinition(new OperatorDefUserControl())) { Name = "newOperatorMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("&Import files...", null, (s, e) => ShowImport()) { Name = "importFilesMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("&Lists...", null, (s, e) => { using (DBListsManagerForm form = new DBListsManagerForm()) form.ShowDialog(this); }) { Name = "dbListsMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("&Gait references...", null, (s, e) => { using (GaitRefBuilderForm form = new GaitRefBuilderForm()) form.ShowDialog(this); }) { Name = "gaitRefMenuItem" });
 
 			ToolStripMenuItem tools = new ToolStripMenuItem("&Tools") { Name = "toolsMenu" };
 			tools.DropDownItems.Add(new ToolStripMenuItem("&Preferences...", null, (s, e) => ShowPreferencesForm(PrefCategories.Generalities)) { Name = "preferencesMenuItem" });
@@ -160,6 +166,72 @@ namespace Ralralin
 		{
 			testsManager.Init();
 			testsManager.UpdateContents();
+		}
+
+		/// <summary>
+		/// Shows a control in a window of its own, owned by the main window.
+		/// </summary>
+		public Form ShowInWindow(Control control, string text)
+		{
+			Form window = new Form { Text = text, Size = new Size(800, 600), Owner = this };
+			control.Dock = DockStyle.Fill;
+			window.Controls.Add(control);
+			window.Show();
+			return window;
+		}
+
+		/// <summary>
+		/// A new patient (or operator) is defined in its window, which closes once it is saved
+		/// or cancelled.
+		/// </summary>
+		private void ShowPersonDefinition(Control personDefinition)
+		{
+			Form window = ShowInWindow(personDefinition, "Person");
+			if (personDefinition is PersonDefUserControl patient)
+			{
+				using (EFcBioModel db = DataBase())
+					patient.SetHelpers(db);
+				patient.EditingEnded += (s, e) => window.Close();
+				patient.NewPerson();
+			}
+			else if (personDefinition is OperatorDefUserControl referent)
+			{
+				referent.EditingEnded += (s, e) => window.Close();
+				referent.NewPerson();
+			}
+		}
+
+		/// <summary>
+		/// The import control asks for its files to be imported: each opens as a document.
+		/// </summary>
+		private void ShowImport()
+		{
+			ImportUserControl import = new ImportUserControl();
+			import.FilesMustBeImported += (s, e) =>
+			{
+				foreach (string fileName in e.FilesToImport)
+					if (ImportDocFile(fileName) != null)
+						e.FileImported = fileName;
+			};
+			ShowInWindow(import, "Import");
+		}
+
+		/// <summary>
+		/// Hosts a document's control in the workspace: in the current tab when it has a viewers
+		/// host, else in a new tab.
+		/// </summary>
+		public void HostControl(Control control)
+		{
+			BioTabPage page = tabControl.SelectedTab as BioTabPage;
+			if (page == null || page.MultiViewersHost == null)
+			{
+				page = tabControl.AddTabPage(true);
+				page.CreateMultiViewersHost();
+			}
+			page.MultiViewersHost.Visible = true;
+			page.AddControl(control);
+			tabControl.SelectedTab = page;
+			WorkSpace.OnWorkSpaceModified();
 		}
 		#endregion
 
@@ -217,12 +289,37 @@ namespace Ralralin
 		{
 			Program.ImportCancelled = false;
 			CDocument document = new CDocument(System.IO.Path.GetFileNameWithoutExtension(fileName));
+			if (string.Equals(System.IO.Path.GetExtension(fileName), ".c3d", StringComparison.OrdinalIgnoreCase))
+				return OpenDocument(ReadC3D(document, fileName));
 			if (!document.Variables.LoadDataVarFile(document, fileName) || Program.ImportCancelled)
 			{
 				MessageBox.Show(this, fileName, "The file holds no variables", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return null;
 			}
 			return OpenDocument(document);
+		}
+
+		/// <summary>
+		/// Gives the document the markers of a C3D file: their names, and their 3D positions at
+		/// the file's frame rate (a point not seen at a frame is a bad marker).
+		/// </summary>
+		private static CDocument ReadC3D(CDocument document, string fileName)
+		{
+			Document_Forms.ImportExport.C3DReader c3d = Document_Forms.ImportExport.C3DReader.Read(fileName);
+			string[] labels = c3d.PointLabels;
+			int nbMarkers = c3d.Header.nbPts, nbFrames = c3d.Points.Length;
+			document.VideoFrameRate = c3d.Header.videoFreq;
+			for (short n = 0; n < nbMarkers; n++)
+				document.MarkersDef.Add(new DocClasses.Markers_Classes.Marker((short)(n + 1), labels != null && n < labels.Length ? labels[n].Trim() : "M" + (n + 1)) { Index = n });
+			DocClasses.DataAccess.CData3DAccess data = new DocClasses.DataAccess.CData3DAccess(document, nbFrames, nbMarkers, 0);
+			for (int frame = 0; frame < nbFrames; frame++)
+				for (int n = 0; n < nbMarkers; n++)
+				{
+					float[] p = c3d.Points[frame][n];
+					data.Set3DCoordinatesAtIm(frame, n, p == null ? DocClasses.DataAccess.SPoint3D.BadMarker : new DocClasses.DataAccess.SPoint3D(p[0], p[1], p[2]));
+				}
+			document.SetData3D(data, nbMarkers, 0);
+			return document;
 		}
 
 		public IDocumentContainer GetFrontIDocumentForm()

@@ -114,7 +114,22 @@ namespace Ralralin.Document_Forms
             AddItem(video, "Camera &pre-calibration...", ShowPreCalibrateCamForm, "preCalibMenuItem");
             AddItem(video, "&Time events images", UpdateTEsImages, "teImagesMenuItem");
 
-            menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video });
+            ToolStripMenuItem view = new ToolStripMenuItem("Vie&w") { Name = "viewMenu" };
+            AddItem(view, "&Time events", () => { TimeEventsUserControl control = new TimeEventsUserControl(); HostInWorkspace(control); control.Init(document); }, "timeEventsMenuItem");
+            AddItem(view, "&Coordinates", () => { CoordinatesViewerUsrCtrl control = new CoordinatesViewerUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "coordinatesMenuItem");
+            AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
+
+            menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });
+        }
+
+        /// <summary>
+        /// Shows a control of the document in the main window's workspace.
+        /// </summary>
+        private void HostInWorkspace(Control control)
+        {
+            control.Text = document.Name;
+            control.Size = new Size(640, 360);
+            (Owner as MoviaForm ?? Program.MoviaFormInstance).HostControl(control);
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)

@@ -73,11 +73,13 @@ namespace Ralralin.UserControls
 			this.btnEditTest.Size = new System.Drawing.Size(60, 23);
 			this.btnEditTest.TabIndex = 3;
 			this.btnEditTest.Text = "Edit";
+			this.btnEditTest.Click += new System.EventHandler(this.btnEditTest_Click);
 			this.btnDeleteTest.Location = new System.Drawing.Point(407, 3);
 			this.btnDeleteTest.Name = "btnDeleteTest";
 			this.btnDeleteTest.Size = new System.Drawing.Size(60, 23);
 			this.btnDeleteTest.TabIndex = 4;
 			this.btnDeleteTest.Text = "Delete";
+			this.btnDeleteTest.Click += new System.EventHandler(this.btnDeleteTest_Click);
 			this.btnCompareTests.Location = new System.Drawing.Point(473, 3);
 			this.btnCompareTests.Name = "btnCompareTests";
 			this.btnCompareTests.Size = new System.Drawing.Size(60, 23);
@@ -101,6 +103,7 @@ namespace Ralralin.UserControls
 			this.btnPrint.Size = new System.Drawing.Size(60, 23);
 			this.btnPrint.TabIndex = 8;
 			this.btnPrint.Text = "Print";
+			this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
 			//
 			// dgvTests
 			//

@@ -161,5 +161,40 @@ namespace Ralralin.UserControls
 		{
 			RefreshFilter(true);
 		}
+
+		/// <summary>
+		/// Edits the current test's definition in its own window; the list is read again when the
+		/// editing ends.
+		/// </summary>
+		private void btnEditTest_Click(object sender, EventArgs e)
+		{
+			if (!(bsDisplayedTests?.Current is Test current) || !ManageableUserYoungerThan())
+				return;
+			EditTestUC = new TestDefUserControl(true) { Dock = DockStyle.Fill };
+			Form window = new Form { Text = btnEditTest.Text + " " + current.TestId, Size = new System.Drawing.Size(900, 640) };
+			window.Controls.Add(EditTestUC);
+			EditTestUC.EditingEnded += (s, a) => { window.Close(); dsTestsRefresh(); };
+			window.FormClosed += (s, a) => EditTestUC = null;
+			window.Show(FindForm());
+			EditTestUC.EditTest(current.TestId);
+		}
+
+		/// <summary>
+		/// Deletes the current test from the database once the user confirms.
+		/// </summary>
+		private void btnDeleteTest_Click(object sender, EventArgs e)
+		{
+			if (!(bsDisplayedTests?.Current is Test current)
+				|| MessageBox.Show(this, current.ToString(), btnDeleteTest.Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
+				return;
+			using (EFcBioModel dbContext = DBSetupForm.GetAppDbContext())
+				dbContext.DeleteTest(current.TestId);
+			dsTestsRefresh();
+		}
+
+		private void btnPrint_Click(object sender, EventArgs e)
+		{
+			DoPrint(SendTo.Printer);
+		}
 	}
 }

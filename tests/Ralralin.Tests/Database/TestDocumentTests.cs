@@ -107,7 +107,7 @@ namespace Ralralin.Tests.Database
         }
 
         [Fact]
-        public void TheTestsManagerListsTheTestsKeepsThoseOfTheChosenPatientAndOpensOne()
+        public void TheTestsManagerListsTheTestsKeepsThoseOfTheChosenPatientOpensAndDeletesOne()
         {
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
             using (var db = new EFcBioModel())
@@ -134,6 +134,16 @@ namespace Ralralin.Tests.Database
 
                 Field<Button>(manager, "btnViewTest").PerformClick();
                 Assert.Equal(new DateTime(2026, 1, 3), opened.DateTimeCreation);
+
+                // Delete asks first; the answer here is OK.
+                var answer = new Timer { Interval = 100 };
+                answer.Tick += (s, e) => { Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Modal); if (box != null) box.DialogResult = DialogResult.OK; };
+                answer.Start();
+                Field<Button>(manager, "btnDeleteTest").PerformClick();
+                answer.Stop();
+                using (var db = new EFcBioModel())
+                    Assert.DoesNotContain(db.Test.ToList(), t => t.DateTimeCreation == new DateTime(2026, 1, 3));
+                Assert.Single(grid.Rows);
                 form.Close();
             }
         }

@@ -13,7 +13,7 @@ namespace Ralralin.Tests.Forms
         /// An Intel C3D file: 2 points over 3 frames at 100 Hz stored as floats, one analog channel
         /// sampled twice a frame, and a POINT group with the labels.
         /// </summary>
-        private static byte[] WriteC3D(bool intData)
+        internal static byte[] WriteC3D(bool intData)
         {
             var file = new byte[512 * 3];
             void Word(int n, short v) => BitConverter.GetBytes(v).CopyTo(file, (n - 1) * 2);

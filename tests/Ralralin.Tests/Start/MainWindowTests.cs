@@ -1,10 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Ralralin.Application_Forms;
 using Ralralin.DB;
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.DataAccess;
 using Ralralin.Document_Forms;
+using Ralralin.UserControls;
 using Xunit;
 
 namespace Ralralin.Tests.Start
@@ -88,5 +91,34 @@ namespace Ralralin.Tests.Start
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void AC3DFileOpensAsADocumentWhoseTimeEventsShowInTheWorkspace()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            try
+            {
+                File.WriteAllBytes(path, Forms.C3DReaderTests.WriteC3D(false));
+                DocumentForm documentForm = moviaForm.ImportDocFile(path);
+                CDocument document = documentForm.Document;
+                Assert.Equal(new[] { "HEEL", "TOE" }, document.MarkersDef.Cast<DocClasses.Markers_Classes.Marker>().Select(m => m.Name));
+                document.Data3DPath.Get3DCoordinatesAtIm(2, 1, out SPoint3D toe);
+                Assert.Equal(202f, toe.Y);
+                Assert.Equal(100.0, document.VideoFrameRate);
+
+                Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
+                Assert.Single(Hosted<TimeEventsUserControl>(moviaForm));
+            }
+            finally
+            {
+                File.Delete(path);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
     }
 }
