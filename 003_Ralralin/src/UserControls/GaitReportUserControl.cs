@@ -634,45 +634,43 @@ namespace Ralralin.UserControls
         /// control instance. Changing the unit affects every report that formats through this
         /// method.
         /// </summary>
-        public static double? ConvToLengthDisplayUnit(double? lengthInCm)
+        public static double? ConvToLengthDisplayUnit(double? lengthInM)
         {
             // A missing measurement stays null rather than becoming zero, so callers can tell an
             // absent value from a real 0.
-            if (!lengthInCm.HasValue)
+            if (!lengthInM.HasValue)
                 return null;
 
-            // The stored length is always in centimetres, and this only rescales it for display.
-            // For example, 254 cm gives 2.54 m, 100 inch, about 8.33 foot or about 2.78 yard.
+            // The supports give lengths in metres (as their speeds in m/s), and this only rescales them for display.
+            // For example, 2.54 m gives 254 cm, 100 inch, about 8.33 foot or about 2.78 yard.
             switch (LengthUnit)
             {
                 // The default label is stacked on the cm case, so any LengthUnits value without
-                // its own case is shown unchanged, in centimetres.
+                // its own case is shown in centimetres.
                 default:
-                case LengthUnits.cm: return lengthInCm.Value;
-                case LengthUnits.m: return lengthInCm.Value / 100;
-                case LengthUnits.inch: return lengthInCm.Value / 2.54;
+                case LengthUnits.cm: return lengthInM.Value * 100;
+                case LengthUnits.m: return lengthInM.Value;
+                case LengthUnits.inch: return lengthInM.Value * 100 / 2.54;
                 // A foot is 12 inches, so this divides by 2.54 and then by 12. It is the inch
                 // result divided by 12, which keeps the constants consistent with the inch case.
-                case LengthUnits.foot: return lengthInCm.Value / 2.54 / 12;
+                case LengthUnits.foot: return lengthInM.Value * 100 / 2.54 / 12;
                 // A yard is 3 feet, so this reuses the foot chain and divides by 3 more.
-                case LengthUnits.yard: return lengthInCm.Value / 2.54 / 12 / 3;
+                case LengthUnits.yard: return lengthInM.Value * 100 / 2.54 / 12 / 3;
             }
         }
 
 
         /// <summary>
-        /// The input is in milliseconds. When TimeInSec is set, 1500 ms is shown as 1.5. Otherwise
-        /// the millisecond value passes through unchanged. A null input gives null, so absent
+        /// The input is in seconds, as the supports give their times. When TimeInSec is set, 1.5 s is shown as 1.5.
+        /// Otherwise it is shown in milliseconds, 1500. A null input gives null, so absent
         /// timings are never reported as 0.
         /// </summary>
-        public static double? ConvToTimeDisplayUnit(double? timeInmsec)
+        public static double? ConvToTimeDisplayUnit(double? timeInSec)
         {
-            if (!timeInmsec.HasValue)
+            if (!timeInSec.HasValue)
                 return null;
 
-            // Dividing by 1000.0 rather than 1000 keeps the result fractional even if this
-            // expression is later given an integer operand.
-            return TimeInSec ? timeInmsec.Value / 1000.0 : timeInmsec.Value;
+            return TimeInSec ? timeInSec.Value : timeInSec.Value * 1000.0;
         }
 
 

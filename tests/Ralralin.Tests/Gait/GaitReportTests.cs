@@ -10,14 +10,14 @@ namespace Ralralin.Tests.Gait
 {
     public class GaitReportTests
     {
-        // Contacts of 700 ms every 1200 ms per foot, 140 cm apart: the report's units (ms, cm).
+        // Contacts of 0.7 s every 1.2 s per foot, 1.4 m apart, in the units the supports are computed in (s, m).
         static List<FootContactWindow> Contacts(double firstStart, float firstX)
         {
             var list = new List<FootContactWindow>();
             for (int i = 0; i < 3; i++)
             {
-                var c = new FootContactWindow(firstStart + 1200 * i, firstStart + 1200 * i + 700, null);
-                c.StartPosition = c.EndPosition = c.PositionAtMidTime = new SPoint3D(firstX + 140f * i, 0f, 0f);
+                var c = new FootContactWindow(firstStart + 1.2 * i, firstStart + 1.2 * i + 0.7, null);
+                c.StartPosition = c.EndPosition = c.PositionAtMidTime = new SPoint3D(firstX + 1.4f * i, 0f, 0f);
                 list.Add(c);
             }
             return list;
@@ -29,7 +29,7 @@ namespace Ralralin.Tests.Gait
         [Fact]
         public void ReportShowsEverySupportAndTheAveragesInDisplayUnits()
         {
-            var gait = GaitSpatioTemporalEventArgs.Create(Contacts(0, 0f), Contacts(600, 70f), 0);
+            var gait = GaitSpatioTemporalEventArgs.Create(Contacts(0, 0f), Contacts(0.6, 0.7f), 0);
             using (var form = new Form())
             {
                 var report = new GaitReportUserControl { Dock = DockStyle.Fill };
@@ -47,11 +47,14 @@ namespace Ralralin.Tests.Gait
                 Assert.Equal("1.400", supports.Rows[0].Cells["StrideLength"].Value);
                 // the last left support has no following one: no stride
                 Assert.Equal("-", supports.Rows[4].Cells["Stride"].Value);
-                // averages of each side, then their global parameters (steps, travel in m)
+                // averages of each side, then their global parameters (steps, travel in m, duration in s, speed in m/s, cadence)
                 Assert.Equal(4, averages.Rows.Count);
                 Assert.StartsWith("1.200", (string)averages.Rows[0].Cells["Stride"].Value);
                 Assert.Equal("3", averages.Rows[2].Cells[1].Value);
                 Assert.Equal("2.800", averages.Rows[2].Cells[2].Value);
+                Assert.Equal("2.400", averages.Rows[2].Cells[3].Value);
+                Assert.Equal("1.167", averages.Rows[2].Cells[4].Value);
+                Assert.Equal("100.0", averages.Rows[2].Cells[5].Value);
             }
         }
 
@@ -70,7 +73,7 @@ namespace Ralralin.Tests.Gait
                 using (var reader = System.Xml.XmlReader.Create(new System.IO.StringReader(xml.ToString())))
                     GaitReportUserControl.LoadSettings(reader);
 
-                Assert.Equal("140.0", GaitReportUserControl.FormatLengthGaitParam("0.0", 140));
+                Assert.Equal("140.0", GaitReportUserControl.FormatLengthGaitParam("0.0", 1.4));
             }
             finally
             {
