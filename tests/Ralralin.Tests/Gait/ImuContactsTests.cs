@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Ralralin.DocClasses.Gait;
 using Ralralin.WirelessSensor;
 using Xunit;
@@ -12,9 +13,9 @@ namespace Ralralin.Tests.Gait
         /// <summary>
         /// A foot sensor at 100 Hz: standing, then three steps (swings of 0.4 s, a hump of the pitch rate on Y),
         /// the foot flat from 0.7 to 1.3 s, 1.7 to 2.3 s and 2.7 to 3.3 s, then standing; with an impact on the
-        /// accelerometer 0.05 s before each foot-flat.
+        /// accelerometer 0.05 s before each foot-flat; all of it later by shift seconds.
         /// </summary>
-        static WlSensor WalkingFoot()
+        static WlSensor WalkingFoot(double shift = 0)
         {
             var sensor = new WlSensor();
             var gyro = new WlSCaptureableChannel(sensor, WlChannelTypes.Gyro, 3);
@@ -23,10 +24,10 @@ namespace Ralralin.Tests.Gait
             sensor.AddChannel(acc);
             for (int i = 0; i < 400; i++)
             {
-                double t = i * Dt, inCycle = (t - 0.3) % 1.0;
-                bool swing = t >= 0.3 && t < 3.7 && inCycle < 0.4;
+                double t = i * Dt, inCycle = (t - 0.3 - shift) % 1.0;
+                bool swing = t >= 0.3 + shift && t < 3.7 + shift && inCycle < 0.4;
                 gyro.Time.Add(t, 0.02, swing ? 5.0 * Math.Sin(Math.PI * inCycle / 0.4) : 0.01, 0.0);
-                bool impact = t > 0.3 && Math.Abs(inCycle - 0.35) < Dt / 2;
+                bool impact = t > 0.3 + shift && Math.Abs(inCycle - 0.35) < Dt / 2;
                 acc.Time.Add(t, 0.0, 0.0, impact ? 30.0 : 9.81);
             }
             return sensor;
@@ -56,6 +57,25 @@ namespace Ralralin.Tests.Gait
 
             Assert.Equal(3, contacts.Count);
             Assert.Equal(1.65, contacts[1].start, 6);
+        }
+
+        [Fact]
+        public void ContactsOfBothFeetGiveTheStepAndStrideTimes()
+        {
+            // the right foot lands half a cycle after the left one
+            var left = GaitSpatioTemporalAnalysis.getFootContactWindowList(WalkingFoot(), GaitSpatioTemporalAnalysis.IMU_MARKER_IDX_Y,
+                GaitContactType.GyrZeroVelocityContactTBBC, Dt, false)[0];
+            var right = GaitSpatioTemporalAnalysis.getFootContactWindowList(WalkingFoot(0.5), GaitSpatioTemporalAnalysis.IMU_MARKER_IDX_Y,
+                GaitContactType.GyrZeroVelocityContactTBBC, Dt, false)[0];
+
+            var gait = GaitSpatioTemporalEventArgs.Create(left, right, 0);
+
+            Assert.Equal(new[] { Side.Left, Side.Right, Side.Left, Side.Right, Side.Left, Side.Right }, gait.FootSupports.Select(s => s.Side).ToArray());
+            FootSupport first = gait.FootSupports[0];
+            Assert.InRange(first.Stance.Value, 0.55, 0.65);
+            Assert.InRange(first.Step.Value, 0.47, 0.53);
+            Assert.InRange(first.Stride.Value, 0.97, 1.03);
+            Assert.InRange(gait.LeftGlobalGaitParam.Cadence, 115, 125);
         }
     }
 }
