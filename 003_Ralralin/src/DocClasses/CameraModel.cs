@@ -323,6 +323,41 @@ namespace Ralralin.DocClasses
     /// </summary>
     public class CALH2_ModelList: List<CALH2_Model>
     {
+        private MatrixD[,] fundMatrixTab;
+
+        public int NbCam => Count;
+
+        public MatrixD GetProjMat(int cam) => this[cam].BuildCameraCalibMatrix();
+
+        /// <summary>
+        /// [i, j] maps a point of camera i to its epipolar line in camera j: F = [e_j]x Mj Mi^-1,
+        /// with P = [M | p]. Built once, from two cameras on.
+        /// </summary>
+        public MatrixD[,] FundMatrixTab
+        {
+            get
+            {
+                if (fundMatrixTab == null && Count > 1)
+                {
+                    var tab = new MatrixD[Count, Count];
+                    for (int i = 0; i < Count; i++)
+                    {
+                        MatrixD Pi = GetProjMat(i), Mi_1 = LU.Inverse(Pi.GetSubMatrix(0, 0, 3, 3));
+                        for (int j = 0; j < Count; j++)
+                        {
+                            if (i == j)
+                                continue;
+                            MatrixD Pj = GetProjMat(j), MjMi_1 = Pj.GetSubMatrix(0, 0, 3, 3) * Mi_1;
+                            VectorD ej = Pj.GetColumn(3) - MjMi_1.Mult(MatrixD.From(Pi.GetColumn(3), 3, 1)).GetColumn(0);
+                            tab[i, j] = MatrixD.MakeSkewSymetricMatrix(ej) * MjMi_1;
+                        }
+                    }
+                    fundMatrixTab = tab;
+                }
+                return fundMatrixTab;
+            }
+        }
+
         //------------------------------------------------------------------------
         /// <summary>
         /// Function which makes a full copy of the list
