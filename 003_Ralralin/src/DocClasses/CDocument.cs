@@ -39,6 +39,8 @@ namespace Ralralin.DocClasses
 	/// </summary>
 	public class CDocument : IDocument, IOrthogonalViewer
 	{
+		/// <summary>Area the document's curves are drawn in, in pixels.</summary>
+		public Rectangle DrawingArea { get; set; }
 		public const string DefNSUri = "http://www.ralralin.org/SagaDoc";
 		public const string XmlElem_SagaDoc = "SagaDoc";
 		public const string XmlElem_GraphsList = CGraphArray.XmlElem_CGraphArray;

@@ -32,6 +32,7 @@ namespace Ralralin.DocClasses
         void BroadcastDocChanged(kDocChgReasons reason, object info);
 
         bool CapturedVideoFilesPresent { get; set; }
+        Rectangle DrawingArea { get; set; }
         DB.Test TestDoc { get; set; }
         string DisplayName { get; }
         string Name { get; set; }

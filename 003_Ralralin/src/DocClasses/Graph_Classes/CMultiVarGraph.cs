@@ -221,6 +221,19 @@ namespace Ralralin.DocClasses.Graph_Classes
             }
         }
 
+        /// <summary>Width in pixels of one image of the window.</summary>
+        public int Resolution => Math.Max(1, DrawingRect.Width / Math.Max(1, Fin - Debut));
+
+        public int GetYMax()
+        {
+            return DrawingRect.Height;
+        }
+
+        public void DrawAllignedRectangle(int x, int y, int width, int height, Pen pen)
+        {
+            currGraphics?.DrawRectangle(pen, x, y, width, height);
+        }
+
         // Draws graph with the current margins
         protected override void DrawContent()
         {
