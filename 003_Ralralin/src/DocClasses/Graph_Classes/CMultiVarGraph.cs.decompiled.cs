@@ -10,7 +10,7 @@ using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.Graph_Classes
 {
-	public class CVary_VarxGraph : CCurveXY
+	public partial class CVary_VarxGraph : CCurveXY
 	{
 		public short YCrossMethod;
 
@@ -44,18 +44,18 @@ namespace Ralralin.DocClasses.Graph_Classes
 
 		public CVary_VarxGraph()
 		{
-			typeName = "CVary_VarxGraph";
+			GraphType = GraphTypes.kVary_Varx;
 		}
 
 		public CVary_VarxGraph(IDocument aDoc)
 			: this()
 		{
-			srcDoc = aDoc;
+			thisDoc = aDoc;
 		}
 
 		public override CGraph Copy()
 		{
-			CVary_VarxGraph cVary_VarxGraph = new CVary_VarxGraph(srcDoc);
+			CVary_VarxGraph cVary_VarxGraph = new CVary_VarxGraph(thisDoc);
 			cVary_VarxGraph.Copy(this);
 			return cVary_VarxGraph;
 		}

@@ -82,6 +82,11 @@ namespace Ralralin.DocClasses.Graph_Classes
         // The variables read on each axis
         protected CVariable theVariableX => List.Count > kVar_X ? List[kVar_X] : null;
         protected CVariable theVariable => List.Count > kVar_Y ? List[kVar_Y] : null;
+        // Current scale of each axis: the dynamic range of its variable
+        protected double xMinimum => theVariableX?.MinValDyn ?? 0.0;
+        protected double xMaximum => theVariableX?.MaxValDyn ?? 0.0;
+        protected double yMinimum => theVariable?.MinValDyn ?? 0.0;
+        protected double yMaximum => theVariable?.MaxValDyn ?? 0.0;
         // Number of marks the graph holds
         protected int nbMark => markPt == null ? 0 : markPt.Length;
         // Left edge of the curve zone on screen
