@@ -245,6 +245,11 @@ namespace Ralralin.Document_Forms
 
         public void ShowVideoMixForm(MixingModes mixingMode)
         {
+            if (!MixerOpened() && document.NbVideo > 0)
+            {
+                VideoMixer = new VideoMixerForm(document);
+                AddOwnedForm(VideoMixer.HostForm);
+            }
             if (!MixerOpened())
             {
                 MessageBox.Show(this, "No video view is open on this document.", Text);
@@ -258,6 +263,13 @@ namespace Ralralin.Document_Forms
         public bool AskShowVideoMixerUserControl()
         {
             return document.NbVideo > 0 && MessageBox.Show(this, "Show the videos of the document?", Text, MessageBoxButtons.YesNo) == DialogResult.Yes;
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (AskShowVideoMixerUserControl())
+                ShowVideoMixForm(MixingModes.None);
         }
 
         private ClapForm clapper;
@@ -290,6 +302,7 @@ namespace Ralralin.Document_Forms
                 }
                 ClapForm clapForm = new ClapForm(VideoMixer, videoPlayers, document.SyncOffsets, document.VideoFramePeriod);
                 clapForm.RegisterDoc(document);
+                clapForm.Init();
                 return clapForm;
             });
         }

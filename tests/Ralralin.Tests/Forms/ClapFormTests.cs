@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using DraleTix;
 using Ralralin.DocClasses;
-using Ralralin.DocClasses.Measure;
+using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.ViewForms;
 using Ralralin.Tests.Video;
-using Ralralin.UserControls;
 using Xunit;
 
 namespace Ralralin.Tests.Forms
@@ -18,63 +16,11 @@ namespace Ralralin.Tests.Forms
     public class ClapFormTests
     {
         /// <summary>
-        /// The video view the clap form works on: both videos in, with their arrows shown.
+        /// Opens a document with two short videos in its window, answering yes to showing its
+        /// videos, opens the clap form on its video mixer and moves the slider of the second video
+        /// half a second.
         /// </summary>
-        private class VideoView : Control, IVideoForm
-        {
-            public int Applied;
-            public int Changed;
-            public Form HostForm => FindForm();
-            public bool PlayingMode => false;
-            public bool Playing => false;
-            public MixingModes MixingMode => MixingModes.None;
-            public uint CurrMainMode => 0;
-            public int CurrPointedStream { get; set; }
-            public int CurrNbStream => 2;
-            public StaticMeasure.MeasureModes MeasureMode => default;
-            public CMeasureArray Measures => null;
-            public bool Mute { get; set; }
-            public int[] Volumes { get; set; }
-            public float GetVideoTime(float docTime) => docTime;
-            public float CurrentVideoTime => 0;
-            public float CurrentTime => 0;
-            public float VideoTime => 0;
-            public float RoundToVideoTime(float time) => time;
-            public float GetVideoOffset(int nuVideo) => 0;
-            public void SetMixingMode(MixingModes newMixingMode) { }
-            public void GetMixingSubMode() { }
-            public IDocument Document => null;
-            public List<IVideoPanel> VideoPanels => null;
-            public ProjectorCalibForm ProjectorCalibrationForm { get; set; }
-            public bool EnterCalibPtsMode => false;
-            public ToolTip ToolTip => null;
-            public int NbVideo => 2;
-            public int FillingVideoIdx => 0;
-            public Image GetCurrentImage(int nuVideo) => null;
-            public void TakePhotoFrom(int nuCamera) { }
-            public void OnVideoPlayerDoubleClic(int nuVideo) { }
-            public bool ShiftKeyDown => false;
-            public bool CtrlKeyDown => false;
-            public bool CtrlShiftKeysDown => false;
-            public void CtrlShiftKeysClear() { }
-            public bool UseAccurateTimer { get; set; }
-            public void SetPlaybackRateWhenPush() { }
-            public void RestorePlaybackRate() { }
-            public event EventHandler<ClapEventArg> ClapSetForAll { add { } remove { } }
-            public List<bool> FluxParcours { get; } = new List<bool> { true, true };
-            public List<bool> FluxParcoursArrowsShownOn { get; } = new List<bool> { true, true };
-            public List<double> ClapOffsets { get; set; } = new List<double>();
-            public PilotVideoDlg OnVideoCheckChanged { get; set; }
-            public void ClearFluxParcours() { }
-            public void ApplyClap() => Applied++;
-            public void ClapChanged() => Changed++;
-        }
-
-        /// <summary>
-        /// Opens the clap form on two short videos of a document and moves the slider of the
-        /// second video half a second.
-        /// </summary>
-        private static void Clap(Action<ClapForm, VideoView, CDocument> check)
+        private static void Clap(Action<ClapForm, IVideoForm, CDocument> check)
         {
             string dir = Path.Combine(Path.GetTempPath(), "clap-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -82,26 +28,33 @@ namespace Ralralin.Tests.Forms
             try
             {
                 var document = new CDocument("walk") { SyncOffsets = new double[2] };
-                using var host = new Form();
-                var view = new VideoView();
-                host.Controls.Add(view);
-                host.CreateControl();
-                var players = new List<VideoPlayer>();
-                for (int n = 0; n < 2; n++)
+                document.SetVideoCaptureFileNames(new StringCollection
                 {
-                    var player = new VideoPlayer(host, RendererTypes.VMR9, n);
-                    player.AddSrcFileName(AviFileWriterTests.WriteFrames(Path.Combine(dir, n + ".avi"), 320, 240, 3, frames));
-                    players.Add(player);
-                }
-                using var clapForm = new ClapForm(view, players, document.SyncOffsets, 0.04);
-                clapForm.Init();
-                clapForm.Show();
+                    AviFileWriterTests.WriteFrames(Path.Combine(dir, "0.avi"), 320, 240, 3, frames),
+                    AviFileWriterTests.WriteFrames(Path.Combine(dir, "1.avi"), 320, 240, 3, frames),
+                });
+                using var documentForm = new DocumentForm(document);
+                var yes = new Timer { Interval = 100 };
+                yes.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != documentForm && f.Modal)?
+                    .Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+                yes.Start();
+                documentForm.Show();
+                Application.DoEvents();
+                yes.Stop();
+                IVideoForm mixer = documentForm.VideoMixer;
+                Assert.IsType<VideoMixerForm>(mixer);
+                Assert.True(mixer.HostForm.Visible);
+                Assert.Equal(2, mixer.NbVideo);
+
+                documentForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>())
+                    .Single(i => i.Name == "clapMenuItem").PerformClick();
+                ClapForm clapForm = documentForm.Clapper;
                 var trackBar = clapForm.Controls.OfType<ClapTrackBar>().Single(t => t.NuVideo == 1);
                 trackBar.Value = 1;
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(trackBar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-                check(clapForm, view, document);
-                players.ForEach(p => p.Dispose());
+                check(clapForm, mixer, document);
+                documentForm.Close();
             }
             finally
             {
@@ -113,13 +66,14 @@ namespace Ralralin.Tests.Forms
         [Fact]
         public void OkShiftsTheMovedVideoOfTheDocument()
         {
-            Clap((clapForm, view, document) =>
+            Clap((clapForm, mixer, document) =>
             {
+                object told = null;
+                document.AddDocChangeDlg((reason, info) => { if (reason == kDocChgReasons.NewVideoSyncOffset) told = info; });
                 clapForm.Controls.OfType<Button>().Single(b => b.Name == "OKButton").PerformClick();
                 Assert.Equal(new[] { 0.0, 0.5 }, document.SyncOffsets);
-                Assert.Equal(new[] { 0.0, 0.5 }, view.ClapOffsets);
-                Assert.Equal(1, view.Applied);
-                Assert.Equal(1, view.Changed);
+                Assert.Equal(new[] { 0.0, 0.5 }, mixer.ClapOffsets);
+                Assert.Same(document.SyncOffsets, told);
                 Assert.False(clapForm.Visible);
             });
         }
@@ -127,11 +81,11 @@ namespace Ralralin.Tests.Forms
         [Fact]
         public void CancelLeavesTheVideosUnshifted()
         {
-            Clap((clapForm, view, document) =>
+            Clap((clapForm, mixer, document) =>
             {
                 clapForm.Controls.OfType<Button>().Single(b => b.Name == "CancelButton").PerformClick();
-                Assert.Empty(view.ClapOffsets);
-                Assert.Equal(1, view.Applied);
+                Assert.Empty(mixer.ClapOffsets);
+                Assert.Equal(new[] { 0.0, 0.0 }, document.SyncOffsets);
             });
         }
     }
