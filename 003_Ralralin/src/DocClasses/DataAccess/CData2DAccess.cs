@@ -17,7 +17,19 @@ namespace Ralralin.DocClasses.DataAccess
 
 		public List<Image2D> Coors2D = new List<Image2D>();
 		public List<DocumentFrames> persistantImages = new List<DocumentFrames>();
-		public object container;
+		/// <summary>
+		/// The holder of the stored frames: the trackers write their sum, max and min images into
+		/// its last three.
+		/// </summary>
+		public CData2DAccess container
+		{
+			get { return this; }
+		}
+
+		public int ImagesCount
+		{
+			get { return persistantImages.Count; }
+		}
 		IDocument doc;
 
 		public CData2DAccess()

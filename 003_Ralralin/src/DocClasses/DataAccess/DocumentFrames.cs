@@ -37,6 +37,18 @@ namespace Ralralin.DocClasses.DataAccess
 		}
 
 		/// <summary>
+		/// Pixels given as [x, y] are stored row after row.
+		/// </summary>
+		public void setImages(int x, int y, int width, int height, byte[,] data)
+		{
+			byte[] pixels = new byte[width * height];
+			for (int row = 0; row < height; row++)
+				for (int col = 0; col < width; col++)
+					pixels[row * width + col] = data[col, row];
+			setImages(x, y, width, height, pixels);
+		}
+
+		/// <summary>
 		/// Writes the size and the pixels to FileName (nothing to do without one).
 		/// </summary>
 		public bool saveData()
@@ -51,6 +63,14 @@ namespace Ralralin.DocClasses.DataAccess
 				w.Write(Pixels);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// A frame holds only its measure (size and pixels): this writes what saveData writes.
+		/// </summary>
+		public bool saveDataMeasureOnly()
+		{
+			return saveData();
 		}
 
 		public bool loadData()

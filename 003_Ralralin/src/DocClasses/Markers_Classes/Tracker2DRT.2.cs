@@ -1,0 +1,41 @@
+namespace Ralralin.DocClasses.Markers_Classes
+{
+	public partial class Tracker2DRT
+	{
+		/// <summary>
+		/// An image of the tracking kept pixel by pixel, indexed [x, y].
+		/// </summary>
+		private class Pannel
+		{
+			public int width;
+			public int height;
+			public byte[,] datas;
+
+			public Pannel(int width, int height, byte value)
+			{
+				this.width = width;
+				this.height = height;
+				datas = new byte[width, height];
+				for (int idx = 0; idx < width; idx++)
+					for (int idy = 0; idy < height; idy++)
+						datas[idx, idy] = value;
+			}
+		}
+
+		private Pannel sumPannel;   // Somme de toutes les images
+		private Pannel maxPannel;   // Max de toutes les images
+		private Pannel minPannel;   // Min de toutes les images
+
+		/// <summary>
+		/// Makes the panels for images of the given size, as the offline tracker does before its
+		/// first image: sum and max start at 0, min at 255.
+		/// </summary>
+		public void InitPannels(int width, int height)
+		{
+			sumPannel = new Pannel(width, height, 0);
+			maxPannel = new Pannel(width, height, 0);
+			minPannel = new Pannel(width, height, 255);
+			firstBlobs = true;
+		}
+	}
+}
