@@ -35,7 +35,6 @@ namespace Ralralin.DocClasses.Markers_Classes
 			sumPannel = new Pannel(width, height, 0);
 			maxPannel = new Pannel(width, height, 0);
 			minPannel = new Pannel(width, height, 255);
-			firstBlobs = true;
 		}
 	}
 }
