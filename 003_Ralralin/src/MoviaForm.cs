@@ -145,6 +145,7 @@ namespace Ralralin
 			ToolStripMenuItem tools = new ToolStripMenuItem("&Tools") { Name = "toolsMenu" };
 			tools.DropDownItems.Add(new ToolStripMenuItem("&Preferences...", null, (s, e) => ShowPreferencesForm(PrefCategories.Generalities)) { Name = "preferencesMenuItem" });
 			tools.DropDownItems.Add(new ToolStripMenuItem("&Capture sequencer...", null, (s, e) => ShowCaptureSequencer()) { Name = "captureSequencerMenuItem" });
+			tools.DropDownItems.Add(new ToolStripMenuItem("C&ameras", null, (s, e) => ShowCameras()) { Name = "camerasMenuItem" });
 
 			ToolStripMenuItem help = new ToolStripMenuItem("&Help") { Name = "helpMenu" };
 			help.DropDownItems.Add(new ToolStripMenuItem("&About...", null, (s, e) => { using (AboutForm about = new AboutForm()) about.ShowDialog(this); }) { Name = "aboutMenuItem" });
@@ -411,6 +412,34 @@ namespace Ralralin
 		}
 		#endregion
 
+		private GenICameraManager cameraManager;
+
+		/// <summary>
+		/// Lists the cameras and shows each one's live image in the workspace; a camera's panel
+		/// menu sets it up.
+		/// </summary>
+		public void ShowCameras()
+		{
+			if (cameraManager == null)
+				cameraManager = new GenICameraManager();
+			else
+				cameraManager.StopCapture(true);
+			if (cameraManager.RefreshCameraList() == 0)
+			{
+				MessageBox.Show(this, "No camera found.", Text);
+				return;
+			}
+			CameraInfoList cameras = cameraManager.GetCameraListInfo(false);
+			cameraManager.CloseAndCreateAgain();
+			for (int nuCamera = 0; nuCamera < cameras.Count; nuCamera++)
+			{
+				GenICamera camera = cameraManager.CreateNextCamera(cameras, false);
+				HostControl(new GenICamPanel(camera, nuCamera, false) { Size = new Size(640, 480) });
+				camera.AllowedToDisplay = true;
+			}
+			cameraManager.StartLiveCapture();
+		}
+
 		#region Printing
 		public bool PrintInfo { get => Preferences.Printing.printInfo; set => Preferences.Printing.printInfo = value; }
 		public bool PrintPhoto { get => Preferences.Printing.printPhoto; set => Preferences.Printing.printPhoto = value; }
@@ -509,6 +538,7 @@ namespace Ralralin
 					return;
 				}
 			}
+			cameraManager?.Dispose();
 			base.OnFormClosing(e);
 		}
 	}

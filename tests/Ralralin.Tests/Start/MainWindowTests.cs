@@ -118,6 +118,30 @@ namespace Ralralin.Tests.Start
             }
         }
 
+        [Fact]
+        public void TheCamerasMenuShowsATestCameraLiveInTheWorkspace()
+        {
+            var keys = new System.Collections.Generic.Dictionary<string, string> { { Basler.Pylon.CameraInfoKey.FriendlyName, "Basler acA1300-30gm (7)" }, { Basler.Pylon.CameraInfoKey.ModelName, "acA1300-30gm" }, { Basler.Pylon.CameraInfoKey.SerialNumber, "7" } };
+            var device = new Basler.Pylon.EmulatedCameraInfo(keys, 32, 24, n => new byte[32 * 24]);
+            Basler.Pylon.CameraFinder.Connect(device);
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                Item(moviaForm.MainMenuStrip, "camerasMenuItem").PerformClick();
+                GenICamPanel panel = Hosted<GenICamPanel>(moviaForm).Single();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (panel.CurrentImage == null && watch.ElapsedMilliseconds < 10000)
+                    System.Threading.Thread.Sleep(20);
+                Assert.NotNull(panel.CurrentImage);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                Basler.Pylon.CameraFinder.Disconnect(device);
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
     }
