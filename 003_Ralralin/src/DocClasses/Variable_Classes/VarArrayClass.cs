@@ -270,13 +270,91 @@ namespace Ralralin.DocClasses.Variable_Classes
     }
     public void GenerateMrk2DVariables(IDocument doc, int nucam, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) { }
     public CCoor2DVar CreateCoord2DVar(IDocument doc, int nucam, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) { return null; }
-    public void ExportVarValues(string fileName, int from, int to) { }
+    /// <summary>
+    /// Writes the values of the variables over the images from..to to a tab-separated text file:
+    /// the header, then one line a sample of the fastest variable.
+    /// </summary>
+    public void ExportVarValues(string fileName, int from, int to) {
+        TableMode aTableMode = TableMode.GetFromPref();
+        double periode;
+        bool ThereIsAnalog = GetMinPeriod(out periode) >= 0 && periode < 1.0 / document.VideoFrameRate;
+        if (!ThereIsAnalog)
+            periode = 1.0 / document.VideoFrameRate;
+        int nbEch = (int)Math.Round((to - from) / document.VideoFrameRate / periode) + 1;
+        ExportCount = 0;
+        using (var writer = new System.IO.StreamWriter(fileName))
+        {
+            writer.WriteLine(GetHeader(aTableMode));
+            for (int i = 0; i < nbEch; i++)
+            {
+                lineBuffer = GetOneLine(i, ThereIsAnalog, nbEch, periode, from, aTableMode);
+                if (lineBuffer != null)
+                {
+                    writer.WriteLine(lineBuffer);
+                    ExportCount++;
+                }
+            }
+        }
+    }
     public void ExportVarValues2(string fileName, int from, int to) { }
-    public string GetHeader(TableMode aTableMode) { return null; }
+    public string GetHeader(TableMode aTableMode) {
+        var header = new List<string>();
+        if (aTableMode.TimeWanted)
+            header.Add(timeKey);
+        foreach (CVariable v in this)
+            header.Add(v.VarName);
+        string line = string.Join("\t", header);
+        if (aTableMode.LargeHeader)
+        {
+            var units = new List<string>();
+            if (aTableMode.TimeWanted)
+                units.Add(msecKey);
+            foreach (CVariable v in this)
+                units.Add(v.Unit ?? "");
+            line = testNameKey + "\t" + document.Name + Environment.NewLine + line + Environment.NewLine + unitKey + "\t" + string.Join("\t", units);
+        }
+        return line;
+    }
     public string GetFirstAutoImportFileName() { return null; }
     public string GetDefaultImportFolder() { return null; }
-    public string GetTEsBloc() { return null; }
-    public string GetOneLine(int index, bool ThereIsAnalog, int nbEch, double periode, int from, TableMode aTableMode) { return null; }
+    /// <summary>
+    /// The time events: their count, then one line an event with its name and time.
+    /// </summary>
+    public string GetTEsBloc() {
+        var bloc = new System.Text.StringBuilder();
+        int count = document.TimeEvents == null ? 0 : document.TimeEvents.Count;
+        bloc.Append(timeEventsCountKey).Append('\t').Append(count);
+        for (int i = 0; i < count; i++)
+            bloc.AppendLine().Append(document.TimeEvents[i].Name).Append('\t').Append(document.TimeEvents[i].time.ToString(CultureInfo.InvariantCulture));
+        return bloc.ToString();
+    }
+    /// <summary>
+    /// Line of the sample index after the image from: its time in milliseconds and the value of
+    /// each variable at that time; null for a line with no value when empty lines are skipped.
+    /// </summary>
+    public string GetOneLine(int index, bool ThereIsAnalog, int nbEch, double periode, int from, TableMode aTableMode) {
+        double time = from / document.VideoFrameRate + index * periode;
+        var cells = new List<string>();
+        if (aTableMode.TimeWanted)
+            cells.Add(Math.Round(time * 1000.0).ToString(CultureInfo.InvariantCulture));
+        bool anyValue = false;
+        var format = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
+        format.NumberDecimalSeparator = aTableMode.DecimalChar.ToString();
+        foreach (CVariable v in this)
+        {
+            double value;
+            if (v.Calvar(v.cTimEch(time), out value) && !double.IsNaN(value))
+            {
+                cells.Add(Math.Round(value, aTableMode.precision).ToString(format));
+                anyValue = true;
+            }
+            else
+                cells.Add(aTableMode.EmptyString ? "" : aTableMode.ReplacementString);
+        }
+        if (!anyValue && aTableMode.SkipEmptyLines)
+            return null;
+        return string.Join("\t", cells);
+    }
     public void InitAllVar(int P, int D) {
         foreach (CVariable v in this)
             v.InitVar();

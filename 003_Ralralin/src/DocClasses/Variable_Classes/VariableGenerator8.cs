@@ -70,6 +70,12 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// </summary>
         public TableMode(bool defaultValue) : this()
         {
+            AllDataWanted = defaultValue;
+            TimeWanted = defaultValue;
+            EmptyString = defaultValue;
+            DecimalChar = '.';
+            precision = 6;
+            ReplacementString = "";
         }
         
 
