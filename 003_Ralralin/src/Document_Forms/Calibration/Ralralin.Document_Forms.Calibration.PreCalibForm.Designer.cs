@@ -44,6 +44,7 @@ namespace Ralralin.Document_Forms.Calibration
             this.startButton.Size = new System.Drawing.Size(262, 21);
             this.startButton.TabIndex = 0;
             this.startButton.Text = "start";
+            this.startButton.Click += new System.EventHandler(this.OnStartClick);
             //
             // cameraLabel
             //
@@ -84,6 +85,7 @@ namespace Ralralin.Document_Forms.Calibration
             this.stopButton.Size = new System.Drawing.Size(262, 21);
             this.stopButton.TabIndex = 5;
             this.stopButton.Text = "stop";
+            this.stopButton.Click += new System.EventHandler(this.OnStopClick);
             //
             // markersGrid
             //

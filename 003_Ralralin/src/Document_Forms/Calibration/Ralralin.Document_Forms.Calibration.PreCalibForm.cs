@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Diagnostics;
 using System.Windows.Forms;
+using VELDENOR;
 
 #pragma warning disable 67
 
@@ -199,6 +200,106 @@ namespace Ralralin.Document_Forms.Calibration
             // identifier, not a 0 to 100 value.
             calibWorker.ReportProgress(args.Camera.ID, capture);
             e.Result = capture;
+        }
+        #endregion
+
+        #region Start / Stop
+        /// <summary>
+        /// Starts grabbing the calibration points of the camera whose index is shown.
+        /// </summary>
+        private void OnStartClick(object sender, System.EventArgs e)
+        {
+            if (calibWorker.IsBusy)
+                return;
+            int camIndex;
+            if (int.TryParse(camIndexTextBox.Text, out camIndex))
+                currentCamIndex = camIndex;
+            calibPoints = new CalibPointsList { camIndex = currentCamIndex };
+            grabCount = 0;
+            calibStep = 0;
+            calibTask = CalibrationTasks.CalibTaskResult.NotDone;
+            calibWorker.RunWorkerAsync();
+        }
+
+        /// <summary>
+        /// Stops grabbing and calibrates the camera on the points grabbed.
+        /// </summary>
+        private void OnStopClick(object sender, System.EventArgs e)
+        {
+            calibWorker.CancelAsync();
+            StopAllCamerasGrabbing();
+            if (calibPoints == null)
+                return;
+            calibProgress = CalibProgress.Computing;
+            MatrixD projection = ComputeDLT(calibPoints);
+            calibProgress = CalibProgress.Idle;
+            if (projection == null)
+            {
+                calibTask = CalibrationTasks.CalibTaskResult.Failed;
+                return;
+            }
+            if (cameraParams == null || cameraParams.Length <= calibPoints.camIndex)
+                System.Array.Resize(ref cameraParams, calibPoints.camIndex + 1);
+            cameraParams[calibPoints.camIndex] = GetInternalParams(projection);
+            calibPoints.U0 = cameraParams[calibPoints.camIndex].u0;
+            calibPoints.V0 = cameraParams[calibPoints.camIndex].v0;
+            pointsCount = calibPoints.Count;
+            calibStep++;
+            calibTask = CalibrationTasks.CalibTaskResult.Done;
+            calibProgress = CalibProgress.Done;
+        }
+        #endregion
+
+        #region DLT
+        /// <summary>
+        /// Direct linear transformation: the 3x4 projection matrix P (P[2,3] = 1) for which
+        /// (u, v, 1) ~ P (X, Y, Z, 1) fits the points best in the least squares sense; null with
+        /// fewer than 6 points or points that fix no projection.
+        /// </summary>
+        internal static MatrixD ComputeDLT(CalibPointsList points)
+        {
+            if (points.Count < 6)
+                return null;
+            var a = new MatrixD(2 * points.Count, 11);
+            var b = new VectorD(2 * points.Count);
+            for (int i = 0; i < points.Count; i++)
+            {
+                CalibrationPoints.CalibPoint p = points[i];
+                double[] xyz = { p.X, p.Y, p.Z };
+                for (int k = 0; k < 3; k++)
+                {
+                    a[2 * i, k] = xyz[k];
+                    a[2 * i + 1, 4 + k] = xyz[k];
+                    a[2 * i, 8 + k] = -p.U * xyz[k];
+                    a[2 * i + 1, 8 + k] = -p.V * xyz[k];
+                }
+                a[2 * i, 3] = 1;
+                a[2 * i + 1, 7] = 1;
+                b[2 * i] = p.U;
+                b[2 * i + 1] = p.V;
+            }
+            VectorD l = a.ATxV(b);
+            if (!LU.Solve(a.ATxA(2 * points.Count, 11), l))
+                return null;
+            var projection = new MatrixD(3, 4);
+            for (int k = 0; k < 11; k++)
+                projection[k / 4, k % 4] = l[k];
+            projection[2, 3] = 1;
+            return projection;
+        }
+
+        /// <summary>
+        /// The internal parameters of a projection matrix P = K [R | t], without skew: with m1, m2
+        /// and m3 the rows of its left 3x3 block, u0 = m1.m3 / |m3|^2, v0 = m2.m3 / |m3|^2, and the
+        /// focal lengths are sqrt(|m1|^2 / |m3|^2 - u0^2) and sqrt(|m2|^2 / |m3|^2 - v0^2).
+        /// </summary>
+        internal static CameraInternalParam GetInternalParams(MatrixD projection)
+        {
+            System.Func<int, int, double> dot = (r1, r2) => projection[r1, 0] * projection[r2, 0] + projection[r1, 1] * projection[r2, 1] + projection[r1, 2] * projection[r2, 2];
+            double m33 = dot(2, 2);
+            double u0 = dot(0, 2) / m33, v0 = dot(1, 2) / m33;
+            double fu = System.Math.Sqrt(dot(0, 0) / m33 - u0 * u0), fv = System.Math.Sqrt(dot(1, 1) / m33 - v0 * v0);
+            return new CameraInternalParam { u0 = u0, v0 = v0, focale = fv, scaleRatio = fu / fv };
         }
         #endregion
 
