@@ -173,7 +173,6 @@ namespace Ralralin.Document_Forms.ImportExport
 			bool hasDoc = thisDoc != null;
 			btmXLS.Enabled = hasDoc && m_dVarArray.Count > 0 && !string.IsNullOrEmpty(txtfilename.Text);
 			btmTakeVar.Enabled = hasDoc;
-			pColumsProp.Enabled = !ckShowAllVars.Checked;
 			txtfilename.ReadOnly = ckAutoName.Checked;
 			UpdateSmoothControls();
 		}
@@ -611,8 +610,6 @@ namespace Ralralin.Document_Forms.ImportExport
 
 		public override void DoOnClosing()
 		{
-			if (thisDoc != null && m_evListChanged != null)
-				thisDoc.Variables.BindingListChange -= m_evListChanged;
 			ApplyOptions();
 			base.DoOnClosing();
 		}
@@ -630,8 +627,10 @@ namespace Ralralin.Document_Forms.ImportExport
 			toTime = sm_lastToTime;
 			fromBeginningRadioButton.Checked = fromTimeMode == TimeMarks.beginning;
 			fromTimeRadioButton.Checked = fromTimeMode == TimeMarks.Time;
+			fromTERadioButton.Checked = fromTimeMode == TimeMarks.TE;
 			toEndRadioButton.Checked = toTimeMode == TimeMarks.end;
 			toTimeRadioButton.Checked = toTimeMode == TimeMarks.Time;
+			toTERadioButton.Checked = toTimeMode == TimeMarks.TE;
 			FromNumericUpDown.Value = Math.Min(FromNumericUpDown.Maximum, Math.Max(0, fromTime));
 			ToNumericUpDown.Value = Math.Min(ToNumericUpDown.Maximum, Math.Max(0, toTime));
 			ckAutoName.Checked = string.IsNullOrEmpty(sm_exportFileName);
@@ -707,6 +706,8 @@ namespace Ralralin.Document_Forms.ImportExport
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && thisDoc != null && m_evListChanged != null)
+				thisDoc.Variables.BindingListChange -= m_evListChanged;
 			if (disposing && (components != null))
 				components.Dispose();
 			base.Dispose(disposing);
