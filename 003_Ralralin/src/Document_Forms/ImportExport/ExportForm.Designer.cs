@@ -181,7 +181,7 @@ namespace Ralralin.Document_Forms.ImportExport
 			// 
 			this.ckDefaultParam.Location = new System.Drawing.Point(192, 162);
 			this.ckDefaultParam.Name = "ckDefaultParam";
-			this.ckDefaultParam.Size = new System.Drawing.Size(200, 20);
+			this.ckDefaultParam.Size = new System.Drawing.Size(180, 20);
 			this.ckDefaultParam.Text = "Default parameters";
 			this.ckDefaultParam.CheckedChanged += new System.EventHandler(this.OnDefaultParamChanged);
 			// 

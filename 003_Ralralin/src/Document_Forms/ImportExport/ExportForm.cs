@@ -102,6 +102,9 @@ namespace Ralralin.Document_Forms.ImportExport
 			if (thisDoc != null && m_evListChanged != null)
 				thisDoc.Variables.BindingListChange -= m_evListChanged;
 			base.RegisterDoc(aDoc);
+			// With no front document when the form was made, the list is the registered document's.
+			if (m_dVarArray.Document == null)
+				m_dVarArray = GenerateVar(aDoc);
 			m_evListChanged = OnVarListChanged;
 			aDoc.Variables.BindingListChange += m_evListChanged;
 			Text = "Export variables of " + aDoc.Name;
@@ -456,7 +459,7 @@ namespace Ralralin.Document_Forms.ImportExport
 
 		private void OnVarsPageEnter(object sender, EventArgs e)
 		{
-			FillVarColumns();
+			RefreshVarList();
 		}
 
 		private string GetHashColumnName(int column, int row)
