@@ -320,6 +320,14 @@ namespace Ralralin.DocClasses
 		public CForcePlateArray ForcePlates { get; private set; }
 		public List<AddedDocument> AddedDocuments { get; private set; }
 		public CGraphArray Graphs { get; private set; }
+		public CCurve MainCurve => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<CCurve>(Graphs));
+		public DocumentApp InApp { get; } = new DocumentApp();
+
+		/// <summary>The open windows of the given type.</summary>
+		public IEnumerable<System.Windows.Forms.Form> GetWindowsOfType(Type windowType)
+		{
+			return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<System.Windows.Forms.Form>(System.Windows.Forms.Application.OpenForms), windowType.IsInstanceOfType));
+		}
 		public CVarArray Variables { get; private set; }
 		public CPlanArray Plans { get; private set; }
 		public CTimeEventArray TimeEvents { get; private set; }

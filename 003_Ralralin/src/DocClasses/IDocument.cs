@@ -60,6 +60,9 @@ namespace Ralralin.DocClasses
         CForcePlateArray ForcePlates { get; }
         List<AddedDocument> AddedDocuments { get; }
         CGraphArray Graphs { get; }
+        /// <summary>The first curve among the graphs, null when none.</summary>
+        CCurve MainCurve { get; }
+        DocumentApp InApp { get; }
         CVarArray Variables { get; }
         CPlanArray Plans { get; }
         CTimeEventArray TimeEvents { get; }

@@ -93,7 +93,7 @@ namespace Ralralin.UserControls
             Properties.Settings.Default.DefaultTimeScaleRight = 10.0;
             InitializeComponent();
 
-            Application_classes.GlobalGraphSettingsManager.getInstance().PreferencesChanged += new EventHandler<Ralralin.Application_classes.PreferencesChangedEventArgs>(CurvesUserControl_PreferencesChanged);
+            Application_classes.Preferences.PreferencesChanged += new EventHandler<Ralralin.Application_classes.PreferencesChangedEventArgs>(CurvesUserControl_PreferencesChanged);
 
         }
 
@@ -209,7 +209,7 @@ namespace Ralralin.UserControls
                     appDoc.PylonVideoView = curveGraph.Graph.VideoView;
                 }
                 DocClasses.Graph_Classes.GraphEngine.ConfigureLocalZoomRange((DocClasses.Graph_Classes.IGraphData)curve);
-                docFromMyHost.DataChanged += new EventHandler<DocClasses.kDocChgEventArgs>((sender, e) => { DocChangeHandler(e.Reason, e.Info); });
+                docFromMyHost.DocChangeDlg += DocChangeHandler;
                 BindCurve(curve);
                 if (curveGraph.Graph.Curve != curve)
                 {
@@ -225,7 +225,7 @@ namespace Ralralin.UserControls
                     view.WindowState = FormWindowState.Maximized;
                     if (kSAScharfDalcroze.kTempDokument.Views == null)
                     {
-                        kSAScharfDalcroze.kTempDokument.Views = new List<DocClasses.View>();
+                        kSAScharfDalcroze.kTempDokument.Views = new List<Ralralin.Document_Forms.CDataView>();
                     }
                     kSAScharfDalcroze.kTempDokument.Views.Add(view);
                     view.Document = kSAScharfDalcroze.kTempDokument;

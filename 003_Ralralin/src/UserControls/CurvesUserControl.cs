@@ -207,8 +207,8 @@ namespace Ralralin.UserControls
                             DocClasses.CCustomProperties prop = (DocClasses.CCustomProperties)subwin.GetCustomProperties()[0];
                             // The window title depends only on whether the two signal-list
                             // properties of the first custom property set are equal.
-                            if ((CGlobals.ESignalType)prop.GetValue(DocClasses.Utilities.ActiveViewRelated.CustomPropertyKeys.CSignalListNode1To4) ==
-                                (CGlobals.ESignalType)prop.GetValue(DocClasses.Utilities.ActiveViewRelated.CustomPropertyKeys.CSignalListNode2To5))
+                            if ((CGlobals.ESignalType)prop.GetValue(DocClasses.CustomPropertyKeys.CSignalListNode1To4) ==
+                                (CGlobals.ESignalType)prop.GetValue(DocClasses.CustomPropertyKeys.CSignalListNode2To5))
                             {
                                 subwin.Text = "Reaktion";
                             }
@@ -280,17 +280,17 @@ namespace Ralralin.UserControls
                     Document_Forms.CLMPAckteil.predefinedButtonLists.SetTimeeventStoppValues();
                     curveGraph.Graph.Curve = (DocClasses.Graph_Classes.CCurve)myCurve.CSharpDeepClone();
                     this.Curve.XAxis.TimeEvents.Clear();
-                    this.Curve.XAxis.TimeEvents.AddRange(((DocClasses.Utilities.ActiveViewRelated.CTimeEvents)info).Items);
+                    this.Curve.XAxis.TimeEvents.AddRange(((DocClasses.CTimeEvents)info).Items);
                     break;
                 case DocClasses.kDocChgReasons.TimeEventAdditionOrPosition:
                     // info is a DataBaseTimeEvent here. Its category supplies the events, and the
                     // first one, if any, becomes the stored stop value.
-                    teCat = ((DocClasses.DataBase.DataBaseTimeEvent)info).TimeEventCategory;
+                    teCat = ((DocClasses.DataBaseTimeEvent)info).TimeEventCategory;
                     this.Curve.XAxis.TimeEvents.Clear();
                     this.Curve.XAxis.TimeEvents.AddRange(teCat.TimeEvents);
                     if (teCat.TimeEvents.Count > 0)
                     {
-                        Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = teCat.TimeEvents[0].PositionInSec;
+                        Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = teCat.TimeEvents[0].time;
                     }
                     break;
                 case DocClasses.kDocChgReasons.TimeEventAddition:
@@ -300,11 +300,11 @@ namespace Ralralin.UserControls
                     this.Curve.XAxis.TimeEvents.AddRange(((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents);
                     ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents.Sort(
                         (first, second) =>
-                        first.PositionInSec.CompareTo(second.PositionInSec));
+                        first.time.CompareTo(second.time));
                     // After sorting, index 0 is the earliest event, so the stop value is the
                     // earliest position. The category must hold at least one event, or this
                     // indexer throws.
-                    Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents[0].PositionInSec;
+                    Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents[0].time;
                     Document_Forms.CLMPAckteil.predefinedButtonLists.SetTimeeventStoppValues();
                     curveGraph.Graph.Curve = (DocClasses.Graph_Classes.CCurve)myCurve.CSharpDeepClone();
                     break;
@@ -315,7 +315,7 @@ namespace Ralralin.UserControls
                     // value unchanged when no events remain.
                     if (((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents.Count > 0)
                     {
-                        Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents[0].PositionInSec;
+                        Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents[0].time;
                     }
                     // Stop values are refreshed before re-cloning, so the graph copy is built
                     // after they are set.
@@ -327,7 +327,7 @@ namespace Ralralin.UserControls
                     this.Curve.XAxis.TimeEvents.AddRange(((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents);
                     if (((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents.Count > 0)
                     {
-                        Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents[0].PositionInSec;
+                        Ralralin.Application_classes.UserPref.Instance.EEMG_STOPPVALUE = ((DocClasses.TimeEventClasses.TimeEventCategory)info).TimeEvents[0].time;
                     }
                     Document_Forms.CLMPAckteil.predefinedButtonLists.SetTimeeventStoppValues();
                     curveGraph.Graph.Curve = (DocClasses.Graph_Classes.CCurve)myCurve.CSharpDeepClone();
@@ -358,9 +358,9 @@ namespace Ralralin.UserControls
         {
             // PrefKind is a flag set. The colour scheme is re-applied only when the
             // global-graph-settings flag is among the changed kinds.
-            if ((e.PrefKind & Ralralin.Application_classes.ePreferencesKind.General_UseGlobaleGraphSettings) != 0)
+            if (e.GeneralitiesPrefChanged)
             {
-                ApplyColorScheme(Ralralin.Application_classes.GlobalGraphSettingsManager.getInstance().UseGlobaleGraphSettings);
+                ApplyColorScheme(CGlobalGraphSettingsManager.getInstance().UseGlobaleGraphSettings);
             }
         }
 
@@ -483,7 +483,7 @@ namespace Ralralin.UserControls
         {
             // The menu item's text must match the XML name of a CGraphTypes value, because it is
             // parsed back into the graph type.
-            myCurve.GraphType = OverModelHelperMethods.getXMLEnumFrom(typeof(CGraphTypes), ((ToolStripMenuItem)sender).Text);
+            myCurve.GraphType = (DocClasses.Graph_Classes.GraphTypes)OverModelHelperMethods.getXMLEnumFrom(typeof(DocClasses.Graph_Classes.GraphTypes), ((ToolStripMenuItem)sender).Text);
             GraphTypeChooserContextMenuSplit.Text = ((ToolStripMenuItem)sender).Text;
             curveGraph.Graph.Curve = (DocClasses.Graph_Classes.CCurve)myCurve.CSharpDeepClone();
             curveGraph.Graph.Refresh();
@@ -550,14 +550,14 @@ namespace Ralralin.UserControls
                     AbsolutedatetimetoolStripMenuItem.Checked = true;
                     MyTheGraph.Graph.BarWidthInSec = 3600;
                     MyTheGraph.Graph.AxisBottom.IncludeAxisLabels = true;
-                    this.valueControl.SetCurve(this.curveGraph.Graph.Curve);
+                    this.valueControl.RegisterCurve(this.curveGraph.Graph.Curve);
 
                 }
 
                 if (docFromMyHost != null)
                 {
                     // The value panel is pointed at myCurve only when there is a host document.
-                    this.valueControl.SetCurve(myCurve);
+                    this.valueControl.RegisterCurve(myCurve);
                 }
                 CurveCursorLeft.Text = CGraphTimeUnit.TimeToHumanString(myCurve.XAxis.Cursors.LeftCursor, myCurve.XAxis);
                 CurveCursorRight.Text = CGraphTimeUnit.TimeToHumanString(myCurve.XAxis.Cursors.RightCursor, myCurve.XAxis);

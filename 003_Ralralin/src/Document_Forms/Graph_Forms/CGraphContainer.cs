@@ -9,7 +9,7 @@ namespace Ralralin.Document_Forms.Graph_Forms
 	/// <summary>
 	/// Scrollable host that draws a CCurve graph inside a containing UserControl.
 	/// </summary>
-	public class CGraphContainer : ScrollableControl
+	public partial class CGraphContainer : ScrollableControl
 	{
 		protected CCurve itsGraph;
 
