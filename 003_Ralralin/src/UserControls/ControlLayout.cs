@@ -196,14 +196,17 @@ namespace Ralralin.UserControls
             dictionary.Add(XmlElem_ColumnSpan);
         }
         /// <summary>
-        /// Read the name, kind, row span and column span attributes of the current element.
+        /// Read the name, kind, cell position, row span and column span attributes of the current element.
         /// </summary>
         /// <param name="reader"></param>
         public virtual void LoadFrom(XmlReader reader)
         {
-            // CellPosition, Param1 and the additional parameters are not read here, so they keep
-            // their constructor defaults.
+            // Param1 and the additional parameters are not read here, so they keep their
+            // constructor defaults; so does CellPosition when the element has none.
             m_xmlAttrib_name = reader.GetAttribute(XmlAttrib_Name);
+            string[] cell = reader.GetAttribute(XmlElem_CellPosition)?.Split(',');
+            if (cell != null)
+                CellPosition = new TableLayoutPanelCellPosition(cell[0].BParse2<int>(), cell[1].BParse2<int>());
             // GetAttribute returns null when the attribute is absent; what the parse helpers then
             // do is determined by their own code.
             Kind = (ControlKind)reader.GetAttribute("Kind").BArrayToType<ControlKind>();
@@ -211,7 +214,7 @@ namespace Ralralin.UserControls
             ColumnSpan = reader.GetAttribute(XmlElem_ColumnSpan).BParse2<int>();
         }
         /// <summary>
-        /// Write the control layout element with its name, kind, row span and column span attributes.
+        /// Write the control layout element with its name, kind, cell position, row span and column span attributes.
         /// </summary>
         /// <param name="writer"></param>
         public virtual void PutTo(XmlWriter writer)
@@ -221,6 +224,7 @@ namespace Ralralin.UserControls
             // The "G" format writes the enum by name, so that is the form the loader must parse
             // back.
             writer.WriteAttributeString("Kind", string.Format("{0:G}", Kind));
+            writer.WriteAttributeString(XmlElem_CellPosition, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", CellPosition.Column, CellPosition.Row));
             writer.WriteAttributeString(XmlElem_RowSpan, string.Format("{0}", RowSpan));
             writer.WriteAttributeString(XmlElem_ColumnSpan, string.Format("{0}", ColumnSpan));
             writer.WriteEndElement();

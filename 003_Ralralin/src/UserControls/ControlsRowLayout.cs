@@ -174,9 +174,9 @@ namespace Ralralin.UserControls
             {
                 ControlLayout controlLayout = new ControlLayout();
                 controlLayout.LoadFrom(reader);
-                // fix deserialization issue: when writing the control parameters are well written 
-                // but reading back, the TableLayoutPanelCellPosition and ControlLayout chapters are not recovered
-                if( controlLayout.Kind == ControlKind.Image || controlLayout.Kind == ControlKind.Graph)
+                // Elements written without a cell position: image and graph layouts take theirs from
+                // Param1 and the name.
+                if( (controlLayout.Kind == ControlKind.Image || controlLayout.Kind == ControlKind.Graph) && controlLayout.CellPosition.Row < 0)
                     controlLayout.CellPosition = new TableLayoutPanelCellPosition(controlLayout.Param1, reader.GetAttribute(ControlLayout.XmlAttrib_Name, null).BParse2<int>());
                 Add(controlLayout);
                 // Skip moves past the current control element so the loop lands on the next

@@ -183,10 +183,11 @@ namespace Ralralin.DocClasses.Graph_Classes
 			DrawContent();
 			using (Pen pen = new Pen(Color.Red))
 				for (int i = 0; i < 2; i++)
-					if (markShown[i] && markTimes[i] >= tFrom && markTimes[i] <= tTo)
+					if (markShown[i])
 					{
 						int x = AbsoluteTimeToPosition(markTimes[i]);
-						g.DrawLine(pen, x, rect.Top, x, rect.Bottom);
+						if (x >= rect.Left && x <= rect.Right)
+							g.DrawLine(pen, x, rect.Top, x, rect.Bottom);
 					}
 			currGraphics = null;
 		}
