@@ -28,10 +28,16 @@ namespace Ralralin.Document_Forms
 		}
 	}
 
-	/// <summary>A document sub window with the custom properties of what it shows.</summary>
+	/// <summary>A document sub window with the custom properties of what it shows; both signal lists start raw.</summary>
 	public class CSubWindow : Form
 	{
 		readonly List<CCustomProperties> customProperties = new List<CCustomProperties> { new CCustomProperties() };
+
+		public CSubWindow()
+		{
+			customProperties[0].SetValue(CustomPropertyKeys.CSignalListNode1To4, UserControls.CGlobals.ESignalType.Raw);
+			customProperties[0].SetValue(CustomPropertyKeys.CSignalListNode2To5, UserControls.CGlobals.ESignalType.Raw);
+		}
 
 		public List<CCustomProperties> GetCustomProperties() => customProperties;
 	}

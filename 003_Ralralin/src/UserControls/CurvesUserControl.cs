@@ -356,8 +356,8 @@ namespace Ralralin.UserControls
         }
         private void CurvesUserControl_PreferencesChanged(object sender, Ralralin.Application_classes.PreferencesChangedEventArgs e)
         {
-            // PrefKind is a flag set. The colour scheme is re-applied only when the
-            // global-graph-settings flag is among the changed kinds.
+            // The colour scheme is re-applied only when the general preferences, which hold the
+            // global graph settings, are among the changed categories.
             if (e.GeneralitiesPrefChanged)
             {
                 ApplyColorScheme(CGlobalGraphSettingsManager.getInstance().UseGlobaleGraphSettings);
@@ -481,7 +481,7 @@ namespace Ralralin.UserControls
         }
         private void GraphTypeChooserContextMenu_ItemClick(object sender, EventArgs e)
         {
-            // The menu item's text must match the XML name of a CGraphTypes value, because it is
+            // The menu item's text must match the XML name of a GraphTypes value, because it is
             // parsed back into the graph type.
             myCurve.GraphType = (DocClasses.Graph_Classes.GraphTypes)OverModelHelperMethods.getXMLEnumFrom(typeof(DocClasses.Graph_Classes.GraphTypes), ((ToolStripMenuItem)sender).Text);
             GraphTypeChooserContextMenuSplit.Text = ((ToolStripMenuItem)sender).Text;
