@@ -202,7 +202,10 @@ namespace Ralralin.CaptureUserControls
 
         public byte[] ToXmlBinary()
         {
-            return null;
+            var stream = new MemoryStream();
+            using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
+                SaveToXml(writer);
+            return stream.ToArray();
         }
 
 
@@ -213,6 +216,14 @@ namespace Ralralin.CaptureUserControls
         /// </summary>
         private void SaveToXml(XmlWriter xmlWriter, string lineString = null)
         {
+            xmlWriter.WriteStartElement(XmlElem_CaptureWizardUserControl);
+            xmlWriter.WriteAttributeString("Name", Name);
+            xmlWriter.WriteElementString(dsPrefCheckBox.Name, dsPrefCheckBox.Checked.ToString());
+            xmlWriter.WriteElementString(builtInCheckBox.Name, builtInCheckBox.Checked.ToString());
+            xmlWriter.WriteElementString(genICamCheckBox.Name, genICamCheckBox.Checked.ToString());
+            xmlWriter.WriteElementString(dsFramerateNumericUpDown.Name, dsFramerateNumericUpDown.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            xmlWriter.WriteElementString(genICamFramerateNumericUpDown.Name, genICamFramerateNumericUpDown.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            xmlWriter.WriteEndElement();
         }
 
         #endregion//Writing
@@ -291,9 +302,9 @@ namespace Ralralin.CaptureUserControls
             {
                 // A channel type and index pair is added only once, so repeated calls or duplicate
                 // table rows never create a second variable.
-                if (va.Vars.Find(v => v.ChannelType == newTyp.typ && v.Channel == newTyp.index) == null)
+                if (va.Find(v => v.ChannelType == newTyp.typ && v.Channel == newTyp.index) == null)
                 {
-                    CVariable vn = new CVariable
+                    CVariable vn = new CADDataVar
                     {
                         VarArray = va,
                         ChannelType = newTyp.typ,
@@ -304,10 +315,10 @@ namespace Ralralin.CaptureUserControls
                     };
                     // The sensor's own channel name is used only when it has data for this type;
                     // otherwise the variable keeps no name from here.
-                    if (sensor.CData.TryGetValue(newTyp.typ, out WlChannel cc))
+                    if (sensor.ChannelsByType.TryGetValue(newTyp.typ, out WlChannel cc))
                         vn.Name = cc.Name;
                     vn.BridgeParam = WlSensor.BridgeElectronicsType(newTyp.typ);
-                    va.Vars.Add(vn);
+                    va.Add(vn);
                 }
             }
 
@@ -315,7 +326,7 @@ namespace Ralralin.CaptureUserControls
             {
                 // Skips the whole type once any variable of that type already exists, even if only
                 // some of its indices were added.
-                if (va.Vars.Find(v => v.ChannelType == newTyp) == null)
+                if (va.Find(v => v.ChannelType == newTyp) == null)
                 {
                     (WlChannelTypes ChannelType, int Index)[] indices =
                     {
@@ -361,7 +372,7 @@ namespace Ralralin.CaptureUserControls
             void AddUniqueGraph(int graphType)
             {
                 // A graph type already present in the test is not added again.
-                if (currentTest.Graph.ToList().Find(g => g.GraphType == graphType) == null)
+                if (currentTest.Document.Graphs.ToList().Find(g => (int)g.GraphType == graphType) == null)
                 {
                 }
             }
@@ -373,7 +384,7 @@ namespace Ralralin.CaptureUserControls
                 CMultiVarGraph graph = new CMultiVarGraph
                 {
                     GraphArray = null,
-                    GraphName = Ralralin.DocClasses.Graph.GenerateNextMultiVarGraphName("Live Data Graph from", va),
+                    Name = Ralralin.DocClasses.Graph.GenerateNextMultiVarGraphName("Live Data Graph from", va),
                     IsClientGraph = true,
                     NoOfGraphGrids = 1,
                     AutoScaleToData = true,
@@ -395,7 +406,7 @@ namespace Ralralin.CaptureUserControls
             {
                 // Types the sensor reports no channels for are skipped, so an empty sensor adds no
                 // variables.
-                if (sensor.ChTypeCount((WlChannelTypes)chType) > 0)
+                if (sensor.GetActiveChannelsOfType((WlChannelTypes)chType).Count > 0)
                 {
                     AddChannelsOfType(varArray, (WlChannelTypes)chType);
                 }
@@ -403,7 +414,7 @@ namespace Ralralin.CaptureUserControls
             #endregion
 
             // Remove all variables that have not been added.
-            varArray.Vars.RemoveAll(v => v.VarArray == null);
+            varArray.RemoveAll(v => v.VarArray == null);
         }
 
         #endregion

@@ -163,6 +163,14 @@ namespace Ralralin.Utility_classes
                 RemoveAt(i);
         }
 
+        public int RemoveAll(Predicate<T> match)
+        {
+            List<T> found = FindAll(match);
+            foreach (T item in found)
+                Remove(item);
+            return found.Count;
+        }
+
         public virtual void Clear()
         {
             items.Clear();

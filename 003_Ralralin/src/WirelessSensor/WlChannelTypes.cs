@@ -78,6 +78,8 @@ namespace Ralralin.WirelessSensor
         acceleroChannelType, gyroChannelType, magnetoChannelType, quaternionChannelType,
         kAccelerometers, kGyroscope, kMagnetometers, kQuaternions, kRotationMatrix, kTemperature, kEulerAngles, kRssi,
         kLinearAcceleration, kFreeAcceleration, kTimestamp,
-        sensorAccelero, sensorGyro, sensorMagneto, sensorAngle, sensorQuaternion
+        sensorAccelero, sensorGyro, sensorMagneto, sensorAngle, sensorQuaternion,
+        wcAccelerometricX, wcAccelerometricY, wcAccelerometricZ, wcElectric, wcAngleEulerPsi, wcAngleEulerTheta, wcAngleEulerPhi,
+        wcAngularRate, wcMagneticFlux, wcMagneticFluxX, wcMagneticFluxY, wcMagneticFluxZ, wcGyroscopic
     }
 }

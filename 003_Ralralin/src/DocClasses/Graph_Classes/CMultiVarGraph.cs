@@ -17,7 +17,7 @@ namespace Ralralin.DocClasses.Graph_Classes
     /// <summary>
     /// Graph showing several variables together, with optional shared scale and shared Y axis.
     /// </summary>
-    public class CMultiVarGraph : CCurve
+    public partial class CMultiVarGraph : CCurve
     {
         // Amplitude synchronization
         public bool SameYAxis;

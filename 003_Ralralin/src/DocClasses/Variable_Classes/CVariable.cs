@@ -9,7 +9,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 	/// Base of every document variable: a time series computed on demand from the document data.
 	/// Calvar gives the value at a sample; the conversions map samples, video images and seconds.
 	/// </summary>
-	public abstract class CVariable
+	public abstract partial class CVariable
 	{
 		public const string XmlElem_Name = "CVariable";
 		const string XmlAttr_Name = "Name";
