@@ -31,6 +31,8 @@ namespace Ralralin
     {
       string Name { get; set; }
       Ralralin.UserControls.ControlKind Kind { get; set; }
+      string VarName { get; set; }
+      void Init(Ralralin.DocClasses.IDocument doc, System.Collections.Generic.List<(string Key, object Value)> init);
       IFeedbackControl Clone();
       void Clone(IFeedbackControl srcIFBControl);
       Ralralin.CaptureUserControls.FeedbackControlEditors.FeedbackControlEditor Editor { get; set; }

@@ -382,7 +382,7 @@ namespace Ralralin.CaptureUserControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual FeedbackControlEditor CreateEditor()
         {
-            return new VariableEditor();
+            return new FeedbackGaugeControlEditor();
         }
         public Color CurveColor
         {
@@ -602,7 +602,7 @@ namespace Ralralin.CaptureUserControls
                     m_Var = AppState.Parameters.Vars.FindExact(m_VarName);
                     if (m_Var == null && true == AppState.isFieldMode && value == "t")
                     {
-                        SubstituedVariable solV = new SubstituedVariable("t", CVariable.UnitKind.Unsigned, 0);
+                        SubstituedVariable solV = new SubstituedVariable("t", SubstituedVariable.UnitKind.Unsigned, 0);
                         VarDefinitions._Vars.Add(solV);
                         solV.Code = VarDefinitions._Vars.IndexOf(m_VarName);
                         m_Var = solV;
@@ -623,7 +623,7 @@ namespace Ralralin.CaptureUserControls
 
                     Invalidate();
 
-                    if (Editor != null && Editor is VariableEditor vedit)
+                    if (Editor != null && Editor is FeedbackGaugeControlEditor vedit)
                     {
                         vedit.UpdateDisplay();
                     }
@@ -646,9 +646,9 @@ namespace Ralralin.CaptureUserControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void OnPrepareToScan()
         {
-            if ((IsDynamic == false) && (doc == null) && (sequenceListForRecording == null) && Variable != null && Capture.ScanController.NScan > 0)
+            if ((IsDynamic == false) && (doc == null) && (sequenceListForRecording == null) && Variable != null && CaptureUserControls.Capture.ScanController.NScan > 0)
             {
-                sequenceListForRecording = new Scan_Test_Sequence_Classes.VariableSequences(Variable, Capture.ScanController.NScan);
+                sequenceListForRecording = new Scan_Test_Sequence_Classes.VariableSequences(Variable, CaptureUserControls.Capture.ScanController.NScan);
 
                 sequenceListForRecording.OnPrepareToScan();
 
@@ -662,7 +662,7 @@ namespace Ralralin.CaptureUserControls
         {
             lock (Recorder.RecordingThread.SyncObject)
             {
-                if (sequenceListForRecording != null && Capture.CaptureForm.AcquisitionStarted)
+                if (sequenceListForRecording != null && CaptureUserControls.Capture.CaptureForm.AcquisitionStarted)
                 {
                     RadioGaugeControl.OnEndScan(sequenceListForRecording);
 
@@ -680,7 +680,7 @@ namespace Ralralin.CaptureUserControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void PrepareToRecordSequences(int index)
         {
-            if ((IsDynamic == false) && (doc == null) && Variable != null && Capture.ScanController.NScan == 0)
+            if ((IsDynamic == false) && (doc == null) && Variable != null && CaptureUserControls.Capture.ScanController.NScan == 0)
             {
                 if (sequenceListForRecording == null)
                     sequenceListForRecording = new Scan_Test_Sequence_Classes.VariableSequences(Variable);

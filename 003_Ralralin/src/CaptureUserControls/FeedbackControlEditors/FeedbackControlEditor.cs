@@ -77,6 +77,25 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       /// Entry point for filling the dialog from a control; derived editors override it to fill
       /// their extra tabs as well.
       /// </summary>
+      /// <summary>
+      /// Fills the editor from the control and shows it.
+      /// </summary>
+      public void ShowEditor(
+         IFeedbackControl feedbackControl
+      ) {
+         editFeedbackControl = feedbackControl;
+         editFeedbackGauge = feedbackControl as IFeedbackGauge;
+         InitFormWithFBControl(feedbackControl);
+         Show();
+      }
+
+      /// <summary>
+      /// In debug builds, an editor given an id shows it on its control.
+      /// </summary>
+      public int DebugID { get; set; }
+
+      public bool DebugHaveToDisplayIndex() => DebugID != 0;
+
       public virtual void InitFormWithFBControl(
          IFeedbackControl feedbackControl
       ) {

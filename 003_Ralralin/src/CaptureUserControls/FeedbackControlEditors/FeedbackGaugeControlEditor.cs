@@ -45,6 +45,11 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       }
 
 
+      /// <summary>
+      /// Refills the editor from the gauge it edits.
+      /// </summary>
+      public void UpdateDisplay() => InitFormWithFBControl(editFeedbackControl);
+
       public override void RegisterDoc(
          IDocument aDoc
       ) {

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Drawing;
+using Ralralin.DocClasses;
+using Ralralin.CaptureUserControls.Scan_Test_Sequence_Classes;
+
+namespace Ralralin.CaptureUserControls
+{
+    partial class GaugeControl : IFeedbackControl
+    {
+        /// <summary>
+        /// The document the gauge replays; null while it shows live capture.
+        /// </summary>
+        protected IDocument doc;
+        protected VariableSequences sequenceListForRecording;
+        protected GaugeMessage m_FlightSystemMessage;
+        protected bool bound;
+
+        public double Value { get; protected set; }
+        public double MinAccessibleRange { get; set; }
+        public double MaxAccessibleRange { get; set; }
+
+        public Color GaugeForeColor
+        {
+            get => m_GaugeForeColor;
+            set { m_GaugeForeColor = value; m_NeedToReBuildBackground = true; }
+        }
+
+        public Color GaugeBackColor
+        {
+            get => m_GaugeBackColor;
+            set { m_GaugeBackColor = value; m_NeedToReBuildBackground = true; }
+        }
+
+        public void Init(IDocument document, List<(string Key, object Value)> init)
+        {
+            iDocument = document;
+            Init(init);
+        }
+
+        /// <summary>
+        /// The accessible range grows to take the value in.
+        /// </summary>
+        protected void SetValueAccordingRangeSetting(double v)
+        {
+            if (v < MinAccessibleRange)
+                MinAccessibleRange = v;
+            if (v > MaxAccessibleRange)
+                MaxAccessibleRange = v;
+            SetValue(v);
+        }
+    }
+}
