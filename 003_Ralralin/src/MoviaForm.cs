@@ -268,8 +268,11 @@ namespace Ralralin
 		private void CompareTests(List<int> testsIds)
 		{
 			using (EFcBioModel db = DataBase())
+			{
 				foreach (int id in testsIds)
 					OpenTest(db.Test.Find(id));
+				HostControl(new CompareTestsUserControl(testsIds.Select(id => db.Test.Find(id)).Where(t => t != null)) { Text = "Compare" });
+			}
 		}
 
 		/// <summary>

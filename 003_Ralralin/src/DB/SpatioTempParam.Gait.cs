@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Ralralin.DocClasses.Gait;
 
 namespace Ralralin.DB
@@ -30,7 +31,7 @@ namespace Ralralin.DB
             // Column numbers follow the order in which reflection returns the properties, counting
             // only those that hold a Parameter, so null or non-Parameter properties use no number.
             // The rows added here are not saved in this method.
-            foreach(var l in leftAverageSupport.GetType().GetProperties())
+            foreach(var l in leftAverageSupport.GetType().GetProperties().Where(p => p.PropertyType == typeof(Parameter)))
             {
                 var oName = l.GetValue(leftAverageSupport) as Parameter;
 
@@ -47,7 +48,7 @@ namespace Ralralin.DB
             
             // The counter restarts so that right-side columns also begin at 0.
             i = 0;
-            foreach(var l in rightAverageSupport.GetType().GetProperties())
+            foreach(var l in rightAverageSupport.GetType().GetProperties().Where(p => p.PropertyType == typeof(Parameter)))
             {
                 var oName = l.GetValue(rightAverageSupport) as Parameter;
 

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.Gait;
+using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.Document_Forms.AD_Forms;
 using Ralralin.Document_Forms.BluetoothAcq;
@@ -120,6 +122,11 @@ namespace Ralralin.Document_Forms
             AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
 
             menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });
+
+            ToolStripMenuItem gait = new ToolStripMenuItem("&Gait") { Name = "gaitMenu" };
+            AddItem(gait, "From &markers...", ShowGaitFromMarkers, "gaitFromMarkersMenuItem");
+            AddItem(gait, "From &time events", ShowGaitFromTimeEvents, "gaitFromTimeEventsMenuItem");
+            menu.Items.Add(gait);
         }
 
         /// <summary>
@@ -466,6 +473,68 @@ namespace Ralralin.Document_Forms
             using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import time events", Filter = "All files (*.*)|*.*" })
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
                     document.TimeEvents.LoadFromXml(openFileDialog.FileName);
+        }
+        #endregion
+
+        #region Gait
+        /// <summary>
+        /// The gait of the walk found in the trajectories of the heel (and forefoot) markers chosen for each side.
+        /// </summary>
+        public void ShowGaitFromMarkers()
+        {
+            List<Marker> markers = document.MarkersDef.Cast<Marker>().ToList();
+            GaitProcessUserControl parameters = new GaitProcessUserControl(markers.Select(m => m.Name).ToArray()) { Dock = DockStyle.Fill };
+            using (Form dialog = new Form { Text = "Gait markers", Size = new Size(400, 460), StartPosition = FormStartPosition.CenterParent })
+            {
+                FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK }, cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                buttons.Controls.AddRange(new Control[] { cancel, ok });
+                dialog.Controls.Add(parameters);
+                dialog.Controls.Add(buttons);
+                dialog.AcceptButton = ok;
+                dialog.CancelButton = cancel;
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
+
+            List<FootContactWindow> Contacts(string markerName, string forefootMarkerName, Side side)
+            {
+                Marker marker = markers.FirstOrDefault(m => m.Name == markerName);
+                Marker forefootMarker = parameters.UseForefootsMarkers ? markers.FirstOrDefault(m => m.Name == forefootMarkerName) : null;
+                if (marker == null)
+                    return new List<FootContactWindow>();
+                return new MarkerWorkingObjects(document, marker, forefootMarker, parameters.TravelAxis) { Side = side }.FindFootContactsWindows();
+            }
+            ShowGaitReport(GaitSpatioTemporalEventArgs.Create(Contacts(parameters.LeftMarkerName, parameters.LeftForefootMarkerName, Side.Left),
+                Contacts(parameters.RightMarkerName, parameters.RightForefootMarkerName, Side.Right), 0));
+        }
+
+        /// <summary>
+        /// The gait of the walk given by the document's gait time events.
+        /// </summary>
+        public void ShowGaitFromTimeEvents() => ShowGaitReport(document.TimeEvents.AnalyseGait());
+
+        /// <summary>
+        /// Keeps the results with the document's test (they are saved with it) and shows the report in the workspace.
+        /// </summary>
+        private void ShowGaitReport(GaitSpatioTemporalEventArgs gait)
+        {
+            DB.Test test = document.TestDoc;
+            if (test != null && gait.LeftAverageSupport != null && gait.RightAverageSupport != null)
+            {
+                using (DB.EFcBioModel dbContext = DB.DBSetupForm.GetAppDbContext())
+                {
+                    test.LoadSpatioTempParam(dbContext);
+                    test.DeletePreviousGaitAnalysis(dbContext);
+                }
+                DB.FootSupport.RecordFootSupports(test, gait.FootSupports);
+                DB.GlobalGaitParam.RecordGlobalGaitParameters(test, gait.LeftGlobalGaitParam, gait.RightGlobalGaitParam);
+                DB.SpatioTempParam.RecordSpatioTempParams(test, gait.LeftAverageSupport, gait.RightAverageSupport);
+                document.Changed = true;
+            }
+            GaitReportUserControl report = new GaitReportUserControl(test);
+            HostInWorkspace(report);
+            report.ShowGaitReport(gait);
         }
         #endregion
 
