@@ -70,7 +70,7 @@ namespace Ralralin
 		/// </summary>
 		public bool Initialize()
 		{
-			testsManager = new TestsMngrUserControl { Dock = DockStyle.Fill };
+			testsManager = new TestsMngrUserControl(BioUserControlTypes.ptVideoForm) { Dock = DockStyle.Fill };
 			testsManager.OpenTest += (s, e) => OpenTest(e.TestTargeted ?? s as Test);
 			testsManager.TestOpeningEvent += (s, e) => OpenTest(e.TestTargeted ?? s as Test);
 			testsManager.CompareTests += (s, e) => CompareTests(e.TestsIds);

@@ -68,6 +68,15 @@ namespace Ralralin.UserControls
 			EditTestUC = null;
 		}
 
+		/// <summary>
+		/// A tests manager for the given host (the main window shows the compare button).
+		/// </summary>
+		public TestsMngrUserControl(BioUserControlTypes bioUserControlType) : this()
+		{
+			BioUserControlType = bioUserControlType;
+			SetupUI();
+		}
+
 		public void Init()
 		{
 			AutoCompleteTextBox.LookUp = ReadLookUpTable;
