@@ -131,6 +131,8 @@ namespace Ralralin.Tests.Gait
                 DataGridView supports = SupportsGrid(moviaForm);
                 Assert.Equal(6, supports.Rows.Count);
                 Assert.Equal("0.500", supports.Rows[0].Cells["Stance"].Value);
+                // the 6 m walk lasts 3.5 s: a stride of 1.2 s is 2.057 m long
+                Assert.Equal("2.057", supports.Rows[0].Cells["StrideLength"].Value);
 
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
                 using (var db = new EFcBioModel())

@@ -66,8 +66,9 @@ namespace Ralralin.DocClasses.Gait
         /// <summary>
         /// Gait analysis of the left and right foot contacts of one walk: the supports with their spatio-temporal
         /// parameters, their averages per side and the global parameters per side. Contacts that carry no position
-        /// (contacts from time events) are placed along the travel axis as if the walk of travelLength were done at
-        /// constant speed from the first contact's start to the last one's end.
+        /// (contacts from time events) are placed along the travel axis as if the walk of travelLength (mm, as
+        /// CTimeEventArray.AnalyseGait gives it) were done at constant speed from the first contact's start to the
+        /// last one's end; the supports are computed in m.
         /// </summary>
         public static GaitSpatioTemporalEventArgs Create(List<FootContactWindow> leftContacts, List<FootContactWindow> rightContacts, float travelLength, float legLength = 0f)
         {
@@ -90,7 +91,7 @@ namespace Ralralin.DocClasses.Gait
             if (noPosition && travelLength > 0)
             {
                 double t0 = all.Min(c => c.start), t1 = all.Max(c => c.end);
-                double speed = t1 > t0 ? travelLength / (t1 - t0) : 0.0;
+                double speed = t1 > t0 ? travelLength / 1000.0 / (t1 - t0) : 0.0;
                 foreach (var c in all)
                 {
                     // a foot in stance does not move: the whole contact stands where the walk is at mid-contact
