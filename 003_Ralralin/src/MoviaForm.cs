@@ -70,7 +70,7 @@ namespace Ralralin
 		/// </summary>
 		public bool Initialize()
 		{
-			testsManager = new TestsMngrUserControl { Dock = DockStyle.Fill };
+			testsManager = new TestsMngrUserControl(BioUserControlTypes.ptVideoForm) { Dock = DockStyle.Fill };
 			testsManager.OpenTest += (s, e) => OpenTest(e.TestTargeted ?? s as Test);
 			testsManager.TestOpeningEvent += (s, e) => OpenTest(e.TestTargeted ?? s as Test);
 			testsManager.CompareTests += (s, e) => CompareTests(e.TestsIds);
@@ -269,8 +269,11 @@ namespace Ralralin
 		private void CompareTests(List<int> testsIds)
 		{
 			using (EFcBioModel db = DataBase())
+			{
 				foreach (int id in testsIds)
 					OpenTest(db.Test.Find(id));
+				HostControl(new CompareTestsUserControl(testsIds.Select(id => db.Test.Find(id)).Where(t => t != null)) { Text = "Compare" });
+			}
 		}
 
 		/// <summary>
