@@ -37,7 +37,7 @@ namespace Ralralin.DocClasses
 	/// them (variables, plans, graphs, measures, time events), with the current time and the
 	/// animation that moves it.
 	/// </summary>
-	public class CDocument : IDocument, IOrthogonalViewer
+	public partial class CDocument : IDocument, IOrthogonalViewer
 	{
 		public const string DefNSUri = "http://www.ralralin.org/SagaDoc";
 		public const string XmlElem_SagaDoc = "SagaDoc";

@@ -204,5 +204,17 @@ namespace Ralralin.DocClasses
 
         CVariable GetVariableByNameEx(string varName);
         void Repaint();
+
+        // The stick-figure view of the document and the parts it animates.
+        Kine_Class.Kinegram Kinegram { get; }
+        object RootElement { get; }
+        List<DB.FootSupport> FootSupports { get; }
+        int GetDrawingProfilesN();
+        int GetDrawingProfilesN(int elementIndex);
+        string GetDrawingProfileName(int elementIndex, int profileIndex);
+        Kine_Class.DrawingProfile GetDrawingProfile(int profileIndex);
+        int MarkerVelocityDrawingProfilesIndex { get; }
+        void ResetProfilesNum();
+        void UpdateProductAndGraphsAccordingPrefs();
     }
 }

@@ -32,5 +32,7 @@ namespace Ralralin.Document_Forms
         Report3DForm GetReport3DForm();
         void ShowReport3DForm();
         void SetReport3DForm(Form aForm);
+
+        void Repaint();
     }
 }

@@ -21,7 +21,7 @@ namespace Ralralin.UserControls
     /// Trace panel for one kinegram. It implements IHostableControl so a host can embed it, and
     /// IPrintableContents so print code can ask its size and page count and have it draw itself.
     /// </summary>
-    public class KineUserControl : UserControl, IHostableControl, IPrintableContents
+    public partial class KineUserControl : UserControl, IHostableControl, IPrintableContents
     {
         
         public event EventHandler Closing;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Ralralin.Utility_classes
 {
-    public class UndoManager
+    public partial class UndoManager
     {
         /// <summary>
         /// Pairs a command with the handler it was registered with.

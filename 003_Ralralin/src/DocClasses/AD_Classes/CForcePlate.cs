@@ -12,7 +12,7 @@ namespace Ralralin.DocClasses.AD_Classes
 	/// <summary>
 	/// Base description of one force plate; makers that need calibration gains derive from it.
 	/// </summary>
-	public class CForcePlate
+	public partial class CForcePlate
 	{
 		/// <summary>
 		/// Index-aligned with typeFileExtensions: entry i of each array describes the same plate

@@ -11,7 +11,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 	/// A graph of curves against time: the variables it shows (List), the drawing rectangle, the
 	/// two marks and the reticle (the current time) that the user moves on it.
 	/// </summary>
-	public class CCurve : CGraph
+	public partial class CCurve : CGraph
 	{
 		public const string XmlElem_CCurve = "CCurve";
 		const string XmlAttr_Template = "Template";

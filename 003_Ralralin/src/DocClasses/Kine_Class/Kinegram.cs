@@ -206,14 +206,14 @@ namespace Ralralin.DocClasses.Kine_Class {
 			}
 			// Marker speed is plotted as a new mean-speed array built over the same path elements.
 			// The old owner of the first variable is detached, and closed graphs are cleaned up.
-			if (varArray.IndexedVariable == CVariable.VarNames.MarkerSpeed) {
+			if (varArray.IndexedVariable == CVarArray.MarkerSpeed) {
 				if (thisDoc.Kinegram is CKinegramHuman) {
 					// Only the human kinegram supplies a unit. Other kinegrams pass a null unit.
 					unit = ((CKinegramHuman)thisDoc.Kinegram).Unit;
 				} else {
 					unit = null;
 				}
-				graph.ParentVar = new CVarArray("Mean speed", CVariable.VarNames.MarkerSpeed, varArray.PathElements, unit);
+				graph.ParentVar = new CVarArray("Mean speed", CVarArray.MarkerSpeed, varArray.PathElements, unit);
 				SetOwnerGraphForm(varArray[0]);
 				OnGraphClosed();
 
@@ -565,7 +565,7 @@ namespace Ralralin.DocClasses.Kine_Class {
 		/// </summary>
 		protected virtual void setMarkerNumMenuItem_Click(object sender, EventArgs e) {
 
-			thisDoc.UndoMan.RegisterUndoRedo(Undo.UndoManager.UndoType.RenumMarker);
+			thisDoc.UndoMan.RegisterUndoRedo(thisDoc, UndoManager.UndoType.RenumMarker);
 			if (sender is MarkerMenuItem menu && menu.Marker != null) {
 				SetMarkerNumber(menu.MarkerToRename, menu.Marker);
 			}
@@ -627,7 +627,7 @@ namespace Ralralin.DocClasses.Kine_Class {
 		}
 		void RemoveStickMenuItem_Click(object sender, EventArgs e) {
 			if (sender is BatonMenuItem menu && menu.Baton != null) {
-				thisDoc.UndoMan.RegisterUndoRedo(Undo.UndoManager.UndoType.Baton);
+				thisDoc.UndoMan.RegisterUndoRedo(thisDoc, UndoManager.UndoType.Baton);
 				thisDoc.Batons.Remove(menu.Baton);
 				thisDoc.Repaint();
 			}

@@ -18,7 +18,7 @@ namespace Ralralin.DocClasses.Markers_Classes
     ///    - visible or not (saga code 64 = 1000)
     ///    - ...
     /// </summary>
-    public class Marker
+    public partial class Marker
     {
         /// <summary>
         /// Element name for one marker in XML; renaming it stops existing files from being read.
@@ -426,7 +426,7 @@ namespace Ralralin.DocClasses.Markers_Classes
     /// <summary>
     /// An CMarkers instance is a binding list of markers (Marker classes instances).
     /// </summary>
-    public class CMarkers : BindingList<Marker>
+    public partial class CMarkers : BindingList<Marker>
     {
         /// <summary>
         /// Element name for the whole marker list in XML; files already saved depend on it.

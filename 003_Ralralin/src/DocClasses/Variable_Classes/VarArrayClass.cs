@@ -15,7 +15,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 	/// <summary>
 	/// Ordered list of CVariable items, kept in the project's own BindingList base.
 	/// </summary>
-	public class CVarArray : Ralralin.Utility_classes.BindingList<CVariable>
+	public partial class CVarArray : Ralralin.Utility_classes.BindingList<CVariable>
 	{
     private IDocument document;
     private int firstParam;
