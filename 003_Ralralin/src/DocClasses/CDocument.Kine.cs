@@ -4,8 +4,10 @@ namespace Ralralin.DocClasses
 {
 	public partial class CDocument
 	{
-		/// <summary>The stick-figure view drawn from the document's markers.</summary>
-		public Kinegram Kinegram { get; set; }
+		Kinegram kinegram;
+
+		/// <summary>The stick-figure view drawn from the document's markers (made on first use).</summary>
+		public Kinegram Kinegram { get { return kinegram ?? (kinegram = new Kinegram(this)); } set { kinegram = value; } }
 
 		public object RootElement => this;
 

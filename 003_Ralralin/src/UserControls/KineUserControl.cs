@@ -122,6 +122,8 @@ namespace Ralralin.UserControls
         /// </summary>
         protected virtual void InitView(Kinegram kine)
         {
+            this.kine = kine;
+            kineContainer = new KineContainer(this, kine, ClientRectangle) { Dock = DockStyle.Fill };
         }
 
         protected virtual void KineUserControl_Disposed(object sender, EventArgs e)
@@ -143,15 +145,24 @@ namespace Ralralin.UserControls
         {
             get
             {
-                return null;
+                return thisDoc;
             }
             set
             {
+                if (thisDoc != null && dChangeDlg != null)
+                    thisDoc.DocChangeDlg -= dChangeDlg;
+                thisDoc = value;
+                if (thisDoc == null)
+                    return;
+                thisDoc.DocChangeDlg += dChangeDlg = DocChangeHandler;
+                if (kine == null)
+                    InitView(thisDoc.Kinegram);
             }
         }
 
         protected virtual void DocChangeHandler(kDocChgReasons reason, object info)
         {            
+            Repaint();
         }
 
         private void Kine_DrawingAreaRedraw(int v1, int v2)

@@ -17,7 +17,7 @@ namespace Ralralin.Document_Forms.Kine_Forms
     /// Base control for every movement view. It holds the shared keyboard state, mouse options and
     /// context menu, plus the hooks that derived views override for drawing and timing.
     /// </summary>
-    public class KineContainer : ScrollableControl
+    public partial class KineContainer : ScrollableControl
     {
         protected UserControl container;
         protected IDocument thisDoc;
@@ -51,6 +51,11 @@ namespace Ralralin.Document_Forms.Kine_Forms
         public KineContainer(UserControl hostContainer, Kinegram kine,
                                    int left, int top, int width, int height)
         {
+            container = hostContainer;
+            thisDoc = kine?.Document;
+            Bounds = new Rectangle(left, top, width, height);
+            Kine = kine;
+            hostContainer?.Controls.Add(this);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Init()
@@ -75,6 +80,7 @@ namespace Ralralin.Document_Forms.Kine_Forms
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected set
             {
+                kine = value;
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -195,7 +201,7 @@ namespace Ralralin.Document_Forms.Kine_Forms
         protected virtual double DBTime { get { return 0; } }
         protected virtual int FNImag { get { return 0; } }
         protected virtual double FNTime { get { return 0; } }
-        protected virtual int CurrentImage { get { return 0; } }
+        protected virtual int CurrentImage { get { return thisDoc != null ? thisDoc.GetCurrentImage() : 0; } }
         public virtual double CurrentTime { get { return 0; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
