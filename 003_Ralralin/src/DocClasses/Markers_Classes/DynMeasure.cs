@@ -20,7 +20,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 	/// Base of the measures drawn over the video; most virtual members only assert and are meant to
 	/// be overridden by each measure type.
 	/// </summary>
-	public class DynMeasure : IDisposable
+	public partial class DynMeasure : IDisposable
 	{
 		protected DynMeasureTypes typeOfMeasure;
 		protected string name;

@@ -66,7 +66,10 @@ namespace Ralralin.DocClasses.Measure
 		{
 			antiClockwise = -1,
 			stdClockwise = 0,
-			clockwise = 1
+			clockwise = 1,
+			// Degrees counted up or down from the reference axis (dynamic H/V angles).
+			ASC = 2,
+			DESC = -2
 		}
 
 		/// <summary>

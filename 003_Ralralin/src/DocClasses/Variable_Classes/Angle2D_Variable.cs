@@ -13,7 +13,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 	/// Chooses a 360-degree display window for the angle between two markers, so that the angle
 	/// plotted over time avoids jumping at the window edges.
 	/// </summary>
-	public class Angle2DRangeFinder
+	public partial class Angle2DRangeFinder
 	{
 		protected static short[,] range1cadran;
 		protected static short[,] range2cadran;
