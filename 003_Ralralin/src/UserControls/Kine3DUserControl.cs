@@ -32,7 +32,8 @@ namespace Ralralin.UserControls
         public void InitView(Kinegram3D kine3d,
             List<(string Name, object Val)> additionalParameters = null)
         {
-
+            kine = kine3d;
+            kineContainer = new Kine3DContainer(this, kine3d, ClientRectangle) { Dock = DockStyle.Fill };
         }
 
 
@@ -46,13 +47,14 @@ namespace Ralralin.UserControls
         {
             get
             {
-                // Always null here, so callers must handle a missing container.
-                return null;
+                // Null until InitView, so callers must handle a missing container.
+                return kineContainer as Kine3DContainer;
             }
         }
 
         protected override void DocChangeHandler(kDocChgReasons reason, object info)
         {
+            KineContainer?.Invalidate();
         }
         protected override void PrepareToPrint()
         {
