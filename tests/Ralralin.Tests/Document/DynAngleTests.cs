@@ -43,13 +43,31 @@ namespace Ralralin.Tests.Document
 			}
 		}
 
+		static byte[] Saved(DynAngleH angle)
+		{
+			var stream = new MemoryStream();
+			angle.PutTo(new BinaryWriter(stream));
+			return stream.ToArray();
+		}
+
 		[Fact]
-		public void TheVerticalAngleIsSweptFromTheAxisAboveTheVertex()
+		public void TheVerticalAngleIsSweptFromTheAxisAboveTheVertexAndLoadsBackAsOne()
 		{
 			using (var panel = new Panel())
 			{
-				var right = Measure(new DynAngleV(panel, new Size(640, 480), new Point(100, 100)), new Point(150, 100));
+				var angle = new DynAngleV(panel, new Size(640, 480), new Point(100, 100));
+				var right = Measure(angle, new Point(150, 100));
 				Assert.Equal(90f, right.sweep, 3);
+
+				var doc = DocumentFixture.Build();
+				doc.DynMeasures.Add(doc, angle);
+				var stream = new MemoryStream();
+				doc.DynMeasures.PutTo(new BinaryWriter(stream));
+				stream.Position = 0;
+				var loaded = new DynMeasures();
+				loaded.GetFrom(new BinaryReader(stream), 1, doc.MarkersDef);
+				var back = Assert.IsType<DynAngleV>(loaded[0]);
+				Assert.Equal(Saved(angle), Saved(back));
 			}
 		}
 	}

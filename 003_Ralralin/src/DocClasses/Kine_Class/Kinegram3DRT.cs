@@ -9,7 +9,7 @@ namespace Ralralin.DocClasses.Kine_Class
 {
 	public class Kinegram3DRT : Kinegram3D
 	{
-		public Kinegram3DRT(IDocument aDoc)
+		public Kinegram3DRT(IDocument aDoc) : base(aDoc)
 		{
 		}
 

@@ -91,6 +91,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		protected override void CommonInit()
 		{
 			base.CommonInit();
+			typeOfMeasure = DynMeasureTypes.AngleHori;
 
 			// The click point becomes the vertex, and the moving end starts 30 pixels to its right
 			// so the first sweep begins near zero.

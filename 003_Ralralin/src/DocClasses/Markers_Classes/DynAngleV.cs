@@ -31,6 +31,7 @@ namespace Ralralin.DocClasses.Markers_Classes
         public DynAngleV():
         base()
 		{
+			typeOfMeasure = DynMeasureTypes.AngleVerti;
 		}
 
 		//------------------------------------------------------------
@@ -39,6 +40,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		public DynAngleV( Control control, Size videoSize, Point startPoint ):
 				base(control, videoSize, startPoint)
 		{
+			typeOfMeasure = DynMeasureTypes.AngleVerti;
 		}
 
 		#endregion Constructors ---------------

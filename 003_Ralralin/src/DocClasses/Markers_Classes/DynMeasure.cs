@@ -501,7 +501,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		}
 
 		/// <summary>
-		/// Only Angle3Pts is known; any other type returns null, which callers must handle.
+		/// An unknown type returns null, which callers must handle.
 		/// </summary>
 		public static DynMeasure CreateMeasure(DynMeasureTypes measureType)
 		{
@@ -509,6 +509,10 @@ namespace Ralralin.DocClasses.Markers_Classes
 			{
 				case DynMeasureTypes.Angle3Pts:
 					return new DynAngle3Pts();
+				case DynMeasureTypes.AngleHori:
+					return new DynAngleH();
+				case DynMeasureTypes.AngleVerti:
+					return new DynAngleV();
 				default:
 					return null;
 			}
