@@ -37,7 +37,7 @@ namespace Ralralin.DocClasses
 	/// them (variables, plans, graphs, measures, time events), with the current time and the
 	/// animation that moves it.
 	/// </summary>
-	public class CDocument : IDocument, IOrthogonalViewer
+	public partial class CDocument : IDocument, IOrthogonalViewer
 	{
 		/// <summary>Area the document's curves are drawn in, in pixels.</summary>
 		public Rectangle DrawingArea { get; set; }
