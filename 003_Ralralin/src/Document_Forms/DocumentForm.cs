@@ -119,6 +119,7 @@ namespace Ralralin.Document_Forms
             ToolStripMenuItem view = new ToolStripMenuItem("Vie&w") { Name = "viewMenu" };
             AddItem(view, "&Time events", () => { TimeEventsUserControl control = new TimeEventsUserControl(); HostInWorkspace(control); control.Init(document); }, "timeEventsMenuItem");
             AddItem(view, "&Coordinates", () => { CoordinatesViewerUsrCtrl control = new CoordinatesViewerUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "coordinatesMenuItem");
+            AddItem(view, "&Kinegram", () => HostInWorkspace(new KineUserControl { Document = document }), "kinegramMenuItem");
             AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
 
             menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });

@@ -155,6 +155,8 @@ namespace Ralralin.UserControls
                 if (thisDoc == null)
                     return;
                 thisDoc.DocChangeDlg += dChangeDlg = DocChangeHandler;
+                if (thisDoc is CDocument document)
+                    document.SagaDocumentContainer = this;
                 if (kine == null)
                     InitView(thisDoc.Kinegram);
             }

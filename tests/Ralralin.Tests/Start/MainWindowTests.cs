@@ -93,7 +93,7 @@ namespace Ralralin.Tests.Start
         }
 
         [Fact]
-        public void AC3DFileOpensAsADocumentWhoseTimeEventsShowInTheWorkspace()
+        public void AC3DFileOpensAsADocumentWhoseTimeEventsAndKinegramShowInTheWorkspace()
         {
             MoviaForm moviaForm = StartMainWindow();
             string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
@@ -109,6 +109,10 @@ namespace Ralralin.Tests.Start
 
                 Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
                 Assert.Single(Hosted<TimeEventsUserControl>(moviaForm));
+
+                // The kinegram is the document's 3D window.
+                Item(documentForm.MainMenuStrip, "kinegramMenuItem").PerformClick();
+                Assert.Same(Hosted<KineUserControl>(moviaForm).Single(), document.FormDocument);
             }
             finally
             {
