@@ -136,6 +136,8 @@ namespace Ralralin
 			ToolStripMenuItem database = new ToolStripMenuItem("&Database") { Name = "databaseMenu" };
 			database.DropDownItems.Add(new ToolStripMenuItem("&Setup...", null, (s, e) => ShowDBSetup()) { Name = "dbSetupMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Tests", null, (s, e) => tabControl.SelectedTab = testsPage) { Name = "testsMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("Pat&ients", null, (s, e) => ShowEntities(MainEntitiesTypes.Patient, "Patients")) { Name = "patientsMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("Ope&rators", null, (s, e) => ShowEntities(MainEntitiesTypes.Operator, "Operators")) { Name = "operatorsMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("New &patient...", null, (s, e) => ShowPersonDefinition(new PersonDefUserControl())) { Name = "newPatientMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("New &operator...", null, (s, e) => ShowPersonDefinition(new OperatorDefUserControl())) { Name = "newOperatorMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Import files...", null, (s, e) => ShowImport()) { Name = "importFilesMenuItem" });
@@ -146,6 +148,8 @@ namespace Ralralin
 			tools.DropDownItems.Add(new ToolStripMenuItem("&Preferences...", null, (s, e) => ShowPreferencesForm(PrefCategories.Generalities)) { Name = "preferencesMenuItem" });
 			tools.DropDownItems.Add(new ToolStripMenuItem("&Capture sequencer...", null, (s, e) => ShowCaptureSequencer()) { Name = "captureSequencerMenuItem" });
 			tools.DropDownItems.Add(new ToolStripMenuItem("C&ameras", null, (s, e) => ShowCameras()) { Name = "camerasMenuItem" });
+			tools.DropDownItems.Add(new ToolStripMenuItem("Camera a&ttributes...", null, (s, e) => new CameraAttributesForm { Owner = this }.Show()) { Name = "cameraAttributesMenuItem" });
+			tools.DropDownItems.Add(new ToolStripMenuItem("Video &overlay...", null, (s, e) => new VideoScreenOverlaySetupForm { Owner = this }.Show()) { Name = "videoOverlayMenuItem" });
 
 			ToolStripMenuItem help = new ToolStripMenuItem("&Help") { Name = "helpMenu" };
 			help.DropDownItems.Add(new ToolStripMenuItem("&About...", null, (s, e) => { using (AboutForm about = new AboutForm()) about.ShowDialog(this); }) { Name = "aboutMenuItem" });
@@ -179,6 +183,16 @@ namespace Ralralin
 			window.Controls.Add(control);
 			window.Show();
 			return window;
+		}
+
+		/// <summary>
+		/// Lists the patients (or operators) of the database.
+		/// </summary>
+		private void ShowEntities(MainEntitiesTypes type, string text)
+		{
+			DbMainEntitiesViewerUserControl viewer = new DbMainEntitiesViewerUserControl(type);
+			ShowInWindow(viewer, text);
+			viewer.UpdateContents();
 		}
 
 		/// <summary>

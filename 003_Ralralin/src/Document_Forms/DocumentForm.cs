@@ -20,6 +20,7 @@ using Ralralin.Document_Forms.Microstrain;
 using Ralralin.Document_Forms.PlanDefForms;
 using Ralralin.Document_Forms.VarDefForms;
 using Ralralin.Document_Forms.ViewForms;
+using Ralralin.CaptureUserControls;
 using Ralralin.UserControls;
 using Ralralin.Utility_classes;
 using Ralralin.WirelessSensor;
@@ -101,6 +102,7 @@ namespace Ralralin.Document_Forms
             AddItem(definitions, "3D &post-processing...", ShowPostProcess3DForm, "postProcess3DMenuItem");
 
             ToolStripMenuItem setup = new ToolStripMenuItem("&Setup") { Name = "setupMenu" };
+            AddItem(setup, "Ca&pture setup...", () => (Owner as MoviaForm ?? Program.MoviaFormInstance).ShowInWindow(document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc), Text), "captureSetupMenuItem");
             AddItem(setup, "&Analog channels...", ShowADSetupForm, "adSetupMenuItem");
             AddItem(setup, "&Force plates...", ShowFPSetupForm, "fpSetupMenuItem");
             AddItem(setup, "Analog &calibration...", ShowADCalibrator, "adCalibratorMenuItem");

@@ -146,6 +146,32 @@ namespace Ralralin.Tests.Start
             }
         }
 
+        [Fact]
+        public void TheDatabaseMenuListsThePatientsAndTheDocumentWindowOpensTheCaptureSetup()
+        {
+            Database.DatabaseSetup.UseSqlite(Database.DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10) });
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                Item(moviaForm.MainMenuStrip, "patientsMenuItem").PerformClick();
+                var viewer = moviaForm.OwnedForms.SelectMany(f => Hosted<DB.Forms.DbMainEntitiesViewerUserControl>(f)).Single();
+                Assert.Single(viewer.GetDisplayedPatients());
+
+                DocumentForm documentForm = moviaForm.OpenDocument(new CDocument("walk"));
+                Item(documentForm.MainMenuStrip, "captureSetupMenuItem").PerformClick();
+                Assert.Single(moviaForm.OwnedForms.SelectMany(f => Hosted<CaptureUserControls.CaptureWizardUserControl>(f)));
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                DBSetupForm.DBSettings.SqlEngine.Close();
+                DBSetupForm.DBSettings.SqlEngine = null;
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
     }
