@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ralralin;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.Application_classes;
@@ -317,6 +318,7 @@ namespace Ralralin.DocClasses.Computer3D
 
        public override void IC3DComputer()
         {
+            base.IC3DComputer();
         }
 
         private static void InitDisparity()
@@ -331,6 +333,7 @@ namespace Ralralin.DocClasses.Computer3D
             
             set
             {
+                base.NbCamera = value;
             }
         }
 
@@ -364,7 +367,7 @@ namespace Ralralin.DocClasses.Computer3D
 
         public override bool Compute3DAtIm(int Im)
         {
-            return true;
+            return base.Compute3DAtIm(Im);
         }
 
         private void BuildTables()
@@ -463,6 +466,8 @@ namespace Ralralin.DocClasses.Computer3D
     {
         public virtual void IC3DComputer()
         {
+            itsPoint3DList = new Point3DList();
+            itsGroupe3DList = new Group3DList();
         }
 
         /// <summary>
@@ -471,10 +476,20 @@ namespace Ralralin.DocClasses.Computer3D
         /// </summary>
         public virtual void IC3DComputer(CData2DAccess[] data2DPaths, CData3DAccess data3DPath)
         {
+            this.data2DPaths = data2DPaths;
+            this.data3DPath = data3DPath;
+            NbCamera = data2DPaths.Length;
+            IC3DComputer();
         }
 
+        /// <summary>
+        /// Each channel is one camera: its model and its 2D data, in the list's order.
+        /// </summary>
         public virtual void IC3DComputer(VoieVideo3DList voies, CData3DAccess data3DPath)
         {
+            cameraModels = new CALH2_ModelList();
+            cameraModels.AddRange(voies.Select(v => v.model));
+            IC3DComputer(voies.Select(v => v.Data2D).ToArray(), data3DPath);
         }
 
         protected virtual int NbCamera
@@ -482,6 +497,7 @@ namespace Ralralin.DocClasses.Computer3D
            
             set
             {
+                nbCamera = value;
             }
         }
 
@@ -489,10 +505,11 @@ namespace Ralralin.DocClasses.Computer3D
         {
             get
             {
-                return null;
+                return boundingBox;
             }
             set
             {
+                boundingBox = value;
             }
         }
 
@@ -500,10 +517,11 @@ namespace Ralralin.DocClasses.Computer3D
         {
             get
             {
-                return null;
+                return data2DPaths;
             }
             set
             {
+                data2DPaths = value;
             }
         }
 
@@ -511,29 +529,31 @@ namespace Ralralin.DocClasses.Computer3D
         {
             get
             {
-                return null;
+                return data3DPath;
             }
             set
             {
+                data3DPath = value;
             }
         }
 
         public CALH2_ModelList CameraModels
         {
-          get => null;
+          get => cameraModels;
           set 
             {
+                cameraModels = value;
             }
         }
 
         public Point3DList Point3DList
         {
-            get => null;
+            get => itsPoint3DList;
         }
 
         public Group3DList Groupe3DList
         {
-            get => null;
+            get => itsGroupe3DList;
         }
 
         /// <summary>
@@ -557,13 +577,18 @@ namespace Ralralin.DocClasses.Computer3D
         public bool IsImageComplete(int Im)
         {
            
-            return true;
+            return data3DPath.IsImageComplete(Im);
         }
 
+        /// <summary>
+        /// Triangulates the numbered markers of image Im and records them in the 3D data; true
+        /// when at least one marker was reconstructed.
+        /// </summary>
         public virtual bool Compute3DAtIm(int Im)
         {
-          
-            return true;
+            ReCompute3DPoints(Im);
+            Select3DComputedAtIm(Im, true);
+            return itsGroupe3DList.Count > 0;
         }
 
         public virtual void Optimize3DCoordinates()
@@ -571,25 +596,80 @@ namespace Ralralin.DocClasses.Computer3D
            ;
         }
 
+        /// <summary>
+        /// Places the group's point by least squares on all the 2D points of its members (every
+        /// camera that sees it) and returns the RMS reprojection residual in pixels.
+        /// </summary>
         public double OptimizeGroup3D(Group3D group3d, int Im)
         {
             double result = 0.0;
-           
+            var points2D = new List<Point2D>();
+            foreach (Point3D p3d in group3d)
+                foreach (Point2D p2d in new[] { p3d.P1, p3d.P2 })
+                    if (!points2D.Exists(p => p.Equals(p2d)))
+                        points2D.Add(p2d);
+            var projs = points2D.Select(p => cameraModels.GetProjMat(p.Camera)).ToList();
+            var pts = points2D.Select(p => data2DPaths[p.Camera].GetImage(Im).Points[p.Index]).ToList();
+            SPoint3D M = new SPoint3D();
+            if (!Triangulate(projs, pts, ref M))
+                return -1.0;
+            group3d.P3D = M;
+            for (int i = 0; i < projs.Count; i++)
+            {
+                MatrixD p = projs[i];
+                double w = p[2, 0] * M.X + p[2, 1] * M.Y + p[2, 2] * M.Z + p[2, 3];
+                double du = (p[0, 0] * M.X + p[0, 1] * M.Y + p[0, 2] * M.Z + p[0, 3]) / w - pts[i].x;
+                double dv = (p[1, 0] * M.X + p[1, 1] * M.Y + p[1, 2] * M.Z + p[1, 3]) / w - pts[i].y;
+                result += du * du + dv * dv;
+            }
 
-            return result;
+            return Math.Sqrt(result / projs.Count);
         }
 
+        /// <summary>
+        /// Linear least squares: each camera's projection P and point (u, v) give the rows
+        /// (P0 - u P2) M = 0 and (P1 - v P2) M = 0 on M = (X, Y, Z, 1).
+        /// </summary>
+        private static bool Triangulate(IList<MatrixD> projs, IList<SPoint2D> points, ref SPoint3D M)
+        {
+            var a = new MatrixD(2 * projs.Count, 3);
+            var b = new VectorD(2 * projs.Count);
+            for (int i = 0; i < projs.Count; i++)
+            {
+                double[] uv = { points[i].x, points[i].y };
+                for (int r = 0; r < 2; r++)
+                {
+                    for (int k = 0; k < 3; k++)
+                        a[2 * i + r, k] = projs[i][r, k] - uv[r] * projs[i][2, k];
+                    b[2 * i + r] = uv[r] * projs[i][2, 3] - projs[i][r, 3];
+                }
+            }
+            VectorD x = a.ATxV(b);
+            bool solved = LU.Solve(a.ATxA(), x);
+            M = solved ? new SPoint3D(x) : SPoint3D.BadMarker;
+            return solved;
+        }
+
+        /// <summary>
+        /// Records the numbered groups in the 3D data (and numbers their 2D points).
+        /// </summary>
         public void Select3DComputedAtIm(int Im, bool record3D)
         {
+            foreach (Group3D group3d in itsGroupe3DList)
+                if (group3d.Number >= 0)
+                    AffectNumberFromGroup(Im, group3d.Number, group3d, record3D);
         }
 
         public void AffectNumberFromGroup(int Im, int Number, Group3D aGroup3D, bool record3D)
         {
+            aGroup3D.Number = Number;
+            if (record3D)
+                aGroup3D.RecordToDocument(Im, Number, data3DPath, data2DPaths);
         }
 
         public void ReCompute3DPoints(int Im)
         {
-           
+            ReCompute3DPoints(Im, true);
         }
 
         /// <summary>
@@ -597,20 +677,56 @@ namespace Ralralin.DocClasses.Computer3D
         /// </summary>
         public void ReCompute3DPoints(int Im, bool withBBox)
         {
-        
+            itsPoint3DList.Clear();
+            itsGroupe3DList.Clear();
+            for (int num = 0; num < data3DPath.Data3D[Im].Length; num++)
+            {
+                Group3D group3d = CreateGroup3D(Im, num);
+                if (group3d != null)
+                    itsGroupe3DList.Add(group3d);
+            }
+            if (withBBox && boundingBox != null)
+                itsGroupe3DList.ClearOutOfBoundingBox(boundingBox, itsPoint3DList);
         }
 
+        /// <summary>
+        /// The group of marker num at image Im: one point per pair of cameras that both see it
+        /// (a 2D point at (0, 0) is absent), placed then on all of them; null when fewer than two
+        /// cameras see it.
+        /// </summary>
         public Group3D CreateGroup3D(int Im, int num)
         {
             Group3D result = null;
-           
+            Func<int, int> indexIn = cam =>
+            {
+                Image2D im2d = data2DPaths[cam].GetImage(Im);
+                return im2d == null ? -1 : Array.FindIndex(im2d.Points, p => p.num == num && (p.x != 0 || p.y != 0));
+            };
+            for (int c1 = 0; c1 < nbCamera - 1; c1++)
+            {
+                int i1 = indexIn(c1);
+                for (int c2 = c1 + 1; c2 < nbCamera && i1 >= 0; c2++)
+                {
+                    int i2 = indexIn(c2);
+                    if (i2 < 0)
+                        continue;
+                    Point3D p3d = ComputePoint(Im, new Point2D { Camera = c1, Index = i1 }, new Point2D { Camera = c2, Index = i2 });
+                    itsPoint3DList.Add(p3d);
+                    if (result == null)
+                        result = new Group3D { Number = num };
+                    result.AddPoint3D(p3d);
+                }
+            }
+            if (result != null)
+                OptimizeGroup3D(result, Im);
             return result;
         }
 
         private Point3D ComputePoint(int im, Point2D point1, Point2D point2)
         {
-            Point3D result = null;
-            
+            Point3D result = new Point3D { P1 = point1, P2 = point2 };
+            Compute3DPoint(point1.Camera, point2.Camera, data2DPaths[point1.Camera].GetImage(im).Points[point1.Index],
+                data2DPaths[point2.Camera].GetImage(im).Points[point2.Index], ref result.P);
             return result;
         }
 
@@ -637,7 +753,7 @@ namespace Ralralin.DocClasses.Computer3D
         /// </summary>
         public virtual void Compute3DPoint(MatrixD P1, MatrixD P2, SPoint2D Point1, SPoint2D Point2, ref SPoint3D M)
         {
-           
+            Triangulate(new[] { P1, P2 }, new[] { Point1, Point2 }, ref M);
         }
 
         public void CheckAllGroup3D(int Im)
