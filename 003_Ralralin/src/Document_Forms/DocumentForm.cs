@@ -100,6 +100,7 @@ namespace Ralralin.Document_Forms
             AddItem(definitions, "&Sticks...", ShowSticksEditor, "sticksMenuItem");
             AddItem(definitions, "&Dynamic measures...", ShowDynMeasuresEditor, "dynMeasuresMenuItem");
             AddItem(definitions, "3D &post-processing...", ShowPostProcess3DForm, "postProcess3DMenuItem");
+            AddItem(definitions, "&Compute 3D", Compute3D, "compute3DMenuItem");
 
             ToolStripMenuItem setup = new ToolStripMenuItem("&Setup") { Name = "setupMenu" };
             AddItem(setup, "Ca&pture setup...", () => (Owner as MoviaForm ?? Program.MoviaFormInstance).ShowInWindow(document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc), Text), "captureSetupMenuItem");
@@ -140,6 +141,24 @@ namespace Ralralin.Document_Forms
             control.Text = document.Name;
             control.Size = new Size(640, 360);
             (Owner as MoviaForm ?? Program.MoviaFormInstance).HostControl(control);
+        }
+
+        /// <summary>
+        /// Computes the markers' 3D positions at every image from their 2D points in the
+        /// document's calibrated cameras.
+        /// </summary>
+        public void Compute3D()
+        {
+            if (document.Data3DPath == null)
+            {
+                MessageBox.Show(this, "The document has no 3D data.", Text);
+                return;
+            }
+            DocClasses.Computer3D.CALH2_Computer3D computer = new DocClasses.Computer3D.CALH2_Computer3D();
+            computer.IC3DComputer(document.Voies, document.Data3DPath);
+            for (int im = 0; im < document.Data3DPath.NbImages; im++)
+                computer.Compute3DAtIm(im);
+            document.ConfirmNewData(kDocChgReasons.AllDataChanged);
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)

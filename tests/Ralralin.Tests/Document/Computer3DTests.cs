@@ -1,3 +1,4 @@
+using System.Linq;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Computer3D;
 using Ralralin.DocClasses.DataAccess;
@@ -35,10 +36,9 @@ namespace Ralralin.Tests.Document
 					doc.Voies[c].Data2D.GetImage(0).Points[Markers.Length - 1 - n] = new SPoint2D(
 						(int)(1000 * (m[0] + t[0]) / (m[2] + t[2]) + 320), (int)(1000 * (m[1] + t[1]) / (m[2] + t[2]) + 240), n, 1);
 				}
-			var computer = new CALH2_Computer3D();
-			computer.IC3DComputer(doc.Voies, doc.Data3DPath);
-
-			Assert.True(computer.Compute3DAtIm(0));
+			using (var documentForm = new Ralralin.Document_Forms.DocumentForm(doc))
+				documentForm.MainMenuStrip.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>())
+					.Single(i => i.Name == "compute3DMenuItem").PerformClick();
 
 			for (int n = 0; n < 3; n++)
 			{
