@@ -468,6 +468,9 @@ namespace Ralralin.UserControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && thisDoc != null && dChangeDlg != null)
+                thisDoc.DocChangeDlg -= dChangeDlg;
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
