@@ -32,7 +32,7 @@ namespace Ralralin.Document_Forms
     /// information, and a menu that opens each tool on the document. Each tool form is owned by
     /// this window, is created on its first showing and shown again afterwards.
     /// </summary>
-    public class DocumentForm : Form, IDocumentContainer, ITestHostForm, IPrintableContents
+    public class DocumentForm : Form, IDocumentContainer, ITestHostForm, IPrintableContents, ISaga3rtAppForm
     {
         private readonly CDocument document;
         private readonly MenuStrip menu = new MenuStrip();
@@ -117,6 +117,7 @@ namespace Ralralin.Document_Forms
             AddItem(video, "&Mixer", () => ShowVideoMixForm(MixingModes.None), "mixerMenuItem");
             AddItem(video, "&Clap synchronisation...", ShowClapForm, "clapMenuItem");
             AddItem(video, "Camera &pre-calibration...", ShowPreCalibrateCamForm, "preCalibMenuItem");
+            AddItem(video, "&Network cameras...", ShowCameraManagerForm, "cameraManagerMenuItem");
             AddItem(video, "&Time events images", UpdateTEsImages, "teImagesMenuItem");
 
             ToolStripMenuItem view = new ToolStripMenuItem("Vie&w") { Name = "viewMenu" };
@@ -354,7 +355,11 @@ namespace Ralralin.Document_Forms
         private PreCalibForm preCalibForm;
         public PreCalibForm GetPreCalibrateCamForm() => preCalibForm;
         public void SetPreCalibrateCamForm(PreCalibForm aPreCalibForm) => preCalibForm = aPreCalibForm;
-        public void ShowPreCalibrateCamForm() => ShowTool(ref preCalibForm, () => new PreCalibForm());
+        public void ShowPreCalibrateCamForm() => ShowTool(ref preCalibForm, () => { PreCalibForm form = new PreCalibForm(); form.RegisterAppForm(this); return form; });
+
+        private Document_Forms.AcquisitionForms.SagaCamManagerForm sagaCamManagerForm;
+        public void SetSagaCamManagerForm(Document_Forms.AcquisitionForms.SagaCamManagerForm aSagaCamManagerForm) => sagaCamManagerForm = aSagaCamManagerForm;
+        public void ShowCameraManagerForm() => ShowTool(ref sagaCamManagerForm, () => new Document_Forms.AcquisitionForms.SagaCamManagerForm(document));
 
         private PostProcess3DForm postProcess3DForm;
         public PostProcess3DForm GetPostProcess3DForm() => postProcess3DForm;

@@ -67,7 +67,7 @@ namespace Ralralin.Tests.Start
         }
 
         [Fact]
-        public void OpenedDocumentHasAWindowThatOpensTheVariablesDefinition()
+        public void OpenedDocumentHasAWindowThatOpensTheVariablesDefinitionAndTheCameraManager()
         {
             MoviaForm moviaForm = StartMainWindow();
             try
@@ -80,6 +80,9 @@ namespace Ralralin.Tests.Start
                 Item(documentForm.MainMenuStrip, "variablesMenuItem").PerformClick();
                 Assert.True(documentForm.VarDefForm.Visible);
                 Assert.Contains(documentForm.VarDefForm, documentForm.OwnedForms);
+
+                Item(documentForm.MainMenuStrip, "cameraManagerMenuItem").PerformClick();
+                Assert.Single(documentForm.OwnedForms.OfType<Document_Forms.AcquisitionForms.SagaCamManagerForm>());
 
                 documentForm.Close();
                 Assert.Empty(moviaForm.DocList);
