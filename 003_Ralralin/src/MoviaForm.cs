@@ -263,7 +263,23 @@ namespace Ralralin
 			if (test.Document == null)
 				test.UpdateDoc();
 			test.Document.TestDoc = test;
+			ShowStoredGaitReport(test);
 			test.DocumentContainer = OpenDocument(test.Document);
+		}
+
+		/// <summary>
+		/// A test opening (its document not yet in a window) shows the gait results stored with it
+		/// in the workspace.
+		/// </summary>
+		private void ShowStoredGaitReport(Test test)
+		{
+			if (test.Document.DocumentContainer != null)
+				return;
+			GaitReportUserControl report = new GaitReportUserControl(test) { Text = test.Document.Name, Size = new Size(640, 360) };
+			if (test.LoadGaitAnalysis())
+				HostControl(report);
+			else
+				report.Dispose();
 		}
 
 		private void CompareTests(List<int> testsIds)

@@ -67,6 +67,25 @@ namespace Ralralin.Application_classes
 				&& string.Equals(Path.GetFullPath(_sessionFileName), Path.GetFullPath(sessionFile), StringComparison.OrdinalIgnoreCase);
 		}
 
+		/// <summary>
+		/// The open documents by their Unique (null for one not open).
+		/// </summary>
+		public System.Collections.Hashtable UidList
+		{
+			get
+			{
+				var uids = new System.Collections.Hashtable();
+				foreach (CDocument doc in this)
+					uids[doc.Unique] = doc;
+				return uids;
+			}
+		}
+
+		/// <summary>
+		/// The document of the front window.
+		/// </summary>
+		public CDocument MainDocument => FrontDoc;
+
         /// <summary>
         /// Gets or sets the session which is the front window.
         /// </summary>
@@ -99,6 +118,7 @@ namespace Ralralin.Application_classes
 				return;
 			}
 			base.Remove(obj);
+			obj.Base = null;
 			// The last document opened becomes the front one when the front one goes.
 			if (obj == _frontDoc)
 				FrontDoc = Count > 0 ? this[Count - 1] : null;
@@ -112,6 +132,7 @@ namespace Ralralin.Application_classes
 		{
 			if (_appForm.InvokeRequired)
 				return (int)_appForm.Invoke(new Func<int>(() => Add(document)));
+			document.Base = this;
 			return base.Add(document);
 		}
 

@@ -731,6 +731,38 @@ namespace Ralralin.DocClasses
 		}
 
 		public bool VideoFilesInPreparation { get; set; }
+
+		/// <summary>The video shows its group's recording (saved by its file name only).</summary>
+		public bool VisibleByUserAsGroupVideo { get; set; }
+
+		/// <summary>The documents a video view jumps to: the reference video, the one compared with it, its group's video.</summary>
+		public CDocument ReferenceDocument { get; set; }
+		public CDocument ComparedDocument { get; set; }
+		public CDocument GroupDocument { get; set; }
+		public IDocument RefDoc() => ReferenceDocument;
+		public IDocument CompareDoc() => ComparedDocument;
+		public IDocument GroupDoc() => GroupDocument;
+
+		/// <summary>The open documents this one is listed in (set by the list), where it is found by Unique.</summary>
+		public Application_classes.CDocumentList Base { get; set; }
+		public string Unique { get; } = Guid.NewGuid().ToString("N");
+
+		const string XmlAttr_DocUid = "DOC_UID", XmlAttr_DocName = "DOC_NAME", XmlAttr_DocFile = "DOC_FILE";
+
+		/// <summary>Writes which document a view shows, as attributes of the view's element.</summary>
+		public void PutTo(XmlWriter writer)
+		{
+			writer.WriteAttributeString(XmlAttr_DocUid, Unique);
+			writer.WriteAttributeString(XmlAttr_DocName, Name);
+			writer.WriteAttributeString(XmlAttr_DocFile, FileName ?? "");
+		}
+
+		public static void CompleteDictionary(XmlDictionary dictionary)
+		{
+			dictionary.Add(XmlAttr_DocUid);
+			dictionary.Add(XmlAttr_DocName);
+			dictionary.Add(XmlAttr_DocFile);
+		}
 		#endregion
 
 		#region Animation

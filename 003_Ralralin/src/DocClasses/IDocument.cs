@@ -30,6 +30,11 @@ namespace Ralralin.DocClasses
 
         void FindAndUpdateVarDependencies(CVariable oldVar, CVariable modifiedVar);
         void BroadcastDocChanged(kDocChgReasons reason, object info);
+        void AddDocChangeDlg(docChangeDlg dlg);
+        void RemoveDocChangeDlg(docChangeDlg dlg);
+        Application_classes.CDocumentList Base { get; }
+        string Unique { get; }
+        void PutTo(System.Xml.XmlWriter writer);
 
         bool CapturedVideoFilesPresent { get; set; }
         Rectangle DrawingArea { get; set; }

@@ -120,6 +120,8 @@ namespace Ralralin.Document_Forms
             AddItem(view, "&Time events", () => { TimeEventsUserControl control = new TimeEventsUserControl(); HostInWorkspace(control); control.Init(document); }, "timeEventsMenuItem");
             AddItem(view, "&Coordinates", () => { CoordinatesViewerUsrCtrl control = new CoordinatesViewerUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "coordinatesMenuItem");
             AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
+            AddItem(view, "Simple &video", ShowSimpleVideos, "simpleVideoMenuItem");
+            AddItem(view, "C&urves", ShowCurves, "curvesMenuItem");
 
             menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });
 
@@ -137,6 +139,43 @@ namespace Ralralin.Document_Forms
             control.Text = document.Name;
             control.Size = new Size(640, 360);
             (Owner as MoviaForm ?? Program.MoviaFormInstance).HostControl(control);
+        }
+
+        /// <summary>
+        /// Shows each video of the document in a simple video view in the workspace.
+        /// </summary>
+        public void ShowSimpleVideos()
+        {
+            if (document.NbVideo == 0)
+            {
+                MessageBox.Show(this, "The document has no video.", Text);
+                return;
+            }
+            for (int nuVideo = 0; nuVideo < document.NbVideo; nuVideo++)
+            {
+                SimpleVideoUserControl control = new SimpleVideoUserControl(nuVideo, document);
+                HostInWorkspace(control);
+                control.InitMovie();
+            }
+        }
+
+        /// <summary>
+        /// Shows the document's main graph (else a curve of its variables) in a curves view in the
+        /// workspace; the view takes its document from the hosting form around it.
+        /// </summary>
+        public void ShowCurves()
+        {
+            DocClasses.Graph_Classes.CCurve curve = document.MainCurve;
+            if (curve == null)
+            {
+                curve = new DocClasses.Graph_Classes.CCurve(document);
+                curve.List.AddRange(document.Variables.Cast<DocClasses.Variable_Classes.CVariable>());
+            }
+            CHostingForm host = new CHostingForm(document) { TopLevel = false, FormBorderStyle = FormBorderStyle.None, Visible = true };
+            CurvesUserControl view = new CurvesUserControl { Dock = DockStyle.Fill };
+            host.Controls.Add(view);
+            HostInWorkspace(host);
+            view.InitView(curve);
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)

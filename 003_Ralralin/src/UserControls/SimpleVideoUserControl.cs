@@ -14,7 +14,7 @@ namespace Ralralin.UserControls
     /// Hosted view of one document with buttons to jump to its reference and to pause or resume
     /// every view.
     /// </summary>
-    public class SimpleVideoUserControl : UserControl, IHostableControl
+    public partial class SimpleVideoUserControl : UserControl, IHostableControl
     {
 
         public event EventHandler Closing;
@@ -61,7 +61,7 @@ namespace Ralralin.UserControls
 
             // Window, panel and stored video size all take the document size, so the document must
             // be non-null here.
-            videoSize = Size = panel1.Size = itsDocument.Size;
+            videoSize = Size = panel1.Size = itsDocument.DrawingArea.Size;
 
             itsDocChangeDlg = new docChangeDlg(DocChangeHandler);
             itsDocument.AddDocChangeDlg(itsDocChangeDlg);
@@ -83,7 +83,7 @@ namespace Ralralin.UserControls
                 {
                     // Tells other listeners the document is deleted before unhooking this view, so
                     // they see the notification while this handler is still registered.
-                    itsDocument.doChange(0, kDocChgReasons.kDocDeleted, null);
+                    itsDocument.BroadcastDocChanged(kDocChgReasons.kDocDeleted, null);
                     itsDocument.RemoveDocChangeDlg(itsDocChangeDlg);
                     itsDocChangeDlg = null;
                 }
@@ -101,6 +101,7 @@ namespace Ralralin.UserControls
                         qPredictionMutex_.ReleaseMutex();
                     }
                 }
+                player?.Dispose();
                 components.Dispose();
             }
 
@@ -125,7 +126,7 @@ namespace Ralralin.UserControls
                 toolTipOnContextMenu.SetToolTip(this.resumeVideoButton, "Resume the video in all views");
             }
 
-            VideoDocument itsVideoDoc = itsDocument as VideoDocument;
+            CDocument itsVideoDoc = itsDocument as CDocument;
             if(itsVideoDoc != null)
             {
                 // Group videos get a white background, all others light gray.
@@ -138,6 +139,7 @@ namespace Ralralin.UserControls
                     this.BackgroundColor = System.Drawing.Color.White;
                 }
             }
+            OpenVideo();
         }
 
         void gotoSecondaryDoc(string docUID)
@@ -157,7 +159,7 @@ namespace Ralralin.UserControls
         /// </summary>
         void gotoRef()
         {
-            VideoDocument vdRef = itsDocument as VideoDocument;
+            CDocument vdRef = itsDocument as CDocument;
             IDocument referenceDoc = null;
             for (; ; )
             {
@@ -204,7 +206,7 @@ namespace Ralralin.UserControls
         {
             if (dictionary != null)
             {
-                Ralralin.DocClasses.Document.CompleteDictionary(dictionary);
+                Ralralin.DocClasses.CDocument.CompleteDictionary(dictionary);
             }
         }
         
@@ -212,7 +214,7 @@ namespace Ralralin.UserControls
         {
             if (writer != null)
             {
-                VideoDocument vdRef = itsDocument as VideoDocument;
+                CDocument vdRef = itsDocument as CDocument;
                 // Group videos save only their file name below, not the document or background
                 // color, so loading must handle both shapes.
                 if (vdRef == null || !vdRef.VisibleByUserAsGroupVideo)
@@ -230,7 +232,7 @@ namespace Ralralin.UserControls
                 {
                     if (vdRef.VisibleByUserAsGroupVideo)
                     {
-                        String wmpFileName = itsDocument.GetFile("FileName");
+                        String wmpFileName = itsDocument.FileName;
 
                         writer.WriteAttributeString("WmpFileName", wmpFileName);
                     }
@@ -240,10 +242,13 @@ namespace Ralralin.UserControls
       
         public void ShowCurrTime()
         {
+            ShowVideoAtCurrentTime();
         }
 
         protected void DocChangeHandler(kDocChgReasons reason, object info)
         {
+            if (reason == kDocChgReasons.NewCurrentTime || reason == kDocChgReasons.NewVideoTime || reason == kDocChgReasons.NewVideoSyncOffset)
+                ShowCurrTime();
         }
 
         public void PauseVideoLocally()
@@ -263,7 +268,7 @@ namespace Ralralin.UserControls
         public Image GetCurrImage()
         {
             Image res = null;
-            VideoDocument itsVideoDoc = itsDocument as VideoDocument;
+            CDocument itsVideoDoc = itsDocument as CDocument;
             if (itsVideoDoc == null)
             {
                 return null;
@@ -272,6 +277,7 @@ namespace Ralralin.UserControls
             {
                 return null;
             }
+            res = player?.GetCurrentImage();
             return res;
         }
 
