@@ -483,7 +483,7 @@ namespace Ralralin.DB
 
             this.NewGaitAnalysis = false;//for not saving as the data comes from the database
 
-            GaitSpatioTemporalAnalysisLoadedArgs argsToCaller = new GaitSpatioTemporalAnalysisLoadedArgs(this.FootSupports, this.SpatioTempParams);
+            GaitSpatioTemporalAnalysisLoadedArgs argsToCaller = new GaitSpatioTemporalAnalysisLoadedArgs(this.FootSupports, this.SpatioTempParams, this.GlobalGaitParams);
 
             GaitSpatioTemporalAnalysisLoaded?.Invoke(this, new GaitSpatioTemporalEventArgs(argsToCaller.GaitSpatioTemporal));
 

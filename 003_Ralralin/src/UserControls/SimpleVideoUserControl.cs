@@ -31,7 +31,7 @@ namespace Ralralin.UserControls
         private bool playing_;
         private bool aRependre_ = false;
 
-        private TimeAndSample prevTime_;
+        private TimeAndSample prevTime_ = new TimeAndSample();
         double frameRate_;
         System.Threading.Mutex bacteMutex_;
         System.Threading.Mutex qPredictionMutex_;

@@ -149,5 +149,54 @@ namespace Ralralin.Tests.Gait
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void ATestReopenedWithStoredGaitResultsShowsItsReport()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+                db.NewTest(Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", "Lovelace")));
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
+                manager.Init();
+                TabControl tabs = Field<TabControl>(moviaForm, "tabControl");
+                tabs.SelectedTab = Field<TabPage>(moviaForm, "testsPage");
+                Button view = Field<Button>(manager, "btnViewTest");
+
+                // opened without stored results: no report
+                view.PerformClick();
+                Assert.Empty(Hosted<GaitReportUserControl>(moviaForm));
+                DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
+                foreach (var (side, first) in new[] { ("Left", 0f), ("Right", 0.6f) })
+                    for (int i = 0; i < 3; i++)
+                    {
+                        documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + 1.2f * i, "Gait"));
+                        documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd", "E", first + 1.2f * i + 0.5f, "Gait"));
+                    }
+                Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
+                Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
+                documentForm.Close();
+                Hosted<GaitReportUserControl>(moviaForm).Single().Dispose();
+
+                tabs.SelectedTab = Field<TabPage>(moviaForm, "testsPage");
+                view.PerformClick();
+                DataGridView supports = SupportsGrid(moviaForm);
+                Assert.Equal(6, supports.Rows.Count);
+                Assert.Equal("2.057", supports.Rows[0].Cells["StrideLength"].Value);
+                // each side's averages and its global parameters (steps, speed, cadence)
+                DataGridView averages = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1);
+                Assert.Equal(4, averages.Rows.Count);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
     }
 }

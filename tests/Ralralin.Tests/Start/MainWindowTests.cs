@@ -142,6 +142,72 @@ namespace Ralralin.Tests.Start
             }
         }
 
+        [Fact]
+        public void TheViewMenuHostsASimpleVideoViewOfTheDocumentsVideoThatPausesAndResumesTheViews()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "simple-video-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var frames = new System.Collections.Generic.List<IntPtr>();
+            MoviaForm moviaForm = StartMainWindow();
+            var no = new Timer { Interval = 100 };
+            try
+            {
+                var document = new CDocument("walk");
+                document.SetVideoCaptureFileNames(new System.Collections.Specialized.StringCollection { Video.AviFileWriterTests.WriteFrames(Path.Combine(dir, "0.avi"), 32, 24, 3, frames) });
+                // the window asks whether to show the videos in the mixer: no
+                no.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal)?
+                    .Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "No").PerformClick();
+                no.Start();
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                Application.DoEvents();
+                no.Stop();
+
+                Item(documentForm.MainMenuStrip, "simpleVideoMenuItem").PerformClick();
+                SimpleVideoUserControl view = Hosted<SimpleVideoUserControl>(moviaForm).Single();
+                Assert.Same(document, view.Document);
+                var player = (DraleTix.VideoPlayer)typeof(SimpleVideoUserControl).GetField("player", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                Assert.Equal(1, player.CountOfSources);
+
+                // its buttons resume and pause the views of the open documents
+                ((Button)view.Controls.Find("resumeVideoButton", false).Single()).PerformClick();
+                Assert.True(document.IsAnimationRunning());
+                ((Button)view.Controls.Find("pauseVideoButton", false).Single()).PerformClick();
+                Assert.False(document.IsAnimationRunning());
+            }
+            finally
+            {
+                no.Dispose();
+                moviaForm.Close();
+                moviaForm.Dispose();
+                frames.ForEach(System.Runtime.InteropServices.Marshal.FreeHGlobal);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void TheViewMenuHostsTheCurvesOfTheDocumentsVariables()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                CDocument document = Document.DocumentFixture.Build();
+                var x = new DocClasses.Variable_Classes.CCoor3DVar { VarName = "x1", MarkerName = "M1", Axis = 0 };
+                document.RegisterOrReplaceVariable(x);
+                x.InitVar();
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+
+                Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
+                CurvesUserControl view = Hosted<CurvesUserControl>(moviaForm).Single();
+                Assert.Same(document, view.Document);
+                Assert.Contains(x, view.Curve.List);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
     }
