@@ -300,9 +300,15 @@ namespace Ralralin
 		{
 			using (EFcBioModel db = DataBase())
 			{
-				foreach (int id in testsIds)
-					OpenTest(db.Test.Find(id));
-				HostControl(new CompareTestsUserControl(testsIds.Select(id => db.Test.Find(id)).Where(t => t != null)) { Text = "Compare" });
+				List<Test> tests = testsIds.Select(id => db.Test.Find(id)).Where(t => t != null).ToList();
+				tests.ForEach(OpenTest);
+				// The first test is the reference of the others, the one it is compared with.
+				for (int i = 1; i < tests.Count; i++)
+				{
+					tests[i].Document.ReferenceDocument = tests[0].Document;
+					tests[0].Document.ComparedDocument = tests[i].Document;
+				}
+				HostControl(new CompareTestsUserControl(tests) { Text = "Compare" });
 			}
 		}
 

@@ -44,6 +44,9 @@ namespace Ralralin.Tests.Start
                 CompareTestsUserControl comparison = Assert.Single(Hosted<CompareTestsUserControl>(moviaForm));
                 Assert.Equal(2, comparison.Grid.Columns.Count);
                 Assert.Equal(2, moviaForm.DocList.Count);
+                // the first test is the reference of the one it is compared with
+                Ralralin.DocClasses.CDocument reference = moviaForm.DocList.Cast<Ralralin.DocClasses.CDocument>().Single(d => d.ComparedDocument != null);
+                Assert.Same(reference, reference.ComparedDocument.ReferenceDocument);
             }
             finally
             {
