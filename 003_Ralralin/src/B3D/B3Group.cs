@@ -8,7 +8,7 @@ using SlimDX.Direct3D9;
 namespace Ralralin.B3D
 {
     // -------------------------------------------------------------------
-    public class B3Group : B3Geometry
+    public partial class B3Group : B3Geometry
     {
         // list of the object in this group
         protected List<B3Geometry> b3ObjectsList;

@@ -17,6 +17,8 @@ namespace Ralralin.WirelessSensor
 
         public int Method { get; private set; }
         public EventTypes EventType { get; private set; }
+        /// <summary>What the calibration was run with; the sensors' flags are reset when absent.</summary>
+        public object args { get; set; }
         public InertialCalibEventArgs(int method)
         {
             Method = method;

@@ -7,7 +7,7 @@ using Ralralin.DocClasses.Measure;
 
 namespace Ralralin.DocClasses.Kine_Class
 {
-	public class Kinegram3DRT : Kinegram3D
+	public partial class Kinegram3DRT : Kinegram3D
 	{
 		public Kinegram3DRT(IDocument aDoc) : base(aDoc)
 		{

@@ -15,7 +15,7 @@ using B = Ralralin.B3D;
 
 namespace Ralralin.Document_Forms.Kine_Forms
 {
-    public class Kine3DRTContainer : Kine3DContainer
+    public partial class Kine3DRTContainer : Kine3DContainer
     {
         CData3DAccess data;
         int FnImDefRefAbsI;
@@ -81,8 +81,8 @@ namespace Ralralin.Document_Forms.Kine_Forms
             for (int j = 0; j < sensors.Count; j++)
             {
                 WlSensor wlSensor = sensors[j];
-                if (wlSensor.AssignedSegment == null) continue;
-                if (!wlSensor.IsValid) continue;
+                if (wlSensor.Model3D.Model3DPart == B.Model3DParts.Unknown) continue;
+                if (!wlSensor.IsActivated) continue;
                 MxD.R zgv = Kine.ImaginaryRect();
                 // When there are fewer markers than usable sensors, the method returns here. The
                 // sensors after this point keep their earlier alignment, and the reset flags below
