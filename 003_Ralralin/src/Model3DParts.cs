@@ -49,6 +49,9 @@ namespace Ralralin
 			RightKneeShank,
 			RightAnkleFoot,
 			LeftAnkleFoot,
+			// what the IMU gait view shows: the feet or the spine
+			Foot,
+			Spinn,
 		}
 	}
 }

@@ -87,6 +87,7 @@ namespace Ralralin.DocClasses
 			AddedDocuments = new List<AddedDocument>();
 			Graphs = new CGraphArray();
 			Variables = new CVarArray(this);
+			dataRoot = new DataNode(this);
 			Plans = new CPlanArray();
 			TimeEvents = new CTimeEventArray(this);
 			MarkersDef = new CMarkers();
@@ -331,6 +332,7 @@ namespace Ralralin.DocClasses
 			return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<System.Windows.Forms.Form>(System.Windows.Forms.Application.OpenForms), windowType.IsInstanceOfType));
 		}
 		public CVarArray Variables { get; private set; }
+		public DataNode dataRoot { get; private set; }
 		public CPlanArray Plans { get; private set; }
 		public CTimeEventArray TimeEvents { get; private set; }
 		public DocEventsTimes DocEvents { get { return new DocEventsTimes(this); } }

@@ -126,6 +126,10 @@ namespace Ralralin.DocClasses
         TimeEventAddition,
         TimeEventDeleted,
         TimeEventReplacement,
-        OverwriteCurve
+        OverwriteCurve,
+        dcrdataRoot,
+        dcrdataChanged,
+        dcrdataUndone,
+        dcrdataRedone
     }
 }

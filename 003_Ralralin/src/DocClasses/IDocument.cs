@@ -65,6 +65,7 @@ namespace Ralralin.DocClasses
         CCurve MainCurve { get; }
         DocumentApp InApp { get; }
         CVarArray Variables { get; }
+        DataNode dataRoot { get; }
         CPlanArray Plans { get; }
         CTimeEventArray TimeEvents { get; }
         DocEventsTimes DocEvents { get; }

@@ -1,3 +1,4 @@
+using Ralralin.DocClasses;
 using Ralralin.DocClasses.Gait;
 using Ralralin.WirelessSensor;
 using System;
@@ -55,6 +56,53 @@ namespace Ralralin.UserControls
             }
         }
 
+        /// <summary>The side's settings; setting them shows them on the panel.</summary>
+        public GaitSupportParamIMU gaitSupportParam
+        {
+            get { return supportParam; }
+            set { supportParam = value; Init(value); }
+        }
+        private GaitSupportParamIMU supportParam;
+
+        /// <summary>Index of the spine marker whose angle the panel shows first, -1 for none.</summary>
+        public int PrePaintAngle { get; set; } = -1;
+
+        WlSensor Sensor => SensorName == null ? null : Sensors?.Find(s => s.Name == SensorName);
+
+        /// <summary>
+        /// Shows the tilt of the sensor when the foot is flat: the angle of gravity, in the plane of the travel axis
+        /// (0 X, 1 Y) and the vertical Z, averaged over the accelerometer samples, scaled by ScaleFactorAngleToAcc.
+        /// </summary>
+        public void StanceShow3DModel(int travelAxis)
+        {
+            var acc = Sensor?.AccelerometerData;
+            if (acc == null || acc.NRecs == 0)
+                return;
+            double sum = 0;
+            for (int i = 0; i < acc.NRecs; i++)
+            {
+                double[] a = acc.Record(i);
+                sum += Math.Atan2(a[travelAxis], a[2]) * 180.0 / Math.PI;
+            }
+            double scale = supportParam != null && supportParam.ScaleFactorAngleToAcc != 0 ? supportParam.ScaleFactorAngleToAcc : 1;
+            groupBox1.Text = string.Format("Contact {0:0.0}°", sum / acc.NRecs * scale);
+        }
+
+        /// <summary>Shows how far the sensor travelled along the travel axis (0 X, 1 Y), m, once its positions are computed.</summary>
+        public void RenderModel3D(int travelAxis)
+        {
+            var positions = Sensor?.Positions;
+            if (positions == null || positions.NRecs == 0)
+                return;
+            groupBox1.Text = string.Format("Contact {0:0.00} m", positions.Record(positions.NRecs - 1)[travelAxis] - positions.Record(0)[travelAxis]);
+        }
+
+        /// <summary>Shows how many contacts were found on the side.</summary>
+        public void ShowContacts(int count)
+        {
+            groupBox1.Text = string.Format("Contact ({0})", count);
+        }
+
         public GaitSupportParamIMU CollectSettings(GaitSupportParamIMU gaitContactParamIMU)
         {
             if (gaitContactParamIMU == null)
@@ -95,6 +143,36 @@ namespace Ralralin.UserControls
         public Side BodySide = Side.Left;
         public bool Enabled = true;
         public string SensorName = null;
+        public int ScaleFactorAngleToAcc;
+        public int StanceThresholdTimeMs;
+        public int MaxTimeBetweenFootContacts;
+
+        /// <summary>Where the settings of a side (1 left, 2 right) are kept in the document's data tree.</summary>
+        static string XmlProcessingPath(int sideIdx) => "Measurements/Process_IMU/" + XmlElm_GaitContactIMU + sideIdx;
+
+        /// <summary>The settings of a side (1 left, 2 right) kept in the data tree, null when there are none.</summary>
+        public static GaitSupportParamIMU GetXmlProcessingValues(DataNode dataRoot, int sideIdx)
+        {
+            if (!(dataRoot.GetChild(XmlProcessingPath(sideIdx)) is string xml))
+                return null;
+            using (var reader = XmlReader.Create(new System.IO.StringReader(xml)))
+            {
+                reader.MoveToContent();
+                return GetFrom(reader);
+            }
+        }
+
+        public void PutXmlProcessingValues(DataNode dataRoot, int sideIdx)
+        {
+            var text = new System.IO.StringWriter();
+            using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                writer.WriteStartElement(XmlElm_GaitContactIMU);
+                PutTo(writer);
+                writer.WriteEndElement();
+            }
+            dataRoot.NewChild("Measurements/Process_IMU").SetChild(XmlElm_GaitContactIMU + sideIdx, text.ToString());
+        }
 
         public static string XmlElm_GaitContactIMU => "GaitContactIMU";
 

@@ -21,17 +21,11 @@ using static Ralralin.DocClasses.Gait.GaitSpatioTemporalAnalysis;
 using static Ralralin.DocClasses.Gait.FootContactWindow;
 using static Ralralin.DocClasses.Gait.Side;
 using static Ralralin.DocClasses.Gait.GaitContactType;
-using static Ralralin.DocClasses.Gait.GaitStatistics;
-using static Ralralin.DocClasses.Gait.GaitParameter;
-using static Ralralin.DocClasses.Gait.GaitKinematicsType;
 using static Ralralin.DocClasses.kDocChgReasons;
 using static Ralralin.WirelessSensor.WlSensor.WlSensorType;
 using static System.Windows.Forms.Application;
 using static System.Environment;
 using Timer = System.Windows.Forms.Timer;
-using CStd = Ralralin.DocClasses.Variable_Classes.CVarStatistic;
-using Fnm = Ralralin.Utility_classes.FnRegistry;
-using iTrc = Ralralin.Utility_classes.FnRegistry.iTrace;
 
 using GkID = Ralralin.DocClasses.Gait.GaitSpatioTemporalDLA.kID;
 using unvell.D2DLib.WinForm;
@@ -51,7 +45,7 @@ namespace Ralralin.UserControls
         #region Members
         private Test test;
         private IDocument doc;
-        private docChangeDlg docch = null;
+        private Form docch = null;
         private WlSensor leftWorldfootSensor;
         private WlSensor rightWorldfootSensor;
 
@@ -96,7 +90,7 @@ namespace Ralralin.UserControls
         {
             InitializeComponent();
 
-            doc = new DocumentCls();
+            doc = new CDocument();
             DocChanged(dcrdataRoot, null);
         }
 
@@ -104,7 +98,7 @@ namespace Ralralin.UserControls
         {
             InitializeComponent();
             this.test = test;
-            doc = test.Doc as IDocument;
+            doc = test.Document;
 
             DocChanged(dcrdataRoot, null);
         }
@@ -144,7 +138,7 @@ namespace Ralralin.UserControls
             if (doc == null)
                 return;
 
-            doc.DocChanged -= DocChanged;
+            doc.DocChangeDlg -= DocChanged;
 
             GaitSupportParamIMU tmpLeft;
             GaitSupportParamIMU tmpRight;
@@ -156,7 +150,7 @@ namespace Ralralin.UserControls
                     doc.dataRoot.GetChildArray(out CVarArray mesdata, "measurements");
 
                     // No measurements OR it's an empty test
-                    if (mesdata == null || mesdata.ArraySize == 0 || test.Note == "[Is an EMPTY TEST]")
+                    if (mesdata == null || mesdata.ArraySize == 0 || test.Comment == "[Is an EMPTY TEST]")
                     {
                         tmpLeft = new GaitSupportParamIMU();
                         tmpRight = new GaitSupportParamIMU();
@@ -199,7 +193,7 @@ namespace Ralralin.UserControls
                     break;
             }
 
-            doc.DocChanged += DocChanged;
+            doc.DocChangeDlg += DocChanged;
         }
 
         /// <summary>
@@ -298,8 +292,8 @@ namespace Ralralin.UserControls
             if (leftWorldfootSensor == null)
                 PreprocessAllContacts();
 
-            var dataRootLeft = getSensor(Left, WorldFoot);
-            var dataRootRight = getSensor(Right, WorldFoot);
+            var dataRootLeft = getSensor(DocClasses.Gait.Side.Left, WorldFoot);
+            var dataRootRight = getSensor(DocClasses.Gait.Side.Right, WorldFoot);
             // Both world foot sensor arrays are emptied before the analysis so that results from
             // an earlier run are not kept.
             dataRootLeft.ArraySize = dataRootRight.ArraySize = 0;

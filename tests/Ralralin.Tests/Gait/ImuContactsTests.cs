@@ -15,7 +15,7 @@ namespace Ralralin.Tests.Gait
         /// the foot flat from 0.7 to 1.3 s, 1.7 to 2.3 s and 2.7 to 3.3 s, then standing; with an impact on the
         /// accelerometer 0.05 s before each foot-flat; all of it later by shift seconds.
         /// </summary>
-        static WlSensor WalkingFoot(double shift = 0)
+        internal static WlSensor WalkingFoot(double shift = 0)
         {
             var sensor = new WlSensor();
             var gyro = new WlSCaptureableChannel(sensor, WlChannelTypes.Gyro, 3);

@@ -98,6 +98,8 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// </summary>
     public const string XmlElem_CVarArray = "VariablesList";
     public IDocument Document { get { return document; } }
+    /// <summary>Number of variables; setting it drops those past the new size.</summary>
+    public int ArraySize { get { return Count; } set { while (Count > value) RemoveAt(Count - 1); } }
     public CVarArray(IDocument doc) {
         document = doc;
     }
