@@ -3,7 +3,7 @@ namespace Ralralin.MathLib1
 	/// <summary>
 	/// The filter that smooths marker trajectories, as its FilterSpecs describe it.
 	/// </summary>
-	public class CMkFilter
+	public partial class CMkFilter
 	{
 		public FilterSpecs Specs;
 
@@ -22,7 +22,7 @@ namespace Ralralin.MathLib1
 	}
 
 	/// <summary>A finite impulse response filter: its coefficients, applied as a sliding mask.</summary>
-	public class FIRfilter
+	public partial class FIRfilter
 	{
 		public double[] Coefficients = new double[0];
 	}

@@ -7,6 +7,8 @@ namespace Ralralin.DocClasses.DataAccess
 	public class Image3D
 	{
 		public SPoint3D[] Points;
+		/// <summary>The image's value of the coordinate being filtered (GaitDataPreprocessor).</summary>
+		public double V;
 
 		public Image3D()
 		{

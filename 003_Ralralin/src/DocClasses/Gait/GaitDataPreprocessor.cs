@@ -138,7 +138,7 @@ namespace Ralralin.DocClasses.Gait
             {
                 // Filtering is centred d samples before the aligned index. Each result writes its
                 // value back at its own idx in a.
-                var array = g.DoFiltrAround((i - d), this.ReadSample, this.workingDoc.Camera.ExtractedMarkersDataTable.Original3DImages);
+                var array = g.DoFiltrAround((i - d), this.ReadSample, this.workingDoc.Data3DPath);
                 foreach (FilterBtnB0 result in array)
                 {
                     a[(int)result.idx].V = result.nav;
@@ -157,7 +157,7 @@ namespace Ralralin.DocClasses.Gait
                 int idx = i;
                 if (this.IsAlignedWithTravel(a, idx, axis1, axis2, xAxis, yAxis, true))
                 {
-                    var array = g.DoFiltrAround((i - d), this.ReadSample, this.workingDoc.Camera.ExtractedMarkersDataTable.Original3DImages);
+                    var array = g.DoFiltrAround((i - d), this.ReadSample, this.workingDoc.Data3DPath);
                     foreach (FilterBtnB0 result in array)
                     {
                         a[(int)result.idx].V = result.nav;
@@ -180,7 +180,7 @@ namespace Ralralin.DocClasses.Gait
                 // Same as the method above, but uses an FIR filter instead of a CMkFilter.
                 if (this.IsAlignedWithTravel(a, idx, axis1, axis2, xAxis, yAxis, true))
                 {
-                    var array = g.DoFiltrAround((i - d), this.ReadSample, this.workingDoc.Camera.ExtractedMarkersDataTable.Original3DImages);
+                    var array = g.DoFiltrAround((i - d), this.ReadSample, this.workingDoc.Data3DPath);
                     foreach (FilterBtnB0 result in array)
                     {
                         a[(int)result.idx].V = result.nav;
