@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ralralin.DocClasses.Variable_Classes;
 
 namespace Ralralin.DocClasses
@@ -59,6 +60,21 @@ namespace Ralralin.DocClasses
 		{
 			children[name] = value;
 		}
+
+		/// <summary>The child nodes, in the order they were made.</summary>
+		public List<DataNode> ChildNodes => children.Values.OfType<DataNode>().ToList();
+
+		/// <summary>Names of the variables under the descendant nodes called name (theirs and their own descendants').</summary>
+		public List<string> GetDescendantsListNames(string name)
+		{
+			var names = new List<string>();
+			foreach (var child in children)
+				if (child.Value is DataNode node)
+					names.AddRange(string.Equals(child.Key, name, StringComparison.OrdinalIgnoreCase) ? node.AllNames() : node.GetDescendantsListNames(name));
+			return names;
+		}
+
+		IEnumerable<string> AllNames() => this.Select(v => v.Name).Concat(ChildNodes.SelectMany(n => n.AllNames()));
 
 		/// <summary>The child node at the path, made with the nodes missing on the way; an existing node is kept.</summary>
 		public DataNode NewChild(string path)

@@ -98,6 +98,14 @@ public partial class GaitContactUserControl : UserControl
     {
     }
 
+    /// <summary>The side's settings; setting them shows them on the panel.</summary>
+    public GaitSupportParamFSR gaitSupportParam
+    {
+        get { return supportParam; }
+        set { supportParam = value; Init(value); }
+    }
+    private GaitSupportParamFSR supportParam;
+
     #region WIDGETS CALL-BACKS : Contact detection related stuff
 
     /// <summary>

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Xml;
+using Ralralin.DocClasses;
 
 namespace Ralralin.UserControls;
 
@@ -24,14 +26,59 @@ public class GaitSupportParamFSR
     {
     }
 
-    public static string XmlElm_GaitContactFSR { get; }
+    public static string XmlElm_GaitContactFSR { get; } = "GaitContactFSR";
 
+    /// <summary>The settings written as attributes by PutTo; null when the element has none.</summary>
     public static GaitSupportParamFSR GetFrom(XmlReader reader)
     {
-        return null;
+        if (!reader.HasAttributes)
+            return null;
+        var param = new GaitSupportParamFSR();
+        System.Enum.TryParse(reader.GetAttribute(nameof(BodySide)), out param.BodySide);
+        bool.TryParse(reader.GetAttribute(nameof(Enabled)), out param.Enabled);
+        param.InitialContactSignalName = reader.GetAttribute(nameof(InitialContactSignalName));
+        double.TryParse(reader.GetAttribute(nameof(InitialContactSignalLevel)), NumberStyles.Float, CultureInfo.InvariantCulture, out param.InitialContactSignalLevel);
+        bool.TryParse(reader.GetAttribute(nameof(OneCellOnly)), out param.OneCellOnly);
+        param.EndContactSignalName = reader.GetAttribute(nameof(EndContactSignalName));
+        double.TryParse(reader.GetAttribute(nameof(EndContactSignalLevel)), NumberStyles.Float, CultureInfo.InvariantCulture, out param.EndContactSignalLevel);
+        return param;
     }
 
     public void PutTo(XmlWriter writer)
     {
+        writer.WriteAttributeString(nameof(BodySide), BodySide.ToString());
+        writer.WriteAttributeString(nameof(Enabled), Enabled.ToString());
+        writer.WriteAttributeString(nameof(InitialContactSignalName), InitialContactSignalName ?? "");
+        writer.WriteAttributeString(nameof(InitialContactSignalLevel), InitialContactSignalLevel.ToString(CultureInfo.InvariantCulture));
+        writer.WriteAttributeString(nameof(OneCellOnly), OneCellOnly.ToString());
+        writer.WriteAttributeString(nameof(EndContactSignalName), EndContactSignalName ?? "");
+        writer.WriteAttributeString(nameof(EndContactSignalLevel), EndContactSignalLevel.ToString(CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>Where the settings of a side (1 left, 2 right) are kept in the document's data tree.</summary>
+    static string XmlProcessingPath(int sideIdx) => "Process_FSR/" + XmlElm_GaitContactFSR + sideIdx;
+
+    /// <summary>The settings of a side (1 left, 2 right) kept in the data tree, null when there are none.</summary>
+    public static GaitSupportParamFSR GetXmlProcessingValues(DataNode dataRoot, int sideIdx)
+    {
+        if (!(dataRoot.GetChild(XmlProcessingPath(sideIdx)) is string xml))
+            return null;
+        using (var reader = XmlReader.Create(new System.IO.StringReader(xml)))
+        {
+            reader.MoveToContent();
+            return GetFrom(reader);
+        }
+    }
+
+    public void PutXmlProcessingValues(DataNode dataRoot, int sideIdx)
+    {
+        var text = new System.IO.StringWriter();
+        using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+        {
+            writer.WriteStartElement(XmlElm_GaitContactFSR);
+            PutTo(writer);
+            writer.WriteEndElement();
+        }
+        dataRoot.NewChild("Process_FSR").SetChild(XmlElm_GaitContactFSR + sideIdx, text.ToString());
     }
 }

@@ -38,7 +38,7 @@ namespace Ralralin.UserControls
         #region Members
         private Test test;
         private IDocument doc;
-        private docChangeDlg docch = null;
+        private Form docch = null;
         /// <summary>
         /// Static fields, so the support parameters loaded by the last DocChanged are shared by
         /// every instance of this control.
@@ -61,7 +61,7 @@ namespace Ralralin.UserControls
         public GaitSpatioTemporalFSRUserControl()
         {
             InitializeComponent();
-            doc = new DocumentCls();
+            doc = new CDocument();
             // The default document has no Test, so the check on test.Note inside DocChanged
             // depends on test being set whenever measurements exist.
             DocChanged(dcrdataRoot, null);
@@ -71,7 +71,7 @@ namespace Ralralin.UserControls
         {
             InitializeComponent();
             this.test = test;
-            doc = test.Doc as IDocument;
+            doc = test.Document;
 
             DocChanged(dcrdataRoot, null);
         }
@@ -113,7 +113,7 @@ namespace Ralralin.UserControls
 
             // The handler is detached while it runs so document changes made here, such as the new
             // child below, do not call it again.
-            doc.DocChanged -= DocChanged;
+            doc.DocChangeDlg -= DocChanged;
 
             GaitSupportParamFSR tmpLeft;
             GaitSupportParamFSR tmpRight;
@@ -125,7 +125,7 @@ namespace Ralralin.UserControls
                     doc.dataRoot.GetChildArray(out CVarArray mesdata, "measurements");
 
                     // No measurements OR it's an empty test
-                    if (mesdata == null || mesdata.ArraySize == 0 || test.Note == "[Is an EMPTY TEST]")
+                    if (mesdata == null || mesdata.ArraySize == 0 || test.Comment == "[Is an EMPTY TEST]")
                     {
                         tmpLeft = new GaitSupportParamFSR();
                         tmpRight = new GaitSupportParamFSR();
@@ -175,7 +175,7 @@ namespace Ralralin.UserControls
             }
 
             // Reattached last, so exactly one subscription remains after each call.
-            doc.DocChanged += DocChanged;
+            doc.DocChangeDlg += DocChanged;
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Ralralin.UserControls
                     .LineTo((int)a.MaxAbsTime, (commonHorizontalLinesPictureBox.Height / 2) - lineThickness)
                     .LineTo((int)a.MaxAbsTime, (commonHorizontalLinesPictureBox.Height / 2) + lineThickness)
                     .LineTo((int)a.MinAbsTime, (commonHorizontalLinesPictureBox.Height / 2) + lineThickness)
-                    .Stroke(side == left ? rightColor : leftColor);
+                    .Stroke(side == Side.Left ? rightColor : leftColor);
             }));
 
             drawingBoardLines.Complete();
@@ -278,7 +278,7 @@ namespace Ralralin.UserControls
             draw.RelX = draw.RelY = 20;
             draw.Freehand.SkipDxF(-8);
 
-            draw.DrawText(side == left ? "Left foot" : "Right foot", Black);
+            draw.DrawText(side == Side.Left ? "Left foot" : "Right foot", Black);
             draw.Step.LineStyle(1).Skip(0, 10).LineTo(draw.MaxRight, draw.RelY).Stroke(DarkOrange);
 
             draw.Freehand.SkipDyF(150);
@@ -293,7 +293,7 @@ namespace Ralralin.UserControls
 
             draw.Freehand.SkipDyF(150);
 
-            draw.DrawText(side == left ? "Right foot" : "Left foot", Black);
+            draw.DrawText(side == Side.Left ? "Right foot" : "Left foot", Black);
             draw.Step.LineStyle(1).Skip(0, 10).LineTo(draw.MaxRight, draw.RelY).Stroke(DarkGray);
 
             draw.Complete();
@@ -326,10 +326,10 @@ namespace Ralralin.UserControls
         
         private void PreprocessFsrDatas()
         {
-            (doc.dataRoot.GetChildOfType("Measurements") as CVarArray).ForEach(rdr =>
+            (doc.dataRoot.GetChildOfType("Measurements") as DataNode).ChildNodes.ForEach(rdr =>
             {
                 // Recordings without any sensor of this series are skipped.
-                if ((rdr as CVarArray).GetDescendantsListNames("Delsys DTS FSR Series S3").Count == 0) return;
+                if (rdr.GetDescendantsListNames("Delsys DTS FSR Series S3").Count == 0) return;
                 
                 var GxR = new GaitFSRMethodsDataContext(false);
                 // Pseudo channels are prepared before the pulse train, which depends on them.
