@@ -95,18 +95,16 @@ namespace Ralralin.DocClasses.Microstrain_Classes
 
     private void DeselectMicrostrainChannel(object sender, EventArgs e)
     {
-      // Deselection waits for the next collection update and runs only once, then clears the
-      // channel on every data variable that uses it.
-      Channel.Data.AfterCollectionUpdate_DoOnce = (MicrostrainNotificationCollection colData) =>
+      // Clears the channel on every data variable that uses it.
       {
-        foreach (var var in this.Session.Variables.GetVarList("CMicrostrainDataVar"))
+        foreach (var var in this.Document.Variables.FindAll(v => v is CMicrostrainDataVar))
         {
           CMicrostrainDataVar mVar = (CMicrostrainDataVar)var;
           if (mVar.Channel == Channel) {
             mVar.Channel = null;
           }
         }
-      }; 
+      }
     }
 
     private void ShowMicrostrainChannelTrials(object sender, EventArgs e)
@@ -148,7 +146,7 @@ namespace Ralralin.DocClasses.Microstrain_Classes
       base.LoadFromXml(aReader);
       channelName = aReader.ReadString();
       if (this.Document != null)
-        this.channel = this.Session.MicrostrainManager.GetChannel(channelName);
+        this.channel = this.Document.MicrostrainChannels.FindChannelBy(channelName);
 
       aReader.MoveToContent();
       if (aReader.NodeType != XmlNodeType.EndElement)
@@ -166,7 +164,7 @@ namespace Ralralin.DocClasses.Microstrain_Classes
       base.PutTo(aWriter);
       // Writes the live channel label when present, else the stored name, so a variable without a
       // channel still saves.
-      aWriter.WriteString(Channel != null ? Channel.Label : ChannelName);
+      aWriter.WriteString(Channel != null ? Channel.Name : ChannelName);
       aWriter.WriteEndElement();
     }
   }
