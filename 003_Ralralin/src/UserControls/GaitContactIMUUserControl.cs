@@ -71,7 +71,7 @@ namespace Ralralin.UserControls
 
         /// <summary>
         /// Shows the tilt of the sensor when the foot is flat: the angle of gravity, in the plane of the travel axis
-        /// (0 X, 1 Y) and the vertical Z, averaged over the accelerometer samples, scaled by ScaleFactorAngleToAcc.
+        /// (0 X, 1 Y) and the vertical Z, averaged over the accelerometer samples.
         /// </summary>
         public void StanceShow3DModel(int travelAxis)
         {
@@ -84,8 +84,7 @@ namespace Ralralin.UserControls
                 double[] a = acc.Record(i);
                 sum += Math.Atan2(a[travelAxis], a[2]) * 180.0 / Math.PI;
             }
-            double scale = supportParam != null && supportParam.ScaleFactorAngleToAcc != 0 ? supportParam.ScaleFactorAngleToAcc : 1;
-            groupBox1.Text = string.Format("Contact {0:0.0}°", sum / acc.NRecs * scale);
+            groupBox1.Text = string.Format("Contact {0:0.0}°", sum / acc.NRecs);
         }
 
         /// <summary>Shows how far the sensor travelled along the travel axis (0 X, 1 Y), m, once its positions are computed.</summary>
