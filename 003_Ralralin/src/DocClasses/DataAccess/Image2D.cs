@@ -264,7 +264,7 @@ namespace Ralralin.DocClasses.DataAccess
 			return result;
 		}
 	}
-	public class Image2D
+	public partial class Image2D
 	{
 		public SPoint2D[] Points;
 

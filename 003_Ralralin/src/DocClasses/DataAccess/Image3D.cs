@@ -4,7 +4,7 @@ using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.Utility_classes;
 namespace Ralralin.DocClasses.DataAccess
 {
-	public class Image3D
+	public partial class Image3D
 	{
 		public SPoint3D[] Points;
 

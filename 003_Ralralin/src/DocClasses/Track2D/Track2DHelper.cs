@@ -10,8 +10,8 @@ internal class Track2DHelper
 {
   private Ralralin.DocClasses.CDocument doc;
   private Ralralin.DocClasses.DataAccess.CData2DAccess data2D;
-  private Ralralin.DocClasses.Variable_Classes.CCoor2DVar firstCoor;
-  private Ralralin.DocClasses.Variable_Classes.CCoor2DVar lastCoor;
+  private Ralralin.DocClasses.DataAccess.Image2D firstCoor;
+  private Ralralin.DocClasses.DataAccess.Image2D lastCoor;
   private bool forward;
   private bool validated;
   private int firstIndex;
@@ -33,7 +33,7 @@ internal class Track2DHelper
     bool isForward,
     bool validate,
     int fromIndex,
-    int toIndex) { doc = document; foundIm = -1; forward = isForward; validated = validate; firstIndex = fromIndex; lastIndex = toIndex; counter = 0; firstIndex = fromIndex; lastIndex = toIndex; data2D = document.DataAccess.Data2DAccess; firstCoor = data2D.Coors2D[firstIndex]; }
+    int toIndex) { doc = document; foundIm = -1; forward = isForward; validated = validate; firstIndex = fromIndex; lastIndex = toIndex; counter = 0; firstIndex = fromIndex; lastIndex = toIndex; data2D = document.Data2DPath; firstCoor = data2D.Coors2D[firstIndex]; }
   /// <summary>
   /// Backward runs drive counter negative, so they return at once. Forward with step 2: counter
   /// becomes 2, equals step, and the coordinate is reset only on that first call.
@@ -52,7 +52,7 @@ internal class Track2DHelper
   [MethodImpl(MethodImplOptions.NoInlining)]
   private void ScanSequence(int steps) { if (doc.ImageSeq == null || doc.ImageSeq.ExcludedIm == firstIndex) return; excludedIndex = FindImage(doc.ImageSeq.ExcludedIm); stepCount = steps; stepPos = 0; StepTo(doc.ImageSeq.FromIm); stepPos = 0; StepTo(doc.ImageSeq.ToIm); }
   [MethodImpl(MethodImplOptions.NoInlining)]
-  private void ResetCoor(Ralralin.DocClasses.Variable_Classes.CCoor2DVar coor) { EraseCoor(forward ? firstIndex : lastIndex); }
+  private void ResetCoor(Ralralin.DocClasses.DataAccess.Image2D coor) { EraseCoor(forward ? firstIndex : lastIndex); }
   /// <summary>
   /// Erase(1) leaves one element. Its status is then set from the validate flag given at
   /// construction.
