@@ -5,7 +5,7 @@ namespace Ralralin.DocClasses.DataAccess
 	/// <summary>
 	/// The 2D data of one camera: per video image, the markers' image points (Image2D).
 	/// </summary>
-	public class CData2DAccess : CDataAccess
+	public partial class CData2DAccess : CDataAccess
 	{
 		public struct Const
 		{

@@ -1,5 +1,29 @@
 namespace Ralralin.DocClasses.DataAccess
 {
+	public partial struct SPoint2D
+	{
+		/// <summary>
+		/// Tracking settings of a start point: the tolerance, gain and filter of the search, and
+		/// whether they are set automatically.
+		/// </summary>
+		public int tol;
+		public float gain;
+		public bool autoParams;
+		public int filter;
+
+		/// <summary>
+		/// A tracking start point: the group size is kept as the point's size.
+		/// </summary>
+		public SPoint2D(System.Drawing.Point start, int groupSize, int aTol, float aGain, bool aAutoParams, int aFilter)
+			: this(start.X, start.Y, -1, (short)groupSize)
+		{
+			tol = aTol;
+			gain = aGain;
+			autoParams = aAutoParams;
+			filter = aFilter;
+		}
+	}
+
 	public partial class Image2D
 	{
 		private Element2D[] elements;

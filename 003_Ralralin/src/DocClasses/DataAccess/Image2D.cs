@@ -6,7 +6,7 @@ using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.DataAccess
 {
-	public struct SPoint2D
+	public partial struct SPoint2D
 	{
 		public int x;
 

@@ -13,7 +13,7 @@ namespace Ralralin.DocClasses.Markers_Classes
    //                        Tracker2D
    // Tracking des images traitées en post production
    //**********************************************************************
-   public class Tracker2D
+   public partial class Tracker2D
 	{
 		/// <summary>
 		/// Offline tracker: keeps sum, max and min panels over the images and writes them into the
@@ -23,9 +23,9 @@ namespace Ralralin.DocClasses.Markers_Classes
 		int   imageWidth;
 		int   imageHeight;
 
-		Image2D sumPannel;   // Somme de toutes les images
-		Image2D maxPannel;   // Max de toutes les images
-		Image2D minPannel;   // Min de toutes les images
+		Tracker2DRT.Pannel sumPannel;   // Somme de toutes les images
+		Tracker2DRT.Pannel maxPannel;   // Max de toutes les images
+		Tracker2DRT.Pannel minPannel;   // Min de toutes les images
 
 		//-------------------------------------------------------------
 		//						Constructor
@@ -42,13 +42,13 @@ namespace Ralralin.DocClasses.Markers_Classes
 		//-------------------------------------------------------------
 		public void TrackBefore( int ImageIdx )
 		{
-			Image2D image2D = data2DAccess.GetImage(ImageIdx);
+			Tracker2DRT.Pannel image2D = new Tracker2DRT.Pannel(data2DAccess.persistantImages[ImageIdx]);
 
 			imageWidth = image2D.width;
 			imageHeight = image2D.height;
 
 			//-------------- Calcul Somme -----------------
-			sumPannel = (Image2D)(image2D.Clone());
+			sumPannel = (Tracker2DRT.Pannel)(image2D.Clone());
 			// The clone fixes the size and type; each cell is then reset to the starting value for
 			// its panel.
 			for ( int idx = 0; idx < imageWidth; idx++ )
@@ -56,13 +56,13 @@ namespace Ralralin.DocClasses.Markers_Classes
 				sumPannel.datas[idx, idy] = 0;
 
 			//-------------- Calcul Max -----------------
-			maxPannel = (Image2D)(image2D.Clone());
+			maxPannel = (Tracker2DRT.Pannel)(image2D.Clone());
 			for ( int idx = 0; idx < imageWidth; idx++ )
 			for ( int idy = 0; idy < imageHeight; idy++)
 				maxPannel.datas[idx, idy] = 0;
 
 			//-------------- Calcul Min -----------------
-			minPannel = (Image2D)(image2D.Clone());
+			minPannel = (Tracker2DRT.Pannel)(image2D.Clone());
 			for ( int idx = 0; idx < imageWidth; idx++ )
 				for ( int idy = 0; idy < imageHeight; idy++ )
 					minPannel.datas[idx, idy] = 255;   // Le maxi
@@ -178,7 +178,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 					// A new variable built from the model gives the default post-tracking settings
 					// without changing the marker's own variable.
 					Point2DARF variable = new Point2DARF(model);
-					refMarker.FinishBuild(data2DAccess.container as CMarkers);
+					refMarker.FinishBuild(data2DAccess.container.Markers);
                variable.SetDefTrackingParams();
                result.Add(
 						new SPoint2D(
@@ -200,7 +200,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		//						CalcGroup
 		// Calcule le score d'un groupe
 		//-------------------------------------------------------------
-		private int CalcGroup(Image2D imageOri, int idx, int idy, int groupSize)
+		private int CalcGroup(Tracker2DRT.Pannel imageOri, int idx, int idy, int groupSize)
 		{
 			// Sums the pixels of a (2·groupSize+1) square around (idx, idy), skipping cells
 			// outside the image; e.g. groupSize 1 adds at most 9 pixels.

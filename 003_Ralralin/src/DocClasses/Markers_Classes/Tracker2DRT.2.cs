@@ -5,7 +5,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 		/// <summary>
 		/// An image of the tracking kept pixel by pixel, indexed [x, y].
 		/// </summary>
-		private class Pannel
+		internal class Pannel : System.ICloneable
 		{
 			public int width;
 			public int height;
@@ -19,6 +19,23 @@ namespace Ralralin.DocClasses.Markers_Classes
 				for (int idx = 0; idx < width; idx++)
 					for (int idy = 0; idy < height; idy++)
 						datas[idx, idy] = value;
+			}
+
+			/// <summary>
+			/// The pixels of a stored frame, which keeps them row after row.
+			/// </summary>
+			public Pannel(DataAccess.DocumentFrames frame) : this(frame.Width, frame.Height, 0)
+			{
+				for (int idx = 0; idx < width; idx++)
+					for (int idy = 0; idy < height; idy++)
+						datas[idx, idy] = frame.Pixels[idy * width + idx];
+			}
+
+			public object Clone()
+			{
+				Pannel copy = (Pannel)MemberwiseClone();
+				copy.datas = (byte[,])datas.Clone();
+				return copy;
 			}
 		}
 
