@@ -9,7 +9,7 @@ namespace Ralralin.DocClasses {
     using NationalInstruments.DAQmx;
 
 
-    public class Tracker3DRT : Tracker3D
+    public partial class Tracker3DRT : Tracker3D
     {
     
       #region acquisition 3D in Real Time

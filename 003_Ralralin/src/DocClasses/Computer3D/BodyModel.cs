@@ -58,7 +58,7 @@ namespace Ralralin.DocClasses.Computer3D
     /// A body model is a collection of body links
     /// 
     /// </summary>
-    public class BodyModel : List<BodyLink>
+    public partial class BodyModel : List<BodyLink>
     {
         #region Private members
         /// <summary>

@@ -279,7 +279,7 @@ namespace Ralralin.DocClasses.Computer3D
     /// <summary>
     /// Pair-matching 3D computer. It overrides Compute3DAtIm and the NbCamera setter of Computer3D.
     /// </summary>
-    public class CALH2_Computer3D: Computer3D
+    public partial class CALH2_Computer3D: Computer3D
     {
         private VectorD[,][] candidateVectors;
 

@@ -95,8 +95,8 @@ namespace Ralralin.DocClasses.Computer3D
                 {   // On va changer les numéros des marqueurs anonymes conduisant des erreurs de reconstruction 3d
                     Data3D.SaveModifiedFile(false);
                     Track3DIfPossible();
-                    int lastImComplete = mrk2RenSeqInfo.lastIm;
-                    while (lastImComplete < DocumentImageSequence.LastIm && Im3DExists(lastImComplete + 1))
+                    int lastImComplete = mrk2RenSeqInfo.ToIm;
+                    while (lastImComplete < DocumentImageSequence.ToIm && Im3DExists(lastImComplete + 1))
                     {
                         SaIO.Info("Recorded but not re-tracked, image {0}", lastImComplete + 1);
                         ++lastImComplete;
@@ -108,7 +108,7 @@ namespace Ralralin.DocClasses.Computer3D
         }
 
 
-        public CALH2_Computer3D Computer3D { get { return calh.Computer as CALH2_Computer3D; } }
+        public CALH2_Computer3D Computer3D { get { return computer3D; } }
 
         public BodyModel BodyModel
         {
@@ -168,7 +168,7 @@ namespace Ralralin.DocClasses.Computer3D
         {
             int fromIm = Im, toIm = Im, endgap = 0, startgap = 0;
             var primaryData = Data3D.PrimaryPoint3dData;
-            int FrameCout = Document.ImageCount;
+            int FrameCout = Document.GetNbImage();
             ImageSequence currentImageSeq = DocumentImageSequence;
             CALH2_Computer3D computer = Computer3D;
             {
@@ -226,7 +226,7 @@ namespace Ralralin.DocClasses.Computer3D
             bool trackerResetted = TrackerUsed;
             if (trackerResetted)
             {
-                Computer3D.ResetIden3State(ImSeqToIdentify.FirstIm, ImSeqToIdentify.LastIm);
+                Computer3D.ResetIden3State(ImSeqToIdentify.FromIm, ImSeqToIdentify.ToIm);
                 trackerResetted = true;
             }
 
@@ -237,7 +237,7 @@ namespace Ralralin.DocClasses.Computer3D
         public int FindFirstImComplete(int startIm, bool by3DComputation, ImageSequence ImSeqToIdentify)
         {
             CALH2_Computer3D Computer = Computer3D;
-            int firstImId = Computer.CFindFirstImComplete(startIm, by3DComputation, true, Document.ImageCount, ImSeqToIdentify.FirstIm, ImSeqToIdentify.LastIm);
+            int firstImId = Computer.CFindFirstImComplete(startIm, by3DComputation, true, Document.GetNbImage(), ImSeqToIdentify.FromIm, ImSeqToIdentify.ToIm);
             if (firstImId >= 0)
             {
                 StopOnLengthResidualError(firstImId);
@@ -246,11 +246,11 @@ namespace Ralralin.DocClasses.Computer3D
             {
                 if (!loggingAndTracking)
                 {
-                    IDocument document = Document;
-                    document.SetScrollPos(_mainHandle, ImSeqToIdentify.FirstIm, true);
+                    CDocument document = Document;
+                    document.SetScrollPos(_mainHandle, ImSeqToIdentify.FromIm, true);
                 }
                 int oldNbMarkers = BodyModelNbMarkers;
-                int tmpFirstImId = Computer.CFindFirstImComplete(startIm, by3DComputation, true, Document.ImageCount, ImSeqToIdentify.FirstIm, ImSeqToIdentify.LastIm);
+                int tmpFirstImId = Computer.CFindFirstImComplete(startIm, by3DComputation, true, Document.GetNbImage(), ImSeqToIdentify.FromIm, ImSeqToIdentify.ToIm);
                 if (tmpFirstImId >= 0)
                 {
                     StopOnLengthResidualError(tmpFirstImId);
@@ -343,7 +343,7 @@ namespace Ralralin.DocClasses.Computer3D
         {
             TrackEvent r = TrackEvent.kStartSeq;
             var pProvider = Document.DocDataSource as RawData;
-            IDocument document = Document;
+            CDocument document = Document;
             if (nbSuspectMarkers > 0)
             {
                 r = TrackEvent.kCoord3DSuspect;
@@ -354,7 +354,7 @@ namespace Ralralin.DocClasses.Computer3D
             if (r == TrackEvent.kStartSeq)
             {    // on vient de recycler un 3D
                 pProvider.SetPoint3dSourceToPrimaryData();
-                IImComputerWithTracker cim = calh.Computer as IImComputerWithTracker;
+                IImComputerWithTracker cim = computer3D as IImComputerWithTracker;
                 {
                     int Im2 = Im + 1;
                     while (Im2 <= endIm)
@@ -362,7 +362,7 @@ namespace Ralralin.DocClasses.Computer3D
                         if (pProvider.ImageStatus[Im2].ImageComplete)
                         {
                             document.SetScrollPos(_mainHandle, Im2, true);
-                            cim.CcopyCoordsFromTo(Im, Im2);
+                            cim.CCopyCoordsFromTo(Im, Im2);
                             break;
                         }
                         cim.ClearImagePoints(Im2);
@@ -470,7 +470,7 @@ namespace Ralralin.DocClasses.Computer3D
         /// With a complete table, the result follows loadIfAbsent, so a false loadIfAbsent always
         /// goes on to the open-models prompt.
         /// </summary>
-        public static bool AreCameraModelsHere(IDocument doc , bool loadIfAbsent )
+        public static bool AreCameraModelsHere(CDocument doc , bool loadIfAbsent )
         {
 
             Ralralin.DocClasses.DataAccess.ProjectionTable projectionTable = null;

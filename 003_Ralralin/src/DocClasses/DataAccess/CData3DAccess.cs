@@ -8,7 +8,7 @@ using System.IO.Compression;
 
 namespace Ralralin.DocClasses.DataAccess
 {
-	public class CData3DAccess : CDataAccess
+	public partial class CData3DAccess : CDataAccess
 	{
 		/// <summary>
 		/// One Image3D per frame; every frame is expected to hold the same marker count.
