@@ -6,7 +6,7 @@ using Ralralin.Utility_classes;
 
 namespace Ralralin.DocClasses.DataAccess
 {
-	public struct SPoint2D
+	public partial struct SPoint2D
 	{
 		public int x;
 
@@ -264,7 +264,7 @@ namespace Ralralin.DocClasses.DataAccess
 			return result;
 		}
 	}
-	public class Image2D
+	public partial class Image2D
 	{
 		public SPoint2D[] Points;
 
