@@ -101,6 +101,7 @@ namespace Ralralin.Document_Forms
             AddItem(definitions, "&Dynamic measures...", ShowDynMeasuresEditor, "dynMeasuresMenuItem");
             AddItem(definitions, "3D &post-processing...", ShowPostProcess3DForm, "postProcess3DMenuItem");
             AddItem(definitions, "&Compute 3D", Compute3D, "compute3DMenuItem");
+            AddItem(definitions, "&Track 3D", Track3D, "track3DMenuItem");
 
             ToolStripMenuItem setup = new ToolStripMenuItem("&Setup") { Name = "setupMenu" };
             AddItem(setup, "Ca&pture setup...", () => (Owner as MoviaForm ?? Program.MoviaFormInstance).ShowInWindow(document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc), Text), "captureSetupMenuItem");
@@ -199,6 +200,21 @@ namespace Ralralin.Document_Forms
             host.Controls.Add(view);
             HostInWorkspace(host);
             view.InitView(curve);
+        }
+
+        /// <summary>
+        /// Tracks the markers in 3D image after image over the whole sequence.
+        /// </summary>
+        public void Track3D()
+        {
+            if (document.Data3DPath == null)
+            {
+                MessageBox.Show(this, "The document has no 3D data.", Text);
+                return;
+            }
+            new DocClasses.Computer3D.Tracker3D(document) { TrackerUsed = true }
+                .HandFreeTrack(new System.ComponentModel.BackgroundWorker(), new DocClasses.DataAccess.ImageSequence(0, document.Data3DPath.NbImages - 1));
+            document.ConfirmNewData(kDocChgReasons.AllDataChanged);
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)

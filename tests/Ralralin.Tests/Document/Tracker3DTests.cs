@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ComponentModel;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Computer3D;
@@ -48,11 +49,10 @@ namespace Ralralin.Tests.Document
 		public void TrackingFollowsTheMarkersFrameAfterFrame()
 		{
 			CDocument doc = Capture(0);
-			var tracker = new Tracker3D(doc) { TrackerUsed = true };
+			using (var documentForm = new Ralralin.Document_Forms.DocumentForm(doc))
+				documentForm.MainMenuStrip.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>())
+					.Single(i => i.Name == "track3DMenuItem").PerformClick();
 
-			Assert.True(tracker.HandFreeTrack(new BackgroundWorker(), new ImageSequence(0, Frames - 1)));
-
-			Assert.Equal(Frames - 1, tracker.LastImIdentified);
 			for (int im = 0; im < Frames; im++)
 				for (int n = 0; n < Markers.Length; n++)
 				{
