@@ -213,6 +213,10 @@ namespace Ralralin.DocClasses
         uint WirelessFlag { get; set; }
 
         CVariable GetVariableByNameEx(string varName);
+        /// <summary>The variable named varName, or varName(sensor) for a sensor's own variable; without caches it is initialised afresh.</summary>
+        CVariable GetVariableByNameEx(string varName, WlSensor sensor = null, bool useCaches = true);
+        /// <summary>Makes the orientation and inertial measurement variables of the wireless sensors, after putting their axes in the given orders.</summary>
+        void CalculateAccelerationOrientationVariables(List<int[]> axisOrders = null);
         void Repaint();
 
         // The stick-figure view of the document and the parts it animates.

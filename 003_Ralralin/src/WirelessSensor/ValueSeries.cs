@@ -82,7 +82,7 @@ namespace Ralralin.WirelessSensor
     /// <summary>
     /// Records of one or more components, each stamped with its time in seconds, in increasing time order.
     /// </summary>
-    public class ValueSeriesWithTimeCursor
+    public partial class ValueSeriesWithTimeCursor
     {
         private readonly List<double> times = new List<double>();
         private readonly List<double[]> records = new List<double[]>();

@@ -178,7 +178,7 @@ namespace Ralralin.Documents.Gait
                     // The variable is cloned before caching, and the result is null when the
                     // variable lookup returns null.
                     pelvisOrientation =
-                        (CWlInertialVar?)_pelvis.GetVariableByNameEx(CsGlobals.sCWlPoseComponents_EA, startdoc: _doc)?.CloneObj();
+                        (CWlInertialVar?)_pelvis.GetVariableByNameEx(CsGlobals.sCWlPoseComponents_EA, startdoc: _doc)?.Copy();
 
                     // keep for next time
                     this._orientation = pelvisOrientation;
@@ -213,7 +213,7 @@ namespace Ralralin.Documents.Gait
 
             // Gives the sample period in milliseconds, for example 100 Hz gives 1/100*1000 = 10
             // ms.
-            float sampleTime = 1f / (_doc.MasterRecordingFreq) * 1000f;
+            float sampleTime = 1f / (_doc.WirelessSensors.FrequencyMax) * 1000f;
 
             footsHSTS = GetHSTS(getFromSubSampled: true);
             if (footsHSTS == null)
@@ -229,8 +229,8 @@ namespace Ralralin.Documents.Gait
                 Type = Side + "_" + tseq.LegSupportFeature,
                 Time = tseq.TimeValue,
 
-                Offset = (int)(1000 * tseq.TimeIndex / _doc.MasterData.Last().TimestampO),
-                TimeNs = sampleTime
+                Offset = (int)(1000 * tseq.TimeIndex / _doc.WirelessSensors.DurationStored),
+                TimeNs = (long)sampleTime
             }).ToList();
 
             return returnvalue;
@@ -263,9 +263,9 @@ namespace Ralralin.Documents.Gait
         {
             Global.conLogExt("[1] ID's set.");
             // create a new document from loaded document scheme and add both sensors
-            var IMUDoc = new Document();
-            IMUDoc.AddRange(leftSensor);
-            IMUDoc.AddRange(rightSensor);
+            var IMUDoc = new CDocument();
+            IMUDoc.WirelessSensors.Add(leftSensor);
+            IMUDoc.WirelessSensors.Add(rightSensor);
 
             try
             {
@@ -281,9 +281,9 @@ namespace Ralralin.Documents.Gait
             }
 
             // get accelerations synchronized
-            var pAccelGCS = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_GCS, filterCutOff: filterCutOff);
-            var pAccelLCSL = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_SCS + "(" + leftSensor + ")", filterCutOff: filterCutOff);
-            var pAccelLCSR = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_SCS + "(" + rightSensor + ")", filterCutOff: filterCutOff);
+            var pAccelGCS = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_GCS);
+            var pAccelLCSL = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_SCS + "(" + leftSensor + ")");
+            var pAccelLCSR = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_SCS + "(" + rightSensor + ")");
 
             // get rotations
             var pRotSCSL = leftSensor.GetVariableByNameEx("");
@@ -309,8 +309,8 @@ namespace Ralralin.Documents.Gait
         {
             Global.conLogExt("[1] ID's set.");
             // create a new document from loaded document scheme and add the sensor
-            var IMUDoc = new Document();
-            IMUDoc.AddRange(pelvis);
+            var IMUDoc = new CDocument();
+            IMUDoc.WirelessSensors.Add(pelvis);
 
             try
             {
@@ -326,7 +326,7 @@ namespace Ralralin.Documents.Gait
             }
 
             // get accelerations synchronized
-            var pAccelGCS = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_GCS, filterCutOff: filterCutOff);
+            var pAccelGCS = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_GCS);
             // extracts rotations from documents
             var pRotGCS = pelvis.GetVariableByNameEx("");
 
@@ -358,8 +358,8 @@ namespace Ralralin.Documents.Gait
             }
 
             // get identifier for each input
-            string sFoot_Insole_1 = CsGlobals.sCWlInertiaMeasurement + "(" + _doc[0]?.Description + ")";
-            string sFoot_Insole_2 = CsGlobals.sCWlInertiaMeasurement + "(" + _doc[1]?.Description + ")";
+            string sFoot_Insole_1 = CsGlobals.sCWlInertiaMeasurement + "(" + _doc.WirelessSensors[0]?.Name + ")";
+            string sFoot_Insole_2 = CsGlobals.sCWlInertiaMeasurement + "(" + _doc.WirelessSensors[1]?.Name + ")";
             string sOrientation = CsGlobals.sCWlPoseComponents_EA + "(" + _pelvis + ")";
 
             // run if identifiers do not exist (i.e. variables missing)
@@ -392,23 +392,23 @@ namespace Ralralin.Documents.Gait
             {
                 // Normalisation runs only while the first time sample is above zero, and the check
                 // is repeated up to three times.
-                if (_doc.GetVariableByNameEx(CsGlobals.sCTimeVar)!.Data[0] > 0)
+                if (_doc.WirelessSensors[0].GyroscopeData.XValue(0) > 0)
                 {
                     NormalizeTime(asCol, startIdx, endIdx, useCaches: false);
                 }
             }
 
             // set sample time
-            float fSamplTimeInMs = _doc.GetVariableByNameEx(CsGlobals.sCMeasureTime)!.Data[1] -
-                                    _doc.GetVariableByNameEx(CsGlobals.sCMeasureTime)!.Data[0];
+            float fSamplTimeInMs = (float)(_doc.WirelessSensors[0].GyroscopeData.XValue(1) -
+                                    _doc.WirelessSensors[0].GyroscopeData.XValue(0)) * 1000f;
 
             // get both body-segment-frames
-            WlSensor leftSensor = (WlSensor)_doc![2];
-            WlSensor rightSensor = (WlSensor)_doc![_doc.Count - 1];
+            WlSensor leftSensor = (WlSensor)_doc!.WirelessSensors[2];
+            WlSensor rightSensor = (WlSensor)_doc!.WirelessSensors[_doc.WirelessSensors.Count - 1];
 
             // acceleration shape
-            _footInsoles0 = (CWlInertialVar)_doc[sFoot_Insole_1];
-            _footInsoles1 = (CWlInertialVar)_doc[sFoot_Insole_2];
+            _footInsoles0 = (CWlInertialVar)_doc.GetVariableByNameEx(sFoot_Insole_1);
+            _footInsoles1 = (CWlInertialVar)_doc.GetVariableByNameEx(sFoot_Insole_2);
 
             // pelvis orientation
             _orientation = this.CalculatePelvisOrientation();
