@@ -133,6 +133,8 @@ namespace Ralralin.Document_Forms
             ToolStripMenuItem gait = new ToolStripMenuItem("&Gait") { Name = "gaitMenu" };
             AddItem(gait, "From &markers...", ShowGaitFromMarkers, "gaitFromMarkersMenuItem");
             AddItem(gait, "From &time events", ShowGaitFromTimeEvents, "gaitFromTimeEventsMenuItem");
+            AddItem(gait, "From &inertial sensors", ShowGaitFromImu, "gaitFromImuMenuItem");
+            AddItem(gait, "From &FSR insoles", ShowGaitFromFsr, "gaitFromFsrMenuItem");
             menu.Items.Add(gait);
         }
 
@@ -592,6 +594,34 @@ namespace Ralralin.Document_Forms
         /// The gait of the walk given by the document's gait time events.
         /// </summary>
         public void ShowGaitFromTimeEvents() => ShowGaitReport(document.TimeEvents.AnalyseGait());
+
+        /// <summary>
+        /// The gait of the walk found in the signals of the document's foot sensors, with their contact panels in
+        /// the workspace; the report follows each analysis the panels run again.
+        /// </summary>
+        public void ShowGaitFromImu()
+        {
+            GaitSpatioTemporalIMUUserControl control = new GaitSpatioTemporalIMUUserControl(GaitTest());
+            HostInWorkspace(control);
+            control.GaitSpatioTemporalAnalysisEnded += (s, e) => ShowGaitReport(e);
+            control.DoGaitAnalysis();
+        }
+
+        /// <summary>
+        /// The gait of the walk found in the FSR insole signals of the document's recordings, with their contact
+        /// panels in the workspace.
+        /// </summary>
+        public void ShowGaitFromFsr()
+        {
+            GaitSpatioTemporalFSRUserControl control = new GaitSpatioTemporalFSRUserControl(GaitTest());
+            HostInWorkspace(control);
+            GaitSpatioTemporalEventArgs gait = control.DoGaitAnalysis();
+            if (gait != null)
+                ShowGaitReport(gait);
+        }
+
+        /// <summary>The document's test, else a test of the document alone for the gait panels.</summary>
+        private DB.Test GaitTest() => document.TestDoc ?? new DB.Test(document.TestNumber) { Document = document };
 
         /// <summary>
         /// Keeps the results with the document's test (they are saved with it) and shows the report in the workspace.

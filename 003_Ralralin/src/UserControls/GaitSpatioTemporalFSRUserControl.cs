@@ -207,7 +207,7 @@ namespace Ralralin.UserControls
         /// The detector must run before analysis so that the pulse trains are in the document when
         /// the analysis reads them. Returns null without a document.
         /// </summary>
-        private GaitSpatioTemporalEventArgs DoGaitAnalysis()
+        public GaitSpatioTemporalEventArgs DoGaitAnalysis()
         {
             if (doc == null) return null;
 

@@ -100,6 +100,35 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
+        public void GaitFromTheFootSensorsShowsTheReport()
+        {
+            var doc = new CDocument("walk");
+            var left = ImuContactsTests.WalkingFoot();
+            left.Model3D.Model3DPart = Ralralin.B3D.Model3DParts.LeftFoot;
+            var right = ImuContactsTests.WalkingFoot(0.5);
+            right.Model3D.Model3DPart = Ralralin.B3D.Model3DParts.RightFoot;
+            doc.WirelessSensors.Add(left);
+            doc.WirelessSensors.Add(right);
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = moviaForm.OpenDocument(doc);
+
+                Item(documentForm.MainMenuStrip, "gaitFromImuMenuItem").PerformClick();
+
+                Assert.Single(Hosted<GaitSpatioTemporalIMUUserControl>(moviaForm));
+                DataGridView supports = SupportsGrid(moviaForm);
+                Assert.Equal(6, supports.Rows.Count);
+                Assert.Equal("1.000", supports.Rows[0].Cells["Stride"].Value);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
         public void GaitFromTimeEventsIsShownAndSavedWithTheTest()
         {
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
