@@ -613,6 +613,11 @@ namespace Ralralin.Document_Forms
         /// </summary>
         public void ShowGaitFromFsr()
         {
+            if (!(document.dataRoot.GetChildOfType("Measurements") is DataNode))
+            {
+                MessageBox.Show(this, "The document has no recordings.", Text);
+                return;
+            }
             GaitSpatioTemporalFSRUserControl control = new GaitSpatioTemporalFSRUserControl(GaitTest());
             HostInWorkspace(control);
             GaitSpatioTemporalEventArgs gait = control.DoGaitAnalysis();
