@@ -85,6 +85,7 @@ namespace Ralralin
 			startPage.CreateMultiViewersHost();
 			startPage.MultiViewersHost.Visible = true;
 			tabControl.SelectedTab = startPage;
+			RestoreWorkspace(startPage);
 			tabControl.SelectedIndexChanged += TabControl_SelectedIndexChanged;
 			tabControl.TabPageDeleted += (s, e) => WorkSpace.OnWorkSpaceModified();
 			tabControl.TabPageMoved += (s, e) => WorkSpace.OnWorkSpaceModified();
@@ -98,6 +99,55 @@ namespace Ralralin
 					OnDatabaseSelected();
 			};
 			return true;
+		}
+
+		/// <summary>
+		/// The tabs saved with the workspace come back in their order, the start page taking the
+		/// first one, with each hosted control in its place: empty (its document is not open at
+		/// start) and marked with its kind. From then on the workspace records the window's tabs.
+		/// </summary>
+		private void RestoreWorkspace(BioTabPage startPage)
+		{
+			List<(string Tab, ControlsTableLayout Layout)> tabs = WorkSpace.LoadedTabs ?? new List<(string Tab, ControlsTableLayout Layout)>();
+			WorkSpace.LoadedTabs = null;
+			for (int i = 0; i < tabs.Count; i++)
+			{
+				BioTabPage page = i == 0 ? startPage : tabControl.AddTabPage();
+				page.Text = tabs[i].Tab;
+				page.CreateMultiViewersHost();
+				page.MultiViewersHost.Visible = true;
+				foreach (ControlLayout controlLayout in tabs[i].Layout.SelectMany(row => row).OrderBy(cl => cl.CellPosition.Row).ThenBy(cl => cl.CellPosition.Column))
+				{
+					EmptyHostableCtrl empty = new EmptyHostableCtrl { Kind = controlLayout.Kind, Text = controlLayout.Name, Size = new Size(640, 360) };
+					empty.Closing += (s, e) => { page.MultiViewersHost.Controls.Remove(empty); empty.Dispose(); WorkSpace.OnWorkSpaceModified(); };
+					page.AddControl(empty);
+				}
+				if (page.Text == Program.StartTabName)
+					tabControl.SelectedTab = page;
+			}
+			WorkSpace.RecordTabs = RecordTabs;
+			WorkSpace.Tabs = RecordTabs();
+		}
+
+		/// <summary>
+		/// Each tab with a viewers host, and the kinds of its hosted controls with their titles,
+		/// one a row in the order they were hosted.
+		/// </summary>
+		private List<(string Tab, ControlsTableLayout Layout)> RecordTabs()
+		{
+			if (IsDisposed || Disposing)
+				return null;
+			List<(string Tab, ControlsTableLayout Layout)> tabs = new List<(string Tab, ControlsTableLayout Layout)>();
+			foreach (BioTabPage page in tabControl.TabPages.OfType<BioTabPage>().Where(p => p.MultiViewersHost != null))
+			{
+				ControlsTableLayout layout = new ControlsTableLayout();
+				int row = 0;
+				foreach (Control control in page.MultiViewersHost.Controls.Cast<Control>().Reverse())
+					if ((control as IHostableControl ?? control.Controls.OfType<IHostableControl>().FirstOrDefault()) is IHostableControl hosted)
+						layout.PutOnTableLayout(new ControlLayout(hosted.Kind, control.Text, new TableLayoutPanelCellPosition(0, row++), 1, 1));
+				tabs.Add((page.Text, layout));
+			}
+			return tabs;
 		}
 
 		private void TabControl_SelectedIndexChanged(object sender, EventArgs e)

@@ -333,6 +333,9 @@ namespace Ralralin
                             case "StartMovia":
                                 startTabName = reader.ReadElementContentAsString();
                                 break;
+                            case "WorkSpace":
+                                WorkSpace.LoadFrom(reader);
+                                break;
                             case "TypeOfSoft":
                                 // Only the first character is kept; an empty element throws, and
                                 // the catch below reports it.
@@ -378,6 +381,7 @@ namespace Ralralin
                 writer.WriteEndElement();
                 writer.WriteElementString("StartMovia", startTabName);
                 writer.WriteElementString("TypeOfSoft", softType.ToString());
+                WorkSpace.PutTo(writer);
                 writer.WriteEndElement();
                 writer.WriteEndDocument();
             }

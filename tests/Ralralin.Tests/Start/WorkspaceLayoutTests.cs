@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ralralin.Application_classes;
+using Ralralin.Document_Forms;
+using Ralralin.UserControls;
+using Xunit;
+
+namespace Ralralin.Tests.Start
+{
+    public class WorkspaceLayoutTests
+    {
+        private static ToolStripMenuItem Item(MenuStrip menu, string name) => Items(menu.Items).Single(i => i.Name == name);
+
+        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
+            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
+
+        private static MoviaForm StartMainWindow()
+        {
+            Properties.Settings.Default.SkipStartingQuery = true;
+            MoviaForm moviaForm = new MoviaForm();
+            Assert.True(moviaForm.Initialize());
+            moviaForm.Show();
+            Application.DoEvents();
+            return moviaForm;
+        }
+
+        // The tabs of the workspace, each with the kinds and titles of its hosted controls in the order they were hosted.
+        private static string Workspace(MoviaForm moviaForm) =>
+            string.Join(" | ", Pages(moviaForm).Select(p => p.Text + ": " + string.Join(", ",
+                p.MultiViewersHost.Controls.Cast<Control>().Reverse().Select(c => ((IHostableControl)c).Kind + " " + c.Text))));
+
+        private static System.Collections.Generic.IEnumerable<BioTabPage> Pages(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => c is BioTabPage p ? (p.MultiViewersHost != null ? new[] { p } : new BioTabPage[0]) : Pages(c));
+
+        [Fact]
+        public void TheWorkspaceSavedWithTheSettingsComesBackAtTheNextStartWithItsTabsAndTheKindsOfTheirControls()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string previous = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            string saved;
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = moviaForm.OpenDocument(Document.DocumentFixture.Build());
+                Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
+                Item(moviaForm.MainMenuStrip, "newTabMenuItem").PerformClick();
+                Item(documentForm.MainMenuStrip, "coordinatesMenuItem").PerformClick();
+                Item(documentForm.MainMenuStrip, "coordinatesMenuItem").PerformClick();
+                saved = Workspace(moviaForm);
+                Assert.Contains("coordinatesViewer walk, coordinatesViewer walk", saved);
+                typeof(Program).GetMethod("SaveSettings", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+            try
+            {
+                Program.LoadSettings();
+                moviaForm = StartMainWindow();
+                Assert.Equal(saved, Workspace(moviaForm));
+                Assert.Equal(Program.StartTabName, Tabs(moviaForm).Single().SelectedTab.Text);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                WorkSpace.Tabs.Clear();
+                Environment.CurrentDirectory = previous;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<TabControl> Tabs(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => c is TabControl t ? new[] { t } : Tabs(c));
+    }
+}
