@@ -2,10 +2,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using Ralralin.DocClasses;
 using Ralralin.CaptureUserControls.Scan_Test_Sequence_Classes;
+using Ralralin.UserControls;
+using unvell.D2DLib;
 
 namespace Ralralin.CaptureUserControls
 {
-    partial class GaugeControl : IFeedbackControl
+    partial class GaugeControl : IFeedbackControl, IHostableControl
     {
         /// <summary>
         /// The document the gauge replays; null while it shows live capture.
@@ -36,6 +38,11 @@ namespace Ralralin.CaptureUserControls
             iDocument = document;
             Init(init);
         }
+
+        /// <summary>
+        /// The control paints through its renderer: the gauge is drawn there.
+        /// </summary>
+        protected override void OnRender(D2DGraphics g) => Draw(g.Graphics);
 
         /// <summary>
         /// The accessible range grows to take the value in.

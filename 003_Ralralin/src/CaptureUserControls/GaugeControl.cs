@@ -77,6 +77,8 @@ namespace Ralralin.CaptureUserControls
             GaugeBackColor = Color.White;
             m_gaugewidth = 25;
             m_gaugeheight = 75;
+            // One gauge unit a pixel: a zero scale makes the drawing transform singular.
+            scalex = scaley = 1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -579,7 +581,11 @@ namespace Ralralin.CaptureUserControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void DrawGaugeValue(Graphics g)
         {
-
+            // The current value is written in the middle of the gauge when it is asked for.
+            if (DisplayCurrentValue)
+                using (SolidBrush brush = new SolidBrush(m_GaugeForeColor))
+                using (StringFormat centered = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                    g.DrawString(Value.ToString("0.###"), Font, brush, new RectangleF(0, 0, Width, Height), centered);
         }
 
         #endregion

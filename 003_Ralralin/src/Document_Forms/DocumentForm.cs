@@ -127,6 +127,9 @@ namespace Ralralin.Document_Forms
             AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
             AddItem(view, "Simple &video", ShowSimpleVideos, "simpleVideoMenuItem");
             AddItem(view, "C&urves", ShowCurves, "curvesMenuItem");
+            ToolStripMenuItem gauge = new ToolStripMenuItem("&Gauge") { Name = "gaugeMenuItem" };
+            view.DropDownItems.Add(gauge);
+            view.DropDownOpening += (s, e) => ListGaugeVariables(gauge);
 
             menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });
 
@@ -199,6 +202,50 @@ namespace Ralralin.Document_Forms
             host.Controls.Add(view);
             HostInWorkspace(host);
             view.InitView(curve);
+        }
+
+        /// <summary>
+        /// The gauge entry offers the document's variables, as they are when the menu opens.
+        /// </summary>
+        private void ListGaugeVariables(ToolStripMenuItem gauge)
+        {
+            gauge.DropDownItems.Clear();
+            foreach (DocClasses.Variable_Classes.CVariable variable in document.Variables)
+                gauge.DropDownItems.Add(new ToolStripMenuItem(variable.Name, null, (s, e) => ShowGauge(variable)));
+        }
+
+        /// <summary>
+        /// Hosts in the workspace a feedback gauge on the variable, which the capture's definitions
+        /// then hold under its name. Each notification of the document scans the samples the
+        /// variable got since the last one, the gauge following them as they come in.
+        /// </summary>
+        public void ShowGauge(DocClasses.Variable_Classes.CVariable variable)
+        {
+            VarDefinitions vars = AppState.Parameters.Vars;
+            int code = vars.IndexOf(variable.Name);
+            if (code < 0)
+            {
+                code = vars.Count;
+                vars.Add(variable);
+            }
+            else
+                vars[code] = variable;
+            variable.Code = code;
+            GaugeControl gauge = new GaugeControl(document);
+            gauge.VarName = variable.Name;
+            int scanned = 0;
+            docChangeDlg feed = (reason, info) =>
+            {
+                for (; variable.Calvar(scanned, out double value); scanned++)
+                {
+                    variable.Value = value;
+                    gauge.OnNewDataScanned(0, scanned == 0);
+                }
+            };
+            feed(kDocChgReasons.NewDataCollected, null);
+            document.AddDocChangeDlg(feed);
+            gauge.Disposed += (s, e) => document.RemoveDocChangeDlg(feed);
+            HostInWorkspace(gauge);
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)

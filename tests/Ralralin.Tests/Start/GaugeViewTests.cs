@@ -1,0 +1,62 @@
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.CaptureUserControls;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Document_Forms;
+using Ralralin.WirelessSensor.Wit;
+using Xunit;
+
+namespace Ralralin.Tests.Start
+{
+    public class GaugeViewTests
+    {
+        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
+            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
+
+        private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
+
+        [Fact]
+        public void TheViewMenuHostsAGaugeThatFollowsTheSamplesASensorStreamsIntoTheVariable()
+        {
+            var sensor = WlWitSensor.CreateFrom("ttyUSB5");
+            sensor.PrepareToRecord(1.0);
+            var channel = (WlWitChannel)sensor[1];
+            channel.PushData(0.5);
+            var document = new CDocument("walk");
+            document.WirelessSensors.Add(sensor);
+            var gyro = new CWlChannelVar { Document = document };
+            gyro.Init("Foot gyro", sensor[0], channel, 0);
+            document.RegisterOrReplaceVariable(gyro);
+
+            Properties.Settings.Default.SkipStartingQuery = true;
+            MoviaForm moviaForm = new MoviaForm();
+            try
+            {
+                Assert.True(moviaForm.Initialize());
+                moviaForm.Show();
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "viewMenu").ShowDropDown();
+                Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "gaugeMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
+                GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
+                Assert.Equal(0.5, gauge.Value);
+
+                channel.PushData(-1.25);
+                channel.PushData(3.0);
+                document.ConfirmNewData();
+                Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
+                // the gauge draws itself with its value
+                using (var bitmap = new System.Drawing.Bitmap(gauge.Width, gauge.Height))
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                    gauge.Draw(graphics);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                VarDefinitions._Vars.Remove(gyro);
+            }
+        }
+    }
+}
