@@ -37,8 +37,10 @@ namespace Ralralin.Tests.Start
                 Assert.True(moviaForm.Initialize());
                 moviaForm.Show();
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
-                Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "viewMenu").ShowDropDown();
-                Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "gaugeMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
+                ToolStripMenuItem view = Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "viewMenu");
+                view.ShowDropDown();
+                view.HideDropDown();
+                Items(view.DropDownItems).Single(i => i.Name == "gaugeMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
                 Assert.Equal(0.5, gauge.Value);
 
