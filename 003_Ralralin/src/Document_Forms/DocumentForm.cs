@@ -205,21 +205,22 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// The gauge entry offers the document's variables, as they are when the menu opens.
+        /// The gauge entry offers the document's variables of the wireless channels, into which the
+        /// sensors stream, as they are when the menu opens.
         /// </summary>
         private void ListGaugeVariables(ToolStripMenuItem gauge)
         {
             gauge.DropDownItems.Clear();
-            foreach (DocClasses.Variable_Classes.CVariable variable in document.Variables)
+            foreach (DocClasses.Variable_Classes.CWlChannelVar variable in document.Variables.OfType<DocClasses.Variable_Classes.CWlChannelVar>())
                 gauge.DropDownItems.Add(new ToolStripMenuItem(variable.Name, null, (s, e) => ShowGauge(variable)));
         }
 
         /// <summary>
         /// Hosts in the workspace a feedback gauge on the variable, which the capture's definitions
         /// then hold under its name. Each notification of the document scans the samples the
-        /// variable got since the last one, the gauge following them as they come in.
+        /// channel got since the last one, the gauge following them as they come in.
         /// </summary>
-        public void ShowGauge(DocClasses.Variable_Classes.CVariable variable)
+        public void ShowGauge(DocClasses.Variable_Classes.CWlChannelVar variable)
         {
             VarDefinitions vars = AppState.Parameters.Vars;
             int code = vars.IndexOf(variable.Name);
@@ -236,7 +237,7 @@ namespace Ralralin.Document_Forms
             int scanned = 0;
             docChangeDlg feed = (reason, info) =>
             {
-                for (; variable.Calvar(scanned, out double value); scanned++)
+                for (; variable.Calvar(scanned, out double value) && scanned < variable.Channel.DataCount; scanned++)
                 {
                     variable.Value = value;
                     gauge.OnNewDataScanned(0, scanned == 0);
