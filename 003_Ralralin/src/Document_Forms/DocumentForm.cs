@@ -217,8 +217,8 @@ namespace Ralralin.Document_Forms
 
         /// <summary>
         /// Hosts in the workspace a feedback gauge on the variable, which the capture's definitions
-        /// then hold under its name. Each notification of the document scans the samples the
-        /// channel got since the last one, the gauge following them as they come in.
+        /// then hold under its name. Each sample the channel receives, and each notification of the
+        /// document, scans the samples the channel got since the last scan: the gauge follows them.
         /// </summary>
         public void ShowGauge(DocClasses.Variable_Classes.CWlChannelVar variable)
         {
@@ -237,15 +237,24 @@ namespace Ralralin.Document_Forms
             int scanned = 0;
             docChangeDlg feed = (reason, info) =>
             {
-                for (; variable.Calvar(scanned, out double value) && scanned < variable.Channel.DataCount; scanned++)
-                {
-                    variable.Value = value;
-                    gauge.OnNewDataScanned(0, scanned == 0);
-                }
+                lock (CaptureUserControls.Recorder.RecordingThread.SyncObject)
+                    for (; variable.Calvar(scanned, out double value) && scanned < variable.Channel.DataCount; scanned++)
+                    {
+                        variable.Value = value;
+                        gauge.OnNewDataScanned(0, scanned == 0);
+                    }
             };
-            feed(kDocChgReasons.NewDataCollected, null);
+            Action received = () => feed(kDocChgReasons.NewDataCollected, null);
+            received();
             document.AddDocChangeDlg(feed);
-            gauge.Disposed += (s, e) => document.RemoveDocChangeDlg(feed);
+            if (variable.Channel != null)
+                variable.Channel.DataReceived += received;
+            gauge.Disposed += (s, e) =>
+            {
+                document.RemoveDocChangeDlg(feed);
+                if (variable.Channel != null)
+                    variable.Channel.DataReceived -= received;
+            };
             HostInWorkspace(gauge);
         }
 

@@ -44,9 +44,9 @@ namespace Ralralin.Tests.Start
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
                 Assert.Equal(0.5, gauge.Value);
 
+                // the sensor streams into its channel
                 channel.PushData(-1.25);
                 channel.PushData(3.0);
-                document.ConfirmNewData();
                 Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
                 // the gauge draws itself with its value
                 using (var bitmap = new System.Drawing.Bitmap(gauge.Width, gauge.Height))

@@ -125,6 +125,7 @@ namespace Ralralin.WirelessSensor.Wit
             // This needs PrepareToRecord or GetFrom to have run first, because recordedData is
             // null after Init.
             recordedData.Add((float)data);
+            DataReceived?.Invoke();
         }
 
         public override int GetDataCountReceivedBetween(int oldIndex, int newIndex)
