@@ -66,6 +66,12 @@ namespace Ralralin.Tests.Start
                 moviaForm = StartMainWindow();
                 Assert.Equal(saved, Workspace(moviaForm));
                 Assert.Equal(Program.StartTabName, Tabs(moviaForm).Single().SelectedTab.Text);
+
+                // a restored control closed by its button leaves the workspace
+                Control restored = ((BioTabPage)Tabs(moviaForm).Single().SelectedTab).MultiViewersHost.Controls[0];
+                ((Button)restored.Controls.Find("imageButton1", true).Single()).PerformClick();
+                Assert.True(restored.IsDisposed);
+                Assert.Equal(2, WorkSpace.Tabs.Sum(t => t.Layout.Sum(row => row.Count)));
             }
             finally
             {
