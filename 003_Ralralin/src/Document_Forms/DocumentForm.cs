@@ -128,6 +128,9 @@ namespace Ralralin.Document_Forms
             AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
             AddItem(view, "Simple &video", ShowSimpleVideos, "simpleVideoMenuItem");
             AddItem(view, "C&urves", ShowCurves, "curvesMenuItem");
+            ToolStripMenuItem gauge = new ToolStripMenuItem("&Gauge") { Name = "gaugeMenuItem" };
+            view.DropDownItems.Add(gauge);
+            view.DropDownOpening += (s, e) => ListGaugeVariables(gauge);
 
             menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });
 
@@ -217,6 +220,60 @@ namespace Ralralin.Document_Forms
             new DocClasses.Computer3D.Tracker3D(document) { TrackerUsed = true }
                 .HandFreeTrack(new System.ComponentModel.BackgroundWorker(), new DocClasses.DataAccess.ImageSequence(0, document.Data3DPath.NbImages - 1));
             document.ConfirmNewData(kDocChgReasons.AllDataChanged);
+        }
+
+        /// <summary>
+        /// The gauge entry offers the document's variables of the wireless channels, into which the
+        /// sensors stream, as they are when the menu opens.
+        /// </summary>
+        private void ListGaugeVariables(ToolStripMenuItem gauge)
+        {
+            gauge.DropDownItems.Clear();
+            foreach (DocClasses.Variable_Classes.CWlChannelVar variable in document.Variables.OfType<DocClasses.Variable_Classes.CWlChannelVar>())
+                gauge.DropDownItems.Add(new ToolStripMenuItem(variable.Name, null, (s, e) => ShowGauge(variable)));
+        }
+
+        /// <summary>
+        /// Hosts in the workspace a feedback gauge on the variable, which the capture's definitions
+        /// then hold under its name. Each sample the channel receives, and each notification of the
+        /// document, scans the samples the channel got since the last scan: the gauge follows them.
+        /// </summary>
+        public void ShowGauge(DocClasses.Variable_Classes.CWlChannelVar variable)
+        {
+            VarDefinitions vars = AppState.Parameters.Vars;
+            int code = vars.IndexOf(variable.Name);
+            if (code < 0)
+            {
+                code = vars.Count;
+                vars.Add(variable);
+            }
+            else
+                vars[code] = variable;
+            variable.Code = code;
+            GaugeControl gauge = new GaugeControl(document);
+            gauge.VarName = variable.Name;
+            int scanned = 0;
+            docChangeDlg feed = (reason, info) =>
+            {
+                lock (CaptureUserControls.Recorder.RecordingThread.SyncObject)
+                    for (; variable.Calvar(scanned, out double value) && scanned < variable.Channel.DataCount; scanned++)
+                    {
+                        variable.Value = value;
+                        gauge.OnNewDataScanned(0, scanned == 0);
+                    }
+            };
+            Action received = () => feed(kDocChgReasons.NewDataCollected, null);
+            received();
+            document.AddDocChangeDlg(feed);
+            if (variable.Channel != null)
+                variable.Channel.DataReceived += received;
+            gauge.Disposed += (s, e) =>
+            {
+                document.RemoveDocChangeDlg(feed);
+                if (variable.Channel != null)
+                    variable.Channel.DataReceived -= received;
+            };
+            HostInWorkspace(gauge);
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)
