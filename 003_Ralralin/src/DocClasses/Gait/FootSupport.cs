@@ -9,7 +9,7 @@ namespace Ralralin.DocClasses.Gait
     /// One support (foot contact window) on one side, with its spatio-temporal gait parameters
     /// stored in a nullable array indexed by GaitParameterType.
     /// </summary>
-    public class FootSupport : System.IComparable<FootSupport>
+    public partial class FootSupport : System.IComparable<FootSupport>
     {
         public FootContactWindow FootContact;
         public Side Side;
