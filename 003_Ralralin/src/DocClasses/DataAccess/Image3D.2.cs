@@ -4,6 +4,9 @@ namespace Ralralin.DocClasses.DataAccess
 	{
 		private Element2D[] elements;
 
+		/// <summary>Frame (image index) of the image in its document, for an image taken out of it (Marker.Images).</summary>
+		public int Frame;
+
 		/// <summary>
 		/// One validation element per slot of Points.
 		/// </summary>

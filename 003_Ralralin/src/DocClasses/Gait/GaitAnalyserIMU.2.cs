@@ -4,7 +4,7 @@ using Ralralin.WirelessSensor;
 
 namespace Ralralin.DocClasses.Gait
 {
-    public partial class GaitAnalyserIMU : GaitAnalyser
+    public partial class GaitAnalyserIMU
     {
         /// <summary>Samples of orientation kept before a support starts and from its start.</summary>
         public const int AnglesBefore = 1024;

@@ -51,26 +51,26 @@ namespace Ralralin.DocClasses.Gait
 
                     // Returns silently if there is no test, no marker document or no base marker
                     // for either foot.
-                    IDocument doc = (IDocument)test.GetMarkerDoc();
+                    IDocument doc = (IDocument)test.Document;
                     if (doc == null) return;
                     VMarkerSettings mrkrSttngs = GlobalSettings.VMarkerSettings;
 
-                    Marker leftVMarker = doc.Data.FindMarker(mrkrSttngs.LeftBasePortion);
-                    Marker rightVMarker = doc.Data.FindMarker(mrkrSttngs.RightBasePortion);
+                    Marker leftVMarker = doc.MarkersDef.GetMarker(mrkrSttngs.LeftBasePortion);
+                    Marker rightVMarker = doc.MarkersDef.GetMarker(mrkrSttngs.RightBasePortion);
                     if (leftVMarker == null || rightVMarker == null) return;
 
-                    var matrix = doc.Camera.ToDeviceMatrix(doc.Data.RealFrameRate);
+                    var matrix = doc.WorldToCam0RefFrame?.GetCam0ToGlobalAxisMatrix();
                     Image3D image = null;
 
                     Side side = Side.Both;
                     int footMarkerIdx = -1;
-                    foreach (Marker m in doc.Data.Markers)
+                    foreach (Marker m in doc.MarkersDef)
                     {
-                        foreach (Image3D rawImage in m)
+                        foreach (Image3D rawImage in m.Images(doc))
                         {
                             // The first and last frames are skipped because the side lookup is not
                             // used at the recording edges.
-                            if (rawImage.Frame == 0 || rawImage.Frame == doc.Data.NumFrames-1) continue;// skip first/last presence frames
+                            if (rawImage.Frame == 0 || rawImage.Frame == doc.GetNbImage()-1) continue;// skip first/last presence frames
                             side = test.GetFootMarkerSide(rawImage.Frame);
 
                             if (side == Side.Left)
