@@ -119,7 +119,7 @@ namespace Ralralin
 				foreach (ControlLayout controlLayout in tabs[i].Layout.SelectMany(row => row).OrderBy(cl => cl.CellPosition.Row).ThenBy(cl => cl.CellPosition.Column))
 				{
 					EmptyHostableCtrl empty = new EmptyHostableCtrl { Kind = controlLayout.Kind, Text = controlLayout.Name, Size = new Size(640, 360) };
-					empty.Closing += (s, e) => { page.MultiViewersHost.Controls.Remove(empty); empty.Dispose(); WorkSpace.OnWorkSpaceModified(); };
+					empty.Closing += (s, e) => { page.MultiViewersHost.Controls.Remove(empty); WorkSpace.OnWorkSpaceModified(); empty.Dispose(); };
 					page.AddControl(empty);
 				}
 				if (page.Text == Program.StartTabName)
