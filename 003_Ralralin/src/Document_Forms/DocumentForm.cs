@@ -125,6 +125,8 @@ namespace Ralralin.Document_Forms
             AddItem(view, "&Time events", () => { TimeEventsUserControl control = new TimeEventsUserControl(); HostInWorkspace(control); control.Init(document); }, "timeEventsMenuItem");
             AddItem(view, "&Coordinates", () => { CoordinatesViewerUsrCtrl control = new CoordinatesViewerUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "coordinatesMenuItem");
             AddItem(view, "&Kinegram", () => HostInWorkspace(new KineUserControl { Document = document }), "kinegramMenuItem");
+            AddItem(view, "&3D kinegram", () => HostInWorkspace(new Kine3DUserControl { Document = document }), "kinegram3DMenuItem");
+            AddItem(view, "&Live 3D kinegram", () => HostInWorkspace(new Kine3DRTUserControl { Document = document }), "kinegram3DRTMenuItem");
             AddItem(view, "&Static measures", () => { StaticVideoMeasuresUsrCtrl control = new StaticVideoMeasuresUsrCtrl(); HostInWorkspace(control); control.Init(document); }, "staticMeasuresMenuItem");
             AddItem(view, "Simple &video", ShowSimpleVideos, "simpleVideoMenuItem");
             AddItem(view, "C&urves", ShowCurves, "curvesMenuItem");

@@ -116,6 +116,9 @@ namespace Ralralin.Tests.Start
                 // The kinegram is the document's 3D window.
                 Item(documentForm.MainMenuStrip, "kinegramMenuItem").PerformClick();
                 Assert.Same(Hosted<KineUserControl>(moviaForm).Single(), document.FormDocument);
+                Item(documentForm.MainMenuStrip, "kinegram3DMenuItem").PerformClick();
+                Item(documentForm.MainMenuStrip, "kinegram3DRTMenuItem").PerformClick();
+                Assert.Equal(3, Hosted<KineUserControl>(moviaForm).Count());
             }
             finally
             {
