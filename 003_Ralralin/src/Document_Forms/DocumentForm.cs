@@ -133,6 +133,10 @@ namespace Ralralin.Document_Forms
             ToolStripMenuItem gauge = new ToolStripMenuItem("&Gauge") { Name = "gaugeMenuItem" };
             view.DropDownItems.Add(gauge);
             view.DropDownOpening += (s, e) => ListGaugeVariables(gauge);
+            ToolStripMenuItem oscilloYt = new ToolStripMenuItem("Oscilloscope &Y(t)") { Name = "oscilloYtMenuItem" };
+            ToolStripMenuItem oscilloYX = new ToolStripMenuItem("Oscilloscope Y(&X)") { Name = "oscilloYXMenuItem" };
+            view.DropDownItems.AddRange(new ToolStripItem[] { oscilloYt, oscilloYX });
+            view.DropDownOpening += (s, e) => ListOscilloVariables(oscilloYt, oscilloYX);
 
             menu.Items.AddRange(new ToolStripItem[] { file, definitions, setup, video, view });
 
@@ -276,6 +280,101 @@ namespace Ralralin.Document_Forms
                     variable.Channel.DataReceived -= received;
             };
             HostInWorkspace(gauge);
+        }
+
+        /// <summary>
+        /// The oscilloscope entries offer the document's variables of the wireless channels as the
+        /// gauge entry does; Y(X) offers each as Y, then each other one as X.
+        /// </summary>
+        private void ListOscilloVariables(ToolStripMenuItem oscilloYt, ToolStripMenuItem oscilloYX)
+        {
+            oscilloYt.DropDownItems.Clear();
+            oscilloYX.DropDownItems.Clear();
+            DocClasses.Variable_Classes.CWlChannelVar[] variables = document.Variables.OfType<DocClasses.Variable_Classes.CWlChannelVar>().ToArray();
+            foreach (DocClasses.Variable_Classes.CWlChannelVar y in variables)
+            {
+                oscilloYt.DropDownItems.Add(new ToolStripMenuItem(y.Name, null, (s, e) => ShowOscilloYt(y)));
+                ToolStripMenuItem against = new ToolStripMenuItem(y.Name);
+                foreach (DocClasses.Variable_Classes.CWlChannelVar x in variables.Where(x => x != y))
+                    against.DropDownItems.Add(new ToolStripMenuItem(x.Name, null, (s, e) => ShowOscilloYX(y, x)));
+                oscilloYX.DropDownItems.Add(against);
+            }
+        }
+
+        /// <summary>
+        /// Hosts in the workspace a Y(t) oscilloscope on the variable, fed as ShowGauge feeds its gauge.
+        /// </summary>
+        public void ShowOscilloYt(DocClasses.Variable_Classes.CWlChannelVar variable)
+        {
+            RegisterCaptureVariable(variable);
+            OscilloYtControl oscillo = new OscilloYtControl(document);
+            oscillo.VarName = variable.Name;
+            FeedFromChannels(oscillo, variable);
+            HostInWorkspace(oscillo);
+        }
+
+        /// <summary>
+        /// Hosts in the workspace a Y(X) oscilloscope drawing y against x, fed with their samples
+        /// paired by index.
+        /// </summary>
+        public void ShowOscilloYX(DocClasses.Variable_Classes.CWlChannelVar y, DocClasses.Variable_Classes.CWlChannelVar x)
+        {
+            RegisterCaptureVariable(y);
+            RegisterCaptureVariable(x);
+            OscilloYXControl oscillo = new OscilloYXControl(document);
+            oscillo.VarName = y.Name;
+            oscillo.VarXName = x.Name;
+            FeedFromChannels(oscillo, y, x);
+            HostInWorkspace(oscillo);
+        }
+
+        /// <summary>
+        /// The capture's definitions hold the variable under its name, as for a gauge.
+        /// </summary>
+        private static void RegisterCaptureVariable(DocClasses.Variable_Classes.CWlChannelVar variable)
+        {
+            VarDefinitions vars = AppState.Parameters.Vars;
+            int code = vars.IndexOf(variable.Name);
+            if (code < 0)
+            {
+                code = vars.Count;
+                vars.Add(variable);
+            }
+            else
+                vars[code] = variable;
+            variable.Code = code;
+        }
+
+        /// <summary>
+        /// As ShowGauge does for one variable: each sample a channel receives, and each notification
+        /// of the document, scans the samples that every variable's channel has got since the last
+        /// scan, setting the variables' values together before the control takes them.
+        /// </summary>
+        private void FeedFromChannels(GaugeControl control, params DocClasses.Variable_Classes.CWlChannelVar[] variables)
+        {
+            int scanned = 0;
+            double[] values = new double[variables.Length];
+            docChangeDlg feed = (reason, info) =>
+            {
+                lock (CaptureUserControls.Recorder.RecordingThread.SyncObject)
+                    for (; Enumerable.Range(0, variables.Length).All(i => variables[i].Calvar(scanned, out values[i]) && scanned < variables[i].Channel.DataCount); scanned++)
+                    {
+                        for (int i = 0; i < variables.Length; i++)
+                            variables[i].Value = values[i];
+                        control.OnNewDataScanned(0, scanned == 0);
+                    }
+            };
+            Action received = () => feed(kDocChgReasons.NewDataCollected, null);
+            received();
+            document.AddDocChangeDlg(feed);
+            foreach (DocClasses.Variable_Classes.CWlChannelVar variable in variables.Where(v => v.Channel != null))
+                variable.Channel.DataReceived += received;
+            control.Disposed += (s, e) =>
+            {
+                document.RemoveDocChangeDlg(feed);
+                foreach (DocClasses.Variable_Classes.CWlChannelVar variable in variables.Where(v => v.Channel != null))
+                    variable.Channel.DataReceived -= received;
+            };
         }
 
         private static void AddItem(ToolStripMenuItem parent, string text, Action action, string name)
