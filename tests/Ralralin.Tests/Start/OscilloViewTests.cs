@@ -1,0 +1,83 @@
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.CaptureUserControls;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Document_Forms;
+using Ralralin.WirelessSensor.Wit;
+using Xunit;
+
+namespace Ralralin.Tests.Start
+{
+    public class OscilloViewTests
+    {
+        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
+            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
+
+        private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
+
+        [Fact]
+        public void TheViewMenuHostsOscilloscopesThatDrawTheSamplesSensorsStreamIntoTheVariables()
+        {
+            var sensor = WlWitSensor.CreateFrom("ttyUSB6");
+            sensor.PrepareToRecord(1.0);
+            var gyroChannel = (WlWitChannel)sensor[1];
+            var accChannel = (WlWitChannel)sensor[2];
+            gyroChannel.PushData(0.5);
+            var document = new CDocument("walk");
+            document.WirelessSensors.Add(sensor);
+            var gyro = new CWlChannelVar { Document = document };
+            gyro.Init("Foot gyro", sensor[0], gyroChannel, 0);
+            document.RegisterOrReplaceVariable(gyro);
+            var acc = new CWlChannelVar { Document = document };
+            acc.Init("Foot acc", sensor[0], accChannel, 0);
+            document.RegisterOrReplaceVariable(acc);
+
+            Properties.Settings.Default.SkipStartingQuery = true;
+            MoviaForm moviaForm = new MoviaForm();
+            try
+            {
+                Assert.True(moviaForm.Initialize());
+                moviaForm.Show();
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                ToolStripMenuItem view = Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "viewMenu");
+                view.ShowDropDown();
+                view.HideDropDown();
+                Items(view.DropDownItems).Single(i => i.Name == "oscilloYtMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
+                Items(view.DropDownItems).Single(i => i.Name == "oscilloYXMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro")
+                    .DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot acc").PerformClick();
+                OscilloYtControl yt = Hosted<OscilloYtControl>(moviaForm).Single();
+                OscilloYXControl yx = Hosted<OscilloYXControl>(moviaForm).Single();
+
+                // the Y(t) keeps the samples of its time window, here a sample and a half at the sensor's rate
+                double period = 1 / (double)gyroChannel.Frequency;
+                yt.TimeWindow = 1.5 * period;
+
+                // the sensor streams into its channels; Y(X) pairs the samples both channels have
+                gyroChannel.PushData(-1.25);
+                gyroChannel.PushData(3.0);
+                accChannel.PushData(2.0);
+                accChannel.PushData(-4.0);
+                Assert.Equal(new[] { ((float)period, -1.25f), ((float)(2 * period), 3.0f) }, yt.Points.Select(p => (p.X, p.Y)));
+                Assert.Equal(new[] { (2.0f, 0.5f), (-4.0f, -1.25f) }, yx.Points.Select(p => (p.X, p.Y)));
+
+                // the Y(t) curve is drawn in its colour
+                using (var bitmap = new System.Drawing.Bitmap(yt.Width, yt.Height))
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    yt.Draw(graphics);
+                    int curve = yt.CurveColor.ToArgb();
+                    Assert.Contains(Enumerable.Range(0, bitmap.Width).SelectMany(x => Enumerable.Range(0, bitmap.Height).Select(y => bitmap.GetPixel(x, y).ToArgb())), argb => argb == curve);
+                }
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                VarDefinitions._Vars.Remove(gyro);
+                VarDefinitions._Vars.Remove(acc);
+            }
+        }
+    }
+}
