@@ -246,39 +246,10 @@ namespace Ralralin.Document_Forms
         /// </summary>
         public void ShowGauge(DocClasses.Variable_Classes.CWlChannelVar variable)
         {
-            VarDefinitions vars = AppState.Parameters.Vars;
-            int code = vars.IndexOf(variable.Name);
-            if (code < 0)
-            {
-                code = vars.Count;
-                vars.Add(variable);
-            }
-            else
-                vars[code] = variable;
-            variable.Code = code;
+            RegisterCaptureVariable(variable);
             GaugeControl gauge = new GaugeControl(document);
             gauge.VarName = variable.Name;
-            int scanned = 0;
-            docChangeDlg feed = (reason, info) =>
-            {
-                lock (CaptureUserControls.Recorder.RecordingThread.SyncObject)
-                    for (; variable.Calvar(scanned, out double value) && scanned < variable.Channel.DataCount; scanned++)
-                    {
-                        variable.Value = value;
-                        gauge.OnNewDataScanned(0, scanned == 0);
-                    }
-            };
-            Action received = () => feed(kDocChgReasons.NewDataCollected, null);
-            received();
-            document.AddDocChangeDlg(feed);
-            if (variable.Channel != null)
-                variable.Channel.DataReceived += received;
-            gauge.Disposed += (s, e) =>
-            {
-                document.RemoveDocChangeDlg(feed);
-                if (variable.Channel != null)
-                    variable.Channel.DataReceived -= received;
-            };
+            FeedFromChannels(gauge, variable);
             HostInWorkspace(gauge);
         }
 
@@ -302,7 +273,7 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// Hosts in the workspace a Y(t) oscilloscope on the variable, fed as ShowGauge feeds its gauge.
+        /// Hosts in the workspace a Y(t) oscilloscope on the variable, fed as the gauge is.
         /// </summary>
         public void ShowOscilloYt(DocClasses.Variable_Classes.CWlChannelVar variable)
         {
@@ -346,9 +317,9 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// As ShowGauge does for one variable: each sample a channel receives, and each notification
-        /// of the document, scans the samples that every variable's channel has got since the last
-        /// scan, setting the variables' values together before the control takes them.
+        /// Each sample a channel receives, and each notification of the document, scans the samples
+        /// that every variable's channel has got since the last scan, setting the variables' values
+        /// together before the control takes them.
         /// </summary>
         private void FeedFromChannels(GaugeControl control, params DocClasses.Variable_Classes.CWlChannelVar[] variables)
         {
