@@ -11,6 +11,7 @@ using Ralralin.Document_Forms;
 using Ralralin.Tests.Database;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Gait
 {
@@ -20,24 +21,6 @@ namespace Ralralin.Tests.Gait
     [Collection("Database")]
     public class GaitCommandsTests
     {
-        private static ToolStripMenuItem Item(MenuStrip menu, string name) => Items(menu.Items).Single(i => i.Name == name);
-
-        private static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
-            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
-
-        private static IEnumerable<T> Hosted<T>(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
-
-        private static MoviaForm StartMainWindow()
-        {
-            Properties.Settings.Default.SkipStartingQuery = true;
-            MoviaForm moviaForm = new MoviaForm();
-            Assert.True(moviaForm.Initialize());
-            moviaForm.Show();
-            Application.DoEvents();
-            return moviaForm;
-        }
-
         private static DataGridView SupportsGrid(MoviaForm moviaForm) =>
             Hosted<DataGridView>(Assert.Single(Hosted<GaitReportUserControl>(moviaForm))).First();
 

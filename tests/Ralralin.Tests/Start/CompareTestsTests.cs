@@ -7,6 +7,7 @@ using Ralralin.DB;
 using Ralralin.Tests.Database;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Start
 {
@@ -15,9 +16,6 @@ namespace Ralralin.Tests.Start
     {
         static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-
-        private static IEnumerable<T> Hosted<T>(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
 
         [Fact]
         public void TwoTestsComparedInTheTestsManagerAreShownSideBySideInTheWorkspace()

@@ -6,17 +6,12 @@ using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.WirelessSensor.Wit;
 using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Start
 {
     public class GaugeViewTests
     {
-        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
-            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
-
-        private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
-
         [Fact]
         public void TheViewMenuHostsAGaugeThatFollowsTheSamplesASensorStreamsIntoTheVariable()
         {

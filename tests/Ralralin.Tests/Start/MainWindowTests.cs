@@ -15,12 +15,12 @@ namespace Ralralin.Tests.Start
     public class MainWindowTests
     {
         // Mono's ToolStripItemCollection.Find doesn't look into drop-down items: the menus are walked here.
-        private static ToolStripMenuItem Item(MenuStrip menu, string name) => Items(menu.Items).Single(i => i.Name == name);
+        internal static ToolStripMenuItem Item(MenuStrip menu, string name) => Items(menu.Items).Single(i => i.Name == name);
 
-        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
+        internal static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
             items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
 
-        private static MoviaForm StartMainWindow()
+        internal static MoviaForm StartMainWindow()
         {
             // No database query at start: the tests open the database setup themselves.
             Properties.Settings.Default.SkipStartingQuery = true;
@@ -244,7 +244,7 @@ namespace Ralralin.Tests.Start
             }
         }
 
-        private static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
+        internal static System.Collections.Generic.IEnumerable<T> Hosted<T>(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => c is T t ? new[] { t } : Hosted<T>(c));
     }
 }

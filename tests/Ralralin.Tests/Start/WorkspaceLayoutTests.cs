@@ -7,26 +7,12 @@ using Ralralin.Application_classes;
 using Ralralin.Document_Forms;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Start
 {
     public class WorkspaceLayoutTests
     {
-        private static ToolStripMenuItem Item(MenuStrip menu, string name) => Items(menu.Items).Single(i => i.Name == name);
-
-        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
-            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
-
-        private static MoviaForm StartMainWindow()
-        {
-            Properties.Settings.Default.SkipStartingQuery = true;
-            MoviaForm moviaForm = new MoviaForm();
-            Assert.True(moviaForm.Initialize());
-            moviaForm.Show();
-            Application.DoEvents();
-            return moviaForm;
-        }
-
         // The tabs of the workspace, each with the kinds and titles of its hosted controls in the order they were hosted.
         private static string Workspace(MoviaForm moviaForm) =>
             string.Join(" | ", Pages(moviaForm).Select(p => p.Text + ": " + string.Join(", ",
