@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml;
 using Ralralin.DocClasses.Variable_Classes;
 
 namespace Ralralin.DocClasses
@@ -59,6 +60,27 @@ namespace Ralralin.DocClasses
 		public void SetChild(string name, object value)
 		{
 			children[name] = value;
+		}
+
+		/// <summary>What read makes of the XML text kept at the path, or the default when none is kept.</summary>
+		public T GetXmlChild<T>(string path, Func<XmlReader, T> read)
+		{
+			if (!(GetChild(path) is string xml))
+				return default(T);
+			using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(xml)))
+			{
+				reader.MoveToContent();
+				return read(reader);
+			}
+		}
+
+		/// <summary>Keeps what write writes, as XML text, under the name in the node at the path.</summary>
+		public void SetXmlChild(string path, string name, Action<XmlWriter> write)
+		{
+			var text = new System.IO.StringWriter();
+			using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+				write(writer);
+			NewChild(path).SetChild(name, text.ToString());
 		}
 
 		/// <summary>The child nodes, in the order they were made.</summary>

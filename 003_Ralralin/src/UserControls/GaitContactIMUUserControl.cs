@@ -150,27 +150,17 @@ namespace Ralralin.UserControls
         static string XmlProcessingPath(int sideIdx) => "Measurements/Process_IMU/" + XmlElm_GaitContactIMU + sideIdx;
 
         /// <summary>The settings of a side (1 left, 2 right) kept in the data tree, null when there are none.</summary>
-        public static GaitSupportParamIMU GetXmlProcessingValues(DataNode dataRoot, int sideIdx)
-        {
-            if (!(dataRoot.GetChild(XmlProcessingPath(sideIdx)) is string xml))
-                return null;
-            using (var reader = XmlReader.Create(new System.IO.StringReader(xml)))
-            {
-                reader.MoveToContent();
-                return GetFrom(reader);
-            }
-        }
+        public static GaitSupportParamIMU GetXmlProcessingValues(DataNode dataRoot, int sideIdx) =>
+            dataRoot.GetXmlChild(XmlProcessingPath(sideIdx), GetFrom);
 
         public void PutXmlProcessingValues(DataNode dataRoot, int sideIdx)
         {
-            var text = new System.IO.StringWriter();
-            using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            dataRoot.SetXmlChild("Measurements/Process_IMU", XmlElm_GaitContactIMU + sideIdx, writer =>
             {
                 writer.WriteStartElement(XmlElm_GaitContactIMU);
                 PutTo(writer);
                 writer.WriteEndElement();
-            }
-            dataRoot.NewChild("Measurements/Process_IMU").SetChild(XmlElm_GaitContactIMU + sideIdx, text.ToString());
+            });
         }
 
         public static string XmlElm_GaitContactIMU => "GaitContactIMU";

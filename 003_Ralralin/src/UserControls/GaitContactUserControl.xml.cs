@@ -59,26 +59,16 @@ public class GaitSupportParamFSR
     static string XmlProcessingPath(int sideIdx) => "Process_FSR/" + XmlElm_GaitContactFSR + sideIdx;
 
     /// <summary>The settings of a side (1 left, 2 right) kept in the data tree, null when there are none.</summary>
-    public static GaitSupportParamFSR GetXmlProcessingValues(DataNode dataRoot, int sideIdx)
-    {
-        if (!(dataRoot.GetChild(XmlProcessingPath(sideIdx)) is string xml))
-            return null;
-        using (var reader = XmlReader.Create(new System.IO.StringReader(xml)))
-        {
-            reader.MoveToContent();
-            return GetFrom(reader);
-        }
-    }
+    public static GaitSupportParamFSR GetXmlProcessingValues(DataNode dataRoot, int sideIdx) =>
+        dataRoot.GetXmlChild(XmlProcessingPath(sideIdx), GetFrom);
 
     public void PutXmlProcessingValues(DataNode dataRoot, int sideIdx)
     {
-        var text = new System.IO.StringWriter();
-        using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+        dataRoot.SetXmlChild("Process_FSR", XmlElm_GaitContactFSR + sideIdx, writer =>
         {
             writer.WriteStartElement(XmlElm_GaitContactFSR);
             PutTo(writer);
             writer.WriteEndElement();
-        }
-        dataRoot.NewChild("Process_FSR").SetChild(XmlElm_GaitContactFSR + sideIdx, text.ToString());
+        });
     }
 }
