@@ -36,6 +36,8 @@ namespace Ralralin.Tests.Start
             }
             finally
             {
+                // The workspace read with the settings would otherwise be restored by the next main window of another test.
+                Application_classes.WorkSpace.LoadedTabs = null;
                 Environment.CurrentDirectory = previous;
                 Directory.Delete(folder, true);
             }
