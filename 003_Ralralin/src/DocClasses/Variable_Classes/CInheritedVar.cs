@@ -74,6 +74,10 @@ namespace Ralralin.DocClasses.Variable_Classes
         }
       }
     }
+    public override CVariable GetBaseVar()
+    {
+      return this.BaseVar;
+    }
     /////////////////////////////////////////////////////////////////////////////////
     private void OnBaseVariableChanged(object sender, VariableChangeEventArg e) {
       // Only the current base is subscribed, so any other sender means the subscription

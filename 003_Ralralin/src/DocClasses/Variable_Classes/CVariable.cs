@@ -127,7 +127,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 			OnVariableChanged(0, aVariable);
 		}
 
-		public CVariable GetBaseVar()
+		/// <summary>
+		/// The variable this one takes its samples from: itself, unless it is computed from another.
+		/// </summary>
+		public virtual CVariable GetBaseVar()
 		{
 			return this;
 		}
