@@ -42,9 +42,12 @@ namespace Ralralin.DocClasses.Markers_Classes
 			bWriter.Write(_distantScale);
 		}
 
+		/// <summary>
+		/// The stick's name, else the names of the markers it joins.
+		/// </summary>
 		public override string ToString()
 		{
-			return _name;
+			return string.IsNullOrEmpty(_name) ? _name1 + " - " + _name2 : _name;
 		}
 	}
 }

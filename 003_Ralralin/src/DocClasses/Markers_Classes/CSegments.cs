@@ -279,7 +279,10 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public void Add(IDocument thisDoc, short Number1, short Number2, System.Drawing.Color color)
         {
-            UndoCmd_StickAdd cmd = new UndoCmd_StickAdd(this, new Baton(Number1, Number2, color));
+            Baton baton = new Baton(Number1, Number2, color);
+            if (thisDoc != null)
+                baton.UpdateNamesFrom(thisDoc.MarkersDef);
+            UndoCmd_StickAdd cmd = new UndoCmd_StickAdd(this, baton);
             cmd.Do();
             (thisDoc as CDocument)?.UndoMan.AddUndoCommand(cmd);
         }
