@@ -454,6 +454,16 @@ namespace Ralralin.DocClasses.Plan_classes
             return plan;
         }
 
+        public override void Copy(CPlan aPlan)
+        {
+            base.Copy(aPlan);
+            if (aPlan is CTrajAndAxisPlan trajPlan)
+            {
+                MarkerName = trajPlan.MarkerName;
+                Axis = trajPlan.Axis;
+            }
+        }
+
         /// <summary>
         /// Initialization
         /// </summary>

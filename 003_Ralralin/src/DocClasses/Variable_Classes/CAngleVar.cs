@@ -103,8 +103,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		}
 
 		/// <summary>
-		/// Throws InvalidCastException unless aVariable is a CAngleVar. The plan, the plan name and
-		/// the fDefinedByPlan flag are not copied, so the copy starts with no plan.
+		/// Throws InvalidCastException unless aVariable is a CAngleVar. The copy keeps the plan it
+		/// is projected on.
 		/// </summary>
 		public override void Copy(CVariable aVariable)
 		{
@@ -116,6 +116,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 			Marker1 = var.Marker1;
 			Marker2 = var.Marker2;
 			AngleUnit = var.AngleUnit;
+			fDefinedByPlan = var.fDefinedByPlan;
+			fProjPlanName = var.fProjPlanName;
+			itsPlan = var.itsPlan;
 		}
 
 
@@ -239,9 +242,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 			if ( aPlan != null )
 			{
-				SetProjPlanName( aPlan.Name );
-				// The plan name has already been stored at this point, even when the method
-				// returns early.
+				// SetProjPlanName sets the plan found under that name back here: only a new name
+				// goes through it.
+				if ( fProjPlanName != aPlan.Name )
+					SetProjPlanName( aPlan.Name );
 				if ( aPlan.BaseVar == this ) return;
 
 				if ( myPlan != null )

@@ -8,7 +8,7 @@ namespace Ralralin.Document_Forms.PlanDefForms
 {
 	/// <summary>
 	/// The plans window of a document: the list of its plans; Edit opens the editor of the selected
-	/// plan's kind, Delete removes it.
+	/// plan's kind, Delete removes it, New edits a new plan of the kind chosen and adds it.
 	/// </summary>
 	public class PlanDefinition : DocDependantForm
 	{
@@ -16,10 +16,18 @@ namespace Ralralin.Document_Forms.PlanDefForms
 		private Button editButton;
 		private Button deleteButton;
 		private Button closeButton;
+		private ComboBox kindComboBox;
+		private Button newButton;
 
 		public PlanDefinition()
 		{
 			InitializeComponent();
+			// The kinds of plan, by the names the plans are saved under, that have an editor.
+			foreach (string kind in new[] { CPlan.XmlElem_CPlan, CRefPlanPlan.XmlElem_CRefPlanPlan, CTrajAndAxisPlan.XmlElem_CTrajAndAxisPlan })
+				using (PlanEditor planEditor = CreateEditor(CPlanArray.CreatePlanFromXmlElementName(kind, null)))
+					if (planEditor != null)
+						kindComboBox.Items.Add(kind);
+			kindComboBox.SelectedIndex = 0;
 		}
 
 		public override void RegisterDoc(CDocument aDoc)
@@ -70,14 +78,37 @@ namespace Ralralin.Document_Forms.PlanDefForms
 
 		private void editButton_Click(object sender, EventArgs e)
 		{
-			CPlan plan = SelectedPlan;
+			EditPlan(SelectedPlan, false);
+		}
+
+		private void newButton_Click(object sender, EventArgs e)
+		{
+			if (thisDoc == null)
+				return;
+			CPlan plan = CPlanArray.CreatePlanFromXmlElementName((string)kindComboBox.SelectedItem, thisDoc);
+			int n = thisDoc.Plans.Count + 1;
+			while (thisDoc.Plans.GetPlanByName("Plan " + n) != null)
+				n++;
+			plan.Name = "Plan " + n;
+			EditPlan(plan, true);
+		}
+
+		/// <summary>
+		/// Opens the editor of the plan's kind; OK writes the plan (a new one is added), and the
+		/// angles projected on it take it again.
+		/// </summary>
+		private void EditPlan(CPlan plan, bool isNew)
+		{
 			PlanEditor planEditor = plan == null ? null : CreateEditor(plan);
 			if (planEditor == null)
 				return;
 			planEditor.RegisterDoc(thisDoc);
-			planEditor.InitFormWithPlan(plan, false);
+			planEditor.InitFormWithPlan(plan, isNew);
 			if (planEditor.ShowDialog(this) == DialogResult.OK)
 			{
+				if (isNew)
+					thisDoc.Plans.Add(plan);
+				thisDoc.Variables.UpdatePlanPtrs(thisDoc.Plans);
 				thisDoc.Changed = true;
 				thisDoc.BroadcastDocChanged(kDocChgReasons.AllDataChanged, plan);
 				FillList();
@@ -107,7 +138,20 @@ namespace Ralralin.Document_Forms.PlanDefForms
 			this.editButton = new Button();
 			this.deleteButton = new Button();
 			this.closeButton = new Button();
+			this.kindComboBox = new ComboBox();
+			this.newButton = new Button();
 			this.SuspendLayout();
+			this.kindComboBox.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			this.kindComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.kindComboBox.Location = new Point(216, 95);
+			this.kindComboBox.Name = "kindComboBox";
+			this.kindComboBox.Size = new Size(120, 21);
+			this.newButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			this.newButton.Location = new Point(216, 122);
+			this.newButton.Name = "newButton";
+			this.newButton.Size = new Size(75, 23);
+			this.newButton.Text = "New";
+			this.newButton.Click += new EventHandler(this.newButton_Click);
 			this.planListBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this.planListBox.Location = new Point(8, 8);
 			this.planListBox.Name = "planListBox";
@@ -132,11 +176,13 @@ namespace Ralralin.Document_Forms.PlanDefForms
 			this.closeButton.Size = new Size(75, 23);
 			this.closeButton.Text = "Close";
 			this.closeButton.Click += new EventHandler(this.closeButton_Click);
-			this.ClientSize = new Size(299, 254);
+			this.ClientSize = new Size(344, 254);
 			this.Controls.Add(this.planListBox);
 			this.Controls.Add(this.editButton);
 			this.Controls.Add(this.deleteButton);
 			this.Controls.Add(this.closeButton);
+			this.Controls.Add(this.kindComboBox);
+			this.Controls.Add(this.newButton);
 			this.Name = "PlanDefinition";
 			this.Text = "Plans";
 			this.ResumeLayout(false);

@@ -73,6 +73,11 @@ namespace Ralralin.Document_Forms.PlanDefForms
     /// <param name="planIsNew">true if the plan being edited is a plan created by the user.</param>
     public virtual void InitFormWithPlan(CPlan aPlan, bool planIsNew)
     {
+      // The controls edit a copy, which OK writes into the plan.
+      oldPlan = aPlan;
+      editPlan = aPlan.Copy(false);
+      newPlan = planIsNew;
+      planNameTextBox.Text = aPlan.Name;
     }
 
     /// <summary>
@@ -139,6 +144,25 @@ namespace Ralralin.Document_Forms.PlanDefForms
 			// ValidateButton_Click copies editPlan into oldPlan only when both are set, then
 			// clears the canceled flag.
 			CancelBut.Click += new EventHandler(this.ValidateButton_Click);
+
+			// The plan's name, and OK, which the editors of each kind place under their fields.
+			label1 = new Label();
+			label1.Location = new Point(8, 8);
+			label1.Size = new Size(90, 21);
+			label1.Text = "Name";
+			planNameTextBox = new TextBox();
+			planNameTextBox.Location = new Point(100, 8);
+			planNameTextBox.Name = "planNameTextBox";
+			planNameTextBox.Size = new Size(160, 21);
+			OkButton = new Button();
+			OkButton.DialogResult = DialogResult.OK;
+			OkButton.Name = "OkButton";
+			OkButton.Size = new Size(75, 23);
+			OkButton.Text = "OK";
+			OkButton.Click += new EventHandler(this.OkButton_Click);
+			this.AcceptButton = OkButton;
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.Controls.AddRange(new Control[] { label1, planNameTextBox, OkButton });
 		}
 
     /// <summary>
@@ -160,6 +184,7 @@ namespace Ralralin.Document_Forms.PlanDefForms
     /// </summary>
 		protected virtual void EndEdit()
 		{
+			editPlan.Name = planNameTextBox.Text;
 		}
 
     /// <summary>
@@ -179,8 +204,9 @@ namespace Ralralin.Document_Forms.PlanDefForms
 		{
 			canceled = false;
 
-			// EndDialog runs after the flag is set, so the order decides whether editPlan is
-			// destroyed.
+			// The form's fields go into the edited copy, and the copy into the plan.
+			this.EndEdit();
+			this.ValidateButton_Click(sender, e);
 			this.EndDialog();
 		}
 
@@ -272,16 +298,28 @@ namespace Ralralin.Document_Forms.PlanDefForms
     /// </summary>
     private System.ComponentModel.IContainer components = null;
 
-    /// <summary>
-    /// Unlike the other editors, this constructor does not call InitComponent, so only the base
-    /// controls exist.
-    /// </summary>
     public PRefPlanEditor()
 		{
+			this.InitComponent();
     }
     
      private void InitComponent()
 		{
+			// The laboratory plane, indexed by the plan's refPlan.
+			label4 = new Label();
+			label4.Location = new Point(8, 35);
+			label4.Size = new Size(90, 21);
+			label4.Text = "Plane";
+			controlPerpComboBox = new ComboBox();
+			controlPerpComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			controlPerpComboBox.Location = new Point(100, 35);
+			controlPerpComboBox.Name = "controlPerpComboBox";
+			controlPerpComboBox.Size = new Size(160, 21);
+			controlPerpComboBox.Items.AddRange(new object[] { "Sagittal (X, Z)", "Frontal (Y, Z)", "Transverse (X, Y)" });
+			OkButton.Location = new Point(185, 66);
+			this.ClientSize = new Size(270, 97);
+			this.Text = "Reference plan";
+			this.Controls.AddRange(new Control[] { label4, controlPerpComboBox });
     }
     /// <summary>
     /// Clean up any resources being used.
@@ -299,10 +337,14 @@ namespace Ralralin.Document_Forms.PlanDefForms
     /// </summary>
 		public override void InitFormWithPlan(CPlan aPlan, bool planIsNew)
 		{
+			base.InitFormWithPlan(aPlan, planIsNew);
+			controlPerpComboBox.SelectedIndex = Math.Min(2, ((CRefPlanPlan)editPlan).GetRefPlan());
 		}
 
 		protected override void EndEdit()
 		{
+			base.EndEdit();
+			((CRefPlanPlan)editPlan).SetRefPlan(Math.Max(0, controlPerpComboBox.SelectedIndex));
     }
   }
 
@@ -341,6 +383,30 @@ namespace Ralralin.Document_Forms.PlanDefForms
     
 		private void InitComponent()
 		{
+			// The marker whose trajectory gives the first vector, and the laboratory axis the second.
+			label2 = new Label();
+			label2.Location = new Point(8, 35);
+			label2.Size = new Size(90, 21);
+			label2.Text = "Marker";
+			planeComboBox = new ComboBox();
+			planeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			planeComboBox.Location = new Point(100, 35);
+			planeComboBox.Name = "planeComboBox";
+			planeComboBox.Size = new Size(160, 21);
+			label3 = new Label();
+			label3.Location = new Point(8, 62);
+			label3.Size = new Size(90, 21);
+			label3.Text = "Axis";
+			controlPerpComboBox = new ComboBox();
+			controlPerpComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			controlPerpComboBox.Location = new Point(100, 62);
+			controlPerpComboBox.Name = "controlPerpComboBox";
+			controlPerpComboBox.Size = new Size(160, 21);
+			controlPerpComboBox.Items.AddRange(new object[] { "X", "Y", "Z" });
+			OkButton.Location = new Point(185, 93);
+			this.ClientSize = new Size(270, 124);
+			this.Text = "Trajectory and axis plan";
+			this.Controls.AddRange(new Control[] { label2, planeComboBox, label3, controlPerpComboBox });
     }
 		/// <summary>
     /// When initializes the form, fill the plane combo box.
@@ -348,10 +414,27 @@ namespace Ralralin.Document_Forms.PlanDefForms
     /// </summary>
 		public override void InitFormWithPlan(CPlan aPlan, bool planIsNew)
 		{
+			base.InitFormWithPlan(aPlan, planIsNew);
+			CTrajAndAxisPlan plan = (CTrajAndAxisPlan)editPlan;
+			planeComboBox.Items.Clear();
+			foreach (DocClasses.Markers_Classes.Marker m in thisDoc.MarkersDef)
+			{
+				planeComboBox.Items.Add(m);
+				if (m.Name == plan.MarkerName)
+					planeComboBox.SelectedItem = m;
+			}
+			// Axis 1, 2, 3: X, Y, Z; a new plan stands on the vertical.
+			controlPerpComboBox.SelectedIndex = plan.Axis >= 1 && plan.Axis <= 3 ? plan.Axis - 1 : 2;
 		}
 
 		protected override void EndEdit()
 		{
+			base.EndEdit();
+			CTrajAndAxisPlan plan = (CTrajAndAxisPlan)editPlan;
+			plan.MarkerName = (planeComboBox.SelectedItem as DocClasses.Markers_Classes.Marker)?.Name;
+			plan.Axis = (short)(controlPerpComboBox.SelectedIndex + 1);
+			plan.Document = thisDoc;
+			plan.InitPlan();
 		}
   }
 }
