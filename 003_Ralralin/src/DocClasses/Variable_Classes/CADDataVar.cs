@@ -52,6 +52,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 				this.channelNumber = dataVar.channelNumber;
 				this.sameNameAsChannel = dataVar.sameNameAsChannel;
 				this.sameUnitAsChannel = dataVar.sameUnitAsChannel;
+				this.LocalUnit = dataVar.LocalUnit;
 				base.Copy( aVariable );
 			}
 		}

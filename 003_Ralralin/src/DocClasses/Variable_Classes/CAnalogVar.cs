@@ -32,8 +32,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 			/// </summary>
 			public override CVariable Copy()
 		{
-			// Returns null rather than a copy.
-			return null;
+			CAnalogVar newVar = new CAnalogVar();
+			newVar.Copy(this);
+			return newVar;
 		}
 
         /// <summary>
@@ -42,6 +43,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <param name="aVariable">Variable à copier.</param>
         public override void Copy(CVariable aVariable)
 		{
+			base.Copy(aVariable);
 		}
 
 		/// <summary>
@@ -83,9 +85,9 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <returns>Numéro d'échantillon.</returns>
         public override int cTimEch(double temps)
         {
-            CVariable cuneVarRoot = this.getRoot();
-            return (cuneVarRoot != null
-                     ? cuneVarRoot.cTimEch(temps)
+            // The root of the variable is its channel, in the document's channels.
+            return (document != null
+                     ? document.ChanelTab.cTimEch(temps, channelNumber)
                      : 0);
 		}
 
@@ -96,9 +98,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <returns>Temps en secondes.</returns>
 		public override double cEchTim(double Ech)
         {
-            CVariable cuneVarRoot = this.getRoot();
-            return cuneVarRoot != null
-                     ? cuneVarRoot.cEchTim(Ech)
+            return document != null
+                     ? document.ChanelTab.cEchTim(Ech, channelNumber)
                      : -1;
 		}
 
@@ -108,9 +109,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <returns>La fréquence en Hz.</returns>
 		public override double GetRate()
         {
-            CVariable cuneVarRoot = this.getRoot();
-            return cuneVarRoot != null
-                     ? cuneVarRoot.GetRate()
+            return document != null
+                     ? document.ChanelTab.GetFrequency(channelNumber)
                      : -1;
 		}
 

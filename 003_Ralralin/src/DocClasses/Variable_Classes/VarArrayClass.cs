@@ -406,7 +406,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// <summary>
     /// Class name of the variables of a kind.
     /// </summary>
-    static string TypeNameOf(VariableTypes type)
+    internal static string TypeNameOf(VariableTypes type)
     {
         switch (type)
         {

@@ -1,20 +1,28 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Graph_Classes;
+using Ralralin.DocClasses.Variable_Classes;
 
 namespace Ralralin.Document_Forms.GraphDefForms
 {
 	/// <summary>
 	/// The graphs window of a document: the list of its graphs, and beside it the editor of the
-	/// selected one (the graph's own editor, which edits it in place).
+	/// selected one (the graph's own editor, which edits it in place). New adds a graph of the
+	/// variables checked.
 	/// </summary>
 	public class GraphDefinition : DocDependantForm
 	{
 		private ListBox graphListBox;
 		private Panel editorPanel;
 		private Button closeButton;
+		private Panel newPanel;
+		private CheckedListBox variablesCheckedListBox;
+		private TextBox graphNameTextBox;
+		private Button newButton;
 
 		public GraphDefinition()
 		{
@@ -35,6 +43,27 @@ namespace Ralralin.Document_Forms.GraphDefForms
 				foreach (CGraph g in thisDoc.Graphs)
 					graphListBox.Items.Add(g.Name);
 			graphListBox.EndUpdate();
+			variablesCheckedListBox.Items.Clear();
+			if (thisDoc != null)
+				foreach (CVariable v in thisDoc.Variables)
+					variablesCheckedListBox.Items.Add(v);
+			graphNameTextBox.Text = "Graph " + (graphListBox.Items.Count + 1);
+		}
+
+		private void newButton_Click(object sender, EventArgs e)
+		{
+			List<CVariable> variables = variablesCheckedListBox.CheckedItems.Cast<CVariable>().ToList();
+			if (thisDoc == null || variables.Count == 0)
+				return;
+			// Built and prepared as the document's own multi-variable graphs are.
+			CMultiVarGraph graph = new CMultiVarGraph(thisDoc, variables, graphNameTextBox.Text);
+			graph.InitMoveables();
+			graph.DoBeforeDrawing();
+			graph.CleanTimeEventDrawings();
+			thisDoc.AddGraph(graph);
+			thisDoc.BroadcastDocChanged(kDocChgReasons.AllDataChanged, graph);
+			FillList();
+			graphListBox.SelectedIndex = graphListBox.Items.Count - 1;
 		}
 
 		private void graphListBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -62,7 +91,27 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			this.graphListBox = new ListBox();
 			this.editorPanel = new Panel();
 			this.closeButton = new Button();
+			this.newPanel = new Panel();
+			this.variablesCheckedListBox = new CheckedListBox();
+			this.graphNameTextBox = new TextBox();
+			this.newButton = new Button();
 			this.SuspendLayout();
+			this.newPanel.Dock = DockStyle.Bottom;
+			this.newPanel.Height = 110;
+			this.newPanel.Name = "newPanel";
+			this.variablesCheckedListBox.CheckOnClick = true;
+			this.variablesCheckedListBox.Location = new Point(8, 8);
+			this.variablesCheckedListBox.Name = "variablesCheckedListBox";
+			this.variablesCheckedListBox.Size = new Size(200, 94);
+			this.graphNameTextBox.Location = new Point(216, 8);
+			this.graphNameTextBox.Name = "graphNameTextBox";
+			this.graphNameTextBox.Size = new Size(130, 21);
+			this.newButton.Location = new Point(216, 35);
+			this.newButton.Name = "newButton";
+			this.newButton.Size = new Size(75, 23);
+			this.newButton.Text = "New";
+			this.newButton.Click += new EventHandler(this.newButton_Click);
+			this.newPanel.Controls.AddRange(new Control[] { this.variablesCheckedListBox, this.graphNameTextBox, this.newButton });
 			this.graphListBox.Dock = DockStyle.Left;
 			this.graphListBox.Name = "graphListBox";
 			this.graphListBox.Width = 180;
@@ -75,6 +124,7 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			this.closeButton.Click += new EventHandler(this.closeButton_Click);
 			this.ClientSize = new Size(534, 360);
 			this.Controls.Add(this.editorPanel);
+			this.Controls.Add(this.newPanel);
 			this.Controls.Add(this.graphListBox);
 			this.Controls.Add(this.closeButton);
 			this.Name = "GraphDefinition";

@@ -97,6 +97,18 @@ namespace Ralralin.Document_Forms.VarDefForms
 		}
 
 		/// <summary>
+		/// Fills the combo with the document's plans.
+		/// </summary>
+		protected void FillPlansComboBox(ComboBox comboBox)
+		{
+			comboBox.Items.Clear();
+			if (document == null)
+				return;
+			foreach (DocClasses.Plan_classes.CPlan p in document.Plans)
+				comboBox.Items.Add(p);
+		}
+
+		/// <summary>
 		/// Fills the combo with the document's variables, each shown by its name.
 		/// </summary>
 		protected void FillVariablesComboBox(ComboBox comboBox)

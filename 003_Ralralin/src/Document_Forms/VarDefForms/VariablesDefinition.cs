@@ -8,7 +8,8 @@ namespace Ralralin.Document_Forms.VarDefForms
 {
 	/// <summary>
 	/// The variables window of a document: the list of its variables, and beside it the editor of
-	/// the selected one. Apply replaces the variable by the edited copy, Delete removes it.
+	/// the selected one. Apply replaces the variable by the edited copy, Delete removes it. New
+	/// edits a new variable of the kind chosen, which Apply adds.
 	/// </summary>
 	public class VariablesDefinition : DocDependantForm
 	{
@@ -17,12 +18,36 @@ namespace Ralralin.Document_Forms.VarDefForms
 		private Button applyButton;
 		private Button deleteButton;
 		private Button closeButton;
+		private Panel buttonsPanel;
+		private Label nameLabel;
+		private TextBox nameTextBox;
+		private ComboBox kindComboBox;
+		private Button newButton;
 		private VariableEditor editor;
 		private CVariable editedVar;
+		private bool editedVarIsNew;
 
 		public VariablesDefinition()
 		{
 			InitializeComponent();
+			foreach (VariableTypes kind in Enum.GetValues(typeof(VariableTypes)))
+				if (kind < VariableTypes.kLastEditableVarType && CreateVariable(kind) is CVariable v)
+					using (VariableEditor e = CreateEditor(v))
+						if (e != null)
+							kindComboBox.Items.Add(kind);
+			if (kindComboBox.Items.Count > 0)
+				kindComboBox.SelectedIndex = 0;
+		}
+
+		/// <summary>
+		/// A new variable of a kind, null for the kinds no class stands for.
+		/// </summary>
+		public static CVariable CreateVariable(VariableTypes kind)
+		{
+			Type type = typeof(CVariable).Assembly.GetType(typeof(CVariable).Namespace + "." + CVarArray.TypeNameOf(kind));
+			if (type == null || type.IsAbstract || !typeof(CVariable).IsAssignableFrom(type))
+				return null;
+			return (CVariable)Activator.CreateInstance(type, true);
 		}
 
 		public VariableEditor Editor
@@ -80,7 +105,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 			ShowEditor(null);
 		}
 
-		private void ShowEditor(CVariable aVariable)
+		private void ShowEditor(CVariable aVariable, bool isNew = false)
 		{
 			if (editor != null)
 			{
@@ -89,19 +114,40 @@ namespace Ralralin.Document_Forms.VarDefForms
 				editor = null;
 			}
 			editedVar = aVariable;
+			editedVarIsNew = isNew;
 			if (aVariable != null)
 			{
 				editor = CreateEditor(aVariable);
 				if (editor != null)
 				{
 					editor.Document = thisDoc;
-					editor.InitFormWithVariable(aVariable.Copy(), false);
+					editor.InitFormWithVariable(isNew ? aVariable : aVariable.Copy(), isNew);
 					editor.Dock = DockStyle.Fill;
 					editorPanel.Controls.Add(editor);
+					// The name field shows the name the editor gives, and gives it the one typed.
+					editor.FormChanged += (s, e) => nameTextBox.Text = editor.VarName;
 				}
 			}
+			nameTextBox.Text = editor?.VarName ?? "";
+			nameTextBox.Enabled = editor != null;
 			applyButton.Enabled = editor != null;
-			deleteButton.Enabled = aVariable != null;
+			deleteButton.Enabled = aVariable != null && !isNew;
+		}
+
+		private void nameTextBox_TextChanged(object sender, EventArgs e)
+		{
+			if (editor != null)
+				editor.VarName = nameTextBox.Text;
+		}
+
+		private void newButton_Click(object sender, EventArgs e)
+		{
+			if (thisDoc == null || !(kindComboBox.SelectedItem is VariableTypes kind))
+				return;
+			CVariable variable = CreateVariable(kind);
+			variable.Document = thisDoc;
+			varListBox.SelectedIndex = -1;
+			ShowEditor(variable, true);
 		}
 
 		private void varListBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -116,10 +162,21 @@ namespace Ralralin.Document_Forms.VarDefForms
 				return;
 			int index = thisDoc.Variables.IndexOf(editedVar);
 			CVariable newVar = editor.EditedVariable;
-			if (index < 0 || newVar == null)
+			if (newVar == null || (index < 0 && !editedVarIsNew))
 				return;
-			thisDoc.FindAndUpdateVarDependencies(editedVar, newVar);
-			thisDoc.Variables[index] = newVar;
+			if (editedVarIsNew)
+			{
+				thisDoc.Variables.ValidVarName(newVar);
+				thisDoc.Variables.Add(newVar);
+				index = thisDoc.Variables.Count - 1;
+			}
+			else
+			{
+				thisDoc.FindAndUpdateVarDependencies(editedVar, newVar);
+				thisDoc.Variables[index] = newVar;
+			}
+			// The variable computes its values from its new definition.
+			newVar.InitVar();
 			thisDoc.Changed = true;
 			thisDoc.BroadcastDocChanged(kDocChgReasons.AllDataChanged, newVar);
 			FillList();
@@ -148,38 +205,60 @@ namespace Ralralin.Document_Forms.VarDefForms
 			this.applyButton = new Button();
 			this.deleteButton = new Button();
 			this.closeButton = new Button();
+			this.buttonsPanel = new Panel();
+			this.nameLabel = new Label();
+			this.nameTextBox = new TextBox();
+			this.kindComboBox = new ComboBox();
+			this.newButton = new Button();
 			this.SuspendLayout();
+			this.buttonsPanel.Dock = DockStyle.Bottom;
+			this.buttonsPanel.Height = 62;
+			this.buttonsPanel.Name = "buttonsPanel";
+			this.nameLabel.Location = new Point(8, 8);
+			this.nameLabel.Size = new Size(50, 21);
+			this.nameLabel.Text = "Name";
+			this.nameTextBox.Location = new Point(60, 6);
+			this.nameTextBox.Name = "varNameTextBox";
+			this.nameTextBox.Size = new Size(200, 21);
+			this.nameTextBox.Enabled = false;
+			this.nameTextBox.TextChanged += new EventHandler(this.nameTextBox_TextChanged);
+			this.kindComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.kindComboBox.Location = new Point(8, 34);
+			this.kindComboBox.Name = "kindComboBox";
+			this.kindComboBox.Size = new Size(176, 21);
+			this.newButton.Location = new Point(190, 33);
+			this.newButton.Name = "newButton";
+			this.newButton.Size = new Size(75, 23);
+			this.newButton.Text = "New";
+			this.newButton.Click += new EventHandler(this.newButton_Click);
 			this.varListBox.Dock = DockStyle.Left;
 			this.varListBox.Name = "varListBox";
 			this.varListBox.Width = 180;
 			this.varListBox.SelectedIndexChanged += new EventHandler(this.varListBox_SelectedIndexChanged);
 			this.editorPanel.Dock = DockStyle.Fill;
 			this.editorPanel.Name = "editorPanel";
-			this.applyButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.applyButton.Location = new Point(290, 330);
+			this.applyButton.Location = new Point(290, 5);
 			this.applyButton.Name = "applyButton";
 			this.applyButton.Size = new Size(75, 23);
 			this.applyButton.Text = "Apply";
 			this.applyButton.Enabled = false;
 			this.applyButton.Click += new EventHandler(this.applyButton_Click);
-			this.deleteButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.deleteButton.Location = new Point(371, 330);
+			this.deleteButton.Location = new Point(371, 5);
 			this.deleteButton.Name = "deleteButton";
 			this.deleteButton.Size = new Size(75, 23);
 			this.deleteButton.Text = "Delete";
 			this.deleteButton.Enabled = false;
 			this.deleteButton.Click += new EventHandler(this.deleteButton_Click);
-			this.closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.closeButton.Location = new Point(452, 330);
+			this.closeButton.Location = new Point(371, 33);
 			this.closeButton.Name = "closeButton";
 			this.closeButton.Size = new Size(75, 23);
 			this.closeButton.Text = "Close";
 			this.closeButton.Click += new EventHandler(this.closeButton_Click);
-			this.ClientSize = new Size(534, 360);
-			this.Controls.Add(this.applyButton);
-			this.Controls.Add(this.deleteButton);
-			this.Controls.Add(this.closeButton);
+			this.buttonsPanel.Controls.AddRange(new Control[] { this.nameLabel, this.nameTextBox, this.kindComboBox, this.newButton,
+				this.applyButton, this.deleteButton, this.closeButton });
+			this.ClientSize = new Size(640, 392);
 			this.Controls.Add(this.editorPanel);
+			this.Controls.Add(this.buttonsPanel);
 			this.Controls.Add(this.varListBox);
 			this.Name = "VariablesDefinition";
 			this.Text = "Variables";

@@ -1,0 +1,42 @@
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.Application_Forms;
+using Ralralin.DocClasses.Graph_Classes;
+using Ralralin.Document_Forms;
+using Ralralin.UserControls;
+using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Forms
+{
+    public class GraphDefinitionTests
+    {
+        [Fact]
+        public void ANewGraphOfTheVariablesCheckedIsTheOneTheCurvesShow()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = OpenTextDocument(moviaForm);
+                Item(documentForm.MainMenuStrip, "graphsMenuItem").PerformClick();
+                CheckedListBox variables = Find<CheckedListBox>(documentForm.GraphDefForm, "variablesCheckedListBox");
+                variables.SetItemChecked(1, true);
+                Find<TextBox>(documentForm.GraphDefForm, "graphNameTextBox").Text = "Hip alone";
+                Find<Button>(documentForm.GraphDefForm, "newButton").PerformClick();
+
+                CMultiVarGraph graph = Assert.IsType<CMultiVarGraph>(documentForm.Document.Graphs.Single());
+                Assert.Equal("Hip alone", graph.Name);
+                Assert.Equal(new[] { "Hip" }, graph.List.Select(v => v.VarName));
+
+                Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
+                Assert.Same(graph, Hosted<CurvesUserControl>(moviaForm).Single().Curve);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+    }
+}
