@@ -87,7 +87,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 			this.SelectedNameRadioBut.Location = new System.Drawing.Point(3, 54);
 			this.SelectedNameRadioBut.Name = "SelectedNameRadioBut";
 			this.SelectedNameRadioBut.Size = new System.Drawing.Size(104, 21);
-			this.SelectedNameRadioBut.Text = "Name of the list";
+			this.SelectedNameRadioBut.Text = "List name";
 			this.SelectedNameRadioBut.CheckedChanged += new EventHandler(this.SelectedNameRadioBut_CheckedChanged);
 			this.NameListComboBox.Location = new System.Drawing.Point(110, 54);
 			this.NameListComboBox.Name = "NameListComboBox";

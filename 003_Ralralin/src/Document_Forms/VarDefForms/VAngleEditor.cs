@@ -124,7 +124,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 			this.optionCheckBox.Location = new System.Drawing.Point(3, 84);
 			this.optionCheckBox.Name = "optionCheckBox";
 			this.optionCheckBox.Size = new System.Drawing.Size(104, 21);
-			this.optionCheckBox.Text = "Projection plan";
+			this.optionCheckBox.Text = "Plan";
 			this.optionCheckBox.CheckedChanged += new EventHandler(this.OptionCheckBox_CheckedChanged);
 			this.referenceComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.referenceComboBox.Location = new System.Drawing.Point(110, 84);
