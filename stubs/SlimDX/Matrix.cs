@@ -26,6 +26,9 @@ namespace SlimDX
         public static Matrix RotationX(float angle) => SN.Matrix4x4.CreateRotationX(angle);
         public static Matrix RotationQuaternion(Quaternion q) => SN.Matrix4x4.CreateFromQuaternion(q);
         public static Matrix Transpose(Matrix m) => SN.Matrix4x4.Transpose(m);
+        public static Matrix Scaling(float x, float y, float z) => SN.Matrix4x4.CreateScale(x, y, z);
+        public static Matrix Translation(Vector3 v) => SN.Matrix4x4.CreateTranslation(v);
+        public static Matrix operator *(Matrix a, Matrix b) => SN.Matrix4x4.Multiply(a, b);
 
 
         public static implicit operator SN.Matrix4x4(Matrix m) => new SN.Matrix4x4(

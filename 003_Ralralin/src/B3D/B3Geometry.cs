@@ -37,6 +37,9 @@ namespace Ralralin.B3D
         // rendering objects
         protected VertexDeclaration vertexDeclaration;
         protected Matrix mtrxWorld = Matrix.Identity;
+        // place of the object in its group (or in the world when in no group)
+        Vector3 position;
+        Matrix orientation = Matrix.Identity;
         protected static Matrix mtrxLocal = Matrix.Identity;
         protected ReaderWriterLockSlim thisLock = new ReaderWriterLockSlim();
 
@@ -76,12 +79,16 @@ namespace Ralralin.B3D
         [MethodImpl(MethodImplOptions.NoInlining)]
         public B3Geometry(string name = null)
         {
+            this.name = name;
+            visible = true;
+            scaleFactor = 1f;
         }
 
         // -------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public B3Geometry(Device device, string name = null)
+        public B3Geometry(Device device, string name = null) : this(name)
         {
+            dev = device;
         }
         // -------------------------------------------------------
         // Dispose all the rendering and mesh objects
@@ -132,11 +139,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (new Vector3());
+                return (position);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                position = value;
             }
         }
         // -------------------------------------------------------
@@ -145,11 +153,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (new Matrix());
+                return (orientation);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                orientation = value;
             }
         }
         // -------------------------------------------------------
@@ -158,11 +167,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (0);
+                return (scaleFactor);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                scaleFactor = value;
             }
         }
         // -------------------------------------------------------
@@ -171,11 +181,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (new Matrix());
+                return (mtrxWorld);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                mtrxWorld = value;
             }
         }
         // -------------------------------------------------------
@@ -184,20 +195,21 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (new Color());
+                return (color);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                color = value;
             }
         }
         // -------------------------------------------------------
         public B3Group OwnerB3Group
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (null); }
+            get { return (ownerB3Group); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { ownerB3Group = value; }
         }
 
         // -------------------------------------------------------
@@ -206,7 +218,7 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (dev);
             }
         }
 
@@ -217,11 +229,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (true);
+                return (visible);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                visible = value;
             }
         }
 
@@ -231,11 +244,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (name);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                name = value;
             }
         }
         //---------------------------------------------------------
@@ -247,11 +261,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (refObject);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                refObject = value;
             }
         }
         // -------------------------------------------------------
@@ -267,11 +282,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (refObjectGroup);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                refObjectGroup = value;
             }
         }
         //----------------------------------------------
@@ -317,6 +333,10 @@ namespace Ralralin.B3D
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void ComputeTransform()
         {
+            // scaled, turned, then moved to its place, in the world of the group holding it
+            mtrxWorld = Matrix.Scaling(scaleFactor, scaleFactor, scaleFactor) * orientation * Matrix.Translation(position);
+            if (ownerB3Group != null)
+                mtrxWorld = mtrxWorld * ownerB3Group.WorldMatrix;
         }
         // -------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]

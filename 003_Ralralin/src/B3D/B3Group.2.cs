@@ -7,11 +7,9 @@ namespace Ralralin.B3D
 		{
 			if (b3ObjectsList == null)
 				return;
+			// a subgroup passes the dispose on to its own objects
 			foreach (B3Geometry b3o in b3ObjectsList)
-			{
-				(b3o as B3Group)?.DisposeAll();
 				b3o.Dispose();
-			}
 		}
 
 		/// <summary>Empties the group and its subgroups.</summary>

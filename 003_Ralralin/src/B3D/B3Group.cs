@@ -11,30 +11,38 @@ namespace Ralralin.B3D
     public partial class B3Group : B3Geometry
     {
         // list of the object in this group
-        protected List<B3Geometry> b3ObjectsList;
+        protected List<B3Geometry> b3ObjectsList = new List<B3Geometry>();
 
         // -------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Add(B3Geometry b3o)
         {
+            b3ObjectsList.Add(b3o);
+            b3o.OwnerB3Group = this;
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Remove(B3Geometry b3o)
         {
+            if (b3ObjectsList.Remove(b3o))
+                b3o.OwnerB3Group = null;
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Remove(int index)
         {
+            Remove(b3ObjectsList[index]);
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Clear()
         {
+            foreach (B3Geometry b3o in b3ObjectsList)
+                b3o.OwnerB3Group = null;
+            b3ObjectsList.Clear();
         }
 
         // -------------------------------------------------------------------
@@ -44,7 +52,7 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (b3ObjectsList);
             }
         }
         // -------------------------------------------------------------------
@@ -54,7 +62,7 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (0);
+                return (Count);
             }
         }
         // -------------------------------------------------------------------
@@ -63,7 +71,7 @@ namespace Ralralin.B3D
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { 
-                return (0);
+                return (b3ObjectsList.Count);
             }
         }
         // -------------------------------------------------------
@@ -78,11 +86,12 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (refObjectGroup);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                refObjectGroup = value;
             }
         }
         // -------------------------------------------------------------------
@@ -101,37 +110,53 @@ namespace Ralralin.B3D
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (null);
+                return (b3ObjectsList[index]);
             }
         }
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Dispose()
         {
+            foreach (B3Geometry b3o in b3ObjectsList)
+                b3o.Dispose();
+            base.Dispose();
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void FreeD3DResources()
         {
+            foreach (B3Geometry b3o in b3ObjectsList)
+                b3o.FreeD3DResources();
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RecreateD3DResources()
         {
+            foreach (B3Geometry b3o in b3ObjectsList)
+                b3o.RecreateD3DResources();
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ComputeTransform()
         {
+            // the group's world first: its objects are placed in it
+            base.ComputeTransform();
+            foreach (B3Geometry b3o in b3ObjectsList)
+                b3o.ComputeTransform();
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Render()
         {
+            if (!Visible)
+                return;
+            foreach (B3Geometry b3o in b3ObjectsList)
+                if (b3o.Visible)
+                    b3o.Render();
         }
 
         // -------------------------------------------------------------------

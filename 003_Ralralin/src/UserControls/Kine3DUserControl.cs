@@ -29,6 +29,12 @@ namespace Ralralin.UserControls
         /// <summary>
         /// Optional parameters default to null, so callers with nothing saved can omit them.
         /// </summary>
+        /// <summary>Shows the document in 3D, through a 3D kinegram of the document.</summary>
+        protected override void InitView(Kinegram kine)
+        {
+            InitView(kine as Kinegram3D ?? new Kinegram3D(thisDoc));
+        }
+
         public void InitView(Kinegram3D kine3d,
             List<(string Name, object Val)> additionalParameters = null)
         {
@@ -52,16 +58,29 @@ namespace Ralralin.UserControls
             }
         }
 
+        /// <summary>The scene is built again when the document's plates or data change.</summary>
         protected override void DocChangeHandler(kDocChgReasons reason, object info)
         {
-            KineContainer?.Invalidate();
+            base.DocChangeHandler(reason, info);
+            if (reason == kDocChgReasons.FPChanged || reason == kDocChgReasons.AllDataChanged)
+                KineContainer?.RebuildKinegram(false);
         }
+
+        /// <summary>The picture printed is the view as it shows.</summary>
         protected override void PrepareToPrint()
         {
+            last?.Dispose();
+            last = null;
+            if (KineContainer == null || KineContainer.Width == 0 || KineContainer.Height == 0)
+                return;
+            last = new Bitmap(KineContainer.Width, KineContainer.Height);
+            KineContainer.DrawToBitmap(last, new Rectangle(Point.Empty, last.Size));
         }
 
         public override void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
         {
+            if (last != null)
+                g.DrawImage(last, new Rectangle(e.MarginBounds.Left, e.MarginBounds.Top - vOffset, e.MarginBounds.Width, e.MarginBounds.Width * last.Height / last.Width));
         }
 
         public static void CompleteDictionary(XmlDictionary dictionary)

@@ -89,6 +89,7 @@ namespace Ralralin.UserControls
         private ToolStripButton btnPoseVideo;
         private ToolStripDropDownButton ddbZoom;
         private ToolStripLabel toolStripLabel1;
+        private System.Windows.Forms.Timer playTimer;
 
         /// <summary>
         /// InitializeComponent must run before any child control or toolstrip item is read, since
@@ -97,15 +98,22 @@ namespace Ralralin.UserControls
         public KineUserControl()
         {
             this.InitializeComponent();      
+            nfi = CultureInfo.InvariantCulture.NumberFormat;
+            lastZoomLevel = 1f;
         }
                 
+        /// <summary>
+        /// Zooming out and back to 100 % are offered only while the view is zoomed in.
+        /// </summary>
         private void zoom_dropDownOpening()
         {
+            foreach (ToolStripItem item in ddbZoom.DropDownItems)
+                item.Enabled = item.Name == "zoomInMenuItem" || lastZoomLevel > 1f;
         }
 
         private string formatCounter(string counter)
         {
-            return null;
+            return "Im " + counter;
         }
 
         /// <summary>
@@ -158,13 +166,30 @@ namespace Ralralin.UserControls
                 if (thisDoc is CDocument document)
                     document.SagaDocumentContainer = this;
                 if (kine == null)
+                {
                     InitView(thisDoc.Kinegram);
+                    // the kinegram fills the room the toolbar leaves
+                    kineContainer?.BringToFront();
+                    kineContainer?.Init();
+                }
+                ShowCurrTime(this);
             }
         }
 
         protected virtual void DocChangeHandler(kDocChgReasons reason, object info)
         {            
-            Repaint();
+            switch (reason)
+            {
+                case kDocChgReasons.NewCurrentTime:
+                case kDocChgReasons.NewCurrentIm:
+                case kDocChgReasons.NewVideoTime:
+                    ShowCurrTime(info);
+                    kineContainer?.UpdateCurrentTime();
+                    break;
+                default:
+                    Repaint();
+                    break;
+            }
         }
 
         private void Kine_DrawingAreaRedraw(int v1, int v2)
@@ -177,16 +202,29 @@ namespace Ralralin.UserControls
 
         private int GetFrequency()
         {
-            return 0;
+            return thisDoc == null ? 0 : (int)Math.Round(thisDoc.VideoFrameRate);
         }
 
+        /// <summary>
+        /// Lays the kinegram out at the zoom level: beyond 100 % it is drawn larger than the view, which then scrolls.
+        /// </summary>
         private void RegenerateFullImage()
         {
+            ddbZoom.Text = (lastZoomLevel * 100).ToString("0", nfi) + " %";
+            if (kineContainer == null)
+                return;
+            kineContainer.AutoScroll = lastZoomLevel > 1f;
+            kineContainer.AutoScrollMinSize = lastZoomLevel > 1f
+                ? new Size((int)(kineContainer.Width * lastZoomLevel), (int)(kineContainer.Height * lastZoomLevel)) : Size.Empty;
+            kineContainer.Invalidate();
         }
 
+        /// <summary>
+        /// A time in milliseconds, shown in seconds.
+        /// </summary>
         private string formatTime(long time)
         {
-            return null;
+            return (time / 1000.0).ToString("0.000", nfi) + " s";
         }
 
         private void AfficherLePositionVideoEnCours()
@@ -207,7 +245,7 @@ namespace Ralralin.UserControls
         {
             get
             {
-                return 0;
+                return thisDoc?.DBImag ?? 0;
             }
         }
 
@@ -215,7 +253,7 @@ namespace Ralralin.UserControls
         {
             get
             {
-                return 0;
+                return thisDoc?.FNImag ?? 0;
             }
         }
 
@@ -223,7 +261,7 @@ namespace Ralralin.UserControls
         {
             get
             {
-                return 0;
+                return thisDoc?.cImTime(LeftDelimitorValue) ?? 0;
             }
         }
 
@@ -231,12 +269,19 @@ namespace Ralralin.UserControls
         {
             get
             {
-                return 0;
+                return thisDoc?.cImTime(RightDelimitorValue) ?? 0;
             }
         }
 
+        /// <summary>
+        /// The time counter: the document's current time and image.
+        /// </summary>
         protected virtual void ShowCurrTime(object timeSrcObj)
         {
+            if (thisDoc == null)
+                return;
+            currTimeLabel.Text = formatTime((long)Math.Round(thisDoc.GetCurrentTime() * 1000));
+            currTimeLabel2.Text = formatCounter(thisDoc.GetCurrentImage().ToString(nfi));
         }
 
         protected void ShowCurrTime2(object timeSrcObj)
@@ -284,28 +329,31 @@ namespace Ralralin.UserControls
         }
 
         /// <summary>
-        /// Returning true tells Windows Forms the key was handled. Base processing and the focused
-        /// child then never see it.
+        /// The keys the view doesn't use go on to the focused child and the window's menus.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            return true;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
         
         private void bdtnBasStartIcon_Click(object sender, EventArgs e)
         {
+            thisDoc?.SetCurrentImage(LeftDelimitorValue);
         }
 
         private void btnPrint_Click(object sender, EventArgs e)
         {
+            DoSendTo();
         }
 
         private void btnPrintPreview_ButtonClick(object sender, EventArgs e)
         {
+            DoPreview();
         }
 
         private void btnPrintOptions_Click(object sender, EventArgs e)
         {
+            Program.MainApplication?.DoPageSetup();
         }
 
         /// <summary>
@@ -313,13 +361,16 @@ namespace Ralralin.UserControls
         /// </summary>
         protected virtual void DoPreview()
         {
+            PrepareToPrint();
+            whereToSend = SendTo.PrintPreview;
+            Program.MainApplication?.DoPreview(this, FindForm());
         }
 
         public SendTo WhereToSend
         {
             get
             {
-                return default(SendTo);
+                return whereToSend;
             }
         }
 
@@ -332,6 +383,9 @@ namespace Ralralin.UserControls
         /// </summary>
         protected virtual void DoSendTo()
         {
+            PrepareToPrint();
+            whereToSend = SendTo.printer;
+            Program.MainApplication?.DoPrint(this, whereToSend, FindForm());
         }
 
         private void btnSendToTo_ButtonClick(object sender, EventArgs e)
@@ -359,14 +413,20 @@ namespace Ralralin.UserControls
 
         private void btnZoomIn_Click(object sender, EventArgs e)
         {
+            lastZoomLevel *= 2f;
+            RegenerateFullImage();
         }
 
         private void btnZoomOut_Click(object sender, EventArgs e)
         {
+            lastZoomLevel = Math.Max(1f, lastZoomLevel / 2f);
+            RegenerateFullImage();
         }
 
         private void ResetZoom()
         {
+            lastZoomLevel = 1f;
+            RegenerateFullImage();
         }
 
         private void KineUserControl_Load(object sender, EventArgs e)
@@ -381,12 +441,27 @@ namespace Ralralin.UserControls
         {
         }
                 
+        /// <summary>
+        /// Moves the nearer bound of the play zone (the document's sequence) to the current image.
+        /// </summary>
         private void btnPlayInOutDelimitor_Click(object sender, EventArgs e)
         {
+            if (thisDoc == null)
+                return;
+            int im = thisDoc.GetCurrentImage();
+            if (im - LeftDelimitorValue <= RightDelimitorValue - im)
+                thisDoc.FixSequenceStart(im);
+            else
+                thisDoc.FixSequenceEnd(im);
         }
 
+        /// <summary>
+        /// Plays the zone over and over, an image a frame period, until the button is released.
+        /// </summary>
         private void btnPlayInOutZone_Click(object sender, EventArgs e)
         {
+            playTimer.Interval = Math.Max(1, 1000 / Math.Max(1, GetFrequency()));
+            playTimer.Enabled = btnPlayInOutZone.Checked && thisDoc != null;
         }
                
         private void btnRayPlus_Click(object sender, EventArgs e)
@@ -426,21 +501,30 @@ namespace Ralralin.UserControls
         /// </summary>
         public virtual int GetWidth()
         {
-            return 0;
+            return kineContainer?.Width ?? 0;
         }
 
         public virtual int GetHeight()
         {
-            return 0;
+            return kineContainer?.Height ?? 0;
         }
 
+        /// <summary>
+        /// Draws the kinegram at the current image across the page, in the proportions of the view.
+        /// </summary>
         public virtual void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
         {
+            if (kine == null || thisDoc == null || GetWidth() == 0)
+                return;
+            Rectangle page = e.MarginBounds;
+            kine.Draw(g, new Rectangle(page.Left, page.Top - vOffset, page.Width, page.Width * GetHeight() / GetWidth()), thisDoc.GetCurrentImage());
+            // the view's hit tests follow its own drawing again
+            kineContainer.Invalidate();
         }
 
         public virtual int GetNbPages()
         {
-            return 0;
+            return 1;
         }
 
         /// <summary>
@@ -470,11 +554,71 @@ namespace Ralralin.UserControls
         {
             if (disposing && thisDoc != null && dChangeDlg != null)
                 thisDoc.DocChangeDlg -= dChangeDlg;
+            if (disposing)
+                components?.Dispose();
             base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            components = new Container();
+            toolStrip1 = new ToolStrip();
+            bdtnBasStartIcon = new ToolStripButton();
+            ddbZoom = new ToolStripDropDownButton();
+            toolStripSeparator1 = new ToolStripSeparator();
+            toolStripLabel1 = new ToolStripLabel();
+            currTimeLabel = new ToolStripLabel();
+            currTimeLabel2 = new ToolStripLabel();
+            btnPlayInOutDelimitor = new ToolStripButton();
+            btnPlayInOutZone = new ToolStripButton();
+            endSeparator = new ToolStripSeparator();
+            btnPrintPreview = new ToolStripSplitButton();
+            playTimer = new System.Windows.Forms.Timer(components);
+            SuspendLayout();
+
+            bdtnBasStartIcon.Name = "bdtnBasStartIcon";
+            bdtnBasStartIcon.Text = "|<";
+            bdtnBasStartIcon.ToolTipText = "Start of the play zone";
+            bdtnBasStartIcon.Click += bdtnBasStartIcon_Click;
+            ddbZoom.Name = "ddbZoom";
+            ddbZoom.Text = "100 %";
+            ddbZoom.DropDownItems.AddRange(new ToolStripItem[] {
+                new ToolStripMenuItem("Zoom in", null, btnZoomIn_Click) { Name = "zoomInMenuItem" },
+                new ToolStripMenuItem("Zoom out", null, btnZoomOut_Click) { Name = "zoomOutMenuItem" },
+                new ToolStripMenuItem("100 %", null, (s, e) => ResetZoom()) { Name = "resetZoomMenuItem" } });
+            ddbZoom.DropDownOpening += (s, e) => zoom_dropDownOpening();
+            toolStripLabel1.Text = "Time";
+            currTimeLabel.Name = "currTimeLabel";
+            currTimeLabel2.Name = "currTimeLabel2";
+            btnPlayInOutDelimitor.Name = "btnPlayInOutDelimitor";
+            btnPlayInOutDelimitor.Text = "In/Out";
+            btnPlayInOutDelimitor.ToolTipText = "Moves the nearer bound of the play zone to the current image";
+            btnPlayInOutDelimitor.Click += btnPlayInOutDelimitor_Click;
+            btnPlayInOutZone.Name = "btnPlayInOutZone";
+            btnPlayInOutZone.Text = "Play zone";
+            btnPlayInOutZone.CheckOnClick = true;
+            btnPlayInOutZone.Click += btnPlayInOutZone_Click;
+            playTimer.Tick += (s, e) =>
+            {
+                int im = thisDoc.GetCurrentImage() + 1;
+                thisDoc.SetCurrentImage(im < LeftDelimitorValue || im > RightDelimitorValue ? LeftDelimitorValue : im);
+            };
+            btnPrintPreview.Name = "btnPrintPreview";
+            btnPrintPreview.Text = "Print preview";
+            btnPrintPreview.ButtonClick += btnPrintPreview_ButtonClick;
+            btnPrintPreview.DropDownItems.AddRange(new ToolStripItem[] {
+                new ToolStripMenuItem("Print...", null, btnPrint_Click) { Name = "printMenuItem" },
+                new ToolStripMenuItem("Page setup...", null, btnPrintOptions_Click) { Name = "pageSetupMenuItem" } });
+            toolStrip1.Name = "toolStrip1";
+            toolStrip1.Dock = DockStyle.Top;
+            toolStrip1.Items.AddRange(new ToolStripItem[] { bdtnBasStartIcon, ddbZoom, toolStripSeparator1, toolStripLabel1, currTimeLabel,
+                currTimeLabel2, btnPlayInOutDelimitor, btnPlayInOutZone, endSeparator, btnPrintPreview });
+
+            Controls.Add(toolStrip1);
+            Name = "KineUserControl";
+            Size = new Size(600, 400);
+            ResumeLayout(false);
+            PerformLayout();
         }
 
         /// <summary>

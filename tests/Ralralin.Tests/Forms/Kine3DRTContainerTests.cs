@@ -12,13 +12,13 @@ namespace Ralralin.Tests.Forms
 {
 	public class Kine3DRTContainerTests
 	{
-		// In a 300 x 200 view the fixture's image 0 puts M1 at (10, 140) and M3 at (10, 60) (see KineUserControlTests).
+		// Under the 25 pixel toolbar, a 300 x 200 view: the fixture's image 0 puts M1 at (10, 140) and M3 at (10, 60) (see KineUserControlTests).
 		[Fact]
 		public void TheLiveKineControlDrawsTheDocumentsStickFigureInItsLiveView()
 		{
 			CDocument doc = Ralralin.Tests.Document.DocumentFixture.Build();
 			doc.Batons.Add(new Baton(1, 3, Color.Blue));
-			using (var form = new Form { ClientSize = new Size(300, 200) })
+			using (var form = new Form { ClientSize = new Size(300, 225) })
 			using (var kine = new Kine3DRTUserControl { Dock = DockStyle.Fill })
 			{
 				form.Controls.Add(kine);

@@ -13,7 +13,7 @@ namespace Ralralin.Tests.Forms
 	public class KineUserControlTests
 	{
 		// The fixture's markers in the sagittal plane (X, Z) over its five images span X 0..7 and Z 0..2; in a 300 x 200
-		// view with a 10 pixel margin the scale is 40 pixels a unit, X = 0 at 10 and Z = 0 at 140.
+		// view (under the 25 pixel toolbar) with a 10 pixel margin the scale is 40 pixels a unit, X = 0 at 10 and Z = 0 at 140.
 		static Bitmap Paint(KineContainer container)
 		{
 			var bmp = new Bitmap(container.Width, container.Height);
@@ -27,7 +27,7 @@ namespace Ralralin.Tests.Forms
 			CDocument doc = Ralralin.Tests.Document.DocumentFixture.Build();
 			doc.Batons.Add(new Baton(1, 3, Color.Blue));
 			doc.SetCurrentImage(2);
-			using (var form = new Form { ClientSize = new Size(300, 200) })
+			using (var form = new Form { ClientSize = new Size(300, 225) })
 			using (var kine = new KineUserControl { Dock = DockStyle.Fill })
 			{
 				form.Controls.Add(kine);

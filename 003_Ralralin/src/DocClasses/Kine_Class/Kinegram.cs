@@ -551,7 +551,7 @@ namespace Ralralin.DocClasses.Kine_Class {
 							// Negative markers number are not enabled for this application 
 							continue;
 						}
-						var markerMI = new MarkerMenuItem(marker);
+						var markerMI = new MarkerMenuItem(marker, marker.Text);
 						renumMarkerMenuItem.DropDownItems.Add(markerMI);
 						markerMI.Click += setMarkerNumMenuItem_Click;
 						markerMI.MarkerToRename = markerToRename;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Drawing;
@@ -61,31 +62,65 @@ namespace Ralralin.DocClasses.Kine_Class
         {
         }
 
+        // The 3D view shows the markers, segments, sensors and plates where the kinegram drew them (the renderer draws
+        // no scene of its own): they are picked there.
         protected override Marker GetPointedMarker(Point cursorPosition)
         {
-            return null;
+            return base.GetPointedMarker(cursorPosition);
         }
 
         protected override Marker GetPointedMarkerTrajectory(Point cursorPosition)
         {
-            return null;
+            return base.GetPointedMarkerTrajectory(cursorPosition);
         }
 
+        /// <summary>
+        /// The marker's graphs and renaming, then its deletion.
+        /// </summary>
         protected override void BuildMarkerMenu(ContextMenuStrip menu, Marker marker, bool markerClick)
         {
-           
+            base.BuildMarkerMenu(menu, marker, markerClick);
+            if (marker == null)
+                return;
+            KinegramContextMenuSeparator1 = new ToolStripSeparator();
+            menu.Items.Add(KinegramContextMenuSeparator1);
+            var delMarkerMenuItem = new MarkerMenuItem(marker, "Delete marker");
+            delMarkerMenuItem.Click += delMarkerMenuItem_Click;
+            menu.Items.Add(delMarkerMenuItem);
         }
 
         protected override void AddRenameMarkerMenuItems(ToolStripMenuItem renumMarkerMenuItem, Marker markerToRename, bool negativeNumbers)
         {
+            base.AddRenameMarkerMenuItems(renumMarkerMenuItem, markerToRename, negativeNumbers);
         }
 
         public override void SetMarkerNumber(Marker markerToRename, Marker marker)
         {
+            base.SetMarkerNumber(markerToRename, marker);
+            thisDoc.BroadcastDocChanged(kDocChgReasons.Marker3DRenamed, markerToRename);
         }
 
+        /// <summary>
+        /// One graph a coordinate of the marker against time, and one of the three.
+        /// </summary>
         protected override void AddMarkerGraphsSubMenu(ToolStripMenuItem OpenMarkerGraphMenuItem, Marker marker)
         {
+            foreach (Marker3DGraphType graphType in Enum.GetValues(typeof(Marker3DGraphType)))
+            {
+                var menuItem = new MarkerMenuItem(marker, graphType.ToString()) { Info = graphType };
+                menuItem.Click += (sender, e) => ShowVariableGraph(marker.Name + " " + graphType, CreateMarkerVariable(marker, graphType), marker);
+                OpenMarkerGraphMenuItem.DropDownItems.Add(menuItem);
+            }
+        }
+
+        /// <summary>Opens the graph of one variable of the kinegram's elements.</summary>
+        void ShowVariableGraph(string graphName, CVariable variable, params Marker[] path)
+        {
+            var varArray = new CVarArray(graphName, null, path.Where(m => m != null).ToList(), null);
+            varArray.Add(variable);
+            if (graphs == null)
+                graphs = new System.Collections.Generic.List<Graph_Classes.CCurve>();
+            ShowGraph(graphName, varArray);
         }
 
         private void computePxMenuItem_Click(object sender, EventArgs e)
@@ -98,50 +133,79 @@ namespace Ralralin.DocClasses.Kine_Class
         }
 
 
+        /// <summary>
+        /// The marker's coordinates: all three sampled from the document's 3D data, or the one of the axis.
+        /// </summary>
         private CCoor3DVar CreateMarkerVariable(Marker marker, Marker3DGraphType graphType)
         {
-            return null;
+            if (graphType == Marker3DGraphType.XYZt)
+                return marker.CollectCoordinates(thisDoc);
+            return new CCoor3DVar { MarkerName = marker.Name, Axis = (short)graphType, Document = thisDoc };
         }
         protected override void setMarkerNumMenuItem_Click(object sender, EventArgs e)
         {
+            base.setMarkerNumMenuItem_Click(sender, e);
         }
 
+        /// <summary>
+        /// Takes the marker out of the document (an undo step keeps it).
+        /// </summary>
         private void delMarkerMenuItem_Click(object sender, EventArgs e)
         {
+            if (!(sender is MarkerMenuItem menu) || menu.Marker == null)
+                return;
+            thisDoc.UndoMan.RegisterUndoRedo(thisDoc, UndoManager.UndoType.RenumMarker);
+            thisDoc.Markers.Remove(menu.Marker);
+            thisDoc.Repaint();
         }
 
         protected override Baton GetPointedBaton(Point cursorPosition)
         {
-            return null;
+            return base.GetPointedBaton(cursorPosition);
         }
 
         protected override void BuildSegmentMenu(ContextMenuStrip menu, Baton baton)
         {
-   
+            base.BuildSegmentMenu(menu, baton);
         }
 
+        /// <summary>
+        /// The segment's graph is that of its length.
+        /// </summary>
         protected override void AddSticksGraphsSubMenu(ToolStripMenuItem openStickGraphMenuItem, Baton baton)
         {
-   
+            openStickGraphMenuItem.Text = "Open " + baton.NameStick + " graph";
+            openStickGraphMenuItem.Click += openStickMenuItem_Click;
         }
 
         private void openStickMenuItem_Click(object sender, EventArgs e)
         {
+            if (sender is BatonMenuItem menu && menu.Baton != null)
+                ShowVariableGraph(menu.Baton.NameStick, CreateStickVariable(menu.Baton),
+                    thisDoc.Markers.GetMarkerByNumber(menu.Baton.Number1), thisDoc.Markers.GetMarkerByNumber(menu.Baton.Number2));
         }
 
+        /// <summary>
+        /// The distance between the segment's two markers.
+        /// </summary>
         private CDistanceVar CreateStickVariable(Baton baton)
         {
-            return null;
+            return new CDistanceVar
+            {
+                Marker1Name = thisDoc.Markers.GetMarkerByNumber(baton.Number1)?.Name,
+                Marker2Name = thisDoc.Markers.GetMarkerByNumber(baton.Number2)?.Name,
+                Document = thisDoc,
+            };
         }
 
         protected override WlSensor GetPointedWlSensor(Point cursorPosition)
         {
-            return null;
+            return base.GetPointedWlSensor(cursorPosition);
         }
 
         protected override void BuildWlSensorMenu(ContextMenuStrip menu, WlSensor sensor)
         {
-   
+            base.BuildWlSensorMenu(menu, sensor);
         }
 
         private void setWirelessSensorTypeItem_Click(ContextMenuStrip menu, WlSensor sensor)
@@ -203,16 +267,17 @@ namespace Ralralin.DocClasses.Kine_Class
 
         protected override FootSupport GetPointedFootSupport(Point cursorPosition)
         {
-            return null;
+            return base.GetPointedFootSupport(cursorPosition);
         }
 
         protected override CForcePlate GetPointedForcePlate(Point cursorPosition)
         {
-            return null;
+            return base.GetPointedForcePlate(cursorPosition);
         }
 
         protected override void BuildForcePlateMenu(ContextMenuStrip menu, CForcePlate fp)
         {
+            base.BuildForcePlateMenu(menu, fp);
         }
 
         protected void AddFPGraphsSubMenu(ToolStripMenuItem OpenFPGraphMenuItem, CForcePlate fp)
@@ -254,7 +319,7 @@ namespace Ralralin.DocClasses.Kine_Class
 
         /// <summary>
         /// Returns -1 rather than 0 because 0 is a valid camera index, so -1 is the value that
-        /// means no camera is under the cursor.
+        /// means no camera is under the cursor. The view draws no camera.
         /// </summary>
         protected override int GetPointedCamera(Point cursorPosition)
         {
@@ -280,7 +345,7 @@ namespace Ralralin.DocClasses.Kine_Class
 
         protected override void AddElementToAnimMenuEntries(ToolStripMenuItem elementsToAnimMenuItem)
         {
-
+            base.AddElementToAnimMenuEntries(elementsToAnimMenuItem);
         }
 
         /// <summary>
@@ -304,6 +369,7 @@ namespace Ralralin.DocClasses.Kine_Class
         }
         protected override void ApplyRenumToSequenceMenuItem_Click(object sender, EventArgs e)
         {
+            base.ApplyRenumToSequenceMenuItem_Click(sender, e);
         }
         public void DoApplyRenumToSequence()
         {
@@ -391,10 +457,12 @@ namespace Ralralin.DocClasses.Kine_Class
 
         protected override void DisableTrajectoriesMenuItem_Click(object sender, EventArgs e)
         {
+            base.DisableTrajectoriesMenuItem_Click(sender, e);
         }
 
         protected override void EnableTrajectoriesMenuItem_Click(object sender, EventArgs e)
         {
+            base.EnableTrajectoriesMenuItem_Click(sender, e);
         }
     }
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Ralralin.B3D;
@@ -7,6 +8,7 @@ using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.WirelessSensor;
 using SlimDX;
+using VELDENOR;
 
 namespace Ralralin.Document_Forms.Kine_Forms
 {
@@ -18,6 +20,9 @@ namespace Ralralin.Document_Forms.Kine_Forms
 		protected readonly Dictionary<WlSensor, B3Group> sensorGroups = new Dictionary<WlSensor, B3Group>();
 		/// <summary>One group a force plate of the document.</summary>
 		protected readonly List<B3Group> forcePlateGroups = new List<B3Group>();
+
+		/// <summary>The groups of the scene: the force plates', then the sensors'.</summary>
+		public IEnumerable<B3Group> SceneGroups => forcePlateGroups.Concat(sensorGroups.Values);
 
 		/// <summary>No limit on the spotlights of the scene.</summary>
 		protected virtual int MaxSpotLigthCount { get { return int.MaxValue; } }
@@ -47,6 +52,28 @@ namespace Ralralin.Document_Forms.Kine_Forms
 			if (computeTransform)
 				foreach (B3Group group in sensorGroups.Values)
 					group.ComputeTransform();
+		}
+
+		/// <summary>Builds the scene once the view is in its host.</summary>
+		public override void Init()
+		{
+			base.Init();
+			BuildKinegram();
+		}
+
+		/// <summary>Places the sensors at time, then redraws.</summary>
+		public override void UpdateCurrentTime(double CurrentTime, object timeSrcObj, bool alllwaysRefresh = false)
+		{
+			if (gMutex_WaitExceptIf())
+				try
+				{
+					BuildInertial(false, CurrentTime, true);
+				}
+				finally
+				{
+					gMutex_Release();
+				}
+			base.UpdateCurrentTime(CurrentTime, timeSrcObj, alllwaysRefresh);
 		}
 
 		protected virtual void PlaceSensors(double time = 0.0)
@@ -127,7 +154,12 @@ namespace Ralralin.Document_Forms.Kine_Forms
 			CForcePlateArray plates = thisDoc?.ForcePlates;
 			if (plates != null)
 				foreach (CForcePlate fp in plates)
-					forcePlateGroups.Add(new B3Group { RefObject = fp });
+				{
+					PointD origin = fp.GetOrigine();
+					var group = new B3Group { Name = fp.Name, RefObject = fp, Position = new Vector3((float)origin.X, (float)origin.Y, (float)origin.Z) };
+					group.ComputeTransform();
+					forcePlateGroups.Add(group);
+				}
 		}
 
 		public override void RebuildKinegram(bool refreshNow)

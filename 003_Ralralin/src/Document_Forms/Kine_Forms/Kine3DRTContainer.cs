@@ -32,6 +32,9 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Init()
         {
+            // the force plates stand on the ground group of the live scene
+            GrndGroup = new B.B3Group { Name = "Ground" };
+            base.Init();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
@@ -162,14 +165,14 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override int GetImIdx(int Im)
         {
-            return 0;
+            return base.GetImIdx(Im);
         }
 
         public override double CurrentTime
         {
             get
             {
-                return 0;
+                return base.CurrentTime;
             }
         }
 
@@ -177,13 +180,13 @@ namespace Ralralin.Document_Forms.Kine_Forms
         {
             get
             {
-                return 0;
+                return base.CurrentImage;
             }
         }
-        protected override CData3DAccess Data3D { get { return null; } }
+        protected override CData3DAccess Data3D { get { return base.Data3D; } }
 
-        protected override int DBImag { get { return 0; } }
-        protected override int FNImag { get { return 0; } }
+        protected override int DBImag { get { return base.DBImag; } }
+        protected override int FNImag { get { return base.FNImag; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateContent(int Im)
@@ -193,14 +196,17 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void BuildInertial(bool alwaysBuild, double time, bool computeTransform = false)
         {
+            base.BuildInertial(alwaysBuild, time, computeTransform);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void PlaceSensors(double time = 0.0)
         {
+            base.PlaceSensors(time);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void PlaceSensor(B.B3Group sensorGroup, double time, WlSensor sensor = null)
         {
+            base.PlaceSensor(sensorGroup, time, sensor);
         }
 
         public bool CaptureRun
@@ -216,10 +222,12 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void DoOnMouseWeel(MouseEventArgs e)
         {
+            base.DoOnMouseWeel(e);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void gMutex_WaitWhen()
         {
+            base.gMutex_WaitWhen();
         }
         /// <summary>
         /// The timeout is in milliseconds, 10 by default. Overrides return true when the wait
@@ -227,10 +235,11 @@ namespace Ralralin.Document_Forms.Kine_Forms
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool gMutex_WaitExceptIf(int timeoutMsec = 10)
-        { return true; }
+        { return base.gMutex_WaitExceptIf(timeoutMsec); }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void gMutex_Release()
         {
+            base.gMutex_Release();
         }
         /// <summary>
         /// This is the conditional partner of gMutex_WaitExceptIf.
@@ -238,15 +247,24 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void gMutex_ReleaseIf()
         {
+            base.gMutex_ReleaseIf();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void BuildKinegram()
         {
+            base.BuildKinegram();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void BuildForcesPlates()
         {
+            base.BuildForcesPlates();
+            if (GrndGroup == null)
+                return;
+            GrndGroup.Clear();
+            foreach (B.B3Group fpGroup in forcePlateGroups)
+                GrndGroup.Add(fpGroup);
+            GrndGroup.ComputeTransform();
         }
     }
 }

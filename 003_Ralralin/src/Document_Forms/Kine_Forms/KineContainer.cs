@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -10,6 +11,7 @@ using Ralralin;
 using Ralralin.Utility_classes;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Kine_Class;
+using Ralralin.UserControls;
 
 namespace Ralralin.Document_Forms.Kine_Forms
 {
@@ -60,6 +62,7 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Init()
         {
+            InitializeContextMenu();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
@@ -98,51 +101,70 @@ namespace Ralralin.Document_Forms.Kine_Forms
 
         public virtual bool AllKinegramsVisible
         {
-            get { return true; }
+            get { return !Preference(PreferencesEnum.MainPreferences).Key; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetPreference(PreferencesEnum.MainPreferences, !value, null);
             }
         }
         public virtual bool TrajectoriesVisible
         {
-            get { return true; }
+            get { return Preference(PreferencesEnum.MainPreferences).Value; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetPreference(PreferencesEnum.MainPreferences, null, value);
             }
         }
         public virtual bool AnimatedKinegramVisible
         {
-            get { return true; }
+            get { return Preference(PreferencesEnum.VariousPreferences).Key; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetPreference(PreferencesEnum.VariousPreferences, value, null);
             }
         }
         public virtual bool KineAtImVisible
         {
-            get { return true; }
+            get { return Preference(PreferencesEnum.VariousPreferences).Value; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetPreference(PreferencesEnum.VariousPreferences, null, value);
             }
         }
         public virtual bool MarkersAtImVisible
         {
-            get { return true; }
+            get { return Preference(PreferencesEnum.MiscPreferences).Key; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetPreference(PreferencesEnum.MiscPreferences, value, null);
             }
         }
         public virtual bool MarkersTextsAtImVisible
         {
-            get { return true; }
+            get { return Preference(PreferencesEnum.MiscPreferences).Value; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetPreference(PreferencesEnum.MiscPreferences, null, value);
             }
+        }
+
+        /// <summary>
+        /// The view's display choices are the preferences of its host, those its context menu sets.
+        /// </summary>
+        KeyValuePair<bool, bool> Preference(PreferencesEnum group)
+        {
+            return (container as KineUserControl)?.GetPreferences(group) ?? new KeyValuePair<bool, bool>(false, false);
+        }
+        void SetPreference(PreferencesEnum group, bool? key, bool? value)
+        {
+            (container as KineUserControl)?.SetPreferences(group, key, value);
+            Invalidate();
         }
 
         /// <summary>
@@ -160,6 +182,7 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void UpdateCurrentTime(bool alllwaysRefresh = false)
         {
+            UpdateCurrentTime(CurrentTime, this, alllwaysRefresh);
         }
         /// <summary>
         /// timeSrcObj names the sender of the time change, so a view can skip changes it sent
@@ -168,6 +191,7 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void UpdateCurrentTime(double CurrentTime, object timeSrcObj, bool alllwaysRefresh = false)
         {
+            Invalidate();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -177,19 +201,21 @@ namespace Ralralin.Document_Forms.Kine_Forms
 
         public bool AllowScndFunctionLeftMouseBut
         {
-            get { return true; }
+            get { return allowScndFunctionLeftMouseBut; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                allowScndFunctionLeftMouseBut = value;
             }
         }
 
         public bool UseCommonImageSequence
         {
-            get { return true; }
+            get { return useCommonImageSequence; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                useCommonImageSequence = value;
             }
         }
 
@@ -197,12 +223,12 @@ namespace Ralralin.Document_Forms.Kine_Forms
         /// DB and FN pairs give the first and last image index and time of the data range. Derived
         /// views override them to match their own data source.
         /// </summary>
-        protected virtual int DBImag { get { return 0; } }
-        protected virtual double DBTime { get { return 0; } }
-        protected virtual int FNImag { get { return 0; } }
-        protected virtual double FNTime { get { return 0; } }
+        protected virtual int DBImag { get { return thisDoc != null ? thisDoc.DBImag : 0; } }
+        protected virtual double DBTime { get { return thisDoc != null ? thisDoc.cImTime(DBImag) : 0; } }
+        protected virtual int FNImag { get { return thisDoc != null ? thisDoc.FNImag : 0; } }
+        protected virtual double FNTime { get { return thisDoc != null ? thisDoc.cImTime(FNImag) : 0; } }
         protected virtual int CurrentImage { get { return thisDoc != null ? thisDoc.GetCurrentImage() : 0; } }
-        public virtual double CurrentTime { get { return 0; } }
+        public virtual double CurrentTime { get { return thisDoc != null ? thisDoc.GetCurrentTime() : 0; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void RebuildKinegram(bool refreshNow)
@@ -211,6 +237,9 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnMouseEnter(EventArgs e)
         {
+            // the view under the mouse takes the keys
+            base.OnMouseEnter(e);
+            canProcessCmdKeys = Focus();
         }
 
         public ToolTip ToolTipObj { get { return toolTip; } [MethodImpl(MethodImplOptions.NoInlining)] set { toolTip = value; } }
@@ -241,10 +270,14 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CtrlShiftKeysClear()
         {
+            ctrlKeyDown = shiftKeyDown = controlDown = false;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            ctrlKeyDown = controlDown = e.Control;
+            shiftKeyDown = e.Shift;
+            base.OnKeyDown(e);
         }
         /// <summary>
         /// Runs before the normal key handling, so keys such as Escape can be caught even when a
@@ -253,15 +286,27 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
+            if (keyData == Keys.Escape)
+            {
+                OnEscapeKeyDown();
+                return true;
+            }
             return base.ProcessCmdKey(ref msg, keyData);
         }
+        /// <summary>
+        /// Escape lets go of the modifier keys the view holds as down.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnEscapeKeyDown()
         {
+            CtrlShiftKeysClear();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnKeyUp(KeyEventArgs e)
         {
+            ctrlKeyDown = controlDown = e.Control;
+            shiftKeyDown = e.Shift;
+            base.OnKeyUp(e);
         }
         /// <summary>
         /// Read-only outside the class. It tells callers whether this view is currently handling
@@ -275,11 +320,18 @@ namespace Ralralin.Document_Forms.Kine_Forms
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected set
             {
+                if (_kineContextMenu != null)
+                    _kineContextMenu.Opening -= KineContextMenu_Opening;
+                _kineContextMenu = value;
+                if (value != null)
+                    value.Opening += KineContextMenu_Opening;
+                ContextMenuStrip = value;
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void InitializeContextMenu()
         {
+            KineContextMenu = new ContextMenuStrip();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         void UpdateContextMenuItems()
@@ -292,6 +344,11 @@ namespace Ralralin.Document_Forms.Kine_Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void KineContextMenu_Opening(object sender, CancelEventArgs e)
         {
+            // the kinegram builds the menu of what lies under the cursor
+            ContextMenuStrip menu = (ContextMenuStrip)sender;
+            menu.Items.Clear();
+            Kine?.BuildContextMenu(menu, PointToClient(Cursor.Position));
+            e.Cancel = menu.Items.Count == 0;
         }
     }
 }
