@@ -90,6 +90,9 @@ namespace Ralralin.DocClasses.Variable_Classes
             ValidImportedVarName(imported);
             Add(imported);
         }
+        // The document spans at least the images of the rows read.
+        if (thisDoc.GetNbImage() < lines.Length - 1)
+            thisDoc.SetNbImage(lines.Length - 1);
         return true;
     }
     /// <summary>

@@ -102,8 +102,8 @@ namespace Ralralin.Document_Forms.ImportExport
 			if (thisDoc != null && m_evListChanged != null)
 				thisDoc.Variables.BindingListChange -= m_evListChanged;
 			base.RegisterDoc(aDoc);
-			// With no front document when the form was made, the list is the registered document's.
-			if (m_dVarArray.Document == null)
+			// The variables exported are those of the document whose window opened the form.
+			if (m_dVarArray.Document != aDoc)
 				m_dVarArray = GenerateVar(aDoc);
 			m_evListChanged = OnVarListChanged;
 			aDoc.Variables.BindingListChange += m_evListChanged;
