@@ -140,7 +140,6 @@ namespace Ralralin.UserControls
             MyTheGraph.Dock = DockStyle.Fill;
             MyTheGraph.BackgroundImageLayout = ImageLayout.None;
             MyTheGraph.ContextMenuStrip = advtContextMenuStrip;
-            MyTheGraph.SizeChanged += (s, e) => { if (curveGraph != null) curveGraph.Graph.DrawGraph(false); };
             valueControl.Dock = DockStyle.Fill;
             splitContainer1.Dock = DockStyle.Fill;
             splitContainer1.Panel1.Controls.Add(MyTheGraph);

@@ -273,6 +273,12 @@ namespace Ralralin.UserControls
                     break;
                 case DocClasses.kDocChgReasons.GraphBarClicked:
                     break;
+                case DocClasses.kDocChgReasons.NewCurrentTime:
+                case DocClasses.kDocChgReasons.NewCurrentIm:
+                    // The cursor, and the variables' values at it, follow the document's time.
+                    MyTheGraph.UpdateCurrentTime(Document.GetCurrentTime(), info);
+                    valueControl.UpdateValues(Document.GetCurrentTime(), true);
+                    break;
                 case DocClasses.kDocChgReasons.TimeEventsReplaced:
                     // The stop values are set first. Then the graph gets a clone taken before this
                     // case replaces the events on myCurve, so that clone carries the list as it

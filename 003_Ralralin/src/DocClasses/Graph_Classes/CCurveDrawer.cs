@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 using Ralralin.DocClasses.Variable_Classes;
@@ -46,6 +47,8 @@ namespace Ralralin.DocClasses.Graph_Classes
         // Draws post stim curves
         public void DrawCurve(Region clip = null)
         {
+            DrawTrace();
+
             // Drawing starts at the drawing area's left edge; deltaDrawing is the running offset
             // from there.
             deltaPosition = theGraph.Doc.DrawingArea.X;
@@ -89,6 +92,23 @@ namespace Ralralin.DocClasses.Graph_Classes
                 // Go to next post
                 postNumber++;
             }
+        }
+
+        /// <summary>
+        /// Draws the variable's values over the graph's window, scaled to its range in its
+        /// rectangle.
+        /// </summary>
+        private void DrawTrace()
+        {
+            Rectangle rect = theGraph.GetVarRect(theVariable);
+            theGraph.GetAmplitudeRange(theVariable, out double min, out double max);
+            var points = new List<PointF>();
+            for (int im = theGraph.FirstImage; im <= theGraph.LastImage; im++)
+                if (theVariable.Calvar(theVariable.NuEchIm(im), out double value) && !double.IsNaN(value))
+                    points.Add(new PointF(theGraph.AbsoluteTimeToPosition(theGraph.Doc.cImTime(im)), (float)(rect.Bottom - 1 - (value - min) * (rect.Height - 2) / (max - min))));
+            if (points.Count > 1)
+                using (Pen pen = new Pen(theVariable.Color))
+                    theGraph.DrawLines(pen, points.ToArray());
         }
 
         /// <summary>

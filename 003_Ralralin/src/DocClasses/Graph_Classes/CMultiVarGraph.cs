@@ -206,11 +206,19 @@ namespace Ralralin.DocClasses.Graph_Classes
         /// <param name="D">Vertical Up margin</param>
         public override void CALGRA(int P, int D)
         {
-            // The window of images P..D, and the variables' rectangles: one above the other, or
-            // all in one when they share the Y axis.
+            // The window of images P..D, then each variable drawn in its rectangle.
             base.CALGRA(P, D);
             this.P = P;
             this.D = D;
+            DrawVariables();
+        }
+
+        /// <summary>
+        /// Lays out the variables' rectangles, one above the other or all in one when they share
+        /// the Y axis, and draws each variable through its curve drawer in the window set.
+        /// </summary>
+        private void DrawVariables()
+        {
             int n = Math.Max(1, List.Count);
             varRect = new Rectangle[List.Count];
             for (int i = 0; i < List.Count; i++)
@@ -219,6 +227,53 @@ namespace Ralralin.DocClasses.Graph_Classes
                 int top = SameYAxis ? DrawingRect.Top : DrawingRect.Top + i * h;
                 varRect[i] = new Rectangle(DrawingRect.Left, top, DrawingRect.Width, h);
             }
+            if (currGraphics == null || DrawingRect.Width <= 0 || DrawingRect.Height <= 0)
+                return;
+            foreach (CVariable v in List)
+            {
+                CCurveDrawer curveDrawer = new CCurveDrawer(this, v, P, D);
+                curveDrawer.DrawCurve();
+            }
+        }
+
+        /// <summary>Images of the window drawn.</summary>
+        public int FirstImage => Debut;
+        public int LastImage => Fin;
+
+        /// <summary>
+        /// The rectangle the variable is drawn in.
+        /// </summary>
+        public Rectangle GetVarRect(CVariable v)
+        {
+            int i = List.IndexOf(v);
+            return varRect != null && i >= 0 && i < varRect.Length ? varRect[i] : DrawingRect;
+        }
+
+        /// <summary>
+        /// The values' range of the variable over the window drawn, of all the variables when
+        /// they share the scale.
+        /// </summary>
+        public void GetAmplitudeRange(CVariable v, out double min, out double max)
+        {
+            min = double.MaxValue;
+            max = double.MinValue;
+            foreach (CVariable w in SameScale ? List : new List<CVariable> { v })
+                for (int im = Debut; im <= Fin; im++)
+                    if (w.Calvar(w.NuEchIm(im), out double value) && !double.IsNaN(value))
+                    {
+                        min = Math.Min(min, value);
+                        max = Math.Max(max, value);
+                    }
+            if (!(max > min))
+            {
+                min = min <= max ? min - 1.0 : 0.0;
+                max = min + 2.0;
+            }
+        }
+
+        public void DrawLines(Pen pen, PointF[] points)
+        {
+            currGraphics?.DrawLines(pen, points);
         }
 
         /// <summary>Width in pixels of one image of the window.</summary>
@@ -234,11 +289,10 @@ namespace Ralralin.DocClasses.Graph_Classes
             currGraphics?.DrawRectangle(pen, x, y, width, height);
         }
 
-        // Draws graph with the current margins
+        // Draws graph in the current window
         protected override void DrawContent()
         {
-            // Redraws with the margins saved by the last CALGRA call.
-            CALGRA(P, D);
+            DrawVariables();
         }
 
         // Print Poster Graph

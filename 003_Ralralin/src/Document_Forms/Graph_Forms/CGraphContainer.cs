@@ -38,6 +38,14 @@ namespace Ralralin.Document_Forms.Graph_Forms
 		private System.Threading.Mutex GraphAccessMutex;
 
 		private System.Windows.Forms.ToolTip ToolTip1;
+
+		/// <summary>
+		/// The cursor's time (NaN before the first placing), and the x where a zoom drag began (-1
+		/// when none) and is.
+		/// </summary>
+		private double cursorTime = double.NaN;
+		private int zoomFromX = -1;
+		private int zoomToX;
 		
 		public System.Windows.Forms.UserControl ContainerUsrCtrl
 		{
@@ -49,24 +57,75 @@ namespace Ralralin.Document_Forms.Graph_Forms
         /// The three constructors differ only in how the initial area is given: a Rectangle,
         /// separate coordinates, or none.
         /// </summary>
-        public CGraphContainer(CCurve graph, UserControl containerUsrCtrl, Rectangle graphArea) { }
+        public CGraphContainer(CCurve graph, UserControl containerUsrCtrl, Rectangle graphArea) : this(graph, containerUsrCtrl)
+        {
+            Bounds = graphArea;
+        }
 
-        public CGraphContainer(CCurve graph, UserControl containerUsrCtrl, int left, int top, int width, int height) { }
+        public CGraphContainer(CCurve graph, UserControl containerUsrCtrl, int left, int top, int width, int height)
+            : this(graph, containerUsrCtrl, new Rectangle(left, top, width, height)) { }
 
-        public CGraphContainer(CCurve graph, UserControl containerUsrCtrl) { }
+        public CGraphContainer(CCurve graph, UserControl containerUsrCtrl)
+        {
+            GraphContainerInit(graph, containerUsrCtrl);
+        }
 
-        protected void GraphContainerInit(CCurve graph, UserControl containerUsrCtrl) { }
+        /// <summary>
+        /// Keeps the graph and its host, and follows the mouse: a press or a drag places the cursor,
+        /// a drag with Ctrl zooms on the span it covers.
+        /// </summary>
+        protected void GraphContainerInit(CCurve graph, UserControl containerUsrCtrl)
+        {
+            itsGraph = graph;
+            containerUserControl = containerUsrCtrl;
+            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+            MouseDown += Graph_MouseDown;
+            MouseMove += Graph_MouseMove;
+            MouseUp += Graph_MouseUp;
+            if (graph != null)
+            {
+                graph.Container = this;
+                Graph.Curve = graph;
+            }
+        }
 
         /// <summary>
         /// Takes the Graphics by ref so the caller's own variable can be changed, not just a copy.
         /// </summary>
         public void DisposeGraphics(ref Graphics g) {} 
 
-        protected override void Dispose( bool disposing ) { }
+        protected override void Dispose( bool disposing )
+        {
+            if (disposing)
+            {
+                BackgroundImage?.Dispose();
+                BackgroundImage = null;
+            }
+            base.Dispose(disposing);
+        }
 
-        protected override void OnPaint(PaintEventArgs e) { }
+        /// <summary>
+        /// Over the graph drawn as background: the cursor's line and the span being zoomed on.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            CCurve curve = Graph.Curve;
+            if (curve == null || curve.DrawingRect.Width <= 0)
+                return;
+            Rectangle rect = curve.DrawingRect;
+            int x = curve.AbsoluteTimeToPosition(cursorTime);
+            if (!double.IsNaN(cursorTime) && x >= rect.Left && x <= rect.Right)
+                e.Graphics.DrawLine(Pens.Green, x, rect.Top, x, rect.Bottom);
+            if (zoomFromX >= 0)
+                e.Graphics.DrawRectangle(Pens.Gray, Math.Min(zoomFromX, zoomToX), rect.Top, Math.Abs(zoomToX - zoomFromX), rect.Height);
+        }
 
-        protected override void OnSizeChanged(EventArgs e) { }
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            UpdateGraph();
+        }
 
         public void PrintGraph(Graphics printer) { }
 
@@ -81,15 +140,77 @@ namespace Ralralin.Document_Forms.Graph_Forms
 
         private void CopyMenuItem_Click(object sender, EventArgs e) { }
 
-        private void Graph_MouseDown(object sender, MouseEventArgs e) { }
+        private void Graph_MouseDown(object sender, MouseEventArgs e)
+        {
+            Focus();
+            if (e.Button != MouseButtons.Left)
+                return;
+            if ((ModifierKeys & Keys.Control) != 0)
+                zoomFromX = zoomToX = e.X;
+            else
+                MoveCursorTo(e.X);
+        }
 
-        private void Graph_MouseMove(object sender, MouseEventArgs e) { }
+        private void Graph_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left)
+                return;
+            if (zoomFromX >= 0)
+            {
+                zoomToX = e.X;
+                UpdateDisplay();
+            }
+            else
+                MoveCursorTo(e.X);
+        }
 
-        private void Graph_MouseUp(object sender, MouseEventArgs e) { }
+        /// <summary>
+        /// A zoom drag ends: the graph shows the span it covered.
+        /// </summary>
+        private void Graph_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (zoomFromX < 0)
+                return;
+            CCurve curve = Graph.Curve;
+            int from = Math.Min(zoomFromX, e.X), to = Math.Max(zoomFromX, e.X);
+            zoomFromX = -1;
+            if (curve != null && to - from > 2)
+            {
+                Graph.MaxtChooserRange = new System.Windows.Point(curve.PositionToAbsoluteTime(from), curve.PositionToAbsoluteTime(to));
+                Graph_ZoomChanged(this, new GraphEventArgs());
+            }
+            UpdateDisplay();
+        }
 
-        private void Graph_ZoomChanged(object sender, GraphEventArgs e) { }
+        private void Graph_ZoomChanged(object sender, GraphEventArgs e)
+        {
+            UpdateGraph();
+        }
 
-        public void UpdateGraph() { }
+        /// <summary>
+        /// The document's current time goes to the time under x, in the window drawn: the views
+        /// of the document follow it, this one too.
+        /// </summary>
+        private void MoveCursorTo(int x)
+        {
+            CCurve curve = Graph.Curve;
+            if (curve == null || curve.DrawingRect.Width <= 0)
+                return;
+            double time = curve.PositionToAbsoluteTime(Math.Max(curve.DrawingRect.Left, Math.Min(curve.DrawingRect.Right, x)));
+            if (curve.Doc != null)
+                curve.Doc.SetCurrentTime(time, this);
+            else
+                UpdateCurrentTime(time, this);
+        }
+
+        /// <summary>
+        /// Draws the graph again, at the container's size.
+        /// </summary>
+        public void UpdateGraph()
+        {
+            if (Graph.Curve != null)
+                Graph.DrawGraph(false);
+        }
 
         public Graphics Clear() { return null; }
 
@@ -99,7 +220,12 @@ namespace Ralralin.Document_Forms.Graph_Forms
         /// Virtual so derived containers can react to time updates; timeSrcObj identifies the
         /// object that sent the time.
         /// </summary>
-        public virtual void UpdateCurrentTime(double CurrentTime, Object timeSrcObj) { }
+        public virtual void UpdateCurrentTime(double CurrentTime, Object timeSrcObj)
+        {
+            cursorTime = CurrentTime;
+            Graph.Curve?.SetReticTime(CurrentTime);
+            UpdateDisplay();
+        }
 
         public ToolTip ToolTipObj
         {
@@ -107,9 +233,23 @@ namespace Ralralin.Document_Forms.Graph_Forms
             set { }
         }
 
-        protected override void OnKeyDown( KeyEventArgs e ) { }
+        /// <summary>
+        /// Escape shows the whole recording again.
+        /// </summary>
+        protected override void OnKeyDown( KeyEventArgs e )
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.Escape)
+            {
+                Graph.MaxtChooserRange = new System.Windows.Point(0, 0);
+                Graph_ZoomChanged(this, new GraphEventArgs());
+            }
+        }
 
-        private void UpdateDisplay() { }
+        private void UpdateDisplay()
+        {
+            Invalidate();
+        }
 
         /// <summary>
         /// Virtual so subclasses can change the context menu before it opens.
