@@ -325,7 +325,11 @@ namespace Ralralin
 			if (test == null)
 				return;
 			if (test.Document == null)
+			{
 				test.UpdateDoc();
+				using (EFcBioModel db = DataBase())
+					test.LoadDefinitions(db);
+			}
 			test.Document.TestDoc = test;
 			ShowStoredGaitReport(test);
 			test.DocumentContainer = OpenDocument(test.Document);

@@ -724,6 +724,41 @@ namespace Ralralin.DB
         }
 
         /// <summary>
+        /// The document's plans, variables and graphs go into the record's definitions, in place
+        /// of those it held.
+        /// </summary>
+        private void PutDefinitionsTo(DocRecord record)
+        {
+            var definitions = new[] { (DefinitionTypes.Plans, Document.Plans.ToXmlBinary()), (DefinitionTypes.Variables, Document.Variables.ToXmlBinary()), (DefinitionTypes.Graphs, Document.Graphs.ToXmlBinary()) };
+            foreach ((DefinitionTypes type, byte[] data) in definitions)
+            {
+                DocDefinition definition = record.DocDefinitionSet?.FirstOrDefault(d => d.DefType == type);
+                if (definition == null)
+                    DocDefinition.Create(type, data, record);
+                else
+                    definition.Data = data;
+            }
+        }
+
+        /// <summary>
+        /// The document gets back the plans, variables and graphs saved with the test, in that
+        /// order: variables name plans, graphs name variables.
+        /// </summary>
+        public void LoadDefinitions(EFcBioModel dbContext)
+        {
+            DocRecord = dbContext.GetTestFrom(TestId, EFcBioModel.DocPartsToLoad.all)?.DocRecord ?? DocRecord;
+            DocDefinition plans = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Plans);
+            if (plans != null)
+                Document.Plans.LoadFromXml(plans.Data, Document, true);
+            DocDefinition variables = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Variables);
+            if (variables != null)
+                Document.Variables.LoadFromXml(variables.Data, true);
+            DocDefinition graphs = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Graphs);
+            if (graphs != null)
+                Document.Graphs.LoadFromXml(graphs.Data, Document, true);
+        }
+
+        /// <summary>
         /// Sauvegarde de document (Test + documents sous jacents)
         /// Le patient doit être déjà sauvé. Le test est censément un nouveau test
         /// </summary>
@@ -754,6 +789,7 @@ namespace Ralralin.DB
 
                 string pth = "";
                 DocRecord doc = DocRecord.Create(new byte[0]);
+                PutDefinitionsTo(doc);
 
                 using (EFcBioModel dbContext = new EFcBioModel())
                 {
@@ -1409,6 +1445,8 @@ namespace Ralralin.DB
         public void UpdateDocument(EFcBioModel dbContext)
         {
             UpdateDoc();
+            if (DocRecord != null)
+                PutDefinitionsTo(DocRecord);
 
             // The test is the document's row; its record, when loaded, is written with it.
             dbContext.Test.Update(this);

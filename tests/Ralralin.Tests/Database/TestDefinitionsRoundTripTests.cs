@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ralralin.DB;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Graph_Classes;
+using Ralralin.DocClasses.Plan_classes;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Document_Forms;
+using Ralralin.UserControls;
+using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Database
+{
+    [Collection("Database")]
+    public class TestDefinitionsRoundTripTests
+    {
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        [Fact]
+        public void ATestSavedFromItsWindowOpensFromTheTestsManagerWithItsVariablesPlansAndGraphs()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            Patient patient;
+            using (var db = new EFcBioModel())
+            {
+                db.NewPatient(new Patient("Ada", "Lovelace"));
+                patient = db.GetPatientFrom("Ada", "Lovelace");
+            }
+            string c3d = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            File.WriteAllBytes(c3d, Forms.C3DReaderTests.WriteC3D(false));
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = moviaForm.ImportDocFile(c3d);
+                CDocument document = documentForm.Document;
+                document.RegisterOrReplaceVariable(new CDistanceVar { VarName = "foot", Marker1Name = "HEEL", Marker2Name = "TOE" });
+                document.RegisterOrReplaceVariable(new CCoor3DVar { VarName = "heelY", MarkerName = "HEEL", Axis = 1 });
+                document.Plans.Add(new CPlan(document) { Name = "sole", Marker1 = 1, Marker2 = 2, Marker3 = 1 });
+                document.Graphs.CreateMultiVarGraph(document, document.Variables.Cast<CVariable>().ToList(), true, false, "feet");
+                Test test = Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, patient);
+                document.TestDoc = test;
+                test.Document = document;
+                test.DocumentContainer = documentForm;
+                Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
+                documentForm.Close();
+
+                TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
+                manager.Init();
+                Field<TabControl>(moviaForm, "tabControl").SelectedTab = Field<TabPage>(moviaForm, "testsPage");
+                Field<Button>(manager, "btnViewTest").PerformClick();
+
+                CDocument reopened = moviaForm.FrontDoc;
+                Assert.NotSame(document, reopened);
+                Assert.Equal(new[] { "foot", "heelY" }, reopened.Variables.GetVariablesNames());
+                var foot = Assert.IsType<CDistanceVar>(reopened.Variables.GetVarByName("foot"));
+                Assert.Equal(new[] { "HEEL", "TOE" }, new[] { foot.Marker1Name, foot.Marker2Name });
+                Assert.Equal(1, ((CCoor3DVar)reopened.Variables.GetVarByName("heelY")).Axis);
+                CPlan sole = Assert.Single(reopened.Plans.Cast<CPlan>());
+                Assert.Equal(new[] { 1, 2, 1 }, new int[] { sole.Marker1, sole.Marker2, sole.Marker3 });
+                var feet = Assert.IsType<CMultiVarGraph>(Assert.Single(reopened.Graphs.Cast<CGraph>()));
+                Assert.Equal("feet", feet.Name);
+                Assert.Equal(reopened.Variables.Cast<CVariable>(), feet.List);
+
+                // Saved again, the test keeps its plans as they are now.
+                reopened.Plans.Clear();
+                Item(((DocumentForm)reopened.DocumentContainer).MainMenuStrip, "saveTestMenuItem").PerformClick();
+                using (var db = new EFcBioModel())
+                {
+                    var plans = new CPlanArray();
+                    Assert.True(plans.LoadFromXml(db.GetDocDefinition(db.GetTestFrom(test.TestId, EFcBioModel.DocPartsToLoad.all).DocRecord, DefinitionTypes.Plans).Data, reopened));
+                    Assert.Empty(plans);
+                }
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                File.Delete(c3d);
+            }
+        }
+    }
+}
