@@ -240,11 +240,66 @@ namespace Ralralin.DocClasses.Variable_Classes
     public void ValidImportedVarName(CVariable theVariable) {
         ValidVarName(theVariable);
     }
-    public void GenerateADVariables(IDocument doc, VarGenParam varGenParam) { }
-    public CAnalogVar CreateADVar(IDocument doc, VarGenParam varGenParam, int nuChannel) { return null; }
-    public void GenerateFPVariables(IDocument doc, int fmc, int axes, VarGenParam varGenParam) { }
-    public void AddNewFPVar(IDocument doc, int FPNum, int axis, int FoMoPo, VarGenParam varGenParam) { }
-    public static CForcePlateVar CreateFPVar(IDocument doc, int FPNum, int axis, int FoMoPo, VarGenParam varGenParam) { return null; }
+    /// <summary>
+    /// One variable per analog channel of the document.
+    /// </summary>
+    public void GenerateADVariables(IDocument doc, VarGenParam varGenParam) {
+        for (int nuChannel = 0; nuChannel < doc.ChanelTab.Count; nuChannel++)
+        {
+            CAnalogVar v = CreateADVar(doc, varGenParam, nuChannel);
+            ValidVarName(v);
+            Add(v);
+        }
+    }
+    public CAnalogVar CreateADVar(IDocument doc, VarGenParam varGenParam, int nuChannel) {
+        CADChannel channel = doc.ChanelTab[nuChannel];
+        CAnalogVar v = new CAnalogVar();
+        v.Document = doc;
+        v.ChannelNumber = (short)channel.ChannelNum;
+        v.VarName = string.IsNullOrEmpty(channel.Name) ? "Channel " + channel.ChannelNum : channel.Name;
+        v.Color = varGenParam.CurveColor;
+        return v;
+    }
+    /// <summary>
+    /// For each force plate, a variable per quantity (VarGenConst.force/moment/cof) and axis
+    /// (VarGenConst.axeX/Y/Z) asked for.
+    /// </summary>
+    public void GenerateFPVariables(IDocument doc, int fmc, int axes, VarGenParam varGenParam) {
+        int[] axisFlags = { VarGenConst.axeX, VarGenConst.axeY, VarGenConst.axeZ };
+        foreach (CForcePlate fp in doc.ForcePlates)
+            foreach (int FoMoPo in new[] { VarGenConst.force, VarGenConst.moment, VarGenConst.cof })
+                for (int axis = 0; axis < 3; axis++)
+                    if ((fmc & FoMoPo) != 0 && (axes & axisFlags[axis]) != 0)
+                        AddNewFPVar(doc, fp.GetNumberOfFP(), axis, FoMoPo, varGenParam);
+    }
+    public void AddNewFPVar(IDocument doc, int FPNum, int axis, int FoMoPo, VarGenParam varGenParam) {
+        CForcePlateVar v = CreateFPVar(doc, FPNum, axis, FoMoPo, varGenParam);
+        if (v == null)
+            return;
+        ValidVarName(v);
+        Add(v);
+    }
+    /// <summary>
+    /// The force, moment or centre of pressure (FoMoPo: VarGenConst.force, moment or cof) of the
+    /// plate along the axis; null for a plate the document lacks.
+    /// </summary>
+    public static CForcePlateVar CreateFPVar(IDocument doc, int FPNum, int axis, int FoMoPo, VarGenParam varGenParam) {
+        CForcePlate fp = doc.ForcePlates.Find(p => p.GetNumberOfFP() == FPNum);
+        if (fp == null)
+            return null;
+        CForcePlateVar v;
+        if (FoMoPo == VarGenConst.moment)
+            v = new CMomentPFVar { VarName = CMomentPFVar.MakeVarName(fp, axis) };
+        else if (FoMoPo == VarGenConst.cof)
+            v = new CPositionPFVar { VarName = CPositionPFVar.MakeVarName(fp, axis) };
+        else
+            v = new CForcePFVar { VarName = CForcePFVar.MakeVarName(fp, axis) };
+        v.Document = doc;
+        v.SetNumberOfFP((short)FPNum);
+        v.SetAxis((short)axis);
+        v.Color = varGenParam.CurveColor;
+        return v;
+    }
     /// <summary>
     /// Marker colours are off unless the caller asks for them.
     /// </summary>
@@ -259,6 +314,8 @@ namespace Ralralin.DocClasses.Variable_Classes
                     if ((axes & axisFlags[a]) != 0 && (derivs & derivFlags[d]) != 0)
                     {
                         CCoor3DVar v = CreateCoord3DVar(doc, m, a, (DerivationOrders)d, varGenParam);
+                        if (useMarkerColor)
+                            v.Color = doc.MarkersDef[m].Color;
                         ValidVarName(v);
                         Add(v);
                     }
@@ -271,10 +328,38 @@ namespace Ralralin.DocClasses.Variable_Classes
         v.Axis = (short)axis;
         v.Deriv = deriv;
         v.VarName = CCoor3DVar.MakeVarName(marker, axis) + " " + "XYZ"[axis] + (deriv == DerivationOrders.kVitesse ? " v" : deriv == DerivationOrders.kAccelere ? " a" : "");
+        v.Color = varGenParam.CurveColor;
         return v;
     }
-    public void GenerateMrk2DVariables(IDocument doc, int nucam, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) { }
-    public CCoor2DVar CreateCoord2DVar(IDocument doc, int nucam, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) { return null; }
+    /// <summary>
+    /// One image coordinate variable per marker seen by the camera nucam (from 1), axis
+    /// (VarGenConst.axeX/Y) and derivation (VarGenConst.valeur/vitesse/acceler) asked for.
+    /// </summary>
+    public void GenerateMrk2DVariables(IDocument doc, int nucam, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) {
+        int[] axisFlags = { VarGenConst.axeX, VarGenConst.axeY };
+        int[] derivFlags = { VarGenConst.valeur, VarGenConst.vitesse, VarGenConst.acceler };
+        for (int m = 0; m < doc.MarkersDef.Count; m++)
+            for (int a = 0; a < 2; a++)
+                for (int d = 0; d < 3; d++)
+                    if ((axes & axisFlags[a]) != 0 && (derivs & derivFlags[d]) != 0)
+                    {
+                        CCoor2DVar v = CreateCoord2DVar(doc, nucam, m, a, (DerivationOrders)d, varGenParam);
+                        if (useMarkerColor)
+                            v.Color = doc.MarkersDef[m].Color;
+                        ValidVarName(v);
+                        Add(v);
+                    }
+    }
+    public CCoor2DVar CreateCoord2DVar(IDocument doc, int nucam, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) {
+        Markers_Classes.Marker marker = doc.MarkersDef[MarkerIndex];
+        CCoor2DVar v = new CCoor2DVar();
+        v.Document = doc;
+        v.MarkerName = marker.Name;
+        v.BuildCoord2DVar(nucam, marker.Number, axis, deriv);
+        v.VarName = CCoor2DVar.MakeVarName(marker, nucam, axis) + " C" + nucam + " " + "XY"[axis] + (deriv == DerivationOrders.kVitesse ? " v" : deriv == DerivationOrders.kAccelere ? " a" : "");
+        v.Color = varGenParam.CurveColor;
+        return v;
+    }
     /// <summary>
     /// Writes the values of the variables over the images from..to to a tab-separated text file:
     /// the header, then one line a sample of the fastest variable.

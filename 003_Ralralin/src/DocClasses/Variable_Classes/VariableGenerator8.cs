@@ -32,16 +32,20 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// All constructors chain to this(), so fields they leave unset keep their defaults (zero,
         /// empty colour).
         /// </summary>
-        public VarGenParam(int aDegre, int aMu, System.Drawing.Color aColor) : this()
+        public VarGenParam(int aDegre, int aMu, System.Drawing.Color aColor) : this(DerivationOrders.kValeur, aDegre, aMu, aColor)
         {
         }
         public VarGenParam(DerivationOrders aVva, int aDegre, int aMu, System.Drawing.Color aColor) : this()
         {
+            mVarType = aVva;
+            degre = aDegre;
+            mu = aMu;
+            CurveColor = aColor;
         }
-        public VarGenParam(int aDegre, int aMu) : this()
+        public VarGenParam(int aDegre, int aMu) : this(DerivationOrders.kValeur, aDegre, aMu, System.Drawing.Color.Black)
         {
         }
-        public VarGenParam(DerivationOrders aVva, int aDegre, int aMu) : this()
+        public VarGenParam(DerivationOrders aVva, int aDegre, int aMu) : this(aVva, aDegre, aMu, System.Drawing.Color.Black)
         {
         }
     }

@@ -209,6 +209,7 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public GenerateVarForm()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -228,6 +229,9 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void RegisterDoc(CDocument aDoc)
         {
+            base.RegisterDoc(aDoc);
+            Text = "Generate variables of " + aDoc.Name;
+            UpdateControls1();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -355,6 +359,9 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void DocChangeHandler(kDocChgReasons reason, object info)
         {
+            base.DocChangeHandler(reason, info);
+            if (thisDoc != null)
+                UpdateControls1();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -370,6 +377,16 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateControls1()
         {
+            // Each kind of variable is offered when the document holds its data.
+            groupBox1.Enabled = thisDoc.Data3DPresent && thisDoc.MarkersDef.Count > 0;
+            groupBox2.Enabled = thisDoc.Data2DPresent && thisDoc.MarkersDef.Count > 0;
+            groupBox3.Enabled = thisDoc.ChanelTab.Count > 0;
+            groupBox4.Enabled = thisDoc.ForcePlates.Count > 0;
+            label13.Text = thisDoc.ChanelTab.Count + " channels";
+            checkBox1.Checked &= groupBox1.Enabled;
+            checkBox7.Checked &= groupBox2.Enabled;
+            checkBox10.Checked &= groupBox3.Enabled;
+            checkBox11.Checked &= groupBox4.Enabled;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -510,11 +527,45 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessVariables(List<CVariable> a, bool b = false, bool c = false)
         {
+            // b: a variable replaces the document's one of its name (else it takes a free name);
+            // c: the colours are spread along the hue from the colour chosen.
+            if (c)
+                SetVariableColors(a, ColorHelper.ToHSV(colorSelector1.Color));
+            foreach (CVariable v in a)
+            {
+                if (!b)
+                    thisDoc.Variables.ValidVarName(v);
+                thisDoc.RegisterOrReplaceVariable(v);
+                v.InitVar();
+            }
+            label1.Text = a.Count + " variables generated";
+            thisDoc.UpdateVariablesChange();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessData()
         {
+            // The variables of the options chosen, with the colour chosen.
+            varArray = new CVarArray(thisDoc);
+            VarGenParam varGenParam = new VarGenParam(0, 0, colorSelector1.Color);
+            int axes = Flags(checkBox2, checkBox3, checkBox4), derivs = Flags(checkBox5, checkBox6, checkBox8);
+            if (checkBox1.Checked)
+                varArray.GenerateMrkVariables(thisDoc, axes, derivs, VarGenConst.order_XYZ, varGenParam, checkBox9.Checked);
+            if (checkBox7.Checked)
+                varArray.GenerateMrk2DVariables(thisDoc, (int)numericUpDown5.Value, axes, derivs, VarGenConst.order_XYZ, varGenParam, checkBox9.Checked);
+            if (checkBox10.Checked)
+                varArray.GenerateADVariables(thisDoc, varGenParam);
+            if (checkBox11.Checked)
+                varArray.GenerateFPVariables(thisDoc, Flags(checkBox12, checkBox13, checkBox14), Flags(checkBox15, checkBox16, checkBox17), varGenParam);
+            ProcessVariables(new List<CVariable>(varArray), true, checkBox18.Checked);
+        }
+
+        /// <summary>
+        /// The VarGenConst bits 1, 2 and 4 of the three boxes checked.
+        /// </summary>
+        private static int Flags(CheckBox bit1, CheckBox bit2, CheckBox bit4)
+        {
+            return (bit1.Checked ? 1 : 0) | (bit2.Checked ? 2 : 0) | (bit4.Checked ? 4 : 0);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -533,6 +584,9 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetVariableColors(List<CVariable> a, ColorHelper.HSVColor b, float c = 120f)
         {
+            // The hues go from b's over c degrees.
+            for (int i = 0; i < a.Count; i++)
+                a[i].Color = (b + (int)(i * c / Math.Max(1, a.Count - 1))).Color;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -673,16 +727,71 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void EndDialog()
         {
+            Close();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                components?.Dispose();
+            base.Dispose(disposing);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
+            components = new System.ComponentModel.Container();
+            CheckBox Box(ref CheckBox box, string name, string text, bool check, Control parent, int x, int y)
+            {
+                box = new CheckBox { Name = name, Text = text, Checked = check, AutoSize = true, Location = new System.Drawing.Point(x, y) };
+                parent.Controls.Add(box);
+                return box;
+            }
+            GroupBox Group(ref GroupBox group, string text, int y, int height)
+            {
+                group = new GroupBox { Text = text, Location = new System.Drawing.Point(8, y), Size = new System.Drawing.Size(420, height) };
+                Controls.Add(group);
+                return group;
+            }
+            Group(ref groupBox1, "3D markers", 8, 100);
+            Box(ref checkBox1, "checkBox1", "Generate", true, groupBox1, 8, 20);
+            Box(ref checkBox2, "checkBox2", "X", true, groupBox1, 120, 20);
+            Box(ref checkBox3, "checkBox3", "Y", true, groupBox1, 180, 20);
+            Box(ref checkBox4, "checkBox4", "Z", true, groupBox1, 240, 20);
+            Box(ref checkBox5, "checkBox5", "Position", true, groupBox1, 120, 45);
+            Box(ref checkBox6, "checkBox6", "Velocity", false, groupBox1, 210, 45);
+            Box(ref checkBox8, "checkBox8", "Acceleration", false, groupBox1, 300, 45);
+            Box(ref checkBox9, "checkBox9", "Colours of the markers", false, groupBox1, 120, 70);
+            Group(ref groupBox2, "2D markers (axes and derivatives as above)", 112, 50);
+            Box(ref checkBox7, "checkBox7", "Generate", false, groupBox2, 8, 20);
+            label9 = new Label { Text = "Camera", AutoSize = true, Location = new System.Drawing.Point(120, 22) };
+            numericUpDown5 = new NumericUpDown { Name = "numericUpDown5", Minimum = 1, Maximum = 16, Value = 1, Location = new System.Drawing.Point(180, 19), Width = 50 };
+            groupBox2.Controls.AddRange(new Control[] { label9, numericUpDown5 });
+            Group(ref groupBox3, "Analog channels", 166, 50);
+            Box(ref checkBox10, "checkBox10", "Generate", false, groupBox3, 8, 20);
+            label13 = new Label { Name = "label13", AutoSize = true, Location = new System.Drawing.Point(120, 22) };
+            groupBox3.Controls.Add(label13);
+            Group(ref groupBox4, "Force plates", 220, 75);
+            Box(ref checkBox11, "checkBox11", "Generate", false, groupBox4, 8, 20);
+            Box(ref checkBox12, "checkBox12", "Force", true, groupBox4, 120, 20);
+            Box(ref checkBox13, "checkBox13", "Moment", false, groupBox4, 200, 20);
+            Box(ref checkBox14, "checkBox14", "Centre of pressure", false, groupBox4, 280, 20);
+            Box(ref checkBox15, "checkBox15", "X", true, groupBox4, 120, 45);
+            Box(ref checkBox16, "checkBox16", "Y", true, groupBox4, 180, 45);
+            Box(ref checkBox17, "checkBox17", "Z", true, groupBox4, 240, 45);
+            label5 = new Label { Text = "Colour", AutoSize = true, Location = new System.Drawing.Point(16, 306) };
+            colorSelector1 = new ColorSelector { Name = "colorSelector1", Location = new System.Drawing.Point(70, 302), Width = 120, Color = System.Drawing.Color.Blue };
+            Box(ref checkBox18, "checkBox18", "Spread along the hue", false, this, 200, 304);
+            button1 = new Button { Name = "button1", Text = "Generate", Location = new System.Drawing.Point(256, 336) };
+            button1.Click += (s, e) => ProcessData();
+            button2 = new Button { Name = "button2", Text = "Close", Location = new System.Drawing.Point(344, 336) };
+            button2.Click += (s, e) => EndDialog();
+            label1 = new Label { Name = "label1", AutoSize = true, Location = new System.Drawing.Point(16, 340) };
+            Controls.AddRange(new Control[] { label5, colorSelector1, button1, button2, label1 });
+            ClientSize = new System.Drawing.Size(436, 370);
+            Name = "GenerateVarForm";
+            Text = "Generate variables";
         }
     }
 }

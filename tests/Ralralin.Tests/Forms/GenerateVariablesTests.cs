@@ -1,0 +1,70 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.AD_Classes;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Document_Forms;
+using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Forms
+{
+	public class GenerateVariablesTests
+	{
+		static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+		[Fact]
+		public void TheGeneratorMakesTheMarkersCoordinatesAndVelocitiesAndTheAnalogAndForcePlateVariables()
+		{
+			string c3d = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+			File.WriteAllBytes(c3d, C3DReaderTests.WriteC3D(false));
+			MoviaForm moviaForm = StartMainWindow();
+			try
+			{
+				DocumentForm documentForm = moviaForm.ImportDocFile(c3d);
+				CDocument document = documentForm.Document;
+				// A plate on the first six channels, one sample each: Fx, Fy, Fz, Mx, My, Mz.
+				document.ChanelTab.AddUpTo(6, "Fp1");
+				foreach (CADChannel channel in document.ChanelTab)
+					channel.nbIm = 1;
+				document.ChanelTab.ReserveRequiredSize();
+				short[] values = { 10, -20, 800, 40, -80, 5 };
+				for (int i = 0; i < 6; i++)
+					document.ChanelTab[i].Buffer[0] = values[i];
+				document.ForcePlates.Add(new CForcePlate(document, 0));
+
+				Item(documentForm.MainMenuStrip, "generateVariablesMenuItem").PerformClick();
+				Form form = documentForm.VariablesGeneratorForm;
+				// X of the markers, position and velocity; the analog channels; the vertical force.
+				Find<CheckBox>(form, "checkBox3").Checked = false;
+				Find<CheckBox>(form, "checkBox4").Checked = false;
+				Find<CheckBox>(form, "checkBox6").Checked = true;
+				Find<CheckBox>(form, "checkBox10").Checked = true;
+				Find<CheckBox>(form, "checkBox11").Checked = true;
+				Find<CheckBox>(form, "checkBox15").Checked = false;
+				Find<CheckBox>(form, "checkBox16").Checked = false;
+				Find<Button>(form, "button1").PerformClick();
+
+				Assert.Equal(new[] { "HEEL X", "HEEL X v", "TOE X", "TOE X v", "Fp1.1", "Fp1.2", "Fp1.3", "Fp1.4", "Fp1.5", "Fp1.6", "Forces.Fp0.Lz.Fp0" },
+					document.Variables.GetVariablesNames());
+				// HEEL's x is 1, 11, 21 over the frames at 100 Hz.
+				CVariable x = document.Variables.GetVarByName("HEEL X"), v = document.Variables.GetVarByName("HEEL X v");
+				Assert.True(x.Calvar(x.NuEchIm(1), out double position));
+				Assert.Equal(11.0, position, 6);
+				Assert.True(v.Calvar(v.NuEchIm(1), out double velocity));
+				Assert.Equal(1000.0, velocity, 3);
+				CVariable fz = document.Variables.GetVarByName("Forces.Fp0.Lz.Fp0");
+				Assert.True(fz.Calvar(0, out double force));
+				Assert.Equal(800.0, force, 6);
+				Assert.Equal("11 variables generated", Find<Label>(form, "label1").Text);
+			}
+			finally
+			{
+				moviaForm.Close();
+				moviaForm.Dispose();
+				File.Delete(c3d);
+			}
+		}
+	}
+}
