@@ -108,6 +108,9 @@ namespace Ralralin.Document_Forms.MarkersForm
         #region IDisposable Support
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                components?.Dispose();
+            base.Dispose(disposing);
         }
         #endregion
 
@@ -121,23 +124,51 @@ namespace Ralralin.Document_Forms.MarkersForm
         #region Redefined functions from CDocDependantForm
         public override void RegisterDoc(CDocument aDoc)
         {
+            base.RegisterDoc(aDoc);
+            Text = "3D post-processing of " + aDoc.Name;
+            LoadMarkersTable();
+            LoadFilterSettings();
+            UpdateControlsState();
         }
         #endregion
         #region Private functions
+        /// <summary>
+        /// The document's markers, all selected.
+        /// </summary>
         private void LoadMarkersTable()
         {
+            MarkersListBox.Items.Clear();
+            foreach (Marker marker in thisDoc.MarkersDef)
+                MarkersListBox.Items.Add(marker);
+            for (int i = 0; i < MarkersListBox.Items.Count; i++)
+                MarkersListBox.SetSelected(i, true);
+            tableLoadCompleted = true;
         }
 
         private void UpdateControlsState()
         {
+            ProcessButton.Enabled = thisDoc?.Data3DPath != null && MarkersListBox.SelectedItems.Count > 0;
+            SmoothingDimUpDown.Enabled = SmoothYesNoCheckbox.Checked;
+            label7.Text = "Low-pass " + FilterMethod.filterID + ", " + FilterMethod.hzC + " Hz, order " + FilterMethod.order;
         }
 
+        /// <summary>
+        /// The options of the last processing are those shown.
+        /// </summary>
         private void LoadFilterSettings()
         {
+            FilteringYesNoCheckbox.Checked = FilteringYesNoCheckboxVal;
+            InterpolYesNoCheckbox.Checked = InterpolYesNoCheckboxVal;
+            SmoothYesNoCheckbox.Checked = SmoothYesNoCheckboxVal;
+            SmoothingDimUpDown.Value = SmoothingFilterDim;
         }
 
         private void SaveFilterSettings()
         {
+            FilteringYesNoCheckboxVal = FilteringYesNoCheckbox.Checked;
+            InterpolYesNoCheckboxVal = InterpolYesNoCheckbox.Checked;
+            SmoothYesNoCheckboxVal = SmoothYesNoCheckbox.Checked;
+            SmoothingFilterDim = (int)SmoothingDimUpDown.Value;
         }
 
         private void InitFilterControls()
@@ -149,10 +180,90 @@ namespace Ralralin.Document_Forms.MarkersForm
         /// </summary>
         private void GetFilterSpecs(ref FilterSpecs filter)
         {
+            filter = FilterMethod;
+            filter.sampleRate = thisDoc.VideoFrameRate;
         }
 
+        /// <summary>
+        /// Each coordinate of the markers selected, in this order: its gaps between two seen
+        /// positions filled linearly, each stretch where it is seen low-pass filtered, then
+        /// smoothed by a moving average over 2 x dim + 1 images.
+        /// </summary>
         private void ProcessMarkers()
         {
+            CData3DAccess data = thisDoc.Data3DPath;
+            int nbImages = data.NbImages;
+            FilterSpecs specs = default(FilterSpecs);
+            GetFilterSpecs(ref specs);
+            int dim = (int)SmoothingDimUpDown.Value;
+            FIRfilter average = new FIRfilter { Coefficients = Enumerable.Repeat(1.0 / (2 * dim + 1), 2 * dim + 1).ToArray() };
+            List<Marker> markers = MarkersListBox.SelectedItems.Cast<Marker>().ToList();
+            ProcessProgressBar.Maximum = markers.Count;
+            ProcessProgressBar.Value = 0;
+            foreach (Marker marker in markers)
+            {
+                var track = new double[3][];
+                for (int axis = 0; axis < 3; axis++)
+                    track[axis] = new double[nbImages];
+                for (int im = 0; im < nbImages; im++)
+                {
+                    bool seen = data.Get3DCoordinatesAtIm(im, marker.Index, out SPoint3D p);
+                    for (int axis = 0; axis < 3; axis++)
+                        track[axis][im] = seen ? (axis == 0 ? p.x : axis == 1 ? p.y : p.z) : double.NaN;
+                }
+                foreach (double[] samples in track)
+                {
+                    if (InterpolYesNoCheckbox.Checked)
+                        FillGaps(samples);
+                    if (FilteringYesNoCheckbox.Checked)
+                        FilterStretches(samples, (first, last) =>
+                        {
+                            FilterSpecs stretch = specs;
+                            stretch.windowLength = last - first + 2;
+                            return new CMkFilter(stretch).DoFiltrAround((first + last) / 2, PostSetSample, samples);
+                        });
+                    if (SmoothYesNoCheckbox.Checked)
+                        FilterStretches(samples, (first, last) => Enumerable.Range(first, last - first + 1)
+                            .Select(q => average.DoFiltrAround(q, PostSetSample, samples).First(b => b.idx == q)).ToArray());
+                }
+                for (int im = 0; im < nbImages; im++)
+                    data.Set3DCoordinatesAtIm(im, marker.Index, double.IsNaN(track[0][im]) ? SPoint3D.BadMarker : new SPoint3D(track[0][im], track[1][im], track[2][im]));
+                ProcessProgressBar.Value++;
+            }
+            thisDoc.ConfirmNewData(kDocChgReasons.AllDataChanged);
+        }
+
+        /// <summary>
+        /// A gap between two seen positions takes the values on the line joining them.
+        /// </summary>
+        private static void FillGaps(double[] samples)
+        {
+            int last = -1;
+            for (int i = 0; i < samples.Length; i++)
+                if (!double.IsNaN(samples[i]))
+                {
+                    for (int j = last + 1; last >= 0 && j < i; j++)
+                        samples[j] = samples[last] + (samples[i] - samples[last]) * (j - last) / (i - last);
+                    last = i;
+                }
+        }
+
+        /// <summary>
+        /// Each stretch of seen positions (first..last) gets the values its filtering gives.
+        /// </summary>
+        private static void FilterStretches(double[] samples, Func<int, int, FilterBtnB0[]> filter)
+        {
+            for (int first = 0; first < samples.Length; first++)
+            {
+                if (double.IsNaN(samples[first]))
+                    continue;
+                int last = first;
+                while (last + 1 < samples.Length && !double.IsNaN(samples[last + 1]))
+                    last++;
+                foreach (FilterBtnB0 filtered in filter(first, last))
+                    samples[filtered.idx] = filtered.nav;
+                first = last;
+            }
         }
         #endregion
         #region Event Handlers
@@ -176,6 +287,8 @@ namespace Ralralin.Document_Forms.MarkersForm
 
         private void ProcessButton_Click(object sender, EventArgs e)
         {
+            SaveFilterSettings();
+            ProcessMarkers();
         }
         #endregion
         #region private or protected methods
@@ -209,8 +322,15 @@ namespace Ralralin.Document_Forms.MarkersForm
         /// value in place, plus an untyped state object and the marker count; its bool result is
         /// the caller's cue.
         /// </summary>
+        /// <summary>
+        /// Sample q of the trajectory pv, false where the marker is not seen or past its ends.
+        /// </summary>
         private bool PostSetSample(int q, ref double d, object pv, int markerCount)
         {
+            double[] samples = (double[])pv;
+            if (q < 0 || q >= samples.Length || double.IsNaN(samples[q]))
+                return false;
+            d = samples[q];
             return true;
         }
 
@@ -287,10 +407,31 @@ namespace Ralralin.Document_Forms.MarkersForm
 
         private void CancelBtn_Click(object sender, EventArgs e)
         {
+            Close();
         }
 
         private void InitializeComponent()
         {
+            this.components = new Container();
+            this.label1 = new Label { Text = "Markers", AutoSize = true, Location = new System.Drawing.Point(8, 8) };
+            this.MarkersListBox = new ListBox { Name = "MarkersListBox", SelectionMode = SelectionMode.MultiExtended, Location = new System.Drawing.Point(8, 28), Size = new System.Drawing.Size(150, 186) };
+            this.MarkersListBox.SelectedIndexChanged += (s, e) => { if (tableLoadCompleted) UpdateControlsState(); };
+            this.InterpolYesNoCheckbox = new CheckBox { Name = "InterpolYesNoCheckbox", Text = "Interpolate the gaps", AutoSize = true, Location = new System.Drawing.Point(170, 28) };
+            this.FilteringYesNoCheckbox = new CheckBox { Name = "FilteringYesNoCheckbox", Text = "Filter", AutoSize = true, Location = new System.Drawing.Point(170, 56) };
+            this.label7 = new Label { AutoSize = true, Location = new System.Drawing.Point(188, 78) };
+            this.SmoothYesNoCheckbox = new CheckBox { Name = "SmoothYesNoCheckbox", Text = "Smooth over 2 x n + 1 images, n:", AutoSize = true, Location = new System.Drawing.Point(170, 104) };
+            this.SmoothYesNoCheckbox.CheckedChanged += (s, e) => UpdateControlsState();
+            this.SmoothingDimUpDown = new NumericUpDown { Name = "SmoothingDimUpDown", Minimum = 1, Maximum = 50, Location = new System.Drawing.Point(188, 128), Width = 60 };
+            this.ProcessProgressBar = new ProgressBar { Location = new System.Drawing.Point(170, 160), Size = new System.Drawing.Size(230, 16) };
+            this.ProcessButton = new Button { Name = "ProcessButton", Text = "Process", Location = new System.Drawing.Point(170, 190) };
+            this.ProcessButton.Click += new EventHandler(this.ProcessButton_Click);
+            this.CancelBtn = new Button { Name = "CancelBtn", Text = "Close", Location = new System.Drawing.Point(325, 190) };
+            this.CancelBtn.Click += new EventHandler(this.CancelBtn_Click);
+            this.Controls.AddRange(new Control[] { this.label1, this.MarkersListBox, this.InterpolYesNoCheckbox, this.FilteringYesNoCheckbox, this.label7,
+                this.SmoothYesNoCheckbox, this.SmoothingDimUpDown, this.ProcessProgressBar, this.ProcessButton, this.CancelBtn });
+            this.ClientSize = new System.Drawing.Size(410, 224);
+            this.Name = "PostProcess3DForm";
+            this.Text = "3D post-processing";
         }
     }
 }
