@@ -409,6 +409,9 @@ namespace Ralralin
 					data.Set3DCoordinatesAtIm(frame, n, p == null ? DocClasses.DataAccess.SPoint3D.BadMarker : new DocClasses.DataAccess.SPoint3D(p[0], p[1], p[2]));
 				}
 			document.SetData3D(data, nbMarkers, 0);
+			Document_Forms.ImportExport.EVENT_PARAMS events = c3d.GetEvents();
+			for (events.Used = 1; events.Used <= events.labels.Count; events.Used++)
+				document.TimeEvents.AddC3DEvents(events);
 			return document;
 		}
 

@@ -11,9 +11,11 @@ namespace Ralralin.Tests.Forms
     {
         /// <summary>
         /// An Intel C3D file: 2 points over 3 frames at 100 Hz stored as floats, one analog channel
-        /// sampled twice a frame, and a POINT group with the labels.
+        /// sampled twice a frame, and a POINT group with the labels; with events, 3 events in the header (RHS,
+        /// LHS, RTO at 0.5, 1 and 1.5 s) and 3 in an EVENT group (Foot Strike at 0.62 s, Foot Off at 1 min 1.1 s,
+        /// the program's own label of a left foot strike of the Gait category at 2 s).
         /// </summary>
-        internal static byte[] WriteC3D(bool intData)
+        internal static byte[] WriteC3D(bool intData, bool events = false)
         {
             var file = new byte[512 * 3];
             void Word(int n, short v) => BitConverter.GetBytes(v).CopyTo(file, (n - 1) * 2);
@@ -37,6 +39,29 @@ namespace Ralralin.Tests.Forms
             var used = new List<byte> { 2, 0 };
             used.AddRange(BitConverter.GetBytes((short)2)); used.Add(0);
             Record(1, "USED", used.ToArray());
+            if (events)
+            {
+                Word(153, 3);
+                for (int i = 0; i < 3; i++)
+                {
+                    BitConverter.GetBytes(0.5f * (i + 1)).CopyTo(file, 308 + 4 * i);
+                    file[380 + i] = 1;
+                    Encoding.ASCII.GetBytes(new[] { "RHS ", "LHS ", "RTO " }[i]).CopyTo(file, 396 + 4 * i);
+                }
+                Record(-2, "EVENT", new byte[] { 0 });
+                var eventLabels = new List<byte> { unchecked((byte)-1), 2, 20, 3 };
+                eventLabels.AddRange(Encoding.ASCII.GetBytes("Foot Strike         Foot Off            ~76~72~83~13~~Gait~2"));
+                eventLabels.Add(0);
+                Record(2, "LABELS", eventLabels.ToArray());
+                var times = new List<byte> { 4, 2, 2, 3 };
+                foreach (float t in new[] { 0f, 0.62f, 1f, 1.1f, 0f, 2f })
+                    times.AddRange(BitConverter.GetBytes(t));
+                times.Add(0);
+                Record(2, "TIMES", times.ToArray());
+                var eventsUsed = new List<byte> { 2, 0 };
+                eventsUsed.AddRange(BitConverter.GetBytes((short)3)); eventsUsed.Add(0);
+                Record(2, "USED", eventsUsed.ToArray());
+            }
             p.CopyTo(file, 512);
 
             int pos = 1024;

@@ -16,7 +16,7 @@ namespace Ralralin.Tests.Gait
             var c3d = new EVENT_PARAMS
             {
                 labels = new StringCollection { "~76~72~83~13~~Gait~2" },
-                times = new float[,] { { 1.5f } },
+                times = new float[,] { { 0f }, { 1.5f } },
                 displayFormats = new short[,] { { 128 } },
                 Used = 1,
             };

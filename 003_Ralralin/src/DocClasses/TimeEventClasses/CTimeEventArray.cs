@@ -104,8 +104,10 @@ namespace Ralralin.DocClasses.TimeEventClasses
             }
 
             TimeEvent.Shapes shape = TimeEvent.Shapes.Hexagon;
-            if (nameSplit.GetLength(0) > shapeStart && nameSplit[shapeStart] != "")
-                shape = (TimeEvent.Shapes)System.Convert.ToInt16(nameSplit[shapeStart]);
+            if (nameSplit.GetLength(0) > shapeStart && short.TryParse(nameSplit[shapeStart], out short shapeCode))
+                shape = (TimeEvent.Shapes)shapeCode;
+            else if (nameSplit.Length == 1)
+                description = name;     // a plain label ("RHS", "Foot Strike")
 
             string category = "";
             int catgStart = shapeStart + (shape == TimeEvent.Shapes.MedioLat ? 1 : 2);
@@ -126,10 +128,11 @@ namespace Ralralin.DocClasses.TimeEventClasses
                 }
             }
 
-            float time = c3dEvents.times[0, c3dEvents.Used - 1];
+            // minutes and seconds
+            float time = 60f * c3dEvents.times[0, c3dEvents.Used - 1] + c3dEvents.times[1, c3dEvents.Used - 1];
             int c1 = System.Convert.ToInt16(c3dEvents.displayFormats[0, c3dEvents.Used - 1]);
             System.Drawing.Color color = System.Drawing.Color.FromArgb(c1, c1, c1);
-            int idx = Add(new TimeEvent(shape, color, description, category, time));
+            int idx = Add(new TimeEvent(shape, color, description, category, time) { Name = description, c3dLabel = name });
             this[idx].IsNew = false;
         }
 

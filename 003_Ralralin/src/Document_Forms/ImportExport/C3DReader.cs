@@ -198,6 +198,35 @@ namespace Ralralin.Document_Forms.ImportExport
 
         public string[] PointLabels => GetStrings("POINT:LABELS");
 
+        /// <summary>
+        /// The events of the header, then the USED ones of the EVENT group: their labels and their times
+        /// (minutes in row 0, seconds in row 1, as the EVENT:TIMES parameter keeps them).
+        /// </summary>
+        public EVENT_PARAMS GetEvents()
+        {
+            var labels = new System.Collections.Specialized.StringCollection();
+            var times = new List<float>();
+            foreach (ViconEvent e in Header.eventTab)
+            {
+                labels.Add(Encoding.ASCII.GetString(e.label).Trim('\0', ' '));
+                times.AddRange(new[] { 0f, e.time });
+            }
+            float[] used = GetValues("EVENT:USED"), groupTimes = GetValues("EVENT:TIMES");
+            string[] groupLabels = GetStrings("EVENT:LABELS");
+            for (int i = 0; i < (used.Length > 0 ? (int)used[0] : 0); i++)
+            {
+                labels.Add(groupLabels[i]);
+                times.AddRange(new[] { groupTimes[2 * i], groupTimes[2 * i + 1] });
+            }
+            var events = new EVENT_PARAMS { labels = labels, times = new float[2, labels.Count], displayFormats = new short[1, labels.Count] };
+            for (int i = 0; i < labels.Count; i++)
+            {
+                events.times[0, i] = times[2 * i];
+                events.times[1, i] = times[2 * i + 1];
+            }
+            return events;
+        }
+
         private void ReadData()
         {
             C3D_HeaderInfo h = Header;

@@ -1,0 +1,41 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.DocClasses.TimeEventClasses;
+using Ralralin.Document_Forms;
+using Ralralin.UserControls;
+using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Forms
+{
+    public class C3DEventsTests
+    {
+        [Fact]
+        public void TheHeaderAndEventGroupEventsOfAC3DFileAreTheDocumentsTimeEvents()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            try
+            {
+                File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false, true));
+                DocumentForm documentForm = moviaForm.ImportDocFile(path);
+
+                CTimeEventArray events = documentForm.Document.TimeEvents;
+                Assert.Equal(new[] { "RHS", "LHS", "RTO", "Foot Strike", "Foot Off", "LHS" }, events.Select(te => te.Name));
+                Assert.Equal(new[] { 0.5f, 1f, 1.5f, 0.62f, 61.1f, 2f }, events.Select(te => te.Time));
+                Assert.Equal((TimeEvent.Shapes.FootStrike, "Gait"), (events[5].Shape, events[5].Category));
+
+                Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
+                DataGridView grid = Hosted<TimeEventsUserControl>(moviaForm).Single().Controls.Find("dataGridView", true).OfType<DataGridView>().Single();
+                Assert.Equal("LHS", grid.Rows[0].Cells["Gait"].Value);
+            }
+            finally
+            {
+                File.Delete(path);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+    }
+}
