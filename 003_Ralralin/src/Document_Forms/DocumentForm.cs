@@ -89,6 +89,8 @@ namespace Ralralin.Document_Forms
             AddItem(file, "&Export variables...", ShowExportForm, "exportMenuItem");
             AddItem(file, "Import &variable...", DoImportVariable, "importVariableMenuItem");
             AddItem(file, "Import &time events...", ShowImportTimeEventsWindow, "importTimeEventsMenuItem");
+            AddItem(file, "Export time e&vents...", ShowExportTimeEventsWindow, "exportTimeEventsMenuItem");
+            AddItem(file, "Export time events &images...", ShowExportTimeEventsImagesWindow, "exportTEImagesMenuItem");
             AddItem(file, "Import &footscan...", ImportShowFootscan, "footscanMenuItem");
 
             ToolStripMenuItem definitions = new ToolStripMenuItem("De&finitions") { Name = "definitionsMenu" };
@@ -699,6 +701,28 @@ namespace Ralralin.Document_Forms
             using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import time events", Filter = "All files (*.*)|*.*" })
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
                     document.TimeEvents.LoadFromXml(openFileDialog.FileName);
+        }
+
+        /// <summary>
+        /// Writes the document's time events to an XML file, as Import time events reads them.
+        /// </summary>
+        public void ShowExportTimeEventsWindow()
+        {
+            using (SaveFileDialog saveFileDialog = new SaveFileDialog { Title = "Export time events", Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*" })
+                if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+                    document.TimeEvents.SaveXml(saveFileDialog.FileName);
+        }
+
+        /// <summary>
+        /// Writes the images of the document's time events: an animated GIF per camera, or the images themselves.
+        /// </summary>
+        public void ShowExportTimeEventsImagesWindow()
+        {
+            ExportTEImagesFormat[] formats = { ExportTEImagesFormat.GIF, ExportTEImagesFormat.JPEG, ExportTEImagesFormat.PNG, ExportTEImagesFormat.TIFF };
+            using (SaveFileDialog saveFileDialog = new SaveFileDialog { Title = "Export time events images",
+                Filter = "Graphics Interchange Format (GIF) files|*.gif|JPEG files|*.jpg|Portable Network Graphics (PNG) files|*.png|Tag Image File Format (TIFF) files|*.tif" })
+                if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+                    document.TimeEvents.SaveImages(saveFileDialog.FileName, formats[saveFileDialog.FilterIndex - 1], 1f);
         }
         #endregion
 

@@ -670,7 +670,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
             else
             {
 
-                this.SaveAnimatedGif(fileName, scale);
+                this.SaveAnimatedGif(Path.ChangeExtension(fileName, null), scale);
             }
 
         }
