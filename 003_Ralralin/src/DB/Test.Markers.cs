@@ -39,7 +39,7 @@ namespace Ralralin.DB
 
         /// <summary>
         /// Writes the left and right (L/D) foot contacts of the test's supports, from the first-th on, into its document
-        /// as the gait time zones ("GaitTimeZoneStart" + side, then "GaitTimeZoneEnd") the gait from time events reads;
+        /// as the gait time zones ("GaitTimeZoneStart" + side, then "GaitTimeZoneEnd" + side) the gait from time events reads;
         /// replace first removes the zones already there.
         /// </summary>
         public void SaveLDGeneratedSpaces(int first, bool replace)
@@ -50,7 +50,7 @@ namespace Ralralin.DB
             foreach (FootSupport support in FootSupports.Where(s => s.FootContact != null).OrderBy(s => s.FootContact.Start).Skip(first))
             {
                 events.Add(new TimeEvent("GaitTimeZoneStart" + support.Side, "S", (float)support.FootContact.Start, "Gait"));
-                events.Add(new TimeEvent("GaitTimeZoneEnd", "E", (float)support.FootContact.End, "Gait"));
+                events.Add(new TimeEvent("GaitTimeZoneEnd" + support.Side, "E", (float)support.FootContact.End, "Gait"));
             }
         }
 

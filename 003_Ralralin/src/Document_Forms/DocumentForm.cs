@@ -746,6 +746,11 @@ namespace Ralralin.Document_Forms
                 if (dialog.ShowDialog(this) != DialogResult.OK)
                     return;
             }
+            if (parameters.LeftMarkerName == null && parameters.RightMarkerName == null)
+            {
+                MessageBox.Show(this, "No heel marker was chosen.", Text);
+                return;
+            }
 
             List<FootContactWindow> Contacts(string markerName, string forefootMarkerName, Side side)
             {
@@ -760,9 +765,19 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// The gait of the walk given by the document's gait time events.
+        /// The gait of the walk given by the document's gait time events, over the travel length (mm) the document's
+        /// data tree keeps for its test.
         /// </summary>
-        public void ShowGaitFromTimeEvents() => ShowGaitReport(document.TimeEvents.AnalyseGait());
+        public void ShowGaitFromTimeEvents()
+        {
+            GaitSpatioTemporalEventArgs gait = document.TimeEvents.AnalyseGait(document.dataRoot.GetChildPreset("TravelLength", 6000));
+            if (gait.FootSupports == null)
+            {
+                MessageBox.Show(this, "The document has no gait time events.", Text);
+                return;
+            }
+            ShowGaitReport(gait);
+        }
 
         /// <summary>
         /// The gait of the walk found in the signals of the document's foot sensors, with their contact panels in

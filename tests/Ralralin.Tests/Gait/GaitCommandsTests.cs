@@ -135,7 +135,7 @@ namespace Ralralin.Tests.Gait
                     for (int i = 0; i < 3; i++)
                     {
                         test.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + 1.2f * i, "Gait"));
-                        test.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd", "E", first + 1.2f * i + 0.5f, "Gait"));
+                        test.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + 1.2f * i + 0.5f, "Gait"));
                     }
                 DocumentForm documentForm = moviaForm.OpenDocument(test.Document);
 
@@ -185,7 +185,7 @@ namespace Ralralin.Tests.Gait
                     for (int i = 0; i < 3; i++)
                     {
                         documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + 1.2f * i, "Gait"));
-                        documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd", "E", first + 1.2f * i + 0.5f, "Gait"));
+                        documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + 1.2f * i + 0.5f, "Gait"));
                     }
                 Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();

@@ -6,7 +6,7 @@ using Ralralin.DocClasses;
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.Document_Forms;
 using Xunit;
-using static Ralralin.Tests.Start.FileDialogs;
+using static Ralralin.Tests.Start.Dialogs;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Gait

@@ -858,7 +858,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
             while (timeEventMini != null)
             {
                 TimeEvent teStart = timeEventMini;
-                TimeEvent teEnd = FindEventAfter(teStart.Time, "GaitTimeZoneEnd");
+                TimeEvent teEnd = FindEventAfter(teStart.Time, "GaitTimeZoneEnd" + side);
                 TimeEvent nextTe = FindEventAfter(teStart.Time, nameStart);
 
                 if (teEnd is null)

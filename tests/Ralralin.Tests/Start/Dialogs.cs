@@ -5,10 +5,10 @@ using System.Windows.Forms;
 namespace Ralralin.Tests.Start
 {
     /// <summary>
-    /// Answers the program's file dialogs as a user would: Mono's dialog is a form with a file name box, a file type
-    /// list and a Save or Open button.
+    /// Answers the program's dialogs as a user would: Mono's file dialog is a form with a file name box, a file type
+    /// list and a Save or Open button; its message box keeps its message in msgbox_text.
     /// </summary>
-    internal static class FileDialogs
+    internal static class Dialogs
     {
         /// <summary>
         /// Runs an action whose next file dialog is answered with a path (and a file type, from 1, when given).
@@ -35,6 +35,32 @@ namespace Ralralin.Tests.Start
             {
                 Application.Idle -= answer;
             }
+        }
+
+        /// <summary>
+        /// The message of the box an action shows (closed as soon as it shows), null when none shows.
+        /// </summary>
+        internal static string MessageShownBy(Action action)
+        {
+            string message = null;
+            EventHandler close = (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box == null)
+                    return;
+                message = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+                box.Close();
+            };
+            Application.Idle += close;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Application.Idle -= close;
+            }
+            return message;
         }
     }
 }
