@@ -734,6 +734,13 @@ namespace Ralralin.Document_Forms
         {
             List<Marker> markers = document.MarkersDef.Cast<Marker>().ToList();
             GaitProcessUserControl parameters = new GaitProcessUserControl(markers.Select(m => m.Name).ToArray()) { Dock = DockStyle.Fill };
+            // the markers chosen last time are chosen again
+            DataNode chosen = document.dataRoot.NewChild("GaitMarkers");
+            parameters.LeftMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.LeftHeel)) as string;
+            parameters.RightMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.RightHeel)) as string;
+            parameters.LeftForefootMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.LeftToe)) as string;
+            parameters.RightForefootMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.RightToe)) as string;
+            parameters.PSTsMarkerChanged += (s, e) => chosen.SetChild(e.PSTsMarkerType.ToString(), e.PSTsMarkerName);
             using (Form dialog = new Form { Text = "Gait markers", Size = new Size(400, 460), StartPosition = FormStartPosition.CenterParent })
             {
                 FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };

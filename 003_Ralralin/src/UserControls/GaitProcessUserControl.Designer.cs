@@ -50,6 +50,7 @@ partial class GaitProcessUserControl
         useSecondMarkerCb.Cursor = System.Windows.Forms.Cursors.Default;
         useSecondMarkerCb.Location = new System.Drawing.Point(6, 1);
         useSecondMarkerCb.Name = "useSecondMarkerCb";
+        useSecondMarkerCb.CheckedChanged += UseSecondMarkerCb_CheckedChanged;
         useSecondMarkerCb.Size = new System.Drawing.Size(287, 21);
         useSecondMarkerCb.TabIndex = 19;
         useSecondMarkerCb.Text = "Utilise les marqueurs de phalanges supplémentaires";
@@ -60,6 +61,7 @@ partial class GaitProcessUserControl
         leftMarkerCoB.FormattingEnabled = true;
         leftMarkerCoB.Location = new System.Drawing.Point(6, 45);
         leftMarkerCoB.Name = "leftMarkerCoB";
+        leftMarkerCoB.SelectedIndexChanged += LeftMarkerCoB_SelectedIndexChanged;
         leftMarkerCoB.Size = new System.Drawing.Size(287, 24);
         leftMarkerCoB.TabIndex = 21;
         // 
@@ -68,6 +70,7 @@ partial class GaitProcessUserControl
         rightMarkerCoB.FormattingEnabled = true;
         rightMarkerCoB.Location = new System.Drawing.Point(6, 105);
         rightMarkerCoB.Name = "rightMarkerCoB";
+        rightMarkerCoB.SelectedIndexChanged += RightMarkerCoB_SelectedIndexChanged;
         rightMarkerCoB.Size = new System.Drawing.Size(288, 24);
         rightMarkerCoB.TabIndex = 23;
         // 
@@ -76,6 +79,7 @@ partial class GaitProcessUserControl
         rightSecondMarkerCoB.FormattingEnabled = true;
         rightSecondMarkerCoB.Location = new System.Drawing.Point(6, 165);
         rightSecondMarkerCoB.Name = "rightSecondMarkerCoB";
+        rightSecondMarkerCoB.SelectedIndexChanged += RightSecondMarkerCoB_SelectedIndexChanged;
         rightSecondMarkerCoB.Size = new System.Drawing.Size(287, 24);
         rightSecondMarkerCoB.TabIndex = 25;
         // 
@@ -84,6 +88,7 @@ partial class GaitProcessUserControl
         leftSecondMarkerCoB.FormattingEnabled = true;
         leftSecondMarkerCoB.Location = new System.Drawing.Point(7, 224);
         leftSecondMarkerCoB.Name = "leftSecondMarkerCoB";
+        leftSecondMarkerCoB.SelectedIndexChanged += LeftSecondMarkerCoB_SelectedIndexChanged;
         leftSecondMarkerCoB.Size = new System.Drawing.Size(286, 24);
         leftSecondMarkerCoB.TabIndex = 27;
         // 

@@ -16,7 +16,7 @@ namespace Ralralin.UserControls
         #region EVENTS
 
         /// <summary>
-        /// Declared for marker selection changes; nothing in this control raises it.
+        /// Raised when a heel or forefoot marker is chosen, with its kind and name.
         /// </summary>
         public event EventHandler<PSTsMarkerChangedEventArg> PSTsMarkerChanged;
 
@@ -27,6 +27,7 @@ namespace Ralralin.UserControls
         public GaitProcessUserControl()
         {
             InitializeComponent();
+            UseSecondMarkerCb_CheckedChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -42,6 +43,7 @@ namespace Ralralin.UserControls
             // TravelAxis is get-only, so this assignment runs only inside the constructor, and the
             // parameterless constructor leaves it at 0.
             this.TravelAxis = travelAxis;
+            UseSecondMarkerCb_CheckedChanged(this, EventArgs.Empty);
         }
 
         #endregion
@@ -123,24 +125,33 @@ namespace Ralralin.UserControls
 
         #region WIDGETS EVENTS CALLBACKS
 
+        /// <summary>
+        /// The forefoot markers are chosen only when they are used.
+        /// </summary>
         private void UseSecondMarkerCb_CheckedChanged(object sender, EventArgs e)
         {
+            leftSecondMarkerCoB.Enabled = rightSecondMarkerCoB.Enabled = UseForefootsMarkers;
+            leftSecondMarkerLabel.Enabled = rightSecondMarkerLabel.Enabled = UseForefootsMarkers;
         }
 
         private void LeftMarkerCoB_SelectedIndexChanged(object sender, EventArgs e)
         {
+            PSTsMarkerChanged?.Invoke(this, new PSTsMarkerChangedEventArg(PSTsMarkerTypes.LeftHeel, LeftMarkerName));
         }
 
         private void RightMarkerCoB_SelectedIndexChanged(object sender, EventArgs e)
         {
+            PSTsMarkerChanged?.Invoke(this, new PSTsMarkerChangedEventArg(PSTsMarkerTypes.RightHeel, RightMarkerName));
         }
 
         private void RightSecondMarkerCoB_SelectedIndexChanged(object sender, EventArgs e)
         {
+            PSTsMarkerChanged?.Invoke(this, new PSTsMarkerChangedEventArg(PSTsMarkerTypes.RightToe, RightForefootMarkerName));
         }
 
         private void LeftSecondMarkerCoB_SelectedIndexChanged(object sender, EventArgs e)
         {
+            PSTsMarkerChanged?.Invoke(this, new PSTsMarkerChangedEventArg(PSTsMarkerTypes.LeftToe, LeftForefootMarkerName));
         }
         
 
