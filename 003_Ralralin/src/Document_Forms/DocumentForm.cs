@@ -627,18 +627,35 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// Shows the document's footscan (pressure) data.
+        /// Reads a footscan (pressure plate) recording into the document and shows it.
         /// </summary>
         public void ImportShowFootscan()
         {
+            using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import footscan", Filter = "All files (*.*)|*.*" })
+            {
+                if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                DocClasses.Pressures.Footscan footscan = new DocClasses.Pressures.Footscan();
+                try
+                {
+                    using (BinaryReader reader = new BinaryReader(File.OpenRead(openFileDialog.FileName)))
+                        footscan.GetFrom(reader);
+                }
+                catch (Exception e) when (e is IOException || e is OutOfMemoryException || e is OverflowException)
+                {
+                    MessageBox.Show(this, openFileDialog.FileName, "The file holds no footscan recording", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                document.Footscan = footscan;
+            }
             if (footscanControl == null || footscanControl.IsDisposed)
             {
                 footscanControl = new FootscanUserControl { Dock = DockStyle.Fill };
-                footscanControl.Init(document);
                 Form footscanForm = new Form { Text = "Footscan - " + Text, Size = new Size(640, 480) };
                 footscanForm.Controls.Add(footscanControl);
                 AddOwnedForm(footscanForm);
             }
+            footscanControl.Init(document);
             footscanControl.FindForm().Show();
         }
         #endregion

@@ -76,6 +76,12 @@ namespace Ralralin.UserControls
             {
                 // Feet
                 h *= 0.7f;
+                using (var feet = new System.Drawing.Bitmap((int)Math.Max(1, WW), (int)Math.Max(1, 0.34f * h)))
+                {
+                    using (var feetGraphics = System.Drawing.Graphics.FromImage(feet))
+                        ww.Draw(feetGraphics, new System.Drawing.Rectangle(0, 0, feet.Width, feet.Height), t);
+                    g.DrawBitmap(feet, new D2DRect(X, 0.4f * h, feet.Width, feet.Height));
+                }
                 // Steps[0] is read below without checking Count, so a walkway with a positive span
                 // is expected to hold at least one step.
                 int m = ww.Steps.Count;

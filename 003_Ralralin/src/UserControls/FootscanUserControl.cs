@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Ralralin.Application_classes;
@@ -242,8 +243,16 @@ namespace Ralralin.UserControls
                 plateHeight = Math.Max(plateHeight, step.Descriptor.Bottom + step.Descriptor.Height);
             }
             float scale = Math.Min((float)panel1.Width / plateWidth, (float)panel1.Height / plateHeight);
+            // one plate cell, one block of colour
+            e.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
             foreach (var step in footscan.Steps)
             {
+                // the pressures of the step at the current time, else at its heaviest frame
+                int frame = footscanHandler.FrameAt(step, timeAndSample.TimeCurrent);
+                if (frame < 0)
+                    frame = Array.IndexOf(step.pressuresSum, step.pressuresSum.Max());
+                if (step.Images != null && frame >= 0)
+                    e.Graphics.DrawImage(step.Images[frame], step.Descriptor.Left * scale, step.Descriptor.Bottom * scale, step.Descriptor.Width * scale, step.Descriptor.Height * scale);
                 Pen pen = step.Descriptor.LeftRight ? Pens.Blue : Pens.Red;
                 e.Graphics.DrawRectangle(pen, step.Descriptor.Left * scale, step.Descriptor.Bottom * scale, step.Descriptor.Width * scale, step.Descriptor.Height * scale);
                 if (step.CoPGraphicsPath != null)

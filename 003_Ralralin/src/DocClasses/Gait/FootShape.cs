@@ -20,10 +20,20 @@ namespace Ralralin.DocClasses.Gait
         private Size size;
         #endregion
 
+        /// <summary>
+        /// A right foot seen from above, toes up, 30 wide and 80 long: its toes, forefoot, arch and heel, and its
+        /// outer front, inner front, inner back and outer back corners (the order of FootSupport.Position).
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static FootShape CreateFootShape()
         {
-            return null;
+            return new FootShape
+            {
+                rectangle = new[] { new Rectangle(3, 0, 24, 14), new Rectangle(0, 12, 30, 28), new Rectangle(8, 36, 20, 24), new Rectangle(6, 56, 20, 24) },
+                corner = new[] { new Point(30, 12), new Point(0, 12), new Point(6, 80), new Point(26, 80) },
+                origin = new Point(15, 40),
+                size = new Size(30, 80),
+            };
         }
 
         #region class functions
@@ -38,6 +48,12 @@ namespace Ralralin.DocClasses.Gait
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FlipHorizontally()
         {
+            for (int i = 0; i < rectangle.Length; i++)
+            {
+                rectangle[i].Y = size.Height - rectangle[i].Bottom;
+                corner[i].Y = size.Height - corner[i].Y;
+            }
+            origin.Y = size.Height - origin.Y;
         }
 
         /// <summary>
@@ -50,6 +66,12 @@ namespace Ralralin.DocClasses.Gait
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FlipVertically()
         {
+            for (int i = 0; i < rectangle.Length; i++)
+            {
+                rectangle[i].X = size.Width - rectangle[i].Right;
+                corner[i].X = size.Width - corner[i].X;
+            }
+            origin.X = size.Width - origin.X;
         }
 
         /// <summary>
@@ -69,7 +91,10 @@ namespace Ralralin.DocClasses.Gait
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GraphicsPath GetGraphicsPath(Graphics g)
         {
-            return null;
+            GraphicsPath path = new GraphicsPath(FillMode.Winding);
+            foreach (Rectangle part in rectangle)
+                path.AddEllipse(part);
+            return path;
         }
         #endregion
     }

@@ -41,6 +41,9 @@ namespace Ralralin.DocClasses.Gait
         // used for rewind operations
         private bool reset;
 
+        // the last frame built
+        private Bitmap frame;
+
         /// <summary>
         /// Gets or sets which axis is considered to travel upon.
         /// </summary>
@@ -114,6 +117,9 @@ namespace Ralralin.DocClasses.Gait
                     walkwayItems.Add(footSupports[i]);
                 }
             }
+
+            // The left foot is the right one seen in a mirror.
+            leftFootShape?.FlipVertically();
 
             // Nothing has been rewound yet.
             reset = false;
@@ -191,16 +197,66 @@ namespace Ralralin.DocClasses.Gait
 
         //####################################################################################
 
+        /// <summary>
+        /// The footprints of the walkway in an area: each where it is along the travel axis (from left to right,
+        /// toes forward), the left feet above the line of progression and the right ones under it, filled while
+        /// the foot is on the ground at the time (s).
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Bitmap BuildFrame(Rectangle area, double time)
         {
-            return null;
+            frame?.Dispose();
+            frame = new Bitmap(Math.Max(1, area.Width), Math.Max(1, area.Height));
+            if (walkwayItems.Count == 0)
+                return frame;
+            float Along(FootSupport s) => travelAxis == 0 ? s.P.X : s.P.Y;
+            float first = float.MaxValue, last = float.MinValue;
+            foreach (FootSupport support in walkwayItems)
+            {
+                first = Math.Min(first, Along(support));
+                last = Math.Max(last, Along(support));
+            }
+            // the feet are made smaller to fit a low area
+            float k = Math.Min(1f, frame.Height / (3f * footSize.Width)), width = k * footSize.Width, length = k * footSize.Height;
+            using (Graphics g = Graphics.FromImage(frame))
+            using (Pen pen = new Pen(Color.Black))
+            {
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                foreach (FootSupport support in walkwayItems)
+                {
+                    bool isLeft = support.Side == Side.Left;
+                    FootShape shape = isLeft ? leftFootShape : rightFootShape;
+                    float x = length / 2 + (last > first ? (Along(support) - first) / (last - first) * (frame.Width - length) : 0f);
+                    float y = frame.Height / 2f + (isLeft ? -1 : 1) * width * 0.75f;
+                    GraphicsState state = g.Save();
+                    g.TranslateTransform(x, y);
+                    g.RotateTransform(90f);
+                    if (flip)
+                        g.ScaleTransform(1f, -1f);
+                    g.ScaleTransform(width / shape.Size.Width, length / shape.Size.Height);
+                    g.TranslateTransform(-shape.Origin.X, -shape.Origin.Y);
+                    using (GraphicsPath path = shape.GetGraphicsPath(g))
+                    using (Brush brush = new SolidBrush(isLeft ? Color.SteelBlue : Color.Coral))
+                    {
+                        if (support.FootContact.start <= time && time <= support.FootContact.end)
+                            g.FillPath(brush, path);
+                        else
+                            g.DrawPath(pen, path);
+                    }
+                    if (DrawFrame)
+                        g.DrawRectangle(pen, 0, 0, shape.Size.Width, shape.Size.Height);
+                    g.Restore(state);
+                }
+            }
+            return frame;
         }
         //####################################################################################
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderFrame(Rectangle area, Graphics graphics)
         {
+            if (frame != null)
+                graphics.DrawImage(frame, area.Location);
         }
         #endregion class functions
     }

@@ -111,6 +111,7 @@ namespace Ralralin.DocClasses.Pressures
             {
                 maxPressures[i] = bReader.ReadInt16();
                 pressuresSum[i] = bReader.ReadInt32();
+                maxPressure = Math.Max(maxPressure, maxPressures[i]);
             }
 
             Images = new Bitmap[Descriptor.frameNo];
