@@ -1,11 +1,13 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Xml;
+using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Ralralin;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.AD_Classes;
+using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms.AD_Forms;
 using Ralralin.Utility_classes;
 using IxlaLix;
@@ -89,6 +91,12 @@ namespace Ralralin.Document_Forms.AD_Forms
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox groupBox2;
 
+        /// <summary>
+        /// The plates being edited (copies of the document's, which get them on OK), and the unit of each one's forces.
+        /// </summary>
+        private readonly CForcePlateArray plates = new CForcePlateArray();
+        private readonly System.Collections.Generic.Dictionary<CForcePlate, string> units = new System.Collections.Generic.Dictionary<CForcePlate, string>();
+
         #endregion
 
         #region Constructor et form behaviour
@@ -108,6 +116,12 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// <param name="aDoc">The reference to the original document</param>
         public override void RegisterDoc(CDocument aDoc)
         {
+            base.RegisterDoc(aDoc);
+            plate_type_combox.Items.Clear();
+            for (int type = kFPType.kGENERIC_FP; type <= kFPType.kStandardFP; type++)
+                plate_type_combox.Items.Add(CForcePlate.GetTypeName(type));
+            parameters_tab_control.SelectedIndex = selected_tab_ix;
+            CopyDocToGUI();
         }
         /// <summary>
         /// Binding and unbinding must come in pairs so that handlers are not left attached to a
@@ -119,18 +133,65 @@ namespace Ralralin.Document_Forms.AD_Forms
         private void UnBindParamsFromScreen()
         {
         }
+        /// <summary>
+        /// Lists the plates by name, the current one selected.
+        /// </summary>
         private void RefreshScreen()
-        {            
+        {
+            forcePlateSelectabilityFlag = false;
+            ForcePlatesNameComboBox.Items.Clear();
+            foreach (CForcePlate forcePlate in plates)
+                ForcePlatesNameComboBox.Items.Add(forcePlate.Name);
+            ForcePlatesNameComboBox.SelectedIndex = cur_force_plate_ix;
+            forcePlateSelectabilityFlag = true;
+            SetEditable(cur_force_plate_ix >= 0);
         }
         private void SetEditable(bool editable)
         {
+            parameters_tab_control.Enabled = editable;
+            plate_button2.Enabled = editable;
         }
+        /// <summary>
+        /// The document gets the plates edited, with the unit of their forces on their channels; its force plate
+        /// variables are joined to them, so their forces and centres of pressure follow.
+        /// </summary>
         private void CopyGUIToDoc()
         {
+            if (cur_force_plate_ix >= 0)
+            {
+                ReadParametersValues(plates[cur_force_plate_ix]);
+                ReadGeometry(plates[cur_force_plate_ix]);
+            }
+            thisDoc.ForcePlates.Clear();
+            foreach (CForcePlate forcePlate in plates)
+            {
+                thisDoc.ForcePlates.Add(forcePlate);
+                for (int k = 0; k < 3 && forcePlate.firstChanel + k < thisDoc.ChanelTab.Count; k++)
+                    if (!string.IsNullOrEmpty(units[forcePlate]))
+                        thisDoc.ChanelTab[forcePlate.firstChanel + k].Unit = units[forcePlate];
+            }
+            foreach (CForcePlateVar variable in thisDoc.Variables.OfType<CForcePlateVar>())
+                if (variable.GetFP() != null)
+                    variable.SetNumberOfFP(variable.GetNumberOfFP());
+            thisDoc.BroadcastDocChanged(kDocChgReasons.FPChanged, thisDoc.ForcePlates);
+            CopyDocToGUI();
         }
+        /// <summary>
+        /// Copies of the document's plates are edited, the first one shown.
+        /// </summary>
         private void CopyDocToGUI()
         {
-
+            plates.Clear();
+            units.Clear();
+            foreach (CForcePlate forcePlate in thisDoc.ForcePlates)
+            {
+                CForcePlate copy = CForcePlate.Create(forcePlate.PlateType);
+                copy.Copy(forcePlate);
+                plates.Add(copy);
+                units[copy] = forcePlate.firstChanel < thisDoc.ChanelTab.Count ? thisDoc.ChanelTab[forcePlate.firstChanel].Unit : "";
+            }
+            cur_force_plate_ix = -1;
+            SelectForcePlate(plates.Count > 0 ? 0 : -1);
         }
         /// <summary>
         /// Display copies the plate values into the controls, and the matching Read method copies
@@ -138,6 +199,12 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         private void DisplayParametersValues(CForcePlate forcePlate)
         {
+            forcePlateSelectabilityFlag = false;
+            plate_type_combox.SelectedIndex = forcePlate.PlateType;
+            channel_offset_updown.Value = forcePlate.firstChanel;
+            unit_combox.Text = units[forcePlate];
+            misc_updown.Value = Math.Max(misc_updown.Minimum, Math.Min(misc_updown.Maximum, forcePlate.nbChanels));
+            forcePlateSelectabilityFlag = true;
         }
         /// <summary>
         /// This writes the values from the controls back into the given plate and should mirror
@@ -145,6 +212,9 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         private void ReadParametersValues(CForcePlate forcePlate)
         {
+            forcePlate.firstChanel = (short)channel_offset_updown.Value;
+            forcePlate.nbChanels = (short)misc_updown.Value;
+            units[forcePlate] = unit_combox.Text;
         }
         /// <summary>
         /// Selecting a plate changes cur_force_plate_ix, so the current values should be read back
@@ -152,6 +222,18 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         private void SelectForcePlate(Int32 index)
         {
+            if (cur_force_plate_ix >= 0 && cur_force_plate_ix < plates.Count)
+            {
+                ReadParametersValues(plates[cur_force_plate_ix]);
+                ReadGeometry(plates[cur_force_plate_ix]);
+            }
+            cur_force_plate_ix = index;
+            RefreshScreen();
+            if (index < 0)
+                return;
+            DisplayParametersValues(plates[index]);
+            DisplayGeometry(plates[index]);
+            DisplayPicture(plates[index]);
         }
         /// <summary>
         /// The geometry counterpart of DisplayParametersValues; it has to stay symmetric with
@@ -159,12 +241,31 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         private void DisplayGeometry(CForcePlate forcePlate)
         {
+            geometry_int_box1.Value = forcePlate.itsLength;
+            geometry_int_box2.Value = forcePlate.itsWidth;
+            geometry_int_box3.Value = forcePlate.itsHeight;
+            VELDENOR.PointD origin = forcePlate.GetOrigine();
+            geometry_float_box1.Value = origin.X;
+            geometry_float_box2.Value = origin.Y;
+            geometry_float_box3.Value = origin.Z;
+            float[] c3dOrigin = new float[3];
+            forcePlate.GetC3D_Origin(c3dOrigin);
+            geometry_float_box4.Value = -c3dOrigin[2];
+            geometry_float_box5.Value = forcePlate.b_SensorTo_x;
+            geometry_float_box6.Value = forcePlate.a_SensorTo_y;
         }
         /// <summary>
         /// This writes the geometry controls back into the plate and should mirror DisplayGeometry.
         /// </summary>
         private void ReadGeometry(CForcePlate forcePlate)
         {
+            forcePlate.itsLength = (short)geometry_int_box1.GetValueSpecifiedOrElseZero();
+            forcePlate.itsWidth = (short)geometry_int_box2.GetValueSpecifiedOrElseZero();
+            forcePlate.itsHeight = (short)geometry_int_box3.GetValueSpecifiedOrElseZero();
+            forcePlate.SetLocation((float)geometry_float_box1.Value, (float)geometry_float_box2.Value, (float)geometry_float_box3.Value);
+            forcePlate.SetC3D_Origin(new float[] { 0, 0, -(float)geometry_float_box4.Value });
+            forcePlate.b_SensorTo_x = geometry_float_box5.Value;
+            forcePlate.a_SensorTo_y = geometry_float_box6.Value;
         }
 
         /// <summary>
@@ -172,18 +273,53 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         private void ForcePlatesNameComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (forcePlateSelectabilityFlag && ForcePlatesNameComboBox.SelectedIndex != cur_force_plate_ix)
+                SelectForcePlate(ForcePlatesNameComboBox.SelectedIndex);
         }
 
+        /// <summary>
+        /// The current plate becomes a plate of the type chosen, keeping its name, number, channels and geometry.
+        /// </summary>
         private void PlateTypeCombox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (!forcePlateSelectabilityFlag || cur_force_plate_ix < 0 || plate_type_combox.SelectedIndex == plates[cur_force_plate_ix].PlateType)
+                return;
+            CForcePlate old = plates[cur_force_plate_ix];
+            ReadParametersValues(old);
+            ReadGeometry(old);
+            CForcePlate retyped = CForcePlate.Create(plate_type_combox.SelectedIndex);
+            retyped.Document = thisDoc;
+            retyped.SetNumberOfFP(old.GetNumberOfFP());
+            retyped.Name = old.Name;
+            retyped.firstChanel = old.firstChanel;
+            retyped.itsLength = old.itsLength;
+            retyped.itsWidth = old.itsWidth;
+            retyped.itsHeight = old.itsHeight;
+            retyped.SetOrigine(old.GetOrigine());
+            retyped.b_SensorTo_x = old.b_SensorTo_x;
+            retyped.a_SensorTo_y = old.a_SensorTo_y;
+            units[retyped] = units[old];
+            units.Remove(old);
+            plates[cur_force_plate_ix] = retyped;
+            cur_force_plate_ix = -1;
+            SelectForcePlate(plates.IndexOf(retyped));
         }
 
+        /// <summary>
+        /// OK: the document gets the plates.
+        /// </summary>
         private void ActionButton1_Click(object sender, EventArgs e)
         {
+            CopyGUIToDoc();
+            Close();
         }
 
+        /// <summary>
+        /// Cancel: the edits are dropped.
+        /// </summary>
         private void ActionButton2_Click(object sender, EventArgs e)
         {
+            Close();
         }
 
         /// <summary>
@@ -192,18 +328,43 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         private void ParametersTabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
+            selected_tab_ix = parameters_tab_control.SelectedIndex;
         }
 
         private void DisplayPicture(CForcePlate forcePlate)
         {
+            if (force_plate_picture != null && force_plate_images != null && forcePlate.PlateType < force_plate_images.Images.Count)
+                force_plate_picture.Image = force_plate_images.Images[forcePlate.PlateType];
         }
 
+        /// <summary>
+        /// Adds a plate of the type chosen (generic when none), numbered after the others, on the channels after theirs.
+        /// </summary>
         private void PlateButton1_Click(Object sender, EventArgs e)
         {
+            CForcePlate forcePlate = CForcePlate.Create(Math.Max(kFPType.kGENERIC_FP, plate_type_combox.SelectedIndex));
+            forcePlate.Document = thisDoc;
+            forcePlate.SetNumberOfFP(plates.Count + 1);
+            forcePlate.Name = "Fp" + (plates.Count + 1);
+            forcePlate.firstChanel = (short)(plates.Count == 0 ? 0 : plates[plates.Count - 1].firstChanel + plates[plates.Count - 1].nbChanels);
+            units[forcePlate] = "N";
+            plates.Add(forcePlate);
+            SelectForcePlate(plates.Count - 1);
         }
 
+        /// <summary>
+        /// Removes the current plate; the next ones take its number.
+        /// </summary>
         private void PlateButton2_Click(Object sender, EventArgs e)
         {
+            if (cur_force_plate_ix < 0)
+                return;
+            units.Remove(plates[cur_force_plate_ix]);
+            plates.RemoveAt(cur_force_plate_ix);
+            for (int i = 0; i < plates.Count; i++)
+                plates[i].SetNumberOfFP(i + 1);
+            cur_force_plate_ix = -1;
+            SelectForcePlate(plates.Count > 0 ? 0 : -1);
         }
 
         private void MiscUpdown_ValueChanged(Object sender, EventArgs e)
@@ -261,10 +422,14 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                ReleaseComponents();
+            base.Dispose(disposing);
         }
 
         private void ReleaseComponents()
         {
+            components?.Dispose();
         }
         #endregion
     }
