@@ -123,8 +123,9 @@ namespace Ralralin.DocClasses.AD_Classes
 
         public CChannelArray Copy()
         {
-            CChannelArray newChannelsTab = null;
-
+            CChannelArray newChannelsTab = new CChannelArray(theDoc);
+            foreach (CADChannel channel in this)
+                newChannelsTab.Add(channel.Copy());
             return newChannelsTab;
         }
 

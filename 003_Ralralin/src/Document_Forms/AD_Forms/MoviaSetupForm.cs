@@ -53,6 +53,7 @@ namespace Ralralin.Document_Forms.AD_Forms
         /// constructor.
         /// </summary>
         private TriggerAndScanMode cur_trigger_source, cur_scan_source;
+        private int cur_trigger_line = TriggerInline_, cur_scan_line = ScanInLine_;
 
         /// <summary>
         /// Static line numbers shared across instances; they differ from TriggerInLine and
@@ -225,12 +226,48 @@ namespace Ralralin.Document_Forms.AD_Forms
         {
         }
 
+        /// <summary>
+        /// The acquisition device the channels are on (none when no board is present).
+        /// </summary>
+        private static CAD_Device Device => BioConfig.gAD_Device;
+
+        /// <summary>
+        /// A copy of the document's channels is edited (the channels of the device when it has none yet); OK
+        /// gives the edits to the document.
+        /// </summary>
         public override void RegisterDoc(CDocument aDoc)
         {
+            base.RegisterDoc(aDoc);
+            channel_array = aDoc.ChanelTab.Copy();
+            if (channel_array.Count == 0 && Device != null)
+                channel_array.AddUpTo(Device.GetNbChannels());
+            BindParamsToScreen();
         }
 
+        /// <summary>
+        /// One row a channel: acquired or not, its input on the device, name, unit, sensitivity, frequency and
+        /// voltage range (those of the device to choose from).
+        /// </summary>
         private void BindParamsToScreen()
         {
+            info_label1.Text = Device == null ? "No acquisition device" : Device.GetDeviceName() + ": " + Device.GetNbChannels() + " channels, " + Device.ConverterResolution + " bits";
+            internalClicked = true;
+            doc_editor.Rows.Clear();
+            doc_editor.Columns.Clear();
+            doc_editor.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Acquire", HeaderText = "Acquire" });
+            doc_editor.Columns.Add(new DataGridViewTextBoxColumn { Name = "Physical", HeaderText = "Input", ReadOnly = true });
+            doc_editor.Columns.Add(new DataGridViewTextBoxColumn { Name = "ChannelName", HeaderText = "Name" });
+            doc_editor.Columns.Add(new DataGridViewTextBoxColumn { Name = "Unit", HeaderText = "Unit" });
+            doc_editor.Columns.Add(new DataGridViewTextBoxColumn { Name = "Sensitivity", HeaderText = "Sensitivity", ValueType = typeof(double) });
+            doc_editor.Columns.Add(new DataGridViewTextBoxColumn { Name = "Frequency", HeaderText = "Frequency", ValueType = typeof(int) });
+            DataGridViewComboBoxColumn ranges = new DataGridViewComboBoxColumn { Name = "Range", HeaderText = "Range" };
+            ranges.Items.AddRange((Device?.GetVoltageRanges() ?? new string[0]).Union(channel_array.Select(c => c.VoltageRange)).ToArray());
+            doc_editor.Columns.Add(ranges);
+            foreach (CADChannel channel in channel_array)
+                doc_editor.Rows.Add(channel.Acquire, Device != null && channel.channel < Device.GetNbChannels() ? Device.GetAIPhysicalChannel(channel.channel) : channel.PhysicalName,
+                    channel.Name, channel.Unit, channel.Sensitivity, channel.Frequency, channel.VoltageRange);
+            internalClicked = false;
+            SetSpecificParamsToScreen();
         }
 
         public override void DoOnClosing()
@@ -251,9 +288,24 @@ namespace Ralralin.Document_Forms.AD_Forms
 
         }
 
+        /// <summary>
+        /// An edited cell goes to its channel.
+        /// </summary>
         private void DocEditor_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-
+            if (internalClicked || e.RowIndex < 0 || e.RowIndex >= channel_array.Count)
+                return;
+            CADChannel channel = channel_array[e.RowIndex];
+            object value = doc_editor[e.ColumnIndex, e.RowIndex].Value;
+            switch (doc_editor.Columns[e.ColumnIndex].Name)
+            {
+                case "Acquire": channel.Acquire = value is bool acquire && acquire; break;
+                case "ChannelName": channel.Name = value as string ?? ""; break;
+                case "Unit": channel.Unit = value as string ?? ""; break;
+                case "Sensitivity": channel.Sensitivity = Convert.ToDouble(value); break;
+                case "Frequency": channel.Frequency = Convert.ToInt32(value); break;
+                case "Range": channel.VoltageRange = value as string ?? channel.VoltageRange; break;
+            }
         }
 
         private void UnBindParamsFromScreen()
@@ -271,13 +323,30 @@ namespace Ralralin.Document_Forms.AD_Forms
 
         }
 
+        /// <summary>
+        /// The synchronisation: an external trigger on one of the device's lines, the scan clock's source and line.
+        /// </summary>
         private void SetSpecificParamsToScreen()
         {
+            internalClicked = true;
+            string[] lines = Enumerable.Range(0, 16).Select(i => "PFI" + i).ToArray();
+            line_sync_channel_combox.Items.Clear();
+            line_sync_channel_combox.Items.AddRange(lines);
+            line_sync_channel_combox.SelectedIndex = cur_trigger_line;
+            internal_channel_combox.Items.Clear();
+            internal_channel_combox.Items.AddRange(lines);
+            internal_channel_combox.SelectedIndex = cur_scan_line;
+            source_sync_channel_combox.Items.Clear();
+            source_sync_channel_combox.Items.AddRange(Enum.GetNames(typeof(TriggerAndScanMode)));
+            source_sync_channel_combox.SelectedIndex = (int)cur_scan_source;
+            inter_trix_box.Checked = cur_trigger_source != TriggerAndScanMode.intern;
+            EnableSyncControls(inter_trix_box.Checked);
+            internalClicked = false;
         }
 
         private void EnableSyncControls(bool enabled)
         {
-
+            line_sync_channel_combox.Enabled = enabled;
         }
 
         private void RefreshScreen()
@@ -285,23 +354,33 @@ namespace Ralralin.Document_Forms.AD_Forms
 
         }
 
+        /// <summary>
+        /// A value that is no number is refused, the cell keeps editing.
+        /// </summary>
         private void DocEditor_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
-
+            e.ThrowException = false;
+            e.Cancel = true;
         }
 
         #region Master tab Event Handlers
 
         private void ICh_sel_change(object sender, EventArgs e)
         {
+            if (!internalClicked)
+                cur_scan_line = internal_channel_combox.SelectedIndex;
         }
 
         private void MCh_sel_change(object sender, EventArgs e)
         {
+            if (!internalClicked)
+                cur_trigger_line = line_sync_channel_combox.SelectedIndex;
         }
 
         private void SCh_sel_change(object sender, EventArgs e)
         {
+            if (!internalClicked)
+                cur_scan_source = (TriggerAndScanMode)source_sync_channel_combox.SelectedIndex;
         }
 
         private void RefreshSyncChannels()
@@ -310,6 +389,10 @@ namespace Ralralin.Document_Forms.AD_Forms
 
         private void OninterExtToggle(object sender, System.EventArgs e)
         {
+            if (internalClicked)
+                return;
+            cur_trigger_source = inter_trix_box.Checked ? TriggerAndScanMode.externRisingEdge : TriggerAndScanMode.intern;
+            EnableSyncControls(inter_trix_box.Checked);
         }
 
         private void UpdateAxisLag(int axis)
@@ -481,9 +564,45 @@ namespace Ralralin.Document_Forms.AD_Forms
 
         }
 
+        /// <summary>
+        /// The document's channels take the settings edited (channels added keep their place after them), and the
+        /// synchronisation chosen becomes the one of the acquisitions.
+        /// </summary>
         private void CopyGUIToDoc()
         {
+            doc_editor.EndEdit();
+            CChannelArray channels = thisDoc.ChanelTab;
+            for (int i = 0; i < channel_array.Count; i++)
+            {
+                CADChannel edited = channel_array[i];
+                if (i >= channels.Count)
+                {
+                    channels.Add(edited.Copy());
+                    continue;
+                }
+                channels[i].Acquire = edited.Acquire;
+                channels[i].Name = edited.Name;
+                channels[i].Unit = edited.Unit;
+                channels[i].Sensitivity = edited.Sensitivity;
+                channels[i].Frequency = edited.Frequency;
+                channels[i].VoltageRange = edited.VoltageRange;
+            }
+            TriggerInSource_ = cur_trigger_source;
+            ScanInSource_ = cur_scan_source;
+            TriggerInline_ = cur_trigger_line;
+            ScanInLine_ = cur_scan_line;
+            thisDoc.BroadcastDocChanged(kDocChgReasons.ChannelTabChanged, channels);
+        }
 
+        private void ActionButton1_Click(object sender, EventArgs e)
+        {
+            CopyGUIToDoc();
+            Close();
+        }
+
+        private void ActionButton2_Click(object sender, EventArgs e)
+        {
+            Close();
         }
 
         #endregion
@@ -524,10 +643,14 @@ namespace Ralralin.Document_Forms.AD_Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                ReleaseComponents();
+            base.Dispose(disposing);
         }
 
         private void ReleaseComponents()
         {
+            components?.Dispose();
         }
 
         #endregion
