@@ -56,6 +56,10 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         public int totalRecovered;
         public int totalMissing;
 
+        // samples cumulated for the calibration, and how many it needs
+        long mCalibSum;
+        int mCalibCount, mMinCalibCount;
+
 		public BlueChannel(CDocument theDoc)
 		{
 			mCurrentDoc = theDoc;
@@ -74,23 +78,50 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 		{
 		}
 
+		/// <summary>
+		/// A channel of the same document with the same setup, selection and data.
+		/// </summary>
 		public BlueChannel Copy()
 		{
-			return null;
+			BlueChannel copy = new BlueChannel(null);
+			copy.SetupWith(this);
+			copy.mCurrentDoc = mCurrentDoc;
+			copy.Selected = Selected;
+			copy.mDataValues = (double[])mDataValues?.Clone();
+			return copy;
 		}
 
+		/// <summary>
+		/// Starts a calibration that needs miniCalibDataCount samples.
+		/// </summary>
 		public void PrepareToCalibrate(int miniCalibDataCount)
 		{
+			mMinCalibCount = miniCalibDataCount;
+			mCalibSum = 0;
+			mCalibCount = 0;
 		}
 
+		/// <summary>
+		/// Cumulates the samples of a datagram; true once the calibration has the samples it needs.
+		/// </summary>
 		public bool CumulCalibData(MBTAcqChannel acqChannel)
 		{
-			return true;
+			foreach (short sample in acqChannel.Samples)
+			{
+				mCalibSum += sample;
+				mCalibCount++;
+			}
+			return mCalibCount >= mMinCalibCount;
 		}
 
+		/// <summary>
+		/// The offset of the channel (Calad): the mean of the samples cumulated, kept when none was.
+		/// </summary>
 		public short ComputeCalibOffset()
 		{
-			return 0;
+			if (mCalibCount > 0)
+				mCalad = (short)Math.Round((double)mCalibSum / mCalibCount);
+			return mCalad;
 		}
 
 		public void ChangeDuration(double acquisDuration)

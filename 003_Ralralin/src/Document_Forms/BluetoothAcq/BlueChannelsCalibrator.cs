@@ -36,6 +36,11 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         public override void RegisterDoc(CDocument aDoc)
 		{
             base.RegisterDoc(aDoc);
+            // one row a channel transmitted over Bluetooth: its name and range
+            dataGrid_Channels.Rows.Clear();
+            for (int numChannel = 0; numChannel < aDoc.NbChannels; numChannel++)
+                if (aDoc.Channel(numChannel).BluetoothTransmit)
+                    dataGrid_Channels.Rows.Add(aDoc.Channel(numChannel).Name, aDoc.Channel(numChannel).VoltageRange);
         }
 		#endregion
 		public override void DoOnClosing()

@@ -74,6 +74,22 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 			mHeightBetweenRows = 2 * mFirstRow / 9;	// place entre les lignes + réserve pour le séparateur de format avant la ligne suivante
 			mRowsOffset = ClientSize.Height / 25;	// décalage du début du texte sur la ligne et décalage pour les séparateurs de format
 
+			// The grid: a column of labels, then two columns a channel (its name, its range on both); the
+			// channels transmitted over Bluetooth are shown.
+			dataGridView1.Dock = DockStyle.Fill;
+			dataGridView1.AllowUserToAddRows = false;
+			dataGridView1.BringToFront();
+			dataGridView1.Columns.Clear();
+			dataGridView1.Columns.Add("Labels", "");
+			for (int column = 0; column < 2 * mCurrentDoc.NbChannels; column++)
+				dataGridView1.Columns.Add("Channel" + column, "");
+			foreach (DataGridViewColumn column in dataGridView1.Columns)
+				column.Visible = column.Index == 0;
+			dataGridView1.Rows.Add("Name");
+			dataGridView1.Rows.Add("Range");
+			mDisplayedBlueChannelsListIsValid = false;
+			UpdateDataGridView(this, EventArgs.Empty);
+			mDisplayedBlueChannelsListIsValid = true;
 		}
 		//******************************************************************************
 		/// <summary>

@@ -27,8 +27,20 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         public BlueChannelsList()
         { }
 
+        /// <summary>
+        /// The channels of the box for a document, with the default acquisition parameters: each selected,
+        /// transmitted over Bluetooth and named after its number.
+        /// </summary>
         public BlueChannelsList(Ralralin.DocClasses.CDocument theDoc)
         {
+            document = theDoc;
+            InitDefaultParamAcq();
+            Frequency = 1000;
+            uniqueGain = true;
+            voltageRange = BlueChannel.VoltageRangesStr[gainCode];
+            for (int i = 0; i < Ralralin.Application_classes.kADNbChannels.nb16; i++)
+                Add(new BlueChannel(theDoc) { ChannelNum = i + 1, Unite = "mV", Sensitivity = 1.0, Frequency = frequency, GainCode = gainCode });
+            SelectAndName(Count, "EMG");
         }
         void InitDefaultParamAcq()
         {
@@ -54,9 +66,19 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         /// <param name="baseName">#kind#radical des noms des canaux sélectionnés</param>
         public void SelectAndName(int nbChannels, string baseName = null)
         {
+            for (int i = 0; i < Count; i++)
+            {
+                this[i].Selected = this[i].BluetoothTransmit = i < nbChannels;
+                if (i < nbChannels && baseName != null)
+                    this[i].Name = baseName + (i + 1);
+                if (i < nbChannels)
+                    this[i].Frequency = frequency;
+            }
         }
         public void UnselectFrom(int index)
         {
+            for (int i = index; i < Count; i++)
+                this[i].Selected = this[i].BluetoothTransmit = false;
         }
 
         /// <summary>Public Initialiser la table des données de chaque canal, les paramètres d'acquisition, le nombre d'échantillons reçus</summary>
@@ -305,9 +327,15 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         #region Calibration
         public void ClearCalibration()
         {
+            foreach (BlueChannel bc in this)
+                bc.Calad = 0;
         }
         public void PrepareToCalibrate(int miniCalibDataCount)
         {
+            minCalibDataCount = miniCalibDataCount;
+            foreach (BlueChannel bc in this)
+                if (bc.Selected)
+                    bc.PrepareToCalibrate(miniCalibDataCount);
         }
 
         /// <summary>Cumuler une donnée de calibration non bruitée </summary>
@@ -315,13 +343,23 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         /// <returns>la calibration est complète</returns>
         public bool CumulCalibData(MBTAcqData data)
         {
-            return true;
+            bool complete = true;
+            foreach (MBTAcqChannel acqChannel in data.Channels)
+            {
+                BlueChannel bc = Find(c => c.Selected && c.ChannelNum == acqChannel.ChannelNum);
+                if (bc != null && !bc.CumulCalibData(acqChannel))
+                    complete = false;
+            }
+            return complete;
         }
 
         /// <summary>Public Calculer l'offset de chaque donnée sélectionnée moyennant les cumuls faits au préalable sur chaque canal.</summary>
         /// Les valeurs calculées sont assignées à chaque canal concerné. Là doit s'arrêter l'action de la classe.
         public void ComputeCalibOffset()
         {
+            foreach (BlueChannel bc in this)
+                if (bc.Selected)
+                    bc.ComputeCalibOffset();
         }
         #endregion
 
@@ -420,6 +458,8 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         }
         public void SelectAllChannelsToCalibrate(bool calibrate)
         {
+            foreach (BlueChannel bc in this)
+                bc.MustBeCalibrated = calibrate;
         }
         #region binary input output
         /// <summary> Sauvegarde sur MemoryStream dans le byte []</summary>

@@ -1,0 +1,58 @@
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.DocClasses;
+using Ralralin.Document_Forms;
+using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Wireless
+{
+    public class BluetoothChannelsTests
+    {
+        static DataGridView Grid(Form form) => form.Controls.OfType<DataGridView>().Single();
+
+        [Fact]
+        public void TheSetupAndTheCalibrationShowTheDocumentsBluetoothChannels()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                var document = new CDocument("walk");
+                Assert.Equal(16, document.NbChannels);
+                document.BlueChannels.UnselectFrom(4);
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+
+                // a column of labels, then the name and range of each channel transmitted over two columns
+                Item(documentForm.MainMenuStrip, "blueChannelsMenuItem").PerformClick();
+                DataGridView setup = Grid(documentForm.BlueChannelsSetupForm);
+                Assert.Equal(new[] { "EMG1", "EMG2", "EMG3", "EMG4" },
+                    setup.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.Index % 2 == 1).Select(c => setup.Rows[0].Cells[c.Index].Value));
+
+                Item(documentForm.MainMenuStrip, "blueCalibratorMenuItem").PerformClick();
+                DataGridView calibration = Grid(documentForm.BlueChannelsCalibratorForm);
+                Assert.Equal(new[] { "EMG1", "EMG2", "EMG3", "EMG4" }, calibration.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Channel"].Value));
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ACalibrationTakesTheMeanOfTheSamplesOfEachSelectedChannelOnceItHasEnough()
+        {
+            var channels = new CDocument("walk").BlueChannels;
+            channels.UnselectFrom(1);
+            channels.PrepareToCalibrate(4);
+            MBTAPI.MBTAcqData Datagram(params short[] samples) => new MBTAPI.MBTAcqData
+            {
+                Channels = { new MBTAPI.MBTAcqChannel { ChannelNum = 1, Samples = samples }, new MBTAPI.MBTAcqChannel { ChannelNum = 2, Samples = samples } },
+            };
+            Assert.False(channels.CumulCalibData(Datagram(10, 20)));
+            Assert.True(channels.CumulCalibData(Datagram(30, 41)));
+            channels.ComputeCalibOffset();
+            Assert.Equal(((short)25, (short)0), (channels[0].Calad, channels[1].Calad));
+        }
+    }
+}
