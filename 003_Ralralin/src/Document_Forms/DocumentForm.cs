@@ -89,6 +89,8 @@ namespace Ralralin.Document_Forms
             AddItem(file, "&Export variables...", ShowExportForm, "exportMenuItem");
             AddItem(file, "Import &variable...", DoImportVariable, "importVariableMenuItem");
             AddItem(file, "Import &time events...", ShowImportTimeEventsWindow, "importTimeEventsMenuItem");
+            AddItem(file, "Export time e&vents...", ShowExportTimeEventsWindow, "exportTimeEventsMenuItem");
+            AddItem(file, "Export time events &images...", ShowExportTimeEventsImagesWindow, "exportTEImagesMenuItem");
             AddItem(file, "Import &footscan...", ImportShowFootscan, "footscanMenuItem");
 
             ToolStripMenuItem definitions = new ToolStripMenuItem("De&finitions") { Name = "definitionsMenu" };
@@ -625,18 +627,35 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// Shows the document's footscan (pressure) data.
+        /// Reads a footscan (pressure plate) recording into the document and shows it.
         /// </summary>
         public void ImportShowFootscan()
         {
+            using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import footscan", Filter = "All files (*.*)|*.*" })
+            {
+                if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                DocClasses.Pressures.Footscan footscan = new DocClasses.Pressures.Footscan();
+                try
+                {
+                    using (BinaryReader reader = new BinaryReader(File.OpenRead(openFileDialog.FileName)))
+                        footscan.GetFrom(reader);
+                }
+                catch (Exception e) when (e is IOException || e is OutOfMemoryException || e is OverflowException)
+                {
+                    MessageBox.Show(this, openFileDialog.FileName, "The file holds no footscan recording", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                document.Footscan = footscan;
+            }
             if (footscanControl == null || footscanControl.IsDisposed)
             {
                 footscanControl = new FootscanUserControl { Dock = DockStyle.Fill };
-                footscanControl.Init(document);
                 Form footscanForm = new Form { Text = "Footscan - " + Text, Size = new Size(640, 480) };
                 footscanForm.Controls.Add(footscanControl);
                 AddOwnedForm(footscanForm);
             }
+            footscanControl.Init(document);
             footscanControl.FindForm().Show();
         }
         #endregion
@@ -700,6 +719,28 @@ namespace Ralralin.Document_Forms
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
                     document.TimeEvents.LoadFromXml(openFileDialog.FileName);
         }
+
+        /// <summary>
+        /// Writes the document's time events to an XML file, as Import time events reads them.
+        /// </summary>
+        public void ShowExportTimeEventsWindow()
+        {
+            using (SaveFileDialog saveFileDialog = new SaveFileDialog { Title = "Export time events", Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*" })
+                if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+                    document.TimeEvents.SaveXml(saveFileDialog.FileName);
+        }
+
+        /// <summary>
+        /// Writes the images of the document's time events: an animated GIF per camera, or the images themselves.
+        /// </summary>
+        public void ShowExportTimeEventsImagesWindow()
+        {
+            ExportTEImagesFormat[] formats = { ExportTEImagesFormat.GIF, ExportTEImagesFormat.JPEG, ExportTEImagesFormat.PNG, ExportTEImagesFormat.TIFF };
+            using (SaveFileDialog saveFileDialog = new SaveFileDialog { Title = "Export time events images",
+                Filter = "Graphics Interchange Format (GIF) files|*.gif|JPEG files|*.jpg|Portable Network Graphics (PNG) files|*.png|Tag Image File Format (TIFF) files|*.tif" })
+                if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+                    document.TimeEvents.SaveImages(saveFileDialog.FileName, formats[saveFileDialog.FilterIndex - 1], 1f);
+        }
         #endregion
 
         #region Gait
@@ -710,6 +751,13 @@ namespace Ralralin.Document_Forms
         {
             List<Marker> markers = document.MarkersDef.Cast<Marker>().ToList();
             GaitProcessUserControl parameters = new GaitProcessUserControl(markers.Select(m => m.Name).ToArray()) { Dock = DockStyle.Fill };
+            // the markers chosen last time are chosen again
+            DataNode chosen = document.dataRoot.NewChild("GaitMarkers");
+            parameters.LeftMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.LeftHeel)) as string;
+            parameters.RightMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.RightHeel)) as string;
+            parameters.LeftForefootMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.LeftToe)) as string;
+            parameters.RightForefootMarkerName = chosen.GetChild(nameof(PSTsMarkerTypes.RightToe)) as string;
+            parameters.PSTsMarkerChanged += (s, e) => chosen.SetChild(e.PSTsMarkerType.ToString(), e.PSTsMarkerName);
             using (Form dialog = new Form { Text = "Gait markers", Size = new Size(400, 460), StartPosition = FormStartPosition.CenterParent })
             {
                 FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
@@ -721,6 +769,11 @@ namespace Ralralin.Document_Forms
                 dialog.CancelButton = cancel;
                 if (dialog.ShowDialog(this) != DialogResult.OK)
                     return;
+            }
+            if (parameters.LeftMarkerName == null && parameters.RightMarkerName == null)
+            {
+                MessageBox.Show(this, "No heel marker was chosen.", Text);
+                return;
             }
 
             List<FootContactWindow> Contacts(string markerName, string forefootMarkerName, Side side)
@@ -736,9 +789,19 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// The gait of the walk given by the document's gait time events.
+        /// The gait of the walk given by the document's gait time events, over the travel length (mm) the document's
+        /// data tree keeps for its test.
         /// </summary>
-        public void ShowGaitFromTimeEvents() => ShowGaitReport(document.TimeEvents.AnalyseGait());
+        public void ShowGaitFromTimeEvents()
+        {
+            GaitSpatioTemporalEventArgs gait = document.TimeEvents.AnalyseGait(document.dataRoot.GetChildPreset("TravelLength", 6000));
+            if (gait.FootSupports == null)
+            {
+                MessageBox.Show(this, "The document has no gait time events.", Text);
+                return;
+            }
+            ShowGaitReport(gait);
+        }
 
         /// <summary>
         /// The gait of the walk found in the signals of the document's foot sensors, with their contact panels in
