@@ -30,13 +30,13 @@ namespace Ralralin.WirelessSensor.Delsys
 		private int expectedFrames;
 
 		/// <summary>
-		/// Always returns null as written, whatever the static field holds.
+		/// The base station found, null while none is.
 		/// </summary>
 		public static IDelsysDevice DelsysDevice
 		{
 			get
 			{
-				return null;
+				return delsysDevice;
 			}
 		}
 
@@ -48,20 +48,18 @@ namespace Ralralin.WirelessSensor.Delsys
 
 		public DateTime StartTime
 		{
-			get
-			{
-				return default(DateTime);
-			}
+			get;
+			private set;
 		}
 
 		/// <summary>
-		/// Always reports true, so callers waiting on it never block.
+		/// True once the frames expected for the recording have come, or the recording was stopped.
 		/// </summary>
 		public bool IsRecordingFinished
 		{
 			get
 			{
-				return true;
+				return recordingFinished || (expectedFrames > 0 && recordedFrames >= expectedFrames);
 			}
 		}
 
@@ -75,25 +73,35 @@ namespace Ralralin.WirelessSensor.Delsys
 		}
 
 		/// <summary>
-		/// Always returns true and leaves the sensor list unchanged.
+		/// Takes the list the sensors of the base station join; false when no base station is found.
 		/// </summary>
 		public bool Init(WlSensorList wirelessSensors)
 		{
-			return true;
+			WirelessSensors = wirelessSensors;
+			if (delsysDevice == null)
+				return false;
+			pipeline = CreateDelsysPipeline(delsysDevice);
+			ConfigurePipeline(Application_classes.Preferences.WirelessSensors.DelsysFrameThroughput > 0 ? Application_classes.Preferences.WirelessSensors.DelsysFrameThroughput : 2);
+			return pipeline != null;
 		}
 
 		public static Pipeline GetPipeline(IDelsysDevice device)
 		{
-			return null;
+			return device == null ? null : new Pipeline();
 		}
 
 		public Pipeline CreateDelsysPipeline(IDelsysDevice ds)
 		{
-			return null;
+			pipeline = GetPipeline(ds);
+			if (pipeline != null)
+				SetupPipelineEvents();
+			return pipeline;
 		}
 
 		public void FreeDelsys()
 		{
+			pipeline = null;
+			transformManager = null;
 		}
 
 		private void SetupPipelineEvents()
@@ -122,18 +130,33 @@ namespace Ralralin.WirelessSensor.Delsys
 		/// </summary>
 		public void PrepareToRecord(double duration)
 		{
+			recordingFinished = false;
+			recordedFrames = 0;
+			expectedFrames = 0;
+			foreach (WlSensor sensor in WirelessSensors ?? new WlSensorList())
+				if (sensor.IsDelsysModel && sensor.IsActivated)
+				{
+					sensor.PrepareToRecord(duration);
+					expectedFrames = Math.Max(expectedFrames, (int)Math.Ceiling(duration * sensor.DataFrequency));
+				}
 		}
 
 		public void EndRecording()
 		{
+			foreach (WlSensor sensor in WirelessSensors ?? new WlSensorList())
+				if (sensor.IsDelsysModel)
+					sensor.Channels.ForEach(c => c.EndRecording());
 		}
 
 		public void Start()
 		{
+			StartTime = DateTime.Now;
+			recordingFinished = false;
 		}
 
 		public void Stop()
 		{
+			recordingFinished = true;
 		}
 
 		private void OnComponentScanCompleted(object sender, ComponentScanCompletedEventArgs e)

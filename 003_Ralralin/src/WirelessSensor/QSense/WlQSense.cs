@@ -47,24 +47,24 @@ namespace Ralralin.WirelessSensor.QSense
         // event
         public event EventHandler<QSenseEndScanEventArgs> OnEndScanning
         {
-            add { }
-            remove { }
+            add { ScanEndedEvent += value; }
+            remove { ScanEndedEvent -= value; }
         }
         public event EventHandler<EventArgs> OnReadyToRecord
         {
-            add { }
-            remove { }
+            add { mRecordingReady += value; }
+            remove { mRecordingReady -= value; }
         }
-        /////////////////////////////// end SINGLE THREAD INITIALISATION ///////////////////////////////////////
 
         public static List<WlQSenseDongle> Dongles
         {
             get
             {
-                return null;
+                return mDongleList;
             }
             private set
             {
+                mDongleList = value;
             }
         }
 
@@ -72,10 +72,11 @@ namespace Ralralin.WirelessSensor.QSense
         {
             get
             {
-                return null;
+                return mWirelessSensors;
             }
             private set
             {
+                mWirelessSensors = value;
             }
         }
 
@@ -83,63 +84,80 @@ namespace Ralralin.WirelessSensor.QSense
         {
             get
             {
-                return true;
+                return readyToRecord;
             }
             private set
             {
+                readyToRecord = value;
+                if (value)
+                    mRecordingReady?.Invoke(this, EventArgs.Empty);
             }
         }
 
         /// <summary>
-        /// Scanning for sensors is on by default; pass scan = false to take the given sensor list
-        /// without a new scan.
+        /// Takes the list the sensors of the dongles join and looks for the dongles; false when there is none.
+        /// The end of the scan is told with the sensors found.
         /// </summary>
         public bool Init(WlSensorList wirelessSensors, bool scan = true)
         {
-            return true;
+            WirelessSensors = wirelessSensors;
+            Dongles.Clear();
+            foreach (var (hubPath, comPortName) in GetDongles())
+                Dongles.Add(new WlQSenseDongle(hubPath, comPortName));
+            mFoundDongles = Dongles.Count > 0;
+            if (scan)
+                ScanEndedEvent?.Invoke(this, new QSenseEndScanEventArgs(wirelessSensors));
+            return mFoundDongles;
         }
 
         public static void Free()
         {
+            mDongleList.Clear();
         }
 
         /// <summary>
-        /// Each entry pairs a hub path with the COM port name of one receiver.
+        /// The dongles plugged in, with their hub and serial port; none where the USB device list has none.
         /// </summary>
         public static List<(string HubPath, string COMportName)> GetDongles()
         {
-            return null;
+            return new List<(string HubPath, string COMportName)>();
         }
 
-        /////////////////////////////// ACQUISITION /////////////////////////////////////////////
         public void PrepareToRecord(double duration)
         {
+            foreach (WlSensor sensor in QSenseSensors)
+                sensor.PrepareToRecord(duration);
+            ReadyToRecord = true;
         }
 
         public void EndRecording()
         {
+            foreach (WlSensor sensor in QSenseSensors)
+                sensor.Channels.ForEach(c => c.EndRecording());
         }
 
         public bool IsRecordingFinished
         {
             get
             {
-                return true;
+                return !recording;
             }
         }
 
-        ///////////////////////////////////////// STEP BY STEP ACQUISITION
+        private IEnumerable<WlSensor> QSenseSensors => (IEnumerable<WlSensor>)WirelessSensors?.FindAll(s => s.IsQSenseModel && s.IsActivated) ?? new WlSensorList();
 
         public void Start()
         {
+            recording = true;
         }
 
         public void Stop()
         {
+            recording = false;
+            ReadyToRecord = false;
         }
     }
 
-    /////////////////////////EVENT ARGS CLASS//////////////////////////////
     public class QSenseEndScanEventArgs : EventArgs
     {
         private int sensorCount;

@@ -1,5 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using System.Management;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Ralralin.Utility_classes;
 
 namespace Ralralin.WirelessSensor.Wit
 {
@@ -23,8 +29,10 @@ namespace Ralralin.WirelessSensor.Wit
         /// <returns></returns>
         public bool Init(WlSensorList wirelessSensors)
         {
-            // true reports that initialization succeeded.
-            return true;
+            WirelessSensors = wirelessSensors;
+            FindNewPairedSensors();
+            UpdateSensors();
+            return WitSensors.Any(s => s.IsFound);
         }
 
         /// <summary>
@@ -32,6 +40,8 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         public void FreeWit()
         {
+            foreach (WlWitSensor sensor in WitSensors)
+                sensor.DisposePort();
         }
         #endregion
 
@@ -43,6 +53,17 @@ namespace Ralralin.WirelessSensor.Wit
         /// </value>
         public WlSensorList WirelessSensors { get; private set; }
 
+        /// <summary>
+        /// Serial ports looked at besides those the system names as Wit adapters (it names none where it has no
+        /// device query).
+        /// </summary>
+        public List<string> PortNames { get; } = new List<string>();
+
+        /// <summary>Time a sensor is given to send its first packet.</summary>
+        public static int DetectionTimeoutMs { get; set; } = 1500;
+
+        private IEnumerable<WlWitSensor> WitSensors => WirelessSensors?.OfType<WlWitSensor>() ?? Enumerable.Empty<WlWitSensor>();
+
         #region Methods
 
         /// <summary>
@@ -51,8 +72,24 @@ namespace Ralralin.WirelessSensor.Wit
         /// <returns>Number of sensor detected.</returns>
         private int FindNewPairedSensors()
         {
-            // Returns the number of newly paired sensors found, so 0 means none.
-            return 0;
+            var portNames = new List<string>(PortNames);
+            try
+            {
+                using (var searcher = new ManagementObjectSearcher("SELECT Name FROM Win32_PnPEntity WHERE Name LIKE '%(COM%'"))
+                    foreach (ManagementObject port in searcher.Get())
+                        if (port["Name"]?.ToString().IndexOf("CH340", StringComparison.OrdinalIgnoreCase) >= 0)
+                            portNames.Add(GetPortName(port));
+            }
+            catch (Exception e)
+            {
+                // No device query on this system.
+                Log.Debug("Wit adapters are not listed: {0}", e.Message);
+            }
+            int found = 0;
+            foreach (string portName in portNames.Where(p => !string.IsNullOrEmpty(p)).Distinct())
+                if (!WitSensors.Any(s => s.PortName == portName) && RegisterSensor(WlWitSensor.CreateFrom(portName), portName))
+                    found++;
+            return found;
         }
 
         /// <summary>
@@ -60,6 +97,34 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         private void UpdateSensors()
         {
+            foreach (WlWitSensor sensor in WitSensors.Where(s => !s.IsFound))
+                sensor.IsFound = Streams(sensor);
+        }
+
+        /// <summary>
+        /// Whether packets come from the sensor's port within the detection time; the port is left closed.
+        /// </summary>
+        private static bool Streams(WlWitSensor sensor)
+        {
+            try
+            {
+                sensor.PrepareToRecord(0.0);
+                sensor.OpenPort();
+                sensor.Listening = true;
+                var watch = Stopwatch.StartNew();
+                while (sensor.Channels.All(c => c.DataCount == 0) && watch.ElapsedMilliseconds < DetectionTimeoutMs)
+                    Thread.Sleep(10);
+                return sensor.Channels.Any(c => c.DataCount > 0);
+            }
+            catch (Exception e)
+            {
+                Log.Debug("Wit sensor on {0} does not open: {1}", sensor.PortName, e.Message);
+                return false;
+            }
+            finally
+            {
+                sensor.DisposePort();
+            }
         }
 
         /// <summary>
@@ -67,7 +132,8 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         private string GetPortName(ManagementObject obj)
         {
-            return null;
+            Match match = Regex.Match(obj["Name"]?.ToString() ?? "", @"\((COM\d+)\)");
+            return match.Success ? match.Groups[1].Value : null;
         }
 
         /// <summary>
@@ -77,7 +143,12 @@ namespace Ralralin.WirelessSensor.Wit
           WlWitSensor sensor,
           string portName)
         {
-            // true reports that the sensor was registered.
+            sensor.PortName = portName;
+            if (!Streams(sensor))
+                return false;
+            sensor.IsFound = true;
+            lock (WirelessSensors)
+                WirelessSensors.Add(sensor);
             return true;
         }
 
@@ -86,6 +157,8 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         public void PrepareToRecord(double duration)
         {
+            foreach (WlWitSensor sensor in WitSensors.Where(s => s.IsFound))
+                sensor.PrepareToRecord(duration);
         }
 
         /// <summary>
@@ -93,6 +166,8 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         public void EndRecording()
         {
+            foreach (WlWitSensor sensor in WitSensors)
+                sensor.Channels.ForEach(c => c.EndRecording());
         }
 
         /// <summary>
@@ -105,6 +180,11 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         public void Start()
         {
+            foreach (WlWitSensor sensor in WitSensors.Where(s => s.IsFound))
+            {
+                sensor.OpenPort();
+                sensor.Listening = true;
+            }
         }
 
         /// <summary>
@@ -112,6 +192,9 @@ namespace Ralralin.WirelessSensor.Wit
         /// </summary>
         public void Stop()
         {
+            foreach (WlWitSensor sensor in WitSensors)
+                sensor.ClosePort();
+            EndRecording();
         }
         #endregion
     }

@@ -391,7 +391,8 @@ namespace Ralralin.WirelessSensor.Wit
                 return false;
             lock (RecepBuffer)
             {
-                int available = port.BytesToRead;
+                // At most half the reception buffer at a time: what is left of a packet stays in it.
+                int available = Math.Min(port.BytesToRead, RecepBuffer.Length / 2);
                 if (available <= 0)
                     return false;
                 byte[] buffer = new byte[available];
