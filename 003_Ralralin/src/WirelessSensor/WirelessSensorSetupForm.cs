@@ -6,6 +6,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using MovellaDotPcSdk;
 using Ralralin.Application_classes;
 using Ralralin.DocClasses;
@@ -34,6 +35,8 @@ namespace Ralralin.WirelessSensor
 		private readonly Button streamButton = new Button { Name = "streamButton", Text = "Start streaming", AutoSize = true, Enabled = false };
 		private readonly Button stopButton = new Button { Name = "stopButton", Text = "Stop", AutoSize = true, Enabled = false };
 		private readonly Button recordButton = new Button { Name = "recordButton", Text = "Record", AutoSize = true, Enabled = false };
+		private readonly Button saveButton = new Button { Name = "saveButton", Text = "Save setup...", AutoSize = true };
+		private readonly Button loadButton = new Button { Name = "loadButton", Text = "Load setup...", AutoSize = true };
 
 		/// <summary>The sensors the last scan found, as their drivers stream them, by family.</summary>
 		private readonly Dictionary<WlSensorManufacturers, WlSensorList> scanned = new Dictionary<WlSensorManufacturers, WlSensorList>();
@@ -57,13 +60,25 @@ namespace Ralralin.WirelessSensor
 			{
 				new Label { Text = "Yost dongle port", AutoSize = true }, donglePortComboBox,
 				new Label { Text = "Wit port", AutoSize = true }, witPortComboBox, scanButton,
-				new Label { Text = "Duration (s)", AutoSize = true }, durationUpDown, streamButton, stopButton, recordButton,
+				new Label { Text = "Duration (s)", AutoSize = true }, durationUpDown, streamButton, stopButton, recordButton, saveButton, loadButton,
 			});
 			Controls.Add(bar);
 			scanButton.Click += (s, e) => Scan();
 			streamButton.Click += (s, e) => StartStreaming();
 			stopButton.Click += (s, e) => StopStreaming();
 			recordButton.Click += (s, e) => Record();
+			saveButton.Click += (s, e) =>
+			{
+				using (var dialog = new SaveFileDialog { Filter = "Wireless sensors setup|*.xml", DefaultExt = "xml" })
+					if (dialog.ShowDialog(this) == DialogResult.OK)
+						SaveSetup(dialog.FileName);
+			};
+			loadButton.Click += (s, e) =>
+			{
+				using (var dialog = new OpenFileDialog { Filter = "Wireless sensors setup|*.xml" })
+					if (dialog.ShowDialog(this) == DialogResult.OK)
+						LoadSetup(dialog.FileName);
+			};
 			FormClosed += (s, e) => { StopStreaming(); wit?.FreeWit(); };
 		}
 
@@ -281,6 +296,33 @@ namespace Ralralin.WirelessSensor
 			RegisterChannelVariables(thisDoc.WirelessSensors.Where(s => s.IsFound));
 			FillList();
 			thisDoc.ConfirmNewData(kDocChgReasons.AllDataChanged);
+		}
+
+		/// <summary>Writes the setup of the document's sensors to a file.</summary>
+		public void SaveSetup(string fileName)
+		{
+			using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+			{
+				writer.WriteStartElement(WlSensorList.XmlElem_WirelessSensors);
+				thisDoc.WirelessSensors.PutSetupTo(writer);
+				writer.WriteEndElement();
+			}
+		}
+
+		/// <summary>The document's sensors become those of a setup file.</summary>
+		public void LoadSetup(string fileName)
+		{
+			StopStreaming();
+			using (XmlReader reader = XmlReader.Create(fileName, new XmlReaderSettings { IgnoreWhitespace = true }))
+				if (reader.ReadToFollowing(WlSensorList.XmlElem_WirelessSensors) && !reader.IsEmptyElement)
+				{
+					reader.ReadStartElement();
+					thisDoc.WirelessSensors.GetSetupFrom(reader);
+				}
+				else
+					thisDoc.WirelessSensors.Clear();
+			FillList();
+			thisDoc.UpdateVariablesChange();
 		}
 
 		/// <summary>Each channel of the sensors is a variable of the document, named after its sensor and itself.</summary>

@@ -827,8 +827,92 @@ namespace Ralralin.WirelessSensor
 		{
 		}
 
+		/// <summary>
+		/// Reads back the sensors PutSetupTo wrote, from the reader placed on the first of their elements, in place
+		/// of those of the list; stops on the enclosing end element, which it leaves to the caller.
+		/// </summary>
 		public void GetSetupFrom(XmlReader reader)
 		{
+			Clear();
+			reader.MoveToContent();
+			while (reader.IsStartElement() && reader.Name.StartsWith("Device"))
+			{
+				WlSensor sensor = CreateSensorOf(reader.Name.Substring("Device".Length));
+				sensor.Model3D.Manufacturer = reader.GetAttribute("DeviceModel3D");
+				bool empty = reader.IsEmptyElement;
+				reader.ReadStartElement();
+				int channelIndex = 0;
+				while (!empty && reader.IsStartElement())
+				{
+					switch (reader.Name)
+					{
+						case "IniFile": sensor.UserFilePath = reader.ReadElementContentAsString(); break;
+						case "RFEffectiveSpectrum": sensor.RFEffectiveSpectrum = reader.ReadElementContentAsString(); break;
+						case "RFCenterFreqHz": sensor.RFCenterFreqHz = double.Parse(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture); break;
+						case "RFNativeBandwidthInGHz": sensor.RFNativeBandwidthInGHz = reader.ReadElementContentAsString(); break;
+						case "RFNativeSourceInGHz": sensor.RFNativeSourceInGHz = reader.ReadElementContentAsString(); break;
+						case "SensorDetectedTimes":
+							if (reader.IsEmptyElement)
+							{
+								reader.Skip();
+								break;
+							}
+							reader.ReadStartElement();
+							while (reader.IsStartElement("Item"))
+								sensor.DetectedTimes.Add(DateTime.Parse(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture));
+							reader.ReadEndElement();
+							break;
+						case "StartTime": case "StopTime": case "TrimIncludeFirst": case "TrimIncludeLast":
+							// Times of the recorded data, which comes back with the data itself.
+							reader.Skip();
+							break;
+						default:
+							if (reader.Name.StartsWith("Channel_of_"))
+							{
+								WlChannel channel = channelIndex < sensor.Count ? sensor[channelIndex] : null;
+								channelIndex++;
+								if (channel == null || reader.IsEmptyElement)
+								{
+									reader.Skip();
+									break;
+								}
+								reader.ReadStartElement();
+								while (reader.IsStartElement())
+									if (reader.Name == "IsActivated")
+										channel.IsActivated = bool.Parse(reader.ReadElementContentAsString());
+									else if (reader.Name == "IsSaved")
+										channel.IsSaved = bool.Parse(reader.ReadElementContentAsString());
+									else
+										reader.Skip();
+								reader.ReadEndElement();
+							}
+							else
+								sensor.GetSetupFrom(reader);
+							break;
+					}
+				}
+				if (!empty)
+					reader.ReadEndElement();
+				Add(sensor);
+			}
+		}
+
+		/// <summary>A sensor of the family a setup element names, without channels until its setup is read.</summary>
+		private static WlSensor CreateSensorOf(string manufacturer)
+		{
+			switch (manufacturer)
+			{
+				case nameof(WlSensorManufacturers.Wit): return new Wit.WlWitSensor(WlSensorModels.WtGyro);
+				case nameof(WlSensorManufacturers.Yost): return new Yost.WlYostSensor(WlSensorModels.YOST_WIRELESS);
+				case nameof(WlSensorManufacturers.Movella): return new XsDot.WlXsDotSensor(WlSensorModels.XsDot);
+				case nameof(WlSensorManufacturers.Delsys): return new Delsys.WlDelsysSensor();
+				case nameof(WlSensorManufacturers.QSense): return new QSense.WlQSenseSensor();
+				default:
+					var sensor = new WlSensor();
+					if (Enum.TryParse(manufacturer, out WlSensorManufacturers m))
+						sensor.Manufacturer = m;
+					return sensor;
+			}
 		}
 
 		[SuppressMessage("Style Cop Maintainability", "SA1541:Avoid magic numbers", Justification = "<Pending>")]

@@ -99,6 +99,15 @@ namespace Ralralin.Tests.Wireless
                 Assert.All(Values(document, sensor.Name + "_" + sensor[2].Name), v => Assert.Equal(1.0, v));
                 Assert.All(Values(document, sensor.Name + "_" + sensor[3].Name), v => Assert.Equal(1638 / 32768.0 * 2000, v, 3));
                 Assert.Same(sensor[0], document.Variables.OfType<CWlChannelVar>().First().Channel);
+
+                // the document's sensor setup is saved and comes back
+                string file = System.IO.Path.GetTempFileName();
+                setup.SaveSetup(file);
+                document.WirelessSensors.Clear();
+                setup.LoadSetup(file);
+                System.IO.File.Delete(file);
+                WlWitSensor back = Assert.IsType<WlWitSensor>(Assert.Single(document.WirelessSensors));
+                Assert.Equal((sensor.Name, sensor.PortName, sensor.Count, sensor[0].Name), (back.Name, back.PortName, back.Count, back[0].Name));
             }
             finally
             {
