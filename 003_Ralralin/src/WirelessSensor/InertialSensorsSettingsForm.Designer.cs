@@ -17,6 +17,7 @@ namespace Ralralin.WirelessSensor
             this.displaySwappedLegsCb3rdLevel = new System.Windows.Forms.CheckBox();
             this.inertialCameraResultsDataGridView = new System.Windows.Forms.DataGridView();
             this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+            this.calibrateButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.inertialCameraResultsDataGridView)).BeginInit();
             this.SuspendLayout();
             //
@@ -64,6 +65,15 @@ namespace Ralralin.WirelessSensor
             this.linkLabel1.Text = "How to use the system";
             this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
             //
+            // calibrateButton
+            //
+            this.calibrateButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+            this.calibrateButton.Location = new System.Drawing.Point(472, 329);
+            this.calibrateButton.Name = "calibrateButton";
+            this.calibrateButton.Size = new System.Drawing.Size(100, 23);
+            this.calibrateButton.Text = "Calibrate";
+            this.calibrateButton.Click += new System.EventHandler(this.calibrateButton_Click);
+            //
             // InertialSensorsSettingsForm
             //
             this.ClientSize = new System.Drawing.Size(584, 361);
@@ -72,6 +82,7 @@ namespace Ralralin.WirelessSensor
             this.Controls.Add(this.displaySwappedLegsCb3rdLevel);
             this.Controls.Add(this.inertialCameraResultsDataGridView);
             this.Controls.Add(this.linkLabel1);
+            this.Controls.Add(this.calibrateButton);
             this.Name = "InertialSensorsSettingsForm";
             this.Text = "Inertial sensors settings";
             ((System.ComponentModel.ISupportInitialize)(this.inertialCameraResultsDataGridView)).EndInit();

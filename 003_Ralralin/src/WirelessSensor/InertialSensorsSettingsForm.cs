@@ -148,6 +148,36 @@ namespace Ralralin.WirelessSensor
 
         public static string CategoryName => categoryName;
 
+        private void calibrateButton_Click(object sender, EventArgs e)
+        {
+            Calibrate();
+        }
+
+        /// <summary>
+        /// Gives each sensor of the document its filed calibration, computes the sensors' poses with the poses
+        /// computation settings, then tells the views the sensors are calibrated.
+        /// </summary>
+        public void Calibrate()
+        {
+            Ralralin.DB.Test calibrated = test;
+            if (calibrated == null && thisDoc != null)
+            {
+                calibrated = Ralralin.DB.Test.CreateTestUnsafe();
+                calibrated.Document = thisDoc;
+            }
+            WlSensorList sensors = calibrated?.Document?.WirelessSensors;
+            if (sensors == null || sensors.Count == 0)
+            {
+                MessageBox.Show(this, "The document has no wireless sensor to calibrate.", Text);
+                return;
+            }
+            foreach (WlSensor sensor in sensors)
+                sensor.InitFromWlInertialSensorSettings();
+            PosesComputationsSettings settings = PosesComputationsSettings.Settings;
+            WlSensorList.ComputePoses(calibrated, settings);
+            InertialCalibrated?.Invoke(this, new InertialCalibEventArgs((int)settings.PoseEstimatorAlgorithm) { args = settings });
+        }
+
         /// <summary>
         /// Used for firing up another Document called Documentation where preview / help notes are saved. "How to use the system"
         /// </summary>
@@ -581,5 +611,6 @@ namespace Ralralin.WirelessSensor
         private CheckBox checkBox39;
         private ComboBox comboBox17;
         private Label label49;
+        private Button calibrateButton;
     }
 }

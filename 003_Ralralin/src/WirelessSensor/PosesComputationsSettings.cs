@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Linq;
 using System.Xml;
 
 namespace Ralralin.WirelessSensor
@@ -259,7 +262,37 @@ namespace Ralralin.WirelessSensor
     /// </summary>
     public PosesComputationsSettings()
     {
+      PeakRemovalWindowWidth = 5;
+      PeaksRemovalSensitivity = 100;
+      SmoothWindowWidth = 5;
+      InterpolateRawData = true;
+      ComputeOrientations = true;
+      ComputeOrientation = true;
+      ComputeAxesMainFromJumpForwardDuration = 1.0;
+      PoseCountToComputeInitialOrientation = 10;
+      ComputeLinearAcc = true;
+      UseEmbeddedLinearAcc = true;
+      SmoothLinearAcWindow = 5;
+      InterpolateLinearAcc = true;
+      ComputeAccVariances = true;
+      AccVarianceAnalysisMode = AccVarianceAnalysisModes.Module;
+      AccVarWindowWidth = 0.1;
+      AccVarSabilityDuration = 0.05;
+      AccVarLevel = AccXVarLevel = AccYVarLevel = AccZVarLevel = 0.5;
+      VelocityCorrectionAlgo = VelocityCorrectionAlgorithms.ZeroStanceOnly;
+      ComputePositions = true;
+      InterpolateMissingData = true;
+      MaxInterpolationDuration = 0.5f;
+      IntegrationMethod = IntegrationMethods.Trapezes;
+      AutoAdaptSettings = true;
     }
+
+    /// <summary>Element the settings are written in.</summary>
+    public const string XmlElem_PosesComputationsSettings = "PosesComputationsSettings";
+
+    /// <summary>The settings, each in an element named after it.</summary>
+    static System.Collections.Generic.IEnumerable<System.Reflection.PropertyInfo> SavedProperties =>
+      typeof(PosesComputationsSettings).GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0);
 
     //------------------------------------------------------------------------------
     /// <summary>
@@ -318,13 +351,45 @@ namespace Ralralin.WirelessSensor
     //------------------------------------------------------------------------------
     public void SaveSettings(XmlWriter writer)
     {
+      writer.WriteStartElement(XmlElem_PosesComputationsSettings);
+      foreach (var property in SavedProperties)
+        writer.WriteElementString(property.Name, Convert.ToString(property.GetValue(this), CultureInfo.InvariantCulture));
+      writer.WriteEndElement();
     }
     //------------------------------------------------------------------------------
+    /// <summary>
+    /// Reads what SaveSettings wrote, from the reader placed on its element, and leaves the reader after it;
+    /// false when the reader is not on it. Unknown elements and values that do not parse are passed over.
+    /// </summary>
     public bool LoadSettings(XmlReader reader)
     {
-      // This returns true without reading anything, so the reader position is left unchanged.
-      // Every property keeps the value it had before the call.
-      return true; 
+      if (!reader.IsStartElement(XmlElem_PosesComputationsSettings))
+        return false;
+      if (reader.IsEmptyElement)
+      {
+        reader.Read();
+        return true;
+      }
+      reader.ReadStartElement();
+      while (reader.IsStartElement())
+      {
+        var property = SavedProperties.FirstOrDefault(p => p.Name == reader.Name);
+        string text = reader.ReadElementContentAsString();
+        try
+        {
+          if (property != null)
+            property.SetValue(this, property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, text)
+              : Convert.ChangeType(text, property.PropertyType, CultureInfo.InvariantCulture));
+        }
+        catch (FormatException)
+        {
+        }
+        catch (ArgumentException)
+        {
+        }
+      }
+      reader.ReadEndElement();
+      return true;
     }
     //------------------------------------------------------------------------------
     // Hardware QRef uasge types
