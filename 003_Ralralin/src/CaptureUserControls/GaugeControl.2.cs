@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.CaptureUserControls.Scan_Test_Sequence_Classes;
 using Ralralin.UserControls;
@@ -43,6 +44,25 @@ namespace Ralralin.CaptureUserControls
         /// The control paints through its renderer: the gauge is drawn there.
         /// </summary>
         protected override void OnRender(D2DGraphics g) => Draw(g.Graphics);
+
+        /// <summary>
+        /// The right-click menu of the display: its settings editor, then the entries the display adds.
+        /// </summary>
+        private ContextMenuStrip CreateContextMenu()
+        {
+            var menu = new ContextMenuStrip();
+            menu.Items.Add(new ToolStripMenuItem("Properties...", null, (s, e) => OpenEditor()) { Name = "propertiesMenuItem" });
+            var custom = new ToolStripMenuItem("Display") { Name = "displayMenuItem" };
+            menu.Items.Add(custom);
+            menu.Opening += (s, e) =>
+            {
+                custom.DropDownItems.Clear();
+                if (HasSubMenu)
+                    AddSubMenuTo(custom);
+                custom.Visible = custom.DropDownItems.Count > 0;
+            };
+            return menu;
+        }
 
         /// <summary>
         /// The accessible range grows to take the value in.

@@ -68,6 +68,7 @@ namespace Ralralin.CaptureUserControls
             iDocument = doc;
             BackColor = Color.Transparent;
             Init(init);
+            ContextMenuStrip = CreateContextMenu();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

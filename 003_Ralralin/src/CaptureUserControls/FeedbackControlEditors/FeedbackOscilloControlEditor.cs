@@ -60,6 +60,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
 
       public FeedbackOscilloControlEditor(
       ) {
+         InitializeComponent();
 
          EventHandler modeChanged = new EventHandler(
              modeComboBox_SelectedIndexChanged);
@@ -121,7 +122,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       public override void InitFormWithFBControl(
          IFeedbackControl feedbackGauge
       ) {
-
+         base.InitFormWithFBControl(feedbackGauge);
       }
 
 
@@ -309,7 +310,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       /// </summary>
       protected override void EndEdit(
       ) {
-
+         base.EndEdit();
       }
 
 
@@ -347,11 +348,54 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void Dispose(
          bool disposing
       ) {
-
+         if (disposing && components != null)
+            components.Dispose();
+         base.Dispose(disposing);
       }
 
+      /// <summary>
+      /// The oscilloscopes draw their curve over the range of their variables, with no mode, trigger, shape,
+      /// background image or graduations to set: those fields are made but not shown.
+      /// </summary>
       private void InitializeComponent() {
-
+         components = new Container();
+         imageList1 = new ImageList(components);
+         modeTabPage = new TabPage { Name = "modeTabPage", Text = "Mode" };
+         triggerTabPage = new TabPage { Name = "triggerTabPage", Text = "Trigger" };
+         trigUnitLabel = new Label();
+         greaterRadioButton = new RadioButton { Text = "Greater" };
+         thresholdFloatTextBox = new FloatTextBox();
+         thresholdLabel = new Label { Text = "Threshold" };
+         triggerVarComboBox = new ComboBox();
+         label1 = new Label { Text = "Variable" };
+         triggerActivatedCheckBox = new CheckBox { Text = "Activated" };
+         lowerRadioButton = new RadioButton { Text = "Lower" };
+         shapeComboBox = new ComboBox();
+         shapePictureBox = new PictureBox();
+         shapeHeightIntegerTextBox = new IntegerTextBox();
+         shapeWidthIntegerTextBox = new IntegerTextBox();
+         shapeHeightLabel = new Label { Text = "Height" };
+         shapeWidthLabel = new Label { Text = "Width" };
+         modeComboBox = new ComboBox();
+         shapeLabel = new Label { Text = "Shape" };
+         modeLabel = new Label { Text = "Mode" };
+         shapeNumericUpDown = new NumericUpDown();
+         showBackgroundImageCheckBox = new CheckBox { Text = "Background image" };
+         backgroundImageLabel = new Label();
+         selectBackgroundImageButton = new Button { Text = "..." };
+         graduationsLabel = new Label { Text = "Graduations" };
+         tickCheckBox = new CheckBox { Text = "Ticks" };
+         diagonalsCheckBox = new CheckBox { Text = "Diagonals" };
+         curveStylePanel = new Panel();
+         markSizeFloatTextBox = new FloatTextBox();
+         rhombusRadioButton = new RadioButton { Text = "Rhombus" };
+         circleRadioButton = new RadioButton { Text = "Circle" };
+         noneRadioButton = new RadioButton { Text = "None" };
+         curveStyleLabel = new Label { Text = "Curve" };
+         markCheckBox = new CheckBox { Text = "Marks" };
+         markLabel = new Label { Text = "Marks" };
+         dashCheckBox = new CheckBox { Text = "Dashed" };
+         Name = "FeedbackOscilloControlEditor";
       }
    }
 

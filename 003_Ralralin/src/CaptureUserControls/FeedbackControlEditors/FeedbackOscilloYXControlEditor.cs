@@ -40,6 +40,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
 
       public FeedbackOscilloYXControlEditor(
       ) {
+         InitializeComponent();
 
          // The X variable box is wired like the inherited Y box: TextChanged while typing, Leave
          // when focus moves away.
@@ -69,17 +70,36 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
 
       #region TabPages Init
 
+      /// <summary>The X variable is chosen among the same variables as Y.</summary>
+      public override void RegisterDoc(
+         IDocument aDoc
+      ) {
+         base.RegisterDoc(aDoc);
+         VarXComboBox.Items.Clear();
+         foreach (CVariable variable in AppState.Parameters.Vars)
+            VarXComboBox.Items.Add(variable.Name);
+      }
+
       protected override void InitSettingsTab(
          IFeedbackGauge feedbackGauge
       ) {
-
+         VarXComboBox.Text = (feedbackGauge as OscilloYXControl)?.VarXName ?? "";
+         if (feedbackGauge is GaugeControl gauge) {
+            minFloatTextBox.Value = gauge.MinAccessibleRange;
+            maxFloatTextBox.Value = gauge.MaxAccessibleRange;
+         }
       }
 
 
       protected override void GetSettingsTab(
          IFeedbackGauge feedbackGauge
       ) {
-
+         if (feedbackGauge is OscilloYXControl oscillo && VarXComboBox.Text != oscillo.VarXName)
+            oscillo.VarXName = VarXComboBox.Text;
+         if (feedbackGauge is GaugeControl gauge) {
+            gauge.MinAccessibleRange = minFloatTextBox.Value;
+            gauge.MaxAccessibleRange = maxFloatTextBox.Value;
+         }
       }
 
 
@@ -89,7 +109,9 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void OnVarYChanged(
          CVariable VarY
       ) {
-
+         base.OnVarYChanged(VarY);
+         minFloatTextBox.Value = VarY.GaugeMin;
+         maxFloatTextBox.Value = VarY.GaugeMax;
       }
 
 
@@ -193,11 +215,41 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void Dispose(
          bool disposing
       ) {
-
+         if (disposing && components != null)
+            components.Dispose();
+         base.Dispose(disposing);
       }
 
       private void InitializeComponent() {
-
+         components = new Container();
+         varXLabel = new Label { Text = "X variable", Location = new System.Drawing.Point(8, 180), Size = new System.Drawing.Size(96, 16) };
+         VarXComboBox = new ComboBox { Name = "VarXComboBox", Location = new System.Drawing.Point(112, 178), Size = new System.Drawing.Size(248, 21) };
+         thetaFloatTextBox = new FloatTextBox();
+         thetaLabel = new Label();
+         scalePanel = new Panel();
+         rangeRadioButton = new RadioButton();
+         manualRadioButton = new RadioButton();
+         intervalFloatTextBox = new FloatTextBox();
+         intervalLabel = new Label();
+         autoRadioButton = new RadioButton();
+         minLabel = new Label { Text = "Y min", Location = new System.Drawing.Point(8, 14), Size = new System.Drawing.Size(60, 16) };
+         minFloatTextBox = new FloatTextBox { Name = "minFloatTextBox", Location = new System.Drawing.Point(112, 12), Size = new System.Drawing.Size(70, 20) };
+         maxLabel = new Label { Text = "Y max", Location = new System.Drawing.Point(190, 14), Size = new System.Drawing.Size(60, 16) };
+         maxFloatTextBox = new FloatTextBox { Name = "maxFloatTextBox", Location = new System.Drawing.Point(254, 12), Size = new System.Drawing.Size(70, 20) };
+         tMinFloatTextBox = new FloatTextBox();
+         tMinLabel = new Label();
+         tMaxFloatTextBox = new FloatTextBox();
+         xMinFloatTextBox = new FloatTextBox();
+         xMaxFloatTextBox = new FloatTextBox();
+         tMaxLabel = new Label();
+         xMinLabel = new Label();
+         xMaxLabel = new Label();
+         // The curve is drawn across the range its X values take: theta, scale and X range are not set.
+         genTabPage.Controls.Add(varXLabel);
+         genTabPage.Controls.Add(VarXComboBox);
+         settingsTabPage.Controls.AddRange(new Control[] { minLabel, minFloatTextBox, maxLabel, maxFloatTextBox });
+         tabControl1.TabPages.Add(settingsTabPage);
+         Name = "FeedbackOscilloYXControlEditor";
       }
       #endregion TabPages Save Values
    }

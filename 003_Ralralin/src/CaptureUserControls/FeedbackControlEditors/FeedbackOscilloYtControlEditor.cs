@@ -28,6 +28,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
 
       public FeedbackOscilloYtControlEditor(
       ) {
+         InitializeComponent();
 
       }
 
@@ -40,14 +41,24 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void InitSettingsTab(
          IFeedbackGauge feedbackGauge
       ) {
-
+         if (feedbackGauge is GaugeControl gauge) {
+            minFloatTextBox.Value = gauge.MinAccessibleRange;
+            maxFloatTextBox.Value = gauge.MaxAccessibleRange;
+         }
+         tMinFloatTextBox.Value = 0;
+         tMaxFloatTextBox.Value = (feedbackGauge as OscilloYtControl)?.TimeWindow ?? 0;
       }
 
 
       protected override void GetSettingsTab(
          IFeedbackGauge feedbackGauge
       ) {
-
+         if (feedbackGauge is GaugeControl gauge) {
+            gauge.MinAccessibleRange = minFloatTextBox.Value;
+            gauge.MaxAccessibleRange = maxFloatTextBox.Value;
+         }
+         if (feedbackGauge is OscilloYtControl oscillo && tMaxFloatTextBox.Value > tMinFloatTextBox.Value)
+            oscillo.TimeWindow = tMaxFloatTextBox.Value - tMinFloatTextBox.Value;
       }
 
 
@@ -57,7 +68,9 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void OnVarYChanged(
          CVariable VarY
       ) {
-
+         base.OnVarYChanged(VarY);
+         minFloatTextBox.Value = VarY.GaugeMin;
+         maxFloatTextBox.Value = VarY.GaugeMax;
       }
 
 
@@ -67,7 +80,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void EnableGraduationsFields(
          bool enable
       ) {
-
+         intervalFloatTextBox.Enabled = enable;
       }
 
 
@@ -113,11 +126,27 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void Dispose(
          bool disposing
       ) {
-
+         if (disposing && components != null)
+            components.Dispose();
+         base.Dispose(disposing);
       }
 
       private void InitializeComponent() {
-
+         components = new Container();
+         rangeLabel = new Label { Text = "Values", Location = new System.Drawing.Point(8, 14), Size = new System.Drawing.Size(96, 16) };
+         minLabel = new Label { Text = "Min", Location = new System.Drawing.Point(112, 14), Size = new System.Drawing.Size(30, 16) };
+         minFloatTextBox = new FloatTextBox { Name = "minFloatTextBox", Location = new System.Drawing.Point(144, 12), Size = new System.Drawing.Size(70, 20) };
+         maxLabel = new Label { Text = "Max", Location = new System.Drawing.Point(222, 14), Size = new System.Drawing.Size(30, 16) };
+         maxFloatTextBox = new FloatTextBox { Name = "maxFloatTextBox", Location = new System.Drawing.Point(254, 12), Size = new System.Drawing.Size(70, 20) };
+         tMinLabel = new Label { Text = "From (s)", Location = new System.Drawing.Point(8, 42), Size = new System.Drawing.Size(96, 16) };
+         tMinFloatTextBox = new FloatTextBox { Name = "tMinFloatTextBox", Location = new System.Drawing.Point(112, 40), Size = new System.Drawing.Size(70, 20) };
+         tMaxLabel = new Label { Text = "To (s)", Location = new System.Drawing.Point(190, 42), Size = new System.Drawing.Size(60, 16) };
+         tMaxFloatTextBox = new FloatTextBox { Name = "tMaxFloatTextBox", Location = new System.Drawing.Point(254, 40), Size = new System.Drawing.Size(70, 20) };
+         // The curve has no graduations: their interval is made but not shown.
+         intervalFloatTextBox = new FloatTextBox { Name = "intervalFloatTextBox" };
+         settingsTabPage.Controls.AddRange(new Control[] { rangeLabel, minLabel, minFloatTextBox, maxLabel, maxFloatTextBox, tMinLabel, tMinFloatTextBox, tMaxLabel, tMaxFloatTextBox });
+         tabControl1.TabPages.Add(settingsTabPage);
+         Name = "FeedbackOscilloYtControlEditor";
       }
       #endregion TabPages Save Values
    }

@@ -1,0 +1,88 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.CaptureUserControls;
+using Ralralin.DocClasses;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Document_Forms;
+using Ralralin.WirelessSensor.Wit;
+using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Start
+{
+    public class FeedbackEditorTests
+    {
+        static T Field<T>(Form editor, string name) where T : Control => (T)editor.Controls.Find(name, true).Single();
+
+        /// <summary>Opens the display's editor from its right-click menu.</summary>
+        static Form Edit(GaugeControl display)
+        {
+            display.ContextMenuStrip.Items["propertiesMenuItem"].PerformClick();
+            Assert.True(display.Editor.Visible);
+            return display.Editor;
+        }
+
+        [Fact]
+        public void TheEditorsOfTheHostedDisplaysShowTheirSettingsAndOkAppliesThem()
+        {
+            var sensor = WlWitSensor.CreateFrom("ttyUSB7");
+            sensor.PrepareToRecord(1.0);
+            var document = new CDocument("walk");
+            document.WirelessSensors.Add(sensor);
+            var gyro = new CWlChannelVar { Document = document };
+            gyro.Init("Foot gyro", sensor[0], sensor[3], 0);
+            document.RegisterOrReplaceVariable(gyro);
+            var acc = new CWlChannelVar { Document = document };
+            acc.Init("Foot acc", sensor[0], sensor[0], 0);
+            document.RegisterOrReplaceVariable(acc);
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                // a Y(X) display on both variables puts them among the capture's variables
+                documentForm.ShowOscilloYX(gyro, acc);
+                ToolStripMenuItem view = Item(documentForm.MainMenuStrip, "viewMenu");
+                view.ShowDropDown();
+                view.HideDropDown();
+                Items(view.DropDownItems).Single(i => i.Name == "gaugeMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
+                GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single(g => g.GetType() == typeof(GaugeControl));
+                Form editor = Edit(gauge);
+                Assert.Equal("Foot gyro", Field<ComboBox>(editor, "VarYComboBox").Text);
+                Field<TextBox>(editor, "NameTextBox").Text = "Left foot";
+                ((IxlaLix.ColorSelector)Field<ComboBox>(editor, "curveColorSelector")).Color = Color.Blue;
+                Field<ComboBox>(editor, "borderStyleComboBox").SelectedItem = BorderTypes.None;
+                Field<ComboBox>(editor, "VarYComboBox").Text = "Foot acc";
+                Field<Button>(editor, "OkBut").PerformClick();
+                Assert.False(editor.Visible);
+                Assert.Equal(("Left foot", Color.Blue.ToArgb(), BorderTypes.None, "Foot acc"), (gauge.Name, gauge.CurveColor.ToArgb(), gauge.BorderType, gauge.VarName));
+                Assert.Same(acc, gauge.Variable);
+
+                documentForm.ShowOscilloYt(gyro);
+                OscilloYtControl yt = Hosted<OscilloYtControl>(moviaForm).Single();
+                editor = Edit(yt);
+                Assert.Equal(10.0, ((IxlaLix.FloatTextBox)Field<TextBox>(editor, "tMaxFloatTextBox")).Value);
+                Field<TextBox>(editor, "tMaxFloatTextBox").Text = "4";
+                Field<TextBox>(editor, "maxFloatTextBox").Text = "250";
+                Field<Button>(editor, "OkBut").PerformClick();
+                Assert.Equal((4.0, 250.0), (yt.TimeWindow, yt.MaxAccessibleRange));
+
+                OscilloYXControl yx = Hosted<OscilloYXControl>(moviaForm).Single();
+                editor = Edit(yx);
+                Assert.Equal("Foot acc", Field<ComboBox>(editor, "VarXComboBox").Text);
+                Field<ComboBox>(editor, "VarXComboBox").Text = "Foot gyro";
+                Field<Button>(editor, "OkBut").PerformClick();
+                Assert.Same(gyro, yx.VariableX);
+            }
+            finally
+            {
+                foreach (var display in Hosted<GaugeControl>(moviaForm))
+                    display.Editor?.Dispose();
+                moviaForm.Close();
+                moviaForm.Dispose();
+                VarDefinitions._Vars.Remove(gyro);
+                VarDefinitions._Vars.Remove(acc);
+            }
+        }
+    }
+}
