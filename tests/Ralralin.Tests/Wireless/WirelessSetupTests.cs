@@ -117,5 +117,33 @@ namespace Ralralin.Tests.Wireless
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void AMovellaDotInReachIsFoundByTheScanAndRecordedWithTheDocument()
+        {
+            var dot = new MovellaDotPcSdk.XsPortInfo("D4:22:CD:00:36:04");
+            MovellaDotPcSdk.XsDotConnectionManager.Available.Add(dot);
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                var document = new CDocument("walk");
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                Item(documentForm.MainMenuStrip, "wirelessSensorsMenuItem").PerformClick();
+                WirelessSensorSetupForm setup = documentForm.WirelessSensorsSetupForm;
+                ((Button)setup.Controls.Find("scanButton", true).Single()).PerformClick();
+
+                var sensor = Assert.IsType<WirelessSensor.XsDot.WlXsDotSensor>(Assert.Single(document.WirelessSensors));
+                Assert.Equal(("DOT D4:22:CD:00:36:04", WlSensorManufacturers.Movella, 16), (sensor.Name, sensor.Manufacturer, sensor.Count));
+                ((NumericUpDown)setup.Controls.Find("durationUpDown", true).Single()).Value = 0.2m;
+                ((Button)setup.Controls.Find("recordButton", true).Single()).PerformClick();
+                Assert.Equal(16, document.Variables.OfType<CWlChannelVar>().Count(v => v.Channel.OwnerSensor == document.WirelessSensors[0]));
+            }
+            finally
+            {
+                MovellaDotPcSdk.XsDotConnectionManager.Available.Remove(dot);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
     }
 }

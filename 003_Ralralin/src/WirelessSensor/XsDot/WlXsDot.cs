@@ -468,6 +468,7 @@ namespace Ralralin.WirelessSensor.XsDot
 
             foreach (var sensor in theSensors)
             {
+                sensor.PrepareToRecord(duration);
                 sensor.BufferedPackets.Clear();
             }
             // Only these durations in seconds set a recording length, e.g. 60 does and 45 does

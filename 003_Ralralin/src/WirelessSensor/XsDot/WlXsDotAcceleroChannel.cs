@@ -10,8 +10,7 @@ namespace Ralralin.WirelessSensor.XsDot
     public class WlXsDotAcceleroChannel : WlXsDotChannel
     {
         /// <summary>
-        /// These fields hide the base class's private scale fields, but the overrides below do not
-        /// read them.
+        /// The scales set for this channel, else those of its type.
         /// </summary>
         private float[] scaleMinValues;
         private float[] scaleMaxValues;
@@ -29,23 +28,25 @@ namespace Ralralin.WirelessSensor.XsDot
         public WlXsDotAcceleroChannel(WlXsDotSensor ownerSensor, int channelIndex) : this(ownerSensor, channelIndex, WlSensorAxis.X) { ; }
         public WlXsDotAcceleroChannel(WlXsDotSensor ownerSensor, int channelIndex, WlSensorAxis axis)
             : base(ownerSensor, WlChannelTypes.acceleroChannelType, channelIndex, axis)
-        { ; }
+        { freeAcceleration = ownerSensor.FreeAccelerationsUsed; }
 
-        /// <summary>
-        /// Overrides the base Init and also does nothing.
-        /// </summary>
         protected override void Init()
         {
-           
+            base.Init();
         }
 
         public override WlChannel Copy()
         {
-            return null;
+            WlXsDotAcceleroChannel channel = new WlXsDotAcceleroChannel();
+            channel.Copy(this);
+            return channel;
         }
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
+            base.Copy(channel, channelDataCopyMode);
+            if (channel is WlXsDotAcceleroChannel c)
+                freeAcceleration = c.freeAcceleration;
         }
 
         /// <summary>
@@ -61,14 +62,11 @@ namespace Ralralin.WirelessSensor.XsDot
         }
 
         /// <summary>
-        /// Always reads true; assigning false has no effect.
-        /// </summary>
+        /// Whether the channel holds the acceleration less gravity the sensor computes.</summary>
         public virtual bool FreeAcceleration
         {
-            get { return true; }
-            set
-            {
-            }
+            get { return freeAcceleration; }
+            set { freeAcceleration = value; }
         }
 
         /// <summary>
@@ -81,37 +79,44 @@ namespace Ralralin.WirelessSensor.XsDot
 
         public override void PutTo(BinaryWriter writer)
         {
+            base.PutTo(writer);
+            writer.Write(freeAcceleration);
         }
 
         public override void GetFrom(BinaryReader reader, int version)
         {
+            base.GetFrom(reader, version);
+            freeAcceleration = reader.ReadBoolean();
         }
 
         public static new void CompleteDictionary(XmlDictionary dictionary)
         {
+            AddStringToDictionary(dictionary, XmlElem_WlXsDotAcceleroChannel);
         }
 
         /// <summary>
-        /// Read as null; assignments are dropped.
+        /// The scales set, else those of the channel type.
         /// </summary>
         public override float[] ScaleMinValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMinValues ?? base.ScaleMinValues; }
+            set { scaleMinValues = value; }
         }
         
         public override float[] ScaleMaxValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMaxValues ?? base.ScaleMaxValues; }
+            set { scaleMaxValues = value; }
         }
 
         public override void GetSetupFrom(XmlReader reader)
         {
+            base.GetSetupFrom(reader);
         }
 
         public override void PutSetupTo(XmlWriter writer)
         {
+            base.PutSetupTo(writer);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <summary>
     /// Initializes a new instance of the WlXsDotAngleChannel with the specified WlXsDotSensor.
     /// </summary>
-    public WlXsDotAngleChannel(WlXsDotSensor ownerSensor)
+    public WlXsDotAngleChannel(WlXsDotSensor ownerSensor) : this(ownerSensor, 0, WlSensorAngleComp.Roll)
     {
     }
 
@@ -51,7 +51,9 @@ namespace Ralralin.WirelessSensor.XsDot
     /// angle component.
     /// </summary>
     public WlXsDotAngleChannel(WlXsDotSensor ownerSensor, int channelIndex, WlSensorAngleComp angleComponent)
+      : base(ownerSensor, WlChannelTypes.kEulerAngles, channelIndex, WlSensorAxis.NONE)
     {
+      this.angleComponent = angleComponent;
     }
 
     /// <summary>
@@ -59,6 +61,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     protected override void Init()
     {
+      base.Init();
     }
 
     /// <summary>
@@ -67,9 +70,9 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <returns></returns>
     public override WlChannel Copy()
     {
-      // Copy returns a WlChannel, so callers that need the angle channel type must cast the
-      // result.
-      return null;
+      WlXsDotAngleChannel channel = new WlXsDotAngleChannel();
+      channel.Copy(this);
+      return channel;
     }
 
     /// <summary>
@@ -79,6 +82,9 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <param name="channelDataCopyMode">CopyReference (default) will use references of values instead of copying them</param>
     public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
     {
+      base.Copy(channel, channelDataCopyMode);
+      if (channel is WlXsDotAngleChannel c)
+        angleComponent = c.angleComponent;
     }
 
     #endregion
@@ -97,22 +103,22 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <summary>
     /// Gets or sets the angle component.
     /// </summary>
-    public WlSensorAngleComp AngleComponent { get => default(WlSensorAngleComp); set { } }
+    public WlSensorAngleComp AngleComponent { get => angleComponent; set => angleComponent = value; }
 
     /// <summary>
     /// Gets the suffix of the sensor angle type.
     /// </summary>
-    public override string Suffix => null;
+    public override string Suffix => angleComponent.ToString();
 
     /// <summary>
     /// Gets or sets the replacement for min scale bar.
     /// </summary>
-    public override float[] ScaleMinValues { get => null; set { } }
+    public override float[] ScaleMinValues { get => scaleMinValues ?? base.ScaleMinValues; set => scaleMinValues = value; }
 
     /// <summary>
     /// Gets or sets the replacement for max scale bar.
     /// </summary>
-    public override float[] ScaleMaxValues { get => null; set { } }
+    public override float[] ScaleMaxValues { get => scaleMaxValues ?? base.ScaleMaxValues; set => scaleMaxValues = value; }
     #endregion
 
     #region Xml xml methods
@@ -121,14 +127,36 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
     {
+      AddStringToDictionary(dictionary, XmlElem_WlXsDotAngleChannel);
     }
     
     /// <summary>
     /// Loads the channel properties
     /// </summary>
     /// <param name="reader">The reader to load from</param>
+    protected override void ReadSetupElement(XmlReader reader)
+    {
+      if (reader.Name == XmlElem_AngleComponent)
+        angleComponent = (WlSensorAngleComp)System.Enum.Parse(typeof(WlSensorAngleComp), reader.ReadElementContentAsString(), true);
+      else
+        base.ReadSetupElement(reader);
+    }
+
+    public override void PutTo(System.IO.BinaryWriter writer)
+    {
+      base.PutTo(writer);
+      writer.Write((int)angleComponent);
+    }
+
+    public override void GetFrom(System.IO.BinaryReader reader, int version)
+    {
+      base.GetFrom(reader, version);
+      angleComponent = (WlSensorAngleComp)reader.ReadInt32();
+    }
+
     public override void GetSetupFrom(XmlReader reader)
     {
+      base.GetSetupFrom(reader);
     }
 
     /// <summary>
@@ -137,6 +165,8 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <param name="writer">The writer to save to</param>
     public override void PutSetupTo(XmlWriter writer)
     {
+      base.PutSetupTo(writer);
+      writer.WriteElementString(XmlElem_AngleComponent, angleComponent.ToString());
     }
     #endregion
   }

@@ -18,9 +18,7 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         public override int DataCount
         {
-            // Always reports zero samples, so callers looping up to DataCount read nothing from
-            // this channel.
-            get { return 0; }
+            get { return recordedData == null ? 0 : recordedData.Count; }
         }
 
         /// <summary>
@@ -28,12 +26,11 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         public override object RawData
         {
-            // No latest sample is exposed; callers must handle a null result.
-            get { return null; }
+            get { return recordedData; }
         }
 
         /// <summary>
-        /// Reports the rate as settable, although the Frequency setter below keeps nothing.
+        /// The rate is the sensor's, which the channel can set.
         /// </summary>
         public override bool FrequencyIsProgrammable
         {
@@ -41,27 +38,27 @@ namespace Ralralin.WirelessSensor.XsDot
         }
 
         /// <summary>
-        /// Reads back 0 whatever was assigned, so nothing may divide by this value.
+        /// The sensor's data rate, Hz (0 without a sensor).
         /// </summary>
         public override float Frequency
         {
-            get { return 0; }
-            set { }
+            get { return ownerSensor == null ? 0 : ownerSensor.DataFrequency; }
+            set { ownerSensor.DataFrequency = value; }
         }
 
         /// <summary>
-        /// Reading gives null and assigning is ignored, so no scale survives a round trip here.
+        /// The scales set, else those of the channel type.
         /// </summary>
         public override float[] ScaleMinValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMinValues ?? channelType.GetMinScaleValue(ownerSensor?.SensorType ?? WlSensorModels.XsDot, SensorConfiguration); }
+            set { scaleMinValues = value; }
         }
 
         public override float[] ScaleMaxValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMaxValues ?? channelType.GetMaxScaleValue(ownerSensor?.SensorType ?? WlSensorModels.XsDot, SensorConfiguration); }
+            set { scaleMaxValues = value; }
         }
 
         /// <summary>
@@ -146,32 +143,64 @@ namespace Ralralin.WirelessSensor.XsDot
 
         protected override void Init()
         {
-
+            base.Init();
+            recordedData = null;
+            recordedLostFlags = null;
+            FBdata = null;
+            FBlostFlags = null;
+            FBDataIdx = 0;
+            expectedDataCount = 0;
+            lastData = 0;
+            firstTimeFine = 0;
+            receivedDataCount = 0;
         }
 
         // First method call for a recording
         public override void PrepareToRecord(double duration)
         {
+            base.PrepareToRecord(duration);
+            // 10% headroom over the duration, and 200 spare samples.
+            expectedDataCount = (int)(duration * 1.1 * Frequency) + 200;
+            recordedData = new List<double>(expectedDataCount);
+            recordedLostFlags = new List<bool>(expectedDataCount);
+            FBdata = new double[FBdataLength];
+            FBlostFlags = new bool[FBdataLength];
+            FBDataIdx = 0;
+            // sampleTimeFine counts microseconds.
+            expectedDeltaTimeFine = Frequency > 0 ? (uint)Math.Round(1e6 / Frequency) : 0;
+            firstTimeFine = 0;
+            receivedDataCount = 0;
+            startTime = DateTime.Now;
         }
 
         // First method call for a live captation
         public override void LiveCaptureStarting()
         {
+            base.LiveCaptureStarting();
+            FBDataIdx = 0;
         }
 
         // Last method call for a recording or a capture
         public override void EndRecording()
         {
-            // nothing is doing
+            base.EndRecording();
+            stopTime = DateTime.Now;
         }
 
         // Initialize the values to be ignored at beginning of recording
         public void SuppressFirstDatas(uint syncTimeFineIndex)
         {
+            // Drops the samples taken before the time the sensors are synchronised at.
+            if (recordedData == null || expectedDeltaTimeFine == 0 || syncTimeFineIndex <= firstTimeFine)
+                return;
+            int count = Math.Min(recordedData.Count, (int)((syncTimeFineIndex - firstTimeFine) / expectedDeltaTimeFine));
+            recordedData.RemoveRange(0, count);
+            recordedLostFlags.RemoveRange(0, count);
+            firstTimeFine += (uint)count * expectedDeltaTimeFine;
         }
 
         /// <summary>
-        /// Always true, so a wait on this flag ends at once.
+        /// The samples come as they are streamed: nothing is left to wait for.
         /// </summary>
         public override bool IsRecordingFinished
         {
@@ -183,43 +212,90 @@ namespace Ralralin.WirelessSensor.XsDot
         // Adds a data
         public bool PushData(double value, uint timeFine)
         {
+            // A sample is stored at the place its time gives; the samples missing before it repeat the last value,
+            // flagged lost. False when the channel is not recording.
+            if (recordedData == null)
+                return false;
+            if (receivedDataCount++ == 0)
+                firstTimeFine = timeFine;
+            int index = expectedDeltaTimeFine == 0 || timeFine < firstTimeFine ? recordedData.Count
+                : (int)((timeFine - firstTimeFine + expectedDeltaTimeFine / 2) / expectedDeltaTimeFine);
+            if (index < recordedData.Count)
+                return false;
+            while (recordedData.Count < index)
+            {
+                recordedData.Add(lastData);
+                recordedLostFlags.Add(true);
+                OnLost();
+            }
+            recordedData.Add(value);
+            recordedLostFlags.Add(false);
+            lastData = value;
+            FBDataIdx = (FBDataIdx + 1) % FBdataLength;
+            FBdata[FBDataIdx] = value;
+            DataReceived?.Invoke();
             return true;
         }
 
         /// <summary>
-        /// Always 0, whatever the indices.
+        /// Samples received from oldIndex up to newIndex, within those recorded.
         /// </summary>
         public override int GetDataCountReceivedBetween(int oldIndex, int newIndex)
         {
-            return 0;
+            return recordedData == null ? 0 : Math.Min(recordedData.Count, newIndex) - oldIndex;
         }
 
         // Gets a sensor data
         public override bool GetData(int index, out double value)
         {
+            value = 0;
+            if (recordedData == null || index < 0 || index >= recordedData.Count)
+                return false;
             value = recordedData[index];
             return !recordedLostFlags[index];
         }
 
         /// <summary>
-        /// Always returns false with value 0, so callers must treat the result as unavailable.
+        /// A sample of the feedback ring: 0 the newest, negative offsets back in time.
         /// </summary>
         public override bool GetFBData(int beforeIndex, int indexOffset, out double value)
         {
             value = 0;
-            return false;
+            if (FBdata == null || indexOffset > 0 || indexOffset <= -FBdataLength)
+                return false;
+            value = FBdata[(FBDataIdx + indexOffset + FBdataLength) % FBdataLength];
+            return true;
         }
         
         /// <summary>
-        /// Returns null rather than a new channel; callers must check before use.
+        /// A channel of the same kind sharing the samples of this one.
         /// </summary>
         public override WlChannel Copy()
         {
-            return null;
+            WlXsDotChannel channel = new WlXsDotChannel();
+            channel.Copy(this);
+            return channel;
         }
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
+            base.Copy(channel, channelDataCopyMode);
+            // The copy shares the samples of the channel it copies.
+            if (channel is WlXsDotChannel c && channelDataCopyMode != ChannelDataCopyModes.nocopy)
+            {
+                recordedData = c.recordedData;
+                recordedLostFlags = c.recordedLostFlags;
+                FBdata = c.FBdata;
+                FBlostFlags = c.FBlostFlags;
+                FBDataIdx = c.FBDataIdx;
+                expectedDataCount = c.expectedDataCount;
+                expectedDeltaTimeFine = c.expectedDeltaTimeFine;
+                firstTimeFine = c.firstTimeFine;
+                receivedDataCount = c.receivedDataCount;
+                lastData = c.lastData;
+                startTime = c.startTime;
+                stopTime = c.stopTime;
+            }
         }
         
         // Removes the data which are seen as spurious or resulting of a noise
@@ -230,6 +306,8 @@ namespace Ralralin.WirelessSensor.XsDot
                 
         protected override void SetData4Interpol(int index, double value)
         {
+            if (recordedData != null && index >= 0 && index < recordedData.Count)
+                recordedData[index] = value;
         }
 
         /// <summary>
@@ -238,12 +316,12 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         protected override bool GetData4Interpol(int index, out double value)
         {
-            value = recordedData[index];
-            return !recordedLostFlags[index];
+            return GetData(index, out value);
         }
 
         protected override void SetData4Smooth(int index, double value)
         {
+            SetData4Interpol(index, value);
         }
 
         /// <summary>
@@ -252,28 +330,58 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         protected override bool GetData4Smooth(int index, out double value)
         {
-            value = recordedData[index];
-            return !recordedLostFlags[index];
+            return GetData(index, out value);
         }
 
         public override void PutTo(BinaryWriter writer)
         {
+            base.PutTo(writer);
+            int count = DataCount;
+            writer.Write(count);
+            for (int i = 0; i < count; i++)
+            {
+                writer.Write(recordedData[i]);
+                writer.Write(recordedLostFlags[i]);
+            }
         }
 
         public override void GetFrom(BinaryReader reader, int version)
         {
+            base.GetFrom(reader, version);
+            int count = reader.ReadInt32();
+            recordedData = new List<double>(count);
+            recordedLostFlags = new List<bool>(count);
+            for (int i = 0; i < count; i++)
+            {
+                recordedData.Add(reader.ReadDouble());
+                recordedLostFlags.Add(reader.ReadBoolean());
+            }
         }
 
         public static void CompleteDictionary(XmlDictionary dictionary)
         {
+            AddStringToDictionary(dictionary, XmlElem_WlXsDotChannel);
         }
 
         public override void GetSetupFrom(XmlReader reader)
         {
+            // The reader is on the channel's element: its settings, then what the channel kind adds, then its end.
+            base.GetSetupFrom(reader);
+            reader.ReadEndElement();
+            while (reader.IsStartElement())
+                ReadSetupElement(reader);
+            reader.ReadEndElement();
+        }
+
+        /// <summary>Reads an element a channel kind adds to the setup; the others are passed over.</summary>
+        protected virtual void ReadSetupElement(XmlReader reader)
+        {
+            reader.Skip();
         }
 
         public override void PutSetupTo(XmlWriter writer)
         {
+            base.PutSetupTo(writer);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Ralralin.WirelessSensor.XsDot
     public class WlXsDotGyroChannel : WlXsDotChannel
     {
         /// <summary>
-        /// These fields hide the base class's scale fields and are not read by the overrides here.
+        /// The scales set for this channel, else those of its type.
         /// </summary>
         private float[] scaleMinValues;
         private float[] scaleMaxValues;
@@ -25,16 +25,19 @@ namespace Ralralin.WirelessSensor.XsDot
 
         protected override void Init()
         {
-
+            base.Init();
         }
 
         public override WlChannel Copy()
         {
-            return null;
+            WlXsDotGyroChannel channel = new WlXsDotGyroChannel();
+            channel.Copy(this);
+            return channel;
         }
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
+            base.Copy(channel, channelDataCopyMode);
         }
 
         /// <summary>
@@ -46,18 +49,18 @@ namespace Ralralin.WirelessSensor.XsDot
         }
 
         /// <summary>
-        /// Always read as null; assigned scales are discarded.
+        /// The scales set, else those of the channel type.
         /// </summary>
         public override float[] ScaleMinValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMinValues ?? base.ScaleMinValues; }
+            set { scaleMinValues = value; }
         }
         
         public override float[] ScaleMaxValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMaxValues ?? base.ScaleMaxValues; }
+            set { scaleMaxValues = value; }
         }
         /// <summary>
         /// Fixed at 0 for this channel.
@@ -73,14 +76,17 @@ namespace Ralralin.WirelessSensor.XsDot
 
         public static new void CompleteDictionary(XmlDictionary dictionary)
         {
+            AddStringToDictionary(dictionary, XmlElem_WlXsDotGyroChannel);
         }
 
         public override void GetSetupFrom(XmlReader reader)
         {
+            base.GetSetupFrom(reader);
         }
 
         public override void PutSetupTo(XmlWriter writer)
         {
+            base.PutSetupTo(writer);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Ralralin.WirelessSensor.XsDot
     {
 
         /// <summary>
-        /// These fields hide the base class's scale fields and are not read here.
+        /// The scales set for this channel, else those of its type.
         /// </summary>
         private float[] scaleMinValues;
         private float[] scaleMaxValues;
@@ -29,16 +29,19 @@ namespace Ralralin.WirelessSensor.XsDot
 
         protected override void Init()
         {
-
+            base.Init();
         }
 
         public override WlChannel Copy()
         {
-            return null;
+            WlXsDotMagnetoChannel channel = new WlXsDotMagnetoChannel();
+            channel.Copy(this);
+            return channel;
         }
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
+            base.Copy(channel, channelDataCopyMode);
         }
 
         /// <summary>
@@ -50,31 +53,34 @@ namespace Ralralin.WirelessSensor.XsDot
         }
 
         /// <summary>
-        /// Reading gives null, and setting has no lasting effect.
+        /// The scales set, else those of the channel type.
         /// </summary>
         public override float[] ScaleMinValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMinValues ?? base.ScaleMinValues; }
+            set { scaleMinValues = value; }
         }
 
         public override float[] ScaleMaxValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMaxValues ?? base.ScaleMaxValues; }
+            set { scaleMaxValues = value; }
         }
 
         public static new void CompleteDictionary(XmlDictionary dictionary)
         {
+            AddStringToDictionary(dictionary, XmlElem_WlXsDotMagnetoChannel);
         }
 
 
         public override void GetSetupFrom(XmlReader reader)
         {
+            base.GetSetupFrom(reader);
         }
 
         public override void PutSetupTo(XmlWriter writer)
         {
+            base.PutSetupTo(writer);
         }
 
     }

@@ -13,9 +13,6 @@ namespace Ralralin.WirelessSensor.XsDot
         // Contants for XsDot managment
         public const string XmlElem_WlXsDotQuaternionChannel = "WlXsDotQuaternionChannel";
 
-        /// <summary>
-        /// This field is not read; the QuaternionComponent property below returns a fixed default.
-        /// </summary>
         private WlSensorQuaternionComp quaternionComponent;
         private float[] scaleMinValues;
         private float[] scaleMaxValues;
@@ -27,8 +24,7 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         public WlXsDotQuaternionChannel() : base() { }
         /// <summary>
-        /// The component is passed through the QuaternionComponent property, so whatever that
-        /// setter keeps applies here too.
+        /// The channel of one component of the orientation quaternion.
         /// </summary>
         public WlXsDotQuaternionChannel(WlXsDotSensor ownerSensor, int channelIndex, WlSensorQuaternionComp quaternionComponent) :
             base(ownerSensor, WlChannelTypes.quaternionChannelType, channelIndex, WlSensorAxis.W)
@@ -36,16 +32,21 @@ namespace Ralralin.WirelessSensor.XsDot
 
         protected override void Init()
         {
-     
+            base.Init();
         }
 
         public override WlChannel Copy()
         {
-            return null;
+            WlXsDotQuaternionChannel channel = new WlXsDotQuaternionChannel();
+            channel.Copy(this);
+            return channel;
         }
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
+            base.Copy(channel, channelDataCopyMode);
+            if (channel is WlXsDotQuaternionChannel c)
+                quaternionComponent = c.quaternionComponent;
         }
 
 
@@ -63,49 +64,67 @@ namespace Ralralin.WirelessSensor.XsDot
         /// </summary>
         public WlSensorQuaternionComp QuaternionComponent
         {
-            // Always returns default(WlSensorQuaternionComp), whatever was assigned.
-            get { return default(WlSensorQuaternionComp); }
-            set {
-            }
+            get { return quaternionComponent; }
+            set { quaternionComponent = value; }
         }
 
         /// <summary>
-        /// Null suffix: code that builds names from it must allow for null.
+        /// The component, which names the channel.
         /// </summary>
         public override string Suffix
         {
-            get
-            {
-                return null;
-            }
+            get { return quaternionComponent.ToString(); }
         }
 
         /// <summary>
-        /// Read as null; assignments are ignored.
+        /// The scales set, else those of the channel type.
         /// </summary>
         public override float[] ScaleMinValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMinValues ?? base.ScaleMinValues; }
+            set { scaleMinValues = value; }
         }
 
         public override float[] ScaleMaxValues
         {
-            get { return null; }
-            set { }
+            get { return scaleMaxValues ?? base.ScaleMaxValues; }
+            set { scaleMaxValues = value; }
         }
 
         public static new void CompleteDictionary(XmlDictionary dictionary)
         {
-        
+            AddStringToDictionary(dictionary, XmlElem_WlXsDotQuaternionChannel);
+        }
+
+        protected override void ReadSetupElement(XmlReader reader)
+        {
+            if (reader.Name == XmlElem_QuaternionComponent)
+                quaternionComponent = (WlSensorQuaternionComp)System.Enum.Parse(typeof(WlSensorQuaternionComp), reader.ReadElementContentAsString(), true);
+            else
+                base.ReadSetupElement(reader);
+        }
+
+        public override void PutTo(System.IO.BinaryWriter writer)
+        {
+            base.PutTo(writer);
+            writer.Write((int)quaternionComponent);
+        }
+
+        public override void GetFrom(System.IO.BinaryReader reader, int version)
+        {
+            base.GetFrom(reader, version);
+            quaternionComponent = (WlSensorQuaternionComp)reader.ReadInt32();
         }
 
         public override void GetSetupFrom(XmlReader reader)
         {
+            base.GetSetupFrom(reader);
         }
 
         public override void PutSetupTo(XmlWriter writer)
         {
+            base.PutSetupTo(writer);
+            writer.WriteElementString(XmlElem_QuaternionComponent, quaternionComponent.ToString());
         }
     }
 }

@@ -145,6 +145,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public WlXsDotSensor()
     {
+      InitSensor(WlSensorModels.XsDot);
     }
 
     /// <summary>
@@ -152,6 +153,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public WlXsDotSensor(WlSensorModels sensorModel)
     {
+      InitSensor(sensorModel);
     }
 
     /// <summary>
@@ -159,6 +161,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public WlXsDotSensor(WlSensorModels sensorModel,UInt64 btAddress, UInt64 deviceId = 0)
     {
+      InitSensor(sensorModel, btAddress, deviceId);
     }
 
     /// <summary>
@@ -169,6 +172,23 @@ namespace Ralralin.WirelessSensor.XsDot
                     UInt64 btAddress = 1,
                     UInt64 deviceId = 0)
     {
+      // The Bluetooth address identifies the sensor, unless it has a device id.
+      Init(sensorModel, null, deviceId != 0 ? deviceId : btAddress);
+      sampleMode = Application_classes.Preferences.WirelessSensors.XsDotPreferedSampleMode;
+      float rate = Application_classes.Preferences.WirelessSensors.XsDotPreferedOuputRate;
+      DataFrequency = rate > 0 ? OutputRates[OutputRateIndexFrom(rate)] : 60;
+      int index = 0;
+      foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+        AddChannel(new WlXsDotAcceleroChannel(this, index++, axis));
+      foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+        AddChannel(new WlXsDotGyroChannel(this, index++, axis));
+      foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+        AddChannel(new WlXsDotMagnetoChannel(this, index++, axis));
+      foreach (WlSensorAngleComp angle in new[] { WlSensorAngleComp.Roll, WlSensorAngleComp.Pitch, WlSensorAngleComp.Yaw })
+        AddChannel(new WlXsDotAngleChannel(this, index++, angle));
+      foreach (WlSensorQuaternionComp component in new[] { WlSensorQuaternionComp.W, WlSensorQuaternionComp.X, WlSensorQuaternionComp.Y, WlSensorQuaternionComp.Z })
+        AddChannel(new WlXsDotQuaternionChannel(this, index++, component));
+      UpdateChannels();
     }
 
     /// <summary>
@@ -177,6 +197,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public override void InitFromWlInertialSensorSettings()
     {
+      base.InitFromWlInertialSensorSettings();
     }
     #endregion
 
@@ -189,7 +210,9 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <returns>A new instance of this type.</returns>
     public override WlSensor Copy()
     {
-      return null;
+      WlXsDotSensor sensor = new WlXsDotSensor(SensorModel);
+      sensor.Copy(this);
+      return sensor;
     }
 
     /// <summary>
@@ -203,6 +226,18 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <param name="channelDataCopyMode">CopyReference (default) will use references of values instead of copying them</param>
     public override void Copy(WlSensor sensor, bool all = true, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
     {
+      base.Copy(sensor, all, channelDataCopyMode);
+      if (sensor is WlXsDotSensor dot)
+      {
+        portName = dot.portName;
+        bluetoothAddress = dot.bluetoothAddress;
+        sampleMode = dot.sampleMode;
+        startTime = dot.startTime;
+        SensorID = dot.SensorID;
+        HasUsb = dot.HasUsb;
+        LocationID = dot.LocationID;
+        DevicePortInfo = dot.DevicePortInfo;
+      }
     }
 
     /// <summary>
@@ -210,7 +245,12 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public static WlXsDotSensor CreateFrom(XsPortInfo portInfo)
     {
-            return null;
+      string address = portInfo.getBluetoothAddress().toStdString();
+      WlXsDotSensor sensor = CreateFrom(address, address.Length == 0 ? "USB" + portInfo.getPortNumber() : "Bluetooth");
+      sensor.DevicePortInfo = portInfo;
+      sensor.HasUsb = address.Length == 0;
+      sensor.LocationID = portInfo.getPortNumber();
+      return sensor;
     }
 
     /// <summary>
@@ -221,7 +261,16 @@ namespace Ralralin.WirelessSensor.XsDot
                                            string portName,
                                            ulong deviceId = 0)
     {
-      return null;
+      // A Bluetooth address reads as hexadecimal digits, its colons aside.
+      ulong.TryParse((btAddressStr ?? "").Replace(":", ""), System.Globalization.NumberStyles.HexNumber, null, out ulong btAddress);
+      WlXsDotSensor sensor = new WlXsDotSensor(WlSensorModels.XsDot, btAddress, deviceId)
+      {
+        BluetoothAddress = btAddressStr,
+        PortName = portName,
+        SensorID = btAddressStr,
+      };
+      sensor.Name = "DOT " + (string.IsNullOrEmpty(btAddressStr) ? portName : btAddressStr);
+      return sensor;
     }
     #endregion
 
@@ -229,7 +278,7 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <summary>
     /// Gets or sets the Size3D of the point light represented by the sensor.
     /// </summary>
-    public override Size3DF Size3D { get => default(Size3DF); set { } }
+    public override Size3DF Size3D { get => size3D; set => size3D = value; }
 
 
     /// <summary>
@@ -240,12 +289,12 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <summary>
     /// Gets sensor manufacturer. 
     /// </summary>
-    public override WlSensorManufacturers Manufacturer => default(WlSensorManufacturers);
+    public override WlSensorManufacturers Manufacturer => WlSensorManufacturers.Movella;
 
     /// <summary>
     /// Gets the gravitational constant in meters / s^2.
     /// </summary>
-    public override double G => 0;
+    public override double G => PoseEstimator.G;
 
     /// <summary>
     /// A bool indicating if current sensor admits free accelerations as output and therefore requires a specific comparison when testing 
@@ -258,11 +307,8 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public string PortName
     {
-      // The backing field is portName.
-      get => null;
-      set
-      {
-      }
+      get => portName;
+      set => portName = value;
     }
 
     /// <summary>
@@ -270,11 +316,8 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public string BluetoothAddress
     {
-      // Kept as a string, whereas the constructors take the address as a UInt64.
-      get => null;
-      set
-        {
-        }
+      get => bluetoothAddress;
+      set => bluetoothAddress = value;
     }
 
     /// <summary>
@@ -299,8 +342,11 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public static int OutputRateIndexFrom(float rate)
     {
-      // The result indexes OutputRates.
-      return 0;
+      int best = 0;
+      for (int i = 1; i < OutputRates.Length; i++)
+        if (Math.Abs(OutputRates[i] - rate) < Math.Abs(OutputRates[best] - rate))
+          best = i;
+      return best;
     }
     #endregion
 
@@ -308,23 +354,28 @@ namespace Ralralin.WirelessSensor.XsDot
     /// <summary>
     /// Names of the selectable sample modes, shared through the static sampleModes.
     /// </summary>
-    public override string[] SampleModes { get => null; set { } }
+    public override string[] SampleModes { get => sampleModes ?? (sampleModes = Enum.GetNames(typeof(XsDotPayloadModes))); set { } }
 
     /// <summary>
     /// The index of the selected sample mode, as an int matching XsDotPayloadModes.
     /// </summary>
-    public override int SampleMode { get => 0; set { } }
+    public override int SampleMode { get => sampleMode; set { sampleMode = value; UpdatePayloadMode(); } }
 
     /// <summary>
     /// Maps the selected SampleMode to the SDK payload mode that is sent to the device.
     /// </summary>
-    public XsPayloadMode SampleModeToXsPayloadMode { get => default(XsPayloadMode); }
+    public XsPayloadMode SampleModeToXsPayloadMode
+    {
+      // The modes the SDK does not name are its first custom mode.
+      get => Enum.TryParse(((XsDotPayloadModes)sampleMode).ToString(), out XsPayloadMode mode) ? mode : XsPayloadMode.CustomMode1;
+    }
 
     /// <summary>
     /// Pushes the current sample mode to the payload setting.
     /// </summary>
     private void UpdatePayloadMode()
     {
+      UpdateChannels();
     }
 
     /// <summary>
@@ -332,9 +383,20 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     private void UpdateChannels()
     {
+      // The channels the payload of the sample mode carries are those recorded.
+      string mode = ((XsDotPayloadModes)sampleMode).ToString();
+      bool quaternion = mode.Contains("Quaternion") || mode.StartsWith("HighFidelity") || mode.StartsWith("Custom");
+      bool euler = mode.Contains("Euler") || mode.StartsWith("Custom");
+      bool inertial = !mode.StartsWith("Orientation");
+      bool magnetic = mode.EndsWith("wMag") || mode.StartsWith("Complete") || mode.StartsWith("Custom");
+      foreach (WlChannel channel in channels)
+        channel.IsActivated = channel is WlXsDotQuaternionChannel ? quaternion
+          : channel is WlXsDotAngleChannel ? euler
+          : channel is WlXsDotMagnetoChannel ? magnetic && inertial
+          : inertial;
     }
 
-    public List<uint> Times { get => null; private set { } }
+    public List<uint> Times { get => times; private set => times = value; }
 
     /// <summary>
     /// Sample times are uint, so the raw counter wraps past uint.MaxValue. This method maps a raw
@@ -342,7 +404,8 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     uint UnwrapTime(uint time)
     {
-            return 0;
+      // Time since the first sample, the 32-bit counter wrapping between them.
+      return times == null || times.Count == 0 ? 0 : unchecked(time - times[0]);
     }
 
     /// <summary>
@@ -351,10 +414,20 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public void PostSynchronizeData(uint miniTimeFine)
     {
+      // Drops what each channel took before the time every sensor was streaming at.
+      foreach (WlChannel channel in channels)
+        (channel as WlXsDotChannel)?.SuppressFirstDatas(miniTimeFine);
+      times?.RemoveAll(t => unchecked((int)(t - miniTimeFine)) < 0);
     }
 
     public override void PrepareToRecord(double duration)
     {
+      base.PrepareToRecord(duration);
+      times = new List<uint>();
+      BufferedPackets.Clear();
+      startTime = DateTime.Now;
+      RunningStatus = RunningStatuses.Stopped;
+      StopRecording = ButtonPressed = false;
     }
 
     /// <summary>
@@ -362,6 +435,11 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public void CheckPoseToCompute(uint di = 1)
     {
+      // The pose is that of the last orientation received.
+      int last = channels.OfType<WlXsDotQuaternionChannel>().Select(c => c.DataCount).DefaultIfEmpty(0).Min() - 1;
+      VELDENOR.QuaternionD q = last >= 0 ? GetQuaternion(last) : null;
+      if (q != null && di > 0)
+        CurrentPose = new WlPose(q);
     }
 
     /// <summary>
@@ -375,6 +453,8 @@ namespace Ralralin.WirelessSensor.XsDot
     public override void ComputeLinearAccAndPositions(bool computeAcc = false,
                                             bool computePosition = true)
     {
+      // The accelerations the sensor gives are already free of gravity.
+      base.ComputeLinearAccAndPositions(computeAcc, computePosition);
     }
 
     /// <summary>
@@ -382,6 +462,12 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public override void PutTo(BinaryWriter writer)
     {
+      base.PutTo(writer);
+      writer.Write(portName ?? "");
+      writer.Write(bluetoothAddress ?? "");
+      writer.Write(SensorID ?? "");
+      writer.Write(HasUsb);
+      writer.Write(LocationID);
     }
 
     /// <summary>
@@ -391,7 +477,9 @@ namespace Ralralin.WirelessSensor.XsDot
                                  int version,
                                  WlSensorModels sensorModel)
     {
-      return null;
+      WlXsDotSensor sensor = new WlXsDotSensor(sensorModel);
+      sensor.GetFrom(reader, version);
+      return sensor;
     }
 
     /// <summary>
@@ -399,6 +487,12 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public override void GetFrom(BinaryReader reader, int version)
     {
+      base.GetFrom(reader, version);
+      portName = reader.ReadString();
+      bluetoothAddress = reader.ReadString();
+      SensorID = reader.ReadString();
+      HasUsb = reader.ReadBoolean();
+      LocationID = reader.ReadInt64();
     }
     #endregion
 
@@ -408,6 +502,13 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public static void CompleteDictionary(System.Xml.XmlDictionary dictionary)
     {
+      WlChannel.AddStringToDictionary(dictionary, XmlElem_WlXsDotSensor);
+      WlXsDotChannel.CompleteDictionary(dictionary);
+      WlXsDotAcceleroChannel.CompleteDictionary(dictionary);
+      WlXsDotGyroChannel.CompleteDictionary(dictionary);
+      WlXsDotMagnetoChannel.CompleteDictionary(dictionary);
+      WlXsDotAngleChannel.CompleteDictionary(dictionary);
+      WlXsDotQuaternionChannel.CompleteDictionary(dictionary);
     }
 
     /// <summary>
@@ -415,6 +516,12 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public override void GetSetupFrom(XmlReader reader)
     {
+      reader.ReadStartElement(XmlElem_WlXsDotSensor);
+      portName = reader.ReadElementContentAsString("PortName", "");
+      bluetoothAddress = reader.ReadElementContentAsString("BluetoothAddress", "");
+      SensorID = bluetoothAddress;
+      base.GetSetupFrom(reader);
+      reader.ReadEndElement();
     }
 
     /// <summary>
@@ -422,7 +529,15 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public override WlChannel GetChannelToLoad(XmlReader reader)
     {
-      return null;
+      switch (reader.Name)
+      {
+        case WlXsDotAcceleroChannel.XmlElem_WlXsDotAcceleroChannel: return new WlXsDotAcceleroChannel(this);
+        case WlXsDotGyroChannel.XmlElem_WlXsDotGyroChannel: return new WlXsDotGyroChannel(this);
+        case WlXsDotMagnetoChannel.XmlElem_WlXsDotMagnetoChannel: return new WlXsDotMagnetoChannel(this);
+        case WlXsDotAngleChannel.XmlElem_WlXsDotAngleChannel: return new WlXsDotAngleChannel(this);
+        case WlXsDotQuaternionChannel.XmlElem_WlXsDotQuaternionChannel: return new WlXsDotQuaternionChannel(this);
+        default: return null;
+      }
     }
 
     /// <summary>
@@ -430,6 +545,11 @@ namespace Ralralin.WirelessSensor.XsDot
     /// </summary>
     public override void PutSetupTo(XmlWriter writer)
     {
+      writer.WriteStartElement(XmlElem_WlXsDotSensor);
+      writer.WriteElementString("PortName", portName ?? "");
+      writer.WriteElementString("BluetoothAddress", bluetoothAddress ?? "");
+      base.PutSetupTo(writer);
+      writer.WriteEndElement();
     }
     #endregion
   }
