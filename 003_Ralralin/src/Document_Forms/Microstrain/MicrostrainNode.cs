@@ -109,6 +109,7 @@ namespace Ralralin.Document_Forms.Microstrain
       Name = MicrostrainNode.GetModelName(modelNumber);
       this.serialID = serialID;
       address = nodeAddress;
+      channels = new MicrostrainChannels() { Node = this };
     }
 
     // ................................................................................
@@ -181,6 +182,13 @@ namespace Ralralin.Document_Forms.Microstrain
     // ................................................................................
     public void CreateChannels()
     {
+      // The channels already made for the node are kept.
+      if (Channels.Count > 0)
+      {
+        activeChannelsCount = Channels.Count;
+        return;
+      }
+
       // Reset amount of used channels
       activeChannelsCount = 0;
 
@@ -1318,7 +1326,7 @@ namespace Ralralin.Document_Forms.Microstrain
 
       // Wait and receiving sampling
       // #########################################################################
-      streamingThread = new Thread(ReadSamplingData);
+      streamingThread = new Thread(ReadSamplingData) { IsBackground = true };
       // The thread receives the port and the callback as an object array in that order, and
       // ReadSamplingData reads the callback at index 1.
       streamingThread.Start(new object[] { serialPort, onNewStreamDataReceivedClbk });
@@ -1348,7 +1356,7 @@ namespace Ralralin.Document_Forms.Microstrain
           InputBufferStation.ClearResponseState();
           // This busy-waits with no timeout, and Stopped is checked only after a packet arrives,
           // so the thread exits only once another packet comes in.
-          while (!InputBufferStation.CheckResponseState())
+          while (!InputBufferStation.CheckResponseState() && !Stopped)
             Thread.Sleep(1);
 
           // Check if stopped

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -96,12 +97,32 @@ namespace Ralralin.Document_Forms.Microstrain
 
             for (int i = 0; i < channelsCount; i++)
                 data[i] = new List<float>();
+
+            pen = new Pen(gridColor);
+            brush = new SolidBrush(Color.Black);
+            worker = new BackgroundWorker();
+            worker.DoWork += worker_DoWork;
+            panel1.Resize += panel1_Resize;
+            panel1.MouseMove += (s, e) => { hoverX = e.X; hoverY = e.Y; UpdateTips(); };
+            buttonNodeDetail.Click += buttonNodeDetail_Click;
+            FormClosing += MicrostrainRTStreamingForm_FormClosing;
+            worker.RunWorkerCompleted += (s, e) => { if (e.Error != null) statusStrip1.Items.Add(e.Error.Message); };
+            Load += (s, e) => { panel1_Resize(panel1, e); worker.RunWorkerAsync(); };
         }
+
+        /// <summary>Samples the node streamed, per channel, oldest first.</summary>
+        public IReadOnlyList<float>[] Data => data;
         #endregion
         #region Form Callbacks
         private void MicrostrainRTStreamingForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            return;
+            // The node stops streaming, and the form waits for the end of its reading.
+            node.Stopped = true;
+            if (node.SamplingStarted)
+            {
+                station.StopNode(node.Address);
+                node.WaitEndOfRTStreaming();
+            }
         }
 
         private void OnDocumentsChanged(object sender, EventArgs e)
@@ -111,7 +132,17 @@ namespace Ralralin.Document_Forms.Microstrain
 
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            return;
+            // The node streams into its channels for as long as the form is open.
+            node.Stopped = false;
+            node.PrepareChannels((int)Math.Max(1000, 3600 * node.Channels.Frequency));
+            try
+            {
+                node.InitiateRTStreaming(station.Port, isSweepEndList => UpdateData());
+            }
+            catch (MSException ex)
+            {
+                BeginInvoke(new Action(() => statusStrip1.Items.Add(ex.Message)));
+            }
         }
         #endregion
         #region Drawing
@@ -120,50 +151,94 @@ namespace Ralralin.Document_Forms.Microstrain
 
         private void FillBackground(Graphics g)
         {
-            return;
+            g.Clear(graphBackgroundColor);
+            for (int x = 0; x < panel1.Width; x += 50)
+                g.DrawLine(pen, x, 0, x, panel1.Height);
+            for (int y = 0; y < panel1.Height; y += 50)
+                g.DrawLine(pen, 0, y, panel1.Width, y);
         }
 
         #endregion
 
         private void panel1_Resize(object sender, EventArgs e)
         {
-            return;
+            maxDataCount = Math.Max(1, panel1.ClientSize.Width);
+            panel1.Invalidate();
         }
 
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
-            return;
+            // The curves of the channels over the range of their samples, the newest on the right.
+            FillBackground(e.Graphics);
+            GraphicsPath[] paths = new GraphicsPath[data.Length];
+            drawMutex.WaitOne();
+            try
+            {
+                var all = data.SelectMany(d => d).ToList();
+                minY = all.Count > 0 ? all.Min() : 0;
+                maxY = all.Count > 0 ? all.Max() : 1;
+                if (maxY <= minY)
+                    maxY = minY + 1;
+                scaleX = 1;
+                scaleY = (panel1.ClientSize.Height - 1) / (maxY - minY);
+                for (int i = 0; i < data.Length; i++)
+                {
+                    paths[i] = new GraphicsPath();
+                    PointF[] points = data[i].Select((v, k) => new PointF((float)(k * scaleX), (float)(panel1.ClientSize.Height - 1 - (v - minY) * scaleY))).ToArray();
+                    if (points.Length > 1)
+                        paths[i].AddLines(points);
+                }
+            }
+            finally
+            {
+                drawMutex.ReleaseMutex();
+            }
+            DrawCurves(e.Graphics, paths);
+            DrawTips(e.Graphics);
         }
 
         #region Tips
         private void UpdateTips()
         {
-            return;
+            if (maxDataCount <= 0 || data.Length == 0)
+                return;
+            hoverIndex = Math.Max(0, Math.Min(hoverX, data.Max(d => d.Count) - 1));
+            panel1.Invalidate();
         }
 
 
         private void DrawTips(Graphics g)
         {
-
-            return;
+            // The values of the channels at the sample under the mouse.
+            Point location = GetTipLocation(hoverX, hoverY);
+            for (int i = 0; i < data.Length; i++)
+                if (hoverIndex < data[i].Count)
+                {
+                    brush.Color = colors[i % colors.Length];
+                    g.DrawString(node.Channels[i].Name + ": " + data[i][hoverIndex], Font, brush, location.X, location.Y + 14 * i);
+                }
         }
 
         private Point GetTipLocation(int x, int y)
         {
-            return new Point(0, 0);
-
+            // Beside the mouse, kept inside the panel.
+            return new Point(Math.Min(x + 10, Math.Max(0, panel1.ClientSize.Width - 120)), Math.Min(y + 10, Math.Max(0, panel1.ClientSize.Height - 14 * data.Length)));
         }
 
         private void DrawCurves(Graphics g, GraphicsPath[] paths)
         {
-            return;
+            for (int i = 0; i < paths.Length; i++)
+                using (Pen curve = new Pen(colors[i % colors.Length], 2))
+                    g.DrawPath(curve, paths[i]);
         }
 
         #endregion
 
         private void buttonNodeDetail_Click(object sender, EventArgs e)
         {
-            return;
+            MessageBox.Show(this, "Address: " + node.Address + Environment.NewLine + "Model: " + node.ModelName + " (" + node.ModelNumber.ToString("X4") + ")"
+                + Environment.NewLine + "Serial: " + node.SerialID.ToString("X4") + "." + node.SerialNumber.ToString("X6")
+                + Environment.NewLine + "Channels: " + string.Join(", ", node.Channels.Select(c => c.Name + c.Unit)), Text);
         }
 
         #region Update and Refresh
@@ -172,12 +247,33 @@ namespace Ralralin.Document_Forms.Microstrain
         //--------------------------------------------
         private void UpdateData()
         {
-            return;
+            // The last sample of each channel.
+            float[] values = new float[node.Channels.Count];
+            for (int i = 0; i < values.Length; i++)
+                values[i] = (float)node.Channels[i].GetValue(node.Channels[i].SamplesCount - 1);
+            OnNodeData(node, values);
         }
 
         private void OnNodeData(MicrostrainNode sourceNode, float[] values)
         {
-            return;
+            drawMutex.WaitOne();
+            try
+            {
+                if (data.Length != values.Length)
+                    data = values.Select(v => new List<float>()).ToArray();
+                for (int i = 0; i < values.Length; i++)
+                {
+                    data[i].Add(values[i]);
+                    if (maxDataCount > 0 && data[i].Count > maxDataCount)
+                        data[i].RemoveAt(0);
+                }
+            }
+            finally
+            {
+                drawMutex.ReleaseMutex();
+            }
+            if (IsHandleCreated)
+                BeginInvoke(new EventHandler(OnRefresh), this, EventArgs.Empty);
         }
 
         private void OnRefresh(object sender, EventArgs e)
@@ -193,16 +289,17 @@ namespace Ralralin.Document_Forms.Microstrain
         #endregion
         #endregion
         #region Static Methods
-        public static string CategoryName => null;
+        public static string CategoryName => "MicrostrainRTStreaming";
 
         public static void LoadSettings(XmlReader reader)
         {
-            return;
+            if (reader.ReadToFollowing("Delay") && int.TryParse(reader.ReadElementContentAsString(), out int value))
+                delay = value;
         }
 
         public static void SaveSettings(XmlWriter writer)
         {
-            return;
+            writer.WriteElementString("Delay", delay.ToString());
         }
 
         #endregion

@@ -8,6 +8,9 @@ using System.Xml.Schema;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
 
 namespace Ralralin.Document_Forms.Microstrain
 {
@@ -70,6 +73,10 @@ namespace Ralralin.Document_Forms.Microstrain
         private bool samplingStarted;
         private DateTime beaconTime;
         private DateTime samplingStartTime;
+        // What the station answers to its own commands, while one waits for its reply
+        private readonly List<byte> stationReply = new List<byte>();
+        private volatile bool stationCommandPending;
+        private Thread readThread;
 
         public MicrostrainStation(string portName)
         {
@@ -91,16 +98,50 @@ namespace Ralralin.Document_Forms.Microstrain
 
         private void ResetStationInfo()
         {
+            modelNumber = serialID = radioID = microcontrollerID = baseStationAddress = 0;
+            firmwareMajVersion = firmwareMinVersion = firmwareDevVersion = 0;
+            serialNumber = 0;
+            firmwareBranchLevel = null;
+            modelName = microcontroller = null;
         }
 
         private bool ReadStationStatus()
         {
+            ResetStationInfo();
+            try
+            {
+                ushort value = 0;
+                ReadEEPROMWord(StationEEPROM_Maps.FWVersion, ref value);
+                firmwareMajVersion = (ushort)(value >> 8);
+                firmwareMinVersion = (ushort)(value & 0xFF);
+                ReadEEPROMWord(StationEEPROM_Maps.ModelNumber, ref modelNumber);
+                ReadEEPROMWord(StationEEPROM_Maps.SerialID, ref serialID);
+                ReadEEPROMWord(StationEEPROM_Maps.RadioID, ref radioID);
+                ReadEEPROMWord(StationEEPROM_Maps.MicrocontrollerID, ref microcontrollerID);
+                ReadEEPROMWord(StationEEPROM_Maps.BaseStationaddress, ref baseStationAddress);
+            }
+            catch (MSException e)
+            {
+                rxError = e;
+                return false;
+            }
+            serialNumber = serialID;
+            modelName = "Base station " + modelNumber.ToString("X4");
+            microcontroller = microcontrollerID.ToString("X4");
             return true;
         }
 
         public bool CheckStation(bool disableBeacon)
         {
-            return true;
+            // The station answers a ping with the ping command itself.
+            connected = StationCommand(new byte[] { StationCommands.Ping }, 1, 500) != null;
+            if (connected)
+            {
+                ReadStationStatus();
+                if (disableBeacon)
+                    DisableBeacon();
+            }
+            return connected;
         }
 
         public string PortName
@@ -266,7 +307,7 @@ namespace Ralralin.Document_Forms.Microstrain
         /// </summary>
         public void Dispose()
         {
-            return;
+            ClosePort();
         }
 
         /// <summary>
@@ -285,12 +326,83 @@ namespace Ralralin.Document_Forms.Microstrain
                     ReadBufferSize = 204800
                 };
                 port.Open();
+                // Not every runtime raises DataReceived: a thread reads the port while it is open.
+                readThread = new Thread(ReadPort) { IsBackground = true, Name = "Microstrain " + portName };
+                readThread.Start();
             }
             catch (Exception e)
             {
                 // An open failure is handed to the global handler and not rethrown, so callers
                 // must check Port for null or closed afterwards.
                 Ralralin.Global_Resources.ClassEXP.HandleException(e);
+            }
+        }
+
+        /// <summary>
+        /// Reads the port while it is open: what answers a station command is kept for it, the rest is cut
+        /// into node packets.
+        /// </summary>
+        private void ReadPort()
+        {
+            SerialPort serialPort = port;
+            while (serialPort != null && port == serialPort && serialPort.IsOpen)
+            {
+                try
+                {
+                    int count = serialPort.BytesToRead;
+                    if (count > 0)
+                    {
+                        byte[] bytes = new byte[count];
+                        count = serialPort.Read(bytes, 0, count);
+                        Array.Resize(ref bytes, count);
+                        receivedBytes += count;
+                        if (stationCommandPending)
+                            lock (stationReply)
+                                stationReply.AddRange(bytes);
+                        else
+                            InputBufferStation.EnqueueBuffer(bytes);
+                        continue;
+                    }
+                }
+                catch (Exception)
+                {
+                    // The port closed while it was read.
+                    return;
+                }
+                Thread.Sleep(2);
+            }
+        }
+
+        /// <summary>
+        /// Sends a command to the station and waits for its reply, which starts with the command byte; null when
+        /// it does not come in time.
+        /// </summary>
+        private byte[] StationCommand(byte[] command, int replyLength, int timeOut)
+        {
+            if (port == null || !port.IsOpen)
+                return null;
+            lock (stationReply)
+                stationReply.Clear();
+            stationCommandPending = true;
+            try
+            {
+                port.Write(command, 0, command.Length);
+                Stopwatch watch = Stopwatch.StartNew();
+                while (watch.ElapsedMilliseconds < timeOut)
+                {
+                    lock (stationReply)
+                    {
+                        int start = stationReply.IndexOf(command[0]);
+                        if (start >= 0 && stationReply.Count - start >= replyLength)
+                            return stationReply.GetRange(start, replyLength).ToArray();
+                    }
+                    Thread.Sleep(2);
+                }
+                return null;
+            }
+            finally
+            {
+                stationCommandPending = false;
             }
         }
 
@@ -314,21 +426,127 @@ namespace Ralralin.Document_Forms.Microstrain
         /// <param name="timeOut">in millisendonds</param>
         public static MicrostrainStation FindStation(int timeOut, bool allow2400SeriesStations)
         {
+            foreach (string portName in SerialPort.GetPortNames())
+            {
+                MicrostrainStation station = FindStationOn(portName, timeOut);
+                if (station != null && (allow2400SeriesStations || station.WSDA_Station))
+                    return station;
+                station?.Dispose();
+            }
             return null;
         }
 
-        public static MicrostrainStation FindStation(int timeOut, int baudRate) => null;
+        public static MicrostrainStation FindStation(int timeOut, int baudRate)
+        {
+            foreach (string portName in SerialPort.GetPortNames())
+                if (CheckStationOn(portName, timeOut, baudRate))
+                    return Connect(portName, baudRate);
+            return null;
+        }
 
+        /// <summary>
+        /// The station on the port, connected, at the first rate it answers at; null when none answers.
+        /// </summary>
         public static MicrostrainStation FindStationOn(
-            string portName, int timeOut) => null;
+            string portName, int timeOut)
+        {
+            int rate = defaultBaudRate;
+            return CheckStationOn(portName, timeOut, ref rate) ? Connect(portName, rate) : null;
+        }
 
+        private static MicrostrainStation Connect(string portName, int baudRate)
+        {
+            MicrostrainStation station = new MicrostrainStation(portName, baudRate);
+            station.CreateSerialPort();
+            if (station.CheckStation(true))
+                return station;
+            station.Dispose();
+            return null;
+        }
+
+        /// <summary>
+        /// Whether a station answers on the port at the rate given, else at those of the WSDA and 2400 series
+        /// stations; the rate it answered at.
+        /// </summary>
         public static bool CheckStationOn(string portName, int timeOut,
-            ref int baudRate) => true;
+            ref int baudRate)
+        {
+            foreach (int rate in new[] { baudRate, BaudRateWSDA, BaudRate2400 }.Distinct())
+                if (CheckStationOn(portName, timeOut, rate))
+                {
+                    baudRate = rate;
+                    return true;
+                }
+            return false;
+        }
 
-        public static bool CheckStationOn(string portName, int timeOut, int baudRate) => true;
+        /// <summary>Whether a station answers a ping on the port at that rate within the time given (ms).</summary>
+        public static bool CheckStationOn(string portName, int timeOut, int baudRate)
+        {
+            try
+            {
+                using (SerialPort serialPort = new SerialPort(portName, baudRate) { ReadTimeout = 50 })
+                {
+                    serialPort.Open();
+                    serialPort.DiscardInBuffer();
+                    serialPort.Write(new byte[] { StationCommands.Ping }, 0, 1);
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < timeOut)
+                    {
+                        if (serialPort.BytesToRead > 0 && serialPort.ReadByte() == StationCommands.Ping)
+                            return true;
+                        Thread.Sleep(2);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                MicrostrainNetwork.Logger.Debug("No station on {0}: {1}", portName, e.Message);
+            }
+            return false;
+        }
         #region finding nodes
 
-        public List<MicrostrainNode> FindNodes(int timeout, ushort startNodeAddress, ushort endNodeAddress, TestNodeDlg findNodeCB) => null;
+        /// <summary>
+        /// Pings the node addresses of the range, in order, while the callback agrees; each node that answers
+        /// is read (model, serial, active channels and rate) and comes with its channels.
+        /// </summary>
+        public List<MicrostrainNode> FindNodes(int timeout, ushort startNodeAddress, ushort endNodeAddress, TestNodeDlg findNodeCB)
+        {
+            List<MicrostrainNode> found = new List<MicrostrainNode>();
+            isSearching = true;
+            for (int a = startNodeAddress; a <= endNodeAddress && isSearching; a++)
+            {
+                ushort nodeAddress = (ushort)a;
+                if (findNodeCB != null && !findNodeCB(nodeAddress))
+                    break;
+                MicrostrainNode probe = new MicrostrainNode(nodeAddress);
+                currentNode = probe;
+                if (!probe.ShortPing(port))
+                    continue;
+                ushort model = 0, serial = 0, mask = 0, rate = 0;
+                try
+                {
+                    probe.ReadEEPROM(this, NodeEEPROM_Maps.ModelNumber, ref model);
+                    probe.ReadEEPROM(this, NodeEEPROM_Maps.SerialID, ref serial);
+                    probe.ReadEEPROM(this, NodeEEPROM_Maps.ActiveChannelMask, ref mask);
+                    probe.ReadEEPROM(this, NodeEEPROM_Maps.LDCSampleRate, ref rate);
+                }
+                catch (MSException e)
+                {
+                    rxError = e;
+                }
+                MicrostrainNode node = new MicrostrainNode(model, serial, nodeAddress) { ID = nodeAddress, ChannelMask = (byte)mask };
+                node.CreateChannels();
+                float nodeFrequency = rate >= 102 && rate <= 123 ? FrequencyLDC.GetFrequency(rate) : 0;
+                foreach (MicrostrainChannel channel in node.Channels)
+                    channel.Frequency = nodeFrequency;
+                currentNode = node;
+                found.Add(node);
+            }
+            isSearching = false;
+            return found;
+        }
 
         public void StopSearchingNodes()
         {
@@ -358,27 +576,37 @@ namespace Ralralin.Document_Forms.Microstrain
 
         private void ReadEEPROMWord(ushort eepromAddress, ref ushort value)
         {
-            return;
+            // The command, the address (MSB first); the reply: the command, the value (MSB first) and its checksum.
+            byte command = wSDA_Station ? StationCommands.ReadEEPROM : StationCommands.ReadEEPROM_2400;
+            byte[] reply = StationCommand(new byte[] { command, (byte)(eepromAddress >> 8), (byte)eepromAddress }, 5, 500);
+            if (reply == null)
+                throw new MSException(MSException.MSS_ErrReadStationEEPROM);
+            value = (ushort)((reply[1] << 8) | reply[2]);
         }
 
         private void ReadEEPROMOffsetWord(ushort eepromAddress, ref ushort value)
         {
-            return;
+            ReadEEPROMWord(eepromAddress, ref value);
         }
 
         private void WriteStationEEPROM(ushort eepromAddress, ushort value)
         {
-            return;
+            WriteEEPROMWord(eepromAddress, value);
         }
 
         private void WriteEEPROMWord(ushort eepromAddress, ushort value)
         {
-            return;
+            // The command, the address and the value (MSB first) and the sum of both; the reply echoes the command.
+            byte command = wSDA_Station ? StationCommands.WriteEEPROM : StationCommands.WriteEEPROM_2400;
+            ushort sum = (ushort)(eepromAddress + value);
+            byte[] buffer = { command, (byte)(eepromAddress >> 8), (byte)eepromAddress, (byte)(value >> 8), (byte)value, (byte)(sum >> 8), (byte)sum };
+            if (StationCommand(buffer, 1, 500) == null)
+                throw new MSException(MSException.MSS_ErrWriteStationEEPROM);
         }
 
         private void WriteNodeEEPROM(ushort eepromAddress, ushort value)
         {
-            return;
+            currentNode?.WriteEEPROM(this, eepromAddress, value);
         }
 
         public static DateTime BeaconRefDateTime
@@ -390,10 +618,13 @@ namespace Ralralin.Document_Forms.Microstrain
 
         public DateTime EnableBeacon()
         {
-            return default(DateTime);
+            DateTime now = DateTime.UtcNow;
+            SetBeacon((int)ComputeBeaconTimestamp(now));
+            return now;
         }
 
-        public static double ComputeBeaconTimestamp(DateTime utcTime) => 0;
+        /// <summary>Seconds from the beacon's reference date to the time given.</summary>
+        public static double ComputeBeaconTimestamp(DateTime utcTime) => (utcTime - BeaconRefDateTime).TotalSeconds;
 
         /// <summary>
         /// Disabling is done by setting the beacon to 60 rather than by a separate command.
@@ -415,18 +646,26 @@ namespace Ralralin.Document_Forms.Microstrain
         #region Ping
         public bool ShortPing(ushort nodeAddress)
         {
-            return true;
+            return (FindNode(nodeAddress) ?? new MicrostrainNode(nodeAddress)).ShortPing(port);
         }
 
         public bool LongPing(ushort nodeAddress, ref short nodeRSSI, ref short stationRSSI)
         {
-            return true;
+            return (FindNode(nodeAddress) ?? new MicrostrainNode(nodeAddress)).LongPing(port, ref nodeRSSI, ref stationRSSI);
         }
         #endregion
 
         #region stopNode
         public void StopNode(ushort nodeAddress)
         {
+            try
+            {
+                (FindNode(nodeAddress) ?? new MicrostrainNode(nodeAddress)).StopNode(this, false);
+            }
+            catch (MSException e)
+            {
+                rxError = e;
+            }
         }
         #endregion
 
@@ -502,7 +741,7 @@ namespace Ralralin.Document_Forms.Microstrain
 
         private MicrostrainNode FindNode(ushort nodeAddress)
         {
-            return null;
+            return nodes?.Find(node => node.Address == nodeAddress);
         }
         #endregion
 
@@ -589,7 +828,14 @@ namespace Ralralin.Document_Forms.Microstrain
         #region access to station
         public MicrostrainChannels GetMicrostrainChannels(IDocument doc)
         {
-            return null;
+            MicrostrainChannels channels = new MicrostrainChannels(doc);
+            foreach (MicrostrainNode node in nodes ?? new List<MicrostrainNode>())
+                foreach (MicrostrainChannel channel in node.Channels)
+                {
+                    channel.Document = doc;
+                    channels.Add(channel);
+                }
+            return channels;
         }
 
         public List<MicrostrainNode> Nodes
@@ -638,18 +884,44 @@ namespace Ralralin.Document_Forms.Microstrain
         }
         static public void CompleteDictionary(XmlDictionary dictionary)
         {
-            return;
+            dictionary.Add(MSSt_RootName);
+            dictionary.Add("PortName");
+            dictionary.Add("BaudRate");
+            dictionary.Add("ModelNumber");
+            dictionary.Add("SerialID");
+            MicrostrainNode.CompleteDictionary(dictionary);
         }
 
         // the reader's position must be located exactly at the beginning of the station object
         static public MicrostrainStation CreateStationFrom(XmlReader reader)
         {
-            return null;
+            reader.MoveToContent();
+            if (!reader.IsStartElement(MSSt_RootName))
+                return null;
+            MicrostrainStation station = new MicrostrainStation(XmlConvert.ToUInt16(reader.GetAttribute("ModelNumber") ?? "0"),
+                XmlConvert.ToUInt16(reader.GetAttribute("SerialID") ?? "0"), reader.GetAttribute("PortName"));
+            station.BaudRate = XmlConvert.ToInt32(reader.GetAttribute("BaudRate") ?? defaultBaudRate.ToString());
+            bool empty = reader.IsEmptyElement;
+            reader.ReadStartElement(MSSt_RootName);
+            List<MicrostrainNode> nodes = new List<MicrostrainNode>();
+            while (!empty && reader.IsStartElement(MicrostrainNode.MSN_RootName))
+                nodes.Add(MicrostrainNode.CreateNodeFrom(reader));
+            if (!empty)
+                reader.ReadEndElement();
+            station.AddNodes(nodes);
+            return station;
         }
 
         public void SaveSettings(XmlWriter writer)
         {
-            return;
+            writer.WriteStartElement(MSSt_RootName);
+            writer.WriteAttributeString("PortName", portName ?? "");
+            writer.WriteAttributeString("BaudRate", XmlConvert.ToString(baudRate));
+            writer.WriteAttributeString("ModelNumber", XmlConvert.ToString(modelNumber));
+            writer.WriteAttributeString("SerialID", XmlConvert.ToString(serialID));
+            foreach (MicrostrainNode node in nodes ?? new List<MicrostrainNode>())
+                node.SaveSettings(writer);
+            writer.WriteEndElement();
         }
         #endregion
     }

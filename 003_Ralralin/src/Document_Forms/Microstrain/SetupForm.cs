@@ -9,6 +9,7 @@ using System.Xml;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.AD_Classes;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Ralralin.Document_Forms.Microstrain
 {
@@ -31,6 +32,19 @@ namespace Ralralin.Document_Forms.Microstrain
     }
 		private void okButton_Click(object sender, EventArgs e)
 		{
+			// The node at the address chosen joins the station's, once it answers.
+			ushort address = (ushort)this.nodeCountUpDown.Value;
+			this.label2.Text = "Looking for node " + address + "...";
+			this.label2.Refresh();
+			List<MicrostrainNode> found = this.station.FindNodes(0, address, address, this.findNodeCallback).FindAll(IsSelectedNode);
+			if (found.Count == 0)
+			{
+				this.label2.Text = "No node answers at " + address + ".";
+				return;
+			}
+			this.station.AddNodes(found);
+			this.DialogResult = DialogResult.OK;
+			Close();
 		}
 		private bool IsSelectedNode(MicrostrainNode _node)
 		{
@@ -61,24 +75,47 @@ namespace Ralralin.Document_Forms.Microstrain
 			((System.ComponentModel.ISupportInitialize)(this.nodeCountUpDown)).BeginInit();
 			this.SuspendLayout();
 			// okButton
+			this.okButton.Location = new System.Drawing.Point(116, 72);
 			this.okButton.Name = "okButton";
+			this.okButton.Size = new System.Drawing.Size(75, 23);
+			this.okButton.Text = "OK";
 			this.okButton.Click += new System.EventHandler(this.okButton_Click);
 			// cancelButton
+			this.cancelButton.Location = new System.Drawing.Point(197, 72);
 			this.cancelButton.Name = "cancelButton";
+			this.cancelButton.Size = new System.Drawing.Size(75, 23);
+			this.cancelButton.Text = "Cancel";
 			this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
 			// label1
+			this.label1.Location = new System.Drawing.Point(12, 14);
 			this.label1.Name = "label1";
+			this.label1.Size = new System.Drawing.Size(100, 16);
+			this.label1.Text = "Node address";
 			// nodeCountUpDown
+			this.nodeCountUpDown.Location = new System.Drawing.Point(116, 12);
+			this.nodeCountUpDown.Maximum = 65534;
+			this.nodeCountUpDown.Minimum = 1;
 			this.nodeCountUpDown.Name = "nodeCountUpDown";
+			this.nodeCountUpDown.Size = new System.Drawing.Size(80, 20);
 			// label2
+			this.label2.Location = new System.Drawing.Point(12, 44);
 			this.label2.Name = "label2";
+			this.label2.Size = new System.Drawing.Size(260, 16);
 			// AddNodeForm
 			this.Controls.Add(this.okButton);
 			this.Controls.Add(this.cancelButton);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.nodeCountUpDown);
 			this.Controls.Add(this.label2);
+			this.AcceptButton = this.okButton;
+			this.CancelButton = this.cancelButton;
+			this.ClientSize = new System.Drawing.Size(284, 104);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
 			this.Name = "AddNodeForm";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = "Add a node";
 			((System.ComponentModel.ISupportInitialize)(this.nodeCountUpDown)).EndInit();
 			this.ResumeLayout(false);
 		}
@@ -131,7 +168,7 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public int FindChannelIndexOf(string channelName)
 		{
-			return 0;
+			return this.FindIndex(channel => channel != null && channel.Name == channelName);
 		}
 
 		private MicrostrainChannel FindSimilarChannel(MicrostrainChannel _channelA)
@@ -162,6 +199,18 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public void UpdateFrom(MicrostrainChannels channels)
 		{
+			// Takes the channels of the nodes in place of those it holds, each keeping the settings of the same
+			// channel of the same node that was there.
+			MicrostrainChannels previous = this.Copy();
+			this.Clear();
+			foreach (MicrostrainChannel channel in channels)
+			{
+				channel.Document = this.document;
+				MicrostrainChannel same = previous.Find(c => c != null && c.SameChannel(channel));
+				if (same != null)
+					channel.UpdateWith(same);
+				this.Add(channel);
+			}
 		}
 
 		/// <summary>
@@ -170,8 +219,11 @@ namespace Ralralin.Document_Forms.Microstrain
 		public void FillWith(params ChannelDescr[] descriptions)
 		{
 			foreach (ChannelDescr descr in descriptions)
-				this.Add(new MicrostrainChannel(null, descr.ChannelName, this.Count, descr.ChannelType, descr.ChannelUnit));
+				this.Add(new MicrostrainChannel(this.Node, descr.ChannelName, this.Count, descr.ChannelType, descr.ChannelUnit) { Activated = true });
 		}
+
+		/// <summary>The node whose channels these are; none for the document's list.</summary>
+		internal MicrostrainNode Node { get; set; }
 
 		/// <summary>
 		/// Each channel takes the settings of the channel of the same name in the argument, or is
@@ -191,12 +243,13 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public static MicrostrainChannels NewWith(XmlDictionaryReader reader, MicrostrainNode node)
 		{
-			MicrostrainChannels channels = new MicrostrainChannels();
+			MicrostrainChannels channels = new MicrostrainChannels() { Node = node };
 			while (reader.IsStartElement(MicrostrainChannel.MSC_RootName))
 			{
 				MicrostrainChannel channel = MicrostrainChannel.LoadSettings(reader);
 				if (channel == null)
 					break;
+				channel.Node = node;
 				channels.Add(channel);
 			}
 			return channels;
@@ -303,24 +356,52 @@ namespace Ralralin.Document_Forms.Microstrain
     #region Xml methods
 		public bool LoadFromXml(byte[] xmlData)
 		{
-			return true;
+			try
+			{
+				using (XmlDictionaryReader reader = XmlDictionaryReader.CreateBinaryReader(xmlData, 0, xmlData.Length, ChannelDictionary ?? (ChannelDictionary = CreateDictionary()), XmlDictionaryReaderQuotas.Max))
+					this.Load(reader);
+				return true;
+			}
+			catch (XmlException)
+			{
+				return false;
+			}
 		}
 
 		public void LoadFromXml(string fileName)
 		{
+			using (XmlReader reader = XmlReader.Create(fileName, new XmlReaderSettings { IgnoreWhitespace = true }))
+				this.Load(reader);
 		}
 
 		private void Load(XmlReader reader)
 		{
+			this.Clear();
+			reader.MoveToContent();
+			if (!reader.IsStartElement(RootName) || reader.IsEmptyElement)
+				return;
+			reader.ReadStartElement(RootName);
+			while (reader.IsStartElement(MicrostrainChannel.MSC_RootName))
+			{
+				MicrostrainChannel channel = MicrostrainChannel.LoadSettings(reader);
+				if (channel == null)
+					break;
+				channel.Document = this.document;
+				this.Add(channel);
+			}
+			reader.ReadEndElement();
 		}
     #endregion
 
     #region Save file methods
+		/// <summary>Element the list is saved in.</summary>
+		public const string RootName = "MicroStrainChannels";
+
 		public byte[] ToXmlBinary(XmlDictionary dictionary = null)
 		{
 			MemoryStream memoryStream = new MemoryStream(2048);
 			XmlWriter xmlWriter = XmlDictionaryWriter.CreateBinaryWriter(memoryStream,
-			(dictionary == null) ? ChannelDictionary : dictionary);
+			(dictionary == null) ? (ChannelDictionary ?? (ChannelDictionary = CreateDictionary())) : dictionary);
 
 			xmlWriter.WriteStartDocument();
 
@@ -348,6 +429,10 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		private void Save(XmlWriter writer,bool saveData = true)
 		{
+			writer.WriteStartElement(RootName);
+			foreach (MicrostrainChannel channel in this)
+				channel.Save(writer, saveData);
+			writer.WriteEndElement();
 		}
     #endregion
   }
@@ -441,7 +526,26 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		protected virtual void CopyTo(MicrostrainChannel channel)
 		{
+			channel.name = this.name;
+			channel.unit = this.unit;
+			channel.channelType = this.channelType;
+			channel.numberInNode = this.numberInNode;
+			channel.sensitivity = this.sensitivity;
+			channel.activated = this.activated;
+			channel.frequency = this.frequency;
+			channel.eqId = this.eqId;
+			channel.unitId = this.unitId;
+			channel.slope = this.slope;
+			channel.offset = this.offset;
+			channel.document = this.document;
+			channel.node = this.node;
+			channel.dataFormat = this.dataFormat;
+			channel.feedbackEnabled = this.feedbackEnabled;
+			channel.storeDataEnabled = this.storeDataEnabled;
+			channel.SetDataFrom(this);
 		}
+
+		public override string ToString() => this.name + " (" + this.NodeName + ")";
 
 		public bool SimilarChannel(MicrostrainChannel channel)
 		{
@@ -472,6 +576,12 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public void UpdateWith(MicrostrainChannel channel)
 		{
+			this.activated = channel.activated;
+			this.sensitivity = channel.sensitivity;
+			this.feedbackEnabled = channel.feedbackEnabled;
+			this.storeDataEnabled = channel.storeDataEnabled;
+			if (channel.frequency > 0)
+				this.frequency = channel.frequency;
 		}
     #endregion
 
@@ -514,13 +624,17 @@ namespace Ralralin.Document_Forms.Microstrain
 			{
 				return this.node;
 			}
+			internal set
+			{
+				this.node = value;
+			}
 		}
 
 		public string NodeName
 		{
 			get
 			{
-				return "";
+				return this.node == null ? "" : this.node.Name + " " + this.node.Address;
 			}
 		}
 
@@ -635,14 +749,16 @@ namespace Ralralin.Document_Forms.Microstrain
 			}
 		}
 
+		/// <summary>Samples received; setting it gives the count the channel has room for.</summary>
 		public int SamplesCount
 		{
 			get
 			{
-				return 0;
+				return this.dataIdx;
 			}
 			set
 			{
+				this.samplesCount = value;
 			}
 		}
 
@@ -650,7 +766,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return 0;
+				return this.unitId;
 			}
 		}
 
@@ -658,7 +774,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return "?";
+				return this.unitId == 0 ? "?" : this.unitId.ToString();
 			}
 		}
 
@@ -666,7 +782,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return 0;
+				return this.eqId;
 			}
 		}
 
@@ -674,7 +790,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return "";
+				return this.eqId.ToString();
 			}
 		}
 
@@ -682,7 +798,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return 0;
+				return this.slope;
 			}
 		}
 
@@ -690,7 +806,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return 0;
+				return this.offset;
 			}
 		}
 
@@ -734,7 +850,7 @@ namespace Ralralin.Document_Forms.Microstrain
 		{
 			get
 			{
-				return 0;
+				return this.FBDataIdx;
 			}
 		}
 
@@ -750,22 +866,45 @@ namespace Ralralin.Document_Forms.Microstrain
     #region Data related methods
 		public virtual void SetDataFrom(MicrostrainChannel channel)
 		{
+			this.data = channel.data == null ? null : (short[])channel.data.Clone();
+			this.dataIdx = channel.dataIdx;
+			this.samplesCount = channel.samplesCount;
+			this.lastReceivedSweepCount = channel.lastReceivedSweepCount;
 		}
 
 		public virtual void AllocData(double duration)
 		{
+			AllocData((int)Math.Ceiling(duration * this.frequency));
 		}
 
 		public virtual void AllocData(int samplesCount)
 		{
+			this.data = new short[Math.Max(0, samplesCount)];
+			this.feedbackData = new short[1000];
+			this.samplesCount = this.data.Length;
+			this.dataIdx = 0;
+			this.FBDataIdx = 0;
+			this.samplingEnded = false;
 		}
 
 		public void PushData(short sampleValue, int stepIdx)
 		{
+			// The samples are kept in the order they come, up to the room allocated.
+			if (this.data == null)
+				return;
+			this.lastReceivedSweepCount = stepIdx;
+			this.feedbackData[this.FBDataIdx] = sampleValue;
+			this.FBDataIdx = (this.FBDataIdx + 1) % this.feedbackData.Length;
+			if (this.dataIdx < this.data.Length)
+				this.data[this.dataIdx++] = sampleValue;
+			else
+				this.samplingEnded = true;
 		}
 
 		public void SetSamplesCount(DateTime nodeStartTime,DateTime recordStartTime,float samplingFrequency)
 		{
+			// The samples the node took before the recording started are not the recording's.
+			this.numIndexOffset = (int)((recordStartTime - nodeStartTime).TotalSeconds * samplingFrequency);
 		}
 
 		public void ComputeSamplesOffset(DateTime startTime, ulong firstTimestamp)
@@ -778,16 +917,26 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public void SetCalibration(ushort[] calibInfo)
 		{
+			// Equation and unit ids, then the slope and the offset as floats of two words each.
+			if (calibInfo == null || calibInfo.Length < 6)
+				return;
+			this.eqId = calibInfo[0];
+			this.unitId = calibInfo[1];
+			this.slope = Utilities.FloatFrom(calibInfo[2], calibInfo[3]);
+			this.offset = Utilities.FloatFrom(calibInfo[4], calibInfo[5]);
 		}
 
 		public virtual double GetValue(int index)
 		{
-			return 0;
+			if (this.data == null || index < 0 || index >= this.dataIdx)
+				return double.NaN;
+			return ComputeValue(this.data[index]);
 		}
 
 		public virtual float ComputeValue(short data)
 		{
-			return 0;
+			// Without a calibration the value is the sample itself.
+			return this.slope == 0 ? data : this.slope * data + this.offset;
 		}
 
 		public double dNbEc2Im()
@@ -817,7 +966,7 @@ namespace Ralralin.Document_Forms.Microstrain
 
 		public double GetDuration()
 		{
-			return 0;
+			return this.frequency > 0 ? this.SamplesCount / (double)this.frequency : 0;
 		}
 		#endregion
 
@@ -852,19 +1001,70 @@ namespace Ralralin.Document_Forms.Microstrain
 
     public static MicrostrainChannel LoadSettings(XmlReader reader)
 		{
-			return null;
+			if (!reader.IsStartElement(MSC_RootName))
+				return null;
+			MicrostrainChannel channel = new MicrostrainChannel();
+			channel.name = reader.GetAttribute("name");
+			channel.unit = reader.GetAttribute("unit");
+			channel.channelType = (ChannelTypes)Enum.Parse(typeof(ChannelTypes), reader.GetAttribute("chanType") ?? "Unknown");
+			channel.numberInNode = XmlConvert.ToInt32(reader.GetAttribute("numInNode") ?? "0");
+			channel.sensitivity = XmlConvert.ToDouble(reader.GetAttribute("sensitivity") ?? "0");
+			channel.activated = XmlConvert.ToBoolean(reader.GetAttribute("activated") ?? "false");
+			channel.frequency = XmlConvert.ToSingle(reader.GetAttribute("frequency") ?? "0");
+			channel.unitId = XmlConvert.ToInt32(reader.GetAttribute("unitID") ?? "0");
+			channel.eqId = XmlConvert.ToInt32(reader.GetAttribute("EQID") ?? "0");
+			channel.slope = XmlConvert.ToSingle(reader.GetAttribute("slope") ?? "0");
+			channel.offset = XmlConvert.ToSingle(reader.GetAttribute("offset") ?? "0");
+			channel.storeDataEnabled = XmlConvert.ToBoolean(reader.GetAttribute("storeData") ?? "true");
+			channel.feedbackEnabled = XmlConvert.ToBoolean(reader.GetAttribute("feedback") ?? "true");
+			bool empty = reader.IsEmptyElement;
+			reader.ReadStartElement();
+			if (empty)
+				return channel;
+			if (reader.IsStartElement(DataElementName))
+			{
+				int count = XmlConvert.ToInt32(reader.GetAttribute(SamplesCountAttributeName) ?? "0");
+				string[] values = reader.ReadElementContentAsString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				channel.AllocData(count);
+				foreach (string value in values)
+					channel.PushData(XmlConvert.ToInt16(value), 0);
+			}
+			reader.ReadEndElement();
+			return channel;
 		}
 
 		public void SaveSettings(XmlWriter writer)
 		{
+			Save(writer, false);
 		}
 
 		public void Save(XmlWriter writer, bool saveData)
 		{
+			writer.WriteStartElement(MSC_RootName);
+			writer.WriteAttributeString("name", this.name ?? "");
+			writer.WriteAttributeString("unit", this.unit ?? "");
+			writer.WriteAttributeString("chanType", this.channelType.ToString());
+			writer.WriteAttributeString("numInNode", XmlConvert.ToString(this.numberInNode));
+			writer.WriteAttributeString("sensitivity", XmlConvert.ToString(this.sensitivity));
+			writer.WriteAttributeString("activated", XmlConvert.ToString(this.activated));
+			writer.WriteAttributeString("frequency", XmlConvert.ToString(this.frequency));
+			writer.WriteAttributeString("unitID", XmlConvert.ToString(this.unitId));
+			writer.WriteAttributeString("EQID", XmlConvert.ToString(this.eqId));
+			writer.WriteAttributeString("slope", XmlConvert.ToString(this.slope));
+			writer.WriteAttributeString("offset", XmlConvert.ToString(this.offset));
+			writer.WriteAttributeString("storeData", XmlConvert.ToString(this.storeDataEnabled));
+			writer.WriteAttributeString("feedback", XmlConvert.ToString(this.feedbackEnabled));
+			if (saveData && this.data != null)
+				SaveData(writer);
+			writer.WriteEndElement();
 		}
 
 		protected virtual void SaveData(XmlWriter writer)
 		{
+			writer.WriteStartElement(DataElementName);
+			writer.WriteAttributeString(SamplesCountAttributeName, XmlConvert.ToString(this.dataIdx));
+			writer.WriteString(string.Join(" ", this.data.Take(this.dataIdx)));
+			writer.WriteEndElement();
 		}
 		#endregion
 	}

@@ -35,9 +35,9 @@ namespace Ralralin.Document_Forms.Microstrain
     // ...............................................................................
     public static UInt16 Put2BytesChecksum(byte[] buffer, int startIdx)
     {
-      // The range ends at buffer.Length, so the two trailing checksum slots, still zero, fall
-      // inside the summed bytes.
-      uint check = ChecksumComputer.Compute(buffer, startIdx, (int)buffer.Length, 0);
+      // The two trailing checksum slots are left out of the sum, so it can be put again once the
+      // payload is complete.
+      uint check = ChecksumComputer.Compute(buffer, startIdx, (int)buffer.Length - 2, 0);
       // Put LSB
       buffer[buffer.Length - 2] = (byte)(check & 0xFF);
       // Put MSB
@@ -210,15 +210,15 @@ namespace Ralralin.Document_Forms.Microstrain
     public static byte[] GetCommandPacket(byte messageType, ushort nodeAddress, 
                                           byte payloadLength, byte commandID_LSB)
     {
-      // The layout is: byte 7 message type, byte 8 payload length, bytes 9-10 payload, and the
-      // last two bytes the checksum.
-      byte[] commandPacket = new byte[11];
+      // The layout is: bytes 5-6 the node address (LSB first), byte 7 message type, byte 8 payload
+      // length, the payload words from byte 9 on, and the last two bytes the checksum.
+      byte[] commandPacket = new byte[12 + 2 * payloadLength];
 
       // Store message type in command info
       commandPacket[7] = messageType;
       
       // Store node address
-      BitConverter.GetBytes(nodeAddress).CopyTo(commandPacket, 8);
+      BitConverter.GetBytes(nodeAddress).CopyTo(commandPacket, 5);
 
       // Payload length
       commandPacket[8] = payloadLength;
