@@ -47,7 +47,7 @@ namespace Ralralin.WirelessSensor
 		private bool streaming;
 
 		/// <summary>Time the Yost dongles and the Movella DOTs are given to answer the scan.</summary>
-		public static int ScanTimeoutMs { get; set; } = 10000;
+		public static int ScanTimeoutMs { get; set; } = 3000;
 
 		public WirelessSensorSetupForm()
 		{
