@@ -46,7 +46,7 @@ namespace Ralralin.WirelessSensor
 		private WlQSense qSense;
 		private bool streaming;
 
-		/// <summary>Time the Yost dongles and the Movella DOTs are given to answer the scan.</summary>
+		/// <summary>Time the Yost dongles are given to answer the scan (the Movella DOTs twice as long).</summary>
 		public static int ScanTimeoutMs { get; set; } = 3000;
 
 		public WirelessSensorSetupForm()
@@ -181,7 +181,7 @@ namespace Ralralin.WirelessSensor
 					status.MainMessage = "Looking for Movella DOTs...";
 					ScanFamily(WlSensorManufacturers.Movella, failures, list =>
 					{
-						dotScanned.Wait(ScanTimeoutMs);
+						dotScanned.Wait(2 * ScanTimeoutMs);
 						dot.SensorsScanComplete -= dotScanComplete;
 						foreach (XsPortInfo port in dot.LockedDetectedDots.get())
 							list.Add(WlXsDotSensor.CreateFrom(port));
