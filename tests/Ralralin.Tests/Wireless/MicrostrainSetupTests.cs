@@ -148,6 +148,10 @@ namespace Ralralin.Tests.Wireless
                     Thread.Sleep(10);
                 }
                 streaming.Close();
+                // The played station takes the stop command on its own thread.
+                watch.Restart();
+                while (station.Streaming && watch.ElapsedMilliseconds < 2000)
+                    Thread.Sleep(10);
                 Assert.False(station.Streaming);
                 float[] x = streaming.Data[0].ToArray(), y = streaming.Data[1].ToArray();
                 Assert.True(x.Length >= 10);
