@@ -763,14 +763,14 @@ namespace Ralralin.DB.Forms
         }
 
         /// <summary>
-        /// Resets to the browse state. Only removal depends on a current cell, and everything else
-        /// waits for a row selection.
+        /// Resets to the browse state. Only removal depends on a current cell, an empty list takes
+        /// its first entry, and everything else waits for a row selection.
         /// </summary>
         void SetButtonStates()
         {
             _remove_item_btn.Enabled = ListControl.CurrentCell != null;
+            _create_item_btn.Enabled = _table.Rows.Count == 0;
 
-            _create_item_btn.Enabled =
             _edit_item_btn.Enabled =
             _save_item_btn.Enabled =
             _cancel_item_btn.Enabled =

@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Ralralin.Tests.Database
+{
+    /// <summary>
+    /// Drives the database windows the way a user does: their private controls, and the modal
+    /// dialogs they open.
+    /// </summary>
+    static class DatabaseWindows
+    {
+        internal static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        /// <summary>
+        /// Runs open, and answers with answer the first modal window that matches while open waits
+        /// for it; the window is closed afterwards if answer left it open.
+        /// </summary>
+        internal static void Answer(Action open, Func<Form, bool> match, Action<Form> answer)
+        {
+            bool answered = false;
+            Exception failure = null;
+            EventHandler idle = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
+                if (form == null || answered)
+                    return;
+                answered = true;
+                try { answer(form); }
+                catch (Exception ex) { failure = ex; }
+                if (!form.IsDisposed && form.Visible)
+                    form.Close();
+            };
+            Application.Idle += idle;
+            try { open(); }
+            finally { Application.Idle -= idle; }
+            if (failure != null)
+                throw new Exception("The dialog's answer failed", failure);
+            Assert.True(answered, "No dialog opened");
+        }
+
+        internal static void Answer<T>(Action open, Action<T> answer) where T : Form =>
+            Answer(open, f => f is T, f => answer((T)f));
+
+        /// <summary>
+        /// Presses the button of a message box, by its text.
+        /// </summary>
+        internal static void Press(Form box, string text) =>
+            box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
+
+        /// <summary>
+        /// Answers a file dialog (Mono's own window) with a file path.
+        /// </summary>
+        internal static void ChooseFile(Form dialog, string path)
+        {
+            Control[] all = Descendants(dialog).ToArray();
+            ComboBox fileName = all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.Visible && !(c.GetType().Name.Contains("Dir")));
+            fileName.Text = path;
+            all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+    }
+}
