@@ -236,33 +236,42 @@ namespace Ralralin
 		}
 
 		/// <summary>
-		/// Lists the patients (or operators) of the database.
+		/// Lists the patients (or operators) of the database; a double-click opens one for editing.
 		/// </summary>
 		private void ShowEntities(MainEntitiesTypes type, string text)
 		{
 			DbMainEntitiesViewerUserControl viewer = new DbMainEntitiesViewerUserControl(type);
+			viewer.PatientDoubleClick += (s, e) => ShowPersonDefinition(new PersonDefUserControl(), e.PatientOnTest, viewer);
+			viewer.ReferentDoubleClick += (s, e) => ShowPersonDefinition(new OperatorDefUserControl(), e.Referent, viewer);
 			ShowInWindow(viewer, text);
 			viewer.UpdateContents();
 		}
 
 		/// <summary>
-		/// A new patient (or operator) is defined in its window, which closes once it is saved
-		/// or cancelled.
+		/// A new patient (or operator), or the stored one given, is defined in its window, which
+		/// closes once it is saved or cancelled; the list it was opened from is read again.
 		/// </summary>
-		private void ShowPersonDefinition(Control personDefinition)
+		private void ShowPersonDefinition(Control personDefinition, object person = null, DbMainEntitiesViewerUserControl list = null)
 		{
 			Form window = ShowInWindow(personDefinition, "Person");
+			EventHandler<EditingEndedEventArgs> ended = (s, e) => { window.Close(); list?.UpdateContents(); };
 			if (personDefinition is PersonDefUserControl patient)
 			{
 				using (EFcBioModel db = DataBase())
 					patient.SetHelpers(db);
-				patient.EditingEnded += (s, e) => window.Close();
-				patient.NewPerson();
+				patient.EditingEnded += ended;
+				if (person is Patient stored)
+					patient.EditPerson(stored);
+				else
+					patient.NewPerson();
 			}
 			else if (personDefinition is OperatorDefUserControl referent)
 			{
-				referent.EditingEnded += (s, e) => window.Close();
-				referent.NewPerson();
+				referent.EditingEnded += ended;
+				if (person is Referent stored)
+					referent.EditPerson(stored);
+				else
+					referent.NewPerson();
 			}
 		}
 

@@ -58,6 +58,8 @@ namespace Ralralin.UserControls
 				return;
 			}
 			UpdateLabelSqlStatus(true);
+			// The patient box offers the patients stored since it was last read.
+			cboPatients.Init(IxlaLix.TablesLkUp.Patient);
 			dsFilter(textFilter);
 			OnNewDataBaseTestInfo(new DataBaseInfoEventArgs($"{nbTestsDisplayed} / {storedTests.Count} tests", 1));
 		}

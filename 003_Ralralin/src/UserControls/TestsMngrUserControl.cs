@@ -155,9 +155,12 @@ namespace Ralralin.UserControls
 		}
 
 
+		/// <summary>
+		/// The list follows the patient's name as it is typed.
+		/// </summary>
 		private void cboPatients_SelectedValueChanged(object sender, EventArgs e)
 		{
-			dsFilter(null);
+			dsFilter(cboPatients.Text.Trim());
 		}
 
 		private void dgvTests_KeyDown(object sender, KeyEventArgs e)

@@ -748,6 +748,53 @@ namespace Ralralin.DB.Forms
         }
 
         /// <summary>
+        /// The search follows the text as it is typed.
+        /// </summary>
+        void searchTextBox_TextChanged(object sender, EventArgs e)
+        {
+            ResetSearch();
+        }
+
+        /// <summary>
+        /// A double-click on a row asks for its patient (or operator) to be opened.
+        /// </summary>
+        void referentDataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || !referentDataGridView.Columns.Contains("id"))
+                return;
+            int id = Convert.ToInt32(referentDataGridView.Rows[e.RowIndex].Cells["id"].Value);
+            using (EFcBioModel mydb = getDbContextDlg())
+            {
+                if (MainEntitiesType == MainEntitiesTypes.Patient)
+                    PatientDoubleClick?.Invoke(this, new TestEventArgs(TestEventKinds.open, mydb.GetPatientFrom(id)));
+                else
+                    ReferentDoubleClick?.Invoke(this, new PatientEventArgs(PatientEventKind.open, mydb.GetReferentFrom(id, true)));
+            }
+        }
+
+        /// <summary>
+        /// The Delete key deletes the selected patients, with their tests, (or operators) once the
+        /// user agrees.
+        /// </summary>
+        void referentDataGridView_KeyDown(object sender, KeyEventArgs e)
+        {
+            List<int> ids = GetSelectedReferents();
+            if (e.KeyCode != Keys.Delete || ids.Count == 0 || !referentDataGridView.Columns.Contains("FirstName")
+                || m.Show(string.Join(Environment.NewLine, referentDataGridView.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["FirstName"].Value + " " + r.Cells["Name"].Value)),
+                    "Delete", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
+                return;
+            using (EFcBioModel mydb = getDbContextDlg())
+                foreach (int id in ids)
+                {
+                    if (MainEntitiesType == MainEntitiesTypes.Patient && mydb.GetPatientFrom(id) is Patient patient)
+                        mydb.DeletePatient(patient.FirstName, patient.LastName, false);
+                    else if (MainEntitiesType != MainEntitiesTypes.Patient && mydb.GetReferentFrom(id) is Referent referent)
+                        mydb.DeleteReferent(referent.FirstName, referent.LastName);
+                }
+            UpdateContents();
+        }
+
+        /// <summary>
         /// The text without its accents, so that names sort as their letters.
         /// </summary>
         static string ApplyRemovers(string text)
@@ -792,6 +839,8 @@ namespace Ralralin.DB.Forms
             // searchTextBox
             // 
             this.searchTextBox.Name = "searchTextBox";
+            this.searchTextBox.Dock = System.Windows.Forms.DockStyle.Top;
+            this.searchTextBox.TextChanged += new System.EventHandler(this.searchTextBox_TextChanged);
             // 
             // testCancelButton
             // 
@@ -802,6 +851,10 @@ namespace Ralralin.DB.Forms
             // 
             this.referentDataGridView.Name = "referentDataGridView";
             this.referentDataGridView.AllowUserToAddRows = false;
+            this.referentDataGridView.AllowUserToDeleteRows = false;
+            this.referentDataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.referentDataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.referentDataGridView_CellDoubleClick);
+            this.referentDataGridView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.referentDataGridView_KeyDown);
             this.referentDataGridView.ReadOnly = true;
             this.referentDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             // 
