@@ -1,0 +1,53 @@
+using System.Linq;
+using System.Windows.Forms;
+using Ralralin.DB;
+using Ralralin.DB.Forms;
+using Ralralin.UserControls;
+using Xunit;
+using static Ralralin.Tests.Database.DatabaseWindows;
+using static Ralralin.Tests.Start.MainWindowTests;
+
+namespace Ralralin.Tests.Database
+{
+    [Collection("Database")]
+    public class OperatorDefinitionTests
+    {
+        [Fact]
+        public void ANewOperatorNeedsANameIsSavedWithItsProfessionAndOrganizationAndListed()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                Item(moviaForm.MainMenuStrip, "newOperatorMenuItem").PerformClick();
+                OperatorDefUserControl definition = moviaForm.OwnedForms.SelectMany(f => Hosted<OperatorDefUserControl>(f)).Single();
+                Field<TextBox>(definition, "textBox2").Text = "Grace";
+                string refusal = null;
+                Answer(() => Field<Button>(definition, "button1").PerformClick(), f => f.Modal, box => refusal = box.Text);
+                Assert.Equal("Missing/incorrect entry, more information is needed.", refusal);
+
+                Field<TextBox>(definition, "textBox1").Text = "Hopper";
+                Field<ComboBox>(definition, "comboBox2").Text = "Engineer";
+                Field<ComboBox>(definition, "comboBox1").Text = "Navy";
+                Field<TextBox>(definition, "textBox10").Text = "Arlington";
+                Field<Button>(definition, "button1").PerformClick();
+                Assert.True(definition.IsDisposed);
+
+                Item(moviaForm.MainMenuStrip, "operatorsMenuItem").PerformClick();
+                DbMainEntitiesViewerUserControl list = moviaForm.OwnedForms.SelectMany(f => Hosted<DbMainEntitiesViewerUserControl>(f)).Single();
+                Assert.Equal(new[] { "Hopper" }, Field<DataGridView>(list, "referentDataGridView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+            using (var db = new EFcBioModel())
+            {
+                Referent stored = db.GetReferentFrom(db.GetReferentIdFrom("Grace", "Hopper"), true);
+                Assert.Equal("Engineer", stored.Profession.ProfessionId);
+                Assert.Equal("Arlington", stored.Organization.Address.City);
+            }
+        }
+    }
+}
