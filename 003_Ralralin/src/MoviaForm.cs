@@ -355,6 +355,24 @@ namespace Ralralin
 				report.Dispose();
 		}
 
+		/// <summary>
+		/// A capture records a new test of the patient chosen in the tests list: a document without
+		/// a test is given one; false when no patient is chosen.
+		/// </summary>
+		public bool NewTestOf(CDocument document)
+		{
+			if (document.TestDoc != null)
+				return true;
+			Patient patient = testsManager.SelectedPatient;
+			if (patient == null)
+			{
+				MessageBox.Show(this, "Choose the patient in the tests list.", Text);
+				return false;
+			}
+			document.TestDoc = new Test(patient, document.Comment, (byte[])null) { Document = document, DocumentContainer = document.DocumentContainer };
+			return true;
+		}
+
 		private void CompareTests(List<int> testsIds)
 		{
 			using (EFcBioModel db = DataBase())

@@ -153,7 +153,7 @@ namespace Ralralin.CaptureUserControls
         /// <returns>The current DBContext as EFcBioModel</returns>
         private EFcBioModel GetDBContext()
         {
-            return null; 
+            return DBSetupForm.DBSettings.SqlEngine?.GetAppDbContext();
         }
 
         /// <summary>
@@ -181,23 +181,57 @@ namespace Ralralin.CaptureUserControls
         #region XmlReadWrite
 
         /// <summary>
-        /// Writes all main preferences to a stream
+        /// Writes all main preferences: into the database in use, else into the setup's file;
+        /// false when they could not be written.
         /// </summary>
         public bool SaveToXml()
         {
-
-            return true;
+            try
+            {
+                if (DBSetupForm.DBSettings.SqlEngine != null)
+                    SaveToDB();
+                else
+                    SaveTheSetups(SetupFileName);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogManager.GetCurrentClassLogger().Error(ex, "CaptureWizardUserControl.SaveToXml");
+                return false;
+            }
 
             void SaveTheSetups(string file)
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllBytes(file, ToXmlBinary());
             }
         }
 
         // Save CaptureTest to database 
         public void SaveToDB()
         {
-            var uString = GetDBContext();
-            return;
+            using (EFcBioModel db = GetDBContext())
+                db.AddCaptureSetup(currentTest, this);
+        }
+
+        /// <summary>
+        /// The file that keeps the setup when no database is in use.
+        /// </summary>
+        private string SetupFileName => Path.Combine(Utilities.ProductFolder.Local, Name + ".xml");
+
+        /// <summary>
+        /// The setup stored under the wizard's name comes back when it shows.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            byte[] xmlData;
+            using (EFcBioModel db = GetDBContext())
+                xmlData = db?.GetCaptureSetup(Name)?.XmlDefinition;
+            if (xmlData == null && File.Exists(SetupFileName))
+                xmlData = File.ReadAllBytes(SetupFileName);
+            if (xmlData != null)
+                LoadFromXml(xmlData);
         }
 
         public byte[] ToXmlBinary()
@@ -236,7 +270,20 @@ namespace Ralralin.CaptureUserControls
         /// </summary>
         public bool LoadFromXml(byte[] xmlData)
         {
-            return true;
+            try
+            {
+                using (XmlReader reader = XmlReader.Create(new MemoryStream(xmlData)))
+                {
+                    if (reader.MoveToContent() != XmlNodeType.Element || reader.Name != XmlElem_CaptureWizardUserControl)
+                        return false;
+                    LoadFromXml(reader);
+                }
+                return true;
+            }
+            catch (XmlException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -244,6 +291,21 @@ namespace Ralralin.CaptureUserControls
         /// </summary>
         private void LoadFromXml(XmlReader xmlReader)
         {
+            xmlReader.Read();
+            while (!xmlReader.EOF)
+            {
+                if (xmlReader.NodeType != XmlNodeType.Element)
+                {
+                    xmlReader.Read();
+                    continue;
+                }
+                string name = xmlReader.Name;
+                string value = xmlReader.ReadElementContentAsString();
+                if (Controls[name] is CheckBox checkBox)
+                    checkBox.Checked = bool.Parse(value);
+                else if (Controls[name] is NumericUpDown numericUpDown)
+                    numericUpDown.Value = decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+            }
         }
 
         #endregion

@@ -104,7 +104,7 @@ namespace Ralralin.Document_Forms
             AddItem(definitions, "&Track 3D", Track3D, "track3DMenuItem");
 
             ToolStripMenuItem setup = new ToolStripMenuItem("&Setup") { Name = "setupMenu" };
-            AddItem(setup, "Ca&pture setup...", () => (Owner as MoviaForm ?? Program.MoviaFormInstance).ShowInWindow(document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc), Text), "captureSetupMenuItem");
+            AddItem(setup, "Ca&pture setup...", ShowCaptureWizard, "captureSetupMenuItem");
             AddItem(setup, "&Analog channels...", ShowADSetupForm, "adSetupMenuItem");
             AddItem(setup, "&Force plates...", ShowFPSetupForm, "fpSetupMenuItem");
             AddItem(setup, "Analog &calibration...", ShowADCalibrator, "adCalibratorMenuItem");
@@ -146,6 +146,27 @@ namespace Ralralin.Document_Forms
             AddItem(gait, "From &inertial sensors", ShowGaitFromImu, "gaitFromImuMenuItem");
             AddItem(gait, "From &FSR insoles", ShowGaitFromFsr, "gaitFromFsrMenuItem");
             menu.Items.Add(gait);
+        }
+
+        /// <summary>
+        /// The document's capture setup: its settings are stored when configured; a capture that
+        /// starts records a new test of the patient chosen in the tests list, and once it stops the
+        /// capture sequencer's steps run on that new test.
+        /// </summary>
+        private void ShowCaptureWizard()
+        {
+            MoviaForm moviaForm = Owner as MoviaForm ?? Program.MoviaFormInstance;
+            CaptureWizardUserControl wizard = document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc);
+            wizard.Closing += (s, e) =>
+            {
+                if (e.Configure)
+                    wizard.SaveToXml();
+                else if (e.Prepare)
+                    moviaForm.NewTestOf(document);
+                else if (document.TestDoc?.TestId == 0)
+                    (AcquisitionForms.CaptureSequencer.Sequencer ?? new AcquisitionForms.CaptureSequencer()).ExecuteActions(document.TestDoc);
+            };
+            moviaForm.ShowInWindow(wizard, Text);
         }
 
         /// <summary>

@@ -89,6 +89,11 @@ namespace Ralralin.UserControls
 			cboPatients.SetDescr(patient.ToString());
 		}
 
+		/// <summary>
+		/// The patient whose name is in the patient box, or null.
+		/// </summary>
+		public Patient SelectedPatient => cboPatients.SelectedData as Patient;
+
 		public void UpdateContents()
 		{
 			if (Visible)
@@ -317,6 +322,7 @@ namespace Ralralin.UserControls
 					BeginInvoke((MethodInvoker)delegate
 					{
 						Test.Import(patient, fileNames);
+						dsTestsRefresh();
 					});
 				}
 				else

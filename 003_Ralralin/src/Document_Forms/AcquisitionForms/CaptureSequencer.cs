@@ -186,8 +186,12 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			Description = "Saves the test in the .biogtest file format.";
 		}
 
+		/// <summary>
+		/// The test is saved through the window that holds its document.
+		/// </summary>
 		public override bool ExecuteAction(Test test)
 		{
+			test.DocumentContainer?.SaveTest();
 			return base.ExecuteAction(test);
 		}
 	}
