@@ -191,6 +191,7 @@ namespace Ralralin
 			database.DropDownItems.Add(new ToolStripMenuItem("New &patient...", null, (s, e) => ShowPersonDefinition(new PersonDefUserControl())) { Name = "newPatientMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("New &operator...", null, (s, e) => ShowPersonDefinition(new OperatorDefUserControl())) { Name = "newOperatorMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Import files...", null, (s, e) => ShowImport()) { Name = "importFilesMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("Import a d&atabase...", null, (s, e) => ImportDatabase()) { Name = "importDatabaseMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Lists...", null, (s, e) => { using (DBListsManagerForm form = new DBListsManagerForm()) form.ShowDialog(this); }) { Name = "dbListsMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Gait references...", null, (s, e) => { using (GaitRefBuilderForm form = new GaitRefBuilderForm()) form.ShowDialog(this); }) { Name = "gaitRefMenuItem" });
 
@@ -276,7 +277,8 @@ namespace Ralralin
 		}
 
 		/// <summary>
-		/// The import control asks for its files to be imported: each opens as a document.
+		/// The import control asks for its files to be imported: each opens as a document, and with
+		/// the create-test option is stored as a test of the patient chosen in the tests list.
 		/// </summary>
 		private void ShowImport()
 		{
@@ -284,10 +286,31 @@ namespace Ralralin
 			import.FilesMustBeImported += (s, e) =>
 			{
 				foreach (string fileName in e.FilesToImport)
-					if (ImportDocFile(fileName) != null)
+					if (ImportDocFile(fileName) is DocumentForm documentForm)
+					{
 						e.FileImported = fileName;
+						if (e.CreateTestOn1fileImport && NewTestOf(documentForm.Document))
+							documentForm.SaveTest();
+					}
+				testsManager.UpdateContents();
 			};
 			ShowInWindow(import, "Import");
+		}
+
+		/// <summary>
+		/// Reads the SQLite file of a database (one the tests list exported) into the database in
+		/// use.
+		/// </summary>
+		private void ImportDatabase()
+		{
+			using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import a database", Filter = $"SQLite database (*{DBSetup.SQLiteExtension})|*{DBSetup.SQLiteExtension}" })
+			{
+				if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+					return;
+				using (DBImport import = new DBImport { DstDbContextDlg = DataBase, DisplayMessage = (text, buttons, icon) => MessageBox.Show(this, text, Text, buttons, icon) == DialogResult.OK })
+					import.Import(() => new AppDbContextSQLite(openFileDialog.FileName), DBImportModes.WholeDB, null, true, true, true);
+			}
+			testsManager.UpdateContents();
 		}
 
 		/// <summary>

@@ -98,6 +98,7 @@ namespace Ralralin.UserControls
 			this.btnExport.Size = new System.Drawing.Size(60, 23);
 			this.btnExport.TabIndex = 7;
 			this.btnExport.Text = "Export";
+			this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
 			this.btnPrint.Location = new System.Drawing.Point(671, 3);
 			this.btnPrint.Name = "btnPrint";
 			this.btnPrint.Size = new System.Drawing.Size(60, 23);

@@ -194,9 +194,40 @@ namespace Ralralin.UserControls
 			dsTestsRefresh();
 		}
 
+		/// <summary>
+		/// The list is previewed, and printed from the preview.
+		/// </summary>
 		private void btnPrint_Click(object sender, EventArgs e)
 		{
-			DoPrint(SendTo.Printer);
+			DoPreview();
+		}
+
+		/// <summary>
+		/// Writes the selected tests with their patients (or, as the user chooses, the whole
+		/// database) to a SQLite file, which the Database menu's import reads back.
+		/// </summary>
+		private void btnExport_Click(object sender, EventArgs e)
+		{
+			List<int> ids = GetSelectedTests();
+			DialogResult which = ids.Count == 0 ? DialogResult.No
+				: MessageBox.Show(this, $"Export the {ids.Count} selected tests? (No: the whole database)", btnExport.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+			if (which == DialogResult.Cancel)
+				return;
+			using (SaveFileDialog dialog = new SaveFileDialog { Title = btnExport.Text, Filter = $"SQLite database (*{DBSetup.SQLiteExtension})|*{DBSetup.SQLiteExtension}" })
+			{
+				if (dialog.ShowDialog(this) != DialogResult.OK)
+					return;
+				// The file the user agreed to replace is written anew.
+				System.IO.File.Delete(dialog.FileName);
+				DBExchange.DatabasesExportFolder = System.IO.Path.GetDirectoryName(dialog.FileName);
+				using (DBExchange exchange = new DBExchange(System.IO.Path.GetFileNameWithoutExtension(dialog.FileName), null)
+				{
+					ExportMode = which == DialogResult.Yes ? DBExportModes.Tests : DBExportModes.WholeDB,
+					Ids = ids,
+					DisplayMessage = (text, buttons, icon) => MessageBox.Show(this, text, btnExport.Text, buttons, icon) == DialogResult.OK,
+				})
+					exchange.Export(DBSetupForm.GetAppDbContext);
+			}
 		}
 	}
 }

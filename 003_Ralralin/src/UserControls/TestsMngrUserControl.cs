@@ -523,8 +523,33 @@ namespace Ralralin.UserControls
 			}
 		}
 
+		/// <summary>
+		/// Draws the listed tests, a line a test under the columns' titles, from vOffset on (a
+		/// page height a page); the height of the list and its number of pages are kept.
+		/// </summary>
 		public void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
 		{
+			Rectangle bounds = e.MarginBounds;
+			Font font = dgvTests.Font;
+			int lineHeight = (int)Math.Ceiling(font.GetHeight(g)) + 4;
+			List<DataGridViewColumn> columns = dgvTests.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+			List<string[]> lines = new List<string[]> { columns.Select(c => c.HeaderText).ToArray() };
+			lines.AddRange(dgvTests.Rows.Cast<DataGridViewRow>().Select(r => columns.Select(c => Convert.ToString(r.Cells[c.Index].FormattedValue)).ToArray()));
+			int linesPerPage = Math.Max(1, bounds.Height / lineHeight);
+			totalHeightToPrint = lines.Count * lineHeight;
+			nbPagesToPrint = (lines.Count + linesPerPage - 1) / linesPerPage;
+			float scale = (float)bounds.Width / Math.Max(1, GetWidth());
+			int first = vOffset / Math.Max(1, bounds.Height) * linesPerPage;
+			for (int i = first; i < lines.Count && i < first + linesPerPage; i++)
+			{
+				float x = bounds.Left;
+				for (int c = 0; c < columns.Count; c++)
+				{
+					float width = columns[c].Width * scale;
+					g.DrawString(lines[i][c], font, Brushes.Black, new RectangleF(x, bounds.Top + (i - first) * lineHeight, width, lineHeight));
+					x += width;
+				}
+			}
 		}
 
 		private void btnCompareTests_Click(object sender, EventArgs e)
@@ -617,6 +642,8 @@ namespace Ralralin.UserControls
 
 		public void DoPreview()
 		{
+			lastSendToForPrint = SendTo.PrintPreview;
+			DoPrint(SendTo.PrintPreview);
 		}
 
 		public void DoPrint(SendTo whereToSend)
@@ -630,6 +657,14 @@ namespace Ralralin.UserControls
 			{
 				return;
 			}
+			// The list is printed a page after the other, from the first at each printing.
+			int page = 0;
+			printDocument.BeginPrint += (s, e) => page = 0;
+			printDocument.PrintPage += (s, e) =>
+			{
+				PrintContents(e, e.Graphics, page++ * e.MarginBounds.Height);
+				e.HasMorePages = page < nbPagesToPrint;
+			};
 
 			if (whereToSend == SendTo.Printer)
 			{
@@ -645,14 +680,15 @@ namespace Ralralin.UserControls
 
 			printDocument.DefaultPageSettings.Landscape = false;
 
-			// The patient check comes only after the preview setup, and nothing is previewed after
-			// it.
+			// The preview is of the chosen patient's tests.
 			if (!(cboPatients.SelectedData is Patient))
 			{
 				new MessageBoxDialog("Please select a patient.", StaticStrings.Info,
 					MessageBoxButtons.OK, MessageBoxIcon.Warning).ShowDialog();
 				return;
 			}
+			using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = printDocument })
+				preview.ShowDialog(this);
 		}
 
 		protected override void Dispose(bool disposing)

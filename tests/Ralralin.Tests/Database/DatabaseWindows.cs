@@ -16,34 +16,39 @@ namespace Ralralin.Tests.Database
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         /// <summary>
-        /// Runs open, and answers with answer the first modal window that matches while open waits
-        /// for it; the window is closed afterwards if answer left it open.
+        /// Runs open, and answers in turn the modal windows that open while it waits: each the
+        /// first new window that matches its step. A window its answer left open is closed.
         /// </summary>
-        internal static void Answer(Action open, Func<Form, bool> match, Action<Form> answer)
+        internal static void Answer(Action open, params (Func<Form, bool> Match, Action<Form> Reply)[] steps)
         {
-            bool answered = false;
+            var answered = new System.Collections.Generic.List<Form>();
             Exception failure = null;
             EventHandler idle = (s, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
-                if (form == null || answered)
+                if (answered.Count == steps.Length || failure != null)
                     return;
-                answered = true;
-                try { answer(form); }
+                var step = steps[answered.Count];
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !answered.Contains(f) && step.Match(f));
+                if (form == null)
+                    return;
+                answered.Add(form);
+                try { step.Reply(form); }
                 catch (Exception ex) { failure = ex; }
-                if (!form.IsDisposed && form.Visible)
+                if (!form.IsDisposed && form.Visible && form.DialogResult == DialogResult.None)
                     form.Close();
             };
             Application.Idle += idle;
             try { open(); }
             finally { Application.Idle -= idle; }
             if (failure != null)
-                throw new Exception("The dialog's answer failed", failure);
-            Assert.True(answered, "No dialog opened");
+                throw new Exception("A dialog's answer failed", failure);
+            Assert.True(answered.Count == steps.Length, $"{answered.Count} of {steps.Length} dialogs answered");
         }
 
-        internal static void Answer<T>(Action open, Action<T> answer) where T : Form =>
-            Answer(open, f => f is T, f => answer((T)f));
+        internal static void Answer(Action open, Func<Form, bool> match, Action<Form> reply) => Answer(open, (match, reply));
+
+        internal static void Answer<T>(Action open, Action<T> reply) where T : Form =>
+            Answer(open, f => f is T, f => reply((T)f));
 
         /// <summary>
         /// Presses the button of a message box, by its text.
