@@ -32,15 +32,51 @@ public class SpatioTempParamRef
 			Parameters.Add(p);
 	}
 	
+  /// <summary>
+  /// How many values each parameter column's data holds, while records are added.
+  /// </summary>
+  [NotMapped]
+  Dictionary<int, int[]> valueCounts;
+
+  /// <summary>
+  /// The parameters become the means of those of the records added until EndUpdate.
+  /// </summary>
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public void BeginUpdate() { }
+  public void BeginUpdate() { Parameters.Clear(); Count = 0; valueCounts = new Dictionary<int, int[]>(); }
   
   /// <param name="stp"></param>
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public void AddRecord(Ralralin.DB.SpatioTempParam stp) { }
+  public void AddRecord(Ralralin.DB.SpatioTempParam stp)
+  {
+    Count++;
+    Name = Name ?? stp.Name;
+    foreach (RealData4 p in stp.Parameters)
+    {
+      RealData4 mean = Parameters.FirstOrDefault(r => r.Column == p.Column);
+      if (mean == null)
+      {
+        mean = new RealData4 { Column = p.Column, ParameterName = p.ParameterName, Side = Side };
+        Parameters.Add(mean);
+        valueCounts[p.Column] = new int[RealData4.MaxDataCount];
+      }
+      for (int i = 0; i < RealData4.MaxDataCount; i++)
+        if (p.GetDataValue(i) is decimal value)
+        {
+          mean.SetDataValue(i, (mean.GetDataValue(i) ?? 0) + value);
+          valueCounts[p.Column][i]++;
+        }
+    }
+  }
 
   [MethodImpl(MethodImplOptions.NoInlining)]
-  public void EndUpdate() { }
+  public void EndUpdate()
+  {
+    foreach (RealData4 mean in Parameters)
+      for (int i = 0; i < RealData4.MaxDataCount; i++)
+        if (valueCounts[mean.Column][i] > 0)
+          mean.SetDataValue(i, mean.GetDataValue(i) / valueCounts[mean.Column][i]);
+    OrderParameters();
+  }
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void OrderingParameters2() { }

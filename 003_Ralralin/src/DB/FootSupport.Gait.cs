@@ -46,6 +46,9 @@ namespace Ralralin.DB
                     support.FootContact.ForeFootEndPosition = ToFPoint3D(window.ForeFootEndPosition);
                 }
             }
+            // The test counts its supports of each side, which the gait selections of tests read.
+            test.LeftSupportCount = test.FootSupports.Count(s => s.Side == Side.Left);
+            test.RightSupportCount = test.FootSupports.Count(s => s.Side == Side.Right);
         }
 
         static FPoint3D ToFPoint3D(SPoint3D point) => new FPoint3D(point.x, point.y, point.z);

@@ -9,6 +9,7 @@ namespace Ralralin.DB.Forms
     using System.Linq;
     using System.Text;
     using System.Windows.Forms;
+    using Microsoft.EntityFrameworkCore;
 
     using m = System.Windows.Forms.MessageBox;
 
@@ -26,7 +27,7 @@ namespace Ralralin.DB.Forms
         Pen leftPen = null;
         Pen rightPen = null;
 
-        static string previousLeftColumnSortedColumn;
+        static string previousLeftColumnSortedColumn = "Name";
         static System.ComponentModel.ListSortDirection previousLeftColumnSortListSortDirection;
 
         public static event EventHandler<GaitReferenceEventArgs> GaitRefenceChanged = null;
@@ -192,16 +193,39 @@ namespace Ralralin.DB.Forms
         {
             using (EFcBioModel mydb = SelectedMydb())
             {
+                // The grid takes the patient's names first, the test's date fourth and the id last.
                 DataTable table = new DataTable();
-                table.Columns.Add("id", typeof(int));
-                table.Columns.Add("Patient", typeof(string));
-                table.Columns.Add("Date", typeof(DateTime));
+                table.Columns.Add("Name", typeof(string));
+                table.Columns.Add("FirstName", typeof(string));
                 table.Columns.Add("Reference", typeof(string));
+                table.Columns.Add("Date", typeof(DateTime));
+                table.Columns.Add("id", typeof(int));
                 foreach (int testId in mydb.FindTestIdsForGait(searchTextBox.Text))
                 {
                     Test test = mydb.GetTestFrom(testId);
-                    table.Rows.Add(test.TestId, test.Patient?.FullName, test.DateTimeCreation, test.Reference);
+                    table.Rows.Add(test.Patient?.LastName, test.Patient?.FirstName, test.Reference, test.DateTimeCreation, test.TestId);
                 }
+                return table;
+            }
+        }
+
+        /// <summary>
+        /// The stored gait references, one a row: built on, name, tests, mean speed and cadence;
+        /// the "id" column holds the reference's id.
+        /// </summary>
+        DataTable GaitReferencesToDataTable()
+        {
+            using (EFcBioModel mydb = SelectedMydb())
+            {
+                DataTable table = new DataTable();
+                table.Columns.Add("Date", typeof(DateTime));
+                table.Columns.Add("Name", typeof(string));
+                table.Columns.Add("Tests", typeof(int));
+                table.Columns.Add("Speed", typeof(double));
+                table.Columns.Add("Cadence", typeof(double));
+                table.Columns.Add("id", typeof(int));
+                foreach (GaitReference reference in mydb.GaitReferences.OrderBy(g => g.Name).ToList())
+                    table.Rows.Add(reference.DateBuild, reference.Name, (object)reference.TestCount ?? DBNull.Value, (object)reference.Speed ?? DBNull.Value, (object)reference.Cadence ?? DBNull.Value, reference.GaitReferenceId);
                 return table;
             }
         }
@@ -239,8 +263,7 @@ namespace Ralralin.DB.Forms
                 bindingSource1.DataSource = dataTable;
                 dataGridView1.DataSource = bindingSource1;
 
-                // The static sort column is null until it is set, and Columns[null] throws, which
-                // sends control to the catch below.
+                // The tests are sorted by the patient's name until another sort column is kept.
                 dataGridView1.Sort(dataGridView1.Columns[previousLeftColumnSortedColumn], previousLeftColumnSortListSortDirection);
 
                 if (dataGridView1.CurrentCell != null)
@@ -381,8 +404,38 @@ namespace Ralralin.DB.Forms
             return true;
         }
 
+        /// <summary>
+        /// Builds the gait reference named in the name box from the stored gait results of the
+        /// tests chosen in the list; the reference is stored with its values, then listed (and the
+        /// close button closes the window).
+        /// </summary>
         private void onCloseButtonClicked(object sender, EventArgs e)
         {
+            List<int> testsIds = GetSelectedIds();
+            string name = textBox1.Text.Trim();
+            if (name.Length == 0 || testsIds.Count == 0)
+            {
+                LogError(new[] { "Name the reference and choose its tests." }, Color.Red);
+                return;
+            }
+            using (EFcBioModel mydb = SelectedMydb())
+            {
+                if (mydb.IsGaitReferenceExists(name))
+                {
+                    LogError(new[] { name + ": this reference already exists." }, Color.Red);
+                    return;
+                }
+                GaitReference reference = GaitReference.Create(name, DateTime.Now);
+                int count = GaitResultCreate(mydb, testsIds, reference,
+                    SpatioTempParamRef.Create(Side.Left, 0, reference), SpatioTempParamRef.Create(Side.Right, 0, reference));
+                mydb.GaitReferences.Add(reference);
+                mydb.SaveChanges();
+                LogInfo(new[] { $"{name}: {count} tests" }, Color.Black);
+                GaitRefenceChanged?.Invoke(this, new GaitReferenceEventArgs(reference));
+            }
+            CreateDataTableToBottomGridDataTable(GaitReferencesToDataTable());
+            if (sender == closeButton)
+                Close();
         }
 
         void FiltersGroupBox_Enter(object sender, EventArgs e)
@@ -394,6 +447,8 @@ namespace Ralralin.DB.Forms
             base.OnLoad(e);
             ClearInfoTextBox();
             EMacExtractor.Acquisition.CurDataFile();
+            populateDataGrid();
+            CreateDataTableToBottomGridDataTable(GaitReferencesToDataTable());
         }
 
         /// <summary>
@@ -463,21 +518,40 @@ namespace Ralralin.DB.Forms
         }
 
         /// <summary>
-        /// The query is never enumerated, so it neither reads the database nor adds rows. The
-        /// method always returns 1.
+        /// Adds the stored gait results of the tests to the reference: their global gait
+        /// parameters, and their spatio-temporal parameters to the left (mvtl) and right (mvtr)
+        /// ones; links the tests to it and returns how many were found.
         /// </summary>
         int GaitResultCreate(EFcBioModel mydb, List<int> selectedTestsIds, GaitReference reference,
             SpatioTempParamRef mvtl, SpatioTempParamRef mvtr)
         {
-            _ =
+            var results = (
                 from tid in selectedTestsIds
-                from owner in mydb.Tests.Where(owner => owner.TestId == tid)
+                from owner in mydb.Tests.Include(t => t.GlobalGaitParams).Include(t => t.SpatioTempParams).ThenInclude(s => s.Parameters)
+                    .Include(t => t.Patient).Where(owner => owner.TestId == tid)
 
                 select new
                 {
-                    sessionId = tid
-                };
-                return 1;
+                    sessionId = tid,
+                    owner
+                }).ToList();
+            reference.BeginUpdate();
+            mvtl.BeginUpdate();
+            mvtr.BeginUpdate();
+            foreach (var result in results)
+            {
+                foreach (GlobalGaitParam ggp in result.owner.GlobalGaitParams)
+                    reference.AddRecord(ggp);
+                foreach (SpatioTempParam stp in result.owner.SpatioTempParams)
+                    (stp.Side == Side.Left ? mvtl : mvtr).AddRecord(stp);
+                reference.GaitRefTests.Add(GaitRefTest.Create(0, result.sessionId, result.owner, reference));
+            }
+            reference.EndUpdate();
+            mvtl.EndUpdate();
+            mvtr.EndUpdate();
+            reference.TestCount = results.Count;
+            reference.PatientCount = results.Select(r => r.owner.Patient?.PatientId).Distinct().Count();
+            return results.Count;
         }
 
         private void GaitRefBuilderForm_LocationChanged(object sender, EventArgs e)
@@ -537,6 +611,8 @@ namespace Ralralin.DB.Forms
             // 
             this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Size = new System.Drawing.Size(900, 578);
+            this.splitContainer1.SplitterDistance = 540;
             this.splitContainer1.Panel1.Controls.Add(this.dataGridView1);
             this.splitContainer1.Panel1.Controls.Add(this.searchTextBox);
             this.splitContainer1.Panel1.Controls.Add(this.leftColumnResetFiltersButton);
@@ -559,6 +635,7 @@ namespace Ralralin.DB.Forms
             // dataGridView1
             // 
             this.dataGridView1.AllowUserToAddRows = false;
+            this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
             this.dataGridView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
@@ -566,6 +643,8 @@ namespace Ralralin.DB.Forms
             // initButton
             // 
             this.initButton.Name = "initButton";
+            this.initButton.Dock = System.Windows.Forms.DockStyle.Top;
+            this.initButton.Text = "Build the reference of the chosen tests";
             this.initButton.Click += new System.EventHandler(this.InitButton_Click);
             // 
             // label1
@@ -583,17 +662,23 @@ namespace Ralralin.DB.Forms
             // closeButton
             // 
             this.closeButton.Name = "closeButton";
+            this.closeButton.Dock = System.Windows.Forms.DockStyle.Top;
+            this.closeButton.Text = "Build and close";
             this.closeButton.Click += new System.EventHandler(this.onCloseButtonClicked);
             // 
             // leftColumnResetFiltersButton
             // 
             this.leftColumnResetFiltersButton.Name = "leftColumnResetFiltersButton";
+            this.leftColumnResetFiltersButton.Dock = System.Windows.Forms.DockStyle.Top;
+            this.leftColumnResetFiltersButton.Text = "Clear the search";
             this.leftColumnResetFiltersButton.Click += new System.EventHandler(this.LeftColumnResetFiltersButton_Click);
             // 
             // infoTextBox
             // 
             this.infoTextBox.Multiline = true;
             this.infoTextBox.Name = "infoTextBox";
+            this.infoTextBox.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.infoTextBox.Height = 80;
             // 
             // label4
             // 
@@ -606,10 +691,13 @@ namespace Ralralin.DB.Forms
             // textBox1
             // 
             this.textBox1.Name = "textBox1";
+            this.textBox1.Dock = System.Windows.Forms.DockStyle.Top;
+            this.toolTip.SetToolTip(this.textBox1, "Name of the new reference");
             // 
             // dataGridView4
             // 
             this.dataGridView4.AllowUserToAddRows = false;
+            this.dataGridView4.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView4.Name = "dataGridView4";
             this.dataGridView4.ReadOnly = true;
             this.dataGridView4.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
@@ -637,6 +725,7 @@ namespace Ralralin.DB.Forms
             // searchTextBox
             // 
             this.searchTextBox.Name = "searchTextBox";
+            this.searchTextBox.Dock = System.Windows.Forms.DockStyle.Top;
             // 
             // button1
             // 
@@ -646,8 +735,10 @@ namespace Ralralin.DB.Forms
             // 
             this.Controls.Add(this.splitContainer1);
             this.Controls.Add(this.statusStrip1);
+            this.ClientSize = new System.Drawing.Size(900, 600);
             this.KeyPreview = true;
             this.Name = "GaitRefBuilderForm";
+            this.Text = "Gait references";
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HumaidForm_KeyDown);
             this.LocationChanged += new System.EventHandler(this.GaitRefBuilderForm_LocationChanged);
             this.splitContainer1.Panel1.ResumeLayout(false);
