@@ -88,8 +88,12 @@ namespace Ralralin.Tests.Database
 
         public void Dispose()
         {
-            if (started)
-                Bash($"'{script}' stop");
+            if (!started)
+                return;
+            Bash($"'{script}' stop");
+            // The server is gone: the next class's fixture starts its own.
+            foreach (string setting in new[] { "HOST", "PORT", "USER", "PASSWORD", "DIR" })
+                Environment.SetEnvironmentVariable("RALRALIN_PG_" + setting, null);
         }
 
         static string FindScript()

@@ -12,6 +12,17 @@ namespace Ralralin.Tests.Database
     /// </summary>
     static class DatabaseWindows
     {
+        /// <summary>
+        /// Uses a new database: a PostgreSQL one, or a SQLite one in folder.
+        /// </summary>
+        internal static void UseNewDatabase(bool postgres, string folder)
+        {
+            if (postgres)
+                DatabaseSetup.UsePostgres("ralralin_" + Guid.NewGuid().ToString("N").Substring(0, 12));
+            else
+                DatabaseSetup.UseSqlite(folder);
+        }
+
         internal static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 

@@ -13,7 +13,7 @@ using static Ralralin.Tests.Start.MainWindowTests;
 namespace Ralralin.Tests.Database
 {
     [Collection("Database")]
-    public class GaitReferenceBuilderTests
+    public class GaitReferenceBuilderTests : IClassFixture<PostgresServer>
     {
         static Test WalkWithGaitResults(string lastName, double speed, decimal cycle)
         {
@@ -24,10 +24,12 @@ namespace Ralralin.Tests.Database
             return test;
         }
 
-        [Fact]
-        public void AReferenceIsBuiltFromTheGaitResultsOfTheChosenTestsStoredAndListed()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AReferenceIsBuiltFromTheGaitResultsOfTheChosenTestsStoredAndListed(bool postgres)
         {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            UseNewDatabase(postgres, DatabaseSetup.NewFolder());
             using (var db = new EFcBioModel())
             {
                 db.NewTest(WalkWithGaitResults("Lovelace", 1.0, 1.0m));
