@@ -778,8 +778,10 @@ namespace Ralralin.DB.Forms
         /// </summary>
         void referentDataGridView_KeyDown(object sender, KeyEventArgs e)
         {
+            if (e.KeyCode != Keys.Delete)
+                return;
             List<int> ids = GetSelectedReferents();
-            if (e.KeyCode != Keys.Delete || ids.Count == 0 || !referentDataGridView.Columns.Contains("FirstName")
+            if (ids.Count == 0 || !referentDataGridView.Columns.Contains("FirstName")
                 || m.Show(string.Join(Environment.NewLine, referentDataGridView.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["FirstName"].Value + " " + r.Cells["Name"].Value)),
                     "Delete", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
                 return;
