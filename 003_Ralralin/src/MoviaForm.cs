@@ -191,6 +191,7 @@ namespace Ralralin
 			database.DropDownItems.Add(new ToolStripMenuItem("New &patient...", null, (s, e) => ShowPersonDefinition(new PersonDefUserControl())) { Name = "newPatientMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("New &operator...", null, (s, e) => ShowPersonDefinition(new OperatorDefUserControl())) { Name = "newOperatorMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Import files...", null, (s, e) => ShowImport()) { Name = "importFilesMenuItem" });
+			database.DropDownItems.Add(new ToolStripMenuItem("Import a d&atabase...", null, (s, e) => ImportDatabase()) { Name = "importDatabaseMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Lists...", null, (s, e) => { using (DBListsManagerForm form = new DBListsManagerForm()) form.ShowDialog(this); }) { Name = "dbListsMenuItem" });
 			database.DropDownItems.Add(new ToolStripMenuItem("&Gait references...", null, (s, e) => { using (GaitRefBuilderForm form = new GaitRefBuilderForm()) form.ShowDialog(this); }) { Name = "gaitRefMenuItem" });
 
@@ -236,38 +237,48 @@ namespace Ralralin
 		}
 
 		/// <summary>
-		/// Lists the patients (or operators) of the database.
+		/// Lists the patients (or operators) of the database; a double-click opens one for editing.
 		/// </summary>
 		private void ShowEntities(MainEntitiesTypes type, string text)
 		{
 			DbMainEntitiesViewerUserControl viewer = new DbMainEntitiesViewerUserControl(type);
+			viewer.PatientDoubleClick += (s, e) => ShowPersonDefinition(new PersonDefUserControl(), e.PatientOnTest, viewer);
+			viewer.ReferentDoubleClick += (s, e) => ShowPersonDefinition(new OperatorDefUserControl(), e.Referent, viewer);
 			ShowInWindow(viewer, text);
 			viewer.UpdateContents();
 		}
 
 		/// <summary>
-		/// A new patient (or operator) is defined in its window, which closes once it is saved
-		/// or cancelled.
+		/// A new patient (or operator), or the stored one given, is defined in its window, which
+		/// closes once it is saved or cancelled; the list it was opened from is read again.
 		/// </summary>
-		private void ShowPersonDefinition(Control personDefinition)
+		private void ShowPersonDefinition(Control personDefinition, object person = null, DbMainEntitiesViewerUserControl list = null)
 		{
 			Form window = ShowInWindow(personDefinition, "Person");
+			EventHandler<EditingEndedEventArgs> ended = (s, e) => { window.Close(); list?.UpdateContents(); };
 			if (personDefinition is PersonDefUserControl patient)
 			{
 				using (EFcBioModel db = DataBase())
 					patient.SetHelpers(db);
-				patient.EditingEnded += (s, e) => window.Close();
-				patient.NewPerson();
+				patient.EditingEnded += ended;
+				if (person is Patient stored)
+					patient.EditPerson(stored);
+				else
+					patient.NewPerson();
 			}
 			else if (personDefinition is OperatorDefUserControl referent)
 			{
-				referent.EditingEnded += (s, e) => window.Close();
-				referent.NewPerson();
+				referent.EditingEnded += ended;
+				if (person is Referent stored)
+					referent.EditPerson(stored);
+				else
+					referent.NewPerson();
 			}
 		}
 
 		/// <summary>
-		/// The import control asks for its files to be imported: each opens as a document.
+		/// The import control asks for its files to be imported: each opens as a document, and with
+		/// the create-test option is stored as a test of the patient chosen in the tests list.
 		/// </summary>
 		private void ShowImport()
 		{
@@ -275,10 +286,31 @@ namespace Ralralin
 			import.FilesMustBeImported += (s, e) =>
 			{
 				foreach (string fileName in e.FilesToImport)
-					if (ImportDocFile(fileName) != null)
+					if (ImportDocFile(fileName) is DocumentForm documentForm)
+					{
 						e.FileImported = fileName;
+						if (e.CreateTestOn1fileImport && NewTestOf(documentForm.Document))
+							documentForm.SaveTest();
+					}
+				testsManager.UpdateContents();
 			};
 			ShowInWindow(import, "Import");
+		}
+
+		/// <summary>
+		/// Reads the SQLite file of a database (one the tests list exported) into the database in
+		/// use.
+		/// </summary>
+		private void ImportDatabase()
+		{
+			using (OpenFileDialog openFileDialog = new OpenFileDialog { Title = "Import a database", Filter = $"SQLite database (*{DBSetup.SQLiteExtension})|*{DBSetup.SQLiteExtension}" })
+			{
+				if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+					return;
+				using (DBImport import = new DBImport { DstDbContextDlg = DataBase, DisplayMessage = (text, buttons, icon) => MessageBox.Show(this, text, Text, buttons, icon) == DialogResult.OK })
+					import.Import(() => new AppDbContextSQLite(openFileDialog.FileName), DBImportModes.WholeDB, null, true, true, true);
+			}
+			testsManager.UpdateContents();
 		}
 
 		/// <summary>
@@ -348,6 +380,24 @@ namespace Ralralin
 				HostControl(report);
 			else
 				report.Dispose();
+		}
+
+		/// <summary>
+		/// A capture records a new test of the patient chosen in the tests list: a document without
+		/// a test is given one; false when no patient is chosen.
+		/// </summary>
+		public bool NewTestOf(CDocument document)
+		{
+			if (document.TestDoc != null)
+				return true;
+			Patient patient = testsManager.SelectedPatient;
+			if (patient == null)
+			{
+				MessageBox.Show(this, "Choose the patient in the tests list.", Text);
+				return false;
+			}
+			document.TestDoc = new Test(patient, document.Comment, (byte[])null) { Document = document, DocumentContainer = document.DocumentContainer };
+			return true;
 		}
 
 		private void CompareTests(List<int> testsIds)
