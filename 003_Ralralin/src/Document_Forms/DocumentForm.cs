@@ -152,8 +152,8 @@ namespace Ralralin.Document_Forms
 
         /// <summary>
         /// The document's capture setup: its settings are stored when configured; a capture that
-        /// starts records a new test of the patient chosen in the tests list, and once it stops the
-        /// capture sequencer's steps run on that new test.
+        /// starts records a new test of the patient chosen in the tests list, with the wireless sensors the
+        /// wireless setup found, and once it stops the capture sequencer's steps run on that new test.
         /// </summary>
         private void ShowCaptureWizard()
         {
@@ -164,9 +164,16 @@ namespace Ralralin.Document_Forms
                 if (e.Configure)
                     wizard.SaveToXml();
                 else if (e.Prepare)
-                    moviaForm.NewTestOf(document);
-                else if (document.TestDoc?.TestId == 0)
-                    (AcquisitionForms.CaptureSequencer.Sequencer ?? new AcquisitionForms.CaptureSequencer()).ExecuteActions(document.TestDoc);
+                {
+                    if (moviaForm.NewTestOf(document))
+                        wirelessSensorsSetupForm?.StartStreaming();
+                }
+                else
+                {
+                    wirelessSensorsSetupForm?.TakeRecording();
+                    if (document.TestDoc?.TestId == 0)
+                        (AcquisitionForms.CaptureSequencer.Sequencer ?? new AcquisitionForms.CaptureSequencer()).ExecuteActions(document.TestDoc);
+                }
             };
             moviaForm.ShowInWindow(wizard, Text);
         }

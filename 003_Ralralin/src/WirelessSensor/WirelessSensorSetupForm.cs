@@ -290,6 +290,17 @@ namespace Ralralin.WirelessSensor
 				Application.DoEvents();
 				Thread.Sleep(10);
 			}
+			TakeRecording();
+		}
+
+		/// <summary>
+		/// Stops the streaming and takes what the sensors recorded into the document's sensors, whose channels
+		/// are the document's variables: the end of a recording, from this window or from the capture.
+		/// </summary>
+		public void TakeRecording()
+		{
+			if (!streaming)
+				return;
 			StopStreaming();
 			foreach (var family in scanned)
 				thisDoc.WirelessSensors.UpdateWithScan(family.Value, family.Key);

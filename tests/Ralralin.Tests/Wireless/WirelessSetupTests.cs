@@ -145,5 +145,45 @@ namespace Ralralin.Tests.Wireless
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void TheSensorsTheScanFoundAreRecordedWithTheCaptureOfANewTest()
+        {
+            Database.DatabaseSetup.UseSqlite(Database.DatabaseSetup.NewFolder());
+            using (var db = new DB.EFcBioModel())
+                db.NewPatient(new DB.Patient("Ada", "Lovelace"));
+            var dot = new MovellaDotPcSdk.XsPortInfo("D4:22:CD:00:36:05");
+            MovellaDotPcSdk.XsDotConnectionManager.Available.Add(dot);
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                var manager = Database.DatabaseWindows.Field<UserControls.TestsMngrUserControl>(moviaForm, "testsManager");
+                manager.Init();
+                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
+                Database.DatabaseWindows.Field<IxlaLix.AutoCompleteTextBox>(manager, "cboPatients").Text = "Ada Lovelace";
+
+                var document = new CDocument("walk");
+                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                Item(documentForm.MainMenuStrip, "wirelessSensorsMenuItem").PerformClick();
+                ((Button)documentForm.WirelessSensorsSetupForm.Controls.Find("scanButton", true).Single()).PerformClick();
+                Assert.Empty(document.Variables.OfType<CWlChannelVar>());
+
+                // the capture starts the sensors with the new test, and its stop takes what they recorded
+                Item(documentForm.MainMenuStrip, "captureSetupMenuItem").PerformClick();
+                var wizard = moviaForm.OwnedForms.Where(f => f.Visible).SelectMany(f => Hosted<CaptureUserControls.CaptureWizardUserControl>(f)).Last();
+                Button prepare = Database.DatabaseWindows.Field<Button>(wizard, "prepareBtn");
+                prepare.PerformClick();
+                Assert.NotNull(document.TestDoc);
+                Thread.Sleep(100);
+                prepare.PerformClick();
+                Assert.Equal(16, document.Variables.OfType<CWlChannelVar>().Count(v => v.Channel.OwnerSensor == document.WirelessSensors[0]));
+            }
+            finally
+            {
+                MovellaDotPcSdk.XsDotConnectionManager.Available.Remove(dot);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
     }
 }
