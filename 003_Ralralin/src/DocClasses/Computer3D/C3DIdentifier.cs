@@ -36,34 +36,57 @@ namespace Ralralin.DocClasses.Computer3D
         }
          
 
+        /// <summary>
+        /// The preference: a marker that no marker of the previous image explains gets a number
+        /// that no marker uses.
+        /// </summary>
         public bool GiveUnusedNumToUnknoxnMarker
         {
             
             get
             {
-                return true;
+                return Preferences.Tracking3D.GiveUnusedNumToUnknoxnMarker;
             }
             set
             {
-                
+                Preferences.Tracking3D.GiveUnusedNumToUnknoxnMarker = value;
             }
         }
 
+        /// <summary>
+        /// Takes the 2D and 3D data and the groups of the 3D computer.
+        /// </summary>
         public bool InitIdentifier()
         {
-            return true;
+            isInitialized = computer3D != null;
+            if (isInitialized)
+            {
+                data2DPaths = computer3D.Data2DPaths;
+                data3DPath = computer3D.Data3DPath;
+                NbCamera = data2DPaths.Length;
+                itsGroupe3DList = computer3D.Groupe3DList;
+                itsPoint3DList = computer3D.Point3DList;
+            }
+            return isInitialized;
         }
 
         private void ResetTables()
         {
         }
 
+        /// <summary>
+        /// Readies the identifier for a tracking that starts at image Im.
+        /// </summary>
         public void InitTracker3D(int Im, kPilotage sens)
         {
+            InitIdentifier();
+            frameCount = 0;
+            currentIndex = Im;
         }
 
         public void InitTracker3D(int Im)
         {
+            InitTracker3D(Im, kPilotage.Forward);
         }
 
         private void InitTrackerFrame(int im)
@@ -74,8 +97,27 @@ namespace Ralralin.DocClasses.Computer3D
         {
         }
 
+        /// <summary>
+        /// Each unnumbered group of image im takes the number of the nearest marker of previousIm
+        /// within the group distance threshold that no group of im holds, nearest pairs first.
+        /// </summary>
         private void LinkFrames(int im, int previousIm)
         {
+            var links = new List<Tuple<double, Group3D, int>>();
+            foreach (Group3D group in itsGroupe3DList.Where(g => g.Number < 0))
+                for (int number = 0; number < data3DPath.Data3D[previousIm].Length; number++)
+                {
+                    SPoint3D previous;
+                    if (FindGroup(im, number) != null || !data3DPath.Get3DCoordinatesAtIm(previousIm, number, out previous))
+                        continue;
+                    double dx = group.P3D.X - previous.X, dy = group.P3D.Y - previous.Y, dz = group.P3D.Z - previous.Z;
+                    double distance = Math.Sqrt(dx * dx + dy * dy + dz * dz);
+                    if (distance <= Group3D.SeuilDistGroupe)
+                        links.Add(Tuple.Create(distance, group, number));
+                }
+            foreach (var link in links.OrderBy(l => l.Item1))
+                if (link.Item2.Number < 0 && FindGroup(im, link.Item3) == null)
+                    link.Item2.Number = link.Item3;
         }
 
         private bool CheckTables()
@@ -88,12 +130,33 @@ namespace Ralralin.DocClasses.Computer3D
         /// </summary>
         public int IdentifyImage(int Im, kPilotage sens, Group3DList aGroup3DList, Point3DList aPoint3DList)
         {
-            return 0;
+            return IdentifyImage(Im, Im - (int)sens, aGroup3DList, aPoint3DList);
         }
 
+        /// <summary>
+        /// Numbers the markers of image Im, whose numbered 2D points are already grouped: its
+        /// unnumbered points are paired into groups, which take the numbers of the markers of
+        /// image Im_1 they continue, else (by preference) numbers no marker uses. Returns how
+        /// many groups stay unnumbered.
+        /// </summary>
         public int IdentifyImage(int Im, int Im_1, Group3DList aGroup3DList, Point3DList aPoint3DList)
         {
-            return 0;
+            if (!isInitialized && !InitIdentifier())
+                return 0;
+            itsGroupe3DList = aGroup3DList;
+            itsPoint3DList = aPoint3DList;
+            computer3D.MatchFrame(Im);
+            if (Im_1 >= 0 && Im_1 < data3DPath.NbImages)
+                LinkFrames(Im, Im_1);
+            if (GiveUnusedNumToUnknoxnMarker)
+                foreach (Group3D group in itsGroupe3DList.Where(g => g.Number < 0))
+                {
+                    SPoint3D previous;
+                    for (int number = 0; number < data3DPath.Data3D[Im].Length && group.Number < 0; number++)
+                        if (FindGroup(Im, number) == null && (Im_1 < 0 || Im_1 >= data3DPath.NbImages || !data3DPath.Get3DCoordinatesAtIm(Im_1, number, out previous)))
+                            group.Number = number;
+                }
+            return CountUnknown();
         }
 
         private void MatchGroups(int im, int previousIm)
@@ -184,7 +247,7 @@ namespace Ralralin.DocClasses.Computer3D
 
         private Group3D FindGroup(int im, int number)
         {
-            return null;
+            return itsGroupe3DList.Find(g => g.Number == number);
         }
 
         private int CountMarkers(int im)
@@ -194,7 +257,7 @@ namespace Ralralin.DocClasses.Computer3D
 
         private int CountUnknown()
         {
-            return 0;
+            return itsGroupe3DList.Count(g => g.Number < 0);
         }
 
         /// <summary>
@@ -316,13 +379,28 @@ namespace Ralralin.DocClasses.Computer3D
 
         private int[] freeCounts;
 
+        /// <summary>
+        /// The image PrepareFrame prepared: per camera, its unnumbered 2D points, and the pairs of
+        /// them that the camera pairs matched.
+        /// </summary>
+        private int preparedIm;
+
+        private List<int>[] freeIndexes;
+
+        private List<Point3D> pairs;
+
        public override void IC3DComputer()
         {
             base.IC3DComputer();
         }
 
+        /// <summary>
+        /// The largest reprojection residual, in pixels, of two matched points: 2 at the strictest
+        /// level, doubling at each looser one.
+        /// </summary>
         private static void InitDisparity()
         {
+            maxDisparity = 2.0 * (1 << (int)Preferences.Tracking3D.DisparityLevel);
         }
 
         /// <summary>
@@ -357,11 +435,11 @@ namespace Ralralin.DocClasses.Computer3D
            
             get
             {
-                return 0;
+                return maxDisparity;
             }
             set
             {
-                
+                maxDisparity = value;
             }
         }
 
@@ -378,26 +456,77 @@ namespace Ralralin.DocClasses.Computer3D
 
         private void PrepareFrame(int im)
         {
-            
+            InitDisparity();
+            preparedIm = im;
+            pairs = new List<Point3D>();
+            freeIndexes = new List<int>[nbCamera];
+            for (int camera = 0; camera < nbCamera; camera++)
+            {
+                Image2D im2d = data2DPaths[camera].GetImage(im);
+                freeIndexes[camera] = new List<int>();
+                for (int i = 0; im2d != null && i < im2d.Points.Length; i++)
+                    if (im2d.Points[i].num < 0 && (im2d.Points[i].x != 0 || im2d.Points[i].y != 0))
+                        freeIndexes[camera].Add(i);
+            }
         }
 
-        private void MatchFrame(int im)
+        /// <summary>
+        /// Pairs the unnumbered 2D points of image im across the cameras: each group of points
+        /// seen as one joins the 3D groups, unnumbered (Number -1).
+        /// </summary>
+        internal void MatchFrame(int im)
         {
-
-           
+            PrepareFrame(im);
+            for (int camera1 = 0; camera1 < nbCamera - 1; camera1++)
+                for (int camera2 = camera1 + 1; camera2 < nbCamera; camera2++)
+                    MatchCameraPair(camera1, camera2);
+            BuildGroups(im);
         }
 
+        /// <summary>
+        /// Each unnumbered point of camera1 with each of camera2: the pairs whose 3D point
+        /// reprojects within the disparity are kept, best first, each point in one pair at most.
+        /// </summary>
         private void MatchCameraPair(int camera1, int camera2)
         {
-         
-            
+            var candidates = new List<KeyValuePair<double, Point3D>>();
+            foreach (int index1 in freeIndexes[camera1])
+                foreach (int index2 in freeIndexes[camera2])
+                {
+                    Point3D p3d = ComputePoint(preparedIm, camera1, index1, camera2, index2);
+                    var pair = new Group3D();
+                    pair.AddPoint3D(p3d);
+                    double residual = OptimizeGroup3D(pair, preparedIm);
+                    if (residual >= 0 && residual <= maxDisparity)
+                        candidates.Add(new KeyValuePair<double, Point3D>(residual, p3d));
+                }
+            foreach (Point3D p3d in candidates.OrderBy(c => c.Key).Select(c => c.Value))
+                if (!pairs.Exists(p => p.P1.Camera == camera1 && p.P2.Camera == camera2 && (p.P1.Equals(p3d.P1) || p.P2.Equals(p3d.P2))))
+                    pairs.Add(p3d);
         }
 
+        /// <summary>
+        /// Pairs that share a 2D point make one group, placed on all its points; a group whose
+        /// points don't meet within the disparity is dropped.
+        /// </summary>
         private void BuildGroups(int im)
         {
-           
-
-
+            var groups = new List<Group3D>();
+            foreach (Point3D pair in pairs)
+            {
+                Group3D group = groups.Find(g => g.Exists(p => p.P1.Equals(pair.P1) || p.P1.Equals(pair.P2) || p.P2.Equals(pair.P1) || p.P2.Equals(pair.P2)));
+                if (group == null)
+                    groups.Add(group = new Group3D { Number = -1 });
+                group.AddPoint3D(pair);
+            }
+            foreach (Group3D group in groups)
+            {
+                double residual = OptimizeGroup3D(group, im);
+                if (residual < 0 || residual > maxDisparity)
+                    continue;
+                itsPoint3DList.AddRange(group);
+                itsGroupe3DList.Add(group);
+            }
         }
 
         private Group3DList CollectGroups(int im)
@@ -414,7 +543,9 @@ namespace Ralralin.DocClasses.Computer3D
 
         private Point3D ComputePoint(int im, int camera1, int index1, int camera2, int index2)
         {
-            return null;
+            Point3D result = new Point3D { P1 = new Point2D { Camera = camera1, Index = index1 }, P2 = new Point2D { Camera = camera2, Index = index2 } };
+            Compute3DPoint(camera1, camera2, data2DPaths[camera1].GetImage(im).Points[index1], data2DPaths[camera2].GetImage(im).Points[index2], ref result.P);
+            return result;
         }
 
         private Point3D ComputePairPoint(int camera1, int index1, int camera2, int index2)

@@ -115,7 +115,8 @@ namespace Ralralin.DocClasses.Computer3D
 
         /// <summary>
         /// Tracks the sequence forward from its first complete image, image after image: each is
-        /// reconstructed by the 3D computer and recorded. Tracking stops at a suspect image (left
+        /// reconstructed by the 3D computer, its markers identified from the previous image, and
+        /// recorded. Tracking stops at a suspect image (left
         /// unrecorded), when the user stops it, or at the sequence's end; true only in the last case.
         /// </summary>
         private bool TrackHandFree(BackgroundWorker trackerBgW, ImageSequence ImSeqToIdentify)
@@ -124,6 +125,7 @@ namespace Ralralin.DocClasses.Computer3D
             if (Im < 0)
                 return false;
             LastImIdentified = Im;
+            InitTracker3D(Im);
             currentTrackEvent = TrackEvent.kStartSeq;
             for (int j = Im + 1; j <= ImSeqToIdentify.ToIm && currentTrackEvent == TrackEvent.kStartSeq; j++)
             {
@@ -131,6 +133,7 @@ namespace Ralralin.DocClasses.Computer3D
                     continue;
                 computedIm = j;
                 Computer3D.ReCompute3DPoints(j);
+                IdentifyImage(j, LastImIdentified, Computer3D.Groupe3DList, Computer3D.Point3DList);
                 currentTrackEvent = OnForwardStep(trackerBgW, j, CountSuspectMarkers(LastImIdentified), j);
                 if (currentTrackEvent == TrackEvent.kStartSeq)
                     LastImIdentified = j;

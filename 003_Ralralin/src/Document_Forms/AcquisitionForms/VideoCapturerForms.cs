@@ -706,6 +706,8 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 				returnValue = new VideoProjector(nuVideo, cameraName);
 			else if (typeString == VP_VELDENOR.XmlVP_Element)
 				returnValue = new VP_VELDENOR(nuVideo, cameraName);
+			else if (typeString == VideoDltCalibator.VP_Type)
+				returnValue = new VideoDltCalibator(nuVideo, cameraName);
 			else
 				throw new ApplicationException("Unrecognized typeString attribute when loading VideoProjector");
 

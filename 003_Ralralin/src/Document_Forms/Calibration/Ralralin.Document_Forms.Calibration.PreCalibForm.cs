@@ -5,6 +5,7 @@ using Ralralin.Document_Forms.AcquisitionForms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 using VELDENOR;
 
@@ -231,75 +232,25 @@ namespace Ralralin.Document_Forms.Calibration
             if (calibPoints == null)
                 return;
             calibProgress = CalibProgress.Computing;
-            MatrixD projection = ComputeDLT(calibPoints);
+            var calibrator = new VideoDltCalibator(calibPoints.camIndex, nameTextBox.Text) { BlobsMagnification = BioGenICam.BlobsFinderClr.BlobsMagnification };
+            calibrator.RefPoints = calibPoints.Select(p => new PointD(p.X, p.Y, p.Z)).ToList();
+            calibrator.PushTargets(calibPoints.Select(p => new BioGenICam.Target((int)System.Math.Round(p.U * calibrator.BlobsMagnification), (int)System.Math.Round(p.V * calibrator.BlobsMagnification), -1, 0)).ToArray());
+            calibrator.Calibrate();
             calibProgress = CalibProgress.Idle;
-            if (projection == null)
+            if (!calibrator.Succeeded)
             {
                 calibTask = CalibrationTasks.CalibTaskResult.Failed;
                 return;
             }
             if (cameraParams == null || cameraParams.Length <= calibPoints.camIndex)
                 System.Array.Resize(ref cameraParams, calibPoints.camIndex + 1);
-            cameraParams[calibPoints.camIndex] = GetInternalParams(projection);
+            cameraParams[calibPoints.camIndex] = calibrator.InternalParameters;
             calibPoints.U0 = cameraParams[calibPoints.camIndex].u0;
             calibPoints.V0 = cameraParams[calibPoints.camIndex].v0;
             pointsCount = calibPoints.Count;
             calibStep++;
             calibTask = CalibrationTasks.CalibTaskResult.Done;
             calibProgress = CalibProgress.Done;
-        }
-        #endregion
-
-        #region DLT
-        /// <summary>
-        /// Direct linear transformation: the 3x4 projection matrix P (P[2,3] = 1) for which
-        /// (u, v, 1) ~ P (X, Y, Z, 1) fits the points best in the least squares sense; null with
-        /// fewer than 6 points or points that fix no projection.
-        /// </summary>
-        internal static MatrixD ComputeDLT(CalibPointsList points)
-        {
-            if (points.Count < 6)
-                return null;
-            var a = new MatrixD(2 * points.Count, 11);
-            var b = new VectorD(2 * points.Count);
-            for (int i = 0; i < points.Count; i++)
-            {
-                CalibrationPoints.CalibPoint p = points[i];
-                double[] xyz = { p.X, p.Y, p.Z };
-                for (int k = 0; k < 3; k++)
-                {
-                    a[2 * i, k] = xyz[k];
-                    a[2 * i + 1, 4 + k] = xyz[k];
-                    a[2 * i, 8 + k] = -p.U * xyz[k];
-                    a[2 * i + 1, 8 + k] = -p.V * xyz[k];
-                }
-                a[2 * i, 3] = 1;
-                a[2 * i + 1, 7] = 1;
-                b[2 * i] = p.U;
-                b[2 * i + 1] = p.V;
-            }
-            VectorD l = a.ATxV(b);
-            if (!LU.Solve(a.ATxA(2 * points.Count, 11), l))
-                return null;
-            var projection = new MatrixD(3, 4);
-            for (int k = 0; k < 11; k++)
-                projection[k / 4, k % 4] = l[k];
-            projection[2, 3] = 1;
-            return projection;
-        }
-
-        /// <summary>
-        /// The internal parameters of a projection matrix P = K [R | t], without skew: with m1, m2
-        /// and m3 the rows of its left 3x3 block, u0 = m1.m3 / |m3|^2, v0 = m2.m3 / |m3|^2, and the
-        /// focal lengths are sqrt(|m1|^2 / |m3|^2 - u0^2) and sqrt(|m2|^2 / |m3|^2 - v0^2).
-        /// </summary>
-        internal static CameraInternalParam GetInternalParams(MatrixD projection)
-        {
-            System.Func<int, int, double> dot = (r1, r2) => projection[r1, 0] * projection[r2, 0] + projection[r1, 1] * projection[r2, 1] + projection[r1, 2] * projection[r2, 2];
-            double m33 = dot(2, 2);
-            double u0 = dot(0, 2) / m33, v0 = dot(1, 2) / m33;
-            double fu = System.Math.Sqrt(dot(0, 0) / m33 - u0 * u0), fv = System.Math.Sqrt(dot(1, 1) / m33 - v0 * v0);
-            return new CameraInternalParam { u0 = u0, v0 = v0, focale = fv, scaleRatio = fu / fv };
         }
         #endregion
 
