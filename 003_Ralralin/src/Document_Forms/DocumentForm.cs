@@ -214,7 +214,8 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// Tracks the markers in 3D image after image over the whole sequence.
+        /// Tracks the markers in 3D image after image over the whole sequence; by preference, with
+        /// a body model the user picks.
         /// </summary>
         public void Track3D()
         {
@@ -223,8 +224,10 @@ namespace Ralralin.Document_Forms
                 MessageBox.Show(this, "The document has no 3D data.", Text);
                 return;
             }
-            new DocClasses.Computer3D.Tracker3D(document) { TrackerUsed = true }
-                .HandFreeTrack(new System.ComponentModel.BackgroundWorker(), new DocClasses.DataAccess.ImageSequence(0, document.Data3DPath.NbImages - 1));
+            var tracker = new DocClasses.Computer3D.Tracker3D(document) { TrackerUsed = true, TrackWithBodyModel = Application_classes.Preferences.Tracking3D.TrackWithBodyModel };
+            if (tracker.TrackWithBodyModel)
+                tracker.SelectAndLoadBodyModel();
+            tracker.HandFreeTrack(new System.ComponentModel.BackgroundWorker(), new DocClasses.DataAccess.ImageSequence(0, document.Data3DPath.NbImages - 1));
             document.ConfirmNewData(kDocChgReasons.AllDataChanged);
         }
 

@@ -41,14 +41,19 @@ namespace Ralralin.DocClasses.Computer3D
 
         public void PutTo(BinaryWriter bWriter)
         {
+            bWriter.Write(Number1);
+            bWriter.Write(Number2);
+            bWriter.Write(Length);
+            bWriter.Write(NormLength);
+            bWriter.Write(flags);
         }
 
         /// <summary>
-        /// Returns null at this level, so callers reading links must handle a null link.
+        /// Reads a link as PutTo writes it.
         /// </summary>
         public static BodyLink GetFrom(BinaryReader bReader, int version)
         {
-            return null;
+            return new BodyLink { Number1 = bReader.ReadInt16(), Number2 = bReader.ReadInt16(), Length = bReader.ReadInt32(), NormLength = bReader.ReadInt32(), flags = bReader.ReadInt32() };
         }
         #endregion
     }
@@ -90,6 +95,7 @@ namespace Ralralin.DocClasses.Computer3D
         float TooFarEllipsisLongRadius;
         int ModelMarkersCount;
         string ModelFileName;
+        const int FileVersion = 1;
 
 
         #endregion
@@ -153,10 +159,10 @@ namespace Ralralin.DocClasses.Computer3D
             set { firstTry = value; }
         }
         /// <summary>
-        /// Always false here, independent of loaded links.
+        /// Whether the model holds links.
         /// </summary>
         public bool ModelPresent 
-        { get { return false; } }
+        { get { return Count > 0; } }
         public bool ModelFound
         {
             get { return modelFound; }
@@ -164,8 +170,22 @@ namespace Ralralin.DocClasses.Computer3D
 
         #endregion
         #region Model findout
+        /// <summary>
+        /// The file holds its version, then the model as PutTo writes it; false when it can't be
+        /// read.
+        /// </summary>
         public bool LoadBodyModel(string fileName)
         {
+            try
+            {
+                using (BinaryReader reader = new BinaryReader(File.OpenRead(fileName)))
+                    GetFrom(reader, reader.ReadInt32());
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            ModelFileName = fileName;
             return true;
         }
         public bool AddBodyModel(string fileName)
@@ -183,7 +203,10 @@ namespace Ralralin.DocClasses.Computer3D
         }
         public void GetFrom(BinaryReader bReader, int version)
         {
-            return ;
+            Clear();
+            for (int count = bReader.ReadInt32(); count > 0; count--)
+                Add(BodyLink.GetFrom(bReader, version));
+            ModelMarkersCount = this.SelectMany(l => new[] { l.Number1, l.Number2 }).Distinct().Count();
         }
         public void GetFrom2(BinaryReader bReader, int version)
         {
@@ -191,10 +214,19 @@ namespace Ralralin.DocClasses.Computer3D
         }
         public bool SaveBodyModel(string fileName)
         {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(fileName)))
+            {
+                writer.Write(FileVersion);
+                PutTo(writer);
+            }
+            ModelFileName = fileName;
             return true;
         }
         public void PutTo(BinaryWriter bWriter)
         {
+            bWriter.Write(Count);
+            foreach (BodyLink link in this)
+                link.PutTo(bWriter);
         }
         #endregion
         #region Model Creation

@@ -99,7 +99,8 @@ namespace Ralralin.DocClasses.Computer3D
 
         /// <summary>
         /// Each unnumbered group of image im takes the number of the nearest marker of previousIm
-        /// within the group distance threshold that no group of im holds, nearest pairs first.
+        /// within the group distance threshold that no group of im holds and that it is
+        /// compatible with, nearest pairs first.
         /// </summary>
         private void LinkFrames(int im, int previousIm)
         {
@@ -116,7 +117,7 @@ namespace Ralralin.DocClasses.Computer3D
                         links.Add(Tuple.Create(distance, group, number));
                 }
             foreach (var link in links.OrderBy(l => l.Item1))
-                if (link.Item2.Number < 0 && FindGroup(im, link.Item3) == null)
+                if (link.Item2.Number < 0 && FindGroup(im, link.Item3) == null && IsCompatible(itsGroupe3DList.IndexOf(link.Item2), link.Item3))
                     link.Item2.Number = link.Item3;
         }
 
@@ -200,7 +201,11 @@ namespace Ralralin.DocClasses.Computer3D
         {
         }
 
-        private bool IsCompatible(int first, int second)
+        /// <summary>
+        /// Whether the group at index first among the groups of the image being identified may
+        /// take the number second.
+        /// </summary>
+        protected virtual bool IsCompatible(int first, int second)
         {
             return true;
         }

@@ -76,6 +76,28 @@ namespace Ralralin.DocClasses.Computer3D
             SelectingAndLoadingBodyModel?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// With a body model, a group takes a number only where its distance to each numbered
+        /// marker the model links to that number keeps the link's length, within the group
+        /// distance threshold.
+        /// </summary>
+        protected override bool IsCompatible(int first, int second)
+        {
+            if (bodyModel == null || !TrackWithBodyModel)
+                return true;
+            Group3D group = Computer3D.Groupe3DList[first];
+            foreach (BodyLink link in bodyModel.Where(l => l.Number1 == second || l.Number2 == second))
+            {
+                Group3D other = Computer3D.Groupe3DList.Find(g => g.Number == (link.Number1 == second ? link.Number2 : link.Number1));
+                if (other == null)
+                    continue;
+                double dx = group.P3D.X - other.P3D.X, dy = group.P3D.Y - other.P3D.Y, dz = group.P3D.Z - other.P3D.Z;
+                if (Math.Abs(Math.Sqrt(dx * dx + dy * dy + dz * dz) - link.Length) > Group3D.SeuilDistGroupe)
+                    return false;
+            }
+            return true;
+        }
+
         private bool Im3DExists(int Im)
         {
             return Im < Data3D.NbImages && Data3D.Data3D[Im].GoodMarkersCount > 0;
