@@ -95,6 +95,7 @@ public class GenICamContextMenu : ContextMenuStrip
 		this.genICamPanel = genICamPanel;
 		genICamera = this.genICamPanel.GenICamera;
 		AddMenuItems();
+		AddCameraSettingsMenuItems();
 		// Tooltips are wrapped after every item exists, so items added later by other code are not
 		// wrapped.
 		for (index=0; index<Items.Count; index++)
@@ -242,6 +243,73 @@ public class GenICamContextMenu : ContextMenuStrip
 		path13.Size = new System.Drawing.Size(610, 25);
 		Items.Add(path14);
 	}
+	/// <summary>
+	/// The camera's settings (gain, white balance, strobe, attributes) and the live 2D tracking
+	/// settings.
+	/// </summary>
+	protected void AddCameraSettingsMenuItems() {
+		if (genICamera==null)
+		{
+			return;
+		}
+		cameraSettingsMenuItem = new ToolStripMenuItem("Camera settings");
+		gainMenuItem = new ToolStripMenuItem("Gain");
+		gainAutoMenuItem = new ToolStripMenuItem("Gain auto");
+		foreach (GainAutoModes mode in Enum.GetValues(typeof(GainAutoModes)))
+		{
+			gainAutoMenuItem.DropDownItems.Add(new ToolStripMenuItem(mode.ToString(), null, GainAutoMenuItem_Click) { Tag = mode, Checked = genICamera.GainAutoMode==mode });
+		}
+		gainMenuItem.DropDownItems.Add(gainAutoMenuItem);
+		whiteBalanceMenuItem = new ToolStripMenuItem("White balance");
+		whiteBalanceAutoMenuItem = new ToolStripMenuItem("White balance auto");
+		foreach (WhiteBalanceModes mode in Enum.GetValues(typeof(WhiteBalanceModes)))
+		{
+			whiteBalanceAutoMenuItem.DropDownItems.Add(new ToolStripMenuItem(mode.ToString(), null, WhiteBalanceAutoMenuItem_Click) { Tag = mode, Checked = genICamera.WhiteBalanceMode==mode });
+		}
+		whiteBalanceMethodMenuItem = new ToolStripMenuItem("White balance method");
+		BuildWhiteBalanceMethodMenu(whiteBalanceMethodMenuItem);
+		whiteBalanceMenuItem.DropDownItems.AddRange(new ToolStripItem[] { whiteBalanceAutoMenuItem, whiteBalanceMethodMenuItem });
+		strobeMenuItem = new ToolStripMenuItem("Strobe");
+		strobeMenuItem.DropDownItems.Add(new ToolStripMenuItem("Enabled", null, StrobeEnableMenuItem_Click) { CheckOnClick = true, Checked = genICamera.StrobeEnable });
+		foreach (int tenths in new[] { 5, 10, 20, 50 })
+		{
+			strobeMenuItem.DropDownItems.Add(new ToolStripMenuItem("Duration " + (tenths/10.0) + " ms", null, StrobeDurationMenuItem_Click) { Tag = tenths });
+		}
+		cameraAttributesMenuItem = new ToolStripMenuItem("Camera attributes");
+		PopulateCameraAttributes(cameraAttributesMenuItem);
+		cameraSettingsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { gainMenuItem, whiteBalanceMenuItem, strobeMenuItem, cameraAttributesMenuItem });
+		Items.Add(new ToolStripSeparator());
+		Items.Add(cameraSettingsMenuItem);
+		Items.Add(new ToolStripMenuItem("2D tracking settings...", null, (s, e) => Ralralin.Document_Forms.AcquisitionForms.RTTracking2DSettings.ShowRTTracking2DSettingsForm(FindPanels(genICamPanel.FindForm() ?? (Control)genICamPanel), genICamPanel)));
+	}
+	/// <summary>
+	/// The camera panels the control holds, itself included.
+	/// </summary>
+	private static List<IGenICamPanel> FindPanels(Control control)
+	{
+		List<IGenICamPanel> panels = new List<IGenICamPanel>();
+		if (control is IGenICamPanel)
+		{
+			panels.Add((IGenICamPanel)control);
+		}
+		foreach (Control child in control.Controls)
+		{
+			panels.AddRange(FindPanels(child));
+		}
+		return panels;
+	}
+	/// <summary>
+	/// The item checked alone among its siblings; its Tag is returned.
+	/// </summary>
+	private static object CheckAlone(object sender)
+	{
+		ToolStripMenuItem menuItem = (ToolStripMenuItem) sender;
+		foreach (ToolStripMenuItem sibling in menuItem.GetCurrentParent().Items.OfType<ToolStripMenuItem>())
+		{
+			sibling.Checked = sibling==menuItem;
+		}
+		return menuItem.Tag;
+	}
 	private void CameraAttributeMenuItem_Click(object sender, EventArgs e) {
 		ToolStripMenuItem menuItem = (ToolStripMenuItem) sender;
 		int index = Convert.ToInt32(menuItem.Tag);
@@ -291,9 +359,11 @@ public class GenICamContextMenu : ContextMenuStrip
 	}
 	private void GainAutoMenuItem_Click(object sender, EventArgs e)
 	{
+		genICamera.GainAutoMode = (GainAutoModes)CheckAlone(sender);
 	}
 	private void WhiteBalanceAutoMenuItem_Click(object sender, EventArgs e)
 	{
+		genICamera.WhiteBalanceMode = (WhiteBalanceModes)CheckAlone(sender);
 	}
 	private void UserWhiteBalance_ValueChanged(object sender, Ralralin.UserControls.ValueEventArgs e) {
 		// The control value is in tenths: 15 gives 1.5.
@@ -395,7 +465,12 @@ public class GenICamContextMenu : ContextMenuStrip
 	private void CctAdaptationMargin_ValueChanged(object sender, System.EventArgs e)
 	{
 	}
+	/// <summary>
+	/// Closes the camera, opens it again and restarts its live image.
+	/// </summary>
 	private void ReloadCameraMenuItem_Click(object sender, System.EventArgs e) {
+		genICamera.CloseAndCreateAgain();
+		genICamera.StartLiveCapture();
 	}
 	private void CctSetPoint_ValueChanged(object sender, Ralralin.UserControls.ValueEventArgs e)
 	{
@@ -456,19 +531,37 @@ public class GenICamContextMenu : ContextMenuStrip
 	{
 		menuItem.Tag = value;
 	}
+	/// <summary>
+	/// The camera, its state and its settings, as text in the Clipboard.
+	/// </summary>
 	private void CopyContextDataMenuItem_Click(object sender, System.EventArgs e) {
+		CameraInfo info = genICamera.CameraInformation;
+		string data = string.Format("Camera {0} ({1}, serial {2})\r\nVideo {3}, opened {4}, capturing {5}\r\nAOI {6}, frame rate {7} (resulting {8}), exposure {9} ms\r\nGain auto {10}, white balance {11}, blobs finder {12} (threshold {13}, {14} blobs)",
+			info?.FriendlyName, info?.Model, info?.SerialNumber, genICamPanel.VideoIndex, genICamera.CameraOpened, genICamera.CaptureInProgress,
+			genICamera.AOI, genICamera.FrameRate, genICamera.ResultingFrameRate, genICamera.Exposure, genICamera.GainAutoMode, genICamera.WhiteBalanceMode,
+			genICamera.BlobsFinderEnabled, genICamera.BlobFinderThreshold, genICamera.BlobsCount);
+		Clipboard.SetText(data);
 	}
+	/// <summary>
+	/// Restarts the live capture, for a new image.
+	/// </summary>
 	private void TestAcquisitionMenuItem_Click(object sender, System.EventArgs e) {
+		genICamera.StopCapture(true);
+		genICamera.StartLiveCapture();
 	}
 	private void StopCaptureMenuItem_Click(object sender, System.EventArgs e) {
+		genICamera.StopCapture(true);
 	}
 	private void AddCalibrationSampleMenuItem_Click(object sender, System.EventArgs e) {
+		AddCalibFrame?.Invoke(this, EventArgs.Empty);
 	}
 	private void ComputeCalibrationMenuItem_Click(object sender, System.EventArgs e) {
+		Calibrate?.Invoke(this, EventArgs.Empty);
 	}
 	private void TakePhotoMenuItem_Click(object sender, System.EventArgs e) {
 	}
 	private void ResetCalibrationMenuItem_Click(object sender, System.EventArgs e) {
+		RazCalibrator?.Invoke(this, EventArgs.Empty);
 	}
 	private void CameraNotInitializedMenuItem_Click(object sender, System.EventArgs e) {
 	}

@@ -23,9 +23,11 @@ namespace Ralralin
     {
         public int VideoIndex;
         public int FrameIdx;
+        public BioGenICam.Target[] Targets;
 
         public TargetsEventArgs(BioGenICam.Target[] targets, int frameIdx, int videoIndex)
         {
+            Targets = targets;
             FrameIdx = frameIdx;
             VideoIndex = videoIndex;
         }
@@ -109,6 +111,7 @@ namespace Ralralin
             this.useEmbeddedPhotoHandler = useEmbeddedPhotoHandler;
             GenICamera = genICamera;
             BuildContextMenu();
+            InitTargetsTrackingHandlers();
         }
         public GenICamPanel()
         {
@@ -121,12 +124,23 @@ namespace Ralralin
         {
             // The base class is always called, whatever the value of disposing, so D2DControl can
             // release what it owns.
+            if (disposing && genICamera != null)
+            {
+                genICamera.TargetsCaptured -= ph_EndTracking;
+                genICamera.EndThresholdAuto -= this_EndThresholdAuto;
+            }
             base.Dispose(disposing);
         }
         void CreateAndSetVideoForm(GenICamera camera) { }
+        /// <summary>
+        /// The targets the camera finds, and its automatic threshold, come to the panel.
+        /// </summary>
         protected void InitTargetsTrackingHandlers()
         {
-            
+            if (genICamera == null)
+                return;
+            genICamera.TargetsCaptured += ph_EndTracking;
+            genICamera.EndThresholdAuto += this_EndThresholdAuto;
         }
 
         #region ---- Public Property
@@ -241,10 +255,11 @@ namespace Ralralin
             
             get
             {
-                return null;
+                return dltCalibrator;
             }
             private set
             {
+                dltCalibrator = value;
             }
         }
 
@@ -263,7 +278,26 @@ namespace Ralralin
         {
             genICamContextMenu?.Dispose();
             genICamContextMenu = new GenICamContextMenu(this, useEmbeddedPhotoHandler);
+            genICamContextMenu.RazCalibrator += (s, e) => ClearCalibImagePoints();
+            genICamContextMenu.AddCalibFrame += Calibration_OnPictureReceived;
+            genICamContextMenu.Calibrate += (s, e) => Calibrate();
             ContextMenuStrip = genICamContextMenu;
+        }
+
+        /// <summary>
+        /// Calibrates the camera by DLT on the image points collected and the calibration targets
+        /// of the 2D tracking settings; the projected targets then show on the image.
+        /// </summary>
+        void Calibrate()
+        {
+            if (RTTracking2DSettings.DltCalibTargets == null)
+                return;
+            if (DltCalibrator == null)
+                DltCalibrator = new VideoDltCalibator(videoIdx, genICamera?.CameraInformation?.FriendlyName) { BlobsMagnification = BioGenICam.BlobsFinderClr.BlobsMagnification };
+            DltCalibrator.Calibrate(this, RTTracking2DSettings.DltCalibTargets, RTTracking2DSettings.ExpectedDistToCamera);
+            if (DltCalibrator.Succeeded)
+                OnVideoCalibrated?.Invoke(this, new VideoCalibratedEventArgs(DltCalibrator, videoIdx));
+            Invalidate();
         }
         void mnuItemLockImage_Click(object sender, EventArgs e)
         {
@@ -277,8 +311,16 @@ namespace Ralralin
         {
             
         }
+        /// <summary>
+        /// The targets of the image shown join the calibration's image points, in their order.
+        /// </summary>
         private void Calibration_OnPictureReceived(object sender, EventArgs e)
         {
+            TargetsEventArgs shown = targetsToDisplay;
+            if (shown?.Targets == null)
+                return;
+            foreach (BioGenICam.Target target in shown.Targets.OrderBy(t => t.num))
+                CalibImagePoints.Add(new PointD((double)target.x / BioGenICam.BlobsFinderClr.BlobsMagnification, (double)target.y / BioGenICam.BlobsFinderClr.BlobsMagnification));
         }
         void mnuItemSetExposureTime_Click(object sender, EventArgs e)
         {
@@ -317,33 +359,64 @@ namespace Ralralin
         {
             lock (imageLock)
             {
-                if (singleImage != null)
-                    g.DrawBitmap(singleImage, new D2DRect(0, 0, Width, Height));
+                if (singleImage == null)
+                    return;
+                g.DrawBitmap(singleImage, new D2DRect(0, 0, Width, Height));
+                videoWidth = singleImage.Width;
             }
+            if (targetsToDisplay?.Targets != null)
+                DrawTargets(g, targetsToDisplay.Targets);
+            DrawProjectorState(g, dltCalibrator);
         }
         void this_EndThresholdAuto(object sender, ThresholdAutoEventArgs e)
         {
-            
+            EndThresholdAuto?.Invoke(this, e);
         }
+        /// <summary>
+        /// The targets the camera found go to the live tracker and the panel's listeners.
+        /// </summary>
         void ph_EndTracking(object sender, TargetsEventArgs e)
         {
-            
+            tracker?.ProcessImageRT(e.FrameIdx, e.Targets);
+            TargetsCaptured?.Invoke(this, e);
         }
         BioGenICam.Target[] MappingTargetsForCameraGain(BioGenICam.Target[] targetsForMapping)
         {
             return null;
         }
+        /// <summary>
+        /// A cross on each target.
+        /// </summary>
         void DrawTargets(D2DGraphics g, BioGenICam.Target[] targets)
         {
+            float scale = (float)Width / videoWidth / BioGenICam.BlobsFinderClr.BlobsMagnification;
+            foreach (BioGenICam.Target target in targets)
+            {
+                float x = target.x * scale, y = target.y * scale;
+                g.DrawLine(new D2DPoint(x - 5, y), new D2DPoint(x + 5, y), D2DColor.Red);
+                g.DrawLine(new D2DPoint(x, y - 5), new D2DPoint(x, y + 5), D2DColor.Red);
+            }
         }
         public void DoEndTracking() 
         {
             
         }
 
+        /// <summary>
+        /// Once the camera is calibrated, a square where each calibration target projects, and the
+        /// calibration's RMS error.
+        /// </summary>
         void DrawProjectorState(D2DGraphics g, IVideoProjector projector)
         {
-            
+            if (projector == null || !projector.Succeeded || RTTracking2DSettings.DltCalibTargets == null)
+                return;
+            float scale = (float)Width / videoWidth;
+            foreach (PointD target in RTTracking2DSettings.DltCalibTargets)
+            {
+                Point p = projector.Project(new float[] { (float)target.X, (float)target.Y, target.Dim > 2 ? (float)target.Z : 0 });
+                g.DrawRectangle(new D2DRect(p.X * scale - 4, p.Y * scale - 4, 8, 8), D2DColor.GreenYellow);
+            }
+            g.DrawText(string.Format("RMS {0:0.00} px", projector.RmsError), D2DColor.GreenYellow, "Arial", 10, 4, 4);
         }
         private Point GetPointFromProj(float[] coll, float[] rows, IVideoProjector projector)
         {
@@ -385,12 +458,12 @@ namespace Ralralin
         #endregion - Properties
         public List<PointD> CalibImagePoints
         {
-            get { return null; }
+            get { return calibImagePoints ?? (calibImagePoints = new List<PointD>()); }
         }
 
         public void ClearCalibImagePoints()
         {
-            
+            CalibImagePoints.Clear();
         }
         public ProjectorCalibForm ProjectorCalibrationForm
         {
@@ -462,47 +535,47 @@ namespace Ralralin
 
         public bool BlobsFinderEnabled
         {
-            get { return true; }
-            set {  }
+            get { return genICamera.BlobsFinderEnabled; }
+            set { genICamera.BlobsFinderEnabled = value; }
         }
         public int BlobFinderThreshold
         {
-            get { return 0; }
-            set { }
+            get { return genICamera.BlobFinderThreshold; }
+            set { genICamera.BlobFinderThreshold = value; }
         }
 
         public bool BlobFinderThresholdAuto
         {
-            get { return true; }
-            set { }
+            get { return genICamera.BlobFinderThresholdAuto; }
+            set { genICamera.BlobFinderThresholdAuto = value; }
         }
         public uint BlobFinderSizeMini
         {
-            get { return 0; }
-            set { }
+            get { return genICamera.BlobFinderSizeMini; }
+            set { genICamera.BlobFinderSizeMini = value; }
         }
         public uint BlobFinderSizeMaxi
         {
-            get { return 0; }
-            set { }
+            get { return genICamera.BlobFinderSizeMaxi; }
+            set { genICamera.BlobFinderSizeMaxi = value; }
         }
 
         public Ralralin.DocClasses.Markers_Classes.MarkersDisplayModes MarkerDisplayMode
         {
-            get { return default(MarkersDisplayModes);  }
-            set { }
+            get { return markersDisplayMode;  }
+            set { markersDisplayMode = value; }
         }
 
         public int BlobsCount
         {
-            get { return 0; }
-            set { }
+            get { return genICamera.BlobsCount; }
+            set { genICamera.BlobsCount = value; }
         }
 
         public Ralralin.DocClasses.Markers_Classes.Tracker2DRT Tracker
         {
-            get { return null; }
-            set { }
+            get { return tracker; }
+            set { tracker = value; }
         }
         #endregion
     }

@@ -1248,10 +1248,11 @@ namespace Ralralin
 		{
 			get
 			{
-				return true;
+				return blobsFinderEnabled;
 			}
 			set
 			{
+				blobsFinderEnabled = value;
 			}
 		}
 
@@ -1259,10 +1260,11 @@ namespace Ralralin
 		{
 			get
 			{
-				return 0;
+				return blobsFinderThreshold;
 			}
 			set
 			{
+				blobsFinderThreshold = value;
 			}
 		}
 
@@ -1270,10 +1272,11 @@ namespace Ralralin
 		{
 			get
 			{
-				return true;
+				return blobsFinderThresholdAuto;
 			}
 			set
 			{
+				blobsFinderThresholdAuto = value;
 			}
 		}
 
@@ -1281,10 +1284,11 @@ namespace Ralralin
 		{
 			get
 			{
-				return 0;
+				return blobFinderSizeMini;
 			}
 			set
 			{
+				blobFinderSizeMini = value;
 			}
 		}
 
@@ -1292,10 +1296,11 @@ namespace Ralralin
 		{
 			get
 			{
-				return 0;
+				return blobFinderSizeMaxi;
 			}
 			set
 			{
+				blobFinderSizeMaxi = value;
 			}
 		}
 
@@ -1303,10 +1308,11 @@ namespace Ralralin
 		{
 			get
 			{
-				return 0;
+				return blobsCount;
 			}
 			set
 			{
+				blobsCount = value;
 			}
 		}
 		
@@ -1314,7 +1320,7 @@ namespace Ralralin
 		{
 			get
 			{
-				return 0;
+				return BlobsFinderClr.BlobsMagnification;
 			}
 		}
 

@@ -32,6 +32,7 @@ namespace Ralralin
 		private Thread captureThread;
 		private volatile bool stopRequested;
 		private uint timeOut = 1000;
+		private BlobsFinderClr blobsFinder;
 
 		public override event EventHandler<TargetsEventArgs> TargetsCaptured;
 		public override event EventHandler<ThresholdAutoEventArgs> EndThresholdAuto;
@@ -50,6 +51,7 @@ namespace Ralralin
 		{
 			Close();
 			FreeBuffers(false);
+			blobsFinder?.Dispose();
 			cameraDevice.Dispose();
 		}
 
@@ -251,7 +253,7 @@ namespace Ralralin
 				if (grabResult == null || !grabResult.GrabSucceeded)
 					break;
 				byte[] frame = CropToAoi(grabResult);
-				ShowFrame(frame);
+				ShowFrame(frame, framesCount);
 				bool wasRecording = recording;
 				RecordFrame(frame);
 				if (wasRecording && !recording)
@@ -278,9 +280,47 @@ namespace Ralralin
 		}
 
 		/// <summary>
-		/// Makes the grey image of the frame the camera bitmap, and shows it in the display control.
+		/// The targets of the frame, when the blob finder is on; the automatic threshold, asked
+		/// for, is found on the frame first.
 		/// </summary>
-		private void ShowFrame(byte[] frame)
+		private TargetsEventArgs FindTargets(byte[] frame, int frameIdx)
+		{
+			if (!blobsFinderEnabled)
+				return null;
+			if (blobsFinder == null || blobsFinder.Width != aoi.Width || blobsFinder.Height != aoi.Height)
+			{
+				blobsFinder?.Dispose();
+				blobsFinder = new BlobsFinderClr(aoi.Width, aoi.Height);
+			}
+			GCHandle pinned = GCHandle.Alloc(frame, GCHandleType.Pinned);
+			try
+			{
+				blobsFinder.MakeGreyBuff(pinned.AddrOfPinnedObject(), GenICamPixelFormat);
+			}
+			finally
+			{
+				pinned.Free();
+			}
+			if (blobsFinderThresholdAuto)
+			{
+				blobsFinder.ThresholdAuto(null);
+				blobsFinderThreshold = blobsFinder.Threshold;
+				blobsFinderThresholdAuto = false;
+				EndThresholdAuto?.Invoke(this, new ThresholdAutoEventArgs(blobsFinderThreshold, null));
+			}
+			blobsFinder.Threshold = blobsFinderThreshold;
+			blobsFinder.MinBlobSize = (int)blobFinderSizeMini;
+			blobsFinder.MaxBlobSize = blobFinderSizeMaxi > 0 ? (int)blobFinderSizeMaxi : aoi.Width * aoi.Height;
+			Target[] targets = blobsFinder.FindBlobs();
+			blobsCount = targets.Length;
+			return new TargetsEventArgs(targets, frameIdx, videoIdx);
+		}
+
+		/// <summary>
+		/// Makes the grey image of the frame the camera bitmap, and shows it in the display control
+		/// with the targets found in it, which go to the listeners too.
+		/// </summary>
+		private void ShowFrame(byte[] frame, int frameIdx)
 		{
 			Bitmap bitmap = new Bitmap(aoi.Width, aoi.Height, PixelFormat.Format8bppIndexed);
 			ColorPalette palette = bitmap.Palette;
@@ -295,8 +335,11 @@ namespace Ralralin
 			Bitmap previous = lastCameraBitmap;
 			lastCameraBitmap = bitmap;
 			previous?.Dispose();
+			TargetsEventArgs targets = FindTargets(frame, frameIdx);
 			if (displayControl != null && allowedToDisplay)
-				displayControl.Display(bitmap, null);
+				displayControl.Display(bitmap, targets);
+			if (targets != null)
+				TargetsCaptured?.Invoke(this, targets);
 		}
 
 		protected override void OnAviWritingEnded(AviWritingEventArgs e)

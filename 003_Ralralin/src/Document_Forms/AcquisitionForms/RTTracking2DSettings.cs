@@ -146,106 +146,192 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ShowRTTracking2DSettingsForm(List<IGenICamPanel> videoPanels, Control ctrl)
 		{
+			if (instance == null || instance.IsDisposed)
+				instance = new RTTracking2DSettings(videoPanels);
+			instance.Show(ctrl?.FindForm());
+			instance.Activate();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public RTTracking2DSettings(List<IGenICamPanel> videoPanels)
 		{
+			this.videoPanels = videoPanels;
+			InitializeComponent();
+			isUpdating = true;
+			enableTrackingCheckBox.Checked = Tracking2DEnabled;
+			nbfTextBox.Value = Nbf;
+			markerSizeMiniTextBox.Value = MarkerSizeMini;
+			markerSizeMaxiTextBox.Value = MarkerSizeMaxi;
+			for (int i = 0; i < videoPanels.Count; i++)
+				cameraComboBox.Items.Add("Camera " + (i + 1));
+			CheckBox[] cameraCheckBoxes = { camera1CheckBox, camera2CheckBox, camera3CheckBox, camera4CheckBox };
+			for (int i = 0; i < cameraCheckBoxes.Length; i++)
+			{
+				cameraCheckBoxes[i].Checked = CamerasTrackingEnabled[i];
+				cameraCheckBoxes[i].Enabled = i < videoPanels.Count;
+			}
+			identifyMarkersCheckBox.Checked = IdentifyMarkersRT;
+			numberRadioButton.Checked = MarkersDisplayMode == MarkersDisplayModes.Number;
+			nameRadioButton.Checked = !numberRadioButton.Checked;
+			topBottomNumberCheckBox.Checked = TopBottomNumber;
+			expectedDistTextBox.Value = ExpectedDistToCamera;
+			FillCalibTargetsGrid();
+			isUpdating = false;
+			if (cameraComboBox.Items.Count > 0)
+				cameraComboBox.SelectedIndex = 0;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnClosing(CancelEventArgs e)
 		{
+			foreach (IGenICamPanel panel in videoPanels)
+				panel.EndThresholdAuto -= OnThresholdAuto;
+			base.OnClosing(e);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnOkClick(object sender, EventArgs e)
 		{
+			ReadCalibTargetsGrid();
+			ApplySettingsToPanels(videoPanels);
+			Close();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnEnableTrackingChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating)
+				Tracking2DEnabled = enableTrackingCheckBox.Checked;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnNbfChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating && nbfTextBox.Value.HasValue)
+				Nbf = nbfTextBox.Value.Value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnThresholdChanged(object sender, EventArgs e)
 		{
+			if (isUpdating || selectedCameraIndex < 0)
+				return;
+			if (Thresholds == null || Thresholds.Length < videoPanels.Count)
+				Array.Resize(ref Thresholds, videoPanels.Count);
+			Thresholds[selectedCameraIndex] = (int)thresholdNumericUpDown.Value;
+			ApplyThreshold(videoPanels[selectedCameraIndex].GenICamera, Thresholds[selectedCameraIndex]);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnMarkerSizeMiniChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating && markerSizeMiniTextBox.Value.HasValue)
+				MarkerSizeMini = markerSizeMiniTextBox.Value.Value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnMarkerSizeMaxiChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating && markerSizeMaxiTextBox.Value.HasValue)
+				MarkerSizeMaxi = markerSizeMaxiTextBox.Value.Value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetCameraTrackingEnabled(int cameraIndex, bool enabled)
 		{
+			CamerasTrackingEnabled[cameraIndex] = enabled;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCameraSelected(object sender, EventArgs e)
 		{
+			selectedCameraIndex = cameraComboBox.SelectedIndex;
+			UpdateThresholdControls();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnAutoThresholdClick(object sender, EventArgs e)
 		{
+			if (selectedCameraIndex < 0)
+				return;
+			autoThresholdCameraIndex = selectedCameraIndex;
+			IGenICamPanel panel = videoPanels[autoThresholdCameraIndex];
+			panel.EndThresholdAuto -= OnThresholdAuto;
+			panel.EndThresholdAuto += OnThresholdAuto;
+			panel.BlobFinderThresholdAuto = true;
+			panel.BlobsFinderEnabled = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnThresholdAuto(object sender, ThresholdAutoEventArgs e)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new EventHandler<ThresholdAutoEventArgs>(OnThresholdAuto), sender, e);
+				return;
+			}
+			((IGenICamPanel)sender).EndThresholdAuto -= OnThresholdAuto;
+			if (Thresholds == null || Thresholds.Length < videoPanels.Count)
+				Array.Resize(ref Thresholds, videoPanels.Count);
+			Thresholds[autoThresholdCameraIndex] = e.threshold;
+			UpdateThresholdControls();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateThresholdControls()
 		{
+			isUpdating = true;
+			int threshold = Thresholds != null && selectedCameraIndex >= 0 && selectedCameraIndex < Thresholds.Length && Thresholds[selectedCameraIndex] > 0 ? Thresholds[selectedCameraIndex] : Threshold;
+			thresholdNumericUpDown.Value = Math.Max(thresholdNumericUpDown.Minimum, Math.Min(thresholdNumericUpDown.Maximum, threshold));
+			isUpdating = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ApplyThreshold(GenICamera camera, int threshold)
 		{
+			if (camera != null)
+				camera.BlobFinderThreshold = threshold;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnIdentifyMarkersChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating)
+				IdentifyMarkersRT = identifyMarkersCheckBox.Checked;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void ApplySettingsToPanels(List<IGenICamPanel> panels)
 		{
+			SetBlobsFinderSettings(panels);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnDisplayModeChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating)
+				MarkersDisplayMode = numberRadioButton.Checked ? MarkersDisplayModes.Number : MarkersDisplayModes.Cross;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnTopBottomNumberChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating)
+				TopBottomNumber = topBottomNumberCheckBox.Checked;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCameraCheckChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating)
+				SetCameraTrackingEnabled((int)((CheckBox)sender).Tag, ((CheckBox)sender).Checked);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnUseSegmentChanged(object sender, EventArgs e)
 		{
+			if (!isUpdating)
+				UseSegmenttoIdentify = ((CheckBox)sender).Checked;
 		}
 
 		public static string CategoryName
@@ -253,7 +339,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return "RTTracking2D";
 			}
 		}
 
@@ -275,36 +361,132 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SetBlobsFinderSettings(List<IGenICamPanel> videoPanels)
 		{
+			for (int i = 0; i < videoPanels.Count; i++)
+			{
+				IGenICamPanel panel = videoPanels[i];
+				panel.BlobsFinderEnabled = Tracking2DEnabled && (i >= CamerasTrackingEnabled.Length || CamerasTrackingEnabled[i]);
+				panel.BlobFinderThreshold = Thresholds != null && i < Thresholds.Length && Thresholds[i] > 0 ? Thresholds[i] : Threshold;
+				panel.BlobFinderSizeMini = (uint)MarkerSizeMini;
+				panel.BlobFinderSizeMaxi = (uint)MarkerSizeMaxi;
+				panel.BlobsCount = Nbf;
+				panel.MarkerDisplayMode = MarkersDisplayMode;
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FillCalibTargetsGrid()
 		{
+			calibTargetsGridView.Rows.Clear();
+			if (DltCalibTargets != null)
+				for (int i = 0; i < DltCalibTargets.Count; i++)
+					calibTargetsGridView.Rows.Add(i + 1, DltCalibTargets[i].X, DltCalibTargets[i].Y);
+			calibTargetCountNumericUpDown.Value = calibTargetsGridView.Rows.Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReadCalibTargetsGrid()
 		{
+			DltCalibTargets = new List<PointD>();
+			foreach (DataGridViewRow row in calibTargetsGridView.Rows)
+				DltCalibTargets.Add(new PointD(Convert.ToDouble(row.Cells[1].Value ?? 0.0), Convert.ToDouble(row.Cells[2].Value ?? 0.0)));
+			ExpectedDistToCamera = expectedDistTextBox.Value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnGridDataError(object sender, DataGridViewDataErrorEventArgs e)
 		{
+			e.ThrowException = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCalibTargetCountChanged(object sender, EventArgs e)
 		{
+			int count = (int)calibTargetCountNumericUpDown.Value;
+			while (calibTargetsGridView.Rows.Count > count)
+				calibTargetsGridView.Rows.RemoveAt(calibTargetsGridView.Rows.Count - 1);
+			while (calibTargetsGridView.Rows.Count < count)
+				calibTargetsGridView.Rows.Add(calibTargetsGridView.Rows.Count + 1, 0.0, 0.0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && components != null)
+				components.Dispose();
+			base.Dispose(disposing);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
+			components = new System.ComponentModel.Container();
+			toolTip = new ToolTip(components);
+			enableTrackingCheckBox = new CheckBox { Text = "Live 2D tracking", AutoSize = true };
+			nbfLabel = new Label { Text = "Markers to find", AutoSize = true };
+			nbfTextBox = new IxlaLix.IntegerTextBox { Minimum = 0 };
+			cameraLabel = new Label { Text = "Camera", AutoSize = true };
+			cameraComboBox = new System.Windows.Forms.ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+			thresholdLabel = new Label { Text = "Threshold", AutoSize = true };
+			thresholdNumericUpDown = new System.Windows.Forms.NumericUpDown { Minimum = 1, Maximum = 255 };
+			autoThresholdButton = new System.Windows.Forms.Button { Text = "Auto", AutoSize = true };
+			markerSizeMiniLabel = new Label { Text = "Marker size mini", AutoSize = true };
+			markerSizeMiniTextBox = new IxlaLix.IntegerTextBox { Minimum = 0 };
+			markerSizeMaxiLabel = new Label { Text = "Marker size maxi", AutoSize = true };
+			markerSizeMaxiTextBox = new IxlaLix.IntegerTextBox { Minimum = 0 };
+			camera1CheckBox = new CheckBox { Text = "Camera 1", AutoSize = true, Tag = 0 };
+			camera2CheckBox = new CheckBox { Text = "Camera 2", AutoSize = true, Tag = 1 };
+			camera3CheckBox = new CheckBox { Text = "Camera 3", AutoSize = true, Tag = 2 };
+			camera4CheckBox = new CheckBox { Text = "Camera 4", AutoSize = true, Tag = 3 };
+			identifyMarkersCheckBox = new CheckBox { Text = "Identify the markers", AutoSize = true };
+			displayModeLabel = new Label { Text = "Show the markers by", AutoSize = true };
+			numberRadioButton = new RadioButton { Text = "Number", AutoSize = true };
+			nameRadioButton = new RadioButton { Text = "Cross", AutoSize = true };
+			topBottomNumberCheckBox = new CheckBox { Text = "Number from top to bottom", AutoSize = true };
+			infoLabel1 = new Label { Text = "The cameras checked find the markers in their live images.", AutoSize = true };
+			expectedDistLabel = new Label { Text = "Expected distance to the camera", AutoSize = true };
+			expectedDistTextBox = new IxlaLix.FloatTextBox();
+			calibTargetCountLabel = new Label { Text = "Targets", AutoSize = true };
+			calibTargetCountNumericUpDown = new NumericUpDown { Minimum = 0, Maximum = 100 };
+			infoLabel2 = new Label { Text = "The targets in the order the image shows them, top to bottom.", AutoSize = true };
+			indexColumn = new DataGridViewTextBoxColumn { HeaderText = "Target", ReadOnly = true };
+			xColumn = new DataGridViewTextBoxColumn { HeaderText = "X", ValueType = typeof(double) };
+			yColumn = new DataGridViewTextBoxColumn { HeaderText = "Y", ValueType = typeof(double) };
+			calibTargetsGridView = new DataGridView { AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, Size = new System.Drawing.Size(330, 200) };
+			calibTargetsGridView.Columns.AddRange(indexColumn, xColumn, yColumn);
+			okButton = new System.Windows.Forms.Button { Text = "OK", Dock = DockStyle.Bottom };
+			trackingTabPage = new TabPage("Tracking");
+			calibrationTabPage = new TabPage("Calibration");
+			tabControl = new TabControl { Dock = DockStyle.Fill };
+			FlowLayoutPanel trackingPanel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+			trackingPanel.Controls.AddRange(new Control[] { enableTrackingCheckBox, camera1CheckBox, camera2CheckBox, camera3CheckBox, camera4CheckBox, nbfLabel, nbfTextBox, cameraLabel, cameraComboBox,
+				thresholdLabel, thresholdNumericUpDown, autoThresholdButton, markerSizeMiniLabel, markerSizeMiniTextBox, markerSizeMaxiLabel, markerSizeMaxiTextBox,
+				identifyMarkersCheckBox, displayModeLabel, numberRadioButton, nameRadioButton, topBottomNumberCheckBox, infoLabel1 });
+			trackingTabPage.Controls.Add(trackingPanel);
+			FlowLayoutPanel calibrationPanel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+			calibrationPanel.Controls.AddRange(new Control[] { expectedDistLabel, expectedDistTextBox, calibTargetCountLabel, calibTargetCountNumericUpDown, infoLabel2, calibTargetsGridView });
+			calibrationTabPage.Controls.Add(calibrationPanel);
+			tabControl.TabPages.AddRange(new[] { trackingTabPage, calibrationTabPage });
+			toolTip.SetToolTip(autoThresholdButton, "Finds the threshold on the camera's next image");
+			enableTrackingCheckBox.CheckedChanged += OnEnableTrackingChanged;
+			nbfTextBox.ValueChanged += OnNbfChanged;
+			cameraComboBox.SelectedIndexChanged += OnCameraSelected;
+			thresholdNumericUpDown.ValueChanged += OnThresholdChanged;
+			autoThresholdButton.Click += OnAutoThresholdClick;
+			markerSizeMiniTextBox.ValueChanged += OnMarkerSizeMiniChanged;
+			markerSizeMaxiTextBox.ValueChanged += OnMarkerSizeMaxiChanged;
+			foreach (CheckBox cameraCheckBox in new[] { camera1CheckBox, camera2CheckBox, camera3CheckBox, camera4CheckBox })
+				cameraCheckBox.CheckedChanged += OnCameraCheckChanged;
+			identifyMarkersCheckBox.CheckedChanged += OnIdentifyMarkersChanged;
+			numberRadioButton.CheckedChanged += OnDisplayModeChanged;
+			topBottomNumberCheckBox.CheckedChanged += OnTopBottomNumberChanged;
+			calibTargetsGridView.DataError += OnGridDataError;
+			calibTargetCountNumericUpDown.ValueChanged += OnCalibTargetCountChanged;
+			okButton.Click += OnOkClick;
+			Text = "2D tracking";
+			ClientSize = new System.Drawing.Size(360, 480);
+			Controls.Add(tabControl);
+			Controls.Add(okButton);
+			AcceptButton = okButton;
 		}
 
 		/// <summary>
