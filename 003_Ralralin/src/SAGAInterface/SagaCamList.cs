@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.IO.Ports;
 using System.Runtime.CompilerServices;
 using Ralralin.Document_Forms.AcquisitionForms;
@@ -20,13 +21,29 @@ namespace SAGAInterface
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static SagaCamList BuildEthernetCameraList(int maxCamNum, int lowestLsbIPAddress)
 		{
-			return null;
+			// The cameras sit at consecutive addresses of the subnet the preferences name (the
+			// host's own when they say so), from the lowest one up.
+			byte[] subnet = Ralralin.Application_classes.Preferences.SagaCameras.SubnetIPAddress;
+			if (Ralralin.Application_classes.Preferences.SagaCameras.UseSameSubnetIpAsHost)
+				subnet = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()).First(a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork).GetAddressBytes();
+			SagaCamList list = new SagaCamList();
+			for (int i = 0; i < maxCamNum && subnet != null; i++)
+			{
+				System.Net.IPAddress address = new System.Net.IPAddress(new byte[] { subnet[0], subnet[1], subnet[2], (byte)(lowestLsbIPAddress + i) });
+				SagaEthernetCam camera = SagaEthernetCam.Connect(address, 500);
+				if (camera == null)
+					continue;
+				camera.Number = list.Count;
+				list.Add(camera);
+			}
+			CamerasUsed = list.Count > 0;
+			return list;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SagaCam GetCameraById(string Id)
 		{
-			return null;
+			return Find(camera => camera.Id == Id);
 		}
 
 		/// <summary>
@@ -35,16 +52,27 @@ namespace SAGAInterface
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SaveSettings(BinaryWriter writer)
 		{
+			writer.Write(Count);
+			foreach (SagaCam camera in this)
+			{
+				writer.Write(camera.Id);
+				camera.SaveSettings(writer);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LoadSettings(BinaryReader reader)
 		{
+			// Each camera takes the settings saved under its id; those of cameras not here are
+			// read and dropped.
+			for (int count = reader.ReadInt32(); count > 0; count--)
+				SagaCam.LoadSettings(reader, GetCameraById(reader.ReadString()) ?? new SagaCam());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ApplySettings()
 		{
+			ForEach(camera => camera.ApplySettings());
 		}
 
 		public static bool CamerasUsed
@@ -52,11 +80,12 @@ namespace SAGAInterface
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return camerasUsed;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				camerasUsed = value;
 			}
 		}
 
@@ -73,6 +102,7 @@ namespace SAGAInterface
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Disconnect()
 		{
+			ForEach(camera => camera.Disconnect());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

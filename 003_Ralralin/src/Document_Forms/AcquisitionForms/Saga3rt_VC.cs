@@ -34,6 +34,79 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         private Saga3rtVCCmd requestCaptureCmd;
         private byte[] targetsBuffer;
         private int targetsBufferLength;
+
+        /// <summary>
+        /// The port on which a camera takes the PC's commands.
+        /// </summary>
+        internal const int CommandPort = 5025;
+
+        /// <summary>
+        /// A camera found on the network is known by its address.
+        /// </summary>
+        private SagaEthernetCam(IPAddress ipAddress, Socket socket)
+        {
+            this.ipAddress = ipAddress;
+            this.socket = socket;
+            asciiEncoding = new ASCIIEncoding();
+            ethernetCamera = true;
+            id = ipAddress.ToString();
+        }
+
+        /// <summary>
+        /// The camera at the address, when it answers within the time out; null otherwise.
+        /// </summary>
+        public static SagaEthernetCam Connect(IPAddress ipAddress, int timeOutMs)
+        {
+            Socket socket = new Socket(ipAddress.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+            try
+            {
+                IAsyncResult connection = socket.BeginConnect(ipAddress, CommandPort, null, null);
+                if (connection.AsyncWaitHandle.WaitOne(timeOutMs))
+                {
+                    socket.EndConnect(connection);
+                    return new SagaEthernetCam(ipAddress, socket);
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            socket.Close();
+            return null;
+        }
+
+        public override IPAddress IpAddress => ipAddress;
+
+        public override void Disconnect()
+        {
+            socket.Close();
+        }
+
+        /// <summary>
+        /// The camera shows its number in the system.
+        /// </summary>
+        public override void DisplayNumber(int number)
+        {
+            Send(Saga3rtVCCmd.SetupSubCmd.SetCameraNumber, (short)number);
+        }
+
+        /// <summary>
+        /// The settings loaded go to the camera: frame rate, threshold, markers to find and
+        /// distortion correction.
+        /// </summary>
+        public override void ApplySettings()
+        {
+            Send(Saga3rtVCCmd.SetupSubCmd.SetFrequency, (short)frequency);
+            Send(Saga3rtVCCmd.SetupSubCmd.SetThreshold, (short)base.Threshold);
+            Send(Saga3rtVCCmd.SetupSubCmd.SetNumberOfMarkers, (short)nbMarkersToFind);
+            Send(Saga3rtVCCmd.SetupSubCmd.EnableDistorsionCorr, (short)(distorsionCorrEnabled ? 1 : 0));
+        }
+
+        private void Send(Saga3rtVCCmd.SetupSubCmd subCmd, short value)
+        {
+            Saga3rtVCCmd cmd = new Saga3rtVCCmd(Saga3rtVCCmd.Cmd.Setup, (byte)subCmd);
+            cmd.Add(value);
+            cmd.Send(socket);
+        }
     }
     #endregion
 

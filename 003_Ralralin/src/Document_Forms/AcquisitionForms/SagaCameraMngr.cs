@@ -1,6 +1,7 @@
 using SAGAInterface;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
@@ -45,19 +46,64 @@ namespace Ralralin.Document_Forms.AcquisitionForms
             document = aDoc;
         }
 
+        /// <summary>
+        /// The cameras are let go.
+        /// </summary>
         public void DoBeforeEnd()
         {
+            mainSagaCamList?.Disconnect();
         }
 
         void OnDocChanged(kDocChgReasons reason, object param) { }
         void RunRTCapture(object state) { }
 
         #region SagaCam management
-        public void LookForAndShowEtherSagaCameras(int startLsbIPAddress) { }
+        /// <summary>
+        /// Lists the cameras from the address whose last byte is startLsbIPAddress, numbers them
+        /// after the camera ids file, gives them their saved settings, and shows what was found.
+        /// </summary>
+        public void LookForAndShowEtherSagaCameras(int startLsbIPAddress)
+        {
+            mainSagaCamList?.Disconnect();
+            mainSagaCamList = SagaCamList.BuildEthernetCameraList(Application_classes.Preferences.SagaCameras.MaxNumOfCameras, startLsbIPAddress);
+            SetSystemCameraNumbers();
+            LoadAndApplySettings();
+            System.Text.StringBuilder report = new System.Text.StringBuilder(mainSagaCamList.Count + " camera(s) found");
+            foreach (SagaCam sagaCam in mainSagaCamList)
+                report.AppendLine().Append("Camera " + sagaCam.Number + ": " + sagaCam.Id);
+            MessageBox.Show(report.ToString(), "Network cameras");
+        }
 
-        public void BuilMainSagaCamList(bool showReport) { }
+        /// <summary>
+        /// The cameras from the address the preferences name.
+        /// </summary>
+        public void BuilMainSagaCamList(bool showReport)
+        {
+            byte[] firstAddress = Application_classes.Preferences.SagaCameras.SubnetIPAddress;
+            int startLsbIPAddress = firstAddress != null && firstAddress.Length > 3 ? firstAddress[3] : 1;
+            if (showReport)
+            {
+                LookForAndShowEtherSagaCameras(startLsbIPAddress);
+                return;
+            }
+            mainSagaCamList?.Disconnect();
+            mainSagaCamList = SagaCamList.BuildEthernetCameraList(Application_classes.Preferences.SagaCameras.MaxNumOfCameras, startLsbIPAddress);
+            SetSystemCameraNumbers();
+            LoadAndApplySettings();
+        }
 
-        public void SetSystemCameraNumbers() { }
+        /// <summary>
+        /// Numbers the cameras after the camera ids file, which keeps the numbers of new cameras
+        /// too; each camera shows its number.
+        /// </summary>
+        public void SetSystemCameraNumbers()
+        {
+            OrderedDictionary cameraIdsAndNums = LoadCameraIdAssoTable();
+            if (cameraIdsAndNums == null || !AssignCameras(cameraIdsAndNums))
+                UpdateCameraIdAssoTable();
+            foreach (SagaCam sagaCam in mainSagaCamList)
+                sagaCam.DisplayNumber();
+        }
 
         public void CreateSagaCamGroups() { }
 
@@ -68,41 +114,83 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         /// </summary>
         public static OrderedDictionary LoadCameraIdAssoTable()
         {
-            return null;
+            if (!System.IO.File.Exists(CameraIdsFileName))
+                return null;
+            OrderedDictionary cameraIdsAndNums = new OrderedDictionary();
+            foreach (string line in System.IO.File.ReadAllLines(CameraIdsFileName))
+            {
+                string[] idAndNum = line.Split(new[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                if (idAndNum.Length == 2 && int.TryParse(idAndNum[1], out int number))
+                    cameraIdsAndNums[idAndNum[0]] = number;
+            }
+            return cameraIdsAndNums;
         }
 
         void UpdateCameraIdAssoTable()
         {
+            SaveCameraIdAssoTable(mainSagaCamList);
         }
 
+        /// <summary>
+        /// One line a camera: its id, then its number.
+        /// </summary>
         public static void SaveCameraIdAssoTable(SagaCamList sagaCamList)
         {
+            System.IO.File.WriteAllLines(CameraIdsFileName, sagaCamList.Select(sagaCam => sagaCam.Id + "\t" + sagaCam.Number));
         }
 
         bool AssignCameras(OrderedDictionary cameraIdsAndNums)
         {
-            return true;
+            return AssignCamerasWithAssoTable(cameraIdsAndNums, ref mainSagaCamList);
         }
 
         /// <summary>
         /// The list is passed by ref, so the caller's reference may be replaced.
         /// </summary>
+        /// <summary>
+        /// Each camera of the table takes its number there, the others the numbers after; the
+        /// list comes back in the numbers' order. False when a camera is not in the table.
+        /// </summary>
         public static bool AssignCamerasWithAssoTable(OrderedDictionary cameraIdsAndNums, ref SagaCamList sagaCamList)
         {
-            return true;
+            bool allFound = true;
+            int nextNumber = cameraIdsAndNums.Count == 0 ? 0 : cameraIdsAndNums.Values.Cast<int>().Max() + 1;
+            foreach (SagaCam sagaCam in sagaCamList)
+            {
+                if (cameraIdsAndNums.Contains(sagaCam.Id))
+                    sagaCam.Number = (int)cameraIdsAndNums[sagaCam.Id];
+                else
+                {
+                    sagaCam.Number = nextNumber++;
+                    allFound = false;
+                }
+            }
+            SagaCamList sorted = new SagaCamList();
+            sorted.AddRange(sagaCamList.OrderBy(sagaCam => sagaCam.Number));
+            sagaCamList = sorted;
+            return allFound;
         }
 
         public void LoadAndApplySettings()
         {
+            if (mainSagaCamList == null || !System.IO.File.Exists(CameraSettingsFileName))
+                return;
+            using (System.IO.BinaryReader reader = new System.IO.BinaryReader(System.IO.File.OpenRead(CameraSettingsFileName)))
+                mainSagaCamList.LoadSettings(reader);
+            mainSagaCamList.ApplySettings();
         }
 
         public void SaveSettings()
         {
+            if (mainSagaCamList == null)
+                return;
+            using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(System.IO.File.Create(CameraSettingsFileName)))
+                mainSagaCamList.SaveSettings(writer);
         }
 
         #endregion SagaCam management
 
-        public SagaCamList MainSagaCamList => null;
+        public SagaCamList MainSagaCamList => mainSagaCamList;
         public List<Image2D>[] Data2D => null;
 
         public void CreateViewers(Form owner)
