@@ -149,6 +149,8 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override void SaveElements(XmlWriter writer)
 		{
+			if (modelValues == null)
+				return;
 			writer.WriteElementString(ModelValuesKey, string.Join(" ", modelValues.Select(v => v.ToString("R", CultureInfo.InvariantCulture))));
 			writer.WriteElementString(ModelDatasKey, expectedDistToCamera.ToString("R", CultureInfo.InvariantCulture));
 			writer.WriteElementString(OpticalCenterKey, string.Join(" ", ((double[])opticalCenter).Select(v => v.ToString("R", CultureInfo.InvariantCulture))));
