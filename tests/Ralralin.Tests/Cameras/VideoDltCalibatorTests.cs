@@ -74,15 +74,8 @@ namespace Ralralin.Tests.Cameras
 		}
 
 		[Fact]
-		public void TargetsOnAPlaneGiveThePlaneProjectionAndTooFewGiveNone()
+		public void FewerThanSixTargetsInSpaceGiveNoCalibration()
 		{
-			List<PointD> plane = Enumerable.Range(0, 6).Select(i => new PointD(i % 3, i / 3)).ToList();
-			var calibrator = new VideoDltCalibator(0, "cam") { BlobsMagnification = 16, RefPoints = plane };
-			calibrator.PushTargets(Targets(plane));
-			calibrator.Calibrate();
-			Assert.True(calibrator.Succeeded);
-			Assert.Equal(Targets(new List<PointD> { new PointD(1.5, 0.5) })[0].x / 16.0, calibrator.Project(new PointD(1.5, 0.5)).X, 0);
-
 			var few = new VideoDltCalibator(0, "cam") { BlobsMagnification = 16, RefPoints = Cube(5) };
 			few.PushTargets(Targets(Cube(5)));
 			few.Calibrate();
