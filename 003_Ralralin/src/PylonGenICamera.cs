@@ -332,12 +332,13 @@ namespace Ralralin
 				Marshal.Copy(frame, y * aoi.Width, data.Scan0 + y * data.Stride, aoi.Width);
 			bitmap.UnlockBits(data);
 
-			Bitmap previous = lastCameraBitmap;
-			lastCameraBitmap = bitmap;
-			previous?.Dispose();
+			// The panel copies the frame before it becomes the last image, which another thread may free.
 			TargetsEventArgs targets = FindTargets(frame, frameIdx);
 			if (displayControl != null && allowedToDisplay)
 				displayControl.Display(bitmap, targets);
+			Bitmap previous = lastCameraBitmap;
+			lastCameraBitmap = bitmap;
+			previous?.Dispose();
 			if (targets != null)
 				TargetsCaptured?.Invoke(this, targets);
 		}
