@@ -353,8 +353,8 @@ namespace Ralralin.WirelessSensor.Delsys
 
         public static void LoadSampleModesFiles()
         {
-            // The path is relative, so it resolves against the process working directory.
-            ReadSampleModesFile(@"Accessories\SampleModes\SensorsSampleModesTransition.txt", SensorsSampleModesList);
+            // Read from the program's folder, where the build puts it: the working folder moves to the databases folder at start.
+            ReadSampleModesFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Accessories", "SampleModes", "SensorsSampleModesTransition.txt"), SensorsSampleModesList);
         }
 
         static private void ReadSampleModesFile(string path, List<DelsysSensorsSampleModes> sampleModesList)
