@@ -119,8 +119,7 @@ namespace Ralralin.Application_Forms
 				Type valueType = (member as FieldInfo)?.FieldType ?? ((member as PropertyInfo)?.CanWrite == true ? ((PropertyInfo)member).PropertyType : null);
 				if (valueType == null || (member is PropertyInfo && ((PropertyInfo)member).GetIndexParameters().Length > 0))
 					continue;
-				TypeConverter converter = TypeDescriptor.GetConverter(valueType);
-				if (valueType == typeof(string) || valueType.IsEnum || (valueType.IsValueType && converter.CanConvertFrom(typeof(string))) || valueType.IsNested && valueType.DeclaringType.DeclaringType == typeof(Preferences))
+				if (Preferences.IsTextValue(valueType) || valueType.IsNested && valueType.DeclaringType.DeclaringType == typeof(Preferences))
 					members.Add(member);
 			}
 			return members;
@@ -167,7 +166,7 @@ namespace Ralralin.Application_Forms
 			{
 				object value = member is FieldInfo field ? field.GetValue(owner) : ((PropertyInfo)member).GetValue(owner);
 				Type valueType = (member as FieldInfo)?.FieldType ?? ((PropertyInfo)member).PropertyType;
-				if (valueType.IsNested && valueType.DeclaringType.DeclaringType == typeof(Preferences))
+				if (!Preferences.IsTextValue(valueType) && valueType.IsNested && valueType.DeclaringType.DeclaringType == typeof(Preferences))
 				{   // a category within the category (the acquisition's)
 					if (value != null)
 						AddRows(grid, value, GetMembers(valueType), prefix + member.Name + ".");
@@ -193,6 +192,8 @@ namespace Ralralin.Application_Forms
 			Preferences.PutPreferences();
 			ApplyPreferences(false, changedCategories);
 			changedCategories = 0;
+			// Shown modeless: the dialog result alone doesn't close it.
+			Close();
 		}
 
 		private void CancelButton_Click(object sender, EventArgs e)
@@ -201,6 +202,7 @@ namespace Ralralin.Application_Forms
 			if (changedCategories != 0)
 				Preferences.GetPreferences();
 			changedCategories = 0;
+			Close();
 		}
 
 		/// <summary>

@@ -112,6 +112,8 @@ namespace Ralralin.Application_classes
                 // never comes, the reader runs off the end of the document.
                 while (!(reader.LocalName.Equals("GeneralitiesPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     // Tries every property name against the current node. The last iteration
                     // doubles as the "not found" branch.
                     for (int i = 0; i < properties.Length; ++i)
@@ -168,6 +170,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
 
@@ -196,6 +199,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(PrintingPref).GetProperties();
                 while (!(reader.LocalName.Equals("PrintingPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -244,6 +249,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -273,6 +279,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(ViewsPref).GetProperties();
                 while (!(reader.LocalName.Equals("ViewsPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -318,6 +326,7 @@ namespace Ralralin.Application_classes
                     writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Views, null).ToString());
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -636,6 +645,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(VideoPref).GetProperties();
                 while (!(reader.LocalName.Equals("VideoPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this, "Elm"))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         //  recherche du nom de l'élément du fichier de préférence
@@ -689,6 +700,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this, "Elm");
                 writer.WriteFullEndElement();
             }
         }
@@ -755,6 +767,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(MobiEmgBTPref).GetProperties();
                 while (!(reader.LocalName.Equals("MobiEmgBTPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         //  recherche du nom de l'élément du fichier de préférence
@@ -825,6 +839,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -933,6 +948,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(Preferences.WirelessSensorsPref).GetProperties();
                 while (!(reader.LocalName.Equals("WirelessSensorsPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; i++)
                     {
                         //  recherche du nom de l'élément du fichier de préférence
@@ -980,6 +997,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(this, null).ToString());
                     }
                 }
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
 
@@ -1101,8 +1119,7 @@ namespace Ralralin.Application_classes
 
             public int FrameRate;
             /// <summary>
-            /// Field initializers apply only to new instances; loading from the file does not reach
-            /// fields.
+            /// The initializer gives the value until the preferences file gives another.
             /// </summary>
             public int MaxNumOfCameras = 3;
 
@@ -1120,6 +1137,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(SagaCamerasPref).GetProperties();
                 while (!(reader.LocalName.Equals("SagaCamerasPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         //  recherche du nom de l'élément du fichier de préférence
@@ -1127,7 +1146,7 @@ namespace Ralralin.Application_classes
                         if (reader.Name.Equals(propertyInfo.Name))
                         {   //  mise à jour de sa valeur
                             // Parse is looked up on the property type; public fields such as
-                            // FrameRate are outside GetProperties and are not read.
+                            // FrameRate are read by GetField above.
                             propertyInfo.SetValue(Preferences.SagaCameras, propertyInfo.PropertyType.InvokeMember("Parse",
                                 System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public,
                                 null, null, new string[] { reader.ReadElementContentAsString() }), null);
@@ -1162,6 +1181,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.SagaCameras, null).ToString());
                     }
                 }
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
             public int videoLiveShutter;
@@ -1184,6 +1204,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(CalibrationPref).GetProperties();
                 while (!(reader.LocalName.Equals("CalibrationPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1217,6 +1239,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1236,6 +1259,8 @@ namespace Ralralin.Application_classes
             {
                 while (!(reader.LocalName.Equals("AcquisPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     // Skips the end tags of nested categories so the next sibling element can be
                     // dispatched.
                     if (reader.NodeType.Equals(XmlNodeType.EndElement))
@@ -1285,6 +1310,7 @@ namespace Ralralin.Application_classes
                         writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis, null).ToString());
                     }
                 }
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
 
             }
@@ -1303,6 +1329,8 @@ namespace Ralralin.Application_classes
                     // every instance.
                     while (!(reader.LocalName.Equals(CategoryName) && reader.NodeType.Equals(XmlNodeType.EndElement)))
                     {
+                        if (GetField(reader, this))
+                            continue;
                         for (int i = 0; i < properties.Length; ++i)
                         {
                             System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1336,6 +1364,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.General, null).ToString());
                         }
                     }
+                    PutFields(writer, this);
                     writer.WriteFullEndElement();
                 }
             }
@@ -1365,6 +1394,8 @@ namespace Ralralin.Application_classes
                     System.Reflection.PropertyInfo[] properties = typeof(OscillogramPref).GetProperties();
                     while (!(reader.LocalName.Equals(CategoryName) && reader.NodeType.Equals(XmlNodeType.EndElement)))
                     {
+                        if (GetField(reader, this))
+                            continue;
                         for (int i = 0; i < properties.Length; ++i)
                         {
                             System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1398,6 +1429,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.Oscillogram, null).ToString());
                         }
                     }
+                    PutFields(writer, this);
                     writer.WriteFullEndElement();
                 }
             }
@@ -1418,6 +1450,8 @@ namespace Ralralin.Application_classes
                     System.Reflection.PropertyInfo[] properties = typeof(TriggerPref).GetProperties();
                     while (!(reader.LocalName.Equals(CategoryName) && reader.NodeType.Equals(XmlNodeType.EndElement)))
                     {
+                        if (GetField(reader, this))
+                            continue;
                         for (int i = 0; i < properties.Length; ++i)
                         {
                             System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1453,6 +1487,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.Trigger, null).ToString());
                         }
                     }
+                    PutFields(writer, this);
                     writer.WriteFullEndElement();
                 }
             }
@@ -1472,6 +1507,8 @@ namespace Ralralin.Application_classes
                     System.Reflection.PropertyInfo[] properties = typeof(AcquisGenerateVarPref).GetProperties();
                     while (!(reader.LocalName.Equals(CategoryName) && reader.NodeType.Equals(XmlNodeType.EndElement)))
                     {
+                        if (GetField(reader, this))
+                            continue;
                         for (int i = 0; i < properties.Length; ++i)
                         {
                             System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1504,6 +1541,7 @@ namespace Ralralin.Application_classes
                             writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(Preferences.Acquis.GenerateVar, null).ToString());
                         }
                     }
+                    PutFields(writer, this);
                     writer.WriteFullEndElement();
                 }
             }
@@ -1531,6 +1569,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(Tracking3DPref).GetProperties();
                 while (!(reader.LocalName.Equals("Tracking3DPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1564,6 +1604,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1582,6 +1623,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(TimeEventsPref).GetProperties();
                 while (!(reader.LocalName.Equals("TimeEventsPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1615,6 +1658,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1692,6 +1736,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(VariablesPref).GetProperties();
                 while (!(reader.LocalName.Equals("VariablesPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         // recherche du nom de l'élément du fichier de préférence
@@ -1727,6 +1773,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1793,6 +1840,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(MeasuresPref).GetProperties();
                 while (!(reader.LocalName.Equals("MeasuresPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1826,6 +1875,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1882,6 +1932,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(PressuresPref).GetProperties();
                 while (!(reader.LocalName.Equals("PressuresPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1915,6 +1967,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1941,6 +1994,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(ExportPref).GetProperties();
                 while (!(reader.LocalName.Equals("ExportPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -1974,6 +2029,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -1996,6 +2052,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(ImportPref).GetProperties();
                 while (!(reader.LocalName.Equals("ImportPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -2029,6 +2087,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -2186,6 +2245,8 @@ namespace Ralralin.Application_classes
                 System.Reflection.PropertyInfo[] properties = typeof(B3DViewPref).GetProperties();
                 while (!(reader.LocalName.Equals("B3DViewPref") && reader.NodeType.Equals(XmlNodeType.EndElement)))
                 {
+                    if (GetField(reader, this))
+                        continue;
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         System.Reflection.PropertyInfo propertyInfo = properties[i];
@@ -2219,6 +2280,7 @@ namespace Ralralin.Application_classes
                     }
                 }
 
+                PutFields(writer, this);
                 writer.WriteFullEndElement();
             }
         }
@@ -2488,6 +2550,40 @@ namespace Ralralin.Application_classes
                     return found;
             }
             return default(T);
+        }
+
+        /// <summary>
+        /// A value the preferences dialog shows and the file keeps as text: a string, an enum, or a
+        /// value that converts from text.
+        /// </summary>
+        public static bool IsTextValue(Type type) =>
+            type == typeof(string) || type.IsEnum || (type.IsValueType && System.ComponentModel.TypeDescriptor.GetConverter(type).CanConvertFrom(typeof(string)));
+
+        private static IEnumerable<System.Reflection.FieldInfo> TextFields(object category) =>
+            category.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Where(f => IsTextValue(f.FieldType));
+
+        /// <summary>
+        /// Writes the category's public fields, each as an element of its name (and suffix), encoded
+        /// where it holds a character that no element name may have.
+        /// </summary>
+        private static void PutFields(XmlWriter writer, object category, string suffix = "")
+        {
+            foreach (System.Reflection.FieldInfo field in TextFields(category))
+                if (field.GetValue(category) is object value)
+                    writer.WriteElementString(XmlConvert.EncodeLocalName(field.Name + suffix), value is Enum ? value.ToString() : System.ComponentModel.TypeDescriptor.GetConverter(field.FieldType).ConvertToInvariantString(value));
+        }
+
+        /// <summary>
+        /// Reads the element the reader is on into the category's field of that name; false when
+        /// it names none.
+        /// </summary>
+        private static bool GetField(XmlReader reader, object category, string suffix = "")
+        {
+            System.Reflection.FieldInfo field = reader.NodeType == XmlNodeType.Element ? TextFields(category).FirstOrDefault(f => XmlConvert.EncodeLocalName(f.Name + suffix) == reader.Name) : null;
+            if (field == null)
+                return false;
+            field.SetValue(category, System.ComponentModel.TypeDescriptor.GetConverter(field.FieldType).ConvertFromInvariantString(reader.ReadElementContentAsString()));
+            return true;
         }
 
         #region GetPreferences & PutPreferences : XML

@@ -42,6 +42,8 @@ namespace Ralralin.Tests.Start
             return message;
         }
 
+        private static string[] Tabs(MoviaForm moviaForm) => Hosted<TabControl>(moviaForm).Single().TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+
         [Fact]
         public void TheSecondStartOnTheSameUserFoldersRestoresTheTabsOfTheFirst()
         {
@@ -57,11 +59,15 @@ namespace Ralralin.Tests.Start
                 // the databases folder is there, as after the database setup: the start moves the working folder to it
                 Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(DB.DBSetupForm.DBSettingsFilename), "Databases"));
                 Properties.Settings.Default.SkipStartingQuery = true;
-                Assert.Null(Start(moviaForm => Item(moviaForm.MainMenuStrip, "newTabMenuItem").PerformClick()));
-
-                string[] tabs = null;
-                Assert.Null(Start(moviaForm => tabs = Hosted<TabControl>(moviaForm).Single().TabPages.Cast<TabPage>().Select(p => p.Text).ToArray()));
-                Assert.Equal(new[] { "Tests", "Dev1", "Tab 3" }, tabs);
+                string[] first = null, second = null;
+                Assert.Null(Start(moviaForm =>
+                {
+                    Item(moviaForm.MainMenuStrip, "newTabMenuItem").PerformClick();
+                    first = Tabs(moviaForm);
+                }));
+                Assert.Null(Start(moviaForm => second = Tabs(moviaForm)));
+                Assert.Equal(3, first.Length);
+                Assert.Equal(first, second);
                 Assert.NotEmpty(WirelessSensor.Delsys.WlDelsysSensor.SensorsSampleModesList);
             }
             finally
