@@ -336,6 +336,9 @@ namespace Ralralin
                             case "WorkSpace":
                                 WorkSpace.LoadFrom(reader);
                                 break;
+                            case "CameraAttributes":
+                                CameraAttribute.LoadSettings(reader);
+                                break;
                             case "TypeOfSoft":
                                 // Only the first character is kept; an empty element throws, and
                                 // the catch below reports it.
@@ -382,6 +385,7 @@ namespace Ralralin
                 writer.WriteElementString("StartMovia", startTabName);
                 writer.WriteElementString("TypeOfSoft", softType.ToString());
                 WorkSpace.PutTo(writer);
+                CameraAttribute.SaveSettings(writer);
                 writer.WriteEndElement();
                 writer.WriteEndDocument();
             }

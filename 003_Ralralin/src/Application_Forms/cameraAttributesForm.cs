@@ -37,31 +37,70 @@ namespace Ralralin.Application_Forms
             // Edits go to copies, so the shared CameraAttribute.Attributes list stays unchanged
             // until the edits are copied back. Cancel then only has to close the form.
             tempAttribs = CameraAttribute.Attributes.Select(a => new CameraAttribute(a.Text, a.Description)).ToList();
-            dataGridView1.DataSource = bindingSource = new BindingSource(tempAttribs, null);
-            // Relies on the designer-added columns staying at indexes 0 and 1. Binding may
-            // auto-generate more columns, which index 2 hides.
+            // The designer-added columns, at indexes 0 and 1, are bound before the list is given:
+            // binding generates no other column.
+            dataGridView1.AutoGenerateColumns = false;
             dataGridView1.Columns[0].ReadOnly = false;
             dataGridView1.Columns[0].DataPropertyName = "Text";
             dataGridView1.Columns[1].DataPropertyName = "Description";
-            // Throws if binding produced fewer than three columns.
-            dataGridView1.Columns[2].Visible = false;
+            dataGridView1.DataSource = bindingSource = new BindingSource(tempAttribs, null);
 
         }
 
         private void Ok(object sender, EventArgs e)
         {
+            if (!CheckTexts())
+                return;
+            CameraAttribute.Attributes.Clear();
+            CameraAttribute.Attributes.AddRange(tempAttribs);
+            // Shown modeless: the dialog result alone doesn't close it.
+            Close();
         }
 
         private void CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
+            // Before the list is bound (tempAttribs null), there is nothing to check.
+            if (e.ColumnIndex == 0 && e.RowIndex < (tempAttribs?.Count ?? 0))
+                e.Cancel = !CheckText(e.RowIndex, e.FormattedValue as string);
         }
+
+        /// <summary>
+        /// A view's text must be given, and differ from the other views': the row tells what is wrong.
+        /// </summary>
+        private bool CheckText(int row, string text)
+        {
+            string error = string.IsNullOrWhiteSpace(text) ? "A view needs a text."
+                : tempAttribs.Where((a, i) => i != row).Any(a => a.Text == text) ? "Another view has this text." : "";
+            dataGridView1.Rows[row].ErrorText = error;
+            return error == "";
+        }
+
+        /// <summary>
+        /// Commits the text being edited, then checks every view's.
+        /// </summary>
+        private bool CheckTexts() => dataGridView1.EndEdit() && Enumerable.Range(0, tempAttribs.Count).All(row => CheckText(row, tempAttribs[row].Text));
 
         private void NewAttribute(object sender, EventArgs e)
         {
+            // The new view's text is given at once: another is added only once every text is valid.
+            if (!CheckTexts())
+                return;
+            bindingSource.Add(new CameraAttribute(""));
+            dataGridView1.CurrentCell = dataGridView1.Rows[tempAttribs.Count - 1].Cells[0];
+            dataGridView1.BeginEdit(true);
         }
 
         private void DeleteAttribute(object sender, EventArgs e)
         {
+            if (dataGridView1.CurrentRow == null)
+                return;
+            List<int> positions = FindCurrentAttributePositions();
+            // The grid leaves the view's cell, whatever its text, before the view goes.
+            dataGridView1.CellValidating -= CellValidating;
+            dataGridView1.CurrentCell = null;
+            dataGridView1.CellValidating += CellValidating;
+            foreach (int position in positions.OrderByDescending(p => p))
+                bindingSource.RemoveAt(position);
         }
 
         private List<int> FindCurrentAttributePositions()
@@ -278,15 +317,20 @@ namespace Ralralin.Application_Forms
 
         public void PutTo(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlElm_CameraAttribute);
+            writer.WriteAttributeString("Text", Text);
+            if (Description != null)
+                writer.WriteAttributeString("Description", Description);
+            writer.WriteEndElement();
         }
 
         public static CameraAttribute GetFrom(XmlReader reader)
         {
-            // Returns a default attribute without reading any of the element's content. Any other
-            // element returns null.
+            // Reads the attribute and moves past its element. Any other element returns null.
             if (reader.IsStartElement(XmlElm_CameraAttribute))
             {
-                CameraAttribute cameraAttribute = new CameraAttribute();
+                CameraAttribute cameraAttribute = new CameraAttribute(reader.GetAttribute("Text"), reader.GetAttribute("Description"));
+                reader.Skip();
                 return cameraAttribute;
             }
             return null;
@@ -299,12 +343,27 @@ namespace Ralralin.Application_Forms
             get { return "CameraAttributes"; }
         }
 
+        /// <summary>
+        /// Replaces the list by the one of the settings' category element the reader is on.
+        /// </summary>
         public static void LoadSettings(XmlReader reader)
         {
+            bool empty = reader.IsEmptyElement;
+            reader.ReadStartElement(XmlSettingsCategoryName);
+            List<CameraAttribute> attributes = new List<CameraAttribute>();
+            for (CameraAttribute attribute; !empty && (attribute = GetFrom(reader)) != null;)
+                attributes.Add(attribute);
+            if (!empty)
+                reader.ReadEndElement();
+            Attributes = attributes;
         }
 
         public static void SaveSettings(XmlWriter writer)
         {
+            writer.WriteStartElement(XmlSettingsCategoryName);
+            foreach (CameraAttribute attribute in Attributes)
+                attribute.PutTo(writer);
+            writer.WriteEndElement();
         }
         #endregion
     }
