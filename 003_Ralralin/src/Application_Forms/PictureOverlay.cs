@@ -33,19 +33,21 @@ namespace Ralralin.Application_Forms
 
     /// <summary>
     /// The reader must be on the overlay element with its children in the order PictureSource,
-    /// PicturePosition, PictureSizeRatio, PictureFile. A missing number attribute gives 0, and an
-    /// unknown enum name throws.
+    /// PicturePosition, PictureSizeRatio, PictureFile; it is left past the element. A missing
+    /// number attribute gives 0, and an unknown enum name throws.
     /// </summary>
     public static PictureOverlay GetFrom(XmlReader reader)
     {
 			int number = 0;
-			if (reader.GetAttribute(null, nameof(number)) != null)
-        number = Convert.ToInt32(reader.GetAttribute(null, nameof(number)));
+			if (reader.GetAttribute(nameof(number)) != null)
+        number = Convert.ToInt32(reader.GetAttribute(nameof(number)));
       PictureOverlay pictureOverlay = new PictureOverlay(number);
+      reader.ReadStartElement(XmlElm_PictureOverlay);
       pictureOverlay.PictureSrc = (PictureSource)Enum.Parse(typeof(PictureSource), reader.ReadElementString("PictureSource"));
       pictureOverlay.PicturePosition = (Position)Enum.Parse(typeof(Position), reader.ReadElementString("PicturePosition"));
       pictureOverlay.PictureSizeRatio = (PictureSizeRatio)Enum.Parse(typeof(PictureSizeRatio), reader.ReadElementString(nameof(PictureSizeRatio)));
       pictureOverlay.PictureFile = reader.ReadElementString(nameof(PictureFile));
+      reader.ReadEndElement();
       return pictureOverlay;
     }
 

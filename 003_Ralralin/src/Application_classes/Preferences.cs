@@ -431,6 +431,7 @@ namespace Ralralin.Application_classes
 
             // Overlays
             public float OverlayTransparency;
+            public int OverlayType;     // screen video overlay: 0 none, 1 time and frame rate, 2 time, frame rate, pictures and texts
 
             public bool VideosPlayThemselves;  // Autoplay at opening
             public int MaxSimulAutoPlayVideo;
@@ -647,6 +648,15 @@ namespace Ralralin.Application_classes
                 {
                     if (GetField(reader, this, "Elm"))
                         continue;
+                    if (reader.NodeType == XmlNodeType.Element && reader.Name == Ralralin.Application_Forms.PictureOverlay.XmlElm_PictureOverlay)
+                    {
+                        Ralralin.Application_Forms.PictureOverlay pictureOverlay = Ralralin.Application_Forms.PictureOverlay.GetFrom(reader);
+                        if (pictureOverlay.number == 2)
+                            PictureOverlay2 = pictureOverlay;
+                        else
+                            PictureOverlay1 = pictureOverlay;
+                        continue;
+                    }
                     for (int i = 0; i < properties.Length; ++i)
                     {
                         //  recherche du nom de l'élément du fichier de préférence
@@ -701,6 +711,12 @@ namespace Ralralin.Application_classes
                 }
 
                 PutFields(writer, this, "Elm");
+                foreach (Ralralin.Application_Forms.PictureOverlay pictureOverlay in new[] { PictureOverlay1, PictureOverlay2 }.Where(o => o != null))
+                {
+                    writer.WriteStartElement(Ralralin.Application_Forms.PictureOverlay.XmlElm_PictureOverlay);
+                    pictureOverlay.PutTo(writer);
+                    writer.WriteEndElement();
+                }
                 writer.WriteFullEndElement();
             }
         }
@@ -2553,11 +2569,11 @@ namespace Ralralin.Application_classes
         }
 
         /// <summary>
-        /// A value the preferences dialog shows and the file keeps as text: a string, an enum, or a
-        /// value that converts from text.
+        /// A value the preferences dialog shows and the file keeps as text: a string, a font, an enum,
+        /// or a value that converts from text.
         /// </summary>
         public static bool IsTextValue(Type type) =>
-            type == typeof(string) || type.IsEnum || (type.IsValueType && System.ComponentModel.TypeDescriptor.GetConverter(type).CanConvertFrom(typeof(string)));
+            type == typeof(string) || type == typeof(Font) || type.IsEnum || (type.IsValueType && System.ComponentModel.TypeDescriptor.GetConverter(type).CanConvertFrom(typeof(string)));
 
         private static IEnumerable<System.Reflection.FieldInfo> TextFields(object category) =>
             category.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Where(f => IsTextValue(f.FieldType));

@@ -903,8 +903,10 @@ namespace Ralralin.DocClasses
 
 		public OverlayInfo GetScreenVideoOverlayInfo(double time, bool rebuild = false)
 		{
+			// The test's photo, patient, date, hour and comment; the time of the frame.
 			if (overlayInfo == null || rebuild)
-				overlayInfo = new OverlayInfo(VideoFrameRate);
+				overlayInfo = new OverlayInfo(VideoFrameRate, new List<string> { PatientDisplayName ?? Name, TestDate, TestTime }) { Image1 = Photo, Image2 = Photo, Comment = Comment };
+			overlayInfo.Time = time;
 			return overlayInfo;
 		}
 		#endregion
