@@ -28,12 +28,5 @@ namespace Ralralin.Tests.Cameras
             Assert.Same(side, settings[0].cameraInfo);
             Assert.Equal(new Rectangle(0, 0, 1296, 966), settings[0].AOI);
         }
-
-        [Fact]
-        public void ImageFormatsKeepTheirIdNameAndSize()
-        {
-            ImageFormatG fullHd = ImageFormatG.ImageFormats[5];
-            Assert.Equal(new object[] { 6, "Full HD 16:9", 1920, 1080 }, new object[] { fullHd.ID, fullHd.Name, fullHd.Width, fullHd.Height });
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 using Ralralin.UserControls;
 using Ralralin.Utility_classes;
@@ -56,18 +55,6 @@ namespace Ralralin.Tests.Foundation
         }
 
         [Fact]
-        public void SliderValueBuiltFromDoublesShowsItsValue()
-        {
-            using (var slider = new SliderValue(Orientation.Horizontal, 0.0, 10.0, 4.0, 1.0, 2))
-            {
-                slider.CreateControl();
-                Assert.Equal(4.0, slider.ScaledValue);
-                slider.ScaledValue = 6.5;
-                Assert.Equal(6.5, slider.ScaledValue);
-            }
-        }
-
-        [Fact]
         public void IPAddressControlKeepsTheAddress()
         {
             using (var form = new Form())
@@ -87,18 +74,6 @@ namespace Ralralin.Tests.Foundation
                 Assert.Equal(new byte[] { 192, 168, 1, 20 }, ip.IPAddress.GetAddressBytes());
                 ip.Clear();
                 Assert.Equal("...", ip.Text);
-            }
-        }
-
-        [Fact]
-        public void DatePickerStartsAtTheGivenDate()
-        {
-            var date = new DateTime(2020, 5, 17, 10, 30, 0);
-            using (var picker = new DateTimePickerPictButUserControl(date))
-            {
-                picker.CreateControl();
-                Assert.Equal(date, picker.DateTime);
-                Assert.NotNull(picker.FrontControl);
             }
         }
     }

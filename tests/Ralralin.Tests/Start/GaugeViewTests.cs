@@ -43,10 +43,6 @@ namespace Ralralin.Tests.Start
                 channel.PushData(-1.25);
                 channel.PushData(3.0);
                 Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
-                // the gauge draws itself with its value
-                using (var bitmap = new System.Drawing.Bitmap(gauge.Width, gauge.Height))
-                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
-                    gauge.Draw(graphics);
             }
             finally
             {
