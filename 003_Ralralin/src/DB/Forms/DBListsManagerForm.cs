@@ -1098,7 +1098,7 @@ namespace Ralralin.DB.Forms
 
         /// <summary>
         /// Recomputes the button states for the selected row. Merge depends on the list having an
-        /// editor, and edit ends up enabled only while readonly_name stays true. The combo index is
+        /// editor, and edit stays enabled only when readonly_name ends false. The combo index is
         /// cast to DefinitionTypes, so the list order must match the enum.
         /// </summary>
         void OnListControlSelectedRowChanged(Object source, EventArgs args)
@@ -1399,7 +1399,7 @@ namespace Ralralin.DB.Forms
 
             }
 
-            // The final edit state is the AND of the state set above and readonly_name.
+            // The final edit state is the AND of the state set above and of a name that is not read-only.
             _edit_item_btn.Enabled &= !readonly_name;
         }
 
