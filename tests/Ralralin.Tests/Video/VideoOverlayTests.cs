@@ -31,7 +31,9 @@ namespace Ralralin.Tests.Video
                 Assert.Equal(2, Preferences.Video.OverlayType);
                 Assert.Equal(IxlaLix.PictureSource.defaultPicture, Preferences.Video.PictureOverlay1.PictureSrc);
                 Item(moviaForm.MainMenuStrip, "videoOverlayMenuItem").PerformClick();
-                Assert.True(Hosted<RadioButton>(moviaForm.OwnedForms.OfType<VideoScreenOverlaySetupForm>().Single()).Single(b => b.Name == "rbOverlayType2").Checked);
+                form = moviaForm.OwnedForms.OfType<VideoScreenOverlaySetupForm>().Single();
+                Assert.True(Hosted<RadioButton>(form).Single(b => b.Name == "rbOverlayType2").Checked);
+                form.Close();
 
                 // the time band at the top left, the patient's name at the bottom left under it
                 Preferences.Video.OverlayTestInfoPosition = IxlaLix.Position.bottomLeft;
