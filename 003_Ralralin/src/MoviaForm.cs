@@ -360,7 +360,10 @@ namespace Ralralin
 			{
 				test.UpdateDoc();
 				using (EFcBioModel db = DataBase())
+				{
 					test.LoadDefinitions(db);
+					test.LoadData(db);
+				}
 			}
 			test.Document.TestDoc = test;
 			ShowStoredGaitReport(test);

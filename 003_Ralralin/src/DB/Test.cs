@@ -724,12 +724,12 @@ namespace Ralralin.DB
         }
 
         /// <summary>
-        /// The document's plans, variables and graphs go into the record's definitions, in place
-        /// of those it held.
+        /// The document's markers, plans, variables and graphs go into the record's definitions, in
+        /// place of those it held.
         /// </summary>
         private void PutDefinitionsTo(DocRecord record)
         {
-            var definitions = new[] { (DefinitionTypes.Plans, Document.Plans.ToXmlBinary()), (DefinitionTypes.Variables, Document.Variables.ToXmlBinary()), (DefinitionTypes.Graphs, Document.Graphs.ToXmlBinary()) };
+            var definitions = new[] { (DefinitionTypes.Markers, Document.MarkersDef.ToXmlBinary()), (DefinitionTypes.Plans, Document.Plans.ToXmlBinary()), (DefinitionTypes.Variables, Document.Variables.ToXmlBinary()), (DefinitionTypes.Graphs, Document.Graphs.ToXmlBinary()) };
             foreach ((DefinitionTypes type, byte[] data) in definitions)
             {
                 DocDefinition definition = record.DocDefinitionSet?.FirstOrDefault(d => d.DefType == type);
@@ -741,12 +741,73 @@ namespace Ralralin.DB
         }
 
         /// <summary>
-        /// The document gets back the plans, variables and graphs saved with the test, in that
-        /// order: variables name plans, graphs name variables.
+        /// The document's data go into the record's data parts, in place of those it held: the
+        /// markers' 3D trajectories, and the analog channels then each channel's samples.
+        /// </summary>
+        private void PutDataTo(DocRecord record)
+        {
+            var parts = new List<(DataTypes, int?, byte[])>();
+            if (Document.Data3DPath?.NbImages > 0)
+                parts.Add((DataTypes.Coordinates3D, null, Document.Data3DPath.ToBinary()));
+            if (Document.ChanelTab.Count > 0)
+                parts.Add((DataTypes.Analog, null, Document.ChanelTab.ToBinary()));
+            for (int channel = 0; channel < Document.ChanelTab.Count; channel++)
+                using (var stream = new MemoryStream())
+                {
+                    Document.ChanelTab[channel].WriteData(new BinaryWriter(stream), 0, (Document.ChanelTab[channel].Data?.Length ?? 0) - 1);
+                    parts.Add((DataTypes.Analog, channel, stream.ToArray()));
+                }
+            foreach ((DataTypes type, int? channel, byte[] data) in parts)
+            {
+                DocData part = record.DocDataSet?.FirstOrDefault(d => d.DataType == type && d.Channel == channel);
+                if (part == null)
+                    DocData.Create(type, data, record).Channel = channel;
+                else
+                    part.Data = data;
+            }
+        }
+
+        /// <summary>
+        /// The document gets back the data saved with the test: the markers' 3D trajectories, and
+        /// the analog channels with their samples. It follows LoadDefinitions, whose imported
+        /// variables bring their values.
+        /// </summary>
+        public void LoadData(EFcBioModel dbContext)
+        {
+            DocData trajectories = dbContext.GetDocData(DocRecord, DataTypes.Coordinates3D);
+            if (trajectories != null)
+            {
+                var data3D = new DocClasses.DataAccess.CData3DAccess(Document);
+                data3D.LoadFrom(trajectories.Data);
+                // The header's third and fourth words count the real and virtual markers.
+                Document.SetData3D(data3D, BitConverter.ToInt32(trajectories.Data, 8), BitConverter.ToInt32(trajectories.Data, 12));
+            }
+            List<DocData> analog = dbContext.GetDocDataList(DocRecord, DataTypes.Analog);
+            DocData channels = analog.FirstOrDefault(d => d.Channel == null);
+            if (channels != null)
+            {
+                Document.ChanelTab.LoadFrom(channels.Data);
+                foreach (DocData samples in analog.Where(d => d.Channel != null))
+                    using (var reader = new BinaryReader(new MemoryStream(samples.Data)))
+                        Document.ChanelTab[(int)samples.Channel].LoadADData(reader, 0);
+            }
+            // As when they were read from their file, the document spans the imported values.
+            int rows = Document.Variables.OfType<DocClasses.Variable_Classes.CImportedVar>().Select(v => v.NbEc2Im()).DefaultIfEmpty(0).Max();
+            if (Document.GetNbImage() < rows)
+                Document.SetNbImage(rows);
+        }
+
+        /// <summary>
+        /// The document gets back the markers, plans, variables and graphs saved with the test, in
+        /// that order: plans and variables name markers, variables name plans, graphs name
+        /// variables.
         /// </summary>
         public void LoadDefinitions(EFcBioModel dbContext)
         {
             DocRecord = dbContext.GetTestFrom(TestId, EFcBioModel.DocPartsToLoad.all)?.DocRecord ?? DocRecord;
+            DocDefinition markers = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Markers);
+            if (markers != null)
+                Document.MarkersDef.LoadFromXml(markers.Data, true);
             DocDefinition plans = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Plans);
             if (plans != null)
                 Document.Plans.LoadFromXml(plans.Data, Document, true);
@@ -790,6 +851,7 @@ namespace Ralralin.DB
                 string pth = "";
                 DocRecord doc = DocRecord.Create(new byte[0]);
                 PutDefinitionsTo(doc);
+                PutDataTo(doc);
 
                 using (EFcBioModel dbContext = new EFcBioModel())
                 {
@@ -1446,7 +1508,10 @@ namespace Ralralin.DB
         {
             UpdateDoc();
             if (DocRecord != null)
+            {
                 PutDefinitionsTo(DocRecord);
+                PutDataTo(DocRecord);
+            }
 
             // The test is the document's row; its record, when loaded, is written with it.
             dbContext.Test.Update(this);

@@ -543,8 +543,14 @@ namespace Ralralin.DocClasses {
         return true;
       }
 
+      /// <summary>
+      /// The samples are what is left of the reader's stream, as WriteData puts them.
+      /// </summary>
       public virtual bool LoadADData(BinaryReader reader, int version)
       {
+        FData = new short[(reader.BaseStream.Length - reader.BaseStream.Position) / sizeof(short)];
+        for (int i = 0; i < FData.Length; i++)
+          FData[i] = reader.ReadInt16();
         return true;
       }
 
@@ -576,11 +582,13 @@ namespace Ralralin.DocClasses {
       }
 
       /// <summary>
-      /// The data is written between firstIdx and lastIdx. CADChannelF overrides this to write its
-      /// float samples instead of the short ones.
+      /// The samples from firstIdx to lastIdx, both included, are written. CADChannelF overrides
+      /// this to write its float samples instead of the short ones.
       /// </summary>
       public virtual void WriteData(BinaryWriter writer, int firstIdx, int lastIdx)
       {
+        for (int i = firstIdx; i <= lastIdx; i++)
+          writer.Write(FData[i]);
       }
 
       public void WrEntAD(CSagaFile file, bool binary)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Ralralin.DB;
 using Ralralin.DocClasses;
@@ -11,20 +10,23 @@ using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Database.DatabaseWindows;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Database
 {
     [Collection("Database")]
-    public class TestDefinitionsRoundTripTests
+    public class TestDefinitionsRoundTripTests : IClassFixture<PostgresServer>
     {
-        static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        static double[] Values(CDocument document, string name) =>
+            Enumerable.Range(0, 3).Select(i => document.Variables.GetVarByName(name).Calvar(i, out double value) ? value : double.NaN).ToArray();
 
-        [Fact]
-        public void ATestSavedFromItsWindowOpensFromTheTestsManagerWithItsVariablesPlansAndGraphs()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ATestSavedFromItsWindowOpensFromTheTestsManagerWithItsDataVariablesPlansAndGraphs(bool postgres)
         {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            UseNewDatabase(postgres, DatabaseSetup.NewFolder());
             Patient patient;
             using (var db = new EFcBioModel())
             {
@@ -33,11 +35,17 @@ namespace Ralralin.Tests.Database
             }
             string c3d = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
             File.WriteAllBytes(c3d, Forms.C3DReaderTests.WriteC3D(false));
+            string text = Path.ChangeExtension(c3d, ".txt");
+            File.WriteAllText(text, "TIME\tKnee\n0\t1.5\n0.01\t-2.25\n0.02\t3\n0.03\t0\n");
             MoviaForm moviaForm = StartMainWindow();
             try
             {
                 DocumentForm documentForm = moviaForm.ImportDocFile(c3d);
                 CDocument document = documentForm.Document;
+                Answer(() => Item(documentForm.MainMenuStrip, "importVariableMenuItem").PerformClick(), f => f.Modal, dialog => ChooseFile(dialog, text));
+                document.ChanelTab.AddUpTo(1, "EMG");
+                document.ChanelTab[0].Buffer = new short[] { 100, -200, 300 };
+                document.RegisterOrReplaceVariable(new CAnalogVar { VarName = "emg", ChannelNumber = 0 });
                 document.RegisterOrReplaceVariable(new CDistanceVar { VarName = "foot", Marker1Name = "HEEL", Marker2Name = "TOE" });
                 document.RegisterOrReplaceVariable(new CCoor3DVar { VarName = "heelY", MarkerName = "HEEL", Axis = 1 });
                 document.Plans.Add(new CPlan(document) { Name = "sole", Marker1 = 1, Marker2 = 2, Marker3 = 1 });
@@ -56,7 +64,13 @@ namespace Ralralin.Tests.Database
 
                 CDocument reopened = moviaForm.FrontDoc;
                 Assert.NotSame(document, reopened);
-                Assert.Equal(new[] { "foot", "heelY" }, reopened.Variables.GetVariablesNames());
+                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY" }, reopened.Variables.GetVariablesNames());
+                // The imported values, the analog samples and the markers' positions come back.
+                Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
+                Assert.Equal(new[] { 100 * 1e-6, -200 * 1e-6, 300 * 1e-6 }, Values(reopened, "emg"));
+                Assert.Equal(new[] { Math.Sqrt(99 * 99 + 198 * 198 + 297 * 297), double.NaN, Math.Sqrt(79 * 79 + 200 * 200 + 297 * 297) }, Values(reopened, "foot"));
+                Assert.Equal(new[] { 2.0, 2, 2 }, Values(reopened, "heelY"));
+                Assert.Equal(4, reopened.GetNbImage());
                 var foot = Assert.IsType<CDistanceVar>(reopened.Variables.GetVarByName("foot"));
                 Assert.Equal(new[] { "HEEL", "TOE" }, new[] { foot.Marker1Name, foot.Marker2Name });
                 Assert.Equal(1, ((CCoor3DVar)reopened.Variables.GetVarByName("heelY")).Axis);
@@ -81,6 +95,7 @@ namespace Ralralin.Tests.Database
                 moviaForm.Close();
                 moviaForm.Dispose();
                 File.Delete(c3d);
+                File.Delete(text);
             }
         }
     }

@@ -326,8 +326,9 @@ namespace Ralralin.DocClasses.DataAccess
         }
 
         /// <summary>
-        /// Fills Data3D and ImportedData3D in place, so both must already hold enough frames of the
-        /// right size. The length argument is not used.
+        /// Fills Data3D and ImportedData3D in place; frames are reserved at the header's size when
+        /// fewer are held. The imported markers are read when the length leaves room for them,
+        /// as ToBinary writes them only when there are some.
         /// </summary>
         void ReadData(BinaryReader reader, int length)
         {
@@ -340,6 +341,8 @@ namespace Ralralin.DocClasses.DataAccess
 			double p3 = reader.ReadDouble(); 
 			int NbIm = lIm-fIm;
 			int nbf = nbf_o + nbf_v;
+			if (Data3D == null || Data3D.Count < NbIm)
+				ReserveData3D(NbIm, nbf_o, nbf_v);
 
             for(int i = 0; i < NbIm; i++) {
                 for(int j = 0; j < nbf; j++) {
@@ -354,6 +357,10 @@ namespace Ralralin.DocClasses.DataAccess
                 }
             }
 
+			if (reader.BaseStream.Position >= length)
+				return;
+			if (ImportedData3D.Count < NbIm)
+				ReserveImpData3D(NbIm, nbfImportedMarkers3D);
             for(int i = 0; i < NbIm; i++) {
                 for(int j = 0; j < 43; j++) {
                     var x = reader.ReadSingle();

@@ -529,6 +529,14 @@ namespace Ralralin.DocClasses.Variable_Classes
                 if (reader.IsStartElement(VarType.VARIABLESFILEPATH_TYPE))
                     SrcFileName = reader.GetAttribute(VarType.PATH_TYPE);
 
+                // The embedded samples: reading them passes their element.
+                if (reader.IsStartElement(VarType.DATA_EMBEDDED_TYPE))
+                {
+                    wData = new List<float>(XmlUtilities.ReadElementFloatTab(reader));
+                    isAllocated = true;
+                    continue;
+                }
+
                 reader.Skip();
             }
         }
@@ -611,6 +619,10 @@ namespace Ralralin.DocClasses.Variable_Classes
                 writer.WriteStartElement(VarType.VARIABLESFILEPATH_TYPE);
                 writer.WriteAttribute(VarType.PATH_TYPE, SrcFileName);
                 writer.WriteEndElement();
+
+                // Embedded samples are the variable's own, written with it.
+                if (DataIsEmbedded)
+                    XmlUtilities.WriteElement(writer, VarType.DATA_EMBEDDED_TYPE.ToString(), wData.ToArray());
 
             }
             writer.WriteEndElement(); //XmlElem_CImportedVar
