@@ -284,9 +284,9 @@ namespace Ralralin.UserControls
 				var ofd = dialog.OpenFileDialog;
 				string[] fileNames = ofd.FileNames;
 
-				// A single file from the temp folder is loaded as a binary Test into the edit
-				// control, which must already be set because it is used here without a null check.
-				if (fileNames[0].Contains(Managers.PathManager.TempPath) && fileNames.Length == 1)
+				// A single file from the temp folder goes to the test open for editing, as a new
+				// test; with none open, it is imported as the others are.
+				if (EditTestUC != null && fileNames[0].Contains(Managers.PathManager.TempPath) && fileNames.Length == 1)
 				{
 					EditTestUC.EditingMode = false;
 					EditTestUC.CreateMode = true;
