@@ -820,12 +820,13 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// The gait of the walk given by the document's gait time events, over the travel length (mm) the document's
-        /// data tree keeps for its test.
+        /// The gait of the walk given by the document's gait time events, over the distance its test's stored gait
+        /// results travelled (m), else the analyser's default travel length.
         /// </summary>
         public void ShowGaitFromTimeEvents()
         {
-            GaitSpatioTemporalEventArgs gait = document.TimeEvents.AnalyseGait(document.dataRoot.GetChildPreset("TravelLength", 6000));
+            double? traveling = (document.TestDoc?.GlobalGaitParams ?? document.GlobalGaitParams)?.Max(g => g.Traveling);
+            GaitSpatioTemporalEventArgs gait = traveling > 0 ? document.TimeEvents.AnalyseGait((int)Math.Round(traveling.Value * 1000)) : document.TimeEvents.AnalyseGait();
             if (gait.FootSupports == null)
             {
                 MessageBox.Show(this, "The document has no gait time events.", Text);

@@ -27,8 +27,9 @@ namespace Ralralin.Tests.Gait
                         document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + 1.1f * i, "Gait"));
                         document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + 1.1f * i + 0.62f, "Gait"));
                     }
-                // 6.74 m walked from 0 to 3.37 s: 2 m/s
-                document.dataRoot.SetChild("TravelLength", 6740);
+                // the test's stored gait results travelled 6.74 m, from 0 to 3.37 s: 2 m/s
+                document.GlobalGaitParams = new System.Collections.Generic.List<DB.GlobalGaitParam> { DB.GlobalGaitParam.Create(DB.Side.Left, 3, null) };
+                document.GlobalGaitParams[0].Traveling = 6.74;
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
 
                 Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
