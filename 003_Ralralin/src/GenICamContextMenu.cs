@@ -96,6 +96,8 @@ public class GenICamContextMenu : ContextMenuStrip
 		genICamera = this.genICamPanel.GenICamera;
 		AddMenuItems();
 		AddCameraSettingsMenuItems();
+		UpdateStatusItems();
+		Opening+= (s, e) => UpdateStatusItems();
 		// Tooltips are wrapped after every item exists, so items added later by other code are not
 		// wrapped.
 		for (index=0; index<Items.Count; index++)
@@ -277,7 +279,11 @@ public class GenICamContextMenu : ContextMenuStrip
 		}
 		cameraAttributesMenuItem = new ToolStripMenuItem("Camera attributes");
 		PopulateCameraAttributes(cameraAttributesMenuItem);
-		cameraSettingsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { gainMenuItem, whiteBalanceMenuItem, strobeMenuItem, cameraAttributesMenuItem });
+		exposureMenuItem = new GenICameraMenuItem(genICamera, "Exposure");
+		UpdateExposureMenu();
+		saveSettingsMenuItem = new ToolStripMenuItem("Save camera settings", null, SaveCameraSettingsMenuItem_Click) { ToolTipText = "The camera starts with these settings at the next showing of the cameras" };
+		cameraSettingsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { exposureMenuItem, gainMenuItem, whiteBalanceMenuItem, strobeMenuItem, cameraAttributesMenuItem, saveSettingsMenuItem });
+		cameraSettingsMenuItem.DropDownOpening+= GenICamSubMenu_Opening;
 		Items.Add(new ToolStripSeparator());
 		Items.Add(cameraSettingsMenuItem);
 		Items.Add(new ToolStripMenuItem("2D tracking settings...", null, (s, e) => Ralralin.Document_Forms.AcquisitionForms.RTTracking2DSettings.ShowRTTracking2DSettingsForm(FindPanels(genICamPanel.FindForm() ?? (Control)genICamPanel), genICamPanel)));
@@ -421,7 +427,23 @@ public class GenICamContextMenu : ContextMenuStrip
 	{
 		genICamera.CCTAdaptSetPoint = genICamera.GainAE;
 	}
+	/// <summary>
+	/// The camera's settings take its place in the cameras settings file, which keeps the others'.
+	/// </summary>
 	private void SaveCameraSettingsMenuItem_Click(object sender, System.EventArgs e) {
+		string fileName = Ralralin.Application_classes.BioConfig.GenICamSettingsFileName;
+		CameraSettingsList list = (System.IO.File.Exists(fileName) ? CameraSettingsList.CreateFromXml(fileName) : null) ?? new CameraSettingsList();
+		CameraSettings settings = genICamera.GetCameraSettings();
+		int index = list.FindMatch(settings.cameraInfo);
+		if (index>=0)
+		{
+			list[index] = settings;
+		}
+		else
+		{
+			list.Add(settings);
+		}
+		list.SaveXml(fileName);
 	}
 	private void CannedWhiteBalanceMenuItem_Click(object sender, System.EventArgs e)
 	{
@@ -461,6 +483,7 @@ public class GenICamContextMenu : ContextMenuStrip
 	}
 	protected void GenICamSubMenu_Opening(object sender, EventArgs e)
 	{
+		UpdateExposureMenu();
 	}
 	private void CctAdaptationMargin_ValueChanged(object sender, System.EventArgs e)
 	{
@@ -477,7 +500,26 @@ public class GenICamContextMenu : ContextMenuStrip
 		// The set point value is in tenths.
 		genICamera.CCTAdaptSetPoint = Convert.ToDouble(e.Value)/10.0;
 	}
+	/// <summary>
+	/// The standard exposures the camera's frame rate allows, the camera's own checked; the panel sets the one
+	/// clicked.
+	/// </summary>
 	public void UpdateExposureMenu() {
+		if (exposureMenuItem==null)
+		{
+			return;
+		}
+		exposureMenuItem.DropDownItems.Clear();
+		exposureMenuItem.Enabled = genICamera.ExposureAvailable;
+		foreach (int exposure in Ralralin.Document_Forms.AcquisitionForms.ExposureMenuItemDS.StandardExposures)
+		{
+			// the standard exposures are in microseconds, the camera's in milliseconds
+			if (exposure<=genICamera.ExposureMax*1000)
+			{
+				exposureMenuItem.DropDownItems.Add(new GenICameraMenuItem(genICamera, GenICamPanel.ExposureTostring(exposure)) { Tag = exposure, Checked = Math.Abs(genICamera.Exposure*1000-exposure)<1 });
+				exposureMenuItem.DropDownItems[exposureMenuItem.DropDownItems.Count-1].Click+= genICamPanel.mnuItemSetExposureTime_Click;
+			}
+		}
 	}
 	private void StatusMenuItem_Click(object sender, System.EventArgs e) {
 	}
@@ -493,7 +535,21 @@ public class GenICamContextMenu : ContextMenuStrip
 			genICamPanel.GenICamera.OpenBUDevice(true, true);
 		}
 	}
+	/// <summary>
+	/// Shows what the camera is doing: none, not opened, opened and capturing or not.
+	/// </summary>
 	private void UpdateStatusItems() {
+		bool opened = (genICamera!=null) && genICamera.CameraOpened;
+		noCameraMenuItem.Visible = genICamera==null;
+		cameraNotInitializedMenuItem.Visible = (genICamera!=null) && !opened;
+		initializationStatusMenuItem.Text = opened ? "Initialized" : "Not initialized";
+		initializationStatusMenuItem.BackColor = opened ? Color.Green : Color.Red;
+		statusMenuItem.Visible = opened;
+		if (opened)
+		{
+			statusMenuItem.Text = genICamera.CaptureInProgress ? string.Format("Capturing at {0:0.#} images/s, exposure {1}", genICamera.ResultingFrameRate, GenICamPanel.ExposureTostring(genICamera.Exposure*1000)) : "Capture stopped";
+			statusMenuItem.BackColor = genICamera.CaptureInProgress ? Color.Green : Color.Firebrick;
+		}
 	}
 	private void ShowMenuItem_Click(object sender, System.EventArgs e) {
 	}

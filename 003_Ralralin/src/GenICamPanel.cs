@@ -322,12 +322,17 @@ namespace Ralralin
             foreach (BioGenICam.Target target in shown.Targets.OrderBy(t => t.num))
                 CalibImagePoints.Add(new PointD((double)target.x / BioGenICam.BlobsFinderClr.BlobsMagnification, (double)target.y / BioGenICam.BlobsFinderClr.BlobsMagnification));
         }
-        void mnuItemSetExposureTime_Click(object sender, EventArgs e)
+        /// <summary>
+        /// The exposure of the item clicked (its Tag, in microseconds) becomes the camera's.
+        /// </summary>
+        internal void mnuItemSetExposureTime_Click(object sender, EventArgs e)
         {
+            genICamera.Exposure = Convert.ToInt32(((ToolStripItem)sender).Tag) / 1000f;
+            UpdateExposureMenu();
         }
         public void UpdateExposureMenu()
         {
-            
+            genICamContextMenu?.UpdateExposureMenu();
         }
         /// <summary>
         /// Keeps a copy of the image (the camera reuses its own) and the targets found in it, and
@@ -431,7 +436,7 @@ namespace Ralralin
             return Size.Empty;
         }
 
-        public static string ExposureTostring(float exposure) { return null; }
+        public static string ExposureTostring(float exposure) { return VideoCapturerContextMenu.ExposureTostring(exposure); }
         public void DrawMeasures(float timeValue)
         {
             

@@ -580,6 +580,15 @@ namespace Ralralin
 			}
 			CameraInfoList cameras = cameraManager.GetCameraListInfo(false);
 			cameraManager.CloseAndCreateAgain();
+			// the cameras whose settings were saved start with them
+			CameraSettingsList saved = System.IO.File.Exists(BioConfig.GenICamSettingsFileName) ? CameraSettingsList.CreateFromXml(BioConfig.GenICamSettingsFileName) : null;
+			if (saved != null)
+				foreach (CameraSettings settings in cameraManager.UpdateSettings(null))
+				{
+					int index = saved.FindMatch(settings.cameraInfo);
+					if (index >= 0)
+						saved[index].CopyTo(settings, false);
+				}
 			for (int nuCamera = 0; nuCamera < cameras.Count; nuCamera++)
 			{
 				GenICamera camera = cameraManager.CreateNextCamera(cameras, false);

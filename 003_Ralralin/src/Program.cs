@@ -342,6 +342,9 @@ namespace Ralralin
                             case "CameraAttributes":
                                 CameraAttribute.LoadSettings(reader);
                                 break;
+                            case "RTTracking2D":
+                                Document_Forms.AcquisitionForms.RTTracking2DSettings.LoadSettings(reader);
+                                break;
                             case "TypeOfSoft":
                                 // Only the first character is kept; an empty element throws, and
                                 // the catch below reports it.
@@ -390,6 +393,7 @@ namespace Ralralin
                 WorkSpace.PutTo(writer);
                 PosesComputationsSettings.Settings.SaveSettings(writer);
                 CameraAttribute.SaveSettings(writer);
+                Document_Forms.AcquisitionForms.RTTracking2DSettings.SaveSettings(writer);
                 writer.WriteEndElement();
                 writer.WriteEndDocument();
             }

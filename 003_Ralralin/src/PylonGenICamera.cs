@@ -206,6 +206,15 @@ namespace Ralralin
 
 		public override CameraInfo CameraInformation => new CameraInfo(cameraDevice.CameraInfo);
 
+		/// <summary>
+		/// What UpdateSettingsTo applies, as the camera has it now.
+		/// </summary>
+		public override CameraSettings GetCameraSettings()
+		{
+			return new CameraSettings { cameraInfo = CameraInformation, AOI = AOI, Width = Width, Height = Height, PixelFormat = GenICamPixelFormat,
+				FrameRate = FrameRate, Exposure = Exposure, GainAutoMode = GainAutoMode, WhiteBalanceMode = WhiteBalanceMode };
+		}
+
 		public override bool UpdateSettingsTo(CameraSettings cameraSettings)
 		{
 			AOI = cameraSettings.AOI.IsEmpty ? new Rectangle(0, 0, WidthMax, HeightMax) : cameraSettings.AOI;

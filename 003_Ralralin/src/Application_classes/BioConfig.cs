@@ -26,7 +26,7 @@ namespace Ralralin.Application_classes
         public static string BgapiFolderPath { get; private set; }
         public static string AllUserFolderPath { get; private set; }
         public static string SpecialFoldersPath { get; private set; }
-        public static string GenICamSettingsFileName { get; private set; }
+        public static string GenICamSettingsFileName { get; private set; } = "GenICamSettings.xml";
         public static string DirectShowCamSettingsFileName { get; private set; }
         public static CAD_Device gAD_Device;
 

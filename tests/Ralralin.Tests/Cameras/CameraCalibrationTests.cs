@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Basler.Pylon;
@@ -42,11 +44,54 @@ namespace Ralralin.Tests.Cameras
 		static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
 		[Fact]
+		public void TheCameraPanelMenuShowsTheCaptureSetsTheExposureAndSavesTheSettingsTheCameraHasAtItsNextShowing()
+		{
+			var keys = new Dictionary<string, string> { { CameraInfoKey.FriendlyName, "Basler acA1300-30gm (32)" }, { CameraInfoKey.ModelName, "acA1300-30gm" }, { CameraInfoKey.SerialNumber, "32" } };
+			var device = new EmulatedCameraInfo(keys, 160, 120, Image);
+			CameraFinder.Connect(device);
+			string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, previous = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = folder;
+			MoviaForm moviaForm = StartMainWindow();
+			try
+			{
+				Item(moviaForm.MainMenuStrip, "camerasMenuItem").PerformClick();
+				GenICamPanel panel = Hosted<GenICamPanel>(moviaForm).Single();
+				ContextMenuStrip menu = panel.ContextMenuStrip;
+				Assert.True(WaitFor(() => panel.GenICamera.CaptureInProgress));
+				menu.Show(panel, Point.Empty);
+				menu.Close();
+				Assert.Single(menu.Items.Cast<ToolStripItem>(), i => i.Text == "Initialized");
+				Assert.DoesNotContain(menu.Items.Cast<ToolStripItem>(), i => i.Available && (i.Text == "Camera isn't initialized" || i.Text == "No Camera detected"));
+				Assert.Single(menu.Items.Cast<ToolStripItem>(), i => i.Available && i.Text.StartsWith("Capturing at") && i.Text.EndsWith("exposure 10 ms"));
+
+				var settings = (ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Camera settings");
+				Func<ToolStripItemCollection, string, ToolStripItem> item = (items, text) => items.Cast<ToolStripItem>().Single(i => i.Text == text);
+				item(((ToolStripMenuItem)item(settings.DropDownItems, "Exposure")).DropDownItems, "5 ms").PerformClick();
+				Assert.Equal(5f, panel.GenICamera.Exposure);
+				item(settings.DropDownItems, "Save camera settings").PerformClick();
+
+				Item(moviaForm.MainMenuStrip, "camerasMenuItem").PerformClick();
+				GenICamPanel again = Hosted<GenICamPanel>(moviaForm).Last();
+				Assert.Equal(5f, again.GenICamera.Exposure);
+				Assert.True(((ToolStripMenuItem)item(((ToolStripMenuItem)item(((ToolStripMenuItem)item(again.ContextMenuStrip.Items, "Camera settings")).DropDownItems, "Exposure")).DropDownItems, "5 ms")).Checked);
+			}
+			finally
+			{
+				moviaForm.Close();
+				moviaForm.Dispose();
+				CameraFinder.Disconnect(device);
+				Environment.CurrentDirectory = previous;
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void TheCameraPanelMenuTracksTheTargetsLiveAndCalibratesTheCameraOnThem()
 		{
 			var keys = new Dictionary<string, string> { { CameraInfoKey.FriendlyName, "Basler acA1300-30gm (31)" }, { CameraInfoKey.ModelName, "acA1300-30gm" }, { CameraInfoKey.SerialNumber, "31" } };
 			var device = new EmulatedCameraInfo(keys, 160, 120, Image);
 			CameraFinder.Connect(device);
+			string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, previous = Environment.CurrentDirectory;
 			MoviaForm moviaForm = StartMainWindow();
 			try
 			{
@@ -81,9 +126,21 @@ namespace Ralralin.Tests.Cameras
 				Assert.False(panel.GenICamera.CaptureInProgress);
 				menu("Test acquisition and restart capture context").PerformClick();
 				Assert.True(panel.GenICamera.CaptureInProgress);
+
+				// the 2D tracking settings are kept with the program's settings
+				Environment.CurrentDirectory = folder;
+				typeof(Program).GetMethod("SaveSettings", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+				RTTracking2DSettings.Tracking2DEnabled = false;
+				RTTracking2DSettings.DltCalibTargets = null;
+				Program.LoadSettings();
+				Assert.True(RTTracking2DSettings.Tracking2DEnabled);
+				Assert.Equal(Grid, RTTracking2DSettings.DltCalibTargets.Select(p => new[] { p.X, p.Y }));
 			}
 			finally
 			{
+				Application_classes.WorkSpace.LoadedTabs = null;
+				Environment.CurrentDirectory = previous;
+				Directory.Delete(folder, true);
 				moviaForm.Close();
 				moviaForm.Dispose();
 				CameraFinder.Disconnect(device);

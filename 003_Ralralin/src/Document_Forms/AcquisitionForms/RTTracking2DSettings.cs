@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
@@ -343,19 +345,79 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			}
 		}
 
+		/// <summary>
+		/// Reads what SaveSettings wrote, from the reader placed on its element, and leaves the reader after it.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void LoadSettings(XmlReader reader)
 		{
+			bool empty = reader.IsEmptyElement;
+			reader.ReadStartElement(CategoryName);
+			if (empty)
+				return;
+			while (reader.MoveToContent() == XmlNodeType.Element)
+				ReadSettings(reader);
+			reader.ReadEndElement();
 		}
 
+		/// <summary>
+		/// Reads the setting the reader is on, and leaves the reader after it; an unknown one is passed over.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void ReadSettings(XmlReader reader)
 		{
+			CultureInfo inv = CultureInfo.InvariantCulture;
+			string name = reader.Name;
+			string[] values = reader.ReadElementContentAsString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			switch (name)
+			{
+				case nameof(Tracking2DEnabled): Tracking2DEnabled = bool.Parse(values[0]); break;
+				case nameof(CamerasTrackingEnabled):
+					for (int i = 0; i < values.Length && i < CamerasTrackingEnabled.Length; i++)
+						CamerasTrackingEnabled[i] = bool.Parse(values[i]);
+					break;
+				case nameof(Nbf): Nbf = int.Parse(values[0], inv); break;
+				case nameof(MarkerSizeMini): MarkerSizeMini = int.Parse(values[0], inv); break;
+				case nameof(MarkerSizeMaxi): MarkerSizeMaxi = int.Parse(values[0], inv); break;
+				case nameof(Threshold): Threshold = int.Parse(values[0], inv); break;
+				case nameof(Thresholds): Thresholds = values.Select(v => int.Parse(v, inv)).ToArray(); break;
+				case nameof(MarkersDisplayMode): MarkersDisplayMode = (MarkersDisplayModes)Enum.Parse(typeof(MarkersDisplayModes), values[0]); break;
+				case nameof(IdentifyMarkersRT): IdentifyMarkersRT = bool.Parse(values[0]); break;
+				case nameof(TopBottomNumber): TopBottomNumber = bool.Parse(values[0]); break;
+				case nameof(UseSegmenttoIdentify): UseSegmenttoIdentify = bool.Parse(values[0]); break;
+				// a target's coordinates joined by commas
+				case nameof(DltCalibTargets):
+					DltCalibTargets = values.Select(v => Array.ConvertAll(v.Split(','), c => double.Parse(c, inv)))
+						.Select(c => c.Length > 2 ? new PointD(c[0], c[1], c[2]) : new PointD(c[0], c[1])).ToList();
+					break;
+				case nameof(ExpectedDistToCamera): ExpectedDistToCamera = double.Parse(values[0], inv); break;
+			}
 		}
 
+		/// <summary>
+		/// The settings, under CategoryName, each in an element of its name.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SaveSettings(XmlWriter writer)
 		{
+			CultureInfo inv = CultureInfo.InvariantCulture;
+			writer.WriteStartElement(CategoryName);
+			writer.WriteElementString(nameof(Tracking2DEnabled), Tracking2DEnabled.ToString());
+			writer.WriteElementString(nameof(CamerasTrackingEnabled), string.Join(" ", CamerasTrackingEnabled));
+			writer.WriteElementString(nameof(Nbf), Nbf.ToString(inv));
+			writer.WriteElementString(nameof(MarkerSizeMini), MarkerSizeMini.ToString(inv));
+			writer.WriteElementString(nameof(MarkerSizeMaxi), MarkerSizeMaxi.ToString(inv));
+			writer.WriteElementString(nameof(Threshold), Threshold.ToString(inv));
+			if (Thresholds != null)
+				writer.WriteElementString(nameof(Thresholds), string.Join(" ", Thresholds.Select(t => t.ToString(inv))));
+			writer.WriteElementString(nameof(MarkersDisplayMode), MarkersDisplayMode.ToString());
+			writer.WriteElementString(nameof(IdentifyMarkersRT), IdentifyMarkersRT.ToString());
+			writer.WriteElementString(nameof(TopBottomNumber), TopBottomNumber.ToString());
+			writer.WriteElementString(nameof(UseSegmenttoIdentify), UseSegmenttoIdentify.ToString());
+			if (DltCalibTargets != null)
+				writer.WriteElementString(nameof(DltCalibTargets), string.Join(" ", DltCalibTargets.Select(p => string.Join(",", ((double[])p).Select(c => c.ToString("R", inv))))));
+			writer.WriteElementString(nameof(ExpectedDistToCamera), ExpectedDistToCamera.ToString("R", inv));
+			writer.WriteEndElement();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
