@@ -45,11 +45,11 @@ namespace Ralralin.UserControls
 		public void SetCameraModelsForm(Form aCameraModelsForm) => cameraModelsForm = (CameraModelsForm)aCameraModelsForm;
 
 		/// <summary>
-		/// The body model file the user picks, or null.
+		/// The body model file the user picks, from the one the document names, or null.
 		/// </summary>
 		public string SelectBodyModel()
 		{
-			using (OpenFileDialog dialog = new OpenFileDialog { Title = "Body model" })
+			using (OpenFileDialog dialog = new OpenFileDialog { Title = "Body model", FileName = thisDoc?.Infoman?.bodyModelFile ?? "" })
 				return dialog.ShowDialog(FindForm()) == DialogResult.OK ? dialog.FileName : null;
 		}
 

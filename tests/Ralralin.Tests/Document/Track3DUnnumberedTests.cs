@@ -6,8 +6,10 @@ using Ralralin.Application_classes;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Computer3D;
 using Ralralin.DocClasses.DataAccess;
+using Ralralin.Document_Forms;
 using VELDENOR;
 using Xunit;
+using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Document
 {
@@ -88,7 +90,7 @@ namespace Ralralin.Tests.Document
 		}
 
 		[Fact]
-		public void ABodyModelChosenForTrackingKeepsAPointFromTheNumberWhoseLinkLengthItBreaks()
+		public void ABodyModelChosenInTheKinegramViewForTrackingKeepsAPointFromTheNumberWhoseLinkLengthItBreaks()
 		{
 			// Markers 0 and 3 move apart by 80 mm each at frame 1: near enough to follow, but their
 			// link of the model grows by 160 mm.
@@ -101,12 +103,17 @@ namespace Ralralin.Tests.Document
 			CDocument doc = Capture((n, im) => true, position);
 			bool withModel = Preferences.Tracking3D.TrackWithBodyModel;
 			Preferences.Tracking3D.TrackWithBodyModel = true;
-			// The body model is chosen in the file dialog that opens.
+			MoviaForm moviaForm = StartMainWindow();
+			DocumentForm documentForm = moviaForm.OpenDocument(doc);
+			// The kinegram view is the document's 3D window: the body model is chosen in the file dialog it opens.
+			Item(documentForm.MainMenuStrip, "kinegramMenuItem").PerformClick();
+			Form owner = null;
 			EventHandler choose = (s, e) =>
 			{
 				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Controls.OfType<ComboBox>().Any());
 				if (dialog == null)
 					return;
+				owner = dialog.Owner;
 				Label fileName = dialog.Controls.OfType<Label>().First(l => l.Text.StartsWith("File name"));
 				dialog.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - fileName.Top)).First().Text = file;
 				dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
@@ -114,15 +121,18 @@ namespace Ralralin.Tests.Document
 			Application.Idle += choose;
 			try
 			{
-				Track3D(doc);
+				Item(documentForm.MainMenuStrip, "track3DMenuItem").PerformClick();
 			}
 			finally
 			{
 				Application.Idle -= choose;
 				Preferences.Tracking3D.TrackWithBodyModel = withModel;
 				File.Delete(file);
+				moviaForm.Close();
+				moviaForm.Dispose();
 			}
 
+			Assert.Same(moviaForm, owner);
 			Assert.True(doc.Data3DPath.Get3DCoordinatesAtIm(1, 0, out SPoint3D _));
 			Assert.True(doc.Data3DPath.Get3DCoordinatesAtIm(1, 1, out SPoint3D _));
 			Assert.False(doc.Data3DPath.Get3DCoordinatesAtIm(1, 3, out SPoint3D _));

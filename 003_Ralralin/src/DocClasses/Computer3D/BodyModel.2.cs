@@ -30,12 +30,18 @@ namespace Ralralin.DocClasses.Computer3D
 		}
 
 		/// <summary>
-		/// Lets the user choose the model's file; false when he cancels.
+		/// Lets the user choose the model's file, in the document's 3D window when it has one; false when he cancels.
 		/// </summary>
 		public bool SelectModelFromWindow(CDocument doc)
 		{
 			curDoc = doc;
 			data3D = doc.Data3DPath;
+			if (doc.SagaDocumentContainer != null)
+			{
+				string file = doc.SagaDocumentContainer.SelectBodyModel();
+				Filepath = file ?? Filepath;
+				return file != null;
+			}
 			using (var dialog = new OpenFileDialog { Title = "Body model", FileName = Filepath ?? doc.Infoman?.bodyModelFile ?? "" })
 			{
 				if (dialog.ShowDialog() != DialogResult.OK)
