@@ -25,6 +25,8 @@ namespace Ralralin.DocClasses
 		public string Name;
 		public string BackgroundFileName;
 		public System.Drawing.Bitmap Background;
+		/// <summary>Where the 3D kinegram last drew the camera; null when it was not drawn.</summary>
+		public System.Drawing.PointF? ScreenPoint { get; set; }
 		IDocument doc;
 		int nbTrames;
 		int nbMarkers = 25;

@@ -38,9 +38,10 @@ namespace Ralralin.WirelessSensor
 
     public partial class WlSensor
     {
-        private static readonly WlChannelTypes[] acceleroTypes = { WlChannelTypes.ACC, WlChannelTypes.Accelero, WlChannelTypes.acceleroChannelType, WlChannelTypes.kAccelerometers, WlChannelTypes.sensorAccelero };
+        internal static readonly WlChannelTypes[] acceleroTypes = { WlChannelTypes.ACC, WlChannelTypes.Accelero, WlChannelTypes.acceleroChannelType, WlChannelTypes.kAccelerometers, WlChannelTypes.sensorAccelero };
         private static readonly WlChannelTypes[] gyroTypes = { WlChannelTypes.GYRO, WlChannelTypes.Gyro, WlChannelTypes.gyroChannelType, WlChannelTypes.kGyroscope, WlChannelTypes.sensorGyro };
-        private static readonly WlChannelTypes[] magnetoTypes = { WlChannelTypes.MAGN, WlChannelTypes.Magneto, WlChannelTypes.magnetoChannelType, WlChannelTypes.kMagnetometers, WlChannelTypes.sensorMagneto };
+        internal static readonly WlChannelTypes[] magnetoTypes = { WlChannelTypes.MAGN, WlChannelTypes.Magneto, WlChannelTypes.magnetoChannelType, WlChannelTypes.kMagnetometers, WlChannelTypes.sensorMagneto };
+        internal static readonly WlChannelTypes[] quaternionTypes = { WlChannelTypes.quaternionChannelType, WlChannelTypes.kQuaternions, WlChannelTypes.sensorQuaternion };
 
         public WlSensorModel3D Model3D { get; set; } = new WlSensorModel3D();
         /// <summary>Last pose computed.</summary>

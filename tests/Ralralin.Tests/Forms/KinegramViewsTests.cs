@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Ralralin.B3D;
 using Ralralin.CaptureUserControls;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.Kine_Class;
+using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.DocClasses.Graph_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.Kine_Forms;
 using Ralralin.UserControls;
@@ -117,6 +120,58 @@ namespace Ralralin.Tests.Forms
 			document.UndoMan.Undo();
 			Assert.Equal(2, document.Markers.Count);
 		}
+
+		[Fact]
+		public void The3DKinegramDrawsTheCalibratedCamerasThePlatesAndTheSensorsWhoseMenusShowTheCameraAndOpenTheirGraphs()
+		{
+			// a camera calibrated at (600, -2000, 150), its projection K [I | -C], as its calibration file gives it
+			// (ready); the other has no calibration
+			var model = new CALH2_Model { InternalParameters = new CameraInternalParam { focale = 1000 }, t = new VELDENOR.VectorD(-600, 2000, -150) };
+			var file = new MemoryStream();
+			model.PutTo(new BinaryWriter(file));
+			byte[] bytes = file.ToArray();
+			bytes[bytes.Length - 1] = 1;
+			VoieVideo3D camera = VoieVideo3D.CreateVideo3D(document, true);
+			camera.Name = "Cam 1";
+			camera.model = CALH2_Model.CreateFrom(new BinaryReader(new MemoryStream(bytes)), 0x10204);
+			document.Voies.Add(camera);
+			document.Voies.Add(VoieVideo3D.CreateVideo3D(document, true));
+			var plate = new CForcePlate(document, 1) { Name = "FP1", itsLength = 400 };
+			plate.SetLocation(50, 0, 0);
+			document.ForcePlates.Add(plate);
+			var sensor = new WlSensor(WlSensorModels.Unknown, 5) { Name = "S5" };
+			foreach (WlSensorAxis axis in new[] { WlSensorAxis.X, WlSensorAxis.Y, WlSensorAxis.Z })
+				sensor.AddChannel(new WlChannel(sensor, WlChannelTypes.ACC, (int)axis, axis));
+			sensor.Poses = new List<WlPose> { new WlPose { X = 60f, Z = 150f }, new WlPose { X = 70f, Z = 150f }, new WlPose { X = 80f, Z = 150f } };
+			document.WlSensors.Add(sensor);
+
+			Item(documentForm.MainMenuStrip, "kinegram3DMenuItem").PerformClick();
+			Kine3DContainer view = Hosted<Kine3DUserControl>(moviaForm).Single().KineContainer;
+			document.SetCurrentImage(1);
+			view.Refresh();
+			Assert.Null(document.Voies[1].ScreenPoint);
+			Assert.InRange(camera.ScreenPoint.Value.X, 0, view.Width);
+
+			ContextMenuStrip menu = RightClickOn(view, camera.ScreenPoint.Value);
+			Assert.Equal(new[] { "Cam 1", "Optical center 600, -2000, 150" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+			menu.Close();
+			// the graphs of the plate's three forces and of the sensor's three accelerations
+			FieldInfo graphs = typeof(Kinegram).GetField("graphs", BindingFlags.NonPublic | BindingFlags.Instance);
+			foreach ((PointF where, string entry, string graphItem, string graphName) in new[]
+			{
+				(Center(plate.ScreenBounds), "Open force plate graph", "Fxyz", "FP1 Fxyz"),
+				(Center(sensor.ScreenBounds), "Open sensor graph", "Acceleration", "S5 acceleration"),
+			})
+			{
+				menu = RightClickOn(view, where);
+				MenuItem(MenuItem(menu.Items, entry).DropDownItems, graphItem).PerformClick();
+				menu.Close();
+				Application.OpenForms.Cast<Form>().Single(f => f.Text == graphName).Close();
+				Assert.Equal(3, ((CVarArray)((List<CCurve>)graphs.GetValue(view.Kine)).Single(g => g.Name == graphName).ParentVar).Count);
+			}
+		}
+
+		static PointF Center(RectangleF bounds) => new PointF(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
 
 		[Fact]
 		public void TheLive3DKinegramPlacesTheForcePlatesAndTheSensorsAtTheCurrentImage()

@@ -16,14 +16,24 @@ namespace Ralralin.DocClasses.Kine_Class
 		/// <summary>The image last drawn.</summary>
 		public int DrawnIm { get; private set; } = -1;
 
+		/// <summary>Where the last drawing put the point (x, z) of the sagittal plane; null before any was drawn.</summary>
+		protected Func<double, double, PointF> ToScreen { get; private set; }
+
+		/// <summary>Points besides the markers' that the drawing keeps in view: none here.</summary>
+		protected virtual IEnumerable<double[]> FixedScenePoints()
+		{
+			yield break;
+		}
+
 		/// <summary>
 		/// Draws the stick figure at image im in the sagittal plane (X to the right, Z up), scaled so that every position
-		/// the visible markers take in the whole sequence fits the area: the segments between their two markers, then the
-		/// markers. Each marker and segment keeps where it was drawn, for the hit tests.
+		/// the visible markers take in the whole sequence, and the fixed points of the scene, fit the area: the segments
+		/// between their two markers, then the markers. Each marker and segment keeps where it was drawn, for the hit tests.
 		/// </summary>
 		public virtual void Draw(Graphics g, Rectangle area, int im)
 		{
 			DrawnIm = im;
+			ToScreen = null;
 			CMarkers markers = thisDoc?.Markers;
 			var data = thisDoc?.Data3DPath;
 			if (markers == null)
@@ -50,6 +60,11 @@ namespace Ralralin.DocClasses.Kine_Class
 					minZ = Math.Min(minZ, p[2]); maxZ = Math.Max(maxZ, p[2]);
 				}
 			}
+			foreach (double[] q in FixedScenePoints())
+			{
+				minX = Math.Min(minX, (float)q[0]); maxX = Math.Max(maxX, (float)q[0]);
+				minZ = Math.Min(minZ, (float)q[2]); maxZ = Math.Max(maxZ, (float)q[2]);
+			}
 			if (minX > maxX)
 				return;
 			float w = Math.Max(1, area.Width - 2 * DrawMargin), h = Math.Max(1, area.Height - 2 * DrawMargin);
@@ -59,10 +74,11 @@ namespace Ralralin.DocClasses.Kine_Class
 				scale = 1;
 			float left = area.Left + DrawMargin + (w - spanX * scale) / 2;
 			float bottom = area.Bottom - DrawMargin - (h - spanZ * scale) / 2;
+			ToScreen = (x, z) => new PointF(left + (float)(x - minX) * scale, bottom - (float)(z - minZ) * scale);
 
 			foreach (Marker m in markers)
 				if (m.Visible && data.Get3DCoordinatesAtIm(im, m.Index, p))
-					m.ScreenPoint = new PointF(left + (p[0] - minX) * scale, bottom - (p[2] - minZ) * scale);
+					m.ScreenPoint = ToScreen(p[0], p[2]);
 
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			if (thisDoc.Batons != null)

@@ -16,6 +16,7 @@ using Ralralin.Utility_classes;
 using Ralralin.DB;
 using Ralralin.DocClasses.DataAccess;
 using Ralralin.WirelessSensor;
+using VELDENOR;
 
 namespace Ralralin.DocClasses.Kine_Class
 {
@@ -108,16 +109,17 @@ namespace Ralralin.DocClasses.Kine_Class
             foreach (Marker3DGraphType graphType in Enum.GetValues(typeof(Marker3DGraphType)))
             {
                 var menuItem = new MarkerMenuItem(marker, graphType.ToString()) { Info = graphType };
-                menuItem.Click += (sender, e) => ShowVariableGraph(marker.Name + " " + graphType, CreateMarkerVariable(marker, graphType), marker);
+                menuItem.Click += (sender, e) => ShowVariableGraph(marker.Name + " " + graphType, new[] { CreateMarkerVariable(marker, graphType) }, marker);
                 OpenMarkerGraphMenuItem.DropDownItems.Add(menuItem);
             }
         }
 
-        /// <summary>Opens the graph of one variable of the kinegram's elements.</summary>
-        void ShowVariableGraph(string graphName, CVariable variable, params Marker[] path)
+        /// <summary>Opens the graph of variables of the kinegram's elements (those it has).</summary>
+        void ShowVariableGraph(string graphName, System.Collections.Generic.IEnumerable<CVariable> variables, params Marker[] path)
         {
             var varArray = new CVarArray(graphName, null, path.Where(m => m != null).ToList(), null);
-            varArray.Add(variable);
+            foreach (CVariable variable in variables.Where(v => v != null))
+                varArray.Add(variable);
             if (graphs == null)
                 graphs = new System.Collections.Generic.List<Graph_Classes.CCurve>();
             ShowGraph(graphName, varArray);
@@ -181,7 +183,7 @@ namespace Ralralin.DocClasses.Kine_Class
         private void openStickMenuItem_Click(object sender, EventArgs e)
         {
             if (sender is BatonMenuItem menu && menu.Baton != null)
-                ShowVariableGraph(menu.Baton.NameStick, CreateStickVariable(menu.Baton),
+                ShowVariableGraph(menu.Baton.NameStick, new[] { CreateStickVariable(menu.Baton) },
                     thisDoc.Markers.GetMarkerByNumber(menu.Baton.Number1), thisDoc.Markers.GetMarkerByNumber(menu.Baton.Number2));
         }
 
@@ -203,9 +205,14 @@ namespace Ralralin.DocClasses.Kine_Class
             return base.GetPointedWlSensor(cursorPosition);
         }
 
+        /// <summary>
+        /// The sensor's graph entry opens the graphs of its channels.
+        /// </summary>
         protected override void BuildWlSensorMenu(ContextMenuStrip menu, WlSensor sensor)
         {
             base.BuildWlSensorMenu(menu, sensor);
+            openWlSensorGraphMenuItem = (ToolStripMenuItem)menu.Items[menu.Items.Count - 1];
+            AddWlSensorGraphsSubMenu(openWlSensorGraphMenuItem, sensor);
         }
 
         private void setWirelessSensorTypeItem_Click(ContextMenuStrip menu, WlSensor sensor)
@@ -230,39 +237,80 @@ namespace Ralralin.DocClasses.Kine_Class
 
             OnWlSensorColorChanged(colorTmp, b);
         }
+        /// <summary>
+        /// One entry for each quantity the sensor measures: acceleration, magnetic field, rotation.
+        /// </summary>
         protected void AddWlSensorGraphsSubMenu(ToolStripMenuItem openGraphMenuItem, WlSensor sensor)
         {
+            var quantities = new (string text, WlChannelTypes[] types, Action<WlSensor> open)[]
+            {
+                ("Acceleration", WlSensor.acceleroTypes, openWlSensorAccellGraphMenuItem_Click),
+                ("Magnetic field", WlSensor.magnetoTypes, openWlSensorMagneticFieldGraphMenuItem_Click),
+                ("Rotation", WlSensor.quaternionTypes, openWlSensorQuatRotGraphMenuItem_Click),
+            };
+            foreach (var quantity in quantities.Where(q => sensor.Any(c => q.types.Contains(c.Type))))
+            {
+                var menuItem = new WlSensorMenuItem(sensor, quantity.text) { Info = quantity.open };
+                menuItem.Click += openWlSensorVariableMenuItem_Click;
+                openGraphMenuItem.DropDownItems.Add(menuItem);
+            }
         }
 
         private void openWlSensorVariableMenuItem_Click(object sender, EventArgs e)
         {
+            if (sender is WlSensorMenuItem menu && menu.Info is Action<WlSensor> open)
+                open(menu.Sensor);
         }
 
         private void openWlSensorQuatRotGraphMenuItem_Click(WlSensor sensor)
         {
+            ShowVariableGraph(sensor.Name + " rotation", new[] { WlSensorGraphType.Qw, WlSensorGraphType.Qx, WlSensorGraphType.Qy, WlSensorGraphType.Qz }.Select(t => CreateWlSensorQuatRotVariable(sensor, t)));
         }
 
         private void openWlSensorAccellGraphMenuItem_Click(WlSensor sensor)
         {
+            ShowVariableGraph(sensor.Name + " acceleration", new[] { WlSensorGraphType.X, WlSensorGraphType.Y, WlSensorGraphType.Z }.Select(t => CreateWlSensorVariable(sensor, t)));
         }
 
         private void openWlSensorMagneticFieldGraphMenuItem_Click(WlSensor sensor)
         {
+            ShowVariableGraph(sensor.Name + " magnetic field", new[] { WlSensorGraphType.X, WlSensorGraphType.Y, WlSensorGraphType.Z }.Select(t => CreateWlSensorMagneticFieldVariable(sensor, t)));
         }
 
+        /// <summary>The acceleration along X, Y or Z.</summary>
         private CVariable CreateWlSensorVariable(WlSensor sensor, WlSensorGraphType type)
         {
-            return null;
+            return WlChannelVariable(sensor, WlSensor.acceleroTypes, type - WlSensorGraphType.X);
         }
 
+        /// <summary>The quaternion's Qw, Qx, Qy or Qz.</summary>
         private CVariable CreateWlSensorQuatRotVariable(WlSensor sensor, WlSensorGraphType type)
         {
-            return null;
+            return WlChannelVariable(sensor, WlSensor.quaternionTypes, type - WlSensorGraphType.Qw);
         }
 
+        /// <summary>The magnetic field along X, Y or Z.</summary>
         private CVariable CreateWlSensorMagneticFieldVariable(WlSensor sensor, WlSensorGraphType type)
         {
-            return null;
+            return WlChannelVariable(sensor, WlSensor.magnetoTypes, type - WlSensorGraphType.X);
+        }
+
+        /// <summary>
+        /// The document's variable of the sensor's channel of the types that comes component-th in their order;
+        /// one is made when the document has none. Null when the sensor has no such channel.
+        /// </summary>
+        private CVariable WlChannelVariable(WlSensor sensor, WlChannelTypes[] types, int component)
+        {
+            WlChannel channel = sensor.Where(c => types.Contains(c.Type)).OrderBy(c => c.ChannelIndex).ElementAtOrDefault(component);
+            if (channel == null)
+                return null;
+            CWlChannelVar variable = thisDoc.Variables.OfType<CWlChannelVar>().FirstOrDefault(v => v.Channel == channel);
+            if (variable == null)
+            {
+                variable = new CWlChannelVar { Document = thisDoc };
+                variable.Init(channel.GetDisplayStr(), channel, null, sensor.ToList().IndexOf(channel));
+            }
+            return variable;
         }
 
         protected override FootSupport GetPointedFootSupport(Point cursorPosition)
@@ -275,59 +323,178 @@ namespace Ralralin.DocClasses.Kine_Class
             return base.GetPointedForcePlate(cursorPosition);
         }
 
+        /// <summary>
+        /// The plate's graphs: its forces, moments and centre of pressure.
+        /// </summary>
         protected override void BuildForcePlateMenu(ContextMenuStrip menu, CForcePlate fp)
         {
             base.BuildForcePlateMenu(menu, fp);
+            openFPGraphMenuItem = new ToolStripMenuItem("Open force plate graph");
+            AddFPGraphsSubMenu(openFPGraphMenuItem, fp);
+            menu.Items.Add(openFPGraphMenuItem);
         }
 
         protected void AddFPGraphsSubMenu(ToolStripMenuItem OpenFPGraphMenuItem, CForcePlate fp)
         {
-
+            foreach (FPGraphType graphType in Enum.GetValues(typeof(FPGraphType)))
+            {
+                var menuItem = new FPMenuItem(fp, graphType.ToString()) { Info = graphType };
+                menuItem.Click += BuilFPVriableMenuItem_Click;
+                OpenFPGraphMenuItem.DropDownItems.Add(menuItem);
+            }
         }
 
+        /// <summary>
+        /// Fxyz, Mxyz and Axy open the graph of their components, the others that of their one variable.
+        /// </summary>
         private void BuilFPVriableMenuItem_Click(object sender, EventArgs e)
         {
+            if (!(sender is FPMenuItem menu) || !(menu.Info is FPGraphType graphType))
+                return;
+            if (graphType == FPGraphType.Fxyz)
+                openForceFPGraphMenuItem_Click(menu.FP);
+            else if (graphType == FPGraphType.Mxyz)
+                openMomentFPGraphMenuItem_Click(menu.FP);
+            else if (graphType == FPGraphType.Axy)
+                openPositionFPGraphMenuItem_Click(menu.FP);
+            else
+                ShowVariableGraph(menu.FP.Name + " " + graphType, new CVariable[] { graphType < FPGraphType.Fxyz ? CreateFPForceVariable(menu.FP, graphType)
+                    : graphType < FPGraphType.Mxyz ? (CVariable)CreateFPMomentVariable(menu.FP, graphType) : CreateFPPositionVariable(menu.FP, graphType) });
         }
 
         private void openForceFPGraphMenuItem_Click(CForcePlate fp)
         {
+            ShowVariableGraph(fp.Name + " " + FPGraphType.Fxyz, new[] { FPGraphType.Fx, FPGraphType.Fy, FPGraphType.Fz }.Select(t => CreateFPForceVariable(fp, t)));
         }
 
         private CForcePFVar CreateFPForceVariable(CForcePlate fp, FPGraphType graphType)
         {
-            return null;
+            return (CForcePFVar)CVarArray.CreateFPVar(thisDoc, fp.GetNumberOfFP(), graphType - FPGraphType.Fx, VarGenConst.force, new VarGenParam(0, 0));
         }
 
 
         private void openMomentFPGraphMenuItem_Click(CForcePlate fp)
         {
+            ShowVariableGraph(fp.Name + " " + FPGraphType.Mxyz, new[] { FPGraphType.Mx, FPGraphType.My, FPGraphType.Mz }.Select(t => CreateFPMomentVariable(fp, t)));
         }
 
         private CMomentPFVar CreateFPMomentVariable(CForcePlate fp, FPGraphType graphType)
         {
-            return null;
+            return (CMomentPFVar)CVarArray.CreateFPVar(thisDoc, fp.GetNumberOfFP(), graphType - FPGraphType.Mx, VarGenConst.moment, new VarGenParam(0, 0));
         }
 
         private void openPositionFPGraphMenuItem_Click(CForcePlate fp)
         {
+            ShowVariableGraph(fp.Name + " " + FPGraphType.Axy, new[] { FPGraphType.Ax, FPGraphType.Ay }.Select(t => CreateFPPositionVariable(fp, t)));
         }
 
+        /// <summary>The centre of pressure along X or Y.</summary>
         private CPositionPFVar CreateFPPositionVariable(CForcePlate fp, FPGraphType graphType)
         {
-            return null;
+            return (CPositionPFVar)CVarArray.CreateFPVar(thisDoc, fp.GetNumberOfFP(), graphType - FPGraphType.Ax, VarGenConst.cof, new VarGenParam(0, 0));
         }
+
+        /// <summary>Half the size of a camera drawn.</summary>
+        const float CameraSize = 6;
 
         /// <summary>
         /// Returns -1 rather than 0 because 0 is a valid camera index, so -1 is the value that
-        /// means no camera is under the cursor. The view draws no camera.
+        /// means no camera is under the cursor. The cameras are picked where the view drew them.
         /// </summary>
         protected override int GetPointedCamera(Point cursorPosition)
         {
+            for (int i = 0; thisDoc?.Voies != null && i < thisDoc.Voies.Count; i++)
+            {
+                PointF? p = thisDoc.Voies[i].ScreenPoint;
+                if (p != null && Math.Abs(cursorPosition.X - p.Value.X) <= CameraSize && Math.Abs(cursorPosition.Y - p.Value.Y) <= CameraSize)
+                    return i;
+            }
             return -1;
         }
 
+        /// <summary>
+        /// The camera, and where its calibration puts it.
+        /// </summary>
         protected override void BuildCameraMenu(ContextMenuStrip menu, int cameraIndex)
         {
+            VoieVideo3D camera = thisDoc.Voies[cameraIndex];
+            VectorD center = OpticalCenter(camera.model);
+            camMenuItem = new ToolStripMenuItem(camera.Name ?? "Camera " + (cameraIndex + 1)) { Enabled = false };
+            cameraPositionMenuItem = new ToolStripMenuItem(string.Format("Optical center {0:0}, {1:0}, {2:0}", center[0], center[1], center[2])) { Enabled = false };
+            menu.Items.Add(camMenuItem);
+            menu.Items.Add(cameraPositionMenuItem);
+        }
+
+        /// <summary>
+        /// Where a calibrated camera stands: the point its projection's left block maps to minus its last column;
+        /// null for a camera not calibrated.
+        /// </summary>
+        static VectorD OpticalCenter(CALH2_Model model)
+        {
+            MatrixD p = model.BuildCameraCalibMatrix();
+            var center = new VectorD(-p[0, 3], -p[1, 3], -p[2, 3]);
+            return LU.Solve(p.GetSubMatrix(0, 0, 3, 3), center) ? center : null;
+        }
+
+        /// <summary>The document's calibrated cameras (their model ready), with where they stand.</summary>
+        System.Collections.Generic.IEnumerable<(VoieVideo3D camera, VectorD center)> Cameras()
+        {
+            return (thisDoc?.Voies ?? Enumerable.Empty<VoieVideo3D>()).Where(v => v.model.ModelReady).Select(v => (v, OpticalCenter(v.model))).Where(c => c.Item2 != null);
+        }
+
+        /// <summary>The cameras and the ends of the force plates stay in view.</summary>
+        protected override System.Collections.Generic.IEnumerable<double[]> FixedScenePoints()
+        {
+            foreach (var camera in Cameras())
+                yield return camera.center;
+            foreach (CForcePlate fp in thisDoc.ForcePlates)
+            {
+                PointD origin = fp.GetOrigine();
+                yield return new[] { origin.X - fp.itsLength / 2.0, origin.Y, origin.Z };
+                yield return new[] { origin.X + fp.itsLength / 2.0, origin.Y, origin.Z };
+            }
+        }
+
+        /// <summary>
+        /// The stick figure, then the document's force plates, its sensors where they are at the image, and its
+        /// calibrated cameras; each keeps where it was drawn, for the hit tests.
+        /// </summary>
+        public override void Draw(Graphics g, Rectangle area, int im)
+        {
+            base.Draw(g, area, im);
+            if (thisDoc == null)
+                return;
+            foreach (VoieVideo3D camera in thisDoc.Voies)
+                camera.ScreenPoint = null;
+            foreach (CForcePlate fp in thisDoc.ForcePlates)
+                fp.ScreenBounds = RectangleF.Empty;
+            foreach (WlSensor sensor in thisDoc.WlSensors)
+                sensor.ScreenBounds = RectangleF.Empty;
+            if (ToScreen == null)
+                return;
+            foreach (CForcePlate fp in thisDoc.ForcePlates.Where(p => p.Visible))
+            {
+                PointD origin = fp.GetOrigine();
+                PointF a = ToScreen(origin.X - fp.itsLength / 2.0, origin.Z), b = ToScreen(origin.X + fp.itsLength / 2.0, origin.Z);
+                fp.ScreenBounds = RectangleF.FromLTRB(a.X - 3, a.Y - 3, b.X + 3, b.Y + 3);
+                g.FillRectangle(Brushes.Gray, fp.ScreenBounds);
+            }
+            double time = thisDoc.ConvImageToTime(im) / 1000.0;
+            foreach (WlSensor sensor in thisDoc.WlSensors.Where(s => s.Visible && s.Poses.Count > 0))
+            {
+                WlPose pose = sensor.Poses[Math.Max(0, Math.Min(sensor.Poses.Count - 1, (int)Math.Round(time * sensor.DataFrequency)))];
+                if (pose.PoseLost)
+                    continue;
+                PointF p = ToScreen(pose.X, pose.Z);
+                sensor.ScreenBounds = new RectangleF(p.X - 4, p.Y - 4, 8, 8);
+                g.FillRectangle(Brushes.Orange, sensor.ScreenBounds);
+            }
+            foreach (var camera in Cameras())
+            {
+                PointF p = ToScreen(camera.center[0], camera.center[2]);
+                camera.camera.ScreenPoint = p;
+                g.FillRectangle(Brushes.DarkBlue, p.X - CameraSize, p.Y - CameraSize / 2, 2 * CameraSize, CameraSize);
+            }
         }
 
         private string GetProtocol(string qCMENat)
