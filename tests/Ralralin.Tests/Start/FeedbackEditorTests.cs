@@ -62,10 +62,12 @@ namespace Ralralin.Tests.Start
                 OscilloYtControl yt = Hosted<OscilloYtControl>(moviaForm).Single();
                 editor = Edit(yt);
                 Assert.Equal(10.0, ((IxlaLix.FloatTextBox)Field<TextBox>(editor, "tMaxFloatTextBox")).Value);
+                Assert.Equal(BorderTypes.Single, Field<ComboBox>(editor, "borderStyleComboBox").SelectedItem);
                 Field<TextBox>(editor, "tMaxFloatTextBox").Text = "4";
                 Field<TextBox>(editor, "maxFloatTextBox").Text = "250";
+                ((IxlaLix.ColorSelector)Field<ComboBox>(editor, "curveColorSelector")).Color = Color.Red;
                 Field<Button>(editor, "OkBut").PerformClick();
-                Assert.Equal((4.0, 250.0), (yt.TimeWindow, yt.MaxAccessibleRange));
+                Assert.Equal((4.0, 250.0, Color.Red.ToArgb()), (yt.TimeWindow, yt.MaxAccessibleRange, yt.CurveColor.ToArgb()));
 
                 OscilloYXControl yx = Hosted<OscilloYXControl>(moviaForm).Single();
                 editor = Edit(yx);

@@ -129,7 +129,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void InitAppearenceTab(
          IFeedbackGauge feedbackGauge
       ) {
-
+         base.InitAppearenceTab(feedbackGauge);
       }
 
 
@@ -317,7 +317,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void GetAppearenceTab(
          IFeedbackGauge feedbackGauge
       ) {
-
+         base.GetAppearenceTab(feedbackGauge);
       }
 
 

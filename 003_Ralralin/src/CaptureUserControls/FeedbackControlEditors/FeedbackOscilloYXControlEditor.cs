@@ -119,7 +119,8 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
          object sender,
          EventArgs e
       ) {
-
+         if (initialized && AppState.Parameters.Vars.FindExact(VarXComboBox.Text) is CVariable varX)
+            toolTip1.SetToolTip(VarXComboBox, varX.Name);
       }
 
 
@@ -141,7 +142,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
          Object sender,
          EventArgs e
       ) {
-
+         VarXComboBox.Text = VarXComboBox.Text.Trim();
       }
 
       private void thetaFloatTextBox_Leave(
