@@ -47,6 +47,8 @@ namespace Ralralin.UserControls
 
         protected override void KineUserControl_Disposed(object sender, EventArgs e)
         {
+            base.KineUserControl_Disposed(sender, e);
+            last?.Dispose();
         }
 
         public Kine3DContainer KineContainer

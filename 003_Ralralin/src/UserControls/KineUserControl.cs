@@ -134,18 +134,24 @@ namespace Ralralin.UserControls
             kineContainer = new KineContainer(this, kine, ClientRectangle) { Dock = DockStyle.Fill };
         }
 
+        /// <summary>
+        /// The view lets go of its document.
+        /// </summary>
         protected virtual void KineUserControl_Disposed(object sender, EventArgs e)
         {
+            if (thisDoc != null && dChangeDlg != null)
+                thisDoc.DocChangeDlg -= dChangeDlg;
         }
 
         public ControlKind Kind
         {
             get
             {
-                return default(ControlKind);
+                return kind;
             }
             set
             {
+                kind = value;
             }
         }
 
@@ -281,11 +287,12 @@ namespace Ralralin.UserControls
             if (thisDoc == null)
                 return;
             currTimeLabel.Text = formatTime((long)Math.Round(thisDoc.GetCurrentTime() * 1000));
-            currTimeLabel2.Text = formatCounter(thisDoc.GetCurrentImage().ToString(nfi));
+            ShowCurrTime2(timeSrcObj);
         }
 
         protected void ShowCurrTime2(object timeSrcObj)
         {
+            currTimeLabel2.Text = formatCounter(thisDoc.GetCurrentImage().ToString(nfi));
         }
 
         protected void ShowCurrSearchTime(object timeSrcObj)
@@ -552,8 +559,6 @@ namespace Ralralin.UserControls
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && thisDoc != null && dChangeDlg != null)
-                thisDoc.DocChangeDlg -= dChangeDlg;
             if (disposing)
                 components?.Dispose();
             base.Dispose(disposing);
@@ -616,6 +621,7 @@ namespace Ralralin.UserControls
 
             Controls.Add(toolStrip1);
             Name = "KineUserControl";
+            Disposed += KineUserControl_Disposed;
             Size = new Size(600, 400);
             ResumeLayout(false);
             PerformLayout();
