@@ -58,6 +58,12 @@ namespace Ralralin.Tests.Forms
 				Assert.True(fz.Calvar(0, out double force));
 				Assert.Equal(800.0, force, 6);
 				Assert.Equal("11 variables generated", Find<Label>(form, "label1").Text);
+
+				// Opened again, the generator shows the options chosen.
+				Find<Button>(form, "button2").PerformClick();
+				Item(documentForm.MainMenuStrip, "generateVariablesMenuItem").PerformClick();
+				Assert.True(Find<CheckBox>(documentForm.VariablesGeneratorForm, "checkBox6").Checked);
+				Assert.False(Find<CheckBox>(documentForm.VariablesGeneratorForm, "checkBox3").Checked);
 			}
 			finally
 			{

@@ -103,7 +103,7 @@ namespace Ralralin.Document_Forms.AD_Forms
             this.Controls.Add(this.action_button1);
             this.Controls.Add(this.action_button2);
             this.Controls.Add(this.sync_group_box);
-            this.Controls.Add(this.lag_group_box);
+            // The lags are not shown: nothing keeps or reads a lag (not the document, its channels or the device).
             this.Name = "ADSetupForm";
             this.sync_group_box.ResumeLayout(false);
             this.sync_group_box.PerformLayout();

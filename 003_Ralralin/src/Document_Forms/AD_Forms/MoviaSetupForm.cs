@@ -329,12 +329,8 @@ namespace Ralralin.Document_Forms.AD_Forms
         private void SetSpecificParamsToScreen()
         {
             internalClicked = true;
-            string[] lines = Enumerable.Range(0, 16).Select(i => "PFI" + i).ToArray();
-            line_sync_channel_combox.Items.Clear();
-            line_sync_channel_combox.Items.AddRange(lines);
+            RefreshSyncChannels();
             line_sync_channel_combox.SelectedIndex = cur_trigger_line;
-            internal_channel_combox.Items.Clear();
-            internal_channel_combox.Items.AddRange(lines);
             internal_channel_combox.SelectedIndex = cur_scan_line;
             source_sync_channel_combox.Items.Clear();
             source_sync_channel_combox.Items.AddRange(Enum.GetNames(typeof(TriggerAndScanMode)));
@@ -383,8 +379,17 @@ namespace Ralralin.Document_Forms.AD_Forms
                 cur_scan_source = (TriggerAndScanMode)source_sync_channel_combox.SelectedIndex;
         }
 
+        /// <summary>
+        /// The device's lines a trigger or the scan clock can come on.
+        /// </summary>
         private void RefreshSyncChannels()
         {
+            syncSignals = Enumerable.Range(0, 16).Select(i => "PFI" + i).ToList();
+            foreach (ComboBox combo in new[] { line_sync_channel_combox, internal_channel_combox })
+            {
+                combo.Items.Clear();
+                combo.Items.AddRange(syncSignals.ToArray());
+            }
         }
 
         private void OninterExtToggle(object sender, System.EventArgs e)

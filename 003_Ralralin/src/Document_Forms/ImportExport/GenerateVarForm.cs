@@ -242,41 +242,49 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged11(object a, System.EventArgs b)
         {
+            settingFlag3 = checkBox11.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged12(object a, System.EventArgs b)
         {
+            settingFlag14 = checkBox12.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged13(object a, System.EventArgs b)
         {
+            settingFlag15 = checkBox13.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged14(object a, System.EventArgs b)
         {
+            settingFlag16 = checkBox14.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged15(object a, System.EventArgs b)
         {
+            settingFlag17 = checkBox15.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged16(object a, System.EventArgs b)
         {
+            settingFlag18 = checkBox16.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged17(object a, System.EventArgs b)
         {
+            settingFlag19 = checkBox17.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged18(object a, System.EventArgs b)
         {
+            settingFlag20 = checkBox18.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -383,10 +391,6 @@ namespace Ralralin.Document_Forms.ImportExport
             groupBox3.Enabled = thisDoc.ChanelTab.Count > 0;
             groupBox4.Enabled = thisDoc.ForcePlates.Count > 0;
             label13.Text = thisDoc.ChanelTab.Count + " channels";
-            checkBox1.Checked &= groupBox1.Enabled;
-            checkBox7.Checked &= groupBox2.Enabled;
-            checkBox10.Checked &= groupBox3.Enabled;
-            checkBox11.Checked &= groupBox4.Enabled;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -397,51 +401,61 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged1(object a, System.EventArgs b)
         {
+            settingFlag1 = checkBox1.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged2(object a, System.EventArgs b)
         {
+            settingFlag23 = checkBox2.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged3(object a, System.EventArgs b)
         {
+            settingFlag24 = checkBox3.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged4(object a, System.EventArgs b)
         {
+            settingFlag25 = checkBox4.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged5(object a, System.EventArgs b)
         {
+            settingFlag10 = checkBox5.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged6(object a, System.EventArgs b)
         {
+            settingFlag11 = checkBox6.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged7(object a, System.EventArgs b)
         {
+            settingFlag7 = checkBox7.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged8(object a, System.EventArgs b)
         {
+            settingFlag12 = checkBox8.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged9(object a, System.EventArgs b)
         {
+            settingFlag9 = checkBox9.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnOptionChanged10(object a, System.EventArgs b)
         {
+            settingFlag2 = checkBox10.Checked;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -545,37 +559,41 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessData()
         {
-            // The variables of the options chosen, with the colour chosen.
+            // The variables of the options chosen (of the kinds the document holds), with the colour chosen.
             varArray = new CVarArray(thisDoc);
-            VarGenParam varGenParam = new VarGenParam(0, 0, colorSelector1.Color);
-            int axes = Flags(checkBox2, checkBox3, checkBox4), derivs = Flags(checkBox5, checkBox6, checkBox8);
-            if (checkBox1.Checked)
-                varArray.GenerateMrkVariables(thisDoc, axes, derivs, VarGenConst.order_XYZ, varGenParam, checkBox9.Checked);
-            if (checkBox7.Checked)
-                varArray.GenerateMrk2DVariables(thisDoc, (int)numericUpDown5.Value, axes, derivs, VarGenConst.order_XYZ, varGenParam, checkBox9.Checked);
-            if (checkBox10.Checked)
-                varArray.GenerateADVariables(thisDoc, varGenParam);
-            if (checkBox11.Checked)
-                varArray.GenerateFPVariables(thisDoc, Flags(checkBox12, checkBox13, checkBox14), Flags(checkBox15, checkBox16, checkBox17), varGenParam);
-            ProcessVariables(new List<CVariable>(varArray), true, checkBox18.Checked);
+            ProcessVarArray1(varArray);
+            ProcessVarArray2(varArray);
+            ProcessVarArray3(varArray);
+            ProcessVarArray4(varArray);
+            ProcessVariables(new List<CVariable>(varArray), true, settingFlag20);
         }
 
         /// <summary>
-        /// The VarGenConst bits 1, 2 and 4 of the three boxes checked.
+        /// The VarGenConst bits 1, 2 and 4 of the three options chosen.
         /// </summary>
-        private static int Flags(CheckBox bit1, CheckBox bit2, CheckBox bit4)
+        private static int Flags(bool bit1, bool bit2, bool bit4)
         {
-            return (bit1.Checked ? 1 : 0) | (bit2.Checked ? 2 : 0) | (bit4.Checked ? 4 : 0);
+            return (bit1 ? 1 : 0) | (bit2 ? 2 : 0) | (bit4 ? 4 : 0);
         }
 
+        /// <summary>
+        /// The 3D markers' coordinates and derivatives.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessVarArray1(CVarArray a)
         {
+            if (settingFlag1 && groupBox1.Enabled)
+                a.GenerateMrkVariables(thisDoc, Flags(settingFlag23, settingFlag24, settingFlag25), Flags(settingFlag10, settingFlag11, settingFlag12), VarGenConst.order_XYZ, new VarGenParam(0, 0, colorSelector1.Color), settingFlag9);
         }
 
+        /// <summary>
+        /// The 2D markers of the camera chosen, with the axes and derivatives of the 3D ones.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessVarArray2(CVarArray a)
         {
+            if (settingFlag7 && groupBox2.Enabled)
+                a.GenerateMrk2DVariables(thisDoc, (int)numericUpDown5.Value, Flags(settingFlag23, settingFlag24, settingFlag25), Flags(settingFlag10, settingFlag11, settingFlag12), VarGenConst.order_XYZ, new VarGenParam(0, 0, colorSelector1.Color), settingFlag9);
         }
 
         /// <summary>
@@ -592,6 +610,9 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessVarArray3(CVarArray a)
         {
+            // The analog channels.
+            if (settingFlag2 && groupBox3.Enabled)
+                a.GenerateADVariables(thisDoc, new VarGenParam(0, 0, colorSelector1.Color));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -602,6 +623,9 @@ namespace Ralralin.Document_Forms.ImportExport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessVarArray4(CVarArray a)
         {
+            // The force plates' forces, moments or centres of pressure, on the axes chosen.
+            if (settingFlag3 && groupBox4.Enabled)
+                a.GenerateFPVariables(thisDoc, Flags(settingFlag14, settingFlag15, settingFlag16), Flags(settingFlag17, settingFlag18, settingFlag19), new VarGenParam(0, 0, colorSelector1.Color));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -742,9 +766,11 @@ namespace Ralralin.Document_Forms.ImportExport
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            CheckBox Box(ref CheckBox box, string name, string text, bool check, Control parent, int x, int y)
+            // Each option box shows its kept option and keeps what it is set to.
+            CheckBox Box(ref CheckBox box, string name, string text, bool check, EventHandler changed, Control parent, int x, int y)
             {
                 box = new CheckBox { Name = name, Text = text, Checked = check, AutoSize = true, Location = new System.Drawing.Point(x, y) };
+                box.CheckedChanged += changed;
                 parent.Controls.Add(box);
                 return box;
             }
@@ -755,34 +781,34 @@ namespace Ralralin.Document_Forms.ImportExport
                 return group;
             }
             Group(ref groupBox1, "3D markers", 8, 100);
-            Box(ref checkBox1, "checkBox1", "Generate", true, groupBox1, 8, 20);
-            Box(ref checkBox2, "checkBox2", "X", true, groupBox1, 120, 20);
-            Box(ref checkBox3, "checkBox3", "Y", true, groupBox1, 180, 20);
-            Box(ref checkBox4, "checkBox4", "Z", true, groupBox1, 240, 20);
-            Box(ref checkBox5, "checkBox5", "Position", true, groupBox1, 120, 45);
-            Box(ref checkBox6, "checkBox6", "Velocity", false, groupBox1, 210, 45);
-            Box(ref checkBox8, "checkBox8", "Acceleration", false, groupBox1, 300, 45);
-            Box(ref checkBox9, "checkBox9", "Colours of the markers", false, groupBox1, 120, 70);
+            Box(ref checkBox1, "checkBox1", "Generate", settingFlag1, OnOptionChanged1, groupBox1, 8, 20);
+            Box(ref checkBox2, "checkBox2", "X", settingFlag23, OnOptionChanged2, groupBox1, 120, 20);
+            Box(ref checkBox3, "checkBox3", "Y", settingFlag24, OnOptionChanged3, groupBox1, 180, 20);
+            Box(ref checkBox4, "checkBox4", "Z", settingFlag25, OnOptionChanged4, groupBox1, 240, 20);
+            Box(ref checkBox5, "checkBox5", "Position", settingFlag10, OnOptionChanged5, groupBox1, 120, 45);
+            Box(ref checkBox6, "checkBox6", "Velocity", settingFlag11, OnOptionChanged6, groupBox1, 210, 45);
+            Box(ref checkBox8, "checkBox8", "Acceleration", settingFlag12, OnOptionChanged8, groupBox1, 300, 45);
+            Box(ref checkBox9, "checkBox9", "Colours of the markers", settingFlag9, OnOptionChanged9, groupBox1, 120, 70);
             Group(ref groupBox2, "2D markers (axes and derivatives as above)", 112, 50);
-            Box(ref checkBox7, "checkBox7", "Generate", false, groupBox2, 8, 20);
+            Box(ref checkBox7, "checkBox7", "Generate", settingFlag7, OnOptionChanged7, groupBox2, 8, 20);
             label9 = new Label { Text = "Camera", AutoSize = true, Location = new System.Drawing.Point(120, 22) };
             numericUpDown5 = new NumericUpDown { Name = "numericUpDown5", Minimum = 1, Maximum = 16, Value = 1, Location = new System.Drawing.Point(180, 19), Width = 50 };
             groupBox2.Controls.AddRange(new Control[] { label9, numericUpDown5 });
             Group(ref groupBox3, "Analog channels", 166, 50);
-            Box(ref checkBox10, "checkBox10", "Generate", false, groupBox3, 8, 20);
+            Box(ref checkBox10, "checkBox10", "Generate", settingFlag2, OnOptionChanged10, groupBox3, 8, 20);
             label13 = new Label { Name = "label13", AutoSize = true, Location = new System.Drawing.Point(120, 22) };
             groupBox3.Controls.Add(label13);
             Group(ref groupBox4, "Force plates", 220, 75);
-            Box(ref checkBox11, "checkBox11", "Generate", false, groupBox4, 8, 20);
-            Box(ref checkBox12, "checkBox12", "Force", true, groupBox4, 120, 20);
-            Box(ref checkBox13, "checkBox13", "Moment", false, groupBox4, 200, 20);
-            Box(ref checkBox14, "checkBox14", "Centre of pressure", false, groupBox4, 280, 20);
-            Box(ref checkBox15, "checkBox15", "X", true, groupBox4, 120, 45);
-            Box(ref checkBox16, "checkBox16", "Y", true, groupBox4, 180, 45);
-            Box(ref checkBox17, "checkBox17", "Z", true, groupBox4, 240, 45);
+            Box(ref checkBox11, "checkBox11", "Generate", settingFlag3, OnOptionChanged11, groupBox4, 8, 20);
+            Box(ref checkBox12, "checkBox12", "Force", settingFlag14, OnOptionChanged12, groupBox4, 120, 20);
+            Box(ref checkBox13, "checkBox13", "Moment", settingFlag15, OnOptionChanged13, groupBox4, 200, 20);
+            Box(ref checkBox14, "checkBox14", "Centre of pressure", settingFlag16, OnOptionChanged14, groupBox4, 280, 20);
+            Box(ref checkBox15, "checkBox15", "X", settingFlag17, OnOptionChanged15, groupBox4, 120, 45);
+            Box(ref checkBox16, "checkBox16", "Y", settingFlag18, OnOptionChanged16, groupBox4, 180, 45);
+            Box(ref checkBox17, "checkBox17", "Z", settingFlag19, OnOptionChanged17, groupBox4, 240, 45);
             label5 = new Label { Text = "Colour", AutoSize = true, Location = new System.Drawing.Point(16, 306) };
             colorSelector1 = new ColorSelector { Name = "colorSelector1", Location = new System.Drawing.Point(70, 302), Width = 120, Color = System.Drawing.Color.Blue };
-            Box(ref checkBox18, "checkBox18", "Spread along the hue", false, this, 200, 304);
+            Box(ref checkBox18, "checkBox18", "Spread along the hue", settingFlag20, OnOptionChanged18, this, 200, 304);
             button1 = new Button { Name = "button1", Text = "Generate", Location = new System.Drawing.Point(256, 336) };
             button1.Click += (s, e) => ProcessData();
             button2 = new Button { Name = "button2", Text = "Close", Location = new System.Drawing.Point(344, 336) };

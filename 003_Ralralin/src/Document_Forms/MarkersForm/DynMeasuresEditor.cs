@@ -226,15 +226,16 @@ namespace Ralralin.Document_Forms.MarkersForm
 
         #region Print Handling
         /// <summary>
-        /// Prints no pages, since this always returns 0.
+        /// The table, as it is shown, is printed on one page.
         /// </summary>
         public override int GetNbPages()
         {
-            return 0;
+            return 1;
         }
 
         public override void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
         {
+            MarkersEditor.PrintTable(table, Text, e, g, vOffset);
         }
 
         private int DrawText(Graphics g, string txt, Font f, int[] gl, int vOffset)

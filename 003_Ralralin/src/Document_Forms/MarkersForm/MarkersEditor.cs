@@ -235,12 +235,6 @@ namespace Ralralin.Document_Forms.MarkersForm
             MarkersLoaded();
         }
 
-        private string SelectMarkersFile(string initialDirectory)
-        {
-            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Markers definition", Filter = "Markers (*.xml)|*.xml|All files (*.*)|*.*", InitialDirectory = initialDirectory })
-                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
-        }
-
         /// <summary>
         /// The document's markers become those loaded.
         /// </summary>
@@ -284,9 +278,7 @@ namespace Ralralin.Document_Forms.MarkersForm
 		
         protected override void LoadFromFile()
 		{
-            string fileName = SelectMarkersFile(thisDoc.GetDefaultExportFolder());
-            if (fileName != null)
-                ReplaceMarkers(LoadMarkersDef(fileName));
+            ReplaceMarkers(ShowOpenMarkersDefDial(thisDoc.GetDefaultExportFolder()));
 		}
 
         /// <summary>
@@ -295,7 +287,8 @@ namespace Ralralin.Document_Forms.MarkersForm
         /// </summary>
         public static CMarkers ShowOpenMarkersDefDial(string initialDirectory = null)
         {
-            return null;
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Markers definition", Filter = "Markers (*.xml)|*.xml|All files (*.*)|*.*", InitialDirectory = initialDirectory })
+                return dialog.ShowDialog() == DialogResult.OK ? LoadMarkersDef(dialog.FileName) : null;
         }
 
         /// <summary>
@@ -355,27 +348,53 @@ namespace Ralralin.Document_Forms.MarkersForm
         #region Print-related functions
         protected override void DoPreview()
 		{
+			base.DoPreview();
 		}
 
         protected override void DoSendTo()
         {
+            base.DoSendTo();
         }
         
         /// <summary>
-        /// Reports 0 pages, so the printing code gets no pages to lay out.
+        /// The table is printed on one page.
         /// </summary>
         public override int GetNbPages()
 		{
-			return 0;
+			return 1;
 		}
 		
         public override void PrintContents(PrintPageEventArgs e, Graphics g, int vOffset)
 		{
+			PrintTable(table, Text, e, g, vOffset);
 		}
 
-		private int DrawText(Graphics g, string txt, Font f, int[] gl, int vOffset)
+		/// <summary>
+		/// The title, then the table: its headers and its rows, a column each from the left of its share of the page.
+		/// </summary>
+		internal static void PrintTable(DataGridView table, string title, PrintPageEventArgs e, Graphics g, int vOffset)
 		{
-			return 0;
+			Rectangle bounds = e.MarginBounds;
+			int[] gl = Enumerable.Range(0, table.Columns.Count).Select(i => bounds.Left + i * bounds.Width / Math.Max(1, table.Columns.Count)).ToArray();
+			using (Font font = new Font(FontFamily.GenericSansSerif, 9f))
+			{
+				int y = DrawText(g, title, font, new[] { bounds.Left }, bounds.Top - vOffset);
+				y = DrawText(g, string.Join("\t", table.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText)), font, gl, y);
+				foreach (DataGridViewRow row in table.Rows)
+					y = DrawText(g, string.Join("\t", row.Cells.Cast<DataGridViewCell>().Select(c => c.Value)), font, gl, y);
+			}
+		}
+
+		/// <summary>
+		/// The tab-separated fields of the text on a line at vOffset, each from its column's left in gl; the next line's
+		/// offset.
+		/// </summary>
+		private static int DrawText(Graphics g, string txt, Font f, int[] gl, int vOffset)
+		{
+			string[] fields = txt.Split('\t');
+			for (int i = 0; i < fields.Length && i < gl.Length; i++)
+				g.DrawString(fields[i], f, Brushes.Black, gl[i], vOffset);
+			return vOffset + (int)Math.Ceiling(f.GetHeight(g));
 		}
         #endregion
 

@@ -127,8 +127,6 @@ namespace Ralralin.Document_Forms.MarkersForm
             base.RegisterDoc(aDoc);
             Text = "3D post-processing of " + aDoc.Name;
             LoadMarkersTable();
-            LoadFilterSettings();
-            UpdateControlsState();
         }
         #endregion
         #region Private functions
@@ -149,7 +147,6 @@ namespace Ralralin.Document_Forms.MarkersForm
         {
             ProcessButton.Enabled = thisDoc?.Data3DPath != null && MarkersListBox.SelectedItems.Count > 0;
             SmoothingDimUpDown.Enabled = SmoothYesNoCheckbox.Checked;
-            label7.Text = "Low-pass " + FilterMethod.filterID + ", " + FilterMethod.hzC + " Hz, order " + FilterMethod.order;
         }
 
         /// <summary>
@@ -171,8 +168,12 @@ namespace Ralralin.Document_Forms.MarkersForm
             SmoothingFilterDim = (int)SmoothingDimUpDown.Value;
         }
 
+        /// <summary>
+        /// The low-pass filter the filtering applies is named beside its box.
+        /// </summary>
         private void InitFilterControls()
         {
+            label7.Text = "Low-pass " + FilterMethod.filterID + ", " + FilterMethod.hzC + " Hz, order " + FilterMethod.order;
         }
 
         /// <summary>
@@ -281,8 +282,14 @@ namespace Ralralin.Document_Forms.MarkersForm
         #endregion
 
         #region
+        /// <summary>
+        /// The window opens with the options of the last processing.
+        /// </summary>
         private void ProcessData_Load(object sender, EventArgs e)
         {
+            InitFilterControls();
+            LoadFilterSettings();
+            UpdateControlsState();
         }
 
         private void ProcessButton_Click(object sender, EventArgs e)
@@ -431,6 +438,7 @@ namespace Ralralin.Document_Forms.MarkersForm
                 this.SmoothYesNoCheckbox, this.SmoothingDimUpDown, this.ProcessProgressBar, this.ProcessButton, this.CancelBtn });
             this.ClientSize = new System.Drawing.Size(410, 224);
             this.Name = "PostProcess3DForm";
+            this.Load += new EventHandler(this.ProcessData_Load);
             this.Text = "3D post-processing";
         }
     }
