@@ -109,6 +109,13 @@ namespace Ralralin.Tests.Forms
 			Assert.Equal(new[] { "Xt", "Yt", "Zt", "XYZt" }, graphs.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 			MenuItem(graphs.DropDownItems, "XYZt").PerformClick();
 			Form graph = Application.OpenForms.Cast<Form>().Single(f => f.Text == "HEEL XYZt");
+			// the graph draws the marker's coordinates without a fault (one would end the program)
+			Exception painting = null;
+			System.Threading.ThreadExceptionEventHandler caught = (s, e) => painting = e.Exception;
+			Application.ThreadException += caught;
+			graph.Refresh();
+			Application.ThreadException -= caught;
+			Assert.Null(painting);
 			graph.Close();
 
 			MenuItem(menu.Items, "Delete marker").PerformClick();

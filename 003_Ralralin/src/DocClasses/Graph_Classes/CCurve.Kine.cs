@@ -34,6 +34,31 @@ namespace Ralralin.DocClasses.Graph_Classes
 		{
 			normalized = false;
 		}
+
+		/// <summary>
+		/// In its own window the curve draws the variables it was opened on, over the whole recording.
+		/// </summary>
+		public override void DrawGraph(Graphics aGraphics)
+		{
+			if (ParentVar is CVarArray variables && variables.Count > 0)
+			{
+				// A marker's collected coordinates are drawn as its x, y and z.
+				List = new List<CVariable>();
+				foreach (CVariable v in variables)
+					if (v is CCoor3DVarOrg xyz)
+						for (short axis = 0; axis < 3; axis++)
+							List.Add(new CCoor3DVar { MarkerName = xyz.MarkerName, Axis = axis, Document = xyz.Document });
+					else
+						List.Add(v);
+				List.ForEach(v => v.InitVar());
+				Doc = Doc ?? List[0].Document;
+			}
+			if (Doc == null)
+				return;
+			currGraphics = aGraphics;
+			TRAGRAPH(0, Math.Max(Doc.GetNbImage() - 1, 0));
+			currGraphics = null;
+		}
 	}
 
 	/// <summary>A curve of variables against time.</summary>
@@ -61,7 +86,7 @@ namespace Ralralin.DocClasses.Graph_Classes
 		public static Form ShowGraph(CCurve graph)
 		{
 			var form = new Form { Text = graph.Name, ClientSize = new Size(480, 320) };
-			form.Paint += (s, e) => graph.DrawGraph(e.Graphics);
+			form.Paint += (s, e) => { graph.DrawingRect = Rectangle.Inflate(form.ClientRectangle, -10, -10); graph.DrawGraph(e.Graphics); };
 			form.Resize += (s, e) => form.Invalidate();
 			form.FormClosed += (s, e) => graph.FormGraphs.Remove(form);
 			graph.FormGraphs.Add(form);
