@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Ralralin.Application_Forms;
@@ -27,6 +28,16 @@ namespace Ralralin.Tests.Forms
 
                 ListBox list = Find<ListBox>(sticks, "sticksListBox");
                 Assert.Equal("HEEL - TOE", list.GetItemText(list.Items[0]));
+
+                // the kinegram draws it on its white background
+                using (var image = new Bitmap(200, 100))
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    g.Clear(Color.White);
+                    documentForm.Document.Kinegram.Draw(g, new Rectangle(0, 0, 200, 100), 0);
+                    PointF[] ends = documentForm.Document.Segments[0].ScreenSegment;
+                    Assert.NotEqual(Color.White.ToArgb(), image.GetPixel((int)((ends[0].X + ends[1].X) / 2), (int)((ends[0].Y + ends[1].Y) / 2)).ToArgb());
+                }
             }
             finally
             {

@@ -289,7 +289,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 
         public void Add(IDocument thisDoc, short Number1, short Number2)
         {
-            Add(thisDoc, Number1, Number2, System.Drawing.Color.White);
+            Add(thisDoc, Number1, Number2, System.Drawing.Color.Black);
         }
 
         /// <summary>
