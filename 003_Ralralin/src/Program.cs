@@ -339,6 +339,9 @@ namespace Ralralin
                             case PosesComputationsSettings.XmlElem_PosesComputationsSettings:
                                 PosesComputationsSettings.Settings.LoadSettings(reader);
                                 break;
+                            case "CameraAttributes":
+                                CameraAttribute.LoadSettings(reader);
+                                break;
                             case "TypeOfSoft":
                                 // Only the first character is kept; an empty element throws, and
                                 // the catch below reports it.
@@ -386,6 +389,7 @@ namespace Ralralin
                 writer.WriteElementString("TypeOfSoft", softType.ToString());
                 WorkSpace.PutTo(writer);
                 PosesComputationsSettings.Settings.SaveSettings(writer);
+                CameraAttribute.SaveSettings(writer);
                 writer.WriteEndElement();
                 writer.WriteEndDocument();
             }

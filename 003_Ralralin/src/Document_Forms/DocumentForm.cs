@@ -106,7 +106,7 @@ namespace Ralralin.Document_Forms
             AddItem(definitions, "&Track 3D", Track3D, "track3DMenuItem");
 
             ToolStripMenuItem setup = new ToolStripMenuItem("&Setup") { Name = "setupMenu" };
-            AddItem(setup, "Ca&pture setup...", () => (Owner as MoviaForm ?? Program.MoviaFormInstance).ShowInWindow(document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc), Text), "captureSetupMenuItem");
+            AddItem(setup, "Ca&pture setup...", ShowCaptureWizard, "captureSetupMenuItem");
             AddItem(setup, "&Analog channels...", ShowADSetupForm, "adSetupMenuItem");
             AddItem(setup, "&Force plates...", ShowFPSetupForm, "fpSetupMenuItem");
             AddItem(setup, "Analog &calibration...", ShowADCalibrator, "adCalibratorMenuItem");
@@ -148,6 +148,34 @@ namespace Ralralin.Document_Forms
             AddItem(gait, "From &inertial sensors", ShowGaitFromImu, "gaitFromImuMenuItem");
             AddItem(gait, "From &FSR insoles", ShowGaitFromFsr, "gaitFromFsrMenuItem");
             menu.Items.Add(gait);
+        }
+
+        /// <summary>
+        /// The document's capture setup: its settings are stored when configured; a capture that
+        /// starts records a new test of the patient chosen in the tests list, with the wireless sensors the
+        /// wireless setup found, and once it stops the capture sequencer's steps run on that new test.
+        /// </summary>
+        private void ShowCaptureWizard()
+        {
+            MoviaForm moviaForm = Owner as MoviaForm ?? Program.MoviaFormInstance;
+            CaptureWizardUserControl wizard = document.TestDoc == null ? new CaptureWizardUserControl() : new CaptureWizardUserControl(document.TestDoc);
+            wizard.Closing += (s, e) =>
+            {
+                if (e.Configure)
+                    wizard.SaveToXml();
+                else if (e.Prepare)
+                {
+                    if (moviaForm.NewTestOf(document))
+                        wirelessSensorsSetupForm?.StartStreaming();
+                }
+                else
+                {
+                    wirelessSensorsSetupForm?.TakeRecording();
+                    if (document.TestDoc?.TestId == 0)
+                        (AcquisitionForms.CaptureSequencer.Sequencer ?? new AcquisitionForms.CaptureSequencer()).ExecuteActions(document.TestDoc);
+                }
+            };
+            moviaForm.ShowInWindow(wizard, Text);
         }
 
         /// <summary>
@@ -216,7 +244,8 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// Tracks the markers in 3D image after image over the whole sequence.
+        /// Tracks the markers in 3D image after image over the whole sequence; by preference, with
+        /// a body model the user picks.
         /// </summary>
         public void Track3D()
         {
@@ -225,8 +254,10 @@ namespace Ralralin.Document_Forms
                 MessageBox.Show(this, "The document has no 3D data.", Text);
                 return;
             }
-            new DocClasses.Computer3D.Tracker3D(document) { TrackerUsed = true }
-                .HandFreeTrack(new System.ComponentModel.BackgroundWorker(), new DocClasses.DataAccess.ImageSequence(0, document.Data3DPath.NbImages - 1));
+            var tracker = new DocClasses.Computer3D.Tracker3D(document) { TrackerUsed = true, TrackWithBodyModel = Application_classes.Preferences.Tracking3D.TrackWithBodyModel };
+            if (tracker.TrackWithBodyModel)
+                tracker.SelectAndLoadBodyModel();
+            tracker.HandFreeTrack(new System.ComponentModel.BackgroundWorker(), new DocClasses.DataAccess.ImageSequence(0, document.Data3DPath.NbImages - 1));
             document.ConfirmNewData(kDocChgReasons.AllDataChanged);
         }
 

@@ -763,14 +763,14 @@ namespace Ralralin.DB.Forms
         }
 
         /// <summary>
-        /// Resets to the browse state. Only removal depends on a current cell, and everything else
-        /// waits for a row selection.
+        /// Resets to the browse state. Only removal depends on a current cell, an empty list takes
+        /// its first entry, and everything else waits for a row selection.
         /// </summary>
         void SetButtonStates()
         {
             _remove_item_btn.Enabled = ListControl.CurrentCell != null;
+            _create_item_btn.Enabled = _table.Rows.Count == 0;
 
-            _create_item_btn.Enabled =
             _edit_item_btn.Enabled =
             _save_item_btn.Enabled =
             _cancel_item_btn.Enabled =
@@ -1098,7 +1098,7 @@ namespace Ralralin.DB.Forms
 
         /// <summary>
         /// Recomputes the button states for the selected row. Merge depends on the list having an
-        /// editor, and edit ends up enabled only while readonly_name stays true. The combo index is
+        /// editor, and edit stays enabled only when readonly_name ends false. The combo index is
         /// cast to DefinitionTypes, so the list order must match the enum.
         /// </summary>
         void OnListControlSelectedRowChanged(Object source, EventArgs args)
@@ -1399,7 +1399,7 @@ namespace Ralralin.DB.Forms
 
             }
 
-            // The final edit state is the AND of the state set above and readonly_name.
+            // The final edit state is the AND of the state set above and of a name that is not read-only.
             _edit_item_btn.Enabled &= !readonly_name;
         }
 

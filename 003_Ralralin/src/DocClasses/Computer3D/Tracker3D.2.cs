@@ -76,6 +76,28 @@ namespace Ralralin.DocClasses.Computer3D
             SelectingAndLoadingBodyModel?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// With a body model, a group takes a number only where its distance to each numbered
+        /// marker the model links to that number keeps the link's length, within the group
+        /// distance threshold.
+        /// </summary>
+        protected override bool IsCompatible(int first, int second)
+        {
+            if (bodyModel == null || !TrackWithBodyModel)
+                return true;
+            Group3D group = Computer3D.Groupe3DList[first];
+            foreach (BodyLink link in bodyModel.Where(l => l.Number1 == second || l.Number2 == second))
+            {
+                Group3D other = Computer3D.Groupe3DList.Find(g => g.Number == (link.Number1 == second ? link.Number2 : link.Number1));
+                if (other == null)
+                    continue;
+                double dx = group.P3D.X - other.P3D.X, dy = group.P3D.Y - other.P3D.Y, dz = group.P3D.Z - other.P3D.Z;
+                if (Math.Abs(Math.Sqrt(dx * dx + dy * dy + dz * dz) - link.Length) > Group3D.SeuilDistGroupe)
+                    return false;
+            }
+            return true;
+        }
+
         private bool Im3DExists(int Im)
         {
             return Im < Data3D.NbImages && Data3D.Data3D[Im].GoodMarkersCount > 0;
@@ -115,7 +137,8 @@ namespace Ralralin.DocClasses.Computer3D
 
         /// <summary>
         /// Tracks the sequence forward from its first complete image, image after image: each is
-        /// reconstructed by the 3D computer and recorded. Tracking stops at a suspect image (left
+        /// reconstructed by the 3D computer, its markers identified from the previous image, and
+        /// recorded. Tracking stops at a suspect image (left
         /// unrecorded), when the user stops it, or at the sequence's end; true only in the last case.
         /// </summary>
         private bool TrackHandFree(BackgroundWorker trackerBgW, ImageSequence ImSeqToIdentify)
@@ -124,6 +147,7 @@ namespace Ralralin.DocClasses.Computer3D
             if (Im < 0)
                 return false;
             LastImIdentified = Im;
+            InitTracker3D(Im);
             currentTrackEvent = TrackEvent.kStartSeq;
             for (int j = Im + 1; j <= ImSeqToIdentify.ToIm && currentTrackEvent == TrackEvent.kStartSeq; j++)
             {
@@ -131,6 +155,7 @@ namespace Ralralin.DocClasses.Computer3D
                     continue;
                 computedIm = j;
                 Computer3D.ReCompute3DPoints(j);
+                IdentifyImage(j, LastImIdentified, Computer3D.Groupe3DList, Computer3D.Point3DList);
                 currentTrackEvent = OnForwardStep(trackerBgW, j, CountSuspectMarkers(LastImIdentified), j);
                 if (currentTrackEvent == TrackEvent.kStartSeq)
                     LastImIdentified = j;
