@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.Document_Forms;
@@ -29,6 +30,31 @@ namespace Ralralin.Tests.Forms
                 Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
                 DataGridView grid = Hosted<TimeEventsUserControl>(moviaForm).Single().Controls.Find("dataGridView", true).OfType<DataGridView>().Single();
                 Assert.Equal("LHS", grid.Rows[0].Cells["Gait"].Value);
+            }
+            finally
+            {
+                File.Delete(path);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheHeaderEventsAloneShowInTheTimeEventsViewWithNoCategory()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            try
+            {
+                // the EVENT group renamed: only the header's plain labels are read
+                byte[] c3d = C3DReaderTests.WriteC3D(false, true);
+                c3d[Encoding.ASCII.GetString(c3d).IndexOf("EVENT") + 4] = (byte)'X';
+                File.WriteAllBytes(path, c3d);
+                DocumentForm documentForm = moviaForm.ImportDocFile(path);
+
+                Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
+                DataGridView grid = Hosted<TimeEventsUserControl>(moviaForm).Single().Controls.Find("dataGridView", true).OfType<DataGridView>().Single();
+                Assert.Equal(new[] { "RHS", "LHS", "RTO" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["None"].Value));
             }
             finally
             {

@@ -109,13 +109,12 @@ namespace Ralralin.DocClasses.TimeEventClasses
             else if (nameSplit.Length == 1)
                 description = name;     // a plain label ("RHS", "Foot Strike")
 
-            string category = "";
+            string category = null;     // none given: Add puts the event in "None"
             int catgStart = shapeStart + (shape == TimeEvent.Shapes.MedioLat ? 1 : 2);
             if (nameSplit.GetLength(0) > catgStart)
             {
                 category = nameSplit[catgStart];
-                if (!_categories.Contains(category) && category.Length != 0)
-                    _categories.Add(category);
+                AddCategories(new[] { category });
             }
 
             if (shape == TimeEvent.Shapes.Hexagon && (catgStart + 1) < nameSplit.GetLength(0))
