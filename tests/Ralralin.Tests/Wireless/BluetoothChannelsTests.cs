@@ -31,6 +31,8 @@ namespace Ralralin.Tests.Wireless
                 Item(documentForm.MainMenuStrip, "blueCalibratorMenuItem").PerformClick();
                 DataGridView calibration = Grid(documentForm.BlueChannelsCalibratorForm);
                 Assert.Equal(new[] { "EMG1", "EMG2", "EMG3", "EMG4" }, calibration.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Channel"].Value));
+                ((Button)documentForm.BlueChannelsCalibratorForm.Controls["bt_Cancel"]).PerformClick();
+                Assert.True(documentForm.BlueChannelsCalibratorForm.IsDisposed);
             }
             finally
             {

@@ -60,7 +60,8 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 		#region DoOnClosing event handlers
 		// *******************************************************************************
 		void bt_Cancel_Click(object sender, System.EventArgs e)
-		{	// nothing special
+		{	// nothing special: the window closes
+			this.Close();
 		}
 		#endregion
 		#region Calibration
