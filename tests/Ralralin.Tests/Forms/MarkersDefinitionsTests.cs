@@ -94,6 +94,9 @@ namespace Ralralin.Tests.Forms
 				Item(documentForm.MainMenuStrip, "dynMeasuresMenuItem").PerformClick();
 				Form editor = documentForm.DynamicMeasuresEditor;
 				DataGridView table = Find<DataGridView>(editor, "table");
+				// shown, the views' bar stands beside the window's own, where the user can reach it
+				Application.DoEvents();
+				Assert.False(Find<ToolStrip>(editor, "toolStrip1").Bounds.IntersectsWith(Find<ToolStrip>(editor, "toolStrip2").Bounds));
 
 				Find<Button>(editor, "AddMarkerButton").PerformClick();
 				Assert.Equal("Angle 1", Assert.Single(document.DynMeasures).Name);

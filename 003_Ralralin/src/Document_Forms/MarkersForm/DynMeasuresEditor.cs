@@ -113,6 +113,7 @@ namespace Ralralin.Document_Forms.MarkersForm
             this.cutToolStripButton.Text = "Remove";
             this.cutToolStripButton.Click += new EventHandler(this.RemoveRowTagged);
             this.toolStrip2.Dock = DockStyle.None;
+            this.toolStrip2.Location = new Point(this.toolStrip1.PreferredSize.Width, 0);     // beside the base's bar, not over it
             this.toolStrip2.Name = "toolStrip2";
             this.toolStrip2.Items.AddRange(new ToolStripItem[] {
                 new ToolStripButton("By marker", null, this.ViewByMarkerClick) { Name = "byMarkerToolStripButton" },
