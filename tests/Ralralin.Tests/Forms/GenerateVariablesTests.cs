@@ -54,6 +54,8 @@ namespace Ralralin.Tests.Forms
 				Assert.Equal(11.0, position, 6);
 				Assert.True(v.Calvar(v.NuEchIm(1), out double velocity));
 				Assert.Equal(1000.0, velocity, 3);
+				// at the last image the velocity has no next point: no value, as a curve drawn to the end asks
+				Assert.False(v.Calvar(v.NuEchIm(2), out _));
 				CVariable fz = document.Variables.GetVarByName("Forces.Fp0.Lz.Fp0");
 				Assert.True(fz.Calvar(0, out double force));
 				Assert.Equal(800.0, force, 6);

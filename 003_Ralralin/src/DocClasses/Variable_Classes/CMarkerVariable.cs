@@ -51,9 +51,11 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// </summary>
         protected bool GetPoint(int index, int markerNum, float[] p)
         {
-            if (document == null || document.Data3DPath == null || markerNum <= 0)
+            // An image outside the recording (a derivative at its ends) has no point.
+            int im = cEchIm(index);
+            if (document == null || document.Data3DPath == null || markerNum <= 0 || im < 0 || im >= document.Data3DPath.NbImages)
                 return false;
-            return document.Data3DPath.Get3DCoordinatesAtIm(cEchIm(index), markerNum - 1, p);
+            return document.Data3DPath.Get3DCoordinatesAtIm(im, markerNum - 1, p);
         }
 
         /// <summary>
