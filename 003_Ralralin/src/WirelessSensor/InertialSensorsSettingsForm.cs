@@ -171,6 +171,13 @@ namespace Ralralin.WirelessSensor
                 MessageBox.Show(this, "The document has no wireless sensor to calibrate.", Text);
                 return;
             }
+            // The poses computed are those of the lower body: a sensor placed on each side of it (its Tag).
+            foreach (WlSensorTags side in new[] { WlSensorTags.Left, WlSensorTags.Right })
+                if (!sensors.Any(s => (s.Tag & (WlSensorTags.LowerBody | side)) == (WlSensorTags.LowerBody | side)))
+                {
+                    MessageBox.Show(this, "No wireless sensor is placed on the " + side.ToString().ToLower() + " side of the lower body.", Text);
+                    return;
+                }
             foreach (WlSensor sensor in sensors)
                 sensor.InitFromWlInertialSensorSettings();
             PosesComputationsSettings settings = PosesComputationsSettings.Settings;

@@ -6,6 +6,7 @@ using Ralralin.Document_Forms;
 using Ralralin.WirelessSensor;
 using Ralralin.WirelessSensor.Wit;
 using Xunit;
+using static Ralralin.Tests.Start.Dialogs;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Wireless
@@ -53,7 +54,13 @@ namespace Ralralin.Tests.Wireless
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
                 Item(documentForm.MainMenuStrip, "inertialSettingsMenuItem").PerformClick();
                 Assert.False(left.PositionsComputed);
-                ((Button)documentForm.InertialSensorsSettingsForm.Controls.Find("calibrateButton", true).Single()).PerformClick();
+                Button calibrate = (Button)documentForm.InertialSensorsSettingsForm.Controls.Find("calibrateButton", true).Single();
+                // a right sensor not yet placed on the lower body: the window says so
+                document.WirelessSensors[1].Tag = WlSensorTags.None;
+                Assert.Equal("No wireless sensor is placed on the right side of the lower body.", MessageShownBy(calibrate.PerformClick));
+                Assert.Null(calibrated);
+                document.WirelessSensors[1].Tag = WlSensorTags.LowerBody | WlSensorTags.Right;
+                calibrate.PerformClick();
 
                 Assert.Equal(new[] { 0.5, -0.25, 0.0 }, left.wlCalibration.GyroBias);
                 Assert.Same(PosesComputationsSettings.Settings, calibrated.args);
