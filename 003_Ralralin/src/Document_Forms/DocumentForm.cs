@@ -766,6 +766,11 @@ namespace Ralralin.Document_Forms
         /// </summary>
         public void ShowExportTimeEventsImagesWindow()
         {
+            if (document.TimeEvents.CountTEWithImagesToUpdate() == 0)
+            {
+                MessageBox.Show(this, "No time event of the document has images.", Text);
+                return;
+            }
             ExportTEImagesFormat[] formats = { ExportTEImagesFormat.GIF, ExportTEImagesFormat.JPEG, ExportTEImagesFormat.PNG, ExportTEImagesFormat.TIFF };
             using (SaveFileDialog saveFileDialog = new SaveFileDialog { Title = "Export time events images",
                 Filter = "Graphics Interchange Format (GIF) files|*.gif|JPEG files|*.jpg|Portable Network Graphics (PNG) files|*.png|Tag Image File Format (TIFF) files|*.tif" })
@@ -815,8 +820,14 @@ namespace Ralralin.Document_Forms
                     return new List<FootContactWindow>();
                 return new MarkerWorkingObjects(document, marker, forefootMarker, parameters.TravelAxis) { Side = side }.FindFootContactsWindows();
             }
-            ShowGaitReport(GaitSpatioTemporalEventArgs.Create(Contacts(parameters.LeftMarkerName, parameters.LeftForefootMarkerName, Side.Left),
-                Contacts(parameters.RightMarkerName, parameters.RightForefootMarkerName, Side.Right), 0));
+            GaitSpatioTemporalEventArgs gait = GaitSpatioTemporalEventArgs.Create(Contacts(parameters.LeftMarkerName, parameters.LeftForefootMarkerName, Side.Left),
+                Contacts(parameters.RightMarkerName, parameters.RightForefootMarkerName, Side.Right), 0);
+            if (gait.FootSupports == null)
+            {
+                MessageBox.Show(this, "No foot contact was found in the trajectories of the markers chosen.", Text);
+                return;
+            }
+            ShowGaitReport(gait);
         }
 
         /// <summary>

@@ -46,6 +46,22 @@ namespace Ralralin.Tests.Gait
                 Application.Idle += ok;
                 Assert.Equal("No heel marker was chosen.", MessageShownBy(Item(empty.MainMenuStrip, "gaitFromMarkersMenuItem").PerformClick));
                 Application.Idle -= ok;
+                // a heel marker whose three images hold no foot contact
+                string path = System.IO.Path.ChangeExtension(System.IO.Path.GetTempFileName(), ".c3d");
+                System.IO.File.WriteAllBytes(path, Forms.C3DReaderTests.WriteC3D(false));
+                DocumentForm markers = moviaForm.ImportDocFile(path);
+                System.IO.File.Delete(path);
+                EventHandler heel = (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Gait markers");
+                    if (dialog == null)
+                        return;
+                    Hosted<GaitProcessUserControl>(dialog).Single().LeftMarkerName = "HEEL";
+                    dialog.AcceptButton.PerformClick();
+                };
+                Application.Idle += heel;
+                Assert.Equal("No foot contact was found in the trajectories of the markers chosen.", MessageShownBy(Item(markers.MainMenuStrip, "gaitFromMarkersMenuItem").PerformClick));
+                Application.Idle -= heel;
                 Assert.Single(Hosted<GaitReportUserControl>(moviaForm));
             }
             finally

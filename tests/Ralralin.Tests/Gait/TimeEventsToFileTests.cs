@@ -44,6 +44,8 @@ namespace Ralralin.Tests.Gait
                 DocumentForm other = moviaForm.OpenDocument(new CDocument("other"));
                 Answering(xml, Item(other.MainMenuStrip, "importTimeEventsMenuItem").PerformClick);
                 Assert.Equal(new[] { ("Strike", 0f), ("Lift", 100f) }, other.Document.TimeEvents.Select(te => (te.Name, te.Time)));
+                // the events read back have no images: there is nothing to export, and the window says so
+                Assert.Equal("No time event of the document has images.", MessageShownBy(Item(other.MainMenuStrip, "exportTEImagesMenuItem").PerformClick));
                 using (Image image = Image.FromFile(Path.Combine(dir, "events#0.gif")))
                     Assert.Equal(new Size(8, 6), image.Size);
             }
