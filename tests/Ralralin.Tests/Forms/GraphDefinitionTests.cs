@@ -29,6 +29,12 @@ namespace Ralralin.Tests.Forms
                 Assert.Equal("Hip alone", graph.Name);
                 Assert.Equal(new[] { "Hip" }, graph.List.Select(v => v.VarName));
 
+                // the graph selected shows its variables, and Apply gives it those checked
+                Assert.True(variables.GetItemChecked(1));
+                variables.SetItemChecked(0, true);
+                Find<Button>(documentForm.GraphDefForm, "applyButton").PerformClick();
+                Assert.Equal(new[] { "Knee", "Hip" }, graph.List.Select(v => v.VarName));
+
                 Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
                 Assert.Same(graph, Hosted<CurvesUserControl>(moviaForm).Single().Curve);
             }

@@ -12,7 +12,7 @@ namespace Ralralin.Document_Forms.GraphDefForms
 	/// <summary>
 	/// The graphs window of a document: the list of its graphs, and beside it the editor of the
 	/// selected one (the graph's own editor, which edits it in place). New adds a graph of the
-	/// variables checked.
+	/// variables checked; Apply gives the selected graph the variables checked and the name typed.
 	/// </summary>
 	public class GraphDefinition : DocDependantForm
 	{
@@ -23,6 +23,7 @@ namespace Ralralin.Document_Forms.GraphDefForms
 		private CheckedListBox variablesCheckedListBox;
 		private TextBox graphNameTextBox;
 		private Button newButton;
+		private Button applyButton;
 
 		public GraphDefinition()
 		{
@@ -73,12 +74,29 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			if (thisDoc == null || index < 0 || index >= thisDoc.Graphs.Count)
 				return;
 			CGraph graph = thisDoc.Graphs[index];
+			graphNameTextBox.Text = graph.Name;
+			for (int i = 0; i < variablesCheckedListBox.Items.Count; i++)
+				variablesCheckedListBox.SetItemChecked(i, (graph as CMultiVarGraph)?.HasVariable((CVariable)variablesCheckedListBox.Items[i]) == true);
 			graph.EditGraph();
 			if (graph.Editor != null)
 			{
 				graph.Editor.Dock = DockStyle.Fill;
 				editorPanel.Controls.Add(graph.Editor);
 			}
+		}
+
+		private void applyButton_Click(object sender, EventArgs e)
+		{
+			int index = graphListBox.SelectedIndex;
+			List<CVariable> variables = variablesCheckedListBox.CheckedItems.Cast<CVariable>().ToList();
+			if (thisDoc == null || index < 0 || index >= thisDoc.Graphs.Count || variables.Count == 0 || !(thisDoc.Graphs[index] is CMultiVarGraph graph))
+				return;
+			graph.List.Clear();
+			variables.ForEach(graph.AddVariable);
+			graph.Name = graphNameTextBox.Text;
+			graph.UpdateGraphDef();
+			thisDoc.BroadcastDocChanged(kDocChgReasons.AllDataChanged, graph);
+			graphListBox.Items[index] = graph.Name;
 		}
 
 		private void closeButton_Click(object sender, EventArgs e)
@@ -95,6 +113,7 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			this.variablesCheckedListBox = new CheckedListBox();
 			this.graphNameTextBox = new TextBox();
 			this.newButton = new Button();
+			this.applyButton = new Button();
 			this.SuspendLayout();
 			this.newPanel.Dock = DockStyle.Bottom;
 			this.newPanel.Height = 110;
@@ -111,7 +130,12 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			this.newButton.Size = new Size(75, 23);
 			this.newButton.Text = "New";
 			this.newButton.Click += new EventHandler(this.newButton_Click);
-			this.newPanel.Controls.AddRange(new Control[] { this.variablesCheckedListBox, this.graphNameTextBox, this.newButton });
+			this.applyButton.Location = new Point(297, 35);
+			this.applyButton.Name = "applyButton";
+			this.applyButton.Size = new Size(75, 23);
+			this.applyButton.Text = "Apply";
+			this.applyButton.Click += new EventHandler(this.applyButton_Click);
+			this.newPanel.Controls.AddRange(new Control[] { this.variablesCheckedListBox, this.graphNameTextBox, this.newButton, this.applyButton });
 			this.graphListBox.Dock = DockStyle.Left;
 			this.graphListBox.Name = "graphListBox";
 			this.graphListBox.Width = 180;
