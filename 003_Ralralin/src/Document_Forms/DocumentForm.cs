@@ -76,6 +76,9 @@ namespace Ralralin.Document_Forms
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             document.IsClosing = true;
+            // The document's tool windows close with it (Mono leaves owned forms open).
+            foreach (Form owned in OwnedForms)
+                owned.Close();
             document.RemoveDocChangeDlg(OnDocChanged);
             if (document.DocumentContainer == this)
                 document.DocumentContainer = null;
