@@ -71,11 +71,9 @@ namespace Ralralin.Tests.Database
             {
                 form.Show();
                 var grid = Field<DataGridView>(form, "ListControl");
-                grid.CurrentCell = grid.Rows[0].Cells[1];
-                // Choosing the list again shows the selected entry and offers to edit it.
-                var lists = Field<ComboBox>(form, "_entities_combo");
-                lists.SelectedIndex = 1;
-                lists.SelectedIndex = 0;
+                // Selecting the entry shows it and offers to edit it.
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
                 Field<Button>(form, "_edit_item_btn").PerformClick();
                 Field<TextBox>(form, "_item_name_box").Text = "Physician";
                 Field<Button>(form, "_save_item_btn").PerformClick();

@@ -26,6 +26,7 @@ namespace Ralralin.Tests.Database
                     Field<Button>(form, "_create_item_btn").PerformClick();
                     Field<TextBox>(form, "_item_name_box").Text = "Nurse";
                     Field<Button>(form, "_save_item_btn").PerformClick();
+                    Assert.Equal(new object[] { "Nurse" }, Field<DataGridView>(form, "ListControl").Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[1].Value));
                 });
 
                 Item(moviaForm.MainMenuStrip, "newPatientMenuItem").PerformClick();

@@ -833,6 +833,8 @@ namespace Ralralin.DB.Forms
             _edit_item_editor = newDescription.ItemEditor;
             _last_entity_index = _entities_combo.SelectedIndex;
             DataTable def_table = GetDefItemEditorContent();
+            // Unbound while the table is refilled, the grid reads the new rows when bound again.
+            ListControl.DataSource = null;
             // Clear removes only the rows. The fill then rebuilds the columns.
             def_table.Clear();
             newDescription.FillListItemsTable(CreateEFcBioModel(), def_table);
@@ -912,6 +914,8 @@ namespace Ralralin.DB.Forms
             if (selectedRow != null)
             {
                 String itemName = selectedRow.Cells[0].Value + "";
+                // The refill below takes the grid's rows, this one's cells with them.
+                bool archived = Equals(selectedRow.Cells[_arch_col_inx].Value, true);
                 var currItem = _entities_combo.Items[_entities_combo.SelectedIndex] as DbListDescription;
                 DialogResult dlgResult;
                 if (currItem.DeleteItem == DeleteProfessionItem)
@@ -1061,13 +1065,15 @@ namespace Ralralin.DB.Forms
                 _bindingSource.CurrentItemChanged -= OnListControlSelectedRowChanged;
                 dbContext.SaveChanges();
                 SetDbEntitiyIndex();
-                // The refill replaces the rows, so the cursor goes to the last row of the new ones.
-                ListControl.CurrentCell = ListControl.Rows[ListControl.RowCount - 1].Cells[(int)SharedTableDef.Name];
+                // The refill replaces the rows, so the cursor goes to the last row of the new ones,
+                // before the new-entry row (going there would start a new entry).
+                if (ListControl.RowCount > 1)
+                    ListControl.CurrentCell = ListControl.Rows[ListControl.RowCount - 2].Cells[(int)SharedTableDef.Name];
                 ShowCurrentItem();
                 SetButtonStates();
                 // Uses the arch flag of the row selected before the delete.
                 _create_item_btn.Enabled =
-                _edit_item_btn.Enabled = !Equals(selectedRow.Cells[_arch_col_inx].Value, true);
+                _edit_item_btn.Enabled = !archived;
                 _bindingSource.CurrentItemChanged += OnListControlSelectedRowChanged;
             }
         }
@@ -1086,13 +1092,14 @@ namespace Ralralin.DB.Forms
         }        
         
         /// <summary>
-        /// Ignores selection changes that leave nothing selected, such as while the grid is being
-        /// refilled.
+        /// Shows the selected entry, as a list change does. Ignores selection changes that leave
+        /// nothing selected, such as while the grid is being refilled.
         /// </summary>
         void OnListControlSelectionChanged(Object source, EventArgs args)
         {
             if (ListControl.SelectedRows.Count == 0)
                 return;
+            ShowCurrentItem();
             OnListControlSelectedRowChanged(ListControl, new EventArgs());
         }
 
