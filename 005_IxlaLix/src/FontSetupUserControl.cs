@@ -334,6 +334,8 @@ namespace IxlaLix
             // fontButton
             // 
             resources.ApplyResources(fontButton, "fontButton");
+            fontButton.Location = new Point(105, 3);
+            fontButton.Size = new Size(45, 23);
             fontButton.ContextMenuStrip = fontContextMenuStrip;
             fontButton.Name = "fontButton";
             fontButton.UseVisualStyleBackColor = true;
@@ -342,6 +344,8 @@ namespace IxlaLix
             // fontComboBox1
             // 
             resources.ApplyResources(fontComboBox1, "fontComboBox1");
+            fontComboBox1.Location = new Point(2, 4);
+            fontComboBox1.Size = new Size(100, 21);
             fontComboBox1.DrawMode = DrawMode.OwnerDrawVariable;
             fontComboBox1.DropDownStyle = ComboBoxStyle.DropDownList;
             fontComboBox1.FormattingEnabled = true;
@@ -350,6 +354,8 @@ namespace IxlaLix
             // colorSelector1
             // 
             resources.ApplyResources(colorSelector1, "colorSelector1");
+            colorSelector1.Location = new Point(153, 4);
+            colorSelector1.Size = new Size(42, 21);
             colorSelector1.Color = Color.Transparent;
             colorSelector1.DrawMode = DrawMode.OwnerDrawFixed;
             colorSelector1.DropDownStyle = ComboBoxStyle.DropDownList;

@@ -111,6 +111,8 @@ namespace IxlaLix
             // imageModelabel
             // 
             resources.ApplyResources(this.imageModelabel, "imageModelabel");
+            this.imageModelabel.Location = new System.Drawing.Point(3, 6);
+            this.imageModelabel.Size = new System.Drawing.Size(70, 17);
             this.imageModelabel.Name = "imageModelabel";
             // 
             // imageModeComboBox
@@ -123,17 +125,23 @@ namespace IxlaLix
             resources.GetString("imageModeComboBox.Items2"),
             resources.GetString("imageModeComboBox.Items3")});
             resources.ApplyResources(this.imageModeComboBox, "imageModeComboBox");
+            this.imageModeComboBox.Location = new System.Drawing.Point(80, 3);
+            this.imageModeComboBox.Size = new System.Drawing.Size(150, 21);
             this.imageModeComboBox.Name = "imageModeComboBox";
             this.imageModeComboBox.SelectedIndexChanged += new System.EventHandler(this.imageModeComboBox_SelectedIndexChanged);
             // 
             // imageSizeRatioLabel
             // 
             resources.ApplyResources(this.imageSizeRatioLabel, "imageSizeRatioLabel");
+            this.imageSizeRatioLabel.Location = new System.Drawing.Point(130, 36);
+            this.imageSizeRatioLabel.Size = new System.Drawing.Size(45, 17);
             this.imageSizeRatioLabel.Name = "imageSizeRatioLabel";
             // 
             // imagePositionLRTB_Control
             // 
             resources.ApplyResources(this.imagePositionLRTB_Control, "imagePositionLRTB_Control");
+            this.imagePositionLRTB_Control.Location = new System.Drawing.Point(3, 30);
+            this.imagePositionLRTB_Control.Size = new System.Drawing.Size(120, 60);
             this.imagePositionLRTB_Control.Name = "imagePositionLRTB_Control";
             this.imagePositionLRTB_Control.Position = IxlaLix.Position.topLeft;
             // 
@@ -149,11 +157,15 @@ namespace IxlaLix
             resources.GetString("imageSizeRatioComboBox.Items4"),
             resources.GetString("imageSizeRatioComboBox.Items5")});
             resources.ApplyResources(this.imageSizeRatioComboBox, "imageSizeRatioComboBox");
+            this.imageSizeRatioComboBox.Location = new System.Drawing.Point(180, 33);
+            this.imageSizeRatioComboBox.Size = new System.Drawing.Size(60, 21);
             this.imageSizeRatioComboBox.Name = "imageSizeRatioComboBox";
             // 
             // selectImageButton
             // 
             resources.ApplyResources(this.selectImageButton, "selectImageButton");
+            this.selectImageButton.Location = new System.Drawing.Point(235, 96);
+            this.selectImageButton.Size = new System.Drawing.Size(30, 23);
             this.selectImageButton.Name = "selectImageButton";
             this.selectImageButton.UseVisualStyleBackColor = true;
             this.selectImageButton.Click += new System.EventHandler(this.selectImageButton_Click);
@@ -161,12 +173,16 @@ namespace IxlaLix
             // imageFileTextBox
             // 
             resources.ApplyResources(this.imageFileTextBox, "imageFileTextBox");
+            this.imageFileTextBox.Location = new System.Drawing.Point(50, 97);
+            this.imageFileTextBox.Size = new System.Drawing.Size(180, 21);
             this.imageFileTextBox.Name = "imageFileTextBox";
             this.imageFileTextBox.ReadOnly = true;
             // 
             // imageFileLabel
             // 
             resources.ApplyResources(this.imageFileLabel, "imageFileLabel");
+            this.imageFileLabel.Location = new System.Drawing.Point(3, 100);
+            this.imageFileLabel.Size = new System.Drawing.Size(45, 17);
             this.imageFileLabel.Name = "imageFileLabel";
             // 
             // ImageOverlayUserControl

@@ -75,6 +75,8 @@ namespace IxlaLix
          // positionBLRadioButton
          //
          resources.ApplyResources( this.positionBLRadioButton, "positionBLRadioButton" );
+         this.positionBLRadioButton.Location = new System.Drawing.Point( 0, 40 );
+         this.positionBLRadioButton.Size = new System.Drawing.Size( 56, 20 );
          this.positionBLRadioButton.Image = global::IxlaLix.Resources.positionBL;
          this.positionBLRadioButton.Name = "positionBLRadioButton";
          this.positionBLRadioButton.UseVisualStyleBackColor = true;
@@ -82,6 +84,8 @@ namespace IxlaLix
          // positionBRRadioButton
          //
          resources.ApplyResources( this.positionBRRadioButton, "positionBRRadioButton" );
+         this.positionBRRadioButton.Location = new System.Drawing.Point( 60, 40 );
+         this.positionBRRadioButton.Size = new System.Drawing.Size( 56, 20 );
          this.positionBRRadioButton.Image = global::IxlaLix.Resources.positionBR;
          this.positionBRRadioButton.Name = "positionBRRadioButton";
          this.positionBRRadioButton.UseVisualStyleBackColor = true;
@@ -89,6 +93,8 @@ namespace IxlaLix
          // positionTRRadioButton
          //
          resources.ApplyResources( this.positionTRRadioButton, "positionTRRadioButton" );
+         this.positionTRRadioButton.Location = new System.Drawing.Point( 60, 18 );
+         this.positionTRRadioButton.Size = new System.Drawing.Size( 56, 20 );
          this.positionTRRadioButton.Image = global::IxlaLix.Resources.positionTR;
          this.positionTRRadioButton.Name = "positionTRRadioButton";
          this.positionTRRadioButton.UseVisualStyleBackColor = true;
@@ -96,11 +102,15 @@ namespace IxlaLix
          // positionLabel
          //
          resources.ApplyResources( this.positionLabel, "positionLabel" );
+         this.positionLabel.Location = new System.Drawing.Point( 0, 0 );
+         this.positionLabel.Size = new System.Drawing.Size( 120, 16 );
          this.positionLabel.Name = "positionLabel";
          //
          // positionTLRadioButton
          //
          resources.ApplyResources( this.positionTLRadioButton, "positionTLRadioButton" );
+         this.positionTLRadioButton.Location = new System.Drawing.Point( 0, 18 );
+         this.positionTLRadioButton.Size = new System.Drawing.Size( 56, 20 );
          this.positionTLRadioButton.Checked = true;
          this.positionTLRadioButton.Image = global::IxlaLix.Resources.positionTL;
          this.positionTLRadioButton.Name = "positionTLRadioButton";

@@ -20,6 +20,9 @@ namespace Ralralin.Tests.Video
             {
                 Item(moviaForm.MainMenuStrip, "videoOverlayMenuItem").PerformClick();
                 Form form = moviaForm.OwnedForms.OfType<VideoScreenOverlaySetupForm>().Single();
+                // each setting of the pictures and the texts has a place of its own
+                foreach (UserControl settings in Hosted<UserControl>(form).Where(c => c.GetType().Namespace == "IxlaLix"))
+                    Assert.DoesNotContain(settings.Controls.Cast<Control>(), c => settings.Controls.Cast<Control>().Any(o => o != c && o.Bounds.IntersectsWith(c.Bounds)));
                 Hosted<RadioButton>(form).Single(b => b.Name == "rbOverlayType2").PerformClick();
                 Hosted<ComboBox>(form).Single(c => c.Name == "cbTestInfo").SelectedItem = "name";
                 Hosted<IxlaLix.ImageOverlayUserControl>(form).First().Source = IxlaLix.PictureSource.defaultPicture;
