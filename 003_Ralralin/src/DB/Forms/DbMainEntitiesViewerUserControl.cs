@@ -863,8 +863,8 @@ namespace Ralralin.DB.Forms
             // DbMainEntitiesViewerUserControl
             // 
             this.Controls.Add(this.referentDataGridView);
-            this.Controls.Add(this.testCancelButton);
             this.Controls.Add(this.searchTextBox);
+            this.Controls.Add(this.testCancelButton);
             this.Controls.Add(this.referentCancelFiltersButton);
             this.Controls.Add(this.operatorCancelButton);
             this.Name = "DbMainEntitiesViewerUserControl";
