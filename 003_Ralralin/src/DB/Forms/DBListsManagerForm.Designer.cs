@@ -54,6 +54,8 @@ namespace Ralralin.DB.Forms
             this.ListControl.Name = "ListControl";
             this.ListControl.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.ListControl.SelectionChanged += new System.EventHandler(this.OnListControlSelectionChanged);
+            // A click on the entry already selected shows it too.
+            this.ListControl.CellClick += (s, e) => this.OnListControlSelectionChanged(s, e);
             //
             // _entities_label
             //
