@@ -1094,7 +1094,8 @@ namespace Ralralin.DB
         public virtual void NewTest(Test test)
         {
             if (test.Patient != null && test.Patient.PatientId != 0)
-                test.Patient = Patients.Find(test.Patient.PatientId) ?? test.Patient;
+                // With the person, which a later update of the test writes with it.
+                test.Patient = PatientsWithPerson().FirstOrDefault(p => p.PatientId == test.Patient.PatientId) ?? test.Patient;
             else if (test.Patient != null)
                 CheckPatient(test.Patient);
             if (test.CaptureView != null && test.CaptureView.CaptureViewId != 0)
