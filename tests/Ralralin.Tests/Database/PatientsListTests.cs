@@ -62,16 +62,21 @@ namespace Ralralin.Tests.Database
                 grid.Rows[1].Selected = true;
                 Answer(() => Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete)), f => f.Modal, box => Press(box, "OK"));
                 Assert.Equal(new[] { "Lovelace" }, Names(grid, "Name"));
+                using (var db = new EFcBioModel())
+                {
+                    Assert.Equal(new DateTime(1900, 1, 1), db.GetPatientFrom("Ada", "Lovelace").BirthDate);
+                    Assert.Equal("Lovelace", db.Tests.Select(t => t.Patient.Person.LastName).Single());
+                }
+
+                // The last one, clicked, goes too and leaves the list empty.
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                Answer(() => Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete)), f => f.Modal, box => Press(box, "OK"));
+                Assert.Empty(grid.Rows);
             }
             finally
             {
                 moviaForm.Close();
                 moviaForm.Dispose();
-            }
-            using (var db = new EFcBioModel())
-            {
-                Assert.Equal(new DateTime(1900, 1, 1), db.GetPatientFrom("Ada", "Lovelace").BirthDate);
-                Assert.Equal("Lovelace", db.Tests.Select(t => t.Patient.Person.LastName).Single());
             }
         }
     }

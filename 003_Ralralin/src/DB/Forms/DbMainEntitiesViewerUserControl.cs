@@ -313,7 +313,9 @@ namespace Ralralin.DB.Forms
                     }
                     i++;
                 }
-                referentDataGridView.CurrentCell.Selected = false;
+                // The row may be gone, the last one deleted: then there is no current cell.
+                if (referentDataGridView.CurrentCell != null)
+                    referentDataGridView.CurrentCell.Selected = false;
             }
             else referentDataGridView.ClearSelection();
         }
@@ -358,7 +360,9 @@ namespace Ralralin.DB.Forms
                     }
                     i++;
                 }
-                referentDataGridView.CurrentCell.Selected = false;
+                // The row may be gone, the last one deleted: then there is no current cell.
+                if (referentDataGridView.CurrentCell != null)
+                    referentDataGridView.CurrentCell.Selected = false;
             }
             else referentDataGridView.ClearSelection();
         }
