@@ -77,6 +77,8 @@ namespace Ralralin.Document_Forms
         {
             document.IsClosing = true;
             document.RemoveDocChangeDlg(OnDocChanged);
+            // The document's own windows (definitions, setups) close with it.
+            document.BroadcastDocChanged(kDocChgReasons.dcrDocClosed, document);
             if (document.DocumentContainer == this)
                 document.DocumentContainer = null;
             base.OnFormClosed(e);
