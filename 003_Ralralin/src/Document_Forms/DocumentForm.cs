@@ -80,6 +80,8 @@ namespace Ralralin.Document_Forms
             foreach (Form owned in OwnedForms)
                 owned.Close();
             document.RemoveDocChangeDlg(OnDocChanged);
+            // The document's own windows (definitions, setups) close with it.
+            document.BroadcastDocChanged(kDocChgReasons.dcrDocClosed, document);
             if (document.DocumentContainer == this)
                 document.DocumentContainer = null;
             base.OnFormClosed(e);

@@ -313,7 +313,9 @@ namespace Ralralin.DB.Forms
                     }
                     i++;
                 }
-                referentDataGridView.CurrentCell.Selected = false;
+                // The row may be gone, the last one deleted: then there is no current cell.
+                if (referentDataGridView.CurrentCell != null)
+                    referentDataGridView.CurrentCell.Selected = false;
             }
             else referentDataGridView.ClearSelection();
         }
@@ -358,7 +360,9 @@ namespace Ralralin.DB.Forms
                     }
                     i++;
                 }
-                referentDataGridView.CurrentCell.Selected = false;
+                // The row may be gone, the last one deleted: then there is no current cell.
+                if (referentDataGridView.CurrentCell != null)
+                    referentDataGridView.CurrentCell.Selected = false;
             }
             else referentDataGridView.ClearSelection();
         }
@@ -863,8 +867,8 @@ namespace Ralralin.DB.Forms
             // DbMainEntitiesViewerUserControl
             // 
             this.Controls.Add(this.referentDataGridView);
-            this.Controls.Add(this.testCancelButton);
             this.Controls.Add(this.searchTextBox);
+            this.Controls.Add(this.testCancelButton);
             this.Controls.Add(this.referentCancelFiltersButton);
             this.Controls.Add(this.operatorCancelButton);
             this.Name = "DbMainEntitiesViewerUserControl";
