@@ -76,9 +76,6 @@ namespace Ralralin.Document_Forms
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             document.IsClosing = true;
-            // The document's tool windows close with it (Mono leaves owned forms open).
-            foreach (Form owned in OwnedForms)
-                owned.Close();
             document.RemoveDocChangeDlg(OnDocChanged);
             // The document's own windows (definitions, setups) close with it.
             document.BroadcastDocChanged(kDocChgReasons.dcrDocClosed, document);
