@@ -363,6 +363,7 @@ namespace Ralralin
 				{
 					test.LoadDefinitions(db);
 					test.LoadData(db);
+					test.Document.PatientDisplayName = test.Document.PatientDisplayName ?? db.GetPatientFullName(db.Test.Where(t => t.TestId == test.TestId).Select(t => t.Patient.PatientId).FirstOrDefault());
 				}
 			}
 			test.Document.TestDoc = test;

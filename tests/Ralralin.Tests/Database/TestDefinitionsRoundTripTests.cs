@@ -64,6 +64,7 @@ namespace Ralralin.Tests.Database
 
                 CDocument reopened = moviaForm.FrontDoc;
                 Assert.NotSame(document, reopened);
+                Assert.Equal("Ada Lovelace", reopened.PatientDisplayName);
                 Assert.Equal(new[] { "Knee", "emg", "foot", "heelY" }, reopened.Variables.GetVariablesNames());
                 // The imported values, the analog samples and the markers' positions come back.
                 Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
