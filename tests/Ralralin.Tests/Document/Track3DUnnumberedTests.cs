@@ -110,12 +110,11 @@ namespace Ralralin.Tests.Document
 			Form owner = null;
 			EventHandler choose = (s, e) =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Controls.OfType<ComboBox>().Any());
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
 				if (dialog == null)
 					return;
 				owner = dialog.Owner;
-				Label fileName = dialog.Controls.OfType<Label>().First(l => l.Text.StartsWith("File name"));
-				dialog.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - fileName.Top)).First().Text = file;
+				dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
 				dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
 			};
 			Application.Idle += choose;
