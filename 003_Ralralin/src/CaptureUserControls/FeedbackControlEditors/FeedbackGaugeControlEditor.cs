@@ -139,8 +139,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
           object sender,
           System.EventArgs e
       ) {
-         EndEdit();
-         Hide();
+
       }
 
 
