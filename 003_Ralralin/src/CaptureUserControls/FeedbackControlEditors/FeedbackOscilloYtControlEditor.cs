@@ -80,7 +80,7 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
       protected override void EnableGraduationsFields(
          bool enable
       ) {
-         intervalFloatTextBox.Enabled = enable;
+
       }
 
 
@@ -142,8 +142,6 @@ namespace Ralralin.CaptureUserControls.FeedbackControlEditors {
          tMinFloatTextBox = new FloatTextBox { Name = "tMinFloatTextBox", Location = new System.Drawing.Point(112, 40), Size = new System.Drawing.Size(70, 20) };
          tMaxLabel = new Label { Text = "To (s)", Location = new System.Drawing.Point(190, 42), Size = new System.Drawing.Size(60, 16) };
          tMaxFloatTextBox = new FloatTextBox { Name = "tMaxFloatTextBox", Location = new System.Drawing.Point(254, 40), Size = new System.Drawing.Size(70, 20) };
-         // The curve has no graduations: their interval is made but not shown.
-         intervalFloatTextBox = new FloatTextBox { Name = "intervalFloatTextBox" };
          settingsTabPage.Controls.AddRange(new Control[] { rangeLabel, minLabel, minFloatTextBox, maxLabel, maxFloatTextBox, tMinLabel, tMinFloatTextBox, tMaxLabel, tMaxFloatTextBox });
          tabControl1.TabPages.Add(settingsTabPage);
          Name = "FeedbackOscilloYtControlEditor";
