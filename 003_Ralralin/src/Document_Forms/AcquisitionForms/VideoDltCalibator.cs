@@ -190,11 +190,6 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		}
 
 		/// <summary>
-		/// Where the camera stands, in the reference points' frame.
-		/// </summary>
-		public VectorD OpticalCenterPosition => opticalCenterPosition;
-
-		/// <summary>
 		/// The camera's internal parameters that a calibration in space gives (null on a plane).
 		/// </summary>
 		public CameraInternalParam InternalParameters => internalParameters;
@@ -223,14 +218,6 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		public void PushTargets(Target[] targets)
 		{
 			this.targets.AddRange(targets.OrderBy(t => t.num));
-		}
-
-		/// <summary>
-		/// Forgets the targets pushed.
-		/// </summary>
-		public void ClearTargets()
-		{
-			targets.Clear();
 		}
 
 		public List<PointD> RefPoints
