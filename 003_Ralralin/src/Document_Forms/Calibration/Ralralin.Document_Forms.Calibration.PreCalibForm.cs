@@ -237,7 +237,8 @@ namespace Ralralin.Document_Forms.Calibration
             calibrator.PushTargets(calibPoints.Select(p => new BioGenICam.Target((int)System.Math.Round(p.U * calibrator.BlobsMagnification), (int)System.Math.Round(p.V * calibrator.BlobsMagnification), -1, 0)).ToArray());
             calibrator.Calibrate();
             calibProgress = CalibProgress.Idle;
-            if (!calibrator.Succeeded)
+            // points on a plane give no internal parameters
+            if (calibrator.InternalParameters == null)
             {
                 calibTask = CalibrationTasks.CalibTaskResult.Failed;
                 return;
