@@ -111,8 +111,7 @@ namespace Ralralin.DocClasses.Computer3D
                     SPoint3D previous;
                     if (FindGroup(im, number) != null || !data3DPath.Get3DCoordinatesAtIm(previousIm, number, out previous))
                         continue;
-                    double dx = group.P3D.X - previous.X, dy = group.P3D.Y - previous.Y, dz = group.P3D.Z - previous.Z;
-                    double distance = Math.Sqrt(dx * dx + dy * dy + dz * dz);
+                    double distance = Mathematics.Distance(group.P3D, previous);
                     if (distance <= Group3D.SeuilDistGroupe)
                         links.Add(Tuple.Create(distance, group, number));
                 }

@@ -91,8 +91,7 @@ namespace Ralralin.DocClasses.Computer3D
                 Group3D other = Computer3D.Groupe3DList.Find(g => g.Number == (link.Number1 == second ? link.Number2 : link.Number1));
                 if (other == null)
                     continue;
-                double dx = group.P3D.X - other.P3D.X, dy = group.P3D.Y - other.P3D.Y, dz = group.P3D.Z - other.P3D.Z;
-                if (Math.Abs(Math.Sqrt(dx * dx + dy * dy + dz * dz) - link.Length) > Group3D.SeuilDistGroupe)
+                if (Math.Abs(Mathematics.Distance(group.P3D, other.P3D) - link.Length) > Group3D.SeuilDistGroupe)
                     return false;
             }
             return true;
@@ -128,8 +127,7 @@ namespace Ralralin.DocClasses.Computer3D
                 SPoint3D previous;
                 if (group3d.Number < 0 || !Data3D.Get3DCoordinatesAtIm(previousIm, group3d.Number, out previous))
                     continue;
-                double dx = group3d.P3D.X - previous.X, dy = group3d.P3D.Y - previous.Y, dz = group3d.P3D.Z - previous.Z;
-                if (Math.Sqrt(dx * dx + dy * dy + dz * dz) > Group3D.SeuilDistGroupe)
+                if (Mathematics.Distance(group3d.P3D, previous) > Group3D.SeuilDistGroupe)
                     count++;
             }
             return count;
