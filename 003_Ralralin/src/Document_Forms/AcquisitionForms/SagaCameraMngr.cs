@@ -59,15 +59,12 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
         #region SagaCam management
         /// <summary>
-        /// Lists the cameras from the address whose last byte is startLsbIPAddress, numbers them
-        /// after the camera ids file, gives them their saved settings, and shows what was found.
+        /// Connects the cameras from the address whose last byte is startLsbIPAddress, and shows
+        /// what was found.
         /// </summary>
         public void LookForAndShowEtherSagaCameras(int startLsbIPAddress)
         {
-            mainSagaCamList?.Disconnect();
-            mainSagaCamList = SagaCamList.BuildEthernetCameraList(Application_classes.Preferences.SagaCameras.MaxNumOfCameras, startLsbIPAddress);
-            SetSystemCameraNumbers();
-            LoadAndApplySettings();
+            ConnectEtherSagaCameras(startLsbIPAddress);
             System.Text.StringBuilder report = new System.Text.StringBuilder(mainSagaCamList.Count + " camera(s) found");
             foreach (SagaCam sagaCam in mainSagaCamList)
                 report.AppendLine().Append("Camera " + sagaCam.Number + ": " + sagaCam.Id);
@@ -82,10 +79,17 @@ namespace Ralralin.Document_Forms.AcquisitionForms
             byte[] firstAddress = Application_classes.Preferences.SagaCameras.SubnetIPAddress;
             int startLsbIPAddress = firstAddress != null && firstAddress.Length > 3 ? firstAddress[3] : 1;
             if (showReport)
-            {
                 LookForAndShowEtherSagaCameras(startLsbIPAddress);
-                return;
-            }
+            else
+                ConnectEtherSagaCameras(startLsbIPAddress);
+        }
+
+        /// <summary>
+        /// The cameras from the address whose last byte is startLsbIPAddress replace those listed,
+        /// numbered after the camera ids file and with their saved settings.
+        /// </summary>
+        void ConnectEtherSagaCameras(int startLsbIPAddress)
+        {
             mainSagaCamList?.Disconnect();
             mainSagaCamList = SagaCamList.BuildEthernetCameraList(Application_classes.Preferences.SagaCameras.MaxNumOfCameras, startLsbIPAddress);
             SetSystemCameraNumbers();
