@@ -283,9 +283,17 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		private void UpdateThresholdControls()
 		{
 			isUpdating = true;
-			int threshold = Thresholds != null && selectedCameraIndex >= 0 && selectedCameraIndex < Thresholds.Length && Thresholds[selectedCameraIndex] > 0 ? Thresholds[selectedCameraIndex] : Threshold;
+			int threshold = CameraThreshold(selectedCameraIndex);
 			thresholdNumericUpDown.Value = Math.Max(thresholdNumericUpDown.Minimum, Math.Min(thresholdNumericUpDown.Maximum, threshold));
 			isUpdating = false;
+		}
+
+		/// <summary>
+		/// The camera's own threshold when it has one, else the common one.
+		/// </summary>
+		private static int CameraThreshold(int cameraIndex)
+		{
+			return Thresholds != null && cameraIndex >= 0 && cameraIndex < Thresholds.Length && Thresholds[cameraIndex] > 0 ? Thresholds[cameraIndex] : Threshold;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -427,7 +435,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			{
 				IGenICamPanel panel = videoPanels[i];
 				panel.BlobsFinderEnabled = Tracking2DEnabled && (i >= CamerasTrackingEnabled.Length || CamerasTrackingEnabled[i]);
-				panel.BlobFinderThreshold = Thresholds != null && i < Thresholds.Length && Thresholds[i] > 0 ? Thresholds[i] : Threshold;
+				panel.BlobFinderThreshold = CameraThreshold(i);
 				panel.BlobFinderSizeMini = (uint)MarkerSizeMini;
 				panel.BlobFinderSizeMaxi = (uint)MarkerSizeMaxi;
 				panel.BlobsCount = Nbf;
