@@ -29,17 +29,17 @@ namespace Ralralin.UserControls
         /// <summary>
         /// Optional parameters default to null, so callers with nothing saved can omit them.
         /// </summary>
-        /// <summary>Shows the document in 3D, through a 3D kinegram of the document.</summary>
-        protected override void InitView(Kinegram kine)
-        {
-            InitView(kine as Kinegram3D ?? new Kinegram3D(thisDoc));
-        }
-
         public void InitView(Kinegram3D kine3d,
             List<(string Name, object Val)> additionalParameters = null)
         {
             kine = kine3d;
             kineContainer = new Kine3DContainer(this, kine3d, ClientRectangle) { Dock = DockStyle.Fill };
+        }
+
+        /// <summary>Shows the document in 3D, through a 3D kinegram of the document.</summary>
+        protected override void InitView(Kinegram kine)
+        {
+            InitView(kine as Kinegram3D ?? new Kinegram3D(thisDoc));
         }
 
 
