@@ -306,14 +306,21 @@ namespace Ralralin.DocClasses.Variable_Classes
     public void GenerateMrkVariables(IDocument doc, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) {
         // One coordinate variable per marker, axis (VarGenConst.axeX/Y/Z) and derivation
         // (VarGenConst.valeur/vitesse/acceler) asked for.
+        GenerateMarkersVariables(doc, 3, axes, derivs, useMarkerColor, (m, a, d) => CreateCoord3DVar(doc, m, a, d, varGenParam));
+    }
+    /// <summary>
+    /// The variables create makes for each marker, axis of the first nbAxes and derivation asked for, in the
+    /// markers' colours when useMarkerColor is set.
+    /// </summary>
+    private void GenerateMarkersVariables(IDocument doc, int nbAxes, int axes, int derivs, bool useMarkerColor, Func<int, int, DerivationOrders, CVariable> create) {
         int[] axisFlags = { VarGenConst.axeX, VarGenConst.axeY, VarGenConst.axeZ };
         int[] derivFlags = { VarGenConst.valeur, VarGenConst.vitesse, VarGenConst.acceler };
         for (int m = 0; m < doc.MarkersDef.Count; m++)
-            for (int a = 0; a < 3; a++)
+            for (int a = 0; a < nbAxes; a++)
                 for (int d = 0; d < 3; d++)
                     if ((axes & axisFlags[a]) != 0 && (derivs & derivFlags[d]) != 0)
                     {
-                        CCoor3DVar v = CreateCoord3DVar(doc, m, a, (DerivationOrders)d, varGenParam);
+                        CVariable v = create(m, a, (DerivationOrders)d);
                         if (useMarkerColor)
                             v.Color = doc.MarkersDef[m].Color;
                         ValidVarName(v);
@@ -336,19 +343,7 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// (VarGenConst.axeX/Y) and derivation (VarGenConst.valeur/vitesse/acceler) asked for.
     /// </summary>
     public void GenerateMrk2DVariables(IDocument doc, int nucam, int axes, int derivs, int order, VarGenParam varGenParam, bool useMarkerColor = false) {
-        int[] axisFlags = { VarGenConst.axeX, VarGenConst.axeY };
-        int[] derivFlags = { VarGenConst.valeur, VarGenConst.vitesse, VarGenConst.acceler };
-        for (int m = 0; m < doc.MarkersDef.Count; m++)
-            for (int a = 0; a < 2; a++)
-                for (int d = 0; d < 3; d++)
-                    if ((axes & axisFlags[a]) != 0 && (derivs & derivFlags[d]) != 0)
-                    {
-                        CCoor2DVar v = CreateCoord2DVar(doc, nucam, m, a, (DerivationOrders)d, varGenParam);
-                        if (useMarkerColor)
-                            v.Color = doc.MarkersDef[m].Color;
-                        ValidVarName(v);
-                        Add(v);
-                    }
+        GenerateMarkersVariables(doc, 2, axes, derivs, useMarkerColor, (m, a, d) => CreateCoord2DVar(doc, nucam, m, a, d, varGenParam));
     }
     public CCoor2DVar CreateCoord2DVar(IDocument doc, int nucam, int MarkerIndex, int axis, DerivationOrders deriv, VarGenParam varGenParam) {
         Markers_Classes.Marker marker = doc.MarkersDef[MarkerIndex];
