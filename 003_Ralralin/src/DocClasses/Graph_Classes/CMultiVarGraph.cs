@@ -206,18 +206,18 @@ namespace Ralralin.DocClasses.Graph_Classes
         /// <param name="D">Vertical Up margin</param>
         public override void CALGRA(int P, int D)
         {
-            // The window of images P..D, then each variable drawn in its rectangle.
+            // The window of images P..D, and the variables' rectangles; DrawContent draws them.
             base.CALGRA(P, D);
             this.P = P;
             this.D = D;
-            DrawVariables();
+            LayOutVariables();
         }
 
         /// <summary>
         /// Lays out the variables' rectangles, one above the other or all in one when they share
-        /// the Y axis, and draws each variable through its curve drawer in the window set.
+        /// the Y axis.
         /// </summary>
-        private void DrawVariables()
+        private void LayOutVariables()
         {
             int n = Math.Max(1, List.Count);
             varRect = new Rectangle[List.Count];
@@ -226,13 +226,6 @@ namespace Ralralin.DocClasses.Graph_Classes
                 int h = SameYAxis ? DrawingRect.Height : DrawingRect.Height / n;
                 int top = SameYAxis ? DrawingRect.Top : DrawingRect.Top + i * h;
                 varRect[i] = new Rectangle(DrawingRect.Left, top, DrawingRect.Width, h);
-            }
-            if (currGraphics == null || DrawingRect.Width <= 0 || DrawingRect.Height <= 0)
-                return;
-            foreach (CVariable v in List)
-            {
-                CCurveDrawer curveDrawer = new CCurveDrawer(this, v, P, D);
-                curveDrawer.DrawCurve();
             }
         }
 
@@ -289,10 +282,17 @@ namespace Ralralin.DocClasses.Graph_Classes
             currGraphics?.DrawRectangle(pen, x, y, width, height);
         }
 
-        // Draws graph in the current window
+        // Draws each variable through its curve drawer, in its rectangle of the current window
         protected override void DrawContent()
         {
-            DrawVariables();
+            LayOutVariables();
+            if (currGraphics == null || DrawingRect.Width <= 0 || DrawingRect.Height <= 0)
+                return;
+            foreach (CVariable v in List)
+            {
+                CCurveDrawer curveDrawer = new CCurveDrawer(this, v, P, D);
+                curveDrawer.DrawCurve();
+            }
         }
 
         // Print Poster Graph
