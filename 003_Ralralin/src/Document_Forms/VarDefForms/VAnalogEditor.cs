@@ -216,58 +216,51 @@ namespace Ralralin.Document_Forms.VarDefForms
 				theVariable.Unit = unitTextBox.Text;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void SameUnitAsChannelCheckBox_CheckedChanged(object sender, EventArgs e)
+		/// <summary>
+		/// A control changed by the user: the name and unit follow it, and the change is told.
+		/// </summary>
+		private void OnControlChanged()
 		{
 			if (updating)
 				return;
 			UpdateControls();
 			NotifyFormChange();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void SameUnitAsChannelCheckBox_CheckedChanged(object sender, EventArgs e)
+		{
+			OnControlChanged();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void NameListComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (updating)
-				return;
-			UpdateControls();
-			NotifyFormChange();
+			OnControlChanged();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void SelectedNameRadioBut_CheckedChanged(object sender, EventArgs e)
 		{
-			if (updating)
-				return;
-			UpdateControls();
-			NotifyFormChange();
+			OnControlChanged();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void SameAsChannelRadioBut_CheckedChanged(object sender, EventArgs e)
 		{
-			if (updating)
-				return;
-			UpdateControls();
-			NotifyFormChange();
+			OnControlChanged();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void NameFieldRadioBut_CheckedChanged(object sender, EventArgs e)
 		{
-			if (updating)
-				return;
-			UpdateControls();
-			NotifyFormChange();
+			OnControlChanged();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ChannelComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (updating)
-				return;
-			UpdateControls();
-			NotifyFormChange();
+			OnControlChanged();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
