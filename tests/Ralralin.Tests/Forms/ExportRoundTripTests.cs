@@ -4,14 +4,13 @@ using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.Document_Forms;
 using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Forms
 {
 	public class ExportRoundTripTests
 	{
-		static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
 		[Fact]
 		public void ATextDocumentExportsAllItsRowsFromItsOwnWindowWhileAnotherDocumentIsInFront()
 		{

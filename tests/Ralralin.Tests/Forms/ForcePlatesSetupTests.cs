@@ -5,14 +5,13 @@ using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Forms
 {
     public class ForcePlatesSetupTests
     {
-        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
-
         [Fact]
         public void APlateAddedAndEditedInTheSetupGivesItsVariablesForcesAndCentreOfPressure()
         {

@@ -6,14 +6,13 @@ using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Forms
 {
 	public class GenerateVariablesTests
 	{
-		static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
 		[Fact]
 		public void TheGeneratorMakesTheMarkersCoordinatesAndVelocitiesAndTheAnalogAndForcePlateVariables()
 		{

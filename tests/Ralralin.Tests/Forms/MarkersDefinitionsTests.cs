@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.Document_Forms;
 using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Forms
@@ -19,8 +20,6 @@ namespace Ralralin.Tests.Forms
 			table.EditingControl.Text = text;
 			return table.EndEdit();
 		}
-
-		static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
 		static DocumentForm OpenC3D(MoviaForm moviaForm, string path)
 		{

@@ -5,14 +5,13 @@ using Ralralin.DocClasses.DataAccess;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.Document_Forms;
 using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Forms
 {
 	public class PostProcess3DTests
 	{
-		static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
 		[Fact]
 		public void TheMarkersTrajectoriesGetTheirGapsFilledThenAreSmoothedAndFiltered()
 		{
