@@ -7,6 +7,7 @@ using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.PlanDefForms;
 using Xunit;
+using static Ralralin.Tests.Database.DatabaseWindows;
 using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
@@ -21,18 +22,11 @@ namespace Ralralin.Tests.Forms
         {
             Item(documentForm.MainMenuStrip, "plansMenuItem").PerformClick();
             Find<ComboBox>(documentForm.PlanDefinitionForm, "kindComboBox").SelectedItem = kind;
-            EventHandler answer = null;
-            answer = (s, e) =>
+            Answer<PlanEditor>(() => Find<Button>(documentForm.PlanDefinitionForm, "newButton").PerformClick(), editor =>
             {
-                PlanEditor editor = Application.OpenForms.OfType<PlanEditor>().FirstOrDefault();
-                if (editor == null)
-                    return;
-                Application.Idle -= answer;
                 fill(editor);
                 Find<Button>(editor, "OkButton").PerformClick();
-            };
-            Application.Idle += answer;
-            Find<Button>(documentForm.PlanDefinitionForm, "newButton").PerformClick();
+            });
         }
 
         [Fact]
