@@ -235,6 +235,11 @@ namespace Ralralin.Document_Forms.MarkersForm
             MarkersLoaded();
         }
 
+        private string SelectMarkersFile(string initialDirectory)
+        {
+            return null;
+        }
+
         /// <summary>
         /// The document's markers become those loaded.
         /// </summary>
