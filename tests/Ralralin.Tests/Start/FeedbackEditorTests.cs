@@ -42,10 +42,7 @@ namespace Ralralin.Tests.Start
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
                 // a Y(X) display on both variables puts them among the capture's variables
                 documentForm.ShowOscilloYX(gyro, acc);
-                ToolStripMenuItem view = Item(documentForm.MainMenuStrip, "viewMenu");
-                view.ShowDropDown();
-                view.HideDropDown();
-                Items(view.DropDownItems).Single(i => i.Name == "gaugeMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
+                ViewMenuItem(documentForm, "gaugeMenuItem", "Foot gyro").PerformClick();
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single(g => g.GetType() == typeof(GaugeControl));
                 Form editor = Edit(gauge);
                 Assert.Equal("Foot gyro", Field<ComboBox>(editor, "VarYComboBox").Text);

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Windows.Forms;
 using Ralralin.CaptureUserControls;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
@@ -25,17 +24,11 @@ namespace Ralralin.Tests.Start
             gyro.Init("Foot gyro", sensor[0], channel, 0);
             document.RegisterOrReplaceVariable(gyro);
 
-            Properties.Settings.Default.SkipStartingQuery = true;
-            MoviaForm moviaForm = new MoviaForm();
+            MoviaForm moviaForm = StartMainWindow();
             try
             {
-                Assert.True(moviaForm.Initialize());
-                moviaForm.Show();
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
-                ToolStripMenuItem view = Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "viewMenu");
-                view.ShowDropDown();
-                view.HideDropDown();
-                Items(view.DropDownItems).Single(i => i.Name == "gaugeMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
+                ViewMenuItem(documentForm, "gaugeMenuItem", "Foot gyro").PerformClick();
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
                 Assert.Equal(0.5, gauge.Value);
 

@@ -20,6 +20,15 @@ namespace Ralralin.Tests.Start
         internal static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
             items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
 
+        /// <summary>The item of a variable in a submenu of the document window's View menu, which lists them as it opens.</summary>
+        internal static ToolStripMenuItem ViewMenuItem(DocumentForm documentForm, string submenu, string variable)
+        {
+            ToolStripMenuItem view = Item(documentForm.MainMenuStrip, "viewMenu");
+            view.ShowDropDown();
+            view.HideDropDown();
+            return Item(documentForm.MainMenuStrip, submenu).DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == variable);
+        }
+
         internal static MoviaForm StartMainWindow()
         {
             // No database query at start: the tests open the database setup themselves.

@@ -29,19 +29,12 @@ namespace Ralralin.Tests.Start
             acc.Init("Foot acc", sensor[0], accChannel, 0);
             document.RegisterOrReplaceVariable(acc);
 
-            Properties.Settings.Default.SkipStartingQuery = true;
-            MoviaForm moviaForm = new MoviaForm();
+            MoviaForm moviaForm = StartMainWindow();
             try
             {
-                Assert.True(moviaForm.Initialize());
-                moviaForm.Show();
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
-                ToolStripMenuItem view = Items(documentForm.MainMenuStrip.Items).Single(i => i.Name == "viewMenu");
-                view.ShowDropDown();
-                view.HideDropDown();
-                Items(view.DropDownItems).Single(i => i.Name == "oscilloYtMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro").PerformClick();
-                Items(view.DropDownItems).Single(i => i.Name == "oscilloYXMenuItem").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot gyro")
-                    .DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot acc").PerformClick();
+                ViewMenuItem(documentForm, "oscilloYtMenuItem", "Foot gyro").PerformClick();
+                ViewMenuItem(documentForm, "oscilloYXMenuItem", "Foot gyro").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot acc").PerformClick();
                 OscilloYtControl yt = Hosted<OscilloYtControl>(moviaForm).Single();
                 OscilloYXControl yx = Hosted<OscilloYXControl>(moviaForm).Single();
 
