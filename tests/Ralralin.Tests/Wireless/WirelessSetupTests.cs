@@ -10,21 +10,12 @@ using Ralralin.WirelessSensor;
 using Ralralin.WirelessSensor.Wit;
 using Xunit;
 using static Ralralin.Tests.Start.MainWindowTests;
+using static Ralralin.Tests.Wireless.WitSensorTests;
 
 namespace Ralralin.Tests.Wireless
 {
     public class WirelessSetupTests
     {
-        /// <summary>A Wit packet: 0x55, its type, four little-endian values and the sum of the first ten bytes.</summary>
-        static byte[] Packet(byte type, params short[] values)
-        {
-            var packet = new List<byte> { 0x55, type };
-            foreach (short v in values)
-                packet.AddRange(new[] { (byte)(v & 0xFF), (byte)((v >> 8) & 0xFF) });
-            packet.Add((byte)packet.Sum(b => b));
-            return packet.ToArray();
-        }
-
         static double[] Values(CDocument document, string name)
         {
             CVariable variable = document.Variables.Cast<CVariable>().Single(v => v.VarName == name);

@@ -9,7 +9,7 @@ namespace Ralralin.Tests.Wireless
     public class WitSensorTests
     {
         /// <summary>A Wit packet: 0x55, its type, four little-endian values and the sum of the first ten bytes.</summary>
-        static byte[] Packet(byte type, params short[] values)
+        internal static byte[] Packet(byte type, params short[] values)
         {
             var packet = new List<byte> { 0x55, type };
             foreach (short v in values)
