@@ -15,11 +15,8 @@ namespace Ralralin.Tests.Start
     {
         // The tabs of the workspace, each with the kinds and titles of its hosted controls in the order they were hosted.
         private static string Workspace(MoviaForm moviaForm) =>
-            string.Join(" | ", Pages(moviaForm).Select(p => p.Text + ": " + string.Join(", ",
+            string.Join(" | ", Hosted<BioTabPage>(moviaForm).Where(p => p.MultiViewersHost != null).Select(p => p.Text + ": " + string.Join(", ",
                 p.MultiViewersHost.Controls.Cast<Control>().Reverse().Select(c => ((IHostableControl)c).Kind + " " + c.Text))));
-
-        private static System.Collections.Generic.IEnumerable<BioTabPage> Pages(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => c is BioTabPage p ? (p.MultiViewersHost != null ? new[] { p } : new BioTabPage[0]) : Pages(c));
 
         [Fact]
         public void TheWorkspaceSavedWithTheSettingsComesBackAtTheNextStartWithItsTabsAndTheKindsOfTheirControls()
@@ -51,10 +48,10 @@ namespace Ralralin.Tests.Start
                 Program.LoadSettings();
                 moviaForm = StartMainWindow();
                 Assert.Equal(saved, Workspace(moviaForm));
-                Assert.Equal(Program.StartTabName, Tabs(moviaForm).Single().SelectedTab.Text);
+                Assert.Equal(Program.StartTabName, Hosted<TabControl>(moviaForm).Single().SelectedTab.Text);
 
                 // a restored control closed by its button leaves the workspace
-                Control restored = ((BioTabPage)Tabs(moviaForm).Single().SelectedTab).MultiViewersHost.Controls[0];
+                Control restored = ((BioTabPage)Hosted<TabControl>(moviaForm).Single().SelectedTab).MultiViewersHost.Controls[0];
                 ((Button)restored.Controls.Find("imageButton1", true).Single()).PerformClick();
                 Assert.True(restored.IsDisposed);
                 Assert.Equal(2, WorkSpace.Tabs.Sum(t => t.Layout.Sum(row => row.Count)));
@@ -68,8 +65,5 @@ namespace Ralralin.Tests.Start
                 Directory.Delete(folder, true);
             }
         }
-
-        private static System.Collections.Generic.IEnumerable<TabControl> Tabs(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => c is TabControl t ? new[] { t } : Tabs(c));
     }
 }
