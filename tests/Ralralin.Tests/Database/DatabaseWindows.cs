@@ -27,6 +27,20 @@ namespace Ralralin.Tests.Database
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         /// <summary>
+        /// The main window's tests list, read from the database and shown from its menu, with a patient's name
+        /// typed in its patient box when one is given.
+        /// </summary>
+        internal static UserControls.TestsMngrUserControl ShowTests(MoviaForm moviaForm, string patient = null)
+        {
+            var manager = Field<UserControls.TestsMngrUserControl>(moviaForm, "testsManager");
+            manager.Init();
+            Start.MainWindowTests.Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
+            if (patient != null)
+                Field<IxlaLix.AutoCompleteTextBox>(manager, "cboPatients").Text = patient;
+            return manager;
+        }
+
+        /// <summary>
         /// Runs open, and answers in turn the modal windows that open while it waits: each the
         /// first new window that matches its step. A window its answer left open is closed.
         /// </summary>

@@ -30,10 +30,7 @@ namespace Ralralin.Tests.Database
             MoviaForm moviaForm = StartMainWindow();
             try
             {
-                TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
-                manager.Init();
-                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
-                Field<IxlaLix.AutoCompleteTextBox>(manager, "cboPatients").Text = "Ada Lovelace";
+                TestsMngrUserControl manager = ShowTests(moviaForm, "Ada Lovelace");
 
                 Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
                 Field<CheckBox>(moviaForm.CaptureSequencer, "chkSaveTest").Checked = true;

@@ -35,10 +35,7 @@ namespace Ralralin.Tests.Database
             try
             {
                 // The tests list keeps the tests of the patient whose name is typed.
-                TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
-                manager.Init();
-                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
-                Field<IxlaLix.AutoCompleteTextBox>(manager, "cboPatients").Text = "Tur";
+                TestsMngrUserControl manager = ShowTests(moviaForm, "Tur");
                 Assert.Equal(new[] { "Turing" }, Names(Field<DataGridView>(manager, "dgvTests"), "PatientName"));
 
                 Item(moviaForm.MainMenuStrip, "patientsMenuItem").PerformClick();

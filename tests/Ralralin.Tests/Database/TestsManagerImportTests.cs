@@ -24,10 +24,7 @@ namespace Ralralin.Tests.Database
             MoviaForm moviaForm = StartMainWindow();
             try
             {
-                TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
-                manager.Init();
-                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
-                Field<IxlaLix.AutoCompleteTextBox>(manager, "cboPatients").Text = "Ada Lovelace";
+                TestsMngrUserControl manager = ShowTests(moviaForm, "Ada Lovelace");
 
                 Answer(() => Field<Button>(manager, "btnImport").PerformClick(), f => f.Modal, dialog => ChooseFile(dialog, record));
                 Application.DoEvents();

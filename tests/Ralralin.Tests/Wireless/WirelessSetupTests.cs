@@ -148,10 +148,8 @@ namespace Ralralin.Tests.Wireless
             MoviaForm moviaForm = StartMainWindow();
             try
             {
-                var manager = Database.DatabaseWindows.Field<UserControls.TestsMngrUserControl>(moviaForm, "testsManager");
-                manager.Init();
-                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
-                Database.DatabaseWindows.Field<IxlaLix.AutoCompleteTextBox>(manager, "cboPatients").Text = "Ada Lovelace";
+                // the new test is for the patient chosen in the tests list
+                Database.DatabaseWindows.ShowTests(moviaForm, "Ada Lovelace");
 
                 var document = new CDocument("walk");
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
