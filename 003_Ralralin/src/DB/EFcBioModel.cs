@@ -419,10 +419,11 @@ namespace Ralralin.DB
             Referent stored = GetReferentFrom(firstName, lastName);
             if (stored == null)
                 throw new InvalidOperationException($"No referent {firstName} {lastName}.");
+            // Resolved before they are set, so the stored profession and organization are kept.
+            CheckProfessionFrom(referent);
+            CheckOrganizationFrom(referent);
             if (!ReferenceEquals(stored, referent))
                 stored.Copy(referent);
-            CheckProfessionFrom(stored);
-            CheckOrganizationFrom(stored);
             stored.MetadataTimeUTC = DateTime.UtcNow;
             SaveChanges();
         }

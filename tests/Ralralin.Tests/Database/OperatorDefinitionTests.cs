@@ -10,12 +10,14 @@ using static Ralralin.Tests.Start.MainWindowTests;
 namespace Ralralin.Tests.Database
 {
     [Collection("Database")]
-    public class OperatorDefinitionTests
+    public class OperatorDefinitionTests : IClassFixture<PostgresServer>
     {
-        [Fact]
-        public void ANewOperatorNeedsANameIsSavedWithItsProfessionAndOrganizationAndListed()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ANewOperatorNeedsANameIsSavedWithItsProfessionAndOrganizationAndListedThenEdited(bool postgres)
         {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            UseNewDatabase(postgres, DatabaseSetup.NewFolder());
             MoviaForm moviaForm = StartMainWindow();
             try
             {
@@ -35,7 +37,15 @@ namespace Ralralin.Tests.Database
 
                 Item(moviaForm.MainMenuStrip, "operatorsMenuItem").PerformClick();
                 DbMainEntitiesViewerUserControl list = moviaForm.OwnedForms.SelectMany(f => Hosted<DbMainEntitiesViewerUserControl>(f)).Single();
-                Assert.Equal(new[] { "Hopper" }, Field<DataGridView>(list, "referentDataGridView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
+                DataGridView grid = Field<DataGridView>(list, "referentDataGridView");
+                Assert.Equal(new[] { "Hopper" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
+
+                // A double-click opens the operator, whose changed phone is saved.
+                PatientsListTests.Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, 0));
+                definition = moviaForm.OwnedForms.SelectMany(f => Hosted<OperatorDefUserControl>(f)).Single();
+                Field<TextBox>(definition, "textBox3").Text = "555-0100";
+                Field<Button>(definition, "button1").PerformClick();
+                Assert.True(definition.IsDisposed);
             }
             finally
             {
@@ -47,6 +57,7 @@ namespace Ralralin.Tests.Database
                 Referent stored = db.GetReferentFrom(db.GetReferentIdFrom("Grace", "Hopper"), true);
                 Assert.Equal("Engineer", stored.Profession.ProfessionId);
                 Assert.Equal("Arlington", stored.Organization.Address.City);
+                Assert.Equal("555-0100", stored.Phone);
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Ralralin.Tests.Database
         static string[] Names(DataGridView grid, string column) =>
             grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[column].Value).ToArray();
 
-        static void Raise(Control control, string method, EventArgs e) =>
+        internal static void Raise(Control control, string method, EventArgs e) =>
             control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
 
         [Fact]
