@@ -57,8 +57,6 @@ namespace Ralralin.DB
         /// <param name="organization">Organization to copy from.</param>
         public Organization(Organization organization)
         {
-            // Copy does not set Address, so a copied organization starts with a null address and
-            // CountryName throws until one is assigned.
             Copy(organization);
         }
 
@@ -79,6 +77,9 @@ namespace Ralralin.DB
             // Clone gives the copy its own array, so later edits to one logo's bytes do not show
             // in the other.
             if (organization.Logo != null) _logo = organization.Logo.Clone() as byte[];
+            // The copy gets its own address, with the same details.
+            Address = organization.Address == null ? null : new Address();
+            organization.Address?.CopyTo(Address);
         }
 
         /// <summary>
