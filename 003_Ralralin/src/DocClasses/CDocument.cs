@@ -175,7 +175,7 @@ namespace Ralralin.DocClasses
 		public void UpdateVariablesAndGraphsChange()
 		{
 			UpdateVariablesChange();
-			BroadcastDocChanged(kDocChgReasons.MainGraphChanged, Graphs);
+			BroadcastDocChanged(kDocChgReasons.MainGraphChanged, this);
 		}
 
 		public void ConfirmNewData(kDocChgReasons reason = kDocChgReasons.NewDataCollected)
@@ -323,7 +323,16 @@ namespace Ralralin.DocClasses
 		public CForcePlateArray ForcePlates { get; private set; }
 		public List<AddedDocument> AddedDocuments { get; private set; }
 		public CGraphArray Graphs { get; private set; }
-		public CCurve MainCurve => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<CCurve>(Graphs));
+		private CCurve mainCurve;
+		/// <summary>
+		/// The graph chosen as the main one, else the first curve of the graphs; choosing it tells
+		/// the views, which show it.
+		/// </summary>
+		public CCurve MainCurve
+		{
+			get { return mainCurve != null && Graphs.Contains(mainCurve) ? mainCurve : System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<CCurve>(Graphs)); }
+			set { mainCurve = value; BroadcastDocChanged(kDocChgReasons.MainGraphChanged, this); }
+		}
 		public DocumentApp InApp { get; } = new DocumentApp();
 
 		/// <summary>The open windows of the given type.</summary>

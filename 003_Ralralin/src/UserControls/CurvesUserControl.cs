@@ -113,6 +113,12 @@ namespace Ralralin.UserControls
                     // document's main curve is a different object from the one it already shows.
                     if (curveGraph.Graph.Curve != ((DocClasses.IDocument)info).MainCurve)
                     {
+                        // The view's own curve, which its other changes clone again, and the
+                        // values shown become those of the main curve; its cursors not placed yet
+                        // take the ends of its data, as for the curve the view starts with.
+                        myCurve = ((DocClasses.IDocument)info).MainCurve;
+                        DocClasses.Graph_Classes.GraphEngine.ConfigureLocalZoomRange(myCurve);
+                        valueControl.RegisterCurve(myCurve);
                         // The graph never holds the document's curve itself. It holds the result
                         // of CSharpDeepClone, and this replace-by-clone step repeats after every
                         // change below.

@@ -81,5 +81,41 @@ namespace Ralralin.Tests.Forms
 				File.Delete(input);
 			}
 		}
+
+		[Fact]
+		public void TheCurvesShowTheGraphChosenInTheGraphsWindow()
+		{
+			MoviaForm moviaForm = StartMainWindow();
+			try
+			{
+				DocumentForm documentForm = VariablesDefinitionTests.OpenTextDocument(moviaForm);
+				// A graph of Knee, then one of Hip: the one made last is the one chosen.
+				Item(documentForm.MainMenuStrip, "graphsMenuItem").PerformClick();
+				Form graphs = documentForm.GraphDefForm;
+				var variables = VariablesDefinitionTests.Find<CheckedListBox>(graphs, "variablesCheckedListBox");
+				for (int v = 0; v < 2; v++)
+				{
+					variables.SetItemChecked(0, v == 0);
+					variables.SetItemChecked(1, v == 1);
+					VariablesDefinitionTests.Find<Button>(graphs, "newButton").PerformClick();
+				}
+
+				Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
+				CurvesUserControl view = Hosted<CurvesUserControl>(moviaForm).Single();
+				var graph = (CGraphContainer)view.Controls.Find("MyTheGraph", true)[0];
+				Control values = view.Controls.Find("valueLabel0", true)[0].Parent;
+				documentForm.Document.SetCurrentTime(0.02, null);
+				Assert.Equal(new[] { "Hip", "Hip", "3.00" }, new[] { graph.Graph.Curve.List.Single().VarName, Text(values, "nameLabel0"), Text(values, "valueLabel0") });
+
+				// The first graph chosen: the view draws it and shows the values of its variable.
+				VariablesDefinitionTests.Find<ListBox>(graphs, "graphListBox").SelectedIndex = 0;
+				Assert.Equal(new[] { "Knee", "Knee", "30.00" }, new[] { graph.Graph.Curve.List.Single().VarName, Text(values, "nameLabel0"), Text(values, "valueLabel0") });
+			}
+			finally
+			{
+				moviaForm.Close();
+				moviaForm.Dispose();
+			}
+		}
 	}
 }

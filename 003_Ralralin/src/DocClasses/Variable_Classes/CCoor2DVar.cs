@@ -51,17 +51,18 @@ namespace Ralralin.DocClasses.Variable_Classes
 
 		public override void InitVar()
 		{
+			MarkerNum = GetMarkerNumber(MarkerName);
 		}
 
 		public override bool Calvar(int index, out double valeur)
 		{
-			// The image point of the marker MarkerNum (from 1) seen by the camera nucam; AbsOrOrd 0
-			// gives x, 1 gives y.
+			// The image point of the marker MarkerNum (from 1; the image points are numbered from 0)
+			// seen by the camera nucam; AbsOrOrd 0 gives x, 1 gives y.
 			valeur = 0;
 			if (document == null || document.Voies == null || nucam < 0 || nucam >= document.Voies.Count)
 				return false;
 			Ralralin.DocClasses.DataAccess.SPoint2D pt;
-			if (!document.Voies[nucam].Data2D.Get2DCoordinatesAtIm(cEchIm(index), MarkerNum, out pt))
+			if (!document.Voies[nucam].Data2D.Get2DCoordinatesAtIm(cEchIm(index), MarkerNum - 1, out pt))
 				return false;
 			valeur = AbsOrOrd == 0 ? pt.x : pt.y;
 			return true;

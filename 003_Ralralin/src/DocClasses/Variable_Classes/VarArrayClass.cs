@@ -502,7 +502,13 @@ namespace Ralralin.DocClasses.Variable_Classes
             case VariableTypes.kDISTANCE: return "CDistanceVar";
             case VariableTypes.kPOSITION: return "CDisplacementVar";
             case VariableTypes.kANALOG: return "CAnalogVar";
+            case VariableTypes.kFORCE: return "CForcePFVar";
+            case VariableTypes.kMOMENT: return "CMomentPFVar";
+            case VariableTypes.kAPPLIC: return "CPositionPFVar";
             case VariableTypes.kEULER: return "CEulerAngVar";
+            case VariableTypes.kEULERPARAM: return "CEulerParamVar";
+            case VariableTypes.kEULERSPEED: return "CEulerSpeedVar";
+            case VariableTypes.kInheritedVar: return "CInheritedVar";
             case VariableTypes.kIMPORTEDVAR: return "CImportedVar";
             case VariableTypes.kTWOVARCOMBI: return "CTwoVarCombiVar";
             case VariableTypes.kEventVar: return "CEventVar";

@@ -74,6 +74,9 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			if (thisDoc == null || index < 0 || index >= thisDoc.Graphs.Count)
 				return;
 			CGraph graph = thisDoc.Graphs[index];
+			// The graph chosen becomes the document's main one, which the curves views show.
+			if (graph is CCurve curve)
+				thisDoc.MainCurve = curve;
 			graphNameTextBox.Text = graph.Name;
 			for (int i = 0; i < variablesCheckedListBox.Items.Count; i++)
 				variablesCheckedListBox.SetItemChecked(i, (graph as CMultiVarGraph)?.HasVariable((CVariable)variablesCheckedListBox.Items[i]) == true);
@@ -96,6 +99,7 @@ namespace Ralralin.Document_Forms.GraphDefForms
 			graph.Name = graphNameTextBox.Text;
 			graph.UpdateGraphDef();
 			thisDoc.BroadcastDocChanged(kDocChgReasons.AllDataChanged, graph);
+			thisDoc.MainCurve = graph;
 			graphListBox.Items[index] = graph.Name;
 		}
 

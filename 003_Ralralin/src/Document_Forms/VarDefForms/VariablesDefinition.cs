@@ -73,6 +73,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 				case CAngAxeVar _: return new VAngAxeEditor();
 				case CAngRefPlanVar _: return new VAngRefPlanEditor();
 				case CAngleVar _: return new VAngleEditor();
+				case CCoor3DVar _: case CCoor2DVar _: return new VOneMarkerEditor();
 				case CEulerAngSpeedVar _: return new VEulerAngSpeedEditor();
 				case CEulerAngVar _: return new VEulerAngEditor();
 				case CEulerSpeedVar _: return new VEulerParSpeedEditor();
