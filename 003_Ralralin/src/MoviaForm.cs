@@ -470,7 +470,38 @@ namespace Ralralin
 			Document_Forms.ImportExport.EVENT_PARAMS events = c3d.GetEvents();
 			for (events.Used = 1; events.Used <= events.labels.Count; events.Used++)
 				document.TimeEvents.AddC3DEvents(events);
+			ReadC3DAnalogs(document, c3d);
 			return document;
+		}
+
+		/// <summary>
+		/// The analog channels of a C3D file become the document's channels: their labels, units and rate,
+		/// and their samples, (stored - OFFSET) * SCALE * GEN_SCALE: the stored values less the offset are kept on
+		/// 16 bits, times the largest power of 2 that keeps them there, and the sensitivity gives back their value.
+		/// </summary>
+		private static void ReadC3DAnalogs(CDocument document, Document_Forms.ImportExport.C3DReader c3d)
+		{
+			string[] labels = c3d.GetStrings("ANALOG:LABELS"), units = c3d.GetStrings("ANALOG:UNITS");
+			float[] rate = c3d.GetValues("ANALOG:RATE"), scales = c3d.GetValues("ANALOG:SCALE"), offsets = c3d.GetValues("ANALOG:OFFSET"), genScale = c3d.GetValues("ANALOG:GEN_SCALE");
+			DocClasses.AD_Classes.CChannelArray channels = document.ChanelTab;
+			channels.AddUpTo(c3d.Header.nbADChannels);
+			foreach (DocClasses.AD_Classes.CADChannel channel in channels)
+			{
+				int c = channel.ChannelNum;
+				channel.Name = c < labels.Length ? labels[c] : channel.Name;
+				channel.Unit = c < units.Length ? units[c] : "";
+				channel.Frequency = (int)Math.Round(rate.Length > 0 ? rate[0] : c3d.Header.videoFreq * c3d.Header.ADto3DFreqRatio);
+				channel.nbIm = c3d.Analogs.Length;
+			}
+			channels.ReserveRequiredSize();
+			foreach (DocClasses.AD_Classes.CADChannel channel in channels)
+			{
+				int c = channel.ChannelNum;
+				double[] stored = c3d.Analogs.Select(samples => samples[c] - (c < offsets.Length ? offsets[c] : 0.0)).ToArray();
+				double max = stored.Length > 0 ? stored.Max(Math.Abs) : 0, step = max > 0 ? Math.Pow(2, Math.Floor(Math.Log(short.MaxValue / max, 2))) : 1;
+				channel.Sensitivity = (c < scales.Length ? scales[c] : 1) * (genScale.Length > 0 ? genScale[0] : 1.0) / step;
+				channel.Buffer = stored.Select(v => (short)Math.Round(v * step)).ToArray();
+			}
 		}
 
 		public IDocumentContainer GetFrontIDocumentForm()

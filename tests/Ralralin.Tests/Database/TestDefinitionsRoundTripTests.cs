@@ -43,6 +43,8 @@ namespace Ralralin.Tests.Database
                 DocumentForm documentForm = moviaForm.ImportDocFile(c3d);
                 CDocument document = documentForm.Document;
                 Answer(() => Item(documentForm.MainMenuStrip, "importVariableMenuItem").PerformClick(), f => f.Modal, dialog => ChooseFile(dialog, text));
+                // an EMG channel in place of the file's
+                document.ChanelTab.Clear();
                 document.ChanelTab.AddUpTo(1, "EMG");
                 document.ChanelTab[0].Buffer = new short[] { 100, -200, 300 };
                 document.RegisterOrReplaceVariable(new CAnalogVar { VarName = "emg", ChannelNumber = 0 });
@@ -68,7 +70,7 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new[] { "Knee", "emg", "foot", "heelY" }, reopened.Variables.GetVariablesNames());
                 // The imported values, the analog samples and the markers' positions come back.
                 Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
-                Assert.Equal(new[] { 100 * 1e-6, -200 * 1e-6, 300 * 1e-6 }, Values(reopened, "emg"));
+                Assert.Equal(new[] { 100.0, -200, 300 }, Values(reopened, "emg"));
                 Assert.Equal(new[] { Math.Sqrt(99 * 99 + 198 * 198 + 297 * 297), double.NaN, Math.Sqrt(79 * 79 + 200 * 200 + 297 * 297) }, Values(reopened, "foot"));
                 Assert.Equal(new[] { 2.0, 2, 2 }, Values(reopened, "heelY"));
                 Assert.Equal(4, reopened.GetNbImage());

@@ -1,11 +1,16 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.TimeEventClasses;
+using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
+using static Ralralin.Tests.Start.Dialogs;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Forms
@@ -30,6 +35,32 @@ namespace Ralralin.Tests.Forms
                 Item(documentForm.MainMenuStrip, "timeEventsMenuItem").PerformClick();
                 DataGridView grid = Hosted<TimeEventsUserControl>(moviaForm).Single().Controls.Find("dataGridView", true).OfType<DataGridView>().Single();
                 Assert.Equal("LHS", grid.Rows[0].Cells["Gait"].Value);
+            }
+            finally
+            {
+                File.Delete(path);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheAnalogChannelsOfAC3DFileAreTheDocumentsChannelsAndGiveAnAnalogVariableItsSamples()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            try
+            {
+                File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false, true, true));
+                Answering(path, Item(moviaForm.MainMenuStrip, "openDocMenuItem").PerformClick);
+                DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
+
+                CChannelArray channels = documentForm.Document.ChanelTab;
+                Assert.Equal(12, channels.Count);
+                Assert.Equal(("EMG2", "mV", 200), (channels[7].Name, channels[7].Unit, channels[7].Frequency));
+                // EMG2, the 8th channel: 5 * 8 * (s + 1) at sample s
+                CVariable emg = NewVariable(documentForm, VariableTypes.kANALOG, "emg", editor => Find<ComboBox>(editor, "ChannelComboBox").SelectedIndex = 7);
+                Assert.Equal(new[] { 40.0, 80, 120, 160, 200, 240 }, Enumerable.Range(0, 6).Select(i => emg.Calvar(i, out double v) ? Math.Round(v, 2) : double.NaN));
             }
             finally
             {

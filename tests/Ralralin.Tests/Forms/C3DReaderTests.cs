@@ -13,19 +13,22 @@ namespace Ralralin.Tests.Forms
         /// An Intel C3D file: 2 points over 3 frames at 100 Hz stored as floats, one analog channel
         /// sampled twice a frame, and a POINT group with the labels; with events, 3 events in the header (RHS,
         /// LHS, RTO at 0.5, 1 and 1.5 s) and 3 in an EVENT group (Foot Strike at 0.62 s, Foot Off at 1 min 1.1 s,
-        /// the program's own label of a left foot strike of the Gait category at 2 s).
+        /// the program's own label of a left foot strike of the Gait category at 2 s). With analogs, 12 channels
+        /// (Fx, Fy, Fz, Mx, My, Mz, then EMG1 to EMG6) at 200 Hz in an ANALOG group: sample s of channel c stored as
+        /// (c + 1) * (s + 1) + 1, for (stored - 1) * 10 * 0.5 = 5 * (c + 1) * (s + 1) in its unit.
         /// </summary>
-        internal static byte[] WriteC3D(bool intData, bool events = false)
+        internal static byte[] WriteC3D(bool intData, bool events = false, bool analogs = false)
         {
-            var file = new byte[512 * 3];
+            int channels = analogs ? 12 : 1;
+            var file = new byte[512 * 4];
             void Word(int n, short v) => BitConverter.GetBytes(v).CopyTo(file, (n - 1) * 2);
             file[0] = 2; file[1] = 0x50;
-            Word(2, 2); Word(3, 2); Word(4, 1); Word(5, 3); Word(6, 10);
+            Word(2, 2); Word(3, (short)(2 * channels)); Word(4, 1); Word(5, 3); Word(6, 10);
             BitConverter.GetBytes(intData ? 0.5f : -1f).CopyTo(file, 12);
-            Word(9, 3); Word(10, 2);
+            Word(9, 4); Word(10, 2);
             BitConverter.GetBytes(100f).CopyTo(file, 20);
 
-            var p = new List<byte> { 1, 0x50, 1, 84 };
+            var p = new List<byte> { 1, 0x50, 2, 84 };
             void Record(sbyte id, string name, byte[] body)
             {
                 p.Add((byte)name.Length); p.Add((byte)id); p.AddRange(Encoding.ASCII.GetBytes(name));
@@ -62,9 +65,37 @@ namespace Ralralin.Tests.Forms
                 eventsUsed.AddRange(BitConverter.GetBytes((short)3)); eventsUsed.Add(0);
                 Record(2, "USED", eventsUsed.ToArray());
             }
+            if (analogs)
+            {
+                Record(-3, "ANALOG", new byte[] { 0 });
+                var analogLabels = new List<byte> { unchecked((byte)-1), 2, 4, 12 };
+                analogLabels.AddRange(Encoding.ASCII.GetBytes("Fx  Fy  Fz  Mx  My  Mz  EMG1EMG2EMG3EMG4EMG5EMG6"));
+                analogLabels.Add(0);
+                Record(3, "LABELS", analogLabels.ToArray());
+                var analogUnits = new List<byte> { unchecked((byte)-1), 2, 4, 12 };
+                analogUnits.AddRange(Encoding.ASCII.GetBytes("N   N   N   N.m N.m N.m mV  mV  mV  mV  mV  mV  "));
+                analogUnits.Add(0);
+                Record(3, "UNITS", analogUnits.ToArray());
+                var rate = new List<byte> { 4, 0 };
+                rate.AddRange(BitConverter.GetBytes(200f)); rate.Add(0);
+                Record(3, "RATE", rate.ToArray());
+                var scale = new List<byte> { 4, 1, 12 };
+                var offset = new List<byte> { 2, 1, 12 };
+                for (int c = 0; c < channels; c++)
+                {
+                    scale.AddRange(BitConverter.GetBytes(10f));
+                    offset.AddRange(BitConverter.GetBytes((short)1));
+                }
+                scale.Add(0); offset.Add(0);
+                Record(3, "SCALE", scale.ToArray());
+                Record(3, "OFFSET", offset.ToArray());
+                var genScale = new List<byte> { 4, 0 };
+                genScale.AddRange(BitConverter.GetBytes(0.5f)); genScale.Add(0);
+                Record(3, "GEN_SCALE", genScale.ToArray());
+            }
             p.CopyTo(file, 512);
 
-            int pos = 1024;
+            int pos = 1536;
             void Num(float v)
             {
                 byte[] b = intData ? BitConverter.GetBytes((short)v) : BitConverter.GetBytes(v);
@@ -75,7 +106,9 @@ namespace Ralralin.Tests.Forms
                 Num(10 * f + 1); Num(2); Num(3); Num(0);
                 if (f == 1) { Num(0); Num(0); Num(0); Num(-1); }
                 else { Num(100); Num(200 + f); Num(300); Num(0); }
-                Num(f); Num(f + 0.5f * (intData ? 0 : 1));
+                for (int s = 2 * f; s < 2 * f + 2; s++)
+                    for (int c = 0; c < channels; c++)
+                        Num(analogs ? (c + 1) * (s + 1) + 1 : s / 2 + 0.5f * (s % 2) * (intData ? 0 : 1));
             }
             return file;
         }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
@@ -15,34 +16,29 @@ namespace Ralralin.Tests.Forms
         [Fact]
         public void APlateAddedAndEditedInTheSetupGivesItsVariablesForcesAndCentreOfPressure()
         {
-            // one sample of Fx, Fy, Fz (N) then Mx, My, Mz (N.m) on channels 2 to 7
-            var document = new CDocument("walk");
-            document.ChanelTab.AddUpTo(8, "Ch");
-            foreach (CADChannel channel in document.ChanelTab)
-                channel.nbIm = 1;
-            document.ChanelTab.ReserveRequiredSize();
-            short[] values = { 10, -20, 800, 40, -80, 5 };
-            for (int i = 0; i < 6; i++)
-                document.ChanelTab[2 + i].Buffer[0] = values[i];
+            // a C3D file's channels 1 to 6: Fx, Fy, Fz (N) then Mx, My, Mz (N.m), 5 * (c + 1) * (s + 1) at sample s
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false, analogs: true));
             MoviaForm moviaForm = StartMainWindow();
             try
             {
-                DocumentForm documentForm = moviaForm.OpenDocument(document);
+                DocumentForm documentForm = moviaForm.ImportDocFile(path);
+                CDocument document = documentForm.Document;
                 Item(documentForm.MainMenuStrip, "fpSetupMenuItem").PerformClick();
                 Form setup = documentForm.FPSetupForm;
                 ComboBox types = Find<ComboBox>(setup, "plate_type_combox");
                 Assert.Equal(new[] { "GENERIC", "LOGABEX", "AMTI", "KISTLER", "KISTLER_AA", "Standard FP" }, types.Items.Cast<string>());
                 Find<Button>(setup, "plate_button1").PerformClick();
                 types.SelectedItem = "AMTI";
-                Find<NumericUpDown>(setup, "channel_offset_updown").Value = 2;
+                Find<NumericUpDown>(setup, "channel_offset_updown").Value = 0;
                 Find<ComboBox>(setup, "unit_combox").Text = "daN";
                 Find<TextBox>(setup, "geometry_float_box1").Text = "1";
                 Find<TextBox>(setup, "geometry_float_box2").Text = "2";
                 Find<Button>(setup, "action_button1").PerformClick();
 
                 CForcePlate plate = Assert.IsType<CFPAmti>(document.ForcePlates.Single());
-                Assert.Equal(("Fp1", 1, 2), (plate.Name, plate.GetNumberOfFP(), (int)plate.firstChanel));
-                Assert.Equal("daN", document.ChanelTab[2].Unit);
+                Assert.Equal(("Fp1", 1, 0), (plate.Name, plate.GetNumberOfFP(), (int)plate.firstChanel));
+                Assert.Equal("daN", document.ChanelTab[0].Unit);
                 var fz = new CForcePFVar { VarName = "Fz" };
                 var copX = new CPositionPFVar { VarName = "CoPx" };
                 foreach (CForcePlateVar variable in new CForcePlateVar[] { fz, copX })
@@ -52,10 +48,10 @@ namespace Ralralin.Tests.Forms
                     variable.SetInGlocalAxis(true);
                 }
                 fz.SetAxis(2);
-                fz.Calvar(0, out double force);
-                copX.Calvar(0, out double x);
-                // x = -My / Fz in the plate, moved to its origin
-                Assert.Equal((800.0, 1.1), (force, System.Math.Round(x, 6)));
+                fz.Calvar(5, out double force);
+                copX.Calvar(5, out double x);
+                // at the 6th sample, x = -My / Fz = -150 / 90 in the plate, moved to its origin
+                Assert.Equal((90.0, -0.667), (System.Math.Round(force, 3), System.Math.Round(x, 3)));
 
                 // the plate moved in the setup: its variables follow
                 Item(documentForm.MainMenuStrip, "fpSetupMenuItem").PerformClick();
@@ -63,11 +59,12 @@ namespace Ralralin.Tests.Forms
                 Assert.Equal("1", Find<TextBox>(setup, "geometry_float_box1").Text);
                 Find<TextBox>(setup, "geometry_float_box1").Text = "1.5";
                 Find<Button>(setup, "action_button1").PerformClick();
-                copX.Calvar(0, out x);
-                Assert.Equal(1.6, System.Math.Round(x, 6));
+                copX.Calvar(5, out x);
+                Assert.Equal(-0.167, System.Math.Round(x, 3));
             }
             finally
             {
+                File.Delete(path);
                 moviaForm.Close();
                 moviaForm.Dispose();
             }

@@ -17,20 +17,13 @@ namespace Ralralin.Tests.Forms
 		public void TheGeneratorMakesTheMarkersCoordinatesAndVelocitiesAndTheAnalogAndForcePlateVariables()
 		{
 			string c3d = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
-			File.WriteAllBytes(c3d, C3DReaderTests.WriteC3D(false));
+			File.WriteAllBytes(c3d, C3DReaderTests.WriteC3D(false, analogs: true));
 			MoviaForm moviaForm = StartMainWindow();
 			try
 			{
 				DocumentForm documentForm = moviaForm.ImportDocFile(c3d);
 				CDocument document = documentForm.Document;
-				// A plate on the first six channels, one sample each: Fx, Fy, Fz, Mx, My, Mz.
-				document.ChanelTab.AddUpTo(6, "Fp1");
-				foreach (CADChannel channel in document.ChanelTab)
-					channel.nbIm = 1;
-				document.ChanelTab.ReserveRequiredSize();
-				short[] values = { 10, -20, 800, 40, -80, 5 };
-				for (int i = 0; i < 6; i++)
-					document.ChanelTab[i].Buffer[0] = values[i];
+				// A plate on the file's first six channels: Fx, Fy, Fz, Mx, My, Mz.
 				document.ForcePlates.Add(new CForcePlate(document, 0));
 
 				Item(documentForm.MainMenuStrip, "generateVariablesMenuItem").PerformClick();
@@ -45,7 +38,7 @@ namespace Ralralin.Tests.Forms
 				Find<CheckBox>(form, "checkBox16").Checked = false;
 				Find<Button>(form, "button1").PerformClick();
 
-				Assert.Equal(new[] { "HEEL X", "HEEL X v", "TOE X", "TOE X v", "Fp1.1", "Fp1.2", "Fp1.3", "Fp1.4", "Fp1.5", "Fp1.6", "Forces.Fp0.Lz.Fp0" },
+				Assert.Equal(new[] { "HEEL X", "HEEL X v", "TOE X", "TOE X v", "Fx", "Fy", "Fz", "Mx", "My", "Mz", "EMG1", "EMG2", "EMG3", "EMG4", "EMG5", "EMG6", "Forces.Fp0.Lz.Fp0" },
 					document.Variables.GetVariablesNames());
 				// HEEL's x is 1, 11, 21 over the frames at 100 Hz.
 				CVariable x = document.Variables.GetVarByName("HEEL X"), v = document.Variables.GetVarByName("HEEL X v");
@@ -57,8 +50,8 @@ namespace Ralralin.Tests.Forms
 				Assert.False(v.Calvar(v.NuEchIm(2), out _));
 				CVariable fz = document.Variables.GetVarByName("Forces.Fp0.Lz.Fp0");
 				Assert.True(fz.Calvar(0, out double force));
-				Assert.Equal(800.0, force, 6);
-				Assert.Equal("11 variables generated", Find<Label>(form, "label1").Text);
+				Assert.Equal(15.0, force, 3);
+				Assert.Equal("17 variables generated", Find<Label>(form, "label1").Text);
 
 				// Opened again, the generator shows the options chosen.
 				Find<Button>(form, "button2").PerformClick();

@@ -124,7 +124,7 @@ namespace Ralralin.Tests.Forms
                 Assert.Equal(1, ((CAnalogVar)analog).ChannelNumber);
                 Assert.Equal("mV", ((CAnalogVar)analog).Unit);
                 Assert.True(analog.Calvar(1, out double value));
-                Assert.Equal(200e-6, value, 9);
+                Assert.Equal(200.0, value);
 
                 // Selected again, its editor shows the channel and the unit.
                 Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedIndex = 0;

@@ -149,9 +149,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 				// read as flat zero.
 				if ( cadChannel.Data != null && index < cadChannel.Data.Length )
 				{
-					// Scales the raw element by 1e-6; a stored 2,500,000 gives 2.5 in volts, the
-					// unit GetUnitBaseName reports.
-					valeur = cadChannel.Data[index] * 1.0e-6;
+					// The stored sample times the channel's sensitivity: the value in the channel's unit.
+					valeur = cadChannel.Data[index] * cadChannel.Sensitivity;
 					return true;
 				}
 				valeur = 0;
