@@ -683,7 +683,7 @@ namespace Ralralin.Document_Forms
             }
             if (footscanControl == null || footscanControl.IsDisposed)
             {
-                footscanControl = new FootscanUserControl { Dock = DockStyle.Fill };
+                footscanControl = new FootscanUserControl { Dock = DockStyle.Fill, Kind = ControlKind.Normal };
                 Form footscanForm = new Form { Text = "Footscan - " + Text, Size = new Size(640, 480) };
                 footscanForm.Controls.Add(footscanControl);
                 AddOwnedForm(footscanForm);

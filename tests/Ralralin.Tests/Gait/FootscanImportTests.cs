@@ -58,10 +58,16 @@ namespace Ralralin.Tests.Gait
 
                 Answering(path, Item(documentForm.MainMenuStrip, "footscanMenuItem").PerformClick);
                 Assert.Equal(200, document.Footscan.Steps.Single().pressures[0][1, 1]);
-                Control plate = documentForm.OwnedForms.SelectMany(f => Hosted<FootscanUserControl>(f)).Single().Controls.Find("panel1", true).Single();
+                FootscanUserControl view = documentForm.OwnedForms.SelectMany(f => Hosted<FootscanUserControl>(f)).Single();
+                Control plate = view.Controls.Find("panel1", true).Single();
                 // the heaviest frame's pressure is drawn at the top of the scale (red)
                 using (Bitmap drawn = Drawn(plate))
                     Assert.True(Shows(drawn, Color.FromArgb(255, 0, 0)));
+                // its toolbar shows, and Detect events of its context menu finds the step's start and end (frames 10 and 12)
+                Assert.True(view.Controls.Find("toolStrip1", true).Single().Visible);
+                plate.ContextMenuStrip.Items["toolStripMenuItem1"].PerformClick();
+                Assert.Equal(new[] { 0.1, 0.12 }, document.Footscan.Events.Select(e => System.Math.Round(e.time, 3)));
+                Assert.Equal("2 events", ((StatusStrip)view.Controls.Find("statusStrip1", true).Single()).Items["eventsStatusLabel"].Text);
 
                 Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
                 // at 0 s the left foot is down: its footprint is filled
