@@ -454,6 +454,9 @@ namespace Ralralin.UserControls
             foreach (var average in new[] { LeftSide, RightSide })
                 if (average != null)
                     AddAverageRow(average);
+            // the global parameters under headings of their own
+            if (LeftGlobalParams != null || RightGlobalParams != null)
+                averagesDataGridView.Rows[averagesDataGridView.Rows.Add("", "Steps", "Distance", "Duration", "Speed", "Cadence")].DefaultCellStyle = averagesDataGridView.ColumnHeadersDefaultCellStyle;
             foreach (var global in new[] { LeftGlobalParams, RightGlobalParams })
                 if (global != null)
                     AddGlobalParamRow(global);

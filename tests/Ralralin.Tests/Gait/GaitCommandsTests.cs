@@ -197,9 +197,9 @@ namespace Ralralin.Tests.Gait
                 DataGridView supports = SupportsGrid(moviaForm);
                 Assert.Equal(6, supports.Rows.Count);
                 Assert.Equal("2.057", supports.Rows[0].Cells["StrideLength"].Value);
-                // each side's averages and its global parameters (steps, speed, cadence)
+                // each side's averages, then the headings of the global parameters and each side's (steps, speed, cadence)
                 DataGridView averages = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1);
-                Assert.Equal(4, averages.Rows.Count);
+                Assert.Equal(5, averages.Rows.Count);
             }
             finally
             {

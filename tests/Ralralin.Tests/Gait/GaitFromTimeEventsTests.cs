@@ -37,7 +37,7 @@ namespace Ralralin.Tests.Gait
                 DataGridView supports = Hosted<DataGridView>(report).First(), summary = Hosted<DataGridView>(report).ElementAt(1);
                 Assert.Equal("0.620", supports.Rows[0].Cells["Stance"].Value);
                 Assert.Equal("2.200", supports.Rows[0].Cells["StrideLength"].Value);
-                Assert.Equal("109.1", summary.Rows[2].Cells[5].Value);
+                Assert.Equal(("Cadence", "109.1"), (summary.Rows[2].Cells[5].Value, summary.Rows[3].Cells[5].Value));
 
                 // without events, or without heel markers, the window says why
                 DocumentForm empty = moviaForm.OpenDocument(new CDocument("empty"));

@@ -47,14 +47,12 @@ namespace Ralralin.Tests.Gait
                 Assert.Equal("1.400", supports.Rows[0].Cells["StrideLength"].Value);
                 // the last left support has no following one: no stride
                 Assert.Equal("-", supports.Rows[4].Cells["Stride"].Value);
-                // averages of each side, then their global parameters (steps, travel in m, duration in s, speed in m/s, cadence)
-                Assert.Equal(4, averages.Rows.Count);
+                // averages of each side, then their global parameters under their own headings (travel in m, duration in s, speed in m/s)
+                Assert.Equal(5, averages.Rows.Count);
                 Assert.StartsWith("1.200", (string)averages.Rows[0].Cells["Stride"].Value);
-                Assert.Equal("3", averages.Rows[2].Cells[1].Value);
-                Assert.Equal("2.800", averages.Rows[2].Cells[2].Value);
-                Assert.Equal("2.400", averages.Rows[2].Cells[3].Value);
-                Assert.Equal("1.167", averages.Rows[2].Cells[4].Value);
-                Assert.Equal("100.0", averages.Rows[2].Cells[5].Value);
+                var headings = averages.Rows[2].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToList();
+                Assert.Equal(new[] { "3", "2.800", "2.400", "1.167", "100.0" },
+                    new[] { "Steps", "Distance", "Duration", "Speed", "Cadence" }.Select(h => averages.Rows[3].Cells[headings.IndexOf(h)].Value));
             }
         }
 
