@@ -244,7 +244,7 @@ namespace Ralralin.DocClasses {
       /// A channel as stored in a channels file record (see Channel).
       /// </summary>
       public CADChannel(CDocument theDoc, int nuvoie, string name, string unit, string unityMat, string ordinateFormula, short rawFormat, short rawData8bit,
-        int computedFrequency, int checkStatus, int voltageRange, int sensitivity, int inverted, int invertedStim, int nbIm, int delay,
+        int computedFrequency, int checkStatus, int voltageRange, double sensitivity, int inverted, int invertedStim, int nbIm, int delay,
         double voltageMin, double voltageMax, int calad, int usedClock) : this(theDoc)
       {
         channel = nuvoie;

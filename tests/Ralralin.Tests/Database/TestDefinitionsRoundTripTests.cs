@@ -47,6 +47,7 @@ namespace Ralralin.Tests.Database
                 document.ChanelTab.Clear();
                 document.ChanelTab.AddUpTo(1, "EMG");
                 document.ChanelTab[0].Buffer = new short[] { 100, -200, 300 };
+                document.ChanelTab[0].Sensitivity = 0.5;
                 document.RegisterOrReplaceVariable(new CAnalogVar { VarName = "emg", ChannelNumber = 0 });
                 document.RegisterOrReplaceVariable(new CDistanceVar { VarName = "foot", Marker1Name = "HEEL", Marker2Name = "TOE" });
                 document.RegisterOrReplaceVariable(new CCoor3DVar { VarName = "heelY", MarkerName = "HEEL", Axis = 1 });
@@ -70,7 +71,7 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new[] { "Knee", "emg", "foot", "heelY" }, reopened.Variables.GetVariablesNames());
                 // The imported values, the analog samples and the markers' positions come back.
                 Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
-                Assert.Equal(new[] { 100.0, -200, 300 }, Values(reopened, "emg"));
+                Assert.Equal(new[] { 50.0, -100, 150 }, Values(reopened, "emg"));
                 Assert.Equal(new[] { Math.Sqrt(99 * 99 + 198 * 198 + 297 * 297), double.NaN, Math.Sqrt(79 * 79 + 200 * 200 + 297 * 297) }, Values(reopened, "foot"));
                 Assert.Equal(new[] { 2.0, 2, 2 }, Values(reopened, "heelY"));
                 Assert.Equal(4, reopened.GetNbImage());

@@ -919,7 +919,7 @@ namespace Ralralin.DocClasses.AD_Classes
                     // appends without clearing, so loading into a non-empty array keeps the
                     // existing channels.
                     this.Add(new CADChannel(theDoc, p, channel.name, channel.unit, channel.unity_mat, channel.ordinate_formule,
-                        channel.rawFormat, channel.RawData_8_bit, (int)channel.computed_freq, (int)channel.check_status, (int)channel.voltageRange, (int)channel.sensitivity_mat,
+                        channel.rawFormat, channel.RawData_8_bit, (int)channel.computed_freq, (int)channel.check_status, (int)channel.voltageRange, channel.sensitivity_mat,
                         (int)channel.inverted, (int)channel.inverted_stim, (int)channel.nbIm, 0, channel.voltage_min, channel.voltage_max, 0, (int)channel.used_clock));
                 }
                 // Only the first record supplies the range values; with a count of zero nothing is
