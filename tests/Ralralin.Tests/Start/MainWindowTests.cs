@@ -51,6 +51,12 @@ namespace Ralralin.Tests.Start
 
                 Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
                 Assert.True(moviaForm.CaptureSequencer.Visible);
+                // its steps, their options and its buttons each have their own place in the window
+                Control[] sequencerControls = moviaForm.CaptureSequencer.Controls.Cast<Control>().ToArray();
+                Assert.Equal(8, sequencerControls.Length);
+                Assert.All(sequencerControls, c => Assert.True(moviaForm.CaptureSequencer.ClientRectangle.Contains(c.Bounds), c.Name));
+                Assert.All(sequencerControls, c => Assert.DoesNotContain(sequencerControls, o => o != c && o.Bounds.IntersectsWith(c.Bounds)));
+                ((Button)moviaForm.CaptureSequencer.Controls["btSetup"]).PerformClick();
 
                 // The database setup is a dialog: it is closed as soon as it shows.
                 bool dbSetupShown = false;

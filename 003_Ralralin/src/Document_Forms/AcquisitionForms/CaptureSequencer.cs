@@ -208,6 +208,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		{
 			Name = ExportVarDocAct.ActionTypeName;
 			Description = "Exports variables to file.";
+			setupObject = new ExportVarSetup();
 		}
 
 		public CVarArray SrcVariables
