@@ -25,8 +25,20 @@ namespace Ralralin.Tests.Wireless
                 // a column of labels, then the name and range of each channel transmitted over two columns
                 Item(documentForm.MainMenuStrip, "blueChannelsMenuItem").PerformClick();
                 DataGridView setup = Grid(documentForm.BlueChannelsSetupForm);
-                Assert.Equal(new[] { "EMG1", "EMG2", "EMG3", "EMG4" },
-                    setup.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.Index % 2 == 1).Select(c => setup.Rows[0].Cells[c.Index].Value));
+                object[] Shown() => setup.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.Index % 2 == 1).Select(c => setup.Rows[0].Cells[c.Index].Value).ToArray();
+                Assert.Equal(new[] { "EMG1", "EMG2", "EMG3", "EMG4" }, Shown());
+
+                // the buttons beside the grid scroll the channels shown, one at a time, as far as the last one
+                Button next = (Button)documentForm.BlueChannelsSetupForm.Controls["bt_DownChannels"], previous = (Button)documentForm.BlueChannelsSetupForm.Controls["bt_UpChannels"];
+                Assert.False(setup.Bounds.IntersectsWith(next.Bounds) || setup.Bounds.IntersectsWith(previous.Bounds));
+                next.PerformClick();
+                next.PerformClick();
+                Assert.Equal(new[] { "EMG3", "EMG4" }, Shown());
+                next.PerformClick();
+                next.PerformClick();
+                Assert.Equal(new[] { "EMG4" }, Shown());
+                previous.PerformClick();
+                Assert.Equal(new[] { "EMG3", "EMG4" }, Shown());
 
                 Item(documentForm.MainMenuStrip, "blueCalibratorMenuItem").PerformClick();
                 DataGridView calibration = Grid(documentForm.BlueChannelsCalibratorForm);

@@ -25,6 +25,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 		
 		System.Collections.Generic.List<int> mDisplayedBlueChannelsList = new System.Collections.Generic.List<int>();
 		bool mDisplayedBlueChannelsListIsValid;
+		int mFirstShownChannel;
 		
 		VisualStyleButtonColumnHeaderCell mLastClickedButtonCell;
 		
@@ -109,6 +110,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 			// The list is rebuilt from scratch. Only channels flagged for Bluetooth transmission
 			// get columns, packed left with no gaps.
 			mDisplayedBlueChannelsList.Clear();
+			mFirstShownChannel = 0;
 			for( numBlueChannel=0; numBlueChannel<numChannels; numBlueChannel++ )
 			{
 				try
@@ -226,6 +228,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
         /// </summary>
         void bt_DownChannels_Click(object sender, System.EventArgs e)
 		{
+			ShowChannelsFrom(mFirstShownChannel + 1);
         }
 
 		//*************************************************************************************
@@ -234,7 +237,19 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 		/// </summary>
 		void bt_UpChannels_Click(object sender, System.EventArgs e)
 		{
+			ShowChannelsFrom(mFirstShownChannel - 1);
         }
+
+		/// <summary>
+		/// Shows the displayed channels from the one at first in mDisplayedBlueChannelsList on (kept within the
+		/// list), those before it hidden.
+		/// </summary>
+		void ShowChannelsFrom(int first)
+		{
+			mFirstShownChannel = Math.Max(0, Math.Min(first, mDisplayedBlueChannelsList.Count - 1));
+			for (int column = 1; column <= 2 * mDisplayedBlueChannelsList.Count; column++)
+				dataGridView1.Columns[column].Visible = (column - 1) / 2 >= mFirstShownChannel;
+		}
         #endregion
         
 		//*************************************************************************************
@@ -440,13 +455,17 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 			// 
 			// bt_UpChannels
 			// 
+			this.bt_UpChannels.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.bt_UpChannels.Name = "bt_UpChannels";
+			this.bt_UpChannels.Text = "Previous channels";
 			this.bt_UpChannels.UseVisualStyleBackColor = true;
 			this.bt_UpChannels.Click += new System.EventHandler(this.bt_UpChannels_Click);
 			// 
 			// bt_DownChannels
 			// 
+			this.bt_DownChannels.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.bt_DownChannels.Name = "bt_DownChannels";
+			this.bt_DownChannels.Text = "Next channels";
 			this.bt_DownChannels.UseVisualStyleBackColor = true;
 			this.bt_DownChannels.Click += new System.EventHandler(this.bt_DownChannels_Click);
 			// 
