@@ -281,9 +281,9 @@ namespace Ralralin.Documents.Gait
             }
 
             // get accelerations synchronized
-            var pAccelGCS = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_GCS);
-            var pAccelLCSL = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_SCS + "(" + leftSensor + ")");
-            var pAccelLCSR = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_SCS + "(" + rightSensor + ")");
+            var pAccelGCS = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_GCS, filterCutOff: filterCutOff);
+            var pAccelLCSL = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_SCS + "(" + leftSensor + ")", filterCutOff: filterCutOff);
+            var pAccelLCSR = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_SCS + "(" + rightSensor + ")", filterCutOff: filterCutOff);
 
             // get rotations
             var pRotSCSL = leftSensor.GetVariableByNameEx("");
@@ -326,7 +326,7 @@ namespace Ralralin.Documents.Gait
             }
 
             // get accelerations synchronized
-            var pAccelGCS = IMUDoc.GetVariableByNameEx(CsGlobals.sCWlAcceleration_GCS);
+            var pAccelGCS = IMUDoc.GetSynchronizedVariable(CsGlobals.sCWlAcceleration_GCS, filterCutOff: filterCutOff);
             // extracts rotations from documents
             var pRotGCS = pelvis.GetVariableByNameEx("");
 
