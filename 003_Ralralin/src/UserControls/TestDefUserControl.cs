@@ -496,15 +496,22 @@ namespace Ralralin.UserControls
         }
 
         /// <summary>
-        /// First throws if no test has this id. The Edit button is disabled once the editable lists
-        /// are filled.
+        /// The stored test is read with its patient and shown: its date, description (reference),
+        /// comment, photo and recording's figures; edits go to the test. The Edit button is disabled
+        /// once the editable lists are filled.
         /// </summary>
         public void EditTest(int idTest)
         {
             _editable = true;
 
-            _test = GetDbContext().Tests.First(t => t.TestId == idTest);
+            _test = GetDbContext().GetTestFrom(idTest);
             GetTestEditables();
+            dtpTestDate.DateTime = _test.DateTimeCreation;
+            txtDescription.DataBindings.Add(nameof(TextBox.Text), _test, nameof(Test.Reference), false, DataSourceUpdateMode.OnPropertyChanged);
+            richTextBox1.DataBindings.Add(nameof(RichTextBox.Text), _test, nameof(Test.Comment), false, DataSourceUpdateMode.OnPropertyChanged);
+            pbPhoto.Image = _test.PhotoToDisplay;
+            foreach ((Label label, object value) in new (Label, object)[] { (label3, _test.TestId), (label6, _test.Patient?.FullName), (label11, _test.Duration), (label12, _test.Frequency), (label13, _test.VideoCount), (label14, _test.Marker3DCount), (label15, _test.ForcesPlatesCount) })
+                label.Text += ": " + value;
 
             btnEdit.Enabled = false;
 

@@ -174,7 +174,10 @@ namespace Ralralin.UserControls
 				return;
 			EditTestUC = new TestDefUserControl(true) { Dock = DockStyle.Fill };
 			Form window = new Form { Text = btnEditTest.Text + " " + current.TestId, Size = new System.Drawing.Size(900, 640) };
-			window.Controls.Add(EditTestUC);
+			// The test's host tells the control that the test is being edited.
+			TestUserControl host = new TestUserControl { TestType = TestType.InEdition, Dock = DockStyle.Fill };
+			host.Controls.Add(EditTestUC);
+			window.Controls.Add(host);
 			EditTestUC.EditingEnded += (s, a) => { window.Close(); dsTestsRefresh(); };
 			window.FormClosed += (s, a) => EditTestUC = null;
 			window.Show(FindForm());

@@ -10,6 +10,7 @@ using Ralralin.DocClasses;
 using Ralralin.Document_Forms;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Database.DatabaseWindows;
 
 namespace Ralralin.Tests.Database
 {
@@ -17,7 +18,7 @@ namespace Ralralin.Tests.Database
     /// A test's document saved through its window and read back, and the tests manager's list.
     /// </summary>
     [Collection("Database")]
-    public class TestDocumentTests
+    public class TestDocumentTests : IClassFixture<PostgresServer>
     {
         static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
@@ -106,10 +107,12 @@ namespace Ralralin.Tests.Database
             }
         }
 
-        [Fact]
-        public void TheTestsManagerListsTheTestsKeepsThoseOfTheChosenPatientOpensAndDeletesOne()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheTestsManagerListsTheTestsKeepsThoseOfTheChosenPatientOpensEditsAndDeletesOne(bool postgres)
         {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            UseNewDatabase(postgres, DatabaseSetup.NewFolder());
             using (var db = new EFcBioModel())
             {
                 db.NewTest(NewTest(new Patient("Ada", "Lovelace"), new DateTime(2026, 1, 1)));
@@ -134,6 +137,17 @@ namespace Ralralin.Tests.Database
 
                 Field<Button>(manager, "btnViewTest").PerformClick();
                 Assert.Equal(new DateTime(2026, 1, 3), opened.DateTimeCreation);
+
+                // Edit shows the test in its window; Save stores the changed comment once the user agrees, and closes it.
+                Field<Button>(manager, "btnEditTest").PerformClick();
+                var editor = Field<TestDefUserControl>(manager, "EditTestUC");
+                Form window = editor.FindForm();
+                Assert.Equal(new DateTime(2026, 1, 3), Field<DateTimePickerPictButUserControl>(editor, "dtpTestDate").DateTime);
+                Field<RichTextBox>(editor, "richTextBox1").Text = "limping";
+                Answer(() => Field<Button>(editor, "button1").PerformClick(), f => f.Modal, box => Press(box, "Yes"));
+                Assert.True(window.IsDisposed);
+                using (var db = new EFcBioModel())
+                    Assert.Equal("limping", db.Test.Single(t => t.DateTimeCreation == new DateTime(2026, 1, 3)).Comment);
 
                 // Delete asks first; the answer here is OK.
                 var answer = new Timer { Interval = 100 };
