@@ -18,19 +18,14 @@ namespace Ralralin.DB
         public static void RecordSpatioTempParams(Test test, AverageSupport leftAverageSupport, AverageSupport rightAverageSupport)
         {
             // Each side holds up to 20 values per parameter; the same 20 fixes the padding and the
-            // Data0..Data19 fields below.
-            var parametersLeft = SpatioTempParam.Create(Side.Left, 20, test);
-            var parametersRight = SpatioTempParam.Create(Side.Right, 20, test);
-            RalralinDB.db.SpatioTempParam.Add(parametersLeft);
-            RalralinDB.db.SpatioTempParam.Add(parametersRight);
-            // Saving first gives both rows their generated SpatioTempParamId before that value is
-            // copied into each RealData4 below.
-            RalralinDB.db.SaveChanges();
+            // Data0..Data19 fields below. The rows and their values are stored with the test, when
+            // it is saved.
+            var parametersLeft = new SpatioTempParam(Side.Left, 20, test);
+            var parametersRight = new SpatioTempParam(Side.Right, 20, test);
 
             int i = 0;
             // Column numbers follow the order in which reflection returns the properties, counting
             // only those that hold a Parameter, so null or non-Parameter properties use no number.
-            // The rows added here are not saved in this method.
             foreach(var l in leftAverageSupport.GetType().GetProperties().Where(p => p.PropertyType == typeof(Parameter)))
             {
                 var oName = l.GetValue(leftAverageSupport) as Parameter;
@@ -61,6 +56,13 @@ namespace Ralralin.DB
                 parametersRight.Parameters.Add(new RealData4() { SpatioTempParamId = parametersRight.SpatioTempParamId, Column = i++, Data0 = parameterDatas[0], Data1 = parameterDatas[1], Data2 = parameterDatas[2], Data3 = parameterDatas[3], Data4 = parameterDatas[4], Data5 = parameterDatas[5], Data6 = parameterDatas[6], Data7 = parameterDatas[7], Data8 = parameterDatas[8], Data9 = parameterDatas[9], Data10 = parameterDatas[10], Data11 = parameterDatas[11], Data12 = parameterDatas[12], Data13 = parameterDatas[13], Data14 = parameterDatas[14], Data15 = parameterDatas[15], Data16 = parameterDatas[16], Data17 = parameterDatas[17], Data18 = parameterDatas[18], Data19 = parameterDatas[19], ParameterName = oName.parameterName });
         
             }
+
+            // Then each side's mean of every support parameter found (stance, swing, stride length...), in the
+            // columns that follow.
+            foreach ((SpatioTempParam parameters, AverageSupport average) in new[] { (parametersLeft, leftAverageSupport), (parametersRight, rightAverageSupport) })
+                for (int p = 0; p < (int)SupportParameters.ParamsCount; p++)
+                    if (average.Parameters[p] is double mean && !double.IsNaN(mean) && !double.IsInfinity(mean))
+                        parameters.Parameters.Add(new RealData4 { Column = parameters.Parameters.Count, ParameterName = ((SupportParameters)p).ToString(), Data0 = (decimal)mean });
         }
 
         /// <summary>

@@ -1,11 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.EntityFrameworkCore;
 using Ralralin.DB;
 using Ralralin.DB.Forms;
-using GaitDoc = Ralralin.DocClasses.Gait;
+using Ralralin.Document_Forms;
 using Xunit;
 using static Ralralin.Tests.Database.DatabaseWindows;
 using static Ralralin.Tests.Start.MainWindowTests;
@@ -15,13 +14,21 @@ namespace Ralralin.Tests.Database
     [Collection("Database")]
     public class GaitReferenceBuilderTests : IClassFixture<PostgresServer>
     {
-        static Test WalkWithGaitResults(string lastName, double speed, decimal cycle)
+        /// <summary>
+        /// A walk of a patient, a stride every stride (s), analysed by Gait > From time events and saved from its
+        /// document window.
+        /// </summary>
+        static void SaveWalk(MoviaForm moviaForm, string lastName, float stride)
         {
             Test test = Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", lastName));
-            FootSupport.RecordFootSupports(test, new List<GaitDoc.FootSupport> { new GaitDoc.FootSupport(new GaitDoc.FootContactWindow(1.0, 1.6, "L1") { Side = GaitDoc.Side.Left }) });
-            GlobalGaitParam.RecordGlobalGaitParameters(test, null, new GaitDoc.GlobalGaitParam { Side = GaitDoc.Side.Right, StepsCount = 12, Speed = speed });
-            new SpatioTempParam(Side.Left, 20, test).Parameters.Add(new RealData4 { Column = 0, ParameterName = "GaitCycle", Data0 = cycle });
-            return test;
+            test.UpdateDoc();
+            test.Document.TestDoc = test;
+            Gait.GaitCommandsTests.AddGaitTimeEvents(test.Document, stride);
+            DocumentForm documentForm = moviaForm.OpenDocument(test.Document);
+            test.DocumentContainer = documentForm;
+            Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
+            Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
+            documentForm.Close();
         }
 
         [Theory]
@@ -30,15 +37,12 @@ namespace Ralralin.Tests.Database
         public void AReferenceIsBuiltFromTheGaitResultsOfTheChosenTestsStoredAndListed(bool postgres)
         {
             UseNewDatabase(postgres, DatabaseSetup.NewFolder());
-            using (var db = new EFcBioModel())
-            {
-                db.NewTest(WalkWithGaitResults("Lovelace", 1.0, 1.0m));
-                db.NewTest(WalkWithGaitResults("Byron", 1.4, 1.2m));
-                db.NewTest(WalkWithGaitResults("Turing", 2.0, 0.9m));
-            }
             MoviaForm moviaForm = StartMainWindow();
             try
             {
+                SaveWalk(moviaForm, "Lovelace", 1.0f);
+                SaveWalk(moviaForm, "Byron", 1.2f);
+                SaveWalk(moviaForm, "Turing", 1.6f);
                 Answer<GaitRefBuilderForm>(() => Item(moviaForm.MainMenuStrip, "gaitRefMenuItem").PerformClick(), form =>
                 {
                     DataGridView tests = Field<DataGridView>(form, "dataGridView1");
@@ -59,8 +63,9 @@ namespace Ralralin.Tests.Database
             {
                 GaitReference reference = db.GetGaitReference("Adults");
                 Assert.Equal(2, reference.TestCount);
-                Assert.Equal(1.2, reference.Speed.Value, 6);
-                Assert.Equal(1.1m, reference.SpatioTempParamRefs.Single(s => s.Side == Side.Left).Parameters.Single().Data0);
+                // the 6 m walks last 3 s and 3.5 s; their left strides, 1 s and 1.2 s
+                Assert.Equal((6 / 3.0 + 6 / 3.5) / 2, reference.Speed.Value, 5);
+                Assert.Equal(1.1, (double)reference.SpatioTempParamRefs.Single(s => s.Side == Side.Left).Parameters.Single(p => p.ParameterName == "Stride").Data0, 5);
                 Assert.Equal(2, db.GaitRefTests.Count(g => g.GaitReference_Id == reference.GaitReferenceId));
             }
         }

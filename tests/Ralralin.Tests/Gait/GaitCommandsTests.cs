@@ -44,6 +44,19 @@ namespace Ralralin.Tests.Gait
             return doc;
         }
 
+        /// <summary>
+        /// Three contacts of 0.5 s on each foot, one a stride (s), the right ones half a stride after the left ones.
+        /// </summary>
+        internal static void AddGaitTimeEvents(CDocument document, float stride = 1.2f)
+        {
+            foreach (var (side, first) in new[] { ("Left", 0f), ("Right", stride / 2) })
+                for (int i = 0; i < 3; i++)
+                {
+                    document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + stride * i, "Gait"));
+                    document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + stride * i + 0.5f, "Gait"));
+                }
+        }
+
         [Fact]
         public void GaitFromTheChosenMarkersShowsEachWholeSupportInTheWorkspace()
         {
@@ -130,13 +143,7 @@ namespace Ralralin.Tests.Gait
                     test = db.Test.Find(testId);
                 test.UpdateDoc();
                 test.Document.TestDoc = test;
-                // contacts of 0.5 s every 1.2 s, the right ones 0.6 s after the left ones
-                foreach (var (side, first) in new[] { ("Left", 0f), ("Right", 0.6f) })
-                    for (int i = 0; i < 3; i++)
-                    {
-                        test.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + 1.2f * i, "Gait"));
-                        test.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + 1.2f * i + 0.5f, "Gait"));
-                    }
+                AddGaitTimeEvents(test.Document);
                 DocumentForm documentForm = moviaForm.OpenDocument(test.Document);
 
                 Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
@@ -181,12 +188,7 @@ namespace Ralralin.Tests.Gait
                 view.PerformClick();
                 Assert.Empty(Hosted<GaitReportUserControl>(moviaForm));
                 DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
-                foreach (var (side, first) in new[] { ("Left", 0f), ("Right", 0.6f) })
-                    for (int i = 0; i < 3; i++)
-                    {
-                        documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + 1.2f * i, "Gait"));
-                        documentForm.Document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + 1.2f * i + 0.5f, "Gait"));
-                    }
+                AddGaitTimeEvents(documentForm.Document);
                 Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
                 documentForm.Close();
