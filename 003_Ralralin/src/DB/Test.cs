@@ -724,12 +724,13 @@ namespace Ralralin.DB
         }
 
         /// <summary>
-        /// The document's markers, plans, variables and graphs go into the record's definitions, in
-        /// place of those it held.
+        /// The document's markers, plans, variables, graphs, sticks and dynamic measures go into the
+        /// record's definitions, in place of those it held.
         /// </summary>
         private void PutDefinitionsTo(DocRecord record)
         {
-            var definitions = new[] { (DefinitionTypes.Markers, Document.MarkersDef.ToXmlBinary()), (DefinitionTypes.Plans, Document.Plans.ToXmlBinary()), (DefinitionTypes.Variables, Document.Variables.ToXmlBinary()), (DefinitionTypes.Graphs, Document.Graphs.ToXmlBinary()) };
+            var definitions = new[] { (DefinitionTypes.Markers, Document.MarkersDef.ToXmlBinary()), (DefinitionTypes.Plans, Document.Plans.ToXmlBinary()), (DefinitionTypes.Variables, Document.Variables.ToXmlBinary()), (DefinitionTypes.Graphs, Document.Graphs.ToXmlBinary()),
+                (DefinitionTypes.Segments, Document.Segments.ToXmlBinary()), (DefinitionTypes.DynamicMeasures, Document.DynMeasures.ToXmlBinary()) };
             foreach ((DefinitionTypes type, byte[] data) in definitions)
             {
                 DocDefinition definition = record.DocDefinitionSet?.FirstOrDefault(d => d.DefType == type);
@@ -800,7 +801,7 @@ namespace Ralralin.DB
         /// <summary>
         /// The document gets back the markers, plans, variables and graphs saved with the test, in
         /// that order: plans and variables name markers, variables name plans, graphs name
-        /// variables.
+        /// variables; then its sticks and dynamic measures.
         /// </summary>
         public void LoadDefinitions(EFcBioModel dbContext)
         {
@@ -817,6 +818,12 @@ namespace Ralralin.DB
             DocDefinition graphs = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Graphs);
             if (graphs != null)
                 Document.Graphs.LoadFromXml(graphs.Data, Document, true);
+            DocDefinition segments = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Segments);
+            if (segments != null)
+                Document.Segments.LoadFromXml(segments.Data, true);
+            DocDefinition dynamicMeasures = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.DynamicMeasures);
+            if (dynamicMeasures != null)
+                Document.DynMeasures.LoadFromXml(dynamicMeasures.Data, true);
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Ralralin.DB;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Graph_Classes;
+using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.DocClasses.Plan_classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
@@ -24,7 +25,7 @@ namespace Ralralin.Tests.Database
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void ATestSavedFromItsWindowOpensFromTheTestsManagerWithItsDataVariablesPlansAndGraphs(bool postgres)
+        public void ATestSavedFromItsWindowOpensFromTheTestsManagerWithItsDataVariablesPlansGraphsSticksAndDynamicMeasures(bool postgres)
         {
             UseNewDatabase(postgres, DatabaseSetup.NewFolder());
             Patient patient;
@@ -50,6 +51,8 @@ namespace Ralralin.Tests.Database
                 document.RegisterOrReplaceVariable(new CCoor3DVar { VarName = "heelY", MarkerName = "HEEL", Axis = 1 });
                 document.Plans.Add(new CPlan(document) { Name = "sole", Marker1 = 1, Marker2 = 2, Marker3 = 1 });
                 document.Graphs.CreateMultiVarGraph(document, document.Variables.Cast<CVariable>().ToList(), true, false, "feet");
+                document.Batons.Add(new Baton(1, 2, System.Drawing.Color.Blue));
+                document.DynMeasures.Add(document, new DynAngle3Pts());
                 Test test = Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, patient);
                 document.TestDoc = test;
                 test.Document = document;
@@ -80,6 +83,9 @@ namespace Ralralin.Tests.Database
                 var feet = Assert.IsType<CMultiVarGraph>(Assert.Single(reopened.Graphs.Cast<CGraph>()));
                 Assert.Equal("feet", feet.Name);
                 Assert.Equal(reopened.Variables.Cast<CVariable>(), feet.List);
+                Baton shin = Assert.Single(reopened.Batons.Cast<Baton>());
+                Assert.Equal(new[] { 1, 2, System.Drawing.Color.Blue.ToArgb() }, new[] { shin.Number1, shin.Number2, shin.Color.ToArgb() });
+                Assert.IsType<DynAngle3Pts>(Assert.Single(reopened.DynMeasures));
 
                 // Saved again, the test keeps its plans as they are now.
                 reopened.Plans.Clear();
