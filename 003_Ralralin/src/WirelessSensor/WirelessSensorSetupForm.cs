@@ -135,7 +135,7 @@ namespace Ralralin.WirelessSensor
 							{
 								failures.Add("Yost: " + port + " does not open (" + e.Message + ")");
 							}
-						yost = new WlYost();
+						yost = WlSensorList.Yost ?? new WlYost();
 						using (var detected = new ManualResetEventSlim())
 						{
 							if (!yost.Init(list, detected.Set))
@@ -320,7 +320,7 @@ namespace Ralralin.WirelessSensor
 			}
 		}
 
-		/// <summary>The document's sensors become those of a setup file.</summary>
+		/// <summary>The document's sensors become those of a setup file, and their channels the document's variables.</summary>
 		public void LoadSetup(string fileName)
 		{
 			StopStreaming();
@@ -333,7 +333,7 @@ namespace Ralralin.WirelessSensor
 				else
 					thisDoc.WirelessSensors.Clear();
 			FillList();
-			thisDoc.UpdateVariablesChange();
+			RegisterChannelVariables(thisDoc.WirelessSensors);
 		}
 
 		/// <summary>Each channel of the sensors is a variable of the document, named after its sensor and itself.</summary>

@@ -3,14 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Ralralin.CaptureUserControls;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.WirelessSensor;
 using Ralralin.WirelessSensor.Wit;
+using Ralralin.WirelessSensor.Yost;
 using Xunit;
 using static Ralralin.Tests.Start.MainWindowTests;
 using static Ralralin.Tests.Wireless.WitSensorTests;
+using static Ralralin.Tests.Wireless.YostSensorTests;
 
 namespace Ralralin.Tests.Wireless
 {
@@ -99,6 +102,7 @@ namespace Ralralin.Tests.Wireless
                 System.IO.File.Delete(file);
                 WlWitSensor back = Assert.IsType<WlWitSensor>(Assert.Single(document.WirelessSensors));
                 Assert.Equal((sensor.Name, sensor.PortName, sensor.Count, sensor[0].Name), (back.Name, back.PortName, back.Count, back[0].Name));
+                Assert.All(document.Variables.OfType<CWlChannelVar>(), v => Assert.Same(back, v.Channel.OwnerSensor));
             }
             finally
             {
@@ -108,6 +112,144 @@ namespace Ralralin.Tests.Wireless
                 moviaForm.Dispose();
             }
         }
+
+        /// <summary>Sample k of the sensor at a logical id: its quaternion, Euler angles, gyroscope, accelerometer and compass.</summary>
+        static float[] YostValues(int id, int k) => id == 0
+            ? new[] { 0f, 0f, 0.7071f, 0.7071f, 0f, 0f, 0f, 0.01f * k, 0f, 0f, 0f, 0f, -0.5f, 1f, 0f, 0f }
+            : new[] { 0.5f, 0.5f, 0.5f, 0.5f, 0f, 0f, 0f, -0.02f * k, 0f, 0f, 0f, 0f, -0.5f, 1f, 0f, 0f };
+
+        /// <summary>
+        /// Opens the wireless sensors setup of a new document on a Yost dongle played on a pseudo-terminal: at each
+        /// scan it tells its serial number and those of its sensors 5001 and 5002, at logical ids 0 and 1.
+        /// </summary>
+        static void WithYostDongle(Action<MoviaForm, DocumentForm, PtyPair> test)
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            int baudrate = YostPort.Baudrate;
+            YostPort.Baudrate = 115200;
+            bool playing = true;
+            using (var pty = new PtyPair(115200))
+            try
+            {
+                new Thread(() =>
+                {
+                    while (playing)
+                        try
+                        {
+                            Await(pty, 0xED, 0);
+                            pty.Send(Reply(0xED, BitConverter.GetBytes(4242)));
+                            for (int k = 0; k < 2; k++)
+                                pty.Send(Reply(0xD0, BitConverter.GetBytes(5001 + Await(pty, 0xD0, 1)[0])));
+                        }
+                        catch (Exception)
+                        {
+                            // nothing asked for a while, or the pair closed
+                        }
+                }) { IsBackground = true }.Start();
+                DocumentForm documentForm = moviaForm.OpenDocument(new CDocument("walk"));
+                Item(documentForm.MainMenuStrip, "wirelessSensorsMenuItem").PerformClick();
+                documentForm.WirelessSensorsSetupForm.Controls.Find("donglePortComboBox", true).Single().Text = pty.ProgramSide;
+                test(moviaForm, documentForm, pty);
+            }
+            finally
+            {
+                playing = false;
+                YostPort.YostPorts.Where(p => p.PortName == pty.ProgramSide).ToList().ForEach(p => p.Close());
+                YostPort.Baudrate = baudrate;
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        /// <summary>The samples k from..to of both sensors, as the dongle streams them.</summary>
+        static void Stream(PtyPair pty, int from, int to)
+        {
+            for (int k = from; k <= to; k++)
+                for (int id = 0; id < 2; id++)
+                    pty.Send(Sample(id, (uint)(1000 * k + id), YostValues(id, k)));
+        }
+
+        [Fact]
+        public void YostSensorsFoundByARescanStreamLiveIntoTheDocumentsVariablesAndStopCleanly() => WithYostDongle((moviaForm, documentForm, pty) =>
+        {
+            CDocument document = documentForm.Document;
+            Control Find(string name) => documentForm.WirelessSensorsSetupForm.Controls.Find(name, true).Single();
+            ((NumericUpDown)Find("durationUpDown")).Value = 2;
+            ((Button)Find("scanButton")).PerformClick();
+            ((Button)Find("scanButton")).PerformClick();
+            var sensors = document.WirelessSensors.Cast<WlYostSensor>().ToList();
+            Assert.Equal(new[] { (5001UL, true), (5002UL, true) }, sensors.Select(s => (s.SID, s.IsFound)));
+
+            // streamed samples show in the variables as they come, and a gauge follows them
+            CWlChannelVar Variable(int sensor, int channel) => document.Variables.OfType<CWlChannelVar>().Single(v => v.VarName == sensors[sensor][channel].GetDisplayStr());
+            ((Button)Find("streamButton")).PerformClick();
+            Stream(pty, 1, 20);
+            Assert.True(PtyPair.WaitFor(() => Variable(1, 8).Calvar(19, out double last) && last == -0.02f * 20 * 250));
+            void AssertStreamed(int count)
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    Assert.True(Variable(0, 8).Calvar(i, out double gyro0) & Variable(1, 8).Calvar(i, out double gyro1));
+                    Assert.Equal((0.01f * (i + 1) * 250, -0.02f * (i + 1) * 250), (gyro0, gyro1));
+                }
+                Assert.True(Variable(0, 3).Calvar(count - 1, out double z) & Variable(0, 4).Calvar(count - 1, out double w));
+                Assert.Equal((0.7071f, 0.7071f), ((float)z, (float)w));
+            }
+            AssertStreamed(20);
+            ViewMenuItem(documentForm, "gaugeMenuItem", Variable(0, 8).VarName).PerformClick();
+            GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
+            Stream(pty, 21, 22);
+            Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauge.Value == 0.01f * 22 * 250; }));
+
+            // the stop ends the recording: the samples stay
+            ((Button)Find("stopButton")).PerformClick();
+            Assert.True(Find("recordButton").Enabled);
+            AssertStreamed(22);
+        });
+
+        [Fact]
+        public void YostSensorsRecordedIntoTheDocumentAreCalibratedIntoPoses() => WithYostDongle((moviaForm, documentForm, pty) =>
+        {
+            CDocument document = documentForm.Document;
+            Control Find(string name) => documentForm.WirelessSensorsSetupForm.Controls.Find(name, true).Single();
+            ((Button)Find("scanButton")).PerformClick();
+            bool streaming = true;
+            new Thread(() =>
+            {
+                try
+                {
+                    for (int k = 1; streaming; k++)
+                    {
+                        Stream(pty, k, k);
+                        Thread.Sleep(2);
+                    }
+                }
+                catch (Exception)
+                {
+                    // the pair closed while the dongle wrote
+                }
+            }) { IsBackground = true }.Start();
+            ((NumericUpDown)Find("durationUpDown")).Value = 0.5m;
+            ((Button)Find("recordButton")).PerformClick();
+            streaming = false;
+
+            document.WirelessSensors[0].Tag = WlSensorTags.LowerBody | WlSensorTags.Left;
+            document.WirelessSensors[1].Tag = WlSensorTags.LowerBody | WlSensorTags.Right;
+            InertialCalibEventArgs calibrated = null;
+            EventHandler<InertialCalibEventArgs> onCalibrated = (s, e) => calibrated = e;
+            InertialSensorsSettingsForm.InertialCalibrated += onCalibrated;
+            try
+            {
+                Item(documentForm.MainMenuStrip, "inertialSettingsMenuItem").PerformClick();
+                ((Button)documentForm.InertialSensorsSettingsForm.Controls.Find("calibrateButton", true).Single()).PerformClick();
+            }
+            finally
+            {
+                InertialSensorsSettingsForm.InertialCalibrated -= onCalibrated;
+            }
+            Assert.NotNull(calibrated);
+            Assert.All(document.WirelessSensors, s => Assert.Equal(50, s.Positions.NRecs));
+        });
 
         [Fact]
         public void AMovellaDotInReachIsFoundByTheScanAndRecordedWithTheDocument()

@@ -14,7 +14,7 @@ namespace Ralralin.Tests.Wireless
     public class YostSensorTests
     {
         /// <summary>A dongle reply: 250, the command, the payload length, the payload and the sum of the bytes from the command on.</summary>
-        static byte[] Reply(byte command, IEnumerable<byte> payload)
+        internal static byte[] Reply(byte command, IEnumerable<byte> payload)
         {
             var reply = new List<byte> { 250, command };
             reply.Add((byte)payload.Count());
@@ -24,7 +24,7 @@ namespace Ralralin.Tests.Wireless
         }
 
         /// <summary>A streamed sample: success, timestamp, command echo, logical id and length, then the floats.</summary>
-        static byte[] Sample(int logicalId, uint timestamp, params float[] values)
+        internal static byte[] Sample(int logicalId, uint timestamp, params float[] values)
         {
             var payload = new List<byte> { 0 };
             payload.AddRange(BitConverter.GetBytes(timestamp));
@@ -37,7 +37,7 @@ namespace Ralralin.Tests.Wireless
         }
 
         /// <summary>Waits for a dongle command (250, command, payload, checksum) from the program; its payload.</summary>
-        static byte[] Await(PtyPair pty, byte command, int payloadLength)
+        internal static byte[] Await(PtyPair pty, byte command, int payloadLength)
         {
             var received = new List<byte>();
             var watch = Stopwatch.StartNew();

@@ -165,9 +165,8 @@ namespace Ralralin.WirelessSensor.Yost
 			lostFlags = new List<bool>();
 			FBdata = new float[FBdataLength];
 			FBlostFlags = new bool[FBdataLength];
-			// Filled with 1000 zeros rather than left empty, so EndRecording can assign by index
-			// without calling Add.
-			recordedData = new List<float>(new float[FBdataLength]);
+			// Empty until EndRecording fills it: till then the samples read are those streamed.
+			recordedData = new List<float>();
 			recordedLostFlags = new List<bool>((new bool[FBdataLength]));
 		}
 
@@ -185,12 +184,12 @@ namespace Ralralin.WirelessSensor.Yost
 				&& ((WlYostSensor)OwnerSensor).Frequency == null;
 
 		/// <summary>
-		/// Get or set the input sample rate for this channel.
+		/// Get or set the input sample rate for this channel: the rate its sensor streams at.
 		/// </summary>
 
 		public override float Frequency
 		{
-			get => throw new InvalidOperationException("WlChannel.Frequency::get called - not implemented.I think");
+			get => OwnerSensor.DataFrequency;
 			set { return; /* To be ignored anyway, controlled at the sensor level. */ }
 		}
 
@@ -255,8 +254,10 @@ namespace Ralralin.WirelessSensor.Yost
 		/// </summary>
 		public override void EndRecording()
 		{
-			if (dataTracker.Count > 0)
+			if (dataTracker?.Count > 0)
 			{
+				// Filled with 1000 zeros, so the samples can be assigned by index without calling Add.
+				recordedData.AddRange(new float[FBdataLength]);
 				// FBDataIdx points at the next free slot, so after this decrement it is the last
 				// written index. It must not exceed the length of dataTracker.
 				FBDataIdx--;
@@ -461,6 +462,7 @@ namespace Ralralin.WirelessSensor.Yost
 						massDataTracker.Add((float)(WlYostSensor.LateStartTimeBase.Elapsed - WlYostChannel.LateStartTimeOffsetTime).TotalMilliseconds);
 					}
 					FBDataIdx++;
+					DataReceived?.Invoke();
 				}
 			}
 		}
@@ -536,13 +538,10 @@ namespace Ralralin.WirelessSensor.Yost
 		{
 			if (recordedData.Count > 0)
 				return GetData4Interpol(index, out value);
-			// Out-of-range indices, including the last one, return the newest sample, and the
-			// result is always true. An empty dataTracker throws.
-			if (index < 0 || index >= dataTracker.Count - 1)
-			{
-				value = dataTracker[dataTracker.Count - 1];
-				return true;
-			}
+			// A sample not received yet is none.
+			value = double.NaN;
+			if (dataTracker == null || index < 0 || index >= dataTracker.Count)
+				return false;
 			value = dataTracker[index];
 			return true;
 		}

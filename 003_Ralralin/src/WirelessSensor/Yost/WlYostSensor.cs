@@ -165,6 +165,7 @@ namespace Ralralin.WirelessSensor.Yost
                 this.WarmupStimestamp = sensorY.WarmupStimestamp;
                 this.FirstTimestamp = sensorY.FirstTimestamp;
                 this.LastTimestamp = sensorY.LastTimestamp;
+                this.ExpectedDataCount = sensorY.ExpectedDataCount;
 
                 // The previous DongleSN is kept
             }

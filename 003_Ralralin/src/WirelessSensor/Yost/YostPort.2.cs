@@ -169,7 +169,7 @@ namespace Ralralin.WirelessSensor.Yost
             SendDongleCommand(YostDongleCmds.GetSNatID, new[] { logicalId }, 1);
         }
 
-        /// <summary>Streams the sensor's samples to it.</summary>
+        /// <summary>Streams the sensor's samples to it, in place of the one a former scan found at its logical id.</summary>
         public void Attach(WlYostSensor sensor, YostSensorInfoChecked info)
         {
             DongleSN = info.DongleSN;
@@ -177,6 +177,8 @@ namespace Ralralin.WirelessSensor.Yost
                 SensorInfos = new List<YostSensorInfoChecked>();
             if (AttachedSensors == null)
                 AttachedSensors = new WlSensorList();
+            SensorInfos.RemoveAll(i => i.Id == info.Id);
+            AttachedSensors.RemoveAll(s => ((WlYostSensor)s).LogicalId == info.Id);
             SensorInfos.Add(info);
             AttachedSensors.Add(sensor);
         }
