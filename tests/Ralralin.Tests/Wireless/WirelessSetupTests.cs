@@ -200,6 +200,7 @@ namespace Ralralin.Tests.Wireless
             GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
             Stream(pty, 21, 22);
             Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauge.Value == 0.01f * 22 * 250; }));
+            VarDefinitions._Vars.Remove(Variable(0, 8));
 
             // the stop ends the recording: the samples stay
             ((Button)Find("stopButton")).PerformClick();
