@@ -114,7 +114,8 @@ namespace Ralralin.DocClasses.Variable_Classes
         public void SetNumberOfFP(short numberOfFP)
         {
             // GetFP may return null here. GetFrom and LoadFromXml fall back to a new plate, but
-            // this method does not.
+            // this method does not. The number is kept, as the variable is saved with it.
+            nuPF = numberOfFP;
             itsForcePlate = FindFP(document, numberOfFP);
         }
 
