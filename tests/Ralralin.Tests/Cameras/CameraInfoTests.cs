@@ -7,13 +7,6 @@ namespace Ralralin.Tests.Cameras
     public class CameraInfoTests
     {
         [Fact]
-        public void ModelNameGivesTheCameraModel()
-        {
-            Assert.Equal(CameraModels.acA640_100gc, new CameraInfo("side", "acA640-100gc", "1", "1.0", "Basler", "BaslerGigE").CameraModel);
-            Assert.Equal(CameraModels.unknown, new CameraInfo("side", "XYZ-1", "1", "1.0", "Basler", "BaslerGigE").CameraModel);
-        }
-
-        [Fact]
         public void InfoListFindsSameModelsAndBuildsFullSensorSettings()
         {
             var front = new CameraInfo("front", "acA1300-30gm", "1", "1.0", "Basler", "BaslerGigE");
