@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using Ralralin.CaptureUserControls;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
@@ -12,36 +13,63 @@ namespace Ralralin.Tests.Start
     public class GaugeViewTests
     {
         [Fact]
-        public void TheViewMenuHostsAGaugeThatFollowsTheSamplesASensorStreamsIntoTheVariable()
+        public void TheViewMenuHostsAGaugeAndOscilloscopesThatFollowTheSamplesSensorsStreamIntoTheVariables()
         {
             var sensor = WlWitSensor.CreateFrom("ttyUSB5");
             sensor.PrepareToRecord(1.0);
             var channel = (WlWitChannel)sensor[1];
+            var accChannel = (WlWitChannel)sensor[2];
             channel.PushData(0.5);
             var document = new CDocument("walk");
             document.WirelessSensors.Add(sensor);
             var gyro = new CWlChannelVar { Document = document };
             gyro.Init("Foot gyro", sensor[0], channel, 0);
             document.RegisterOrReplaceVariable(gyro);
+            var acc = new CWlChannelVar { Document = document };
+            acc.Init("Foot acc", sensor[0], accChannel, 0);
+            document.RegisterOrReplaceVariable(acc);
 
             MoviaForm moviaForm = StartMainWindow();
             try
             {
                 DocumentForm documentForm = moviaForm.OpenDocument(document);
                 ViewMenuItem(documentForm, "gaugeMenuItem", "Foot gyro").PerformClick();
-                GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
-                Assert.Equal(0.5, gauge.Value);
+                ViewMenuItem(documentForm, "oscilloYtMenuItem", "Foot gyro").PerformClick();
+                ViewMenuItem(documentForm, "oscilloYXMenuItem", "Foot gyro").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Foot acc").PerformClick();
+                GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single(c => !(c is OscilloControl));
+                OscilloYtControl yt = Hosted<OscilloYtControl>(moviaForm).Single();
+                OscilloYXControl yx = Hosted<OscilloYXControl>(moviaForm).Single();
+                // the range the gauge shows starts at the first sample scanned
+                Assert.Equal((0.5, 0.5, 0.5), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
 
-                // the sensor streams into its channel
+                // the Y(t) keeps the samples of its time window, here a sample and a half at the sensor's rate
+                double period = 1 / (double)channel.Frequency;
+                yt.TimeWindow = 1.5 * period;
+
+                // the sensor streams into its channels; Y(X) pairs the samples both channels have
                 channel.PushData(-1.25);
                 channel.PushData(3.0);
+                accChannel.PushData(2.0);
+                accChannel.PushData(-4.0);
                 Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
+                Assert.Equal(new[] { ((float)period, -1.25f), ((float)(2 * period), 3.0f) }, yt.Points.Select(p => (p.X, p.Y)));
+                Assert.Equal(new[] { (2.0f, 0.5f), (-4.0f, -1.25f) }, yx.Points.Select(p => (p.X, p.Y)));
+
+                // the Y(t) curve is drawn in its colour
+                using (var bitmap = new System.Drawing.Bitmap(yt.Width, yt.Height))
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    yt.Draw(graphics);
+                    int curve = yt.CurveColor.ToArgb();
+                    Assert.Contains(Enumerable.Range(0, bitmap.Width).SelectMany(x => Enumerable.Range(0, bitmap.Height).Select(y => bitmap.GetPixel(x, y).ToArgb())), argb => argb == curve);
+                }
             }
             finally
             {
                 moviaForm.Close();
                 moviaForm.Dispose();
                 VarDefinitions._Vars.Remove(gyro);
+                VarDefinitions._Vars.Remove(acc);
             }
         }
     }
