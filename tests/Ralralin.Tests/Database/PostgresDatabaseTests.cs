@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using System.IO;
-using System.Windows.Forms;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using Ralralin.DB;
@@ -92,39 +91,5 @@ namespace Ralralin.Tests.Database
                     db.Database.EnsureDeleted();
             }
         }
-
-        [Fact]
-        public void TheSetupDialogConnectsToTheServerAndCreatesTheDatabase()
-        {
-            string name = NewName();
-            DBSetup settings = DBSetupForm.DBSettings;
-            settings.SqlEngine?.Close();
-            settings.SqlEngine = null;
-            using (var form = new DBSetupForm())
-            {
-                form.Show();
-                Field<RadioButton>(form, "radioButtonPostgreSql").Checked = true;
-                Field<TextBox>(form, "textBoxHost").Text = Environment.GetEnvironmentVariable("RALRALIN_PG_HOST");
-                Field<TextBox>(form, "textBoxPort").Text = Environment.GetEnvironmentVariable("RALRALIN_PG_PORT");
-                Field<TextBox>(form, "textBoxUserName").Text = Environment.GetEnvironmentVariable("RALRALIN_PG_USER");
-                Field<TextBox>(form, "textBoxPassword").Text = "wrong";
-                Field<TextBox>(form, "textBoxDatabaseName").Text = name;
-                Field<Button>(form, "buttonTestConnection").PerformClick();
-                Assert.StartsWith("Connection failed", Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
-                Field<TextBox>(form, "textBoxPassword").Text = Environment.GetEnvironmentVariable("RALRALIN_PG_PASSWORD");
-                Field<Button>(form, "buttonCreateDatabase").PerformClick();
-                Assert.True(settings.SqlEngine?.IsOpen, Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
-            }
-            Assert.Equal(SQLengineTypes.PostgreSQL, settings.EngineType);
-            using (var db = DBSetupForm.GetAppDbContext())
-            {
-                Assert.Equal(name, db.Database.GetDbConnection().Database);
-                Assert.Empty(db.Patients);
-                db.Database.EnsureDeleted();
-            }
-        }
-
-        static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
     }
 }

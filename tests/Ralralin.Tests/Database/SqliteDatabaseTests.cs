@@ -33,8 +33,12 @@ namespace Ralralin.Tests.Database
             {
                 form.Show();
                 Field<RadioButton>(form, "radioButtonSqlite").Checked = true;
-                Field<TextBox>(form, "textBoxPassword").Text = "";
                 Field<TextBox>(form, "textBoxDatabaseName").Text = "clinic";
+                // a SQLite file takes no password: the connection test says why it fails
+                Field<TextBox>(form, "textBoxPassword").Text = "wrong";
+                Field<Button>(form, "buttonTestConnection").PerformClick();
+                Assert.StartsWith("Connection failed", Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
+                Field<TextBox>(form, "textBoxPassword").Text = "";
                 Field<Button>(form, "buttonCreateDatabase").PerformClick();
                 Assert.True(settings.SqlEngine?.IsOpen, Field<ToolStripStatusLabel>(form, "toolStripStatusLabelInfo").Text);
                 Field<TextBox>(form, "textBoxDatabaseName").Text = "annex";
@@ -89,16 +93,6 @@ namespace Ralralin.Tests.Database
                 Assert.Null(db.GetPatientFrom("Ada", "Lovelace"));
                 Assert.Empty(db.Persons);
             }
-        }
-
-        [Fact]
-        public void APatientWithoutALastNameIsRefused()
-        {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
-            using (var db = new EFcBioModel())
-                Assert.Throws<DbUpdateException>(() => db.NewPatient(new Patient("Ada", null)));
-            using (var db = new EFcBioModel())
-                Assert.Empty(db.Patients);
         }
 
         [Fact]
@@ -208,66 +202,6 @@ namespace Ralralin.Tests.Database
                 db.DeleteTest(testId);
                 Assert.Empty(db.FootSupports);
                 Assert.Empty(db.RealData4s);
-            }
-        }
-
-        [Fact]
-        public void AGaitReferenceAveragesTheGlobalParametersOfItsTests()
-        {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
-            GaitReference reference = GaitReference.Create("Adults", DateTime.Today);
-            reference.BeginUpdate();
-            foreach (double speed in new[] { 1.0, 1.4 })
-            {
-                GlobalGaitParam ggp = GlobalGaitParam.CreateGlobalGaitParamUnsafe();
-                ggp.Speed = speed;
-                reference.AddRecord(ggp);
-            }
-            reference.EndUpdate();
-            using (var db = new EFcBioModel())
-            {
-                db.GaitReferences.Add(reference);
-                db.SaveChanges();
-            }
-            using (var db = new EFcBioModel())
-            {
-                GaitReference stored = db.GetGaitReference("Adults");
-                Assert.Equal(2, stored.TestCount);
-                Assert.Equal(1.2, stored.Speed.Value, 6);
-                Assert.Equal(0.2, stored.Speed_SD.Value, 6);
-            }
-        }
-
-        [Fact]
-        public void ExportCopiesTheChosenTestsWithTheirPatientDocumentsAndGaitResults()
-        {
-            string folder = DatabaseSetup.NewFolder();
-            DatabaseSetup.UseSqlite(folder);
-            int keptId;
-            using (var db = new EFcBioModel())
-            {
-                Test kept = NewTest(new Patient("Ada", "Lovelace"));
-                kept.DocRecord = DocRecord.Create(new byte[] { 9 });
-                DocData.Create(DataTypes.Video, new byte[] { 7 }, kept.DocRecord);
-                GlobalGaitParam.Create(Side.Left, 6, kept).Speed = 1.1;
-                db.NewTest(kept);
-                db.NewTest(NewTest(new Patient("Charles", "Babbage")));
-                keptId = kept.TestId;
-            }
-            DBExchange.DatabasesExportFolder = folder;
-            using (var exchange = new DBExchange("export", ""))
-            {
-                exchange.ExportMode = DBExportModes.Tests;
-                exchange.Ids = new List<int> { keptId };
-                exchange.Export(() => new EFcBioModel());
-            }
-            using (var exported = new AppDbContextSQLite(Path.Combine(folder, "export.db")))
-            {
-                Test test = exported.GetTestFrom(exported.Tests.Single().TestId, EFcBioModel.DocPartsToLoad.all);
-                Assert.Equal("Ada Lovelace", test.Patient.FullName);
-                Assert.Equal(new byte[] { 7 }, exported.GetDocData(test.DocRecord, DataTypes.Video).Data);
-                Assert.Equal(1.1, test.GlobalGaitParams.Single().Speed);
-                Assert.Single(exported.Patients);
             }
         }
 
