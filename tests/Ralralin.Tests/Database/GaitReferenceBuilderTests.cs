@@ -60,6 +60,7 @@ namespace Ralralin.Tests.Database
                 GaitReference reference = db.GetGaitReference("Adults");
                 Assert.Equal(2, reference.TestCount);
                 Assert.Equal(1.2, reference.Speed.Value, 6);
+                Assert.Equal(0.2, reference.Speed_SD.Value, 6);
                 Assert.Equal(1.1m, reference.SpatioTempParamRefs.Single(s => s.Side == Side.Left).Parameters.Single().Data0);
                 Assert.Equal(2, db.GaitRefTests.Count(g => g.GaitReference_Id == reference.GaitReferenceId));
             }

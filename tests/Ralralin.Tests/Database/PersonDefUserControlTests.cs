@@ -83,7 +83,11 @@ namespace Ralralin.Tests.Database
                 Assert.False(control.IsInEdit);
             }
             using (var db = new EFcBioModel())
+            {
                 Assert.Empty(db.Patients);
+                // the database refuses it too
+                Assert.Throws<Microsoft.EntityFrameworkCore.DbUpdateException>(() => db.NewPatient(new Patient("Ada", null)));
+            }
         }
 
         [Fact]
