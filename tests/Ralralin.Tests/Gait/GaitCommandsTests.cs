@@ -100,14 +100,57 @@ namespace Ralralin.Tests.Gait
                 Item(documentForm.MainMenuStrip, "gaitFromImuMenuItem").PerformClick();
 
                 Assert.Single(Hosted<GaitSpatioTemporalIMUUserControl>(moviaForm));
+                // the feet take turns; a contact starts at the impact, 0.05 s before the foot is still
                 DataGridView supports = SupportsGrid(moviaForm);
-                Assert.Equal(6, supports.Rows.Count);
-                Assert.Equal("1.000", supports.Rows[0].Cells["Stride"].Value);
+                Assert.Equal(new[] { "LFC", "RFC", "LFC", "RFC", "LFC", "RFC" }, supports.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["SupportName"].Value));
+                DataGridViewCellCollection first = supports.Rows[0].Cells;
+                Assert.Equal(new object[] { "0.650", "0.660", "0.500", "1.000" }, new[] { first["Start"].Value, first["Stance"].Value, first["Step"].Value, first["Stride"].Value });
+                // the left side's global parameters: 3 steps at a cadence of 120 a minute
+                DataGridViewCellCollection leftGlobal = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1).Rows[2].Cells;
+                Assert.Equal(new object[] { "3", "120.0" }, new[] { leftGlobal[1].Value, leftGlobal[5].Value });
             }
             finally
             {
                 moviaForm.Close();
                 moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void GaitFromTheFsrInsolesShowsTheReport()
+        {
+            // a document file of heel FSR signals at 100 Hz over 3.5 s, loaded (1000) for 0.6 s every second,
+            // the left one from 0.2 s, the right one from 0.7 s
+            string Heel(int i, double first) => i / 100.0 >= first && (i / 100.0 - first) % 1.0 < 0.6 ? "1000" : "20";
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(file, new[] { "Frame;L Heel;R Heel" }.Concat(Enumerable.Range(0, 350).Select(i => $"{i};{Heel(i, 0.2)};{Heel(i, 0.7)}")));
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = moviaForm.ImportDocFile(file);
+                // the signals are a recording's FSR channels, detected on each side by its heel cell
+                CDocument doc = documentForm.Document;
+                DataNode series = doc.dataRoot.NewChild("Measurements/walk1/" + DocClasses.Gait.GaitFSRMethodsDataContext.FsrSeries);
+                int sideIdx = 1;
+                foreach (string name in new[] { "L Heel", "R Heel" })
+                {
+                    series.Add(doc.Variables.GetVarByName(name));
+                    new GaitSupportParamFSR { Enabled = true, OneCellOnly = true, InitialContactSignalName = name, InitialContactSignalLevel = 0.5, EndContactSignalLevel = 0.5 }
+                        .PutXmlProcessingValues(doc.dataRoot, sideIdx++);
+                }
+
+                Item(documentForm.MainMenuStrip, "gaitFromFsrMenuItem").PerformClick();
+
+                Assert.Single(Hosted<GaitSpatioTemporalFSRUserControl>(moviaForm));
+                DataGridView supports = SupportsGrid(moviaForm);
+                Assert.Equal(new[] { "LFC", "RFC", "LFC", "RFC", "LFC", "RFC" }, supports.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["SupportName"].Value));
+                Assert.Equal(new object[] { "0.590", "0.500" }, new[] { supports.Rows[0].Cells["Stance"].Value, supports.Rows[0].Cells["Step"].Value });
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+                System.IO.File.Delete(file);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Ralralin.DocClasses.Gait;
 using Ralralin.WirelessSensor;
 using Xunit;
@@ -47,35 +46,6 @@ namespace Ralralin.Tests.Gait
                 Assert.InRange(contacts[k].end, starts[k] + 0.57, starts[k] + 0.63);
             }
             Assert.Same(contacts[1], contacts[0].Next);
-        }
-
-        [Fact]
-        public void AccelerationPeakStartsTheContactAtTheImpact()
-        {
-            var contacts = GaitSpatioTemporalAnalysis.getFootContactWindowList(WalkingFoot(), GaitSpatioTemporalAnalysis.IMU_MARKER_IDX_Y,
-                GaitContactType.MaxAccTBBC, Dt, false)[0];
-
-            Assert.Equal(3, contacts.Count);
-            Assert.Equal(1.65, contacts[1].start, 6);
-        }
-
-        [Fact]
-        public void ContactsOfBothFeetGiveTheStepAndStrideTimes()
-        {
-            // the right foot lands half a cycle after the left one
-            var left = GaitSpatioTemporalAnalysis.getFootContactWindowList(WalkingFoot(), GaitSpatioTemporalAnalysis.IMU_MARKER_IDX_Y,
-                GaitContactType.GyrZeroVelocityContactTBBC, Dt, false)[0];
-            var right = GaitSpatioTemporalAnalysis.getFootContactWindowList(WalkingFoot(0.5), GaitSpatioTemporalAnalysis.IMU_MARKER_IDX_Y,
-                GaitContactType.GyrZeroVelocityContactTBBC, Dt, false)[0];
-
-            var gait = GaitSpatioTemporalEventArgs.Create(left, right, 0);
-
-            Assert.Equal(new[] { Side.Left, Side.Right, Side.Left, Side.Right, Side.Left, Side.Right }, gait.FootSupports.Select(s => s.Side).ToArray());
-            FootSupport first = gait.FootSupports[0];
-            Assert.InRange(first.Stance.Value, 0.55, 0.65);
-            Assert.InRange(first.Step.Value, 0.47, 0.53);
-            Assert.InRange(first.Stride.Value, 0.97, 1.03);
-            Assert.InRange(gait.LeftGlobalGaitParam.Cadence, 115, 125);
         }
     }
 }

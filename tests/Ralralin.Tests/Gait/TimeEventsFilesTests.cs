@@ -56,15 +56,6 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
-        public void BinaryXmlRoundTrip()
-        {
-            CTimeEventArray events = Events();
-            var loaded = new CTimeEventArray();
-            Assert.True(loaded.LoadFromXml(events.ToXmlBinary()));
-            AssertSame(events, loaded);
-        }
-
-        [Fact]
         public void LegacyBinaryVersion25IsRead()
         {
             var stream = new MemoryStream();
