@@ -65,6 +65,7 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(2, reference.TestCount);
                 // the 6 m walks last 3 s and 3.5 s; their left strides, 1 s and 1.2 s
                 Assert.Equal((6 / 3.0 + 6 / 3.5) / 2, reference.Speed.Value, 5);
+                Assert.Equal((6 / 3.0 - 6 / 3.5) / 2, reference.Speed_SD.Value, 5);
                 Assert.Equal(1.1, (double)reference.SpatioTempParamRefs.Single(s => s.Side == Side.Left).Parameters.Single(p => p.ParameterName == "Stride").Data0, 5);
                 Assert.Equal(2, db.GaitRefTests.Count(g => g.GaitReference_Id == reference.GaitReferenceId));
             }
