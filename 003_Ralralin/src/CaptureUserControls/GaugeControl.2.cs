@@ -18,6 +18,11 @@ namespace Ralralin.CaptureUserControls
         protected GaugeMessage m_FlightSystemMessage;
         protected bool bound;
 
+        /// <summary>Told when the display takes another variable (or X variable).</summary>
+        public event System.EventHandler VariableChanged;
+
+        protected void OnVariableChanged() => VariableChanged?.Invoke(this, System.EventArgs.Empty);
+
         public double Value { get; protected set; }
         public double MinAccessibleRange { get; set; }
         public double MaxAccessibleRange { get; set; }

@@ -630,6 +630,7 @@ namespace Ralralin.CaptureUserControls
 
                     Invalidate();
 
+                    OnVariableChanged();
                     if (Editor != null && Editor is FeedbackGaugeControlEditor vedit)
                     {
                         vedit.UpdateDisplay();

@@ -30,6 +30,7 @@ namespace Ralralin.CaptureUserControls
             {
                 varXName = value;
                 VariableX = AppState.Parameters.Vars.FindExact(value);
+                OnVariableChanged();
             }
         }
 

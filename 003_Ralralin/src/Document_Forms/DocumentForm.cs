@@ -284,7 +284,7 @@ namespace Ralralin.Document_Forms
             RegisterCaptureVariable(variable);
             GaugeControl gauge = new GaugeControl(document);
             gauge.VarName = variable.Name;
-            FeedFromChannels(gauge, variable);
+            FeedFromChannels(gauge);
             HostInWorkspace(gauge);
         }
 
@@ -315,7 +315,7 @@ namespace Ralralin.Document_Forms
             RegisterCaptureVariable(variable);
             OscilloYtControl oscillo = new OscilloYtControl(document);
             oscillo.VarName = variable.Name;
-            FeedFromChannels(oscillo, variable);
+            FeedFromChannels(oscillo);
             HostInWorkspace(oscillo);
         }
 
@@ -330,7 +330,7 @@ namespace Ralralin.Document_Forms
             OscilloYXControl oscillo = new OscilloYXControl(document);
             oscillo.VarName = y.Name;
             oscillo.VarXName = x.Name;
-            FeedFromChannels(oscillo, y, x);
+            FeedFromChannels(oscillo);
             HostInWorkspace(oscillo);
         }
 
@@ -352,34 +352,57 @@ namespace Ralralin.Document_Forms
         }
 
         /// <summary>
-        /// Each sample a channel receives, and each notification of the document, scans the samples
-        /// that every variable's channel has got since the last scan, setting the variables' values
+        /// Each sample a channel receives, and each notification of the document, scans on the
+        /// control's window thread the samples that the channels of the variables the control shows
+        /// (which its editor may change) have got since the last scan, setting the variables' values
         /// together before the control takes them.
         /// </summary>
-        private void FeedFromChannels(GaugeControl control, params DocClasses.Variable_Classes.CWlChannelVar[] variables)
+        private void FeedFromChannels(GaugeControl control)
         {
             int scanned = 0;
-            double[] values = new double[variables.Length];
+            DocClasses.Variable_Classes.CWlChannelVar[] variables = { };
+            Action received = null;
+            void Listen(bool listen)
+            {
+                foreach (DocClasses.Variable_Classes.CWlChannelVar variable in variables.Where(v => v.Channel != null))
+                    if (listen)
+                        variable.Channel.DataReceived += received;
+                    else
+                        variable.Channel.DataReceived -= received;
+            }
             docChangeDlg feed = (reason, info) =>
             {
+                var shown = new[] { control.Variable, (control as OscilloYXControl)?.VariableX }.OfType<DocClasses.Variable_Classes.CWlChannelVar>().ToArray();
+                if (!shown.SequenceEqual(variables))
+                {
+                    Listen(false);
+                    variables = shown;
+                    Listen(true);
+                }
+                double[] values = new double[variables.Length];
                 lock (CaptureUserControls.Recorder.RecordingThread.SyncObject)
-                    for (; Enumerable.Range(0, variables.Length).All(i => variables[i].Calvar(scanned, out values[i]) && scanned < variables[i].Channel.DataCount); scanned++)
+                    for (; variables.Length > 0 && Enumerable.Range(0, variables.Length).All(i => variables[i].Calvar(scanned, out values[i]) && scanned < variables[i].Channel.DataCount); scanned++)
                     {
                         for (int i = 0; i < variables.Length; i++)
                             variables[i].Value = values[i];
                         control.OnNewDataScanned(0, scanned == 0);
                     }
             };
-            Action received = () => feed(kDocChgReasons.NewDataCollected, null);
-            received();
+            // The sensors tell of their samples from their readers' threads.
+            received = () =>
+            {
+                if (control.InvokeRequired)
+                    control.BeginInvoke(feed, kDocChgReasons.NewDataCollected, null);
+                else
+                    feed(kDocChgReasons.NewDataCollected, null);
+            };
+            feed(kDocChgReasons.NewDataCollected, null);
             document.AddDocChangeDlg(feed);
-            foreach (DocClasses.Variable_Classes.CWlChannelVar variable in variables.Where(v => v.Channel != null))
-                variable.Channel.DataReceived += received;
+            control.VariableChanged += (s, e) => received();
             control.Disposed += (s, e) =>
             {
                 document.RemoveDocChangeDlg(feed);
-                foreach (DocClasses.Variable_Classes.CWlChannelVar variable in variables.Where(v => v.Channel != null))
-                    variable.Channel.DataReceived -= received;
+                Listen(false);
             };
         }
 

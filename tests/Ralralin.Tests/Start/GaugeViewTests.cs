@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using Ralralin.CaptureUserControls;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
@@ -14,7 +15,8 @@ namespace Ralralin.Tests.Start
         [Fact]
         public void TheViewMenuHostsAGaugeThatFollowsTheSamplesASensorStreamsIntoTheVariable()
         {
-            var sensor = WlWitSensor.CreateFrom("ttyUSB5");
+            var pty = new Wireless.PtyPair(115200);
+            var sensor = WlWitSensor.CreateFrom(pty.ProgramSide);
             sensor.PrepareToRecord(1.0);
             var channel = (WlWitChannel)sensor[1];
             channel.PushData(0.5);
@@ -32,15 +34,22 @@ namespace Ralralin.Tests.Start
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
                 Assert.Equal(0.5, gauge.Value);
 
-                // the sensor streams into its channel
-                channel.PushData(-1.25);
-                channel.PushData(3.0);
+                // the sensor streams into its channel from its reader's thread: the gauge takes the samples on its window's
+                sensor.OpenPort();
+                sensor.Listening = true;
+                pty.Send(Wireless.WitSensorTests.Packet(0x51, 0, -2560, 0, 0));
+                pty.Send(Wireless.WitSensorTests.Packet(0x51, 0, 6144, 0, 0));
+                Assert.True(Wireless.PtyPair.WaitFor(() => channel.DataCount == 3));
+                Assert.Equal(0.5, gauge.Value);
+                Application.DoEvents();
                 Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
             }
             finally
             {
                 moviaForm.Close();
                 moviaForm.Dispose();
+                sensor.DisposePort();
+                pty.Dispose();
                 VarDefinitions._Vars.Remove(gyro);
             }
         }
