@@ -5,13 +5,15 @@ using System.Drawing.Imaging;
 namespace Ralralin.CaptureUserControls
 {
     /// <summary>
-    /// An off-screen bitmap and the Graphics drawing into it: a gauge draws its background and its
-    /// needle there, then copies the bitmaps to the screen.
+    /// An off-screen bitmap: a gauge draws its background and its needle there, then copies the
+    /// bitmaps to the screen.
     /// </summary>
     public class DBGraphics : IDisposable
     {
         public Bitmap bitmap;
-        public Graphics g;
+
+        /// <summary>A new Graphics drawing into the bitmap, which the caller disposes once drawn.</summary>
+        public Graphics g => Graphics.FromImage(bitmap);
 
         /// <param name="dpi">resolution given to the bitmap</param>
         /// <param name="opaque">true for a 24-bit bitmap, false for one with an alpha channel</param>
@@ -19,7 +21,6 @@ namespace Ralralin.CaptureUserControls
         {
             bitmap = new Bitmap(Math.Max(1, width), Math.Max(1, height), opaque ? PixelFormat.Format24bppRgb : PixelFormat.Format32bppArgb);
             bitmap.SetResolution(dpi, dpi);
-            g = Graphics.FromImage(bitmap);
         }
 
         public int Width => bitmap.Width;
@@ -27,8 +28,6 @@ namespace Ralralin.CaptureUserControls
 
         public void Dispose()
         {
-            g?.Dispose();
-            g = null;
             bitmap?.Dispose();
             bitmap = null;
         }

@@ -26,7 +26,8 @@ namespace Ralralin.Tests.Start
         [Fact]
         public void TheEditorsOfTheHostedDisplaysShowTheirSettingsAndOkAppliesThem()
         {
-            var sensor = WlWitSensor.CreateFrom("ttyUSB7");
+            var pty = new Wireless.PtyPair(115200);
+            var sensor = WlWitSensor.CreateFrom(pty.ProgramSide);
             sensor.PrepareToRecord(1.0);
             var document = new CDocument("walk");
             document.WirelessSensors.Add(sensor);
@@ -44,6 +45,7 @@ namespace Ralralin.Tests.Start
                 documentForm.ShowOscilloYX(gyro, acc);
                 ViewMenuItem(documentForm, "gaugeMenuItem", "Foot gyro").PerformClick();
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single(g => g.GetType() == typeof(GaugeControl));
+                gauge.Refresh();
                 Form editor = Edit(gauge);
                 Assert.Equal("Foot gyro", Field<ComboBox>(editor, "VarYComboBox").Text);
                 Field<TextBox>(editor, "NameTextBox").Text = "Left foot";
@@ -54,6 +56,7 @@ namespace Ralralin.Tests.Start
                 Assert.False(editor.Visible);
                 Assert.Equal(("Left foot", Color.Blue.ToArgb(), BorderTypes.None, "Foot acc"), (gauge.Name, gauge.CurveColor.ToArgb(), gauge.BorderType, gauge.VarName));
                 Assert.Same(acc, gauge.Variable);
+                gauge.Refresh();
 
                 documentForm.ShowOscilloYt(gyro);
                 OscilloYtControl yt = Hosted<OscilloYtControl>(moviaForm).Single();
@@ -72,6 +75,20 @@ namespace Ralralin.Tests.Start
                 Field<ComboBox>(editor, "VarXComboBox").Text = "Foot gyro";
                 Field<Button>(editor, "OkBut").PerformClick();
                 Assert.Same(gyro, yx.VariableX);
+
+                // the sensor streams: the displays take the variables their editors set
+                sensor.OpenPort();
+                sensor.Listening = true;
+                pty.Send(Wireless.WitSensorTests.Packet(0x51, 2048, 0, 0, 0));
+                Assert.True(Wireless.PtyPair.WaitFor(() => sensor[0].DataCount == 1));
+                Application.DoEvents();
+                Assert.Equal(1.0, gauge.Value);
+                pty.Send(Wireless.WitSensorTests.Packet(0x52, 1638, 0, 0, 0));
+                pty.Send(Wireless.WitSensorTests.Packet(0x52, -3276, 0, 0, 0));
+                Assert.True(Wireless.PtyPair.WaitFor(() => sensor[3].DataCount == 2));
+                Application.DoEvents();
+                float rate = 1638 / 32768f * 2000;
+                Assert.Equal(new[] { (rate, rate), (-2 * rate, -2 * rate) }, yx.Points.Select(p => (p.X, p.Y)));
             }
             finally
             {
@@ -79,6 +96,8 @@ namespace Ralralin.Tests.Start
                     display.Editor?.Dispose();
                 moviaForm.Close();
                 moviaForm.Dispose();
+                sensor.DisposePort();
+                pty.Dispose();
                 VarDefinitions._Vars.Remove(gyro);
                 VarDefinitions._Vars.Remove(acc);
             }
