@@ -28,6 +28,7 @@ namespace SlimDX
         public static Vector3 ZAxis => new Vector3(0f, 0f, 1f);
 
         public static Vector3 Cross(Vector3 left, Vector3 right) => SN.Vector3.Cross(left, right);
+        public static Vector3 Normalize(Vector3 v) => SN.Vector3.Normalize(v);
         public static Vector3 Minimize(Vector3 a, Vector3 b) => SN.Vector3.Min(a, b);
         public static Vector3 Maximize(Vector3 a, Vector3 b) => SN.Vector3.Max(a, b);
 

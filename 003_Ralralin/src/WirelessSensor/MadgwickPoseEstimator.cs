@@ -55,42 +55,70 @@ namespace Ralralin.WirelessSensor
             // The step uses Sensor.SampleRate, not this estimator's own SampleRate, so Sensor must
             // be set before the first call or this throws.
             var sampleInterval = 1.0 / Sensor.SampleRate;
+            float normAccel =  (float)Math.Sqrt((accelero[0] * accelero[0]) + (accelero[1] * accelero[1]) + (accelero[2] * accelero[2]));
+
+            // Products are narrowed to float, so terms built from them carry single precision even
+            // though the quaternion is double.
+            float q0q0 = (float)(Qest.W * Qest.W);
+            float q0q1 = (float)(Qest.W * Qest.X);
+            float q0q2 = (float)(Qest.W * Qest.Y);
+            float q0q3 = (float)(Qest.W * Qest.Z);
+
+            float q1q1 = (float)(Qest.X * Qest.X);
+            float q1q2 = (float)(Qest.X * Qest.Y);
+            float q1q3 = (float)(Qest.X * Qest.Z);
+
+            float q2q2 = (float)(Qest.Y * Qest.Y);
+            float q2q3 = (float)(Qest.Y * Qest.Z);
+            float q3q3 = (float)(Qest.Z * Qest.Z);
+
             double q0 = Qest.W; double q1 = Qest.X; double q2 = Qest.Y; double q3 = Qest.Z;
 
-            // Normalised accelerometer and magnetometer readings.
-            VectorD measAccelNorm = new VectorD(accelero[0], accelero[1], accelero[2]).Normalized;
-            VectorD measMagnNorm = new VectorD(magneto[0], magneto[1], magneto[2]).Normalized;
-            double ax = measAccelNorm.X, ay = measAccelNorm.Y, az = measAccelNorm.Z;
-            double mx = measMagnNorm.X, my = measMagnNorm.Y, mz = measMagnNorm.Z;
+            // Acceleration is rotated back by the current estimate and scaled to unit length; a
+            // zero reading gives a zero-length vector to normalise.
+            VectorD measAccelNorm = new VectorD(accelero).RotateInverse(Qest).Normalized;
+            
+            VectorD measMagnNorm = new VectorD(magneto[0], magneto[1], magneto[2]);
+            
+            // Adding the Z axis makes et zero when the rotated acceleration points straight down.
+            VectorD et = measAccelNorm + VectorD.Zaxis;
 
-            double q0q0 = q0 * q0, q0q1 = q0 * q1, q0q2 = q0 * q2, q0q3 = q0 * q3;
-            double q1q1 = q1 * q1, q1q2 = q1 * q2, q1q3 = q1 * q3;
-            double q2q2 = q2 * q2, q2q3 = q2 * q3, q3q3 = q3 * q3;
 
-            // Reference direction of the Earth's field: the measured field rotated to the Earth frame, with its
-            // horizontal part brought onto the X axis.
-            double hx = 2 * (mx * (0.5 - q2q2 - q3q3) + my * (q1q2 - q0q3) + mz * (q1q3 + q0q2));
-            double hy = 2 * (mx * (q1q2 + q0q3) + my * (0.5 - q1q1 - q3q3) + mz * (q2q3 - q0q1));
-            double bx = Math.Sqrt(hx * hx + hy * hy);
-            double bz = 2 * (mx * (q1q3 - q0q2) + my * (q2q3 + q0q1) + mz * (0.5 - q1q1 - q2q2));
+            VectorD hRotNorm = new VectorD(measMagnNorm.X * et.X + measMagnNorm.Y * et.Y - measMagnNorm.Z * et.Z
+             , measMagnNorm.X * et.Y - measMagnNorm.Y * et.X
+             , measMagnNorm.X * et.X + measMagnNorm.Y * et.Y + measMagnNorm.Z * et.Z);
 
-            // Objective function: the gravity and field directions the estimate predicts minus the measured ones.
-            double fgx = 2 * (q1q3 - q0q2) - ax;
-            double fgy = 2 * (q0q1 + q2q3) - ay;
-            double fgz = 2 * (0.5 - q1q1 - q2q2) - az;
-            double fbx = 2 * bx * (0.5 - q2q2 - q3q3) + 2 * bz * (q1q3 - q0q2) - mx;
-            double fby = 2 * bx * (q1q2 - q0q3) + 2 * bz * (q0q1 + q2q3) - my;
-            double fbz = 2 * bx * (q0q2 + q1q3) + 2 * bz * (0.5 - q1q1 - q2q2) - mz;
+            // Scaled by twice the MARG gain; estAccelNorm below divides that factor back out, so a
+            // zero gain produces a division by zero there.
+            VectorD centralDell = new VectorD(q2q3 + q0q1, q0q0 + q3q3 - 0.5, q2q2 - q0q2 - q0q1 - 0.5).Normalized * (2 * GainMarg_);
 
-            // Gradient: the transposed Jacobian of the objective times the objective.
-            double s0 = -2 * q2 * fgx + 2 * q1 * fgy
-                        - 2 * bz * q2 * fbx + (-2 * bx * q3 + 2 * bz * q1) * fby + 2 * bx * q2 * fbz;
-            double s1 = 2 * q3 * fgx + 2 * q0 * fgy - 4 * q1 * fgz
-                        + 2 * bz * q3 * fbx + (2 * bx * q2 + 2 * bz * q0) * fby + (2 * bx * q3 - 4 * bz * q1) * fbz;
-            double s2 = -2 * q0 * fgx + 2 * q3 * fgy - 4 * q2 * fgz
-                        + (-4 * bx * q2 - 2 * bz * q0) * fbx + (2 * bx * q1 + 2 * bz * q3) * fby + (2 * bx * q0 - 4 * bz * q2) * fbz;
-            double s3 = 2 * q1 * fgx + 2 * q2 * fgy
-                        + (-4 * bx * q3 + 2 * bz * q1) * fbx + (-2 * bx * q0 + 2 * bz * q2) * fby + 2 * bx * q1 * fbz;
+            VectorD dell1Ds = new VectorD(-2 * q2 * et.X, 2 * q3 * et.Y, -2 * q0 * et.Z + 2 * q1 * et.X);
+            VectorD dell2Ds = new VectorD(2 * q1 * et.Y, 2 * q0 * et.X + 2 * q3 * et.Z, 2 * q2 * et.Z);
+            VectorD dell3Ds = new VectorD(2 * q0 * et.Y - 4 * q1 * et.Z, 2 * q3 * et.X - 4 * q2 * et.Z, 2 * q0 * et.X + 2 * q3 * et.Y);
+
+            VectorD dell4Ds = new VectorD(-2 * q3 * et.X + 2 * q1 * et.Z, 2 * q2 * et.X - 4 * q1 * et.Y + 2 * q0 * et.Z, centralDell.Y);
+
+            VectorD dell1Tb = new VectorD(-2 * q0 * et.X + 2 * q2 * et.Z - 4 * q1 * et.Y, 2 * q1 * et.Z - 4 * q1 * et.X, centralDell.Y);
+            VectorD dell2Tb = new VectorD(2 * q1 * et.X + 2 * q3 * et.Z - 4 * q2 * et.Y, 2 * q0 * et.Z - 4 * q2 * et.X, 2 * q1 * et.Z - 4 * q2 * et.Y);
+
+            VectorD dell3Tb = new VectorD(2 * q2 * et.X, 2 * q2 * et.Z - 4 * q3 * et.Y, 2 * q1 * et.X - 4 * q3 * et.Z);
+            VectorD dell4Tb = new VectorD(2 * q3 * et.X + 4 * q0 * et.Y, 2 * q0 * et.X - 4 * q0 * et.Z, 2 * q3 * et.X - 4 * q0 * et.Y);
+
+            VectorD dell1OfdCt = new VectorD(2 * q0 * et.Y - 4 * q1 * et.X - 2 * q3 * et.X, -2 * q1 * et.Z - 4 * q2 * et.X - 2 * q3 * et.Y - 4 * et.Y, -2 * q0 * et.X - 4 * q3 * et.Z + 2 * q1 * et.X);
+
+            VectorD dell2OfdTb = new VectorD(2 * q0 * et.X - 4 * q2 * et.X + 2 * q1 * et.Z, 2 * q1 * et.X - 4 * q3 * et.X + 2 * q3 * et.Z - 4 * et.Z, -4 * q2 * et.Y - 4 * q0 * et.X - 4 * q3 * et.Z);
+
+            VectorD dell3OfdCt = new VectorD(2 * q1 * et.X + 2 * q2 * et.Z - 4 * q3 * et.X + 2 * q2 * et.Z - 4 * q3 * et.Y, 2 * q0 * et.Z - 4 * q0 * et.X + 2 * q3 * et.Z - 4 * q0 * et.Y, 2 * q1 * et.Z - 4 * q0 * et.X - 4 * q3 * et.X + 2 * q3 * et.Y - 4 * q0 * et.Y);
+            VectorD dell4OfdTb = new VectorD(-2 * q2 * et.Z + 2 * q1 * et.X + 4 * q0 * et.Y - 4 * q0 * et.X + 2 * q3 * et.X + 2 * q1 * et.Z - 4 * q0 * et.Z, 2 * q0 * et.Y + 4 * q1 * et.X - 4 * q0 * et.X - 4 * q2 * et.X + 2 * q2 * et.Z - 4 * q0 * et.Y - 4 * q2 * et.Z, 2 * q0 * et.X - 4 * q1 * et.Y + 2 * q2 * et.Y);
+
+
+
+            // Unlike measAccelNorm, this normalisation uses the raw, unrotated acceleration.
+            VectorD measAccel = new VectorD(accelero[0], accelero[1], accelero[2]);
+            double normAccel2 = measAccel.Magnitude;
+            VectorD measAccelNorm2 = measAccel / normAccel2;
+            VectorD estAccelNorm = centralDell* (1 / (2 * GainMarg_));
+           
 
             // Quaternion rate from the gyro alone: qDot = 0.5 * q ⊗ (0, gx, gy, gz).
             double qDot1 = 0.5 * (-q1 * gx - q2 * gy - q3 * gz);
@@ -99,8 +127,13 @@ namespace Ralralin.WirelessSensor
             double qDot4 = 0.5 * (-q2 * gx + q1 * gy + q0 * gz);
 
             
-            // The gradient is scaled to unit length; if all four components are zero the division yields NaN.
-            QuaternionD orD = new QuaternionD(s0, s1, s2, s3);
+            VectorD orPrio1 = (dell1Ds * hRotNorm.Z + dell2Ds * hRotNorm.X + dell3Ds * (accelero[0] - estAccelNorm.X) + dell4Ds * (accelero[1] - estAccelNorm.Y) + centralDell *  measMagnNorm.Z +dell1Tb*measAccelNorm2.X + dell2Tb*measAccelNorm2.Y
+                            +dell3Tb*measMagnNorm.X +dell4Tb*measMagnNorm.Y);
+
+            VectorD orPrio2 = (dell1OfdCt *( measAccelNorm2.Z -estAccelNorm.Z) +dell2OfdTb *  (accelero[2] - estAccelNorm.Z) + dell3OfdCt * (accelero[0] - estAccelNorm.X) + dell4OfdTb* (accelero[1] - estAccelNorm.Y) +centralDell* (accelero[2] - estAccelNorm.Z)); 
+            // The two vector sums make the vector part of a quaternion, which is then scaled to unit
+            // length; if all four components are zero the division yields NaN.
+            QuaternionD orD = new QuaternionD(0.0, orPrio1 + orPrio2);
            
             orD *= 1.0 / Math.Sqrt(Math.Pow(orD.W, 2) + Math.Pow(orD.X, 2) + Math.Pow(orD.Y, 2) + Math.Pow(orD.Z, 2));
             

@@ -148,12 +148,12 @@ namespace Ralralin.WirelessSensor
             
 
             Vector3 zBN = new Vector3((float)temp_acc[0], (float)temp_acc[1], (float)temp_acc[2]);
-            // The heading axis comes from crossing -Z with the magnetic field, so a field parallel
-            // to Z gives a zero vector.
-            Vector3 b = Vector3.Cross(-Vector3.ZAxis, measMagnNorm);
-            Vector3 x = Vector3.Cross(zBN, b);
-            Vector3 y = Vector3.Cross(zBN, x);
-            // Matrix columns are y, x and the gravity axis, in that order.
+            // The east axis comes from crossing the measured down with the magnetic field, so a field
+            // parallel to gravity gives a zero vector; north is across east and up.
+            Vector3 b = Vector3.Cross(-zBN, measMagnNorm);
+            Vector3 x = Vector3.Normalize(Vector3.Cross(zBN, b));
+            Vector3 y = Vector3.Cross(x, zBN);
+            // Matrix columns are y (east), x (north) and the gravity axis (up), in that order.
             Quaternion qRefInit = new Quaternion(new Matrix(y.X, x.X, zBN.X, y.Y, x.Y, zBN.Y, y.Z, x.Z, zBN.Z));
             QuaternionD qRefInitD = new QuaternionD(qRefInit.W, qRefInit.X, qRefInit.Y, qRefInit.Z);
 

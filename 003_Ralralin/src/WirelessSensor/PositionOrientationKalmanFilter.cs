@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Ralralin.DocClasses;
 using VELDENOR;
 
@@ -58,7 +59,8 @@ namespace Ralralin.WirelessSensor
         public void Step(int n)
         {
             double time = acc.XValue(n);
-            double[] a = Corrected(acc.Record(n), calibration.AccBias, calibration.Gravity);
+            // The sensors give their accelerations in g: the poses take them in m/s2, the unit of the gravity they remove.
+            double[] a = Corrected(acc.Record(n).Select(v => v * sensor.G).ToArray(), calibration.AccBias, calibration.Gravity);
             double[] g = Corrected(gyro.Record(n), calibration.GyroBias, null);
             WlPose pose = magneto != null && n < magneto.NRecs
                 ? estimator.ComputePose(a, g, magneto.Record(n), true, false)

@@ -8,35 +8,45 @@ using Ralralin.WirelessSensor.Wit;
 using Xunit;
 using static Ralralin.Tests.Start.Dialogs;
 using static Ralralin.Tests.Start.MainWindowTests;
+using static Ralralin.Tests.Wireless.WitSensorTests;
 
 namespace Ralralin.Tests.Wireless
 {
     public class InertialCalibrateTests
     {
-        /// <summary>A document whose left and right foot sensors recorded a second of walking.</summary>
-        static CDocument Walk()
+        /// <summary>
+        /// A Wit sensor, placed on a side of the lower body, that lies still for a second: it streams the gravity and
+        /// the Earth's field it sees (sensor counts: 2048 a g) on a pty pair.
+        /// </summary>
+        static WlWitSensor Still(PtyPair pty, WlSensorTags side, short[] gravity, short[] field)
         {
-            var document = new CDocument("walk");
-            foreach (WlSensorTags side in new[] { WlSensorTags.Left, WlSensorTags.Right })
+            var sensor = WlWitSensor.CreateFrom(pty.ProgramSide);
+            sensor.Tag = WlSensorTags.LowerBody | side;
+            sensor.PrepareToRecord(1.0);
+            sensor.OpenPort();
+            sensor.Listening = true;
+            for (int k = 0; k < 100; k++)
             {
-                var sensor = WlWitSensor.CreateFrom("foot" + side);
-                sensor.Tag = WlSensorTags.LowerBody | side;
-                sensor.PrepareToRecord(1.0);
-                for (int k = 0; k < 100; k++)
-                    for (int c = 0; c < sensor.Count; c++)
-                        ((WlWitChannel)sensor[c]).PushData(new[] { 0.3 * Math.Sin(k / 10.0), 0.1, 1.0, 0, 0, side == WlSensorTags.Left ? 20 : -20, 30, 0, -40, 0, 0, 0, 1, 0, 0, 0 }[c]);
-                document.WirelessSensors.Add(sensor);
+                pty.Send(Packet(0x51, gravity[0], gravity[1], gravity[2], 2500));
+                pty.Send(Packet(0x52, 0, 0, 0, 0));
+                pty.Send(Packet(0x54, field[0], field[1], field[2], 0));
             }
-            return document;
+            Assert.True(PtyPair.WaitFor(() => sensor[6].DataCount == 100));
+            sensor.DisposePort();
+            return sensor;
         }
 
         [Fact]
         public void CalibratingTheSensorsGivesThemTheirFiledCalibrationAndThePosesTheyCompute()
         {
-            CDocument document = Walk(), computed = Walk();
-            var test = DB.Test.CreateTestUnsafe();
-            test.Document = computed;
-            WlSensorList.ComputePoses(test);
+            // the left sensor is tilted 30 degrees about its X axis, the right one lies flat; the field dips 60 degrees
+            var document = new CDocument("still");
+            using (var leftPty = new PtyPair(115200))
+            using (var rightPty = new PtyPair(115200))
+            {
+                document.WirelessSensors.Add(Still(leftPty, WlSensorTags.Left, new short[] { 0, 1024, 1774 }, new short[] { 500, -433, -750 }));
+                document.WirelessSensors.Add(Still(rightPty, WlSensorTags.Right, new short[] { 0, 0, 2048 }, new short[] { 500, 0, -866 }));
+            }
 
             WlSensor left = document.WirelessSensors[0];
             var filed = new WlInertialSensorSettings
@@ -64,14 +74,12 @@ namespace Ralralin.Tests.Wireless
 
                 Assert.Equal(new[] { 0.5, -0.25, 0.0 }, left.wlCalibration.GyroBias);
                 Assert.Same(PosesComputationsSettings.Settings, calibrated.args);
-                for (int s = 0; s < 2; s++)
-                {
-                    var poses = document.WirelessSensors[s].Positions;
-                    var expected = computed.WirelessSensors[s].Positions;
-                    Assert.Equal(expected.NRecs, poses.NRecs);
-                    for (int i = 0; i < poses.NRecs; i += 10)
-                        Assert.Equal(expected.Record(i), poses.Record(i));
-                }
+                // still, the sensors stay where they are, and their poses are the tilt apart
+                foreach (WlSensor sensor in document.WirelessSensors)
+                    for (int i = 0; i < sensor.Positions.NRecs; i++)
+                        Assert.All(sensor.Positions.Record(i), p => Assert.InRange(p, -0.01, 0.01));
+                VELDENOR.QuaternionD a = left.CurrentPose.Q, b = document.WirelessSensors[1].CurrentPose.Q;
+                Assert.InRange(2 * Math.Acos(Math.Abs(a.W * b.W + a.X * b.X + a.Y * b.Y + a.Z * b.Z)) * 180 / Math.PI, 29.0, 31.0);
                 Assert.Contains("LF", document.Variables.Cast<DocClasses.Variable_Classes.CVariable>().Select(v => v.VarName));
             }
             finally

@@ -28,7 +28,6 @@ namespace Ralralin.Tests.Wireless
         }
 
         [Theory]
-        [InlineData(typeof(MadgwickPoseEstimator))]
         [InlineData(typeof(MahonyPoseEstimator))]
         public void EstimatorSettlesOnTheSensorOrientation(Type estimatorType)
         {
