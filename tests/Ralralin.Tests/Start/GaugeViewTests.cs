@@ -15,7 +15,8 @@ namespace Ralralin.Tests.Start
         [Fact]
         public void TheViewMenuHostsAGaugeAndOscilloscopesThatFollowTheSamplesSensorsStreamIntoTheVariables()
         {
-            var sensor = WlWitSensor.CreateFrom("ttyUSB5");
+            var pty = new Wireless.PtyPair(115200);
+            var sensor = WlWitSensor.CreateFrom(pty.ProgramSide);
             sensor.PrepareToRecord(1.0);
             var channel = (WlWitChannel)sensor[1];
             var accChannel = (WlWitChannel)sensor[2];
@@ -46,11 +47,15 @@ namespace Ralralin.Tests.Start
                 double period = 1 / (double)channel.Frequency;
                 yt.TimeWindow = 1.5 * period;
 
-                // the sensor streams into its channels; Y(X) pairs the samples both channels have
-                channel.PushData(-1.25);
-                channel.PushData(3.0);
-                accChannel.PushData(2.0);
-                accChannel.PushData(-4.0);
+                // the sensor streams into its channels from its reader's thread: the views take the samples on their
+                // window's; Y(X) pairs the samples both channels have
+                sensor.OpenPort();
+                sensor.Listening = true;
+                pty.Send(Wireless.WitSensorTests.Packet(0x51, 0, -2560, 4096, 0));
+                pty.Send(Wireless.WitSensorTests.Packet(0x51, 0, 6144, -8192, 0));
+                Assert.True(Wireless.PtyPair.WaitFor(() => channel.DataCount == 3 && accChannel.DataCount == 2));
+                Assert.Equal(0.5, gauge.Value);
+                Application.DoEvents();
                 Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
                 Assert.Equal(new[] { ((float)period, -1.25f), ((float)(2 * period), 3.0f) }, yt.Points.Select(p => (p.X, p.Y)));
                 Assert.Equal(new[] { (2.0f, 0.5f), (-4.0f, -1.25f) }, yx.Points.Select(p => (p.X, p.Y)));
@@ -68,6 +73,8 @@ namespace Ralralin.Tests.Start
             {
                 moviaForm.Close();
                 moviaForm.Dispose();
+                sensor.DisposePort();
+                pty.Dispose();
                 VarDefinitions._Vars.Remove(gyro);
                 VarDefinitions._Vars.Remove(acc);
             }
