@@ -118,8 +118,8 @@ namespace Ralralin.Tests.Gait
                 Assert.Equal(new[] { "LFC", "RFC", "LFC", "RFC", "LFC", "RFC" }, supports.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["SupportName"].Value));
                 DataGridViewCellCollection first = supports.Rows[0].Cells;
                 Assert.Equal(new object[] { "0.650", "0.660", "0.500", "1.000" }, new[] { first["Start"].Value, first["Stance"].Value, first["Step"].Value, first["Stride"].Value });
-                // the left side's global parameters: 3 steps at a cadence of 120 a minute
-                DataGridViewCellCollection leftGlobal = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1).Rows[2].Cells;
+                // the left side's global parameters, under their headings: 3 steps at a cadence of 120 a minute
+                DataGridViewCellCollection leftGlobal = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1).Rows[3].Cells;
                 Assert.Equal(new object[] { "3", "120.0" }, new[] { leftGlobal[1].Value, leftGlobal[5].Value });
             }
             finally
