@@ -254,6 +254,8 @@ namespace Ralralin.WirelessSensor.Yost
 		/// </summary>
 		public override void EndRecording()
 		{
+			// The dongle's reader may still push a sample in flight: the two take turns.
+			lock (this)
 			if (dataTracker?.Count > 0)
 			{
 				// Filled with 1000 zeros, so the samples can be assigned by index without calling Add.
@@ -365,6 +367,7 @@ namespace Ralralin.WirelessSensor.Yost
 		public virtual void PushData(float data, uint di)
 		{
 			// A sequence number of 0 is treated as no sample and ignored.
+			lock (this)
 			if ((dataTracker != null) && (di != 0))
 			{
 				// Slot of a sequence number already received, else the next one.
