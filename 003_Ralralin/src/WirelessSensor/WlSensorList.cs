@@ -109,8 +109,10 @@ namespace Ralralin.WirelessSensor
                     this.Add(ws1= ws.Copy());
 
                 // Copies the scanned values into the stored sensor object, so references other
-                // code holds to it stay valid.
+                // code holds to it stay valid; where the sensor is placed (its Tag) is the user's and stays.
+                WlSensorTags tag= ws1.Tag;
                 ws1.Copy(ws);
+                ws1.Tag= tag;
                 ws1.IsFound= true;
             }
         }

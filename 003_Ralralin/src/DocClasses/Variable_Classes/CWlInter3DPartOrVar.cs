@@ -447,10 +447,10 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             valeur = 0;
 
-            // Without the "Movia" angle handler no value can be computed.
+            // Without the "Movia" angle handler, or a sensor on each part, no value can be computed.
             ViconAngle anglehandler = ViconAngle.GetAngleHandler ("Movia");
 
-            if (anglehandler is null)
+            if (anglehandler is null || myMainSensor is null || mySecondSensor is null)
                 return false;
 
             int idEn = MainSensorBufferIndex(index); // ici on travaille en numerotation du buffer
