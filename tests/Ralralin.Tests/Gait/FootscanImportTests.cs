@@ -45,6 +45,7 @@ namespace Ralralin.Tests.Gait
             using (var writer = new BinaryWriter(File.Create(path)))
                 recorded.PutTo(writer);
             MoviaForm moviaForm = StartMainWindow();
+            FootscanUserControl view = null;
             try
             {
                 var document = new CDocument("walk");
@@ -58,7 +59,7 @@ namespace Ralralin.Tests.Gait
 
                 Answering(path, Item(documentForm.MainMenuStrip, "footscanMenuItem").PerformClick);
                 Assert.Equal(200, document.Footscan.Steps.Single().pressures[0][1, 1]);
-                FootscanUserControl view = documentForm.OwnedForms.SelectMany(f => Hosted<FootscanUserControl>(f)).Single();
+                view = documentForm.OwnedForms.SelectMany(f => Hosted<FootscanUserControl>(f)).Single();
                 Control plate = view.Controls.Find("panel1", true).Single();
                 // the heaviest frame's pressure is drawn at the top of the scale (red)
                 using (Bitmap drawn = Drawn(plate))
@@ -76,6 +77,8 @@ namespace Ralralin.Tests.Gait
             }
             finally
             {
+                // the footscan window is closed, its toolbar and status strip with it
+                view?.FindForm()?.Dispose();
                 File.Delete(path);
                 moviaForm.Close();
                 moviaForm.Dispose();
