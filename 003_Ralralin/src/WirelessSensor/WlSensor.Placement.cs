@@ -89,8 +89,8 @@ namespace Ralralin.WirelessSensor
         public ValueSeriesWithTimeCursor MagnetometerData => DataOf(magnetoTypes);
 
         /// <summary>
-        /// The x, y, z samples of the channels of one quantity, one record a sample, stamped with its time (empty
-        /// when the sensor has no such channel).
+        /// The x, y, z samples of the channels of one quantity, one record a sample received (a lost one reads NaN),
+        /// stamped with its time (empty when the sensor has no such channel).
         /// </summary>
         private ValueSeriesWithTimeCursor DataOf(WlChannelTypes[] types)
         {
@@ -107,7 +107,8 @@ namespace Ralralin.WirelessSensor
                 var values = new double[3];
                 for (int k = 0; k < axes.Count; k++)
                     values[k] = axes[k][i];
-                data.Add(axes[0].StartTime + (rate > 0 ? i / rate : i), values);
+                if (!values.Any(double.IsNaN))
+                    data.Add(axes[0].StartTime + (rate > 0 ? i / rate : i), values);
             }
             return data;
         }

@@ -214,16 +214,15 @@ namespace Ralralin.Tests.Wireless
             CDocument document = documentForm.Document;
             Control Find(string name) => documentForm.WirelessSensorsSetupForm.Controls.Find(name, true).Single();
             ((Button)Find("scanButton")).PerformClick();
-            bool streaming = true;
+            // once the recording streams, the dongle sends 48 of the 50 samples it holds: the last two are lost
+            Control stop = Find("stopButton");
             new Thread(() =>
             {
                 try
                 {
-                    for (int k = 1; streaming; k++)
-                    {
-                        Stream(pty, k, k);
-                        Thread.Sleep(2);
-                    }
+                    while (!stop.Enabled)
+                        Thread.Sleep(1);
+                    Stream(pty, 1, 48);
                 }
                 catch (Exception)
                 {
@@ -232,7 +231,6 @@ namespace Ralralin.Tests.Wireless
             }) { IsBackground = true }.Start();
             ((NumericUpDown)Find("durationUpDown")).Value = 0.5m;
             ((Button)Find("recordButton")).PerformClick();
-            streaming = false;
 
             document.WirelessSensors[0].Tag = WlSensorTags.LowerBody | WlSensorTags.Left;
             document.WirelessSensors[1].Tag = WlSensorTags.LowerBody | WlSensorTags.Right;
@@ -249,7 +247,10 @@ namespace Ralralin.Tests.Wireless
                 InertialSensorsSettingsForm.InertialCalibrated -= onCalibrated;
             }
             Assert.NotNull(calibrated);
-            Assert.All(document.WirelessSensors, s => Assert.Equal(50, s.Positions.NRecs));
+            Assert.True(double.IsNaN(document.WirelessSensors[0][8][49]));
+            // the poses come from the samples received, at their times
+            Assert.All(document.WirelessSensors, s => Assert.Equal((48, 0.47), (s.Positions.NRecs, Math.Round(s.Positions.XValue(47), 2))));
+            Assert.All(document.WirelessSensors.SelectMany(s => Enumerable.Range(0, 48).SelectMany(s.Positions.Record).Concat(new[] { s.CurrentPose.Q.W })), p => Assert.False(double.IsNaN(p)));
         });
 
         [Fact]
