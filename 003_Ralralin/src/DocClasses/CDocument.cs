@@ -371,13 +371,15 @@ namespace Ralralin.DocClasses
 		// What the document keeps of its test's record (Test.UpdateDoc fills them, Test.UpdateWith reads them).
 		public DateTime DateTimeCreation { get; set; } = DateTime.Now;
 		public int BTChannelCount { get; set; }
-		public int Camera3DCount { get; set; }
+		// The rate, markers, cameras and force plates the document holds; the counts its record gives while it holds none.
+		int camera3DCount, forcesPlatesCount;
+		public int Camera3DCount { get { return GetNbCamera() > 0 ? GetNbCamera() : camera3DCount; } set { camera3DCount = value; } }
 		public int ADChannelCount { get; set; }
 		public string Comment { get; set; }
-		public float Frequency { get; set; }
-		public int ForcesPlatesCount { get; set; }
+		public float Frequency { get { return (float)VideoFrameRate; } set { VideoFrameRate = value; } }
+		public int ForcesPlatesCount { get { return ForcePlates.Count > 0 ? ForcePlates.Count : forcesPlatesCount; } set { forcesPlatesCount = value; } }
 		public int Marker2DCount { get; set; }
-		public int Marker3DCount { get; set; }
+		public int Marker3DCount { get { return Nbf_o; } set { Nbf_o = value; } }
 		public string PatientDisplayName { get; set; }
 		public int Referent1Id { get; set; }
 		public int? Referent2Id { get; set; }

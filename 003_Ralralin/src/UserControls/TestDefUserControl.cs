@@ -438,7 +438,8 @@ namespace Ralralin.UserControls
 
         private void TestDate_Changed(object sender, DateTimeEventArgs e)
         {
-            
+            if (_test != null)
+                _test.DateTimeCreation = e.DateTime;
         }
 
         #region Funtions

@@ -113,12 +113,17 @@ namespace Ralralin.Tests.Database
         public void TheTestsManagerListsTheTestsKeepsThoseOfTheChosenPatientOpensEditsAndDeletesOne(bool postgres)
         {
             UseNewDatabase(postgres, DatabaseSetup.NewFolder());
+            Patient ada;
             using (var db = new EFcBioModel())
             {
                 db.NewTest(NewTest(new Patient("Ada", "Lovelace"), new DateTime(2026, 1, 1)));
                 db.NewTest(NewTest(new Patient("Alan", "Turing"), new DateTime(2026, 1, 2)));
-                db.NewTest(NewTest(db.GetPatientFrom("Ada", "Lovelace"), new DateTime(2026, 1, 3)));
+                ada = db.GetPatientFrom("Ada", "Lovelace");
             }
+            // The third is a capture of four markers at 100 Hz, saved from its window.
+            CDocument captured = Document.DocumentFixture.Build();
+            captured.DateTimeCreation = new DateTime(2026, 1, 3);
+            SaveThroughWindow(NewTest(ada, captured.DateTimeCreation), captured);
             using (var form = new Form())
             {
                 var manager = new TestsMngrUserControl { Dock = DockStyle.Fill };
@@ -138,16 +143,24 @@ namespace Ralralin.Tests.Database
                 Field<Button>(manager, "btnViewTest").PerformClick();
                 Assert.Equal(new DateTime(2026, 1, 3), opened.DateTimeCreation);
 
-                // Edit shows the test in its window; Save stores the changed comment once the user agrees, and closes it.
+                // Edit shows the test in its window with its recording's figures; Save stores the changed comment and
+                // date once the user agrees, and closes it.
                 Field<Button>(manager, "btnEditTest").PerformClick();
                 var editor = Field<TestDefUserControl>(manager, "EditTestUC");
                 Form window = editor.FindForm();
-                Assert.Equal(new DateTime(2026, 1, 3), Field<DateTimePickerPictButUserControl>(editor, "dtpTestDate").DateTime);
+                var date = Field<DateTimePickerPictButUserControl>(editor, "dtpTestDate");
+                Assert.Equal(new DateTime(2026, 1, 3), date.DateTime);
+                Assert.Equal(new[] { "Frequency: 100", "Markers: 4" }, new[] { "label12", "label14" }.Select(l => Field<Label>(editor, l).Text));
                 Field<RichTextBox>(editor, "richTextBox1").Text = "limping";
+                date.DateTime = new DateTime(2026, 1, 4);
+                PatientsListTests.Raise(Field<DateTimePicker>(date.FrontControl, "dateTimePicker2"), "OnValidated", EventArgs.Empty);
                 Answer(() => Field<Button>(editor, "button1").PerformClick(), f => f.Modal, box => Press(box, "Yes"));
                 Assert.True(window.IsDisposed);
                 using (var db = new EFcBioModel())
-                    Assert.Equal("limping", db.Test.Single(t => t.DateTimeCreation == new DateTime(2026, 1, 3)).Comment);
+                {
+                    Test stored = db.Test.Single(t => t.DateTimeCreation == new DateTime(2026, 1, 4));
+                    Assert.Equal(("limping", 100f, (int?)4), (stored.Comment, stored.Frequency, stored.Marker3DCount));
+                }
 
                 // Delete asks first; the answer here is OK.
                 var answer = new Timer { Interval = 100 };
@@ -156,7 +169,7 @@ namespace Ralralin.Tests.Database
                 Field<Button>(manager, "btnDeleteTest").PerformClick();
                 answer.Stop();
                 using (var db = new EFcBioModel())
-                    Assert.DoesNotContain(db.Test.ToList(), t => t.DateTimeCreation == new DateTime(2026, 1, 3));
+                    Assert.DoesNotContain(db.Test.ToList(), t => t.DateTimeCreation == new DateTime(2026, 1, 4));
                 Assert.Single(grid.Rows);
                 form.Close();
             }
