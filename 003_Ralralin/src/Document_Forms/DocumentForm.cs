@@ -889,7 +889,7 @@ namespace Ralralin.Document_Forms
         /// </summary>
         public void ShowGaitFromFsr()
         {
-            if (!(document.dataRoot.GetChildOfType("Measurements") is DataNode))
+            if (!(document.dataRoot.GetChildOfType("Measurements") is DataNode measurements) || !measurements.ChildNodes.Any(r => r.GetDescendantsListNames(GaitFSRMethodsDataContext.FsrSeries).Count > 0))
             {
                 MessageBox.Show(this, "The document has no recordings.", Text);
                 return;
