@@ -192,6 +192,16 @@ namespace Ralralin.UserControls
             PushedCondition = true;
 
             Focus();
+
+            // The editor opens on top of the window, under the button.
+            Form window = FindForm();
+            if (window == null || datePicker == null)
+                return;
+            datePicker.Location = window.PointToClient(PointToScreen(new Point(0, Height)));
+            window.Controls.Add(datePicker);
+            datePicker.BringToFront();
+            datePicker.Show();
+            datePicker.Focus();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -245,6 +255,9 @@ namespace Ralralin.UserControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DateTimePickerControl_EndEdit(object sender, EventArgs e)
         {
+            // Hidden once the focus change, and the pickers' validation, is over.
+            if (datePicker.IsHandleCreated)
+                datePicker.BeginInvoke(new Action(datePicker.Hide));
         }
     }
 }

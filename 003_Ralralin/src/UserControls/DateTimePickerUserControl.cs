@@ -8,7 +8,7 @@ namespace Ralralin.UserControls
     public partial class DateTimePickerUserControl : UserControl
     {
         /// <summary>
-        /// Raised by EndEdit; no code in this control calls EndEdit.
+        /// Raised by EndEdit, when the control loses focus.
         /// </summary>
         event EventHandler exitRequired;
         /// <summary>
@@ -128,15 +128,26 @@ namespace Ralralin.UserControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DateTimePicker1_Validated(object sender, EventArgs e)
         {
-            // Raised on validation, not on each change, and carries the stored value, which edits
-            // in either picker do not update.
+            // Raised on validation, not on each change: the time picker gives the time of day.
+            dateTime = dateTime.Date + dateTimePicker1.Value.TimeOfDay;
             DateTimeChangedEvent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DateTimePicker2_Validated(object sender, EventArgs e)
         {
+            dateTime = dateTimePicker2.Value.Date + dateTime.TimeOfDay;
             DateTimeChangedEvent();
+        }
+
+        /// <summary>
+        /// Leaving the editor ends the edit.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void OnLeave(EventArgs e)
+        {
+            base.OnLeave(e);
+            EndEdit();
         }
     }
 }

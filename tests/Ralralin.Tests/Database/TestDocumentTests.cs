@@ -152,8 +152,14 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new DateTime(2026, 1, 3), date.DateTime);
                 Assert.Equal(new[] { "Frequency: 100", "Markers: 4" }, new[] { "label12", "label14" }.Select(l => Field<Label>(editor, l).Text));
                 Field<RichTextBox>(editor, "richTextBox1").Text = "limping";
-                date.DateTime = new DateTime(2026, 1, 4);
-                PatientsListTests.Raise(Field<DateTimePicker>(date.FrontControl, "dateTimePicker2"), "OnValidated", EventArgs.Empty);
+                // The clock button opens the date editor over the window; the day picked there is the test's.
+                var clock = Field<PictureBox>(date, "pictureBox1");
+                foreach (string press in new[] { "OnMouseDown", "OnMouseUp" })
+                    PatientsListTests.Raise(clock, press, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                Assert.Same(window, date.FrontControl.Parent);
+                var day = Field<DateTimePicker>(date.FrontControl, "dateTimePicker2");
+                day.Value = new DateTime(2026, 1, 4);
+                PatientsListTests.Raise(day, "OnValidated", EventArgs.Empty);
                 Answer(() => Field<Button>(editor, "button1").PerformClick(), f => f.Modal, box => Press(box, "Yes"));
                 Assert.True(window.IsDisposed);
                 using (var db = new EFcBioModel())
