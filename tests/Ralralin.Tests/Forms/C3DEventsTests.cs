@@ -94,5 +94,30 @@ namespace Ralralin.Tests.Forms
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void AC3DFileWithNoAnalogChannelsOpensWithItsMarkersAndEvents()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
+            try
+            {
+                // no analog sample a frame: no analog channel
+                byte[] c3d = C3DReaderTests.WriteC3D(false, true);
+                c3d[4] = 0;
+                File.WriteAllBytes(path, c3d);
+                Answering(path, Item(moviaForm.MainMenuStrip, "openDocMenuItem").PerformClick);
+                DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
+
+                Assert.Equal(new[] { "HEEL", "TOE" }, documentForm.Document.MarkersDef.Select(m => m.Name));
+                Assert.Equal((6, 0), (documentForm.Document.TimeEvents.Count, documentForm.Document.ChanelTab.Count));
+            }
+            finally
+            {
+                File.Delete(path);
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace Ralralin.Tests.Forms
 	public class CurvesViewTests
 	{
 		/// <summary>The y of the first dark pixel of column x between the two rows, -1 when none.</summary>
-		static int TraceAt(Bitmap image, int x, int top, int bottom)
+		internal static int TraceAt(Bitmap image, int x, int top, int bottom)
 		{
 			for (int y = top; y < bottom; y++)
 			{

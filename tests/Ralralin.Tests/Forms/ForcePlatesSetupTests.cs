@@ -1,10 +1,15 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.AD_Classes;
+using Ralralin.DocClasses.Graph_Classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
+using Ralralin.Document_Forms.Graph_Forms;
+using Ralralin.UserControls;
 using Xunit;
 using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
@@ -61,6 +66,18 @@ namespace Ralralin.Tests.Forms
                 Find<Button>(setup, "action_button1").PerformClick();
                 copX.Calvar(5, out x);
                 Assert.Equal(-0.167, System.Math.Round(x, 3));
+
+                // the curve of Fz follows its values, 15, 45 then 75 N at the images 0, 1 and 2: from the middle
+                // of the first interval to that of the second it rises half its band
+                document.Graphs.Add(new CMultiVarGraph(document, new List<CVariable> { fz }, "Fz"));
+                Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
+                CurvesUserControl view = Hosted<CurvesUserControl>(moviaForm).Single();
+                var graph = (CGraphContainer)view.Controls.Find("MyTheGraph", true)[0];
+                CCurve shown = graph.Graph.Curve;
+                int[] y = new[] { 0.005, 0.015 }.Select(t => CurvesViewTests.TraceAt((Bitmap)graph.BackgroundImage, shown.AbsoluteTimeToPosition(t), shown.DrawingRect.Top, shown.DrawingRect.Bottom)).ToArray();
+                document.SetCurrentTime(0.01, null);
+                Assert.Equal("45.00", view.Controls.Find("valueLabel0", true)[0].Text);
+                Assert.InRange(y[0] - y[1], shown.DrawingRect.Height / 2 - 3, shown.DrawingRect.Height / 2);
             }
             finally
             {

@@ -267,8 +267,8 @@ namespace Ralralin.DocClasses.AD_Classes
         public int GetRequiredSize()
         {
             // Size uses the first channel's image count for every channel, so all channels are
-            // expected to share nbIm; an empty array throws.
-            return this[0].nbIm * Count * GetNbFreq();
+            // expected to share nbIm; an empty array needs none.
+            return Count == 0 ? 0 : this[0].nbIm * Count * GetNbFreq();
         }
         public void ReserveRequiredSize()
         {
@@ -637,6 +637,10 @@ namespace Ralralin.DocClasses.AD_Classes
         /// <returns></returns>
         public int NbEcClk(int clock)
         {
+            // the rate of the clock's channels over the document's image rate
+            for (int i = 0; i < Count; i++)
+                if (this[i].usedClock == clock)
+                    return (int)Math.Round(this[i].Frequency / theDoc.VideoFrameRate);
             return 0;
         }
 
@@ -648,8 +652,8 @@ namespace Ralralin.DocClasses.AD_Classes
         /// <returns></returns>
         public int NuEchIm(int Im, int aChannelNum)
         {
-            // Offset combines the channel's index with samples per image times image number.
-            return GetChannelIndex((short)aChannelNum) + NbEc2Im(aChannelNum) * GetNbFreq() * Im;
+            // Each channel holds its own samples: samples per image times image number.
+            return NbEc2Im(aChannelNum) * GetNbFreq() * Im;
         }
 
         /// <summary>
