@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Microsoft.EntityFrameworkCore;
 using Ralralin.DB;
 using Ralralin.DB.Forms;
-using Ralralin.Document_Forms;
 using Xunit;
 using static Ralralin.Tests.Database.DatabaseWindows;
 using static Ralralin.Tests.Start.MainWindowTests;
@@ -14,35 +13,21 @@ namespace Ralralin.Tests.Database
     [Collection("Database")]
     public class GaitReferenceBuilderTests : IClassFixture<PostgresServer>
     {
-        /// <summary>
-        /// A walk of a patient, a stride every stride (s), analysed by Gait > From time events and saved from its
-        /// document window.
-        /// </summary>
-        static void SaveWalk(MoviaForm moviaForm, string lastName, float stride)
-        {
-            Test test = Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", lastName));
-            test.UpdateDoc();
-            test.Document.TestDoc = test;
-            Gait.GaitCommandsTests.AddGaitTimeEvents(test.Document, stride);
-            DocumentForm documentForm = moviaForm.OpenDocument(test.Document);
-            test.DocumentContainer = documentForm;
-            Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
-            Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
-            documentForm.Close();
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
         public void AReferenceIsBuiltFromTheGaitResultsOfTheChosenTestsStoredAndListed(bool postgres)
         {
             UseNewDatabase(postgres, DatabaseSetup.NewFolder());
+            var strides = new[] { ("Lovelace", 1.0f), ("Byron", 1.2f), ("Turing", 1.6f) };
+            using (var db = new EFcBioModel())
+                foreach (var (lastName, _) in strides)
+                    db.NewTest(Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", lastName)));
             MoviaForm moviaForm = StartMainWindow();
             try
             {
-                SaveWalk(moviaForm, "Lovelace", 1.0f);
-                SaveWalk(moviaForm, "Byron", 1.2f);
-                SaveWalk(moviaForm, "Turing", 1.6f);
+                foreach (var (lastName, stride) in strides)
+                    Gait.GaitCommandsTests.SaveGaitOfTest(moviaForm, "Ada " + lastName, stride);
                 Answer<GaitRefBuilderForm>(() => Item(moviaForm.MainMenuStrip, "gaitRefMenuItem").PerformClick(), form =>
                 {
                     DataGridView tests = Field<DataGridView>(form, "dataGridView1");

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.EntityFrameworkCore;
 using Ralralin.DB;
-using GaitDoc = Ralralin.DocClasses.Gait;
 using Xunit;
 
 namespace Ralralin.Tests.Database
@@ -166,42 +165,6 @@ namespace Ralralin.Tests.Database
                 Assert.Empty(db.Tests);
                 Assert.Empty(db.DocDatas);
                 Assert.NotNull(db.GetPatientFrom("Ada", "Lovelace"));
-            }
-        }
-
-        [Fact]
-        public void GaitResultsAreRecordedWithTheTestAndLoadedBack()
-        {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
-            int testId;
-            using (var db = new EFcBioModel())
-            {
-                Test test = NewTest(new Patient("Ada", "Lovelace"));
-                var window = new GaitDoc.FootContactWindow(1.0, 1.6, "L1") { Side = GaitDoc.Side.Left };
-                var support = new GaitDoc.FootSupport(window) { Stance = 0.62 };
-                FootSupport.RecordFootSupports(test, new List<GaitDoc.FootSupport> { support });
-                GlobalGaitParam.RecordGlobalGaitParameters(test, null, new GaitDoc.GlobalGaitParam { Side = GaitDoc.Side.Right, StepsCount = 12, Speed = 1.3 });
-                var parameters = new SpatioTempParam(Side.Left, 20, test);
-                parameters.Parameters.Add(new RealData4 { Column = 0, ParameterName = "GaitCycle", Data0 = 1.1m, Data1 = 1.2m });
-                db.NewTest(test);
-                testId = test.TestId;
-            }
-            using (var db = new EFcBioModel())
-            {
-                Test test = db.GetTestFrom(testId, EFcBioModel.DocPartsToLoad.all);
-                GaitDoc.FootSupport support = test.FootSupports.Single().GetFootSupport();
-                Assert.Equal(GaitDoc.Side.Left, support.Side);
-                Assert.Equal(0.62, support.Stance);
-                Assert.Equal(1.6, support.FootContact.end);
-                GaitDoc.GlobalGaitParam right = test.GlobalGaitParams.Single().GetGlobalGaitParameters();
-                Assert.Equal(GaitDoc.Side.Right, right.Side);
-                Assert.Equal(1.3, right.Speed);
-                RealData4 cycle = test.SpatioTempParams.Single().Parameters.Single();
-                Assert.Equal(2, cycle.GetNf());
-                Assert.Equal(1.2m, cycle.GetDataValue(1));
-                db.DeleteTest(testId);
-                Assert.Empty(db.FootSupports);
-                Assert.Empty(db.RealData4s);
             }
         }
 

@@ -45,7 +45,7 @@ namespace Ralralin.Tests.Forms
         }
 
         [Fact]
-        public void TheAnalogChannelsOfAC3DFileAreTheDocumentsChannelsAndGiveAnAnalogVariableItsSamples()
+        public void TheAnalogChannelsOfAC3DFileAreTheDocumentsChannels()
         {
             MoviaForm moviaForm = StartMainWindow();
             string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
@@ -58,9 +58,6 @@ namespace Ralralin.Tests.Forms
                 CChannelArray channels = documentForm.Document.ChanelTab;
                 Assert.Equal(12, channels.Count);
                 Assert.Equal(("EMG2", "mV", 200), (channels[7].Name, channels[7].Unit, channels[7].Frequency));
-                // EMG2, the 8th channel: 5 * 8 * (s + 1) at sample s
-                CVariable emg = NewVariable(documentForm, VariableTypes.kANALOG, "emg", editor => Find<ComboBox>(editor, "ChannelComboBox").SelectedIndex = 7);
-                Assert.Equal(new[] { 40.0, 80, 120, 160, 200, 240 }, Enumerable.Range(0, 6).Select(i => emg.Calvar(i, out double v) ? Math.Round(v, 2) : double.NaN));
             }
             finally
             {

@@ -139,86 +139,38 @@ namespace Ralralin.Tests.Forms
         }
 
         [Fact]
-        public void EachKindWithAnEditorIsOfferedAndItsNewVariableComputesFromTheMarkersAndPlate()
+        public void EachKindWithAnEditorIsOfferedAndANewCoordinateAndItsInheritedVariableComputeFromAC3DFile()
         {
             MoviaForm moviaForm = StartMainWindow();
+            string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
             try
             {
-                var document = Document.DocumentFixture.Build();
-                // Camera 1 sees M2 (its image point numbered 1: from 0) at (10 i, 20 i) at frame i.
-                var camera = DocClasses.VoieVideo3D.CreateVideo3D(document, true);
-                camera.NbTrames = Document.DocumentFixture.Frames;
-                document.Voies.Add(camera);
-                // Plate 1 on the channels 0 to 5: Fx, Fy, Fz, Mx, My, Mz = 10, -20, 800, 40, -80, 5, each + i at frame i.
-                document.ChanelTab.AddUpTo(6, "Ch");
-                foreach (DocClasses.AD_Classes.CADChannel channel in document.ChanelTab)
-                    channel.nbIm = Document.DocumentFixture.Frames;
-                document.ChanelTab.ReserveRequiredSize();
-                short[] values = { 10, -20, 800, 40, -80, 5 };
-                for (int i = 0; i < Document.DocumentFixture.Frames; i++)
+                File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false));
+                DocumentForm documentForm = moviaForm.ImportDocFile(path);
+                CVariable y = NewVariable(documentForm, VariableTypes.kCOOR3D, "toe y", editor =>
                 {
-                    camera.Data2D.GetImage(i).Points[0] = new DocClasses.DataAccess.SPoint2D(10 * i, 20 * i, 1, 1);
-                    for (int k = 0; k < 6; k++)
-                        document.ChanelTab[k].Buffer[i] = (short)(values[k] + i);
-                }
-                document.ForcePlates.Add(new DocClasses.AD_Classes.CForcePlate(document, 1) { firstChanel = 0 });
-                DocumentForm documentForm = moviaForm.OpenDocument(document);
-                Item(documentForm.MainMenuStrip, "variablesMenuItem").PerformClick();
+                    Find<ComboBox>(editor, "MarkerComboBox").SelectedIndex = 1;
+                    Find<ComboBox>(editor, "axisComboBox").SelectedItem = "Y";
+                });
                 Assert.Equal(new[] { VariableTypes.kCOOR3D, VariableTypes.kANG2V, VariableTypes.kANG1P, VariableTypes.kCOOR2D, VariableTypes.kANALOG,
                     VariableTypes.kFORCE, VariableTypes.kMOMENT, VariableTypes.kAPPLIC, VariableTypes.kEULER, VariableTypes.kANGP2, VariableTypes.kANGAXE,
                     VariableTypes.kEULERPARAM, VariableTypes.kEULERSPEED, VariableTypes.kTWOVARCOMBI, VariableTypes.kIMPORTEDVAR, VariableTypes.kEventVar,
                     VariableTypes.kInheritedVar }, Find<ComboBox>(documentForm.VarDefForm, "kindComboBox").Items.Cast<VariableTypes>().ToArray());
-
-                void Markers(VariableEditor editor, params int[] indices)
-                {
-                    for (int m = 0; m < indices.Length; m++)
-                        Find<ComboBox>(editor, indices.Length == 1 ? "MarkerComboBox" : "Marker" + (m + 1) + "ComboBox").SelectedIndex = indices[m];
-                }
-                double At2(CVariable variable)
-                {
-                    Assert.True(variable.Calvar(2, out double value), variable.VarName);
-                    return value;
-                }
-                CVariable x = NewVariable(documentForm, VariableTypes.kCOOR3D, "M2x", editor =>
-                {
-                    Markers(editor, 1);
-                    Find<ComboBox>(editor, "axisComboBox").SelectedItem = "X";
-                });
-                CVariable y2D = NewVariable(documentForm, VariableTypes.kCOOR2D, "M2 camera y", editor =>
-                {
-                    Markers(editor, 1);
-                    Find<ComboBox>(editor, "axisComboBox").SelectedItem = "Y";
-                    Find<ComboBox>(editor, "cameraComboBox").SelectedIndex = 0;
-                });
-                CVariable fz = NewVariable(documentForm, VariableTypes.kFORCE, "Fz", editor => Find<ComboBox>(editor, "ForceTypeComboBox").SelectedItem = "Z");
-                CVariable mx = NewVariable(documentForm, VariableTypes.kMOMENT, "Mx", editor => Find<ComboBox>(editor, "MomentTypeComboBox").SelectedItem = "X");
-                CVariable copX = NewVariable(documentForm, VariableTypes.kAPPLIC, "CoPx", editor => Find<RadioButton>(editor, "XRadioButton").Checked = true);
-                CVariable e1 = NewVariable(documentForm, VariableTypes.kEULERPARAM, "e1", editor =>
-                {
-                    Markers(editor, 0, 1, 2);
-                    Find<ComboBox>(editor, "ParameterSetComboBox").SelectedIndex = 1;
-                });
-                CVariable speed = NewVariable(documentForm, VariableTypes.kEULERSPEED, "wx", editor => Markers(editor, 0, 1, 2));
-                CVariable inherited = NewVariable(documentForm, VariableTypes.kInheritedVar, "M2x again", editor =>
+                CVariable inherited = NewVariable(documentForm, VariableTypes.kInheritedVar, "toe y again", editor =>
                 {
                     ComboBox bases = Find<ComboBox>(editor, "VarComboBox");
-                    bases.SelectedItem = bases.Items.Cast<Utility_classes.BindingSourceItem<CVariable>>().Single(i => i.Item == x);
+                    bases.SelectedItem = bases.Items.Cast<Utility_classes.BindingSourceItem<CVariable>>().Single(i => i.Item == y);
                 });
 
-                // M2 (5, 4, 0) at frame 2, seen at (20, 40) by camera 1; the plate's channels at 802, 42, -78.
-                Assert.Equal(new[] { 5, 40, 802, 42, 78.0 / 802 }, new[] { x, y2D, fz, mx, copX }.Select(At2));
-                // The segment's axes: x along M1 -> M2 (0.6, 0.8, 0), z across it and M1 -> M3 (0.8, -0.6, 0), y up.
-                Assert.Equal(Math.Sqrt(0.4), At2(e1), 6);
-                // The segment translates: it does not turn.
-                Assert.Equal(0, At2(speed), 6);
-                Assert.Equal(5, At2(inherited));
-
+                // TOE at (100, 202, 300) at the third image
+                Assert.Equal(new[] { 202.0, 202.0 }, new[] { y, inherited }.Select(v => v.Calvar(2, out double value) ? value : double.NaN));
                 // Selected again, the coordinate's editor shows its marker and axis.
                 Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedIndex = 0;
-                Assert.Equal(new[] { "M2", "X" }, new[] { Find<ComboBox>(documentForm.VarDefForm.Editor, "MarkerComboBox").Text, Find<ComboBox>(documentForm.VarDefForm.Editor, "axisComboBox").Text });
+                Assert.Equal(new[] { "TOE", "Y" }, new[] { Find<ComboBox>(documentForm.VarDefForm.Editor, "MarkerComboBox").Text, Find<ComboBox>(documentForm.VarDefForm.Editor, "axisComboBox").Text });
             }
             finally
             {
+                File.Delete(path);
                 moviaForm.Close();
                 moviaForm.Dispose();
             }

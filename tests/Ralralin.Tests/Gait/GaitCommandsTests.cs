@@ -11,6 +11,7 @@ using Ralralin.Document_Forms;
 using Ralralin.Tests.Database;
 using Ralralin.UserControls;
 using Xunit;
+using static Ralralin.Tests.Database.DatabaseWindows;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Gait
@@ -55,6 +56,22 @@ namespace Ralralin.Tests.Gait
                     document.TimeEvents.Add(new TimeEvent("GaitTimeZoneStart" + side, "S", first + stride * i, "Gait"));
                     document.TimeEvents.Add(new TimeEvent("GaitTimeZoneEnd" + side, "E", first + stride * i + 0.5f, "Gait"));
                 }
+        }
+
+        /// <summary>
+        /// The patient's test, opened from the tests list (with no stored gait results, no report), analysed by
+        /// Gait > From time events (a stride every stride (s)), saved from its document window, and closed.
+        /// </summary>
+        internal static void SaveGaitOfTest(MoviaForm moviaForm, string patient, float stride = 1.2f)
+        {
+            Field<Button>(ShowTests(moviaForm, patient), "btnViewTest").PerformClick();
+            Assert.Empty(Hosted<GaitReportUserControl>(moviaForm));
+            DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
+            AddGaitTimeEvents(documentForm.Document, stride);
+            Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
+            Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
+            documentForm.Close();
+            Hosted<GaitReportUserControl>(moviaForm).Single().Dispose();
         }
 
         [Fact]
@@ -168,51 +185,6 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
-        public void GaitFromTimeEventsIsShownAndSavedWithTheTest()
-        {
-            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
-            int testId;
-            using (var db = new EFcBioModel())
-            {
-                Test stored = Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", "Lovelace"));
-                db.NewTest(stored);
-                testId = stored.TestId;
-            }
-            MoviaForm moviaForm = StartMainWindow();
-            try
-            {
-                Test test;
-                using (var db = new EFcBioModel())
-                    test = db.Test.Find(testId);
-                test.UpdateDoc();
-                test.Document.TestDoc = test;
-                AddGaitTimeEvents(test.Document);
-                DocumentForm documentForm = moviaForm.OpenDocument(test.Document);
-
-                Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
-                DataGridView supports = SupportsGrid(moviaForm);
-                Assert.Equal(6, supports.Rows.Count);
-                Assert.Equal("0.500", supports.Rows[0].Cells["Stance"].Value);
-                // the 6 m walk lasts 3.5 s: a stride of 1.2 s is 2.057 m long
-                Assert.Equal("2.057", supports.Rows[0].Cells["StrideLength"].Value);
-
-                Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
-                using (var db = new EFcBioModel())
-                {
-                    Test saved = db.GetTestFrom(testId, EFcBioModel.DocPartsToLoad.all);
-                    Assert.Equal(6, saved.FootSupports.Count);
-                    Assert.Equal(2, saved.SpatioTempParams.Count);
-                    Assert.Equal(3, saved.GlobalGaitParams.Single(g => g.Side == Side.Left).StepsCount);
-                }
-            }
-            finally
-            {
-                moviaForm.Close();
-                moviaForm.Dispose();
-            }
-        }
-
-        [Fact]
         public void ATestReopenedWithStoredGaitResultsShowsItsReport()
         {
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
@@ -221,24 +193,9 @@ namespace Ralralin.Tests.Gait
             MoviaForm moviaForm = StartMainWindow();
             try
             {
-                TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
-                manager.Init();
-                TabControl tabs = Field<TabControl>(moviaForm, "tabControl");
-                tabs.SelectedTab = Field<TabPage>(moviaForm, "testsPage");
-                Button view = Field<Button>(manager, "btnViewTest");
+                SaveGaitOfTest(moviaForm, "Ada Lovelace");
 
-                // opened without stored results: no report
-                view.PerformClick();
-                Assert.Empty(Hosted<GaitReportUserControl>(moviaForm));
-                DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
-                AddGaitTimeEvents(documentForm.Document);
-                Item(documentForm.MainMenuStrip, "gaitFromTimeEventsMenuItem").PerformClick();
-                Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
-                documentForm.Close();
-                Hosted<GaitReportUserControl>(moviaForm).Single().Dispose();
-
-                tabs.SelectedTab = Field<TabPage>(moviaForm, "testsPage");
-                view.PerformClick();
+                Field<Button>(ShowTests(moviaForm), "btnViewTest").PerformClick();
                 DataGridView supports = SupportsGrid(moviaForm);
                 Assert.Equal(6, supports.Rows.Count);
                 Assert.Equal("2.057", supports.Rows[0].Cells["StrideLength"].Value);
@@ -252,8 +209,5 @@ namespace Ralralin.Tests.Gait
                 moviaForm.Dispose();
             }
         }
-
-        static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
     }
 }

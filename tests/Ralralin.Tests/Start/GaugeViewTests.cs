@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Ralralin.CaptureUserControls;
@@ -12,8 +13,18 @@ namespace Ralralin.Tests.Start
 {
     public class GaugeViewTests
     {
+        static T Field<T>(Form editor, string name) where T : Control => (T)editor.Controls.Find(name, true).Single();
+
+        /// <summary>Opens the display's editor from its right-click menu.</summary>
+        static Form Edit(GaugeControl display)
+        {
+            display.ContextMenuStrip.Items["propertiesMenuItem"].PerformClick();
+            Assert.True(display.Editor.Visible);
+            return display.Editor;
+        }
+
         [Fact]
-        public void TheViewMenuHostsAGaugeAndOscilloscopesThatFollowTheSamplesSensorsStreamIntoTheVariables()
+        public void TheViewMenuHostsAGaugeAndOscilloscopesThatTakeTheSettingsOfTheirEditorsAndFollowTheSamplesSensorsStreamIntoTheirVariables()
         {
             var pty = new Wireless.PtyPair(115200);
             var sensor = WlWitSensor.CreateFrom(pty.ProgramSide);
@@ -43,22 +54,44 @@ namespace Ralralin.Tests.Start
                 // the range the gauge shows starts at the first sample scanned
                 Assert.Equal((0.5, 0.5, 0.5), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
 
-                // the Y(t) keeps the samples of its time window, here a sample and a half at the sensor's rate
+                // the editors show the displays' settings and OK applies them; the Y(t) keeps the samples of its time
+                // window, here a sample and a half at the sensor's rate
+                gauge.Refresh();
+                Form editor = Edit(gauge);
+                Assert.Equal("Foot gyro", Field<ComboBox>(editor, "VarYComboBox").Text);
+                Field<TextBox>(editor, "NameTextBox").Text = "Left foot";
+                ((IxlaLix.ColorSelector)Field<ComboBox>(editor, "curveColorSelector")).Color = Color.Blue;
+                Field<ComboBox>(editor, "borderStyleComboBox").SelectedItem = BorderTypes.None;
+                Field<ComboBox>(editor, "VarYComboBox").Text = "Foot acc";
+                Field<Button>(editor, "OkBut").PerformClick();
+                Assert.False(editor.Visible);
+                Assert.Equal(("Left foot", Color.Blue.ToArgb(), BorderTypes.None, "Foot acc"), (gauge.Name, gauge.CurveColor.ToArgb(), gauge.BorderType, gauge.VarName));
+                gauge.Refresh();
+                editor = Edit(yt);
+                Assert.Equal((10.0, BorderTypes.Single), (((IxlaLix.FloatTextBox)Field<TextBox>(editor, "tMaxFloatTextBox")).Value, Field<ComboBox>(editor, "borderStyleComboBox").SelectedItem));
                 double period = 1 / (double)channel.Frequency;
-                yt.TimeWindow = 1.5 * period;
+                ((IxlaLix.FloatTextBox)Field<TextBox>(editor, "tMaxFloatTextBox")).Value = 1.5 * period;
+                Field<TextBox>(editor, "maxFloatTextBox").Text = "250";
+                ((IxlaLix.ColorSelector)Field<ComboBox>(editor, "curveColorSelector")).Color = Color.Red;
+                Field<Button>(editor, "OkBut").PerformClick();
+                Assert.Equal((250.0, Color.Red.ToArgb()), (yt.MaxAccessibleRange, yt.CurveColor.ToArgb()));
+                editor = Edit(yx);
+                Assert.Equal("Foot acc", Field<ComboBox>(editor, "VarXComboBox").Text);
+                Field<ComboBox>(editor, "VarXComboBox").Text = "Foot gyro";
+                Field<Button>(editor, "OkBut").PerformClick();
 
-                // the sensor streams into its channels from its reader's thread: the views take the samples on their
-                // window's; Y(X) pairs the samples both channels have
+                // the sensor streams into its channels from its reader's thread: the views take the samples of the
+                // variables their editors set on their window's; Y(X) pairs the samples both channels have
                 sensor.OpenPort();
                 sensor.Listening = true;
                 pty.Send(Wireless.WitSensorTests.Packet(0x51, 0, -2560, 4096, 0));
                 pty.Send(Wireless.WitSensorTests.Packet(0x51, 0, 6144, -8192, 0));
                 Assert.True(Wireless.PtyPair.WaitFor(() => channel.DataCount == 3 && accChannel.DataCount == 2));
-                Assert.Equal(0.5, gauge.Value);
+                Assert.Single(yx.Points);
                 Application.DoEvents();
-                Assert.Equal((3.0, -1.25, 3.0), (gauge.Value, gauge.MinAccessibleRange, gauge.MaxAccessibleRange));
+                Assert.Equal(-4.0, gauge.Value);
                 Assert.Equal(new[] { ((float)period, -1.25f), ((float)(2 * period), 3.0f) }, yt.Points.Select(p => (p.X, p.Y)));
-                Assert.Equal(new[] { (2.0f, 0.5f), (-4.0f, -1.25f) }, yx.Points.Select(p => (p.X, p.Y)));
+                Assert.Equal(new[] { (0.5f, 0.5f), (-1.25f, -1.25f), (3.0f, 3.0f) }, yx.Points.Select(p => (p.X, p.Y)));
 
                 // the Y(t) curve is drawn in its colour
                 using (var bitmap = new System.Drawing.Bitmap(yt.Width, yt.Height))
@@ -71,6 +104,8 @@ namespace Ralralin.Tests.Start
             }
             finally
             {
+                foreach (var display in Hosted<GaugeControl>(moviaForm))
+                    display.Editor?.Dispose();
                 moviaForm.Close();
                 moviaForm.Dispose();
                 sensor.DisposePort();

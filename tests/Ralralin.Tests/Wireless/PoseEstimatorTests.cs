@@ -27,16 +27,15 @@ namespace Ralralin.Tests.Wireless
             return b;
         }
 
-        [Theory]
-        [InlineData(typeof(MahonyPoseEstimator))]
-        public void EstimatorSettlesOnTheSensorOrientation(Type estimatorType)
+        [Fact]
+        public void MahonyEstimatorSettlesOnTheSensorOrientation()
         {
             // 40 degrees about (1, 2, 3).
             double half = 20 * Math.PI / 180, n = Math.Sqrt(14);
             double w = Math.Cos(half), x = Math.Sin(half) / n, y = 2 * Math.Sin(half) / n, z = 3 * Math.Sin(half) / n;
             double[] acc = InBody(w, x, y, z, Gravity), magneto = InBody(w, x, y, z, Field), gyro = { 0, 0, 0 };
 
-            var estimator = (PoseEstimator)Activator.CreateInstance(estimatorType, 100f, AxisSystems.ENU);
+            var estimator = new MahonyPoseEstimator(100f, AxisSystems.ENU);
             estimator.Sensor = new WlSensor { SampleRate = 100f };
             WlPose pose = null;
             for (int i = 0; i < 20000; i++)
