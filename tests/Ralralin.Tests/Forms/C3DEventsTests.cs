@@ -5,11 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using Ralralin.DocClasses.AD_Classes;
 using Ralralin.DocClasses.TimeEventClasses;
-using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.UserControls;
 using Xunit;
-using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.Dialogs;
 using static Ralralin.Tests.Start.MainWindowTests;
 
