@@ -99,11 +99,9 @@ namespace Ralralin.UserControls
                 // not a half-applied value.
                 dateTime = default;
 
-                // The time picker gets the time of day on a fixed date, converted to local time.
-                // Example: 14:30 local on any date becomes 1900-01-01 14:30.
-                dateTimePicker1.Value = new DateTime(1900, 1, 1).Add(value.ToLocalTime().TimeOfDay);
-                // The date picker gets the value unconverted, so a UTC value can show a different
-                // day from the time picker's local hour.
+                // The time picker gets the time of day on a fixed date, as the date picker gets the
+                // day: both as stored. Example: 14:30 on any date becomes 1900-01-01 14:30.
+                dateTimePicker1.Value = new DateTime(1900, 1, 1).Add(value.TimeOfDay);
                 dateTimePicker2.Value = value;
 
                 dateTime = value;
