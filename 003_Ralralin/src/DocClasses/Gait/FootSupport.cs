@@ -333,14 +333,15 @@ namespace Ralralin.DocClasses.Gait
                 // opposite duration is positive. Otherwise it stays null, and StepSpeedN below is
                 // null as well.
                 StepSpeed = (previousOppSideSupport != null && stepsStridesFromDistance && previousOppSideSupport.FootContact.Duration > 0) ? (double?)(Distance(supportPosition0, previousOppSideSupport.FootContact.StartPosition) / previousOppSideSupport.FootContact.Duration) : null;
-                StepSpeedN = StepSpeed / (legLength / 1000.0);
+                // Without a leg length there is nothing to normalise by, as for the lengths.
+                StepSpeedN = null;
 
                 // The stride time is measured from this contact's end to the next same-side
                 // contact's end.
                 Stride = nextSameSideSupport != null ? (double?)(nextSameSideSupport.FootContact.end - FootContact.end) : null;
                 StrideFreq = nextSameSideSupport?.FootContact.Duration > 0 ? 1.0 / nextSameSideSupport?.FootContact.Duration : null;
                 StrideSpeed = (nextSameSideSupport != null && stepsStridesFromDistance && nextSameSideSupport.FootContact.Duration > 0) ? (double?)(Distance(supportPosition0, followingSupportPosition0) / nextSameSideSupport.FootContact.Duration) : null;
-                StrideSpeedN = StrideSpeed / (legLength / 1000.0);
+                StrideSpeedN = null;
             }
         }
 
