@@ -24,6 +24,7 @@ namespace Ralralin.Tests.Database
         [Fact]
         public void ACaptureForTheChosenPatientIsSavedByTheSequencerAndListedWithItsSetupKept()
         {
+            string exported = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".txt");
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
             using (var db = new EFcBioModel())
                 db.NewPatient(new Patient("Ada", "Lovelace"));
@@ -32,17 +33,31 @@ namespace Ralralin.Tests.Database
             {
                 TestsMngrUserControl manager = ShowTests(moviaForm, "Ada Lovelace");
 
+                // every step of the sequencer, on a walk of two foot sensors, its variables exported to the file set up
                 Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
-                Field<CheckBox>(moviaForm.CaptureSequencer, "chkSaveTest").Checked = true;
-
-                DocumentForm documentForm = moviaForm.OpenDocument(new CDocument("walk") { Comment = "first walk" });
+                foreach (string step in new[] { "chkIncrementTestNum", "chkComputeSensorPositions", "chkDoGaitAnalysis", "chkSaveTest", "chkExportVar" })
+                    Field<CheckBox>(moviaForm.CaptureSequencer, step).Checked = true;
+                var walk = new CDocument("walk") { Comment = "first walk" };
+                WirelessSensor.WlSensor left = Gait.ImuContactsTests.WalkingFoot(), right = Gait.ImuContactsTests.WalkingFoot(0.5);
+                (left.Model3D.Model3DPart, right.Model3D.Model3DPart) = (B3D.Model3DParts.LeftFoot, B3D.Model3DParts.RightFoot);
+                (left.Tag, right.Tag) = (WirelessSensor.WlSensorTags.LowerBody | WirelessSensor.WlSensorTags.Left, WirelessSensor.WlSensorTags.LowerBody | WirelessSensor.WlSensorTags.Right);
+                walk.WirelessSensors.Add(left);
+                walk.WirelessSensors.Add(right);
+                DocumentForm documentForm = moviaForm.OpenDocument(walk);
+                Start.Dialogs.Answering(exported, Field<Button>(moviaForm.CaptureSequencer, "btSetup").PerformClick);
                 CaptureWizardUserControl wizard = OpenCaptureSetup(moviaForm, documentForm);
                 wizard.dsFramerateNumericUpDown.Value = 50;
                 Field<Button>(wizard, "configureBtn").PerformClick();
-                // the capture starts, then stops: the sequencer saves its test
+                // the capture starts, then stops: the sequencer numbers, computes, analyses, saves and exports its test
                 Field<Button>(wizard, "prepareBtn").PerformClick();
                 Field<Button>(wizard, "prepareBtn").PerformClick();
+                Assert.Equal("1", documentForm.TestNumText);
+                Assert.Equal(6, Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).First().Rows.Count);
+                // the variables exported are those of the poses computed
+                Assert.Equal("TIME\tLF\tLT\tRF\tRT\tLg\tLt", System.IO.File.ReadLines(exported).First());
 
+                // back to the tests list, the test is there
+                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
                 Field<Button>(manager, "btnRefresh").PerformClick();
                 DataGridViewRow row = Assert.Single(Field<DataGridView>(manager, "dgvTests").Rows.Cast<DataGridViewRow>());
                 Assert.Equal("first walk", row.Cells["Comment"].Value);
@@ -52,8 +67,10 @@ namespace Ralralin.Tests.Database
             }
             finally
             {
+                Document_Forms.AcquisitionForms.CaptureSequencer.Sequencer.DocActions.ForEach(a => a.Enabled = false);
                 moviaForm.Close();
                 moviaForm.Dispose();
+                System.IO.File.Delete(exported);
             }
         }
     }

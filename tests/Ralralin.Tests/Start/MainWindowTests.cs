@@ -56,7 +56,10 @@ namespace Ralralin.Tests.Start
                 Assert.Equal(8, sequencerControls.Length);
                 Assert.All(sequencerControls, c => Assert.True(moviaForm.CaptureSequencer.ClientRectangle.Contains(c.Bounds), c.Name));
                 Assert.All(sequencerControls, c => Assert.DoesNotContain(sequencerControls, o => o != c && o.Bounds.IntersectsWith(c.Bounds)));
-                ((Button)moviaForm.CaptureSequencer.Controls["btSetup"]).PerformClick();
+                // Setup... chooses the file the export step writes
+                string exportFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+                Dialogs.Answering(exportFile, ((Button)moviaForm.CaptureSequencer.Controls["btSetup"]).PerformClick);
+                Assert.Equal(exportFile, Document_Forms.AcquisitionForms.CaptureSequencer.Sequencer.DocActions.OfType<Document_Forms.AcquisitionForms.ExportVarDocAct>().Single().FileName);
 
                 // The database setup is a dialog: it is closed as soon as it shows.
                 bool dbSetupShown = false;

@@ -8,6 +8,8 @@ using Ralralin.DB;
 using Ralralin.Document_Forms.AcquisitionForms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
+using Ralralin.Document_Forms.ImportExport;
+using Ralralin.WirelessSensor;
 
 #endregion
 
@@ -48,6 +50,8 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 								if (on_re_da != null)
 								{
 									on_re_da.Enabled = da.Enabled;
+									if (da is ExportVarDocAct export && on_re_da is ExportVarDocAct onExport)
+										(onExport.FileName, onExport.VarNames) = (export.FileName, export.VarNames);
 								}
 							}											
 							break;																		
@@ -136,6 +140,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
 		public override bool ExecuteAction(Test test)
 		{
+			test.Document.TestNumber++;
 			return base.ExecuteAction(test);
 		}
 
@@ -152,8 +157,13 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			Description = "Computes the position of all sensors and segments.";
 		}
 
+		/// <summary>
+		/// The poses are computed when the test has wireless sensors.
+		/// </summary>
 		public override bool ExecuteAction(Test test)
 		{
+			if (test.WlSRecords.Sensors.Count > 0)
+				WlSensorList.ComputePoses(test);
 			return base.ExecuteAction(test);
 		}
 	}
@@ -169,8 +179,12 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			Description = "Computes gait analysis variables.";
 		}
 
+		/// <summary>
+		/// The gait of the document's foot sensors, as the window's Gait > From inertial sensors shows it.
+		/// </summary>
 		public override bool ExecuteAction(Test test)
 		{
+			(test.DocumentContainer as DocumentForm)?.ShowGaitFromImu();
 			return base.ExecuteAction(test);
 		}
 	}
@@ -208,7 +222,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		{
 			Name = ExportVarDocAct.ActionTypeName;
 			Description = "Exports variables to file.";
-			setupObject = new ExportVarSetup();
+			setupObject = new ExportVarSetup { Step = this };
 		}
 
 		public CVarArray SrcVariables
@@ -229,9 +243,31 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			set { this.fileName = value; }
 		}
 
+		/// <summary>
+		/// Writes the chosen variables (all of the document's when none is chosen) over the export range, as
+		/// File > Export variables writes them, to the chosen file, else to the document's name in its export folder.
+		/// </summary>
 		public override bool ExecuteAction(Test test)
 		{
+			CDocument doc = test.Document;
+			src_vars = ExportForm.GenerateVar(doc);
+			CVarArray vars = src_vars.GetVariablesFromNames(niName);
+			if (vars.Count == 0)
+				vars = src_vars;
+			int from = doc.ConvTimeToImage(ExportForm.GetFromTime(doc)), to = doc.ConvTimeToImage(ExportForm.GetToTime(doc));
+			vars.InitAllVar(from, to);
+			vars.ExportVarValues(string.IsNullOrEmpty(fileName) ? System.IO.Path.Combine(doc.GetDefaultExportFolder(), doc.Name + ".txt") : fileName, from, to);
 			return base.ExecuteAction(test);
+		}
+
+		/// <summary>
+		/// The file and the variables chosen are kept with the step's settings.
+		/// </summary>
+		public override void PutTo(XmlWriter writer)
+		{
+			base.PutTo(writer);
+			writer.WriteElementString(TestDB.Doa_FileName, fileName ?? "");
+			writer.WriteElementString(TestDB.Doa_VarNames, string.Join("\t", niName));
 		}
 	}
 
@@ -243,9 +279,22 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			this.Description = "Setup for exporting variables to text files.";
 		}
 
+		/// <summary>The export step set up.</summary>
+		public ExportVarDocAct Step { get; set; }
+
+		/// <summary>
+		/// The step's file, chosen as File > Export variables chooses it, and its variables: those selected in the
+		/// document, as the export's Take var button takes them (all when none is).
+		/// </summary>
 		public override void DoSetup(CDocument doc)
 		{
-		
+			using (var dlg = new SaveFileDialog { Title = Description, Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*", FileName = Step.FileName ?? "" })
+			{
+				if (dlg.ShowDialog() != DialogResult.OK)
+					return;
+				Step.FileName = dlg.FileName;
+				Step.VarNames = doc?.Variables.GetSelectedVarNames() ?? new string[0];
+			}
 		}
 	}
 
@@ -374,6 +423,16 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 										re.On = bo.On;
 									}
 								}
+								break;
+
+							case TestDB.Doa_FileName:
+								if (result is ExportVarDocAct export)
+									export.FileName = reader.SafeReadElementContentAsString(TestDB.Doa_FileName, "");
+								break;
+
+							case TestDB.Doa_VarNames:
+								if (result is ExportVarDocAct exportOf)
+									exportOf.VarNames = reader.SafeReadElementContentAsString(TestDB.Doa_VarNames, "").Split(new[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
 								break;
 						}
 

@@ -224,7 +224,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
 		private void btSetup_Click(object sender, EventArgs e)
 		{			
-			captureSequencerRef.DocActions.Find(da => { return da.Name == ExportVarDocAct.ActionTypeName; }).SetupObject.DoSetup();
+			captureSequencerRef.DocActions.Find(da => { return da.Name == ExportVarDocAct.ActionTypeName; }).SetupObject.DoSetup(AppFormRef?.FrontDoc);
 		}
 
 		private void chkSaveAsCSV_CheckedChanged(
