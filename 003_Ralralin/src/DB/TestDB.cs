@@ -15,9 +15,6 @@ namespace Ralralin.DB
         /// </summary>
         public const string De_RootElement = "DocActionType";
         public const string Doa_Enabled = "Enabled";
-        /// <summary>The export step's file and its variables, tab-separated.</summary>
-        public const string Doa_FileName = "FileName";
-        public const string Doa_VarNames = "VarNames";
         public const string BO_BOOLEANOPTION = "BOOLEANOPTION";
         public const string BO_NAME = "NAME";
         public const string BO_DESCRIPTION = "DESCRIPTION";

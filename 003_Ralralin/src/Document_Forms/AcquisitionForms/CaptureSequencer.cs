@@ -50,8 +50,6 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 								if (on_re_da != null)
 								{
 									on_re_da.Enabled = da.Enabled;
-									if (da is ExportVarDocAct export && on_re_da is ExportVarDocAct onExport)
-										(onExport.FileName, onExport.VarNames) = (export.FileName, export.VarNames);
 								}
 							}											
 							break;																		
@@ -259,16 +257,6 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			vars.ExportVarValues(string.IsNullOrEmpty(fileName) ? System.IO.Path.Combine(doc.GetDefaultExportFolder(), doc.Name + ".txt") : fileName, from, to);
 			return base.ExecuteAction(test);
 		}
-
-		/// <summary>
-		/// The file and the variables chosen are kept with the step's settings.
-		/// </summary>
-		public override void PutTo(XmlWriter writer)
-		{
-			base.PutTo(writer);
-			writer.WriteElementString(TestDB.Doa_FileName, fileName ?? "");
-			writer.WriteElementString(TestDB.Doa_VarNames, string.Join("\t", niName));
-		}
 	}
 
 	public class ExportVarSetup : SetupObject
@@ -423,16 +411,6 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 										re.On = bo.On;
 									}
 								}
-								break;
-
-							case TestDB.Doa_FileName:
-								if (result is ExportVarDocAct export)
-									export.FileName = reader.SafeReadElementContentAsString(TestDB.Doa_FileName, "");
-								break;
-
-							case TestDB.Doa_VarNames:
-								if (result is ExportVarDocAct exportOf)
-									exportOf.VarNames = reader.SafeReadElementContentAsString(TestDB.Doa_VarNames, "").Split(new[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
 								break;
 						}
 
