@@ -15,15 +15,15 @@ namespace Ralralin.Tests.Forms
         /// LHS, RTO at 0.5, 1 and 1.5 s) and 3 in an EVENT group (Foot Strike at 0.62 s, Foot Off at 1 min 1.1 s,
         /// the program's own label of a left foot strike of the Gait category at 2 s). With analogs, 12 channels
         /// (Fx, Fy, Fz, Mx, My, Mz, then EMG1 to EMG6) at 200 Hz in an ANALOG group: sample s of channel c stored as
-        /// (c + 1) * (s + 1) + 1, for (stored - 1) * 10 * 0.5 = 5 * (c + 1) * (s + 1) in its unit.
+        /// (c + 1) * (s + 1) + 1, for (stored - 1) * 10 * 0.5 = 5 * (c + 1) * (s + 1) in its unit. With mid, a third point MID at (50, 2, 3).
         /// </summary>
-        internal static byte[] WriteC3D(bool intData, bool events = false, bool analogs = false)
+        internal static byte[] WriteC3D(bool intData, bool events = false, bool analogs = false, bool mid = false)
         {
-            int channels = analogs ? 12 : 1;
+            int channels = analogs ? 12 : 1, points = mid ? 3 : 2;
             var file = new byte[512 * 4];
             void Word(int n, short v) => BitConverter.GetBytes(v).CopyTo(file, (n - 1) * 2);
             file[0] = 2; file[1] = 0x50;
-            Word(2, 2); Word(3, (short)(2 * channels)); Word(4, 1); Word(5, 3); Word(6, 10);
+            Word(2, (short)points); Word(3, (short)(2 * channels)); Word(4, 1); Word(5, 3); Word(6, 10);
             BitConverter.GetBytes(intData ? 0.5f : -1f).CopyTo(file, 12);
             Word(9, 4); Word(10, 2);
             BitConverter.GetBytes(100f).CopyTo(file, 20);
@@ -35,12 +35,12 @@ namespace Ralralin.Tests.Forms
                 p.AddRange(BitConverter.GetBytes((short)(body.Length + 2))); p.AddRange(body);
             }
             Record(-1, "POINT", new byte[] { 0 });
-            var labels = new List<byte> { unchecked((byte)-1), 2, 4, 2 };
-            labels.AddRange(Encoding.ASCII.GetBytes("HEELTOE "));
+            var labels = new List<byte> { unchecked((byte)-1), 2, 4, (byte)points };
+            labels.AddRange(Encoding.ASCII.GetBytes(mid ? "HEELTOE MID " : "HEELTOE "));
             labels.Add(0);
             Record(1, "LABELS", labels.ToArray());
             var used = new List<byte> { 2, 0 };
-            used.AddRange(BitConverter.GetBytes((short)2)); used.Add(0);
+            used.AddRange(BitConverter.GetBytes((short)points)); used.Add(0);
             Record(1, "USED", used.ToArray());
             if (events)
             {
@@ -106,6 +106,7 @@ namespace Ralralin.Tests.Forms
                 Num(10 * f + 1); Num(2); Num(3); Num(0);
                 if (f == 1) { Num(0); Num(0); Num(0); Num(-1); }
                 else { Num(100); Num(200 + f); Num(300); Num(0); }
+                if (mid) { Num(50); Num(2); Num(3); Num(0); }
                 for (int s = 2 * f; s < 2 * f + 2; s++)
                     for (int c = 0; c < channels; c++)
                         Num(analogs ? (c + 1) * (s + 1) + 1 : s / 2 + 0.5f * (s % 2) * (intData ? 0 : 1));

@@ -139,13 +139,13 @@ namespace Ralralin.Tests.Forms
         }
 
         [Fact]
-        public void EachKindWithAnEditorIsOfferedAndANewCoordinateAndItsInheritedVariableComputeFromAC3DFile()
+        public void EachKindWithAnEditorIsOfferedAndANewCoordinateItsInheritedVariableAndAnEulerParameterComputeFromAC3DFile()
         {
             MoviaForm moviaForm = StartMainWindow();
             string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
             try
             {
-                File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false));
+                File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false, mid: true));
                 DocumentForm documentForm = moviaForm.ImportDocFile(path);
                 CVariable y = NewVariable(documentForm, VariableTypes.kCOOR3D, "toe y", editor =>
                 {
@@ -161,9 +161,19 @@ namespace Ralralin.Tests.Forms
                     ComboBox bases = Find<ComboBox>(editor, "VarComboBox");
                     bases.SelectedItem = bases.Items.Cast<Utility_classes.BindingSourceItem<CVariable>>().Single(i => i.Item == y);
                 });
+                CVariable e1 = NewVariable(documentForm, VariableTypes.kEULERPARAM, "foot e1", editor =>
+                {
+                    foreach ((string combo, int marker) in new[] { ("Marker1ComboBox", 0), ("Marker2ComboBox", 2), ("Marker3ComboBox", 1) })
+                        Find<ComboBox>(editor, combo).SelectedIndex = marker;
+                    Find<ComboBox>(editor, "ParameterSetComboBox").SelectedItem = CParameterSet.EulerParams[1];
+                });
 
                 // TOE at (100, 202, 300) at the third image
                 Assert.Equal(new[] { 202.0, 202.0 }, new[] { y, inherited }.Select(v => v.Calvar(2, out double value) ? value : double.NaN));
+                // At the first image HEEL (1, 2, 3) to MID (50, 2, 3) is the X axis, and TOE (100, 200, 300) turns the
+                // segment's plane about X from the laboratory's XY plane by atan(297 / 198): e1 is the sine of its half.
+                Assert.True(e1.Calvar(0, out double e));
+                Assert.Equal(Math.Sin(Math.Atan2(297, 198) / 2), e, 6);
                 // Selected again, the coordinate's editor shows its marker and axis.
                 Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedIndex = 0;
                 Assert.Equal(new[] { "TOE", "Y" }, new[] { Find<ComboBox>(documentForm.VarDefForm.Editor, "MarkerComboBox").Text, Find<ComboBox>(documentForm.VarDefForm.Editor, "axisComboBox").Text });
