@@ -614,6 +614,18 @@ namespace Ralralin.CaptureUserControls
             genICamFramerateNumericUpDown.Name = "genICamFramerateNumericUpDown";
             dsFramerateNumericUpDown.Name = "dsFramerateNumericUpDown";
 
+            // The named controls, in rows beside the unnamed ones (which take the top left corner).
+            dsPrefCheckBox.Text = "DirectShow";
+            builtInCheckBox.Text = "Built-in camera";
+            genICamCheckBox.Text = "GenICam";
+            configureBtn.Text = "Configure";
+            stopBtn.Text = "Stop";
+            closeBtn.Text = "Close";
+            Control[][] rows = { new Control[] { dsPrefCheckBox, dsFramerateNumericUpDown }, new Control[] { builtInCheckBox }, new Control[] { genICamCheckBox, genICamFramerateNumericUpDown }, new Control[] { configureBtn, prepareBtn }, new Control[] { stopBtn, closeBtn } };
+            for (int row = 0; row < rows.Length; row++)
+                for (int column = 0; column < rows[row].Length; column++)
+                    rows[row][column].SetBounds(220 + 130 * column, 12 + 32 * row, 120, 26);
+
             Controls.Add(pictureBox1);
             Controls.Add(pictureBox2);
             Controls.Add(pictureBox3);

@@ -46,6 +46,9 @@ namespace Ralralin.Tests.Database
                 DocumentForm documentForm = moviaForm.OpenDocument(walk);
                 Start.Dialogs.Answering(exported, Field<Button>(moviaForm.CaptureSequencer, "btSetup").PerformClick);
                 CaptureWizardUserControl wizard = OpenCaptureSetup(moviaForm, documentForm);
+                // the wizard's buttons stand clear of its other controls, so each can be clicked
+                foreach (Button button in new[] { "configureBtn", "prepareBtn", "stopBtn", "closeBtn" }.Select(b => Field<Button>(wizard, b)))
+                    Assert.DoesNotContain(wizard.Controls.Cast<Control>(), c => c != button && c.Bounds.IntersectsWith(button.Bounds));
                 wizard.dsFramerateNumericUpDown.Value = 50;
                 Field<Button>(wizard, "configureBtn").PerformClick();
                 // the capture starts, then stops: the sequencer numbers, computes, analyses, saves and exports its test
