@@ -252,9 +252,8 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			CVarArray vars = src_vars.GetVariablesFromNames(niName);
 			if (vars.Count == 0)
 				vars = src_vars;
-			int from = doc.ConvTimeToImage(ExportForm.GetFromTime(doc)), to = doc.ConvTimeToImage(ExportForm.GetToTime(doc));
-			vars.InitAllVar(from, to);
-			vars.ExportVarValues(string.IsNullOrEmpty(fileName) ? System.IO.Path.Combine(doc.GetDefaultExportFolder(), doc.Name + ".txt") : fileName, from, to);
+			string file = string.IsNullOrEmpty(fileName) ? System.IO.Path.Combine(doc.GetDefaultExportFolder(), doc.Name + ".txt") : fileName;
+			ExportForm.ExportValues(doc, vars, file, ExportForm.GetFromTime(doc), ExportForm.GetToTime(doc));
 			return base.ExecuteAction(test);
 		}
 	}
@@ -276,7 +275,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		/// </summary>
 		public override void DoSetup(CDocument doc)
 		{
-			using (var dlg = new SaveFileDialog { Title = Description, Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*", FileName = Step.FileName ?? "" })
+			using (var dlg = new SaveFileDialog { Title = Description, Filter = ExportForm.FileFilter, FileName = Step.FileName ?? "" })
 			{
 				if (dlg.ShowDialog() != DialogResult.OK)
 					return;

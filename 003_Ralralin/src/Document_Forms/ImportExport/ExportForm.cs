@@ -162,14 +162,26 @@ namespace Ralralin.Document_Forms.ImportExport
 				if (sm_toMark == TimeMarks.end)
 					to = b;
 			}
-			vars.InitAllVar(thisDoc.ConvTimeToImage(from), thisDoc.ConvTimeToImage(to));
-			vars.ExportVarValues(fileName, thisDoc.ConvTimeToImage(from), thisDoc.ConvTimeToImage(to));
+			ExportValues(thisDoc, vars, fileName, from, to);
 			if (sm_exportAnnotations)
 				System.IO.File.AppendAllText(fileName, vars.GetTEsBloc() + Environment.NewLine);
 			sm_lastExportedVarNames = vars.GetVariablesNames();
 			sm_exportFileName = fileName;
 			sm_exportFolder = System.IO.Path.GetDirectoryName(fileName);
 		}
+
+		/// <summary>
+		/// Writes the variables' values from one time to the other to the file.
+		/// </summary>
+		public static void ExportValues(IDocument doc, BizVar vars, string fileName, int fromTime, int toTime)
+		{
+			int from = doc.ConvTimeToImage(fromTime), to = doc.ConvTimeToImage(toTime);
+			vars.InitAllVar(from, to);
+			vars.ExportVarValues(fileName, from, to);
+		}
+
+		/// <summary>The files the variables are exported to.</summary>
+		public const string FileFilter = "Text files (*.txt)|*.txt|All files (*.*)|*.*";
 
 		private void UpdateControls()
 		{
@@ -182,7 +194,7 @@ namespace Ralralin.Document_Forms.ImportExport
 
 		private void OnSaveAsClick(object sender, EventArgs e)
 		{
-			using (var dlg = new SaveFileDialog { Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*", FileName = txtfilename.Text })
+			using (var dlg = new SaveFileDialog { Filter = FileFilter, FileName = txtfilename.Text })
 			{
 				if (dlg.ShowDialog(this) != DialogResult.OK)
 					return;
