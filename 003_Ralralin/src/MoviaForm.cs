@@ -388,11 +388,11 @@ namespace Ralralin
 
 		/// <summary>
 		/// A capture records a new test of the patient chosen in the tests list: a document without
-		/// a test is given one; false when no patient is chosen.
+		/// a test, or whose test is saved, is given one; false when no patient is chosen.
 		/// </summary>
 		public bool NewTestOf(CDocument document)
 		{
-			if (document.TestDoc != null)
+			if (document.TestDoc != null && document.TestDoc.TestId == 0)
 				return true;
 			Patient patient = testsManager.SelectedPatient;
 			if (patient == null)

@@ -35,8 +35,13 @@ namespace Ralralin.Tests.Database
 
                 // every step of the sequencer, on a walk of two foot sensors, its variables exported to the file set up
                 Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
-                foreach (string step in new[] { "chkIncrementTestNum", "chkComputeSensorPositions", "chkDoGaitAnalysis", "chkSaveTest", "chkExportVar" })
+                string[] boxes = { "chkIncrementTestNum", "chkComputeSensorPositions", "chkDoGaitAnalysis", "chkSaveTest", "chkExportVar", "chkSaveAsCSV" };
+                foreach (string step in boxes)
                     Field<CheckBox>(moviaForm.CaptureSequencer, step).Checked = true;
+                // closed and opened again, the window shows the steps on
+                moviaForm.CaptureSequencer.Close();
+                Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
+                Assert.All(boxes, step => Assert.True(Field<CheckBox>(moviaForm.CaptureSequencer, step).Checked, step));
                 var walk = new CDocument("walk") { Comment = "first walk" };
                 WirelessSensor.WlSensor left = Gait.ImuContactsTests.WalkingFoot(), right = Gait.ImuContactsTests.WalkingFoot(0.5);
                 (left.Model3D.Model3DPart, right.Model3D.Model3DPart) = (B3D.Model3DParts.LeftFoot, B3D.Model3DParts.RightFoot);
@@ -66,11 +71,24 @@ namespace Ralralin.Tests.Database
                 Assert.Equal("first walk", row.Cells["Comment"].Value);
                 Assert.Equal("Lovelace", row.Cells["PatientName"].Value);
 
+                // a second capture records a second test, on which the steps run; the first stays as saved
+                int first = documentForm.Document.TestDoc.TestId;
+                System.IO.File.Delete(exported);
+                Field<Button>(wizard, "prepareBtn").PerformClick();
+                Field<Button>(wizard, "prepareBtn").PerformClick();
+                Assert.Equal("2", documentForm.TestNumText);
+                Assert.True(System.IO.File.Exists(exported));
+                Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
+                Field<Button>(manager, "btnRefresh").PerformClick();
+                Assert.Equal(2, Field<DataGridView>(manager, "dgvTests").Rows.Count);
+                using (var db = new EFcBioModel())
+                    Assert.Equal(new[] { first, documentForm.Document.TestDoc.TestId }, db.DocRecords.OrderBy(d => d.TestId).Select(d => d.TestId).ToArray());
+
                 Assert.Equal(50, OpenCaptureSetup(moviaForm, documentForm).dsFramerateNumericUpDown.Value);
             }
             finally
             {
-                Document_Forms.AcquisitionForms.CaptureSequencer.Sequencer.DocActions.ForEach(a => a.Enabled = false);
+                Document_Forms.AcquisitionForms.CaptureSequencer.Sequencer.DocActions.ForEach(a => { a.Enabled = false; a.BooleanOptions.ForEach(o => o.On = false); });
                 moviaForm.Close();
                 moviaForm.Dispose();
                 System.IO.File.Delete(exported);

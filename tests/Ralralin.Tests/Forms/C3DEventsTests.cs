@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Ralralin.DocClasses.AD_Classes;
+using Ralralin.DocClasses.Graph_Classes;
+using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.Document_Forms;
+using Ralralin.Document_Forms.Graph_Forms;
 using Ralralin.UserControls;
 using Xunit;
 using static Ralralin.Tests.Start.Dialogs;
@@ -49,13 +54,30 @@ namespace Ralralin.Tests.Forms
             string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
             try
             {
-                File.WriteAllBytes(path, C3DReaderTests.WriteC3D(false, true, true));
+                // EMG1 a foot switch: 0 then 5 mV at each of its samples, two an image
+                byte[] c3d = C3DReaderTests.WriteC3D(false, true, true);
+                for (int sample = 0; sample < 6; sample++)
+                    BitConverter.GetBytes(1f + sample % 2).CopyTo(c3d, 1536 + 4 * (sample / 2 * 32 + 8 + sample % 2 * 12 + 6));
+                File.WriteAllBytes(path, c3d);
                 Answering(path, Item(moviaForm.MainMenuStrip, "openDocMenuItem").PerformClick);
                 DocumentForm documentForm = (DocumentForm)moviaForm.GetFrontIDocumentForm();
 
                 CChannelArray channels = documentForm.Document.ChanelTab;
                 Assert.Equal(12, channels.Count);
                 Assert.Equal(("EMG2", "mV", 200), (channels[7].Name, channels[7].Unit, channels[7].Frequency));
+
+                // its variable's curve takes the sample of each image, as its value does: 0 at every image, a flat trace
+                CVariable footSwitch = VariablesDefinitionTests.NewVariable(documentForm, VariableTypes.kANALOG, "switch", editor => VariablesDefinitionTests.Find<ComboBox>(editor, "ChannelComboBox").SelectedIndex = 6);
+                documentForm.Document.Graphs.Add(new CMultiVarGraph(documentForm.Document, new List<CVariable> { footSwitch }, "switch"));
+                Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
+                CurvesUserControl view = Hosted<CurvesUserControl>(moviaForm).Single();
+                var graph = (CGraphContainer)view.Controls.Find("MyTheGraph", true)[0];
+                CCurve shown = graph.Graph.Curve;
+                int[] y = new[] { 0.005, 0.01 }.Select(t => CurvesViewTests.TraceAt((Bitmap)graph.BackgroundImage, shown.AbsoluteTimeToPosition(t), shown.DrawingRect.Top, shown.DrawingRect.Bottom)).ToArray();
+                documentForm.Document.SetCurrentTime(0.01, null);
+                Assert.Equal(("EMG1", "0.00"), (footSwitch.VarName, view.Controls.Find("valueLabel0", true)[0].Text));
+                Assert.NotEqual(-1, y[0]);
+                Assert.InRange(y[1], y[0] - 1, y[0] + 1);
             }
             finally
             {

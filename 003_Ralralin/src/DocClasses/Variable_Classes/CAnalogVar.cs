@@ -71,11 +71,11 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// <summary>
         /// Surcharge de NuEch2Im.
         /// </summary>
-        /// <param name="Im">Index de l'échantillon.</param>
-        /// <returns>Index de l'échantillon.</returns>
+        /// <param name="Im">Numéro de l'image.</param>
+        /// <returns>Index de l'échantillon de la voie à cette image.</returns>
         public override int NuEchIm(int Im)
         {
-            return Im;
+            return document != null ? document.ChanelTab.NuEchIm(Im, channelNumber) : Im;
         }
 
         /// <summary>

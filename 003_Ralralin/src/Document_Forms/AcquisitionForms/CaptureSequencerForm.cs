@@ -168,8 +168,18 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 
 		#endregion
 
+		/// <summary>
+		/// Each box shows its step's state, and the CSV box the save step's option.
+		/// </summary>
 		private void ActSelectForm_Load(object sender, EventArgs e)
-		{			
+		{
+			bool On(string name) => captureSequencerRef.DocActions.Find(da => da.Name == name).Enabled;
+			this.chkIncrementTestNum.Checked = On(IncrementTestNumDocAct.ActionTypeName);
+			this.chkComputeSensorPositions.Checked = On(ComputeSensorPositionsDocAct.ActionTypeName);
+			this.chkDoGaitAnalysis.Checked = On(DoGaitAnalysisDocAct.ActionTypeName);
+			this.chkSaveTest.Checked = On(SaveTestDocAct.ActionTypeName);
+			this.chkExportVar.Checked = On(ExportVarDocAct.ActionTypeName);
+			this.chkSaveAsCSV.Checked = captureSequencerRef.DocActions.Find(da => da.Name == SaveTestDocAct.ActionTypeName).BooleanOptions.Find(bo => bo.Name.Equals("SaveAsCSV")).On;
 		}
 
 
