@@ -54,9 +54,9 @@ namespace Ralralin.Tests.Forms
             string path = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
             try
             {
-                // EMG1 a foot switch: 0 then 5 mV at each of its samples, two an image
-                byte[] c3d = C3DReaderTests.WriteC3D(false, true, true);
-                for (int sample = 0; sample < 6; sample++)
+                // EMG1 a foot switch: 0 then 5 mV at each of its samples, two an image over 30 images
+                byte[] c3d = C3DReaderTests.WriteC3D(false, true, true, frames: 30);
+                for (int sample = 0; sample < 60; sample++)
                     BitConverter.GetBytes(1f + sample % 2).CopyTo(c3d, 1536 + 4 * (sample / 2 * 32 + 8 + sample % 2 * 12 + 6));
                 File.WriteAllBytes(path, c3d);
                 Answering(path, Item(moviaForm.MainMenuStrip, "openDocMenuItem").PerformClick);
@@ -76,6 +76,9 @@ namespace Ralralin.Tests.Forms
                 int[] y = new[] { 0.005, 0.01 }.Select(t => CurvesViewTests.TraceAt((Bitmap)graph.BackgroundImage, shown.AbsoluteTimeToPosition(t), shown.DrawingRect.Top, shown.DrawingRect.Bottom)).ToArray();
                 documentForm.Document.SetCurrentTime(0.01, null);
                 Assert.Equal(("EMG1", "0.00"), (footSwitch.VarName, view.Controls.Find("valueLabel0", true)[0].Text));
+                // at 0.29 s, 58 samples of 200 Hz, its value is that of sample 58 too
+                documentForm.Document.SetCurrentTime(0.29, null);
+                Assert.Equal("0.00", view.Controls.Find("valueLabel0", true)[0].Text);
                 Assert.NotEqual(-1, y[0]);
                 Assert.InRange(y[1], y[0] - 1, y[0] + 1);
             }

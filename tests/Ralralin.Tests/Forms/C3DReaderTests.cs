@@ -17,13 +17,13 @@ namespace Ralralin.Tests.Forms
         /// (Fx, Fy, Fz, Mx, My, Mz, then EMG1 to EMG6) at 200 Hz in an ANALOG group: sample s of channel c stored as
         /// (c + 1) * (s + 1) + 1, for (stored - 1) * 10 * 0.5 = 5 * (c + 1) * (s + 1) in its unit. With mid, a third point MID at (50, 2, 3).
         /// </summary>
-        internal static byte[] WriteC3D(bool intData, bool events = false, bool analogs = false, bool mid = false)
+        internal static byte[] WriteC3D(bool intData, bool events = false, bool analogs = false, bool mid = false, int frames = 3)
         {
             int channels = analogs ? 12 : 1, points = mid ? 3 : 2;
-            var file = new byte[512 * 4];
+            var file = new byte[1536 + 512 * frames];
             void Word(int n, short v) => BitConverter.GetBytes(v).CopyTo(file, (n - 1) * 2);
             file[0] = 2; file[1] = 0x50;
-            Word(2, (short)points); Word(3, (short)(2 * channels)); Word(4, 1); Word(5, 3); Word(6, 10);
+            Word(2, (short)points); Word(3, (short)(2 * channels)); Word(4, 1); Word(5, (short)frames); Word(6, 10);
             BitConverter.GetBytes(intData ? 0.5f : -1f).CopyTo(file, 12);
             Word(9, 4); Word(10, 2);
             BitConverter.GetBytes(100f).CopyTo(file, 20);
@@ -101,7 +101,7 @@ namespace Ralralin.Tests.Forms
                 byte[] b = intData ? BitConverter.GetBytes((short)v) : BitConverter.GetBytes(v);
                 b.CopyTo(file, pos); pos += b.Length;
             }
-            for (int f = 0; f < 3; f++)
+            for (int f = 0; f < frames; f++)
             {
                 Num(10 * f + 1); Num(2); Num(3); Num(0);
                 if (f == 1) { Num(0); Num(0); Num(0); Num(-1); }

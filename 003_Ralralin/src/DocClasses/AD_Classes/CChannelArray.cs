@@ -677,8 +677,9 @@ namespace Ralralin.DocClasses.AD_Classes
         /// <returns></returns>
         public int cTimEch(double temps, int aChannelNum)
         {
-            // Truncates toward zero: 0.25 s at 1000 Hz gives 250 samples.
-            return (int)(temps * GetFrequency((short)aChannelNum));
+            // Truncates toward zero: 0.25 s at 1000 Hz gives 250 samples, and a sample's own time
+            // gives that sample even when the product falls just short of it (0.29 s at 200 Hz).
+            return (int)(temps * GetFrequency((short)aChannelNum) + 1e-6);
         }
         public double cEchTim(double Ech, int aChannelNum)
         {
