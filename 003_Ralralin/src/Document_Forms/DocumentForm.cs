@@ -177,7 +177,9 @@ namespace Ralralin.Document_Forms
                         (AcquisitionForms.CaptureSequencer.Sequencer ?? new AcquisitionForms.CaptureSequencer()).ExecuteActions(document.TestDoc);
                 }
             };
-            moviaForm.ShowInWindow(wizard, Text);
+            // its Close button closes the window it stands in
+            Form window = moviaForm.ShowInWindow(wizard, Text);
+            wizard.Controls["closeBtn"].Click += (s, e) => window.Close();
         }
 
         /// <summary>

@@ -84,7 +84,11 @@ namespace Ralralin.Tests.Database
                 using (var db = new EFcBioModel())
                     Assert.Equal(new[] { first, documentForm.Document.TestDoc.TestId }, db.DocRecords.OrderBy(d => d.TestId).Select(d => d.TestId).ToArray());
 
-                Assert.Equal(50, OpenCaptureSetup(moviaForm, documentForm).dsFramerateNumericUpDown.Value);
+                wizard = OpenCaptureSetup(moviaForm, documentForm);
+                Assert.Equal(50, wizard.dsFramerateNumericUpDown.Value);
+                Form window = wizard.FindForm();
+                Field<Button>(wizard, "closeBtn").PerformClick();
+                Assert.False(window.Visible);
             }
             finally
             {
