@@ -86,6 +86,12 @@ namespace Ralralin.Tests.Database
         /// </summary>
         internal static void ChooseFile(Form dialog, string path)
         {
+            // The dialog lists its folder on a thread that posts the list to it: answered before the list comes, the
+            // dialog is gone when the thread posts, and Mono ends the process. The answer waits for the list.
+            object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            object folders = typeof(FileDialog).GetField("vfs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            Field<System.Threading.Thread>(folders, "worker")?.Join();
+            Application.DoEvents();
             Control[] all = Descendants(dialog).ToArray();
             ComboBox fileName = all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.Visible && !(c.GetType().Name.Contains("Dir")));
             fileName.Text = path;

@@ -108,23 +108,16 @@ namespace Ralralin.Tests.Document
 			// The kinegram view is the document's 3D window: the body model is chosen in the file dialog it opens.
 			Item(documentForm.MainMenuStrip, "kinegramMenuItem").PerformClick();
 			Form owner = null;
-			EventHandler choose = (s, e) =>
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
-				if (dialog == null)
-					return;
-				owner = dialog.Owner;
-				dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-				dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
-			};
-			Application.Idle += choose;
 			try
 			{
-				Item(documentForm.MainMenuStrip, "track3DMenuItem").PerformClick();
+				Database.DatabaseWindows.Answer(Item(documentForm.MainMenuStrip, "track3DMenuItem").PerformClick, f => f.GetType().Name == "DialogForm", dialog =>
+				{
+					owner = dialog.Owner;
+					Database.DatabaseWindows.ChooseFile(dialog, file);
+				});
 			}
 			finally
 			{
-				Application.Idle -= choose;
 				Preferences.Tracking3D.TrackWithBodyModel = withModel;
 				File.Delete(file);
 				moviaForm.Close();
