@@ -88,8 +88,7 @@ namespace Ralralin.Tests.Database
         {
             // The dialog lists its folder on a thread that posts the list to it: answered before the list comes, the
             // dialog is gone when the thread posts, and Mono ends the process. The answer waits for the list.
-            object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-            object folders = typeof(FileDialog).GetField("vfs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            object folders = typeof(FileDialog).GetField("vfs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Field<FileDialog>(dialog, "owner"));
             Field<System.Threading.Thread>(folders, "worker")?.Join();
             Application.DoEvents();
             Control[] all = Descendants(dialog).ToArray();
