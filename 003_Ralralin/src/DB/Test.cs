@@ -491,8 +491,8 @@ namespace Ralralin.DB
         }
 
         /// <summary>
-        /// Replaces all three gait collections with the rows for TestId. Foot supports are sorted
-        /// by start time and parameters by key, then the stored counts are recorded.
+        /// Replaces all three gait collections with the rows for TestId. Foot supports, with their
+        /// contacts, are sorted by start time and parameters by key, then the stored counts are recorded.
         /// </summary>
         public void LoadSpatioTempParam(EFcBioModel dbContext)
         {
@@ -501,7 +501,7 @@ namespace Ralralin.DB
             this.GlobalGaitParams = null;
 
             this.FootSupports =
-            dbContext.FootSupport.Where(fs => fs.TestId == TestId)?.OrderBy(fs => fs.Start)?.ToList();
+            dbContext.FootSupport.Include(fs => fs.FootContact).Where(fs => fs.TestId == TestId)?.OrderBy(fs => fs.Start)?.ToList();
             this.SpatioTempParams =
             dbContext.SpatioTempParam.Where(stp => stp.TestId == TestId)?.OrderBy(stp => stp.SpatioTempParamId)?.ToList();//SpatioTempparams
             this.GlobalGaitParams =
@@ -743,7 +743,8 @@ namespace Ralralin.DB
 
         /// <summary>
         /// The document's data go into the record's data parts, in place of those it held: the
-        /// markers' 3D trajectories, and the analog channels then each channel's samples.
+        /// markers' 3D trajectories, the analog channels then each channel's samples, and the
+        /// wireless sensors with their recordings.
         /// </summary>
         private void PutDataTo(DocRecord record)
         {
@@ -758,6 +759,8 @@ namespace Ralralin.DB
                     Document.ChanelTab[channel].WriteData(new BinaryWriter(stream), 0, (Document.ChanelTab[channel].Data?.Length ?? 0) - 1);
                     parts.Add((DataTypes.Analog, channel, stream.ToArray()));
                 }
+            if (Document.WirelessSensors.Count > 0)
+                parts.Add((DataTypes.Wireless, null, Document.WirelessSensors.ToBinary()));
             foreach ((DataTypes type, int? channel, byte[] data) in parts)
             {
                 DocData part = record.DocDataSet?.FirstOrDefault(d => d.DataType == type && d.Channel == channel);
@@ -801,7 +804,8 @@ namespace Ralralin.DB
         /// <summary>
         /// The document gets back the markers, plans, variables and graphs saved with the test, in
         /// that order: plans and variables name markers, variables name plans, graphs name
-        /// variables; then its sticks and dynamic measures.
+        /// variables; then its sticks and dynamic measures. The wireless sensors saved with its data,
+        /// with their recordings, come before the variables that read their channels.
         /// </summary>
         public void LoadDefinitions(EFcBioModel dbContext)
         {
@@ -812,6 +816,9 @@ namespace Ralralin.DB
             DocDefinition plans = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Plans);
             if (plans != null)
                 Document.Plans.LoadFromXml(plans.Data, Document, true);
+            DocData wireless = dbContext.GetDocData(DocRecord, DataTypes.Wireless);
+            if (wireless != null)
+                Document.WirelessSensors.LoadFrom(wireless.Data, Document);
             DocDefinition variables = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Variables);
             if (variables != null)
                 Document.Variables.LoadFromXml(variables.Data, true);

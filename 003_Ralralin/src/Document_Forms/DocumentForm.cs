@@ -168,7 +168,12 @@ namespace Ralralin.Document_Forms
                 else if (e.Prepare)
                 {
                     if (moviaForm.NewTestOf(document))
+                    {
+                        // the test is of the time its capture starts, which the document's test takes when saved
+                        document.TestDoc.ResetDateTimeCreation();
+                        document.DateTimeCreation = document.TestDoc.DateTimeCreation;
                         wirelessSensorsSetupForm?.StartStreaming();
+                    }
                 }
                 else
                 {

@@ -57,7 +57,8 @@ namespace Ralralin.WirelessSensor
         public int Data_Capacity_Samples => WlChannel.FBLength;
         /// <summary>Index of the feedback buffer's next free slot.</summary>
         public int FirstFreedataIdx { get; set; }
-        public string sensor_id => NumID;
+        /// <summary>What the saved variables know the sensor by: its name, which is the document's key of its sensors.</summary>
+        public string sensor_id => Name;
         public string UnitFormatFromPoseComponent(WlPoseComponents poseComponent) => poseComponent.stdunit_fmt;
         public virtual string GetDisplayStr() => Name;
 
@@ -267,7 +268,7 @@ namespace Ralralin.WirelessSensor
         #region Persistence
 
         /// <summary>
-        /// Writes the sensor and its channels; each channel is preceded by its class name so that GetFrom rebuilds
+        /// Writes the sensor, where it is worn, and its channels; each channel is preceded by its class name so that GetFrom rebuilds
         /// the same kind of channel.
         /// </summary>
         public virtual void PutTo(BinaryWriter writer)
@@ -279,6 +280,7 @@ namespace Ralralin.WirelessSensor
             writer.Write(SID);
             writer.Write((int)manufacturer);
             writer.Write((int)Tag);
+            writer.Write((int)Model3D.Model3DPart);
             writer.Write(DataFrequency);
             writer.Write(sampleMode);
             writer.Write(channels.Count);
@@ -298,6 +300,7 @@ namespace Ralralin.WirelessSensor
             SID = reader.ReadUInt64();
             manufacturer = (WlSensorManufacturers)reader.ReadInt32();
             Tag = (WlSensorTags)reader.ReadInt32();
+            Model3D.Model3DPart = (B3D.Model3DParts)reader.ReadInt32();
             DataFrequency = reader.ReadSingle();
             sampleMode = reader.ReadInt32();
             channels.Clear();

@@ -784,7 +784,7 @@ namespace Ralralin.WirelessSensor
 
 				// A count of zero or less reads no sensors and leaves the list empty.
 				for (int i= reader.ReadInt32(); i> 0; --i) // read sensors
-					Add(new WlSensor(reader, doc));
+					Add(WlSensor.CreateFrom(reader, doc));
 			}
 			catch (Exception ex)
 			{

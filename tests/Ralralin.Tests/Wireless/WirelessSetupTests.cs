@@ -122,7 +122,7 @@ namespace Ralralin.Tests.Wireless
         /// Opens the wireless sensors setup of a new document on a Yost dongle played on a pseudo-terminal: at each
         /// scan it tells its serial number and those of its sensors 5001 and 5002, at logical ids 0 and 1.
         /// </summary>
-        static void WithYostDongle(Action<MoviaForm, DocumentForm, PtyPair> test)
+        internal static void WithYostDongle(Action<MoviaForm, DocumentForm, PtyPair> test)
         {
             MoviaForm moviaForm = StartMainWindow();
             int baudrate = YostPort.Baudrate;
@@ -161,12 +161,12 @@ namespace Ralralin.Tests.Wireless
             }
         }
 
-        /// <summary>The samples k from..to of both sensors, as the dongle streams them.</summary>
-        static void Stream(PtyPair pty, int from, int to)
+        /// <summary>The samples k from..to of both sensors (values of a logical id and k), as the dongle streams them.</summary>
+        internal static void Stream(PtyPair pty, int from, int to, Func<int, int, float[]> values = null)
         {
             for (int k = from; k <= to; k++)
                 for (int id = 0; id < 2; id++)
-                    pty.Send(Sample(id, (uint)(1000 * k + id), YostValues(id, k)));
+                    pty.Send(Sample(id, (uint)(1000 * k + id), (values ?? YostValues)(id, k)));
         }
 
         [Fact]

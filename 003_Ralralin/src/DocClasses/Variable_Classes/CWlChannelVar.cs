@@ -162,8 +162,8 @@ IWlChannelVar
     /// <summary>Sensor and channel names, as the channel shows them.</summary>
     private string channelFriendlyName => channel.GetDisplayStr();
 
-    /// <summary>Channels a saved variable may be linked to again: those the sensor acquires.</summary>
-    protected virtual bool IsChannelAccepted(WlChannel aChannel) => aChannel.IsActivated;
+    /// <summary>Channels a saved variable may be linked to again: those whose recording is saved.</summary>
+    protected virtual bool IsChannelAccepted(WlChannel aChannel) => aChannel.IsSaved;
 
     #endregion [DESCRIPTION] WL Channel Access
 

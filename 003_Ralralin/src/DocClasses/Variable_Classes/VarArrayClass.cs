@@ -548,7 +548,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 
     /// <summary>
     /// Each variable is an element named after its class, holding the elements of its class and
-    /// of its bases; an unknown class is skipped.
+    /// of its bases; an unknown class is skipped. A variable that writes its whole self in an
+    /// element of its own leaves the list's element bare, and reads from its own.
     /// </summary>
     void ReadVariables(XmlReader reader)
     {
@@ -571,7 +572,15 @@ namespace Ralralin.DocClasses.Variable_Classes
             CVariable v = (CVariable)Activator.CreateInstance(type, true);
             v.Document = document;
             using (XmlReader sub = reader.ReadSubtree())
+            {
+                sub.MoveToContent();
+                if (!sub.HasAttributes && !sub.IsEmptyElement)
+                {
+                    sub.Read();
+                    sub.MoveToContent();
+                }
                 v.LoadFromXml(sub);
+            }
             reader.Read();
             Add(v);
         }

@@ -593,6 +593,7 @@ namespace Ralralin.WirelessSensor.QSense
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       public override void PutTo(BinaryWriter writer) {
+         base.PutTo(writer);
       }
 
       /// <summary>
@@ -602,12 +603,15 @@ namespace Ralralin.WirelessSensor.QSense
       [MethodImpl(MethodImplOptions.NoInlining)]
       public static WlQSenseSensor CreateFrom(BinaryReader reader, int version, WlSensorModels sensorModel)
       {
-         return null;
+         var sensor = new WlQSenseSensor(sensorModel);
+         sensor.GetFrom(reader, version);
+         return sensor;
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       public override void GetFrom(BinaryReader reader, int version)
       {
+         base.GetFrom(reader, version);
       }
 
       /// <summary>

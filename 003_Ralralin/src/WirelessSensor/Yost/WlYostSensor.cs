@@ -604,6 +604,7 @@ namespace Ralralin.WirelessSensor.Yost
         {
             base.PutTo(writer);
             writer.Write(DongleSN);
+            writer.Write(ExpectedDataCount);
         }
 
         /// <summary>Reads the part every sensor writes.</summary>
@@ -637,6 +638,7 @@ namespace Ralralin.WirelessSensor.Yost
         public override void  GetFrom (BinaryReader reader, int version)
     {
             DongleSN = reader.ReadInt32();
+            ExpectedDataCount = reader.ReadInt32();
     }
 
         public static void CompleteDictionary(XmlDictionary dictionary)
