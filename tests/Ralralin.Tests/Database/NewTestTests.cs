@@ -91,7 +91,7 @@ namespace Ralralin.Tests.Database
                     // a capture starts, the feet walk 4 s, it stops: the sequencer numbers, computes, analyses, saves and
                     // exports its test, stamped with the time the capture started
                     string pitch = left[5].GetDisplayStr();
-                    var captured = new List<(DateTime Start, double[] Pitch, string[] Gait)>();
+                    var captured = new List<(int TestId, DateTime Start, double[] Pitch, string[] Gait)>();
                     void Capture(float pitchRate)
                     {
                         System.Threading.Thread.Sleep(1000);
@@ -105,7 +105,7 @@ namespace Ralralin.Tests.Database
                         }
                         System.Threading.Thread.Sleep(500);
                         Field<Button>(wizard, "prepareBtn").PerformClick();
-                        captured.Add((start, Values(walk, pitch), Supports(Hosted<GaitReportUserControl>(moviaForm).Last())));
+                        captured.Add((walk.TestDoc.TestId, start, Values(walk, pitch), Supports(Hosted<GaitReportUserControl>(moviaForm).Last())));
                         Assert.Equal(400, captured.Last().Pitch.Length);
                     }
                     Capture(0f);
@@ -125,7 +125,6 @@ namespace Ralralin.Tests.Database
                     Assert.Equal("Lovelace", row.Cells["PatientName"].Value);
 
                     // a second capture, the left foot pitching, records a second test, on which the steps run; the first stays as saved
-                    int first = walk.TestDoc.TestId;
                     System.IO.File.Delete(exported);
                     Capture(0.001f);
                     Assert.Equal("2", documentForm.TestNumText);
@@ -135,7 +134,7 @@ namespace Ralralin.Tests.Database
                     Field<Button>(manager, "btnRefresh").PerformClick();
                     Assert.Equal(2, Field<DataGridView>(manager, "dgvTests").Rows.Count);
                     using (var db = new EFcBioModel())
-                        Assert.Equal(new[] { first, walk.TestDoc.TestId }, db.DocRecords.OrderBy(d => d.TestId).Select(d => d.TestId).ToArray());
+                        Assert.Equal(captured.Select(c => c.TestId), db.DocRecords.OrderBy(d => d.TestId).Select(d => d.TestId).ToArray());
 
                     wizard = OpenCaptureSetup(moviaForm, documentForm);
                     Assert.Equal(50, wizard.dsFramerateNumericUpDown.Value);
@@ -152,12 +151,11 @@ namespace Ralralin.Tests.Database
                         DataGridView tests = Field<DataGridView>(manager, "dgvTests");
                         for (int i = 0; i < 2; i++)
                         {
-                            int id = i == 0 ? first : first + 1;
                             Item(restarted.MainMenuStrip, "testsMenuItem").PerformClick();
-                            tests.CurrentCell = tests.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Cells["TestId"].Value == id).Cells["Comment"];
+                            tests.CurrentCell = tests.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Cells["TestId"].Value == captured[i].TestId).Cells["Comment"];
                             Field<Button>(manager, "btnViewTest").PerformClick();
                             CDocument viewed = restarted.FrontDoc;
-                            Assert.Equal(id, viewed.TestDoc.TestId);
+                            Assert.Equal(captured[i].TestId, viewed.TestDoc.TestId);
                             Assert.Equal(captured[i].Pitch, Values(viewed, pitch));
                             Assert.InRange(viewed.TestDoc.DateTimeCreation, captured[i].Start.AddSeconds(-1), captured[i].Start.AddSeconds(1));
                             var reports = Hosted<GaitReportUserControl>(restarted).ToList();
