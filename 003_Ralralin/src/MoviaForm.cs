@@ -359,6 +359,7 @@ namespace Ralralin
 			if (test.Document == null)
 			{
 				test.UpdateDoc();
+				test.Document.TestNumber = test.TestId;
 				using (EFcBioModel db = DataBase())
 				{
 					test.LoadDefinitions(db);

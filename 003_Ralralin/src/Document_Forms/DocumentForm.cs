@@ -467,6 +467,8 @@ namespace Ralralin.Document_Forms
                 using (DB.EFcBioModel dbContext = DB.DBSetupForm.GetAppDbContext())
                     test.UpdateDocument(dbContext);
             document.Changed = false;
+            // the save gives the document its test's date and time
+            UpdateInfo();
         }
 
         #region Information

@@ -48,6 +48,10 @@ namespace Ralralin.Tests.Database
         static string[] Supports(GaitReportUserControl report) =>
             Hosted<DataGridView>(report).First().Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString())).ToArray();
 
+        /// <summary>The document window's info reads the test's number, date and time.</summary>
+        static void ShowsTest(DocumentForm form, int number, DateTime time) =>
+            Assert.Matches($"Test: {number} .*\\s+Date: {time:dd/MM/yyyy}    Time: {time:HH:mm:ss}", Field<Label>(form, "infoLabel").Text);
+
         [Fact]
         public void CapturesOfYostSensorsForTheChosenPatientAreSavedByTheSequencerAndViewedAgainWithTheirOwnSamplesAndTime()
         {
@@ -109,7 +113,7 @@ namespace Ralralin.Tests.Database
                         Assert.Equal(400, captured.Last().Pitch.Length);
                     }
                     Capture(0f);
-                    Assert.Equal("1", documentForm.TestNumText);
+                    ShowsTest(documentForm, 1, walk.TestDoc.DateTimeCreation);
                     Assert.Equal(6, Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Last()).First().Rows.Count);
                     Assert.Contains(captured[0].Gait, v => !string.IsNullOrEmpty(v));
                     // the variables exported are those of the poses computed and of the sensors' channels
@@ -127,7 +131,7 @@ namespace Ralralin.Tests.Database
                     // a second capture, the left foot pitching, records a second test, on which the steps run; the first stays as saved
                     System.IO.File.Delete(exported);
                     Capture(0.001f);
-                    Assert.Equal("2", documentForm.TestNumText);
+                    ShowsTest(documentForm, 2, walk.TestDoc.DateTimeCreation);
                     Assert.True(System.IO.File.Exists(exported));
                     Assert.NotEqual(captured[0].Pitch, captured[1].Pitch);
                     Item(moviaForm.MainMenuStrip, "testsMenuItem").PerformClick();
@@ -158,6 +162,7 @@ namespace Ralralin.Tests.Database
                             Assert.Equal(captured[i].TestId, viewed.TestDoc.TestId);
                             Assert.Equal(captured[i].Pitch, Values(viewed, pitch));
                             Assert.InRange(viewed.TestDoc.DateTimeCreation, captured[i].Start.AddSeconds(-1), captured[i].Start.AddSeconds(1));
+                            ShowsTest((DocumentForm)viewed.DocumentContainer, captured[i].TestId, viewed.TestDoc.DateTimeCreation);
                             var reports = Hosted<GaitReportUserControl>(restarted).ToList();
                             Assert.Equal(captured[i].Gait, Supports(reports.Last()));
                             // and its gait from its inertial sensors again
