@@ -35,7 +35,27 @@ namespace Ralralin.UserControls
 
         public Side BodySide { get; set; }
 
-        public WlSensorList Sensors { get; set; }
+        /// <summary>The document's sensors, whose names the Sensor: box lists (an unnamed one can't be chosen by name).</summary>
+        public WlSensorList Sensors
+        {
+            get { return sensors; }
+            set
+            {
+                sensors = value;
+                cbxImuSensor.Items.Clear();
+                foreach (WlSensor sensor in value)
+                    if (sensor.Name != null)
+                        cbxImuSensor.Items.Add(sensor.Name);
+            }
+        }
+        private WlSensorList sensors;
+
+        /// <summary>Raised when the Sensor: box shows another sensor.</summary>
+        public event EventHandler SensorChanged
+        {
+            add { cbxImuSensor.SelectedIndexChanged += value; }
+            remove { cbxImuSensor.SelectedIndexChanged -= value; }
+        }
 
         public string SensorName 
         {

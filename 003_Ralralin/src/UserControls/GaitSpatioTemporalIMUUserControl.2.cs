@@ -44,11 +44,27 @@ namespace Ralralin.UserControls
             gaitSupportParamRight.PutXmlProcessingValues(doc.dataRoot, 2);
         }
 
-        /// <summary>Each panel shows how many contacts its foot has in the data tree.</summary>
+        /// <summary>
+        /// Each panel shows the sensor its foot has in the data tree and how many contacts it has there; the panel's
+        /// handler is detached while the sensor is shown, so showing it is no choice of the user.
+        /// </summary>
         private void displayFootContacts(ComputationMode mode)
         {
-            gaitContactLeftUserControl.ShowContacts((doc.dataRoot.GetChild(GaitMethodsDataContext.SideNodePath(1) + "/WorldfootSensor/FootContacts") as List<FootContactWindow>)?.Count ?? 0);
-            gaitContactRightUserControl.ShowContacts((doc.dataRoot.GetChild(GaitMethodsDataContext.SideNodePath(2) + "/WorldfootSensor/FootContacts") as List<FootContactWindow>)?.Count ?? 0);
+            foreach (var (sideIdx, panel) in new[] { (1, gaitContactLeftUserControl), (2, gaitContactRightUserControl) })
+            {
+                panel.SensorChanged -= SensorChosen;
+                panel.SensorName = (doc.dataRoot.GetChild(GaitMethodsDataContext.SideNodePath(sideIdx) + "/Sensor") as WlSensor)?.Name;
+                panel.SensorChanged += SensorChosen;
+                panel.ShowContacts((doc.dataRoot.GetChild(GaitMethodsDataContext.SideNodePath(sideIdx) + "/WorldfootSensor/FootContacts") as List<FootContactWindow>)?.Count ?? 0);
+            }
+        }
+
+        /// <summary>A sensor chosen on a panel: each foot takes the sensor its panel names, and the analysis runs again.</summary>
+        private void SensorChosen(object sender, System.EventArgs e)
+        {
+            ChangeGaitSupportParameter();
+            PreprocessAllContacts();
+            DoGaitAnalysis();
         }
 
         /// <summary>Hands the supports over, with their averages and global parameters per side.</summary>

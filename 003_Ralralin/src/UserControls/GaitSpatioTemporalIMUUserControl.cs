@@ -164,6 +164,7 @@ namespace Ralralin.UserControls
 
                     gaitSupportParamLeft = tmpLeft ?? new GaitSupportParamIMU();
                     gaitSupportParamRight = tmpRight ?? new GaitSupportParamIMU();
+                    gaitContactLeftUserControl.Sensors = gaitContactRightUserControl.Sensors = doc.WirelessSensors;
 
                     // This preset defaults to true, not to the current value as the others do, so
                     // any earlier setting is reset when the document has no entry.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Ralralin.B3D;
 using VELDENOR;
@@ -26,6 +27,7 @@ namespace Ralralin.WirelessSensor
     /// <summary>
     /// The body part a sensor is placed on, its side, how it is placed and the maker of its 3D model.
     /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class WlSensorModel3D : Model3DProperties
     {
         public WlSensorModel3D() { Model3DPart = Model3DParts.Unknown; }

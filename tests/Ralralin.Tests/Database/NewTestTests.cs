@@ -71,15 +71,15 @@ namespace Ralralin.Tests.Database
                     Item(moviaForm.MainMenuStrip, "captureSequencerMenuItem").PerformClick();
                     Assert.All(boxes, step => Assert.True(Field<CheckBox>(moviaForm.CaptureSequencer, step).Checked, step));
 
-                    // the dongle's two sensors, found by the scan, are worn on the feet
+                    // the dongle's two sensors, found by the scan, are placed on the feet in the window's editor
                     CDocument walk = documentForm.Document;
                     walk.Comment = "first walk";
                     Control Find(string name) => documentForm.WirelessSensorsSetupForm.Controls.Find(name, true).Single();
                     ((NumericUpDown)Find("durationUpDown")).Value = 4;
                     ((Button)Find("scanButton")).PerformClick();
-                    WlSensor left = walk.WirelessSensors[0], right = walk.WirelessSensors[1];
-                    (left.Model3D.Model3DPart, right.Model3D.Model3DPart) = (B3D.Model3DParts.LeftFoot, B3D.Model3DParts.RightFoot);
-                    (left.Tag, right.Tag) = (WlSensorTags.LowerBody | WlSensorTags.Left, WlSensorTags.LowerBody | WlSensorTags.Right);
+                    WlSensor left = walk.WirelessSensors[0];
+                    Wireless.InertialCalibrateTests.Place(documentForm.WirelessSensorsSetupForm, 0, "Left, LowerBody", "LeftFoot");
+                    Wireless.InertialCalibrateTests.Place(documentForm.WirelessSensorsSetupForm, 1, "Right, LowerBody", "RightFoot");
                     Start.Dialogs.Answering(exported, Field<Button>(moviaForm.CaptureSequencer, "btSetup").PerformClick);
                     CaptureWizardUserControl wizard = OpenCaptureSetup(moviaForm, documentForm);
                     // the wizard's buttons stand clear of its other controls, so each can be clicked
@@ -164,6 +164,15 @@ namespace Ralralin.Tests.Database
                             Item(((DocumentForm)viewed.DocumentContainer).MainMenuStrip, "gaitFromImuMenuItem").PerformClick();
                             GaitReportUserControl again = Hosted<GaitReportUserControl>(restarted).Except(reports).Single();
                             Assert.Equal(captured[i].Gait, Supports(again));
+                            // each side's Sensor: box lists the document's sensors and shows the one it reads; the left one chosen
+                            // on the right side, that side steps with it
+                            ComboBox[] sensorBoxes = Hosted<GaitContactIMUUserControl>(restarted).Where(p => p.Sensors == viewed.WirelessSensors).Select(p => Field<ComboBox>(p, "cbxImuSensor")).ToArray();
+                            Assert.Equal(new[] { "Yost 5001", "Yost 5002" }, sensorBoxes[1].Items.Cast<string>());
+                            Assert.Equal(new[] { "Yost 5001", "Yost 5002" }, sensorBoxes.Select(b => b.SelectedItem));
+                            reports = Hosted<GaitReportUserControl>(restarted).ToList();
+                            sensorBoxes[1].SelectedItem = "Yost 5001";
+                            DataGridView supports = Hosted<DataGridView>(Hosted<GaitReportUserControl>(restarted).Except(reports).Single()).First();
+                            Assert.Equal(new[] { "0.500", "0.500", "1.500", "1.500", "2.500", "2.500" }, supports.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Start"].Value));
                         }
                     }
                     finally

@@ -38,13 +38,17 @@ namespace Ralralin.Tests.Wireless
             }
         }) { IsBackground = true }.Start();
 
-        /// <summary>The wireless setup's sensor at an index, placed where a user types it in the property grid.</summary>
-        static void Place(WirelessSensorSetupForm setup, int index, string tag)
+        /// <summary>
+        /// The wireless setup's sensor at an index, placed where a user types it in the property grid: its tag, and
+        /// the body part in its Model3D row, opened.
+        /// </summary>
+        internal static void Place(WirelessSensorSetupForm setup, int index, string tag, string part = null)
         {
             setup.Controls.OfType<ListBox>().Single().SelectedIndex = index;
-            GridItem item = setup.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<PropertyGrid>()).Single().SelectedGridItem.Parent.GridItems["Tag"];
-            object[] typed = { tag, null };
-            Assert.True((bool)item.GetType().GetMethod("SetValue").Invoke(item, typed), (string)typed[1]);
+            GridItem sensor = setup.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<PropertyGrid>()).Single().SelectedGridItem.Parent;
+            sensor.GridItems["Model3D"].Expanded = true;
+            foreach (var (item, typed) in new[] { (sensor.GridItems["Tag"], new object[] { tag, null }), (sensor.GridItems["Model3D"].GridItems["Model3DPart"], new object[] { part, null }) })
+                Assert.True(typed[0] == null || (bool)item.GetType().GetMethod("SetValue").Invoke(item, typed), (string)typed[1]);
         }
 
         [Fact]
