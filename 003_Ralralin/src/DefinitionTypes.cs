@@ -23,7 +23,8 @@ namespace Ralralin
             AssistiveDevices,
             Categories,
             CaptureViews,
-            Views
+            Views,
+            ForcePlates         // Force plates of a test
         }
     }
 }

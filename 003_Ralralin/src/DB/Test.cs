@@ -724,13 +724,13 @@ namespace Ralralin.DB
         }
 
         /// <summary>
-        /// The document's markers, plans, variables, graphs, sticks and dynamic measures go into the
-        /// record's definitions, in place of those it held.
+        /// The document's markers, plans, variables, graphs, sticks, dynamic measures and force plates go
+        /// into the record's definitions, in place of those it held.
         /// </summary>
         private void PutDefinitionsTo(DocRecord record)
         {
             var definitions = new[] { (DefinitionTypes.Markers, Document.MarkersDef.ToXmlBinary()), (DefinitionTypes.Plans, Document.Plans.ToXmlBinary()), (DefinitionTypes.Variables, Document.Variables.ToXmlBinary()), (DefinitionTypes.Graphs, Document.Graphs.ToXmlBinary()),
-                (DefinitionTypes.Segments, Document.Segments.ToXmlBinary()), (DefinitionTypes.DynamicMeasures, Document.DynMeasures.ToXmlBinary()) };
+                (DefinitionTypes.Segments, Document.Segments.ToXmlBinary()), (DefinitionTypes.DynamicMeasures, Document.DynMeasures.ToXmlBinary()), (DefinitionTypes.ForcePlates, Document.ForcePlates.ToXmlBinary()) };
             foreach ((DefinitionTypes type, byte[] data) in definitions)
             {
                 DocDefinition definition = record.DocDefinitionSet?.FirstOrDefault(d => d.DefType == type);
@@ -791,6 +791,8 @@ namespace Ralralin.DB
             if (channels != null)
             {
                 Document.ChanelTab.LoadFrom(channels.Data);
+                // As from a C3D file, the channels hold their samples for the values read through them (a plate's).
+                Document.ChanelTab.ReserveRequiredSize();
                 foreach (DocData samples in analog.Where(d => d.Channel != null))
                     using (var reader = new BinaryReader(new MemoryStream(samples.Data)))
                         Document.ChanelTab[(int)samples.Channel].LoadADData(reader, 0);
@@ -805,7 +807,7 @@ namespace Ralralin.DB
         /// The document gets back the markers, plans, variables and graphs saved with the test, in
         /// that order: plans and variables name markers, variables name plans, graphs name
         /// variables; then its sticks and dynamic measures. The wireless sensors saved with its data,
-        /// with their recordings, come before the variables that read their channels.
+        /// with their recordings, and its force plates come before the variables that read them.
         /// </summary>
         public void LoadDefinitions(EFcBioModel dbContext)
         {
@@ -819,6 +821,9 @@ namespace Ralralin.DB
             DocData wireless = dbContext.GetDocData(DocRecord, DataTypes.Wireless);
             if (wireless != null)
                 Document.WirelessSensors.LoadFrom(wireless.Data, Document);
+            DocDefinition plates = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.ForcePlates);
+            if (plates != null)
+                Document.ForcePlates.LoadFromXml(plates.Data, Document);
             DocDefinition variables = dbContext.GetDocDefinition(DocRecord, DefinitionTypes.Variables);
             if (variables != null)
                 Document.Variables.LoadFromXml(variables.Data, true);

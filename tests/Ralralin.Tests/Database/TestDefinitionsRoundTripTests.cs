@@ -12,6 +12,7 @@ using Ralralin.Document_Forms;
 using Ralralin.UserControls;
 using Xunit;
 using static Ralralin.Tests.Database.DatabaseWindows;
+using static Ralralin.Tests.Forms.VariablesDefinitionTests;
 using static Ralralin.Tests.Start.MainWindowTests;
 
 namespace Ralralin.Tests.Database
@@ -35,7 +36,7 @@ namespace Ralralin.Tests.Database
                 patient = db.GetPatientFrom("Ada", "Lovelace");
             }
             string c3d = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
-            File.WriteAllBytes(c3d, Forms.C3DReaderTests.WriteC3D(false));
+            File.WriteAllBytes(c3d, Forms.C3DReaderTests.WriteC3D(false, analogs: true));
             string text = Path.ChangeExtension(c3d, ".txt");
             File.WriteAllText(text, "TIME\tKnee\n0\t1.5\n0.01\t-2.25\n0.02\t3\n0.03\t0\n");
             MoviaForm moviaForm = StartMainWindow();
@@ -44,14 +45,15 @@ namespace Ralralin.Tests.Database
                 DocumentForm documentForm = moviaForm.ImportDocFile(c3d);
                 CDocument document = documentForm.Document;
                 Answer(() => Item(documentForm.MainMenuStrip, "importVariableMenuItem").PerformClick(), f => f.Modal, dialog => ChooseFile(dialog, text));
-                // an EMG channel in place of the file's
-                document.ChanelTab.Clear();
-                document.ChanelTab.AddUpTo(1, "EMG");
-                document.ChanelTab[0].Buffer = new short[] { 100, -200, 300 };
-                document.ChanelTab[0].Sensitivity = 0.5;
                 document.RegisterOrReplaceVariable(new CAnalogVar { VarName = "emg", ChannelNumber = 0 });
                 document.RegisterOrReplaceVariable(new CDistanceVar { VarName = "foot", Marker1Name = "HEEL", Marker2Name = "TOE" });
                 document.RegisterOrReplaceVariable(new CCoor3DVar { VarName = "heelY", MarkerName = "HEEL", Axis = 1 });
+                document.RegisterOrReplaceVariable(new CInheritedVar { VarName = "heel", BaseVarName = "heelY" });
+                // a plate on the file's first six channels, and its vertical force
+                Item(documentForm.MainMenuStrip, "fpSetupMenuItem").PerformClick();
+                Find<Button>(documentForm.FPSetupForm, "plate_button1").PerformClick();
+                Find<Button>(documentForm.FPSetupForm, "action_button1").PerformClick();
+                NewVariable(documentForm, VariableTypes.kFORCE, "Fz", editor => { });
                 document.Plans.Add(new CPlan(document) { Name = "sole", Marker1 = 1, Marker2 = 2, Marker3 = 1 });
                 document.Graphs.CreateMultiVarGraph(document, document.Variables.Cast<CVariable>().ToList(), true, false, "feet");
                 document.Batons.Add(new Baton(1, 2, System.Drawing.Color.Blue));
@@ -71,12 +73,15 @@ namespace Ralralin.Tests.Database
                 CDocument reopened = moviaForm.FrontDoc;
                 Assert.NotSame(document, reopened);
                 Assert.Equal("Ada Lovelace", reopened.PatientDisplayName);
-                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY" }, reopened.Variables.GetVariablesNames());
+                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY", "heel", "Fz" }, reopened.Variables.GetVariablesNames());
                 // The imported values, the analog samples and the markers' positions come back.
                 Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
-                Assert.Equal(new[] { 50.0, -100, 150 }, Values(reopened, "emg"));
+                Assert.Equal(new[] { 5.0, 10, 15 }, Values(reopened, "emg"));
                 Assert.Equal(new[] { Math.Sqrt(99 * 99 + 198 * 198 + 297 * 297), double.NaN, Math.Sqrt(79 * 79 + 200 * 200 + 297 * 297) }, Values(reopened, "foot"));
                 Assert.Equal(new[] { 2.0, 2, 2 }, Values(reopened, "heelY"));
+                Assert.Equal(new[] { 2.0, 2, 2 }, Values(reopened, "heel"));
+                Assert.Equal("Fp1", Assert.Single(reopened.ForcePlates).Name);
+                Assert.Equal(new[] { 15.0, 30, 45 }, Values(reopened, "Fz"));
                 Assert.Equal(4, reopened.GetNbImage());
                 var foot = Assert.IsType<CDistanceVar>(reopened.Variables.GetVarByName("foot"));
                 Assert.Equal(new[] { "HEEL", "TOE" }, new[] { foot.Marker1Name, foot.Marker2Name });

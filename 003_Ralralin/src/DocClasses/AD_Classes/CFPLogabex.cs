@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Ralralin.Document_Forms;
 
@@ -122,6 +124,17 @@ namespace Ralralin.DocClasses.AD_Classes {
       mat_gain[9,3] = Convert.ToDouble(values[9]);
       mat_gain[9,4] = Convert.ToDouble(values[10]);
       mat_gain[9,5] = Convert.ToDouble(values[11]);
+      return true;
+    }
+
+    //////////////////////////////////////////////////////////////////////////////
+    public override bool SaveFPDecription(StreamWriter stream)
+    {
+      // The lines LoadFPDescription checks, in its order.
+      stream.WriteLine("#SensorTo(x;y):" + b_SensorTo_x + ";" + a_SensorTo_y);
+      stream.WriteLine("#GainCalibre(Fz;Fxyi;Fzi):" + gain_voi[2] + ";" + gain_voi[5] + ";" + gain_voi[7]);
+      for (int n = 0; n < 5; n++)
+        stream.WriteLine("#Voies" + n + ":" + string.Join(";", Enumerable.Range(0, 12).Select(k => mat_gain[k < 6 ? n : n + 5, k % 6])));
       return true;
     }
 

@@ -248,6 +248,57 @@ namespace Ralralin.DocClasses.AD_Classes
 			stream.WriteLine("#Gain(x;y;z):" + GainX + ";" + GainY + ";" + GainZ);
 			return true;
 		}
+
+		public const string XmlElem_ForcePlate = "ForcePlate";
+
+		/// <summary>
+		/// The plate as a test keeps it: its type, number, name, channels, size, location, height over its
+		/// sensors and their offset, then its description.
+		/// </summary>
+		public void PutTo(XmlWriter writer)
+		{
+			writer.WriteStartElement(XmlElem_ForcePlate);
+			writer.WriteAttributeString("Type", XmlConvert.ToString(itsType));
+			writer.WriteAttributeString("Number", XmlConvert.ToString(itsNumber));
+			writer.WriteAttributeString("Name", fp_Name);
+			writer.WriteAttributeString("FirstChannel", XmlConvert.ToString(firstChanel));
+			writer.WriteAttributeString("Channels", XmlConvert.ToString(nbChanels));
+			writer.WriteAttributeString("Size", XmlConvert.ToString(itsLength) + ";" + XmlConvert.ToString(itsWidth) + ";" + XmlConvert.ToString(itsHeight));
+			writer.WriteAttributeString("ZOffset", XmlConvert.ToString(itsZOffset));
+			writer.WriteAttributeString("Location", XmlConvert.ToString(Location[0]) + ";" + XmlConvert.ToString(Location[1]) + ";" + XmlConvert.ToString(Location[2]));
+			writer.WriteAttributeString("SensorTo", XmlConvert.ToString(b_SensorTo_x) + ";" + XmlConvert.ToString(a_SensorTo_y));
+			MemoryStream description = new MemoryStream();
+			using (StreamWriter stream = new StreamWriter(description))
+				SaveFPDecription(stream);
+			writer.WriteString(System.Text.Encoding.UTF8.GetString(description.ToArray()));
+			writer.WriteEndElement();
+		}
+
+		/// <summary>
+		/// The plate PutTo wrote, on the document; the reader moves past its element.
+		/// </summary>
+		public static CForcePlate CreateFrom(XmlReader reader, IDocument aDoc)
+		{
+			CForcePlate fp = Create(XmlConvert.ToInt32(reader.GetAttribute("Type")));
+			fp.thisDoc = aDoc;
+			fp.itsNumber = XmlConvert.ToInt32(reader.GetAttribute("Number"));
+			fp.fp_Name = reader.GetAttribute("Name");
+			fp.firstChanel = XmlConvert.ToInt16(reader.GetAttribute("FirstChannel"));
+			fp.nbChanels = XmlConvert.ToInt16(reader.GetAttribute("Channels"));
+			string[] values = reader.GetAttribute("Size").Split(';');
+			fp.itsLength = XmlConvert.ToInt16(values[0]);
+			fp.itsWidth = XmlConvert.ToInt16(values[1]);
+			fp.itsHeight = XmlConvert.ToInt16(values[2]);
+			fp.itsZOffset = XmlConvert.ToSingle(reader.GetAttribute("ZOffset"));
+			values = reader.GetAttribute("Location").Split(';');
+			fp.SetLocation(XmlConvert.ToSingle(values[0]), XmlConvert.ToSingle(values[1]), XmlConvert.ToSingle(values[2]));
+			values = reader.GetAttribute("SensorTo").Split(';');
+			fp.b_SensorTo_x = XmlConvert.ToDouble(values[0]);
+			fp.a_SensorTo_y = XmlConvert.ToDouble(values[1]);
+			using (ZaldezoStreamReader stream = new ZaldezoStreamReader(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(reader.ReadElementString()))))
+				fp.LoadFPDescription(stream);
+			return fp;
+		}
 		#endregion
 
 		#region Geometry

@@ -100,9 +100,8 @@ namespace Ralralin.DocClasses.Variable_Classes
     /// </summary>
     public override void InitVar()
     {
-      // Checks the field first and then the lazy property, so a base that can be found by name is
-      // loaded here.
-      if (baseVar == null || this.BaseVar == null)
+      // The lazy property looks the base up by name when it is not loaded yet.
+      if (this.BaseVar == null)
       {
         Erreurs.CBioUserException warning = new Erreurs.CBioUserException(Resource.strBaseVariableNotLoaded);
         throw warning;
@@ -233,9 +232,9 @@ namespace Ralralin.DocClasses.Variable_Classes
     /////////////////////////////////////////////////////////////////////////////////
 
     public override void LoadFromXml(XmlReader reader) {
-      reader.ReadStartElement(XmlElem_CInheritedVar);
-
+      // The base fields are the element's attributes, read before stepping into it.
       base.LoadFromXml(reader);
+      reader.ReadStartElement(XmlElem_CInheritedVar);
       // The base name is element text written right after the base fields, matching PutTo.
       BaseVarName = reader.ReadString();
 

@@ -317,23 +317,22 @@ namespace Ralralin.DocClasses.Variable_Classes
       // The attribute is compared case-insensitively because PutTo writes it with bool.ToString,
       // which gives "True".
       this.nameFromSensorInfo = string.Equals(reader.GetAttribute("nameformsensor"), "true", StringComparison.OrdinalIgnoreCase);
-      reader.ReadStartElement(XmlElem_CWl3DPartDataVar);
-
       base.LoadFromXml(reader);
+      reader.ReadStartElement(XmlElem_CWl3DPartDataVar);
 
       // With the name from the sensor, the stored name is read and discarded; the sensor is found
       // again in InitVar.
       if (this.nameFromSensorInfo)
-        reader.ReadString();
+        reader.ReadElementString();
       else
       {
         string filtername;
-        if ((filtername = reader.ReadString()) != this.BaseVarName)
+        if ((filtername = reader.ReadElementString()) != this.BaseVarName)
           this.BaseVarName = filtername;
       }
 
       // Any unknown component text falls back to Quaternion, then reads an angle-mode string.
-      switch (reader.ReadString().ToLower())
+      switch (reader.ReadElementString().ToLower())
       {
         case "pan":
           this.wlPoseComponent = WlPoseComponents.Pan;
@@ -346,11 +345,11 @@ namespace Ralralin.DocClasses.Variable_Classes
           break;
         default:
           this.wlPoseComponent = WlPoseComponents.Quaternion;
-          if (reader.ReadString().ToLower() == "euler")
+          if (reader.ReadElementString().ToLower() == "euler")
           {
             this.useEulerAngles = true;
             // Enum.Parse throws on a sequence name that is not a member of EulerSequences.
-            this.eulerSequence = (EulerSequences)Enum.Parse(typeof(EulerSequences), reader.ReadString());
+            this.eulerSequence = (EulerSequences)Enum.Parse(typeof(EulerSequences), reader.ReadElementString());
             break;
           }
           else
@@ -376,36 +375,37 @@ namespace Ralralin.DocClasses.Variable_Classes
       writer.WriteAttributeString("nameformsensor", this.nameFromSensorInfo.ToString());
       base.PutTo(writer);
 
+      // Each value is an element of its own: texts in a row would read back as one.
       // When the name comes from the sensor, this throws if no sensor has been attached.
       if (this.nameFromSensorInfo)
-        writer.WriteString(this.WlSensor.Name);
+        writer.WriteElementString("Sensor", this.WlSensor.Name);
       else
-        writer.WriteString(this.BaseVarName);
+        writer.WriteElementString("Sensor", this.BaseVarName);
 
       switch (this.wlPoseComponent)
       {
         case WlPoseComponents.Pan:
-          writer.WriteString("Pan");
+          writer.WriteElementString("Component", "Pan");
           break;
         case WlPoseComponents.Tilt:
-          writer.WriteString("Tilt");
+          writer.WriteElementString("Component", "Tilt");
           break;
         case WlPoseComponents.Twist:
-          writer.WriteString("Twist");
+          writer.WriteElementString("Component", "Twist");
           break;
         default:
           // The Quaternion text is followed by "Euler" and the sequence, or by "NoEuler", matching
           // the order LoadFromXml reads.
-          writer.WriteString("Quaternion");
+          writer.WriteElementString("Component", "Quaternion");
           if (this.useEulerAngles)
           {
-            writer.WriteString("Euler");
-            writer.WriteString(this.eulerSequence.ToString());
+            writer.WriteElementString("Angles", "Euler");
+            writer.WriteElementString("Sequence", this.eulerSequence.ToString());
             break;
           }
           else
           {
-            writer.WriteString("NoEuler");
+            writer.WriteElementString("Angles", "NoEuler");
             break;
           }
       }
