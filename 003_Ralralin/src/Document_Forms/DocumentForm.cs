@@ -882,13 +882,14 @@ namespace Ralralin.Document_Forms
 
         /// <summary>
         /// The gait of the walk found in the signals of the document's foot sensors, with their contact panels in
-        /// the workspace; the report follows each analysis the panels run again.
+        /// the workspace; the report below them follows each analysis the panels run again.
         /// </summary>
         public void ShowGaitFromImu()
         {
             GaitSpatioTemporalIMUUserControl control = new GaitSpatioTemporalIMUUserControl(GaitTest());
             HostInWorkspace(control);
-            control.GaitSpatioTemporalAnalysisEnded += (s, e) => ShowGaitReport(e);
+            GaitReportUserControl report = null;
+            control.GaitSpatioTemporalAnalysisEnded += (s, e) => report = ShowGaitReport(e, report);
             control.DoGaitAnalysis();
         }
 
@@ -914,9 +915,10 @@ namespace Ralralin.Document_Forms
         private DB.Test GaitTest() => document.TestDoc ?? new DB.Test(document.TestNumber) { Document = document };
 
         /// <summary>
-        /// Keeps the results with the document's test (they are saved with it) and shows the report in the workspace.
+        /// Keeps the results with the document's test (they are saved with it) and shows them in the report given,
+        /// else in a new report in the workspace.
         /// </summary>
-        private void ShowGaitReport(GaitSpatioTemporalEventArgs gait)
+        private GaitReportUserControl ShowGaitReport(GaitSpatioTemporalEventArgs gait, GaitReportUserControl report = null)
         {
             DB.Test test = document.TestDoc;
             if (test != null && gait.LeftAverageSupport != null && gait.RightAverageSupport != null)
@@ -931,9 +933,13 @@ namespace Ralralin.Document_Forms
                 DB.SpatioTempParam.RecordSpatioTempParams(test, gait.LeftAverageSupport, gait.RightAverageSupport);
                 document.Changed = true;
             }
-            GaitReportUserControl report = new GaitReportUserControl(test);
-            HostInWorkspace(report);
+            if (report == null || report.IsDisposed)
+            {
+                report = new GaitReportUserControl(test);
+                HostInWorkspace(report);
+            }
             report.ShowGaitReport(gait);
+            return report;
         }
         #endregion
 

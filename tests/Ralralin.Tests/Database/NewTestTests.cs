@@ -170,13 +170,16 @@ namespace Ralralin.Tests.Database
                             GaitReportUserControl again = Hosted<GaitReportUserControl>(restarted).Except(reports).Single();
                             Assert.Equal(captured[i].Gait, Supports(again));
                             // each side's Sensor: box lists the document's sensors and shows the one it reads; the left one chosen
-                            // on the right side, that side steps with it
+                            // on the right side, where no other hosted control hides it, that side steps with it in the same report
                             ComboBox[] sensorBoxes = Hosted<GaitContactIMUUserControl>(restarted).Where(p => p.Sensors == viewed.WirelessSensors).Select(p => Field<ComboBox>(p, "cbxImuSensor")).ToArray();
                             Assert.Equal(new[] { "Yost 5001", "Yost 5002" }, sensorBoxes[1].Items.Cast<string>());
                             Assert.Equal(new[] { "Yost 5001", "Yost 5002" }, sensorBoxes.Select(b => b.SelectedItem));
+                            Control panel = Hosted<GaitSpatioTemporalIMUUserControl>(restarted).Last(), workspace = panel.Parent;
+                            Assert.Same(panel, workspace.GetChildAtPoint(workspace.PointToClient(sensorBoxes[1].PointToScreen(new System.Drawing.Point(5, 5)))));
                             reports = Hosted<GaitReportUserControl>(restarted).ToList();
                             sensorBoxes[1].SelectedItem = "Yost 5001";
-                            DataGridView supports = Hosted<DataGridView>(Hosted<GaitReportUserControl>(restarted).Except(reports).Single()).First();
+                            Assert.Equal(reports, Hosted<GaitReportUserControl>(restarted));
+                            DataGridView supports = Hosted<DataGridView>(again).First();
                             Assert.Equal(new[] { "0.500", "0.500", "1.500", "1.500", "2.500", "2.500" }, supports.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Start"].Value));
                         }
                     }
