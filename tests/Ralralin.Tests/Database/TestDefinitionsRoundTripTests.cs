@@ -36,7 +36,7 @@ namespace Ralralin.Tests.Database
                 patient = db.GetPatientFrom("Ada", "Lovelace");
             }
             string c3d = Path.ChangeExtension(Path.GetTempFileName(), ".c3d");
-            File.WriteAllBytes(c3d, Forms.C3DReaderTests.WriteC3D(false, analogs: true));
+            File.WriteAllBytes(c3d, Forms.C3DReaderTests.WriteC3D(false, analogs: true, mid: true));
             string text = Path.ChangeExtension(c3d, ".txt");
             File.WriteAllText(text, "TIME\tKnee\n0\t1.5\n0.01\t-2.25\n0.02\t3\n0.03\t0\n");
             MoviaForm moviaForm = StartMainWindow();
@@ -54,6 +54,15 @@ namespace Ralralin.Tests.Database
                 Find<Button>(documentForm.FPSetupForm, "plate_button1").PerformClick();
                 Find<Button>(documentForm.FPSetupForm, "action_button1").PerformClick();
                 NewVariable(documentForm, VariableTypes.kFORCE, "Fz", editor => { });
+                // the speed of the turn about X of the frame of HEEL, MID and TOE
+                NewVariable(documentForm, VariableTypes.kV_ROT_A, "roll speed", editor =>
+                {
+                    foreach ((string combo, int marker) in new[] { ("Marker1ComboBox", 0), ("Marker2ComboBox", 2), ("Marker3ComboBox", 1) })
+                        Find<ComboBox>(editor, combo).SelectedIndex = marker;
+                    Find<ComboBox>(editor, "UnitComboBox").SelectedItem = "rad/s";
+                    Find<CheckBox>(editor, "ScaleToTreadmillCheckBox").Checked = true;
+                });
+                double[] rollSpeed = Values(document, "roll speed");
                 document.Plans.Add(new CPlan(document) { Name = "sole", Marker1 = 1, Marker2 = 2, Marker3 = 1 });
                 document.Graphs.CreateMultiVarGraph(document, document.Variables.Cast<CVariable>().ToList(), true, false, "feet");
                 document.Batons.Add(new Baton(1, 2, System.Drawing.Color.Blue));
@@ -64,6 +73,8 @@ namespace Ralralin.Tests.Database
                 test.DocumentContainer = documentForm;
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
                 documentForm.Close();
+                moviaForm.Close();
+                moviaForm = StartMainWindow();
 
                 TestsMngrUserControl manager = Field<TestsMngrUserControl>(moviaForm, "testsManager");
                 manager.Init();
@@ -73,7 +84,7 @@ namespace Ralralin.Tests.Database
                 CDocument reopened = moviaForm.FrontDoc;
                 Assert.NotSame(document, reopened);
                 Assert.Equal("Ada Lovelace", reopened.PatientDisplayName);
-                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY", "heel", "Fz" }, reopened.Variables.GetVariablesNames());
+                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY", "heel", "Fz", "roll speed" }, reopened.Variables.GetVariablesNames());
                 // The imported values, the analog samples and the markers' positions come back.
                 Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
                 Assert.Equal(new[] { 5.0, 10, 15 }, Values(reopened, "emg"));
@@ -82,6 +93,10 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new[] { 2.0, 2, 2 }, Values(reopened, "heel"));
                 Assert.Equal("Fp1", Assert.Single(reopened.ForcePlates).Name);
                 Assert.Equal(new[] { 15.0, 30, 45 }, Values(reopened, "Fz"));
+                // TOE (99, 198, 297) then (79, 200, 297) from HEEL turns the frame about X, between the first and third images 0.02 s apart.
+                Assert.Equal(new[] { double.NaN, Math.Round((Math.Atan2(297, 200) - Math.Atan2(297, 198)) / 0.02, 9), double.NaN }, rollSpeed.Select(v => Math.Round(v, 9)));
+                Assert.Equal(rollSpeed, Values(reopened, "roll speed"));
+                Assert.True(((CEulerAngSpeedVar)reopened.Variables.GetVarByName("roll speed")).ScaleToTreadmill);
                 Assert.Equal(4, reopened.GetNbImage());
                 var foot = Assert.IsType<CDistanceVar>(reopened.Variables.GetVarByName("foot"));
                 Assert.Equal(new[] { "HEEL", "TOE" }, new[] { foot.Marker1Name, foot.Marker2Name });

@@ -153,7 +153,7 @@ namespace Ralralin.Tests.Forms
                     Find<ComboBox>(editor, "axisComboBox").SelectedItem = "Y";
                 });
                 Assert.Equal(new[] { VariableTypes.kCOOR3D, VariableTypes.kANG2V, VariableTypes.kANG1P, VariableTypes.kCOOR2D, VariableTypes.kANALOG,
-                    VariableTypes.kFORCE, VariableTypes.kMOMENT, VariableTypes.kAPPLIC, VariableTypes.kEULER, VariableTypes.kANGP2, VariableTypes.kANGAXE,
+                    VariableTypes.kFORCE, VariableTypes.kMOMENT, VariableTypes.kAPPLIC, VariableTypes.kEULER, VariableTypes.kV_ROT_A, VariableTypes.kANGP2, VariableTypes.kANGAXE,
                     VariableTypes.kEULERPARAM, VariableTypes.kEULERSPEED, VariableTypes.kTWOVARCOMBI, VariableTypes.kIMPORTEDVAR, VariableTypes.kEventVar,
                     VariableTypes.kInheritedVar }, Find<ComboBox>(documentForm.VarDefForm, "kindComboBox").Items.Cast<VariableTypes>().ToArray());
                 CVariable inherited = NewVariable(documentForm, VariableTypes.kInheritedVar, "toe y again", editor =>

@@ -876,6 +876,10 @@ public class CDynAngleVar : CMarkerVariable
     public override void LoadFromXml(XmlReader reader)
     {
       base.LoadFromXml(reader);
+      reader.ReadToFollowing(XmlElem_CEulerAngSpeedVar);
+      Axis = XmlConvert.ToInt16(reader.GetAttribute("Axis") ?? "0");
+      Absolute = XmlConvert.ToBoolean(reader.GetAttribute("Absolute") ?? "false");
+      ScaleToTreadmill = XmlConvert.ToBoolean(reader.GetAttribute("ScaleToTreadmill") ?? "false");
     }
     /// <summary>
     /// Write the variable to xml file
@@ -884,6 +888,11 @@ public class CDynAngleVar : CMarkerVariable
     public override void PutTo(XmlWriter writer)
     {
       base.PutTo(writer);
+      writer.WriteStartElement(XmlElem_CEulerAngSpeedVar);
+      writer.WriteAttributeString("Axis", XmlConvert.ToString(Axis));
+      writer.WriteAttributeString("Absolute", XmlConvert.ToString(Absolute));
+      writer.WriteAttributeString("ScaleToTreadmill", XmlConvert.ToString(ScaleToTreadmill));
+      writer.WriteEndElement();
     }
 		#endregion
 	}

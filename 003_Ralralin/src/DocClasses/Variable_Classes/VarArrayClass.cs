@@ -506,6 +506,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             case VariableTypes.kMOMENT: return "CMomentPFVar";
             case VariableTypes.kAPPLIC: return "CPositionPFVar";
             case VariableTypes.kEULER: return "CEulerAngVar";
+            case VariableTypes.kV_ROT_A: return "CEulerAngSpeedVar";
             case VariableTypes.kEULERPARAM: return "CEulerParamVar";
             case VariableTypes.kEULERSPEED: return "CEulerSpeedVar";
             case VariableTypes.kInheritedVar: return "CInheritedVar";
