@@ -155,7 +155,8 @@ namespace Ralralin.Tests.Forms
                 Assert.Equal(new[] { VariableTypes.kCOOR3D, VariableTypes.kANG2V, VariableTypes.kANG1P, VariableTypes.kCOOR2D, VariableTypes.kANALOG,
                     VariableTypes.kFORCE, VariableTypes.kMOMENT, VariableTypes.kAPPLIC, VariableTypes.kEULER, VariableTypes.kANGP2, VariableTypes.kANGAXE,
                     VariableTypes.kEULERPARAM, VariableTypes.kEULERSPEED, VariableTypes.kTWOVARCOMBI, VariableTypes.kIMPORTEDVAR, VariableTypes.kEventVar,
-                    VariableTypes.kInheritedVar }, Find<ComboBox>(documentForm.VarDefForm, "kindComboBox").Items.Cast<VariableTypes>().ToArray());
+                    VariableTypes.kWlChannel, VariableTypes.kWlInertial, VariableTypes.kInheritedVar, VariableTypes.kWlInterSensorOrVar, VariableTypes.kWlInter3DPartOrVar,
+                    VariableTypes.kWl3DPartDataVar }, Find<ComboBox>(documentForm.VarDefForm, "kindComboBox").Items.Cast<VariableTypes>().ToArray());
                 CVariable inherited = NewVariable(documentForm, VariableTypes.kInheritedVar, "toe y again", editor =>
                 {
                     ComboBox bases = Find<ComboBox>(editor, "VarComboBox");

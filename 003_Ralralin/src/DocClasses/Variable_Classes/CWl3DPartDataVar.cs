@@ -358,6 +358,8 @@ namespace Ralralin.DocClasses.Variable_Classes
             break;
           }
       }
+      // The sensor is found again by its label, among the document's sensors loaded before it.
+      InitVar();
 
       if (reader.NodeType == XmlNodeType.EndElement)
       {

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.Contracts;
+using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
 using Ralralin.B3D;
@@ -21,9 +22,10 @@ namespace Ralralin.DocClasses.Variable_Classes
     {
         public const string XmlElem_CWlInter3DPartOrVar = "CWlInter3DPartOrVar";
         public const string XmlElm_UseEulerAngles = "UseEulerAngles";
+        public const string XmlElm_PoseComponent = "PoseComponent";
         /// <summary>
-        /// The second sensor is never assigned by loading; members that use it need it set by other
-        /// code or they throw.
+        /// The sensors worn on the parts, which InitVar finds; members that use them need them set
+        /// or they throw.
         /// </summary>
         WlSensor myMainSensor = null;
         WlSensor mySecondSensor = null;
@@ -49,7 +51,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         {
             CWlInter3DPartOrVar newvar = new CWlInter3DPartOrVar();
 
-            Copy(newvar);
+            newvar.Copy(this);
 
             return newvar;
         }
@@ -290,6 +292,9 @@ namespace Ralralin.DocClasses.Variable_Classes
             VarName = name;
             var sensors = (Document as CDocument)?.WlSensors ?? CGlobalVar.CurrentWlSensors;
             myMainSensor = sensors.Find(s => s.GetDisplayStr() == item.sensorName);
+            // The first part is the one the sensor is worn on, the second the part next to it away from the body.
+            Model3DPart1 = myMainSensor?.Model3D.Model3DPart;
+            Model3DPart2 = Model3DPart1.ParentModel?.DistalModel3DParts.Cast<Model3DParts?>().FirstOrDefault();
             WlPoseComponent = item.component;
             PartOrientationScheme = item.orientationDefinition;
         }
@@ -423,8 +428,12 @@ namespace Ralralin.DocClasses.Variable_Classes
                 return myMainSensor.UnitFormatFromPoseComponent(this.myPoseComponent);
         }
 
+        /// <summary>The sensors are those worn on the parts, when the document has some there.</summary>
         public override void InitVar()
         {
+            WlSensorList sensors = (Document as CDocument)?.WlSensors;
+            myMainSensor = sensors?.Find(s => s.Model3D.Model3DPart == myTPart) ?? myMainSensor;
+            mySecondSensor = sensors?.Find(s => s.Model3D.Model3DPart == myFeetPart) ?? mySecondSensor;
         }
 
         #region [DESCRIPTION] Quat 2 Angle
@@ -453,6 +462,17 @@ namespace Ralralin.DocClasses.Variable_Classes
             if (anglehandler is null || myMainSensor is null || mySecondSensor is null)
                 return false;
 
+            // Without a motion source, the orientations the sensors recorded at the sample.
+            if (myMotionSource is null)
+            {
+                QuaternionD q1 = myMainSensor.GetQuaternion(index), q2 = mySecondSensor.GetQuaternion(index);
+                if (q1 == null || q2 == null)
+                    return false;
+                valeur = anglehandler.getRelativeRotation(new Quaternion((float)q1.X, (float)q1.Y, (float)q1.Z, (float)q1.W),
+                    new Quaternion((float)q2.X, (float)q2.Y, (float)q2.Z, (float)q2.W)).WlSensor_GetPoseComponent(myPoseComponent);
+                return true;
+            }
+
             int idEn = MainSensorBufferIndex(index); // ici on travaille en numerotation du buffer
             int idSel = SecondSensorBufferIndex(index);
 
@@ -468,8 +488,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                  (this.myMainSensor.FirstFreedataIdx == 0 && this.myMainSensor.Cptr_Infos.Data_Count < this.myMainSensor.Data_Capacity_Samples))
                 return false;
             
-            // Values are produced only with a motion source; otherwise the method reports that
-            // nothing was computed.
+            // With a motion source, the orientations of the feedback buffers.
             if (myMotionSource is not null )
             {
                 int entryIdx = 0; // index of the visibility entry introduced
@@ -736,6 +755,9 @@ namespace Ralralin.DocClasses.Variable_Classes
             // VirtualReferncePose taken into account calculating Euler
             this.myPfCL = (float)reader.ReadElementContentAsDouble();
 
+            // Angle readout : which component
+            this.myPoseComponent = (WlPoseComponents)Enum.Parse(typeof(WlPoseComponents), reader.ReadElementString(XmlElm_PoseComponent));
+
             // Unlike the other variables, this has no try/catch, so a failure stops the load.
             this.ReadMeasurementInformations(reader);
 
@@ -756,12 +778,13 @@ namespace Ralralin.DocClasses.Variable_Classes
             // Assigning the part may rename the variable, which overrides the default name set
             // just above.
             this.Model3DPart1 = getPartFromCProjectNamed(sTargetmodel, sTargetinst);
-            // Throws if no part was found for the saved names.
-            this.Model3D1.defaultVariable = this;
+            // A part not found for the saved names (a sensor worn on none) has no model.
+            this.Model3D1?.defaultVariable = this;
             //.........................
 
             this.Model3DPart2 = getPartFromCProjectNamed(sTargetmodel2, sTargetinst2);
-            this.Model3D2.defaultVariable = this;
+            this.Model3D2?.defaultVariable = this;
+            InitVar();
         }
 
         #endregion
@@ -793,7 +816,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             //**************
 
 
-            mExp = m.getExportModelNamed(myTPart.ParentModel.Name);
+            mExp = m.getExportModelNamed(myTPart.ParentModel?.Name);
             // A null value is written when no export model matches, and it reads back as an empty
             // string.
             if (mExp is not null)
@@ -805,7 +828,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                 writer.WriteElementString(CExportModel.XmlElem_ModelName, null);
             }
 
-            // Both parts must be set, otherwise saving throws.
+            // A part not set is written with no names, which load as no part.
             peExp = myTPart.customExportInstance;
             if (peExp is not null)
                 writer.WriteElementString(CExportPartInstance.XmlElem_InstanceName, peExp.InstanceName);
@@ -813,7 +836,7 @@ namespace Ralralin.DocClasses.Variable_Classes
                 writer.WriteElementString(CExportPartInstance.XmlElem_InstanceName, null);
 
             //***************************************
-            mExp = m.getExportModelNamed(myFeetPart.ParentModel.Name);
+            mExp = m.getExportModelNamed(myFeetPart.ParentModel?.Name);
             if (mExp is not null)
             {
                 writer.WriteElementString(CExportModel.XmlElem_ModelName, mExp.ModelName);
@@ -840,6 +863,8 @@ namespace Ralralin.DocClasses.Variable_Classes
 
             // Written after the sequence, in the order the loader reads it.
             writer.WriteElementString(SaveEulerCsts.XmlElem_EulerCL, XmlConvert.ToString(myPfCL));
+
+            writer.WriteElementString(XmlElm_PoseComponent, myPoseComponent.ToString());
 
 
             WriteMeasurementInformations(writer);

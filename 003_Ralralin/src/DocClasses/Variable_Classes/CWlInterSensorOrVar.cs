@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using Ralralin.WirelessSensor;
 
 namespace Ralralin.DocClasses.Variable_Classes
 {
@@ -34,7 +35,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		private bool m_UseEulerAngles;
 		private VELDENOR.EulerSequences m_EulerSequence;
         /// <summary>
-        /// Every sample reports this value, cast to float, whatever index is asked for.
+        /// The value Calvar computed last, at the index it was asked for.
         /// </summary>
         private double Kv;
 		/// <summary>ID de sauvegarde pour la classe CWlInterSensorOrVar</summary>
@@ -46,8 +47,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         /// </summary>
         public override CVariable Copy()
 		{
-            // Returns null rather than a new instance, so callers must handle a null copy.
-            return null;
+            return base.Copy();
 		}
 
 		/// <summary>
@@ -344,12 +344,16 @@ namespace Ralralin.DocClasses.Variable_Classes
 		}
 
 		/// <summary>
-		/// Calcule la variable à un index donné.
+		/// Calcule la variable à un index donné : la composante de l'orientation que le premier
+		/// capteur a enregistrée à cet index ; false sans capteur ou sans orientation là.
 		/// </summary>
 		public override bool Calvar( int index, out double valeur )
 		{
-            // The index is ignored; every sample gets the current value, and success is always
-            // reported.
+            valeur = EVARIABLES.DNAN;
+            VELDENOR.QuaternionD q = cWlSensor1?.GetQuaternion(index);
+            if (q == null)
+                return false;
+            Kv = new SlimDX.Quaternion((float)q.X, (float)q.Y, (float)q.Z, (float)q.W).WlSensor_GetPoseComponent(cWlPoseComponents);
             valeur = GetCurrentValue();
             return true;
         }
@@ -372,9 +376,12 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="reader"></param>
 		public override void LoadFromXml(XmlReader reader)
 		{
-            // Only the base fields are read; sensor names, pose components and Euler settings are
-            // not restored from XML.
+            // The base fields are the element's attributes; the first sensor's name and the
+            // component follow in elements, as PutTo writes them.
             base.LoadFromXml(reader);
+            reader.ReadStartElement(XmlElem_CWlInterSensorOrVar);
+            Init(VarName, new WlInterSensorOrVarComponent(reader.ReadElementString(XmlElem_Name),
+                (WlPoseComponents)Enum.Parse(typeof(WlPoseComponents), reader.ReadElementString()), "", false, true, usedDataItem.orientationDefinition));
 		}
 
 		/// <summary>
@@ -383,8 +390,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="writer"></param>
 		public override void PutTo(XmlWriter writer)
 		{
-            // Only the base fields are written, mirroring LoadFromXml.
             base.PutTo(writer);
+            writer.WriteElementString(XmlElem_Name, wlSensor1Name ?? "");
+            writer.WriteElementString("Component", cWlPoseComponents.ToString());
 		}
 		#endregion // Gestion fichier Xml
 	}

@@ -512,6 +512,11 @@ namespace Ralralin.DocClasses.Variable_Classes
             case VariableTypes.kIMPORTEDVAR: return "CImportedVar";
             case VariableTypes.kTWOVARCOMBI: return "CTwoVarCombiVar";
             case VariableTypes.kEventVar: return "CEventVar";
+            case VariableTypes.kWlChannel: return "CWlChannelVar";
+            case VariableTypes.kWlInertial: return "CWlInertialVar";
+            case VariableTypes.kWlInterSensorOrVar: return "CWlInterSensorOrVar";
+            case VariableTypes.kWlInter3DPartOrVar: return "CWlInter3DPartOrVar";
+            case VariableTypes.kWl3DPartDataVar: return "CWl3DPartDataVar";
             default: return type.ToString();
         }
     }

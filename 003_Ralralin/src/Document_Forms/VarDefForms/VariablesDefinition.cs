@@ -168,7 +168,9 @@ namespace Ralralin.Document_Forms.VarDefForms
 			if (editedVarIsNew)
 			{
 				thisDoc.Variables.ValidVarName(newVar);
-				thisDoc.Variables.Add(newVar);
+				// The editors of the wireless kinds add their variable themselves.
+				if (!thisDoc.Variables.Contains(newVar))
+					thisDoc.Variables.Add(newVar);
 				index = thisDoc.Variables.Count - 1;
 			}
 			else

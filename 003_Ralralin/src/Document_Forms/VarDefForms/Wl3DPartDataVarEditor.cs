@@ -9,6 +9,7 @@ using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Utility_classes;
 using Ralralin.B3D;
+using Ralralin.WirelessSensor;
 using VELDENOR;
 
 namespace Ralralin.Document_Forms.VarDefForms
@@ -105,9 +106,15 @@ namespace Ralralin.Document_Forms.VarDefForms
             SensorComboBox.Items.Add(new Model3DProperties("S_H_WAIST_left", CreateATestCube(50)));
             SensorComboBox.Items.Add(new Model3DProperties("Right_foot", CreateATestCube(50)));
             SensorComboBox.Items.Add(new Model3DProperties("MTw Legs", CreateATestCube(50)));
+            foreach (WlSensor sensor in this.document.activeWlSystem.WlSensors)
+                SensorComboBox.Items.Add(new Model3DProperties(sensor.GetDisplayStr(), CreateATestCube(50)));
 
             UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
             SensorComboBox.DisplayMember = "Name";
+            //---the components the variable reads
+            Component_combo.Items.Clear();
+            Component_combo.Items.AddRange(new object[] { WlPoseComponents.Quaternion, WlPoseComponents.Pan, WlPoseComponents.Tilt, WlPoseComponents.Twist });
+            UTUsefullFunctions.UpdateComboSelection(Component_combo, variable.WlPoseComponent.ToString(), true);
         }
 
         /// <summary>

@@ -469,11 +469,11 @@ namespace Ralralin.WirelessSensor.Yost
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
 		{
-			// Only the base fields are copied here; QuaternionComponent is not set from the
-			// source.
+			// The component is copied with the base fields: the sensor reads its orientation by it.
 			if (channel != null && channel is WlYostQuaternionChannel)
 			{
 				base.Copy(channel, channelDataCopyMode);
+				quaternionComponent = ((WlYostQuaternionChannel)channel).quaternionComponent;
 			}
 		}
 
@@ -577,6 +577,21 @@ namespace Ralralin.WirelessSensor.Yost
 			// saved setups load as.
 			writer.WriteElementString("QuaternionComponent", XmlConvert.ToString((int)QuaternionComponent));
 			writer.WriteEndElement();
+		}
+
+		/// <summary>The component follows the recording, as in the setup.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void PutTo(System.IO.BinaryWriter writer)
+		{
+			base.PutTo(writer);
+			writer.Write((int)quaternionComponent);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void GetFrom(System.IO.BinaryReader reader, int version)
+		{
+			base.GetFrom(reader, version);
+			quaternionComponent = (WlSensorQuaternionComp)reader.ReadInt32();
 		}
 	}
 }
