@@ -85,6 +85,22 @@ namespace Ralralin.WirelessSensor
 		protected override IEnumerable GetElements() => thisDoc.WirelessSensors;
 
 		/// <summary>
+		/// The sensors scanned stay with the document: closed by the user, the window stops their streaming and
+		/// only hides, to show again as it was; it closes with its document.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (e.CloseReason == CloseReason.UserClosing && thisDoc != null)
+			{
+				e.Cancel = true;
+				StopStreaming();
+				Hide();
+			}
+			else
+				base.OnFormClosing(e);
+		}
+
+		/// <summary>
 		/// Scans each family the preferences enable and merges the sensors found into the document's list. When
 		/// none is found, the status window tells what each family failed to find.
 		/// </summary>

@@ -130,6 +130,10 @@ namespace Ralralin.Tests.Database
 
                     // a second capture, the left foot pitching, records a second test, on which the steps run; the first stays as saved
                     System.IO.File.Delete(exported);
+                    // the wireless window closed and opened again keeps the sensors scanned, which the capture records anew
+                    documentForm.WirelessSensorsSetupForm.Close();
+                    Item(documentForm.MainMenuStrip, "wirelessSensorsMenuItem").PerformClick();
+                    Assert.True(Find("streamButton").Enabled && Find("recordButton").Enabled);
                     Capture(0.001f);
                     ShowsTest(documentForm, 2, walk.TestDoc.DateTimeCreation);
                     Assert.True(System.IO.File.Exists(exported));

@@ -24,7 +24,8 @@ namespace Ralralin.Tests.Wireless
                 $"pty,raw,echo=0,link={ProgramSide} pty,raw,echo=0,link={Path.Combine(dir, "sensor")}") { UseShellExecute = false });
             for (int i = 0; i < 100 && !(File.Exists(ProgramSide) && File.Exists(Path.Combine(dir, "sensor"))); i++)
                 Thread.Sleep(50);
-            Sensor = new SerialPort(Path.Combine(dir, "sensor"), baudRate);
+            // a program that stops reading fails the test rather than holding it
+            Sensor = new SerialPort(Path.Combine(dir, "sensor"), baudRate) { WriteTimeout = 5000 };
             Sensor.Open();
         }
 
