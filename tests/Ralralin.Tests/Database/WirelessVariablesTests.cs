@@ -65,7 +65,7 @@ namespace Ralralin.Tests.Database
                 // each wireless kind, through Definitions > Variables (some editors name the variable from their choice)
                 CVariable[] made =
                 {
-                    NewVariable(documentForm, VariableTypes.kWlChannel, "foot x", editor => Find<ComboBox>(editor, "ChannelComboBox").SelectedItem = foot[1]),
+                    NewVariable(documentForm, VariableTypes.kWlChannel, "leg x", editor => Find<ComboBox>(editor, "ChannelComboBox").SelectedItem = leg[1]),
                     NewVariable(documentForm, VariableTypes.kWlInertial, "foot w", editor => Choose(Find<ComboBox>(editor, "sensorComboBox"), foot.Name)),
                     NewVariable(documentForm, VariableTypes.kWlInterSensorOrVar, "foot roll", editor =>
                     {
@@ -83,12 +83,15 @@ namespace Ralralin.Tests.Database
                         Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Quaternion;
                     }),
                 };
+                // applied, the channel variable shows in its editor with its own sensor's channel
+                Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedItem = made[0].VarName;
+                Assert.Same(leg[1], Find<ComboBox>(documentForm.VarDefForm.Editor, "ChannelComboBox").SelectedItem);
                 string[] names = made.Select(v => v.VarName).ToArray();
                 Assert.Equal(5, walk.Variables.Cast<CVariable>().Count(v => names.Contains(v.VarName)));
                 double[][] values = names.Select(n => Values(walk, n)).ToArray();
-                // at the last sample: the foot's X and W, its roll, the foot's roll from the leg, the foot's rotation (rad)
+                // at the last sample: the leg's X, the foot's W, its roll, the foot's roll from the leg, the foot's rotation (rad)
                 double half = 25 * Math.PI / 360;
-                Assert.Equal(new[] { Math.Sin(half), Math.Cos(half), 25, 15, 2 * half }.Select(e => Math.Round(e, 4)), values.Select(v => Math.Round(v[49], 4)));
+                Assert.Equal(new[] { Math.Sin(10 * Math.PI / 360), Math.Cos(half), 25, 15, 2 * half }.Select(e => Math.Round(e, 4)), values.Select(v => Math.Round(v[49], 4)));
 
                 // saved, then viewed from the tests list after a restart, each gives the same values
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();

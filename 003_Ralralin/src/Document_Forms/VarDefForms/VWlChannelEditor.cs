@@ -231,12 +231,12 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.ChannelComboBox.Enabled = true;
             //---all channels of the active wireless system
             WlChannel selectedItem = null;
-            // Falls back to the first channel when none matches the variable's channel name; this
-            // needs at least one channel in the active system.
+            // Falls back to the first channel when none is the variable's channel; this needs at
+            // least one channel in the active system.
             foreach(WlChannel channel in this.document.activeWlSystem.WlSensors.SelectMany(sensor => sensor))
             {
                 this.ChannelComboBox.Items.Add(channel);
-                if (channel.Name == variable.ChannelName)
+                if (channel == variable.Channel)
                         selectedItem = channel;
             }
             //---select the channel of the variable
