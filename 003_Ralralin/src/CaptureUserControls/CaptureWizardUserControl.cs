@@ -134,6 +134,8 @@ namespace Ralralin.CaptureUserControls
         {
             // Fire Closing event.
             OnClosing(new CaptureWizardEventArgs(false));
+            // The next preparation starts again.
+            prepareBtn.Text = "START PREPARE";
         }
 
         // Fires the Closing event.

@@ -92,7 +92,7 @@ namespace Ralralin.Tests.Database
                     wizard.dsFramerateNumericUpDown.Value = 50;
                     Field<Button>(wizard, "configureBtn").PerformClick();
 
-                    // a capture starts, the feet walk 4 s, it stops: the sequencer numbers, computes, analyses, saves and
+                    // a capture starts, the feet walk 4 s, Stop ends it: the sequencer numbers, computes, analyses, saves and
                     // exports its test, stamped with the time the capture started
                     string pitch = left[5].GetDisplayStr();
                     var captured = new List<(int TestId, DateTime Start, double[] Pitch, string[] Gait)>();
@@ -108,7 +108,7 @@ namespace Ralralin.Tests.Database
                             System.Threading.Thread.Sleep(10);
                         }
                         System.Threading.Thread.Sleep(500);
-                        Field<Button>(wizard, "prepareBtn").PerformClick();
+                        Field<Button>(wizard, "stopBtn").PerformClick();
                         captured.Add((walk.TestDoc.TestId, start, Values(walk, pitch), Supports(Hosted<GaitReportUserControl>(moviaForm).Last())));
                         Assert.Equal(400, captured.Last().Pitch.Length);
                     }
