@@ -5,7 +5,7 @@ namespace Ralralin.UserControls
 {
     /// <summary>
     /// The host of several viewers in one tab page; the page adds its controls to it, each in a row
-    /// of its own below the others, so that none hides another (the host scrolls to them).
+    /// of its own below the others, so that none hides another; the host scrolls down to the lower ones.
     /// </summary>
     public class GraphicsUserControl : UserControl
     {
