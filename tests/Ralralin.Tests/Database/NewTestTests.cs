@@ -19,7 +19,7 @@ namespace Ralralin.Tests.Database
     [Collection("Database")]
     public class NewTestTests
     {
-        static CaptureWizardUserControl OpenCaptureSetup(MoviaForm moviaForm, DocumentForm documentForm)
+        internal static CaptureWizardUserControl OpenCaptureSetup(MoviaForm moviaForm, DocumentForm documentForm)
         {
             Item(documentForm.MainMenuStrip, "captureSetupMenuItem").PerformClick();
             return moviaForm.OwnedForms.Where(f => f.Visible).SelectMany(f => Hosted<CaptureWizardUserControl>(f)).Last();

@@ -48,8 +48,7 @@ namespace Ralralin.Tests.Database
                 Wireless.InertialCalibrateTests.Place(setup, 0, null, "LeftLeg");
                 Wireless.InertialCalibrateTests.Place(setup, 1, null, "LeftFoot");
                 // a capture of 50 samples
-                Item(documentForm.MainMenuStrip, "captureSetupMenuItem").PerformClick();
-                CaptureWizardUserControl wizard = moviaForm.OwnedForms.Where(f => f.Visible).SelectMany(f => Hosted<CaptureWizardUserControl>(f)).Last();
+                CaptureWizardUserControl wizard = NewTestTests.OpenCaptureSetup(moviaForm, documentForm);
                 Field<Button>(wizard, "configureBtn").PerformClick();
                 Field<Button>(wizard, "prepareBtn").PerformClick();
                 for (int k = 1; k <= 50; k += 5)
