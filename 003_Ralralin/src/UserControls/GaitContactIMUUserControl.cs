@@ -209,6 +209,12 @@ namespace Ralralin.UserControls
                         case "SensorName":
                             gaitContactParamIMU.SensorName = reader.Value;
                             continue;
+                        case "StanceThresholdTimeMs":
+                            int.TryParse(reader.Value, out gaitContactParamIMU.StanceThresholdTimeMs);
+                            continue;
+                        case "MaxTimeBetweenFootContacts":
+                            int.TryParse(reader.Value, out gaitContactParamIMU.MaxTimeBetweenFootContacts);
+                            continue;
                     }
                 }
             }
@@ -224,6 +230,9 @@ namespace Ralralin.UserControls
             // When SensorName is null, XmlWriter writes the attribute with an empty value, so
             // reading it back gives an empty string rather than null.
             writer.WriteAttributeString(nameof(SensorName), SensorName);
+
+            writer.WriteAttributeString(nameof(StanceThresholdTimeMs), StanceThresholdTimeMs.ToString());
+            writer.WriteAttributeString(nameof(MaxTimeBetweenFootContacts), MaxTimeBetweenFootContacts.ToString());
         }
 
         public GaitSupportParamIMU()

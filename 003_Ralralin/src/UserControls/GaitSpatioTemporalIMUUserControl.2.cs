@@ -67,6 +67,18 @@ namespace Ralralin.UserControls
             DoGaitAnalysis();
         }
 
+        /// <summary>A setting of the panel changed: it is shown for the subject chosen (Foot, Spine).</summary>
+        private void ParameterChanged(object sender, System.EventArgs e)
+        {
+            ParameterShow(gaitSupportParamLeft, diagramSubjectComboBox.SelectedIndex == 1 ? Model3DParts.Spinn : Model3DParts.Foot);
+        }
+
+        private void SpinnOrientationChanged(object sender, System.EventArgs e)
+        {
+            HandleSpinnOrientationIsCorrect();
+            ParameterChanged(sender, e);
+        }
+
         /// <summary>Hands the supports over, with their averages and global parameters per side.</summary>
         private void displayLines(List<FootSupport> supports)
         {

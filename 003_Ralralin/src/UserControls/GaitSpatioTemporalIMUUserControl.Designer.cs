@@ -49,6 +49,7 @@ namespace Ralralin.UserControls
             this.diagramSubjectComboBox.Name = "diagramSubjectComboBox";
             this.diagramSubjectComboBox.Size = new System.Drawing.Size(150, 21);
             this.diagramSubjectComboBox.TabIndex = 2;
+            this.diagramSubjectComboBox.SelectedIndexChanged += new System.EventHandler(this.ParameterChanged);
             //
             // stanceThresholdTMsNumeric
             //
@@ -57,6 +58,7 @@ namespace Ralralin.UserControls
             this.stanceThresholdTMsNumeric.Name = "stanceThresholdTMsNumeric";
             this.stanceThresholdTMsNumeric.Size = new System.Drawing.Size(80, 20);
             this.stanceThresholdTMsNumeric.TabIndex = 3;
+            this.stanceThresholdTMsNumeric.ValueChanged += new System.EventHandler(this.ParameterChanged);
             //
             // maxTimeBetweenCycles
             //
@@ -65,6 +67,7 @@ namespace Ralralin.UserControls
             this.maxTimeBetweenCycles.Name = "maxTimeBetweenCycles";
             this.maxTimeBetweenCycles.Size = new System.Drawing.Size(80, 20);
             this.maxTimeBetweenCycles.TabIndex = 4;
+            this.maxTimeBetweenCycles.ValueChanged += new System.EventHandler(this.ParameterChanged);
             //
             // ScaleFactorAngleToAccNumeric
             //
@@ -73,6 +76,7 @@ namespace Ralralin.UserControls
             this.ScaleFactorAngleToAccNumeric.Name = "ScaleFactorAngleToAccNumeric";
             this.ScaleFactorAngleToAccNumeric.Size = new System.Drawing.Size(80, 20);
             this.ScaleFactorAngleToAccNumeric.TabIndex = 5;
+            this.ScaleFactorAngleToAccNumeric.ValueChanged += new System.EventHandler(this.ParameterChanged);
             //
             // PresearchShowSensorStanceAngleCheckBox
             //
@@ -81,6 +85,7 @@ namespace Ralralin.UserControls
             this.PresearchShowSensorStanceAngleCheckBox.Name = "PresearchShowSensorStanceAngleCheckBox";
             this.PresearchShowSensorStanceAngleCheckBox.TabIndex = 6;
             this.PresearchShowSensorStanceAngleCheckBox.Text = "Stance angle";
+            this.PresearchShowSensorStanceAngleCheckBox.CheckedChanged += new System.EventHandler(this.ParameterChanged);
             //
             // render3DModelCheckBox
             //
@@ -89,6 +94,7 @@ namespace Ralralin.UserControls
             this.render3DModelCheckBox.Name = "render3DModelCheckBox";
             this.render3DModelCheckBox.TabIndex = 7;
             this.render3DModelCheckBox.Text = "3D model";
+            this.render3DModelCheckBox.CheckedChanged += new System.EventHandler(this.ParameterChanged);
             //
             // PresearchSpinnMarkerOrientationCheckBox
             //
@@ -97,6 +103,7 @@ namespace Ralralin.UserControls
             this.PresearchSpinnMarkerOrientationCheckBox.Name = "PresearchSpinnMarkerOrientationCheckBox";
             this.PresearchSpinnMarkerOrientationCheckBox.TabIndex = 8;
             this.PresearchSpinnMarkerOrientationCheckBox.Text = "Spine markers orientation is correct";
+            this.PresearchSpinnMarkerOrientationCheckBox.CheckedChanged += new System.EventHandler(this.SpinnOrientationChanged);
             //
             // spinnMarkerListView
             //
@@ -108,6 +115,7 @@ namespace Ralralin.UserControls
             this.spinnMarkerListView.Size = new System.Drawing.Size(200, 60);
             this.spinnMarkerListView.TabIndex = 9;
             this.spinnMarkerListView.View = System.Windows.Forms.View.List;
+            this.spinnMarkerListView.SelectedIndexChanged += new System.EventHandler(this.ParameterChanged);
             //
             // GaitSpatioTemporalIMUUserControl
             //

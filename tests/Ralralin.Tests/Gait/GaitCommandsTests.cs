@@ -138,6 +138,13 @@ namespace Ralralin.Tests.Gait
                 // the left side's global parameters, under their headings: 3 steps at a cadence of 120 a minute
                 DataGridViewCellCollection leftGlobal = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1).Rows[3].Cells;
                 Assert.Equal(new object[] { "3", "120.0" }, new[] { leftGlobal[1].Value, leftGlobal[5].Value });
+                // with the 3D model, a stance threshold over the contacts' 660 ms leaves none in the same report
+                var panel = Hosted<GaitSpatioTemporalIMUUserControl>(moviaForm).Single();
+                Field<CheckBox>(panel, "render3DModelCheckBox").Checked = true;
+                Field<NumericUpDown>(panel, "stanceThresholdTMsNumeric").Value = 650;
+                Assert.Equal(6, SupportsGrid(moviaForm).Rows.Count);
+                Field<NumericUpDown>(panel, "stanceThresholdTMsNumeric").Value = 670;
+                Assert.Equal(0, SupportsGrid(moviaForm).Rows.Count);
                 // the settings the inertial gait keeps under Measurements are no recording of FSR insoles
                 Assert.Equal("The document has no recordings.", Start.Dialogs.MessageShownBy(Item(documentForm.MainMenuStrip, "gaitFromFsrMenuItem").PerformClick));
                 Assert.Empty(Hosted<GaitSpatioTemporalFSRUserControl>(moviaForm));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Ralralin.UserControls;
 using Ralralin.WirelessSensor;
 
@@ -25,7 +26,8 @@ namespace Ralralin.DocClasses.Gait
 
         /// <summary>
         /// The contacts of each enabled foot found on the gyroscope axis across the travel axis (travel along X,
-        /// the foot pitches about Y), starting at the impact with useMaxAccAsDetector, and the gait they give.
+        /// the foot pitches about Y), starting at the impact with useMaxAccAsDetector, and the gait they give. A side's
+        /// stance threshold (ms) drops its shorter contacts; its walk ends at a cycle longer than its time between cycles (ms).
         /// </summary>
         public GaitSpatioTemporalEventArgs DoGaitAnalysis(DataNode dataRoot)
         {
@@ -43,6 +45,10 @@ namespace Ralralin.DocClasses.Gait
                     var gyro = sensor.GyroscopeData;
                     double samplingTime_s = (gyro.XValue(gyro.NRecs - 1) - gyro.XValue(0)) / (gyro.NRecs - 1);
                     contacts = GaitSpatioTemporalAnalysis.getFootContactWindowList(sensor, axis, contactType, samplingTime_s, false)[0];
+                    if (param?.StanceThresholdTimeMs > 0)
+                        contacts.RemoveAll(c => (c.end - c.start) * 1000 < param.StanceThresholdTimeMs);
+                    if (param?.MaxTimeBetweenFootContacts > 0)
+                        contacts = contacts.TakeWhile((c, i) => i == 0 || (c.start - contacts[i - 1].start) * 1000 <= param.MaxTimeBetweenFootContacts).ToList();
                 }
                 node.NewChild("WorldfootSensor").SetChild("FootContacts", contacts);
                 sides[sideIdx - 1] = contacts;
