@@ -63,6 +63,15 @@ namespace Ralralin.Tests.Database
                     Find<CheckBox>(editor, "ScaleToTreadmillCheckBox").Checked = true;
                 });
                 double[] rollSpeed = Values(document, "roll speed");
+                // teta of the frame of HEEL, TOE and MID, and its speed, chosen in the option box
+                foreach ((VariableTypes kind, string name, string unit) in new[] { (VariableTypes.kEULER, "pitch", "rad"), (VariableTypes.kV_ROT_A, "pitch speed", "rad/s") })
+                    NewVariable(documentForm, kind, name, editor =>
+                    {
+                        for (int m = 0; m < 3; m++)
+                            Find<ComboBox>(editor, $"Marker{m + 1}ComboBox").SelectedIndex = m;
+                        Find<ComboBox>(editor, "UnitComboBox").SelectedItem = unit;
+                        Find<ComboBox>(editor, "optionComboBox").SelectedItem = "teta";
+                    });
                 document.Plans.Add(new CPlan(document) { Name = "sole", Marker1 = 1, Marker2 = 2, Marker3 = 1 });
                 document.Graphs.CreateMultiVarGraph(document, document.Variables.Cast<CVariable>().ToList(), true, false, "feet");
                 document.Batons.Add(new Baton(1, 2, System.Drawing.Color.Blue));
@@ -84,7 +93,7 @@ namespace Ralralin.Tests.Database
                 CDocument reopened = moviaForm.FrontDoc;
                 Assert.NotSame(document, reopened);
                 Assert.Equal("Ada Lovelace", reopened.PatientDisplayName);
-                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY", "heel", "Fz", "roll speed" }, reopened.Variables.GetVariablesNames());
+                Assert.Equal(new[] { "Knee", "emg", "foot", "heelY", "heel", "Fz", "roll speed", "pitch", "pitch speed" }, reopened.Variables.GetVariablesNames());
                 // The imported values, the analog samples and the markers' positions come back.
                 Assert.Equal(new[] { 1.5, -2.25, 3 }, Values(reopened, "Knee"));
                 Assert.Equal(new[] { 5.0, 10, 15 }, Values(reopened, "emg"));
@@ -97,6 +106,18 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new[] { double.NaN, Math.Round((Math.Atan2(297, 200) - Math.Atan2(297, 198)) / 0.02, 9), double.NaN }, rollSpeed.Select(v => Math.Round(v, 9)));
                 Assert.Equal(rollSpeed, Values(reopened, "roll speed"));
                 Assert.True(((CEulerAngSpeedVar)reopened.Variables.GetVarByName("roll speed")).ScaleToTreadmill);
+                // The frame's x is HEEL to TOE: teta is minus the asin of its Z part.
+                double[] pitch = { -Math.Asin(297 / Math.Sqrt(99 * 99 + 198 * 198 + 297 * 297)), double.NaN, -Math.Asin(297 / Math.Sqrt(79 * 79 + 200 * 200 + 297 * 297)) };
+                Assert.Equal(pitch.Select(v => Math.Round(v, 9)), Values(reopened, "pitch").Select(v => Math.Round(v, 9)));
+                Assert.Equal(new[] { double.NaN, Math.Round((pitch[2] - pitch[0]) / 0.02, 9), double.NaN }, Values(reopened, "pitch speed").Select(v => Math.Round(v, 9)));
+                // Reopened, their editors show the angle.
+                var reopenedForm = (DocumentForm)reopened.DocumentContainer;
+                Item(reopenedForm.MainMenuStrip, "variablesMenuItem").PerformClick();
+                foreach (int i in new[] { 7, 8 })
+                {
+                    Find<ListBox>(reopenedForm.VarDefForm, "varListBox").SelectedIndex = i;
+                    Assert.Equal("teta", Find<ComboBox>(reopenedForm.VarDefForm.Editor, "optionComboBox").Text);
+                }
                 Assert.Equal(4, reopened.GetNbImage());
                 var foot = Assert.IsType<CDistanceVar>(reopened.Variables.GetVarByName("foot"));
                 Assert.Equal(new[] { "HEEL", "TOE" }, new[] { foot.Marker1Name, foot.Marker2Name });
@@ -112,7 +133,7 @@ namespace Ralralin.Tests.Database
 
                 // Saved again, the test keeps its plans as they are now.
                 reopened.Plans.Clear();
-                Item(((DocumentForm)reopened.DocumentContainer).MainMenuStrip, "saveTestMenuItem").PerformClick();
+                Item(reopenedForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
                 using (var db = new EFcBioModel())
                 {
                     var plans = new CPlanArray();

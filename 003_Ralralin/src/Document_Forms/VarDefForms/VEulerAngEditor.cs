@@ -16,7 +16,7 @@ namespace Ralralin.Document_Forms.VarDefForms
         private System.Windows.Forms.Label optionLabel;
 
         /// <summary>
-        /// Euler-angle editor: three markers plus an angle unit, written into a CEulerAngVar on
+        /// Euler-angle editor: three markers, the angle and its unit, written into a CEulerAngVar on
         /// EndEdit.
         /// </summary>
         public VEulerAngEditor()
@@ -53,6 +53,8 @@ namespace Ralralin.Document_Forms.VarDefForms
             SetMarkerComboBox(Marker1ComboBox, (aVariable as CEulerVar).Marker1);
             SetMarkerComboBox(Marker2ComboBox, (aVariable as CEulerVar).Marker2);
             SetMarkerComboBox(Marker3ComboBox, (aVariable as CEulerVar).Marker3);
+            // The Euler angle 0, 1, 2 (kEulerAngle): phi, teta, psi.
+            optionComboBox.SelectedIndex = (aVariable as CEulerAngVar).EulerAngle;
         }
 
         protected override void InitByDefault(CVariable aVariable)
@@ -69,6 +71,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as Marker);
             (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as Marker);
             (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerAngVar).EulerAngle = (short)optionComboBox.SelectedIndex;
         }
 
         protected override void Dispose(bool disposing)

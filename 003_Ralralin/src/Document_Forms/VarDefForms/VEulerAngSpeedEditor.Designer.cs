@@ -37,6 +37,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.optionComboBox.Size = new System.Drawing.Size(155, 21);
             this.optionComboBox.TabIndex = 2;
             this.optionComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.optionComboBox.Items.AddRange(new object[] { "phi", "teta", "psi" });
             //
             // UnitLabel
             //

@@ -17,7 +17,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         protected System.Windows.Forms.Label UnitLabel;
 
         /// <summary>
-        /// Euler angular-speed editor: three markers, a speed unit and a treadmill-scaling flag.
+        /// Euler angular-speed editor: three markers, the angle, a speed unit and a treadmill-scaling
+        /// flag.
         /// </summary>
         public VEulerAngSpeedEditor()
         {
@@ -54,6 +55,8 @@ namespace Ralralin.Document_Forms.VarDefForms
             SetMarkerComboBox(Marker1ComboBox, (aVariable as CEulerVar).Marker1);
             SetMarkerComboBox(Marker2ComboBox, (aVariable as CEulerVar).Marker2);
             SetMarkerComboBox(Marker3ComboBox, (aVariable as CEulerVar).Marker3);
+            // The speed of the Euler angle 0, 1, 2 (kEulerAngle): phi, teta, psi.
+            optionComboBox.SelectedIndex = (aVariable as CEulerAngSpeedVar).Axis;
         }
 
         protected override void EndEdit()
@@ -64,6 +67,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             (this.EditedVariable as CEulerVar).Marker1 = (Marker1ComboBox.SelectedItem as Marker);
             (this.EditedVariable as CEulerVar).Marker2 = (Marker2ComboBox.SelectedItem as Marker);
             (this.EditedVariable as CEulerVar).Marker3 = (Marker3ComboBox.SelectedItem as Marker);
+            (this.EditedVariable as CEulerAngSpeedVar).Axis = (short)optionComboBox.SelectedIndex;
         }
 
         protected override void Dispose(bool disposing)
