@@ -41,7 +41,7 @@ namespace Ralralin.WirelessSensor
     public partial class WlSensor
     {
         internal static readonly WlChannelTypes[] acceleroTypes = { WlChannelTypes.ACC, WlChannelTypes.Accelero, WlChannelTypes.acceleroChannelType, WlChannelTypes.kAccelerometers, WlChannelTypes.sensorAccelero };
-        private static readonly WlChannelTypes[] gyroTypes = { WlChannelTypes.GYRO, WlChannelTypes.Gyro, WlChannelTypes.gyroChannelType, WlChannelTypes.kGyroscope, WlChannelTypes.sensorGyro };
+        internal static readonly WlChannelTypes[] gyroTypes = { WlChannelTypes.GYRO, WlChannelTypes.Gyro, WlChannelTypes.gyroChannelType, WlChannelTypes.kGyroscope, WlChannelTypes.sensorGyro };
         internal static readonly WlChannelTypes[] magnetoTypes = { WlChannelTypes.MAGN, WlChannelTypes.Magneto, WlChannelTypes.magnetoChannelType, WlChannelTypes.kMagnetometers, WlChannelTypes.sensorMagneto };
         internal static readonly WlChannelTypes[] quaternionTypes = { WlChannelTypes.quaternionChannelType, WlChannelTypes.kQuaternions, WlChannelTypes.sensorQuaternion };
 

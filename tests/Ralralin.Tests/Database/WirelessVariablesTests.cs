@@ -18,11 +18,14 @@ namespace Ralralin.Tests.Database
     [Collection("Database")]
     public class WirelessVariablesTests
     {
-        /// <summary>Sample k of the dongle's sensors, each turning about X: the leg's 0.2 degree a sample, the foot's 0.5.</summary>
+        /// <summary>
+        /// Sample k of the dongle's sensors, each turning about X: the leg's 0.2 degree a sample, the foot's 0.5; the
+        /// normalized gyroscope gives (0.01 k + id, 0.2, 0.3), the accelerometer (0.02 k - id, 0, 1).
+        /// </summary>
         static float[] Turning(int id, int k)
         {
             double half = (id == 0 ? 0.2 : 0.5) * k * Math.PI / 360;
-            return new[] { (float)Math.Sin(half), 0f, 0f, (float)Math.Cos(half), 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f, 0f, 0f };
+            return new[] { (float)Math.Sin(half), 0f, 0f, (float)Math.Cos(half), 0f, 0f, 0f, 0.01f * k + id, 0.2f, 0.3f, 0.02f * k - id, 0f, 1f, 1f, 0f, 0f };
         }
 
         /// <summary>The 50 samples a variable reads, NaN where it gives none.</summary>
@@ -31,6 +34,18 @@ namespace Ralralin.Tests.Database
 
         static void Choose(ComboBox box, string text) =>
             box.SelectedIndex = box.Items.Cast<object>().ToList().FindIndex(item => box.GetItemText(item) == text);
+
+        /// <summary>Selects each variable again in Definitions > Variables and applies its editor unchanged.</summary>
+        static void Reapply(DocumentForm documentForm, string[] names)
+        {
+            Item(documentForm.MainMenuStrip, "variablesMenuItem").PerformClick();
+            foreach (string name in names)
+            {
+                Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedItem = name;
+                Find<Button>(documentForm.VarDefForm, "applyButton").PerformClick();
+            }
+            Assert.Equal(names, names.Select(n => documentForm.Document.Variables.GetVarByName(n)?.VarName));
+        }
 
         [Fact]
         public void EachWirelessKindMadeInTheVariablesWindowOnACaptureGivesItsValuesAgainWhenTheTestIsViewedAfterARestart()
@@ -61,36 +76,50 @@ namespace Ralralin.Tests.Database
 
                 CDocument walk = documentForm.Document;
                 WlSensor leg = walk.WirelessSensors[0], foot = walk.WirelessSensors[1];
-                // each wireless kind, through Definitions > Variables (some editors name the variable from their choice)
+                // each wireless kind, through Definitions > Variables (some editors name the variable from their choice,
+                // some named after it)
+                void Name(string name) => Find<TextBox>(documentForm.VarDefForm, "varNameTextBox").Text = name;
                 CVariable[] made =
                 {
                     NewVariable(documentForm, VariableTypes.kWlChannel, "leg x", editor => Find<ComboBox>(editor, "ChannelComboBox").SelectedItem = leg[1]),
-                    NewVariable(documentForm, VariableTypes.kWlInertial, "foot w", editor => Choose(Find<ComboBox>(editor, "sensorComboBox"), foot.Name)),
+                    NewVariable(documentForm, VariableTypes.kWlInertial, "foot angvel", editor => Choose(Find<ComboBox>(editor, "sensorComboBox"), foot.Name)),
                     NewVariable(documentForm, VariableTypes.kWlInterSensorOrVar, "foot roll", editor =>
                     {
                         Choose(Find<ComboBox>(editor, "SensorComboBox"), foot.Name);
                         Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Roll;
+                        Name("foot roll");
                     }),
                     NewVariable(documentForm, VariableTypes.kWlInter3DPartOrVar, "ankle", editor =>
                     {
                         Choose(Find<ComboBox>(editor, "SensorComboBox"), leg.Name);
                         Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Roll;
+                        Name("ankle");
                     }),
                     NewVariable(documentForm, VariableTypes.kWl3DPartDataVar, "foot angle", editor =>
                     {
                         Choose(Find<ComboBox>(editor, "SensorComboBox"), foot.Name);
                         Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Quaternion;
+                        Name("foot angle");
+                    }),
+                    NewVariable(documentForm, VariableTypes.kWlInertial, "leg acc", editor =>
+                    {
+                        Choose(Find<ComboBox>(editor, "sensorComboBox"), leg.Name);
+                        Choose(Find<ComboBox>(editor, "DataItemComboBox"), "acc (01)");
                     }),
                 };
                 // applied, the channel variable shows in its editor with its own sensor's channel
                 Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedItem = made[0].VarName;
                 Assert.Same(leg[1], Find<ComboBox>(documentForm.VarDefForm.Editor, "ChannelComboBox").SelectedItem);
                 string[] names = made.Select(v => v.VarName).ToArray();
-                Assert.Equal(5, walk.Variables.Cast<CVariable>().Count(v => names.Contains(v.VarName)));
+                Assert.Equal(6, walk.Variables.Cast<CVariable>().Count(v => names.Contains(v.VarName)));
                 double[][] values = names.Select(n => Values(walk, n)).ToArray();
-                // at the last sample: the leg's X, the foot's W, its roll, the foot's roll from the leg, the foot's rotation (rad)
+                // at the last sample: the leg's X, the foot's angular velocity about X (first data item, of full scale
+                // 250 °/s), its roll, the foot's roll from the leg, the foot's rotation (rad), the leg's acceleration along X (2 g)
                 double half = 25 * Math.PI / 360;
-                Assert.Equal(new[] { Math.Sin(10 * Math.PI / 360), Math.Cos(half), 25, 15, 2 * half }.Select(e => Math.Round(e, 4)), values.Select(v => Math.Round(v[49], 4)));
+                Assert.Equal(new[] { Math.Sin(10 * Math.PI / 360), 1.5 * 250, 25, 15, 2 * half, 1.0 * 2 }.Select(e => Math.Round(e, 4)), values.Select(v => Math.Round(v[49], 4)));
+                // each selected again and applied unchanged keeps its name and values
+                Reapply(documentForm, names);
+                Assert.Equal(values, names.Select(n => Values(walk, n)));
 
                 // saved, then viewed from the tests list after a restart, each gives the same values
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();
@@ -105,6 +134,8 @@ namespace Ralralin.Tests.Database
                     Field<Button>(manager, "btnViewTest").PerformClick();
                     CDocument viewed = restarted.FrontDoc;
                     Assert.Equal(testId, viewed.TestDoc.TestId);
+                    Assert.Equal(values, names.Select(n => Values(viewed, n)));
+                    Reapply((DocumentForm)viewed.DocumentContainer, names);
                     Assert.Equal(values, names.Select(n => Values(viewed, n)));
                 }
                 finally

@@ -54,7 +54,7 @@ namespace Ralralin.Tests.Wireless
         {
             var (doc, sensor) = DocumentWithQuarterTurnAboutZ();
             var variable = new CWlInertialVar { Document = doc };
-            variable.Init("Yaw", sensor.GetDisplayStr(), "ang", true);
+            variable.Init("Yaw", sensor.GetDisplayStr(), "", true);
             variable.WlPoseComponent = WlPoseComponents.Yaw;
 
             Assert.True(variable.Calvar(0, out double yaw));

@@ -24,6 +24,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 
         bool mbNameFromSensorChannel = true;
         public const string XmlElem_CWlInertialVar = "CWlInertialVar";
+        public const string XmlAttr_DataItem = "DataItem";
 
         /// <summary>Copie l'objet 'this' dans un objet de type CWlInertialVar.</summary>
         public override CVariable Copy()
@@ -49,6 +50,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             this.myVarName = otherVar.myVarName;
             this.myPoseComponent = otherVar.myPoseComponent;
             this.mbNameFromSensorChannel = otherVar.mbNameFromSensorChannel;
+            this.dataItem = otherVar.dataItem;
         }
 
         public override bool IsWirelessVar => true;
@@ -446,12 +448,30 @@ namespace Ralralin.DocClasses.Variable_Classes
         }
 
         /// <summary>
-        /// The pose component of the orientation the sensor recorded at the index, in the unit GetUnitFormat
-        /// gives; false without a sensor or an orientation there.
+        /// The channel of the data item: the first axis (01), X, of the sensor's angular velocities (ang),
+        /// accelerations (acc), free accelerations (fre) or magnetic field (mag); null without one.
+        /// </summary>
+        WlChannel DataItemChannel
+        {
+            get
+            {
+                WlChannelTypes[] types = dataItem == "ang" ? WlSensor.gyroTypes : dataItem == "acc" ? WlSensor.acceleroTypes
+                    : dataItem == "mag" ? WlSensor.magnetoTypes : mySensor?.FreeAccelerationsUsed == true ? WlSensor.acceleroTypes
+                    : new[] { WlChannelTypes.kFreeAcceleration, WlChannelTypes.kLinearAcceleration };
+                return mySensor?.Channels.Where(c => types.Contains(c.Type)).OrderBy(c => c.Axis).ThenBy(c => c.ChannelIndex).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// The data item the sensor recorded at the index, in its channel's unit, or, without a data item, the pose
+        /// component of the orientation recorded there, in the unit GetUnitFormat gives; false without a sensor or
+        /// such a record there.
         /// </summary>
         public override bool Calvar(int index, out double valeur)
         {
             valeur = EVARIABLES.DNAN;
+            if (!string.IsNullOrEmpty(dataItem))
+                return DataItemChannel?.GetData(index, out valeur) ?? false;
             VELDENOR.QuaternionD q = mySensor?.GetQuaternion(index);
             if (q == null)
                 return false;
@@ -494,6 +514,8 @@ namespace Ralralin.DocClasses.Variable_Classes
             #endregion
             //.........................................................................
 
+            // Files written before the data item was kept have none.
+            dataItem = reader.GetAttribute(XmlAttr_DataItem) ?? "";
             reader.ReadStartElement(XmlElem_CWlInertialVar);
 
             myVarName = "";
@@ -561,6 +583,7 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void PutTo(XmlWriter writer)
         {
             writer.WriteStartElement(XmlElem_CWlInertialVar);
+            writer.WriteAttributeString(XmlAttr_DataItem, dataItem);
 
             //.... Donnees indispensables pour creer variable....
             if (mySensor is not null)

@@ -76,6 +76,7 @@ namespace Ralralin.DocClasses.Variable_Classes
             // PartOrientationScheme is copied as well as the fields, so it should be kept in step
             // with any new field.
             this.PartOrientationScheme = newvar.PartOrientationScheme;
+            this.usedDataItem = newvar.usedDataItem;
         }
 
         public override bool IsWirelessVar => true;

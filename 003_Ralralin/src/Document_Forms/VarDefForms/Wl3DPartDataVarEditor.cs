@@ -79,6 +79,9 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.SetVariable(rvar);
 
 		    this.DoInitComponentComboBox(rvar);
+            // Reopened, the variable keeps its name, which the selections above gave from the sensor and component.
+            if (!varIsNew)
+                this.VarName = rvar.VarName;
             UTUsefullFunctions.UpdateComboSelection(this.BodyPlanNameComboBox, rvar.bodyPlanName, true);
 
             if (Platform.All == Platform.Windows)
@@ -109,8 +112,8 @@ namespace Ralralin.Document_Forms.VarDefForms
             foreach (WlSensor sensor in this.document.activeWlSystem.WlSensors)
                 SensorComboBox.Items.Add(new Model3DProperties(sensor.GetDisplayStr(), CreateATestCube(50)));
 
-            UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
             SensorComboBox.DisplayMember = "Name";
+            UTUsefullFunctions.UpdateComboSelection(SensorComboBox, variable.SensorName, true);
             //---the components the variable reads
             Component_combo.Items.Clear();
             Component_combo.Items.AddRange(new object[] { WlPoseComponents.Quaternion, WlPoseComponents.Pan, WlPoseComponents.Tilt, WlPoseComponents.Twist });

@@ -62,6 +62,9 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.SetVariable(rvar);
 
 		    this.DoInitComponentComboBox(rvar);
+            // Reopened, the variable keeps its name, which the selections above gave from the sensor and item.
+            if (!varIsNew)
+                this.VarName = rvar.VarName;
 
             if (Platform.All == Platform.Windows)
             {
@@ -121,9 +124,8 @@ namespace Ralralin.Document_Forms.VarDefForms
                 DataItemComboBox.Items.Add("free acc (01)");
                 DataItemComboBox.Items.Add("mag (01)");
             }
-            DataItemComboBox.SelectedIndex = 0;
-
-            UTUsefullFunctions.UpdateComboSelection(DataItemComboBox, variable.dataItem, true);
+            // The variable keeps the first three letters of its item.
+            UTUsefullFunctions.UpdateComboSelection(DataItemComboBox, DataItemComboBox.Items.Cast<string>().FirstOrDefault(item => item.StartsWith(variable.dataItem)), true);
 
         }
 
@@ -131,9 +133,8 @@ namespace Ralralin.Document_Forms.VarDefForms
         {
             // Only the first three characters of the data item are stored, for example "ang vel
             // (01)" becomes "ang". A text shorter than three characters throws here.
-            this.DataItemComboBox.Text = this.DataItemComboBox.Text.Substring(0, 3);
             CWlInertialVar rvar =GetVariableToEdit(this.variable);
-            rvar.Init(VarName, (string)this.sensorComboBox.Text,(string)this.DataItemComboBox.Text,this.SelectedNameRadioBut.Checked);
+            rvar.Init(VarName, (string)this.sensorComboBox.Text,this.DataItemComboBox.Text.Substring(0, 3),this.SelectedNameRadioBut.Checked);
             base.EndEdit();
             //---inherited method must be called after modification to the variable
 

@@ -77,6 +77,9 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.SetVariable(rvar);
 
 		    this.DoInitComponentComboBox(rvar);
+            // Reopened, the variable keeps its name, which the selections above gave from the sensor and component.
+            if (!varIsNew)
+                this.VarName = rvar.VarName;
 
             if (Platform.All == Platform.Windows)
             {
@@ -113,15 +116,13 @@ namespace Ralralin.Document_Forms.VarDefForms
                 Component_combo.Items.Add(item);
 			}
 
-            Component_combo.SelectedIndex = 0;
+            Component_combo.SelectedItem = variable.WlPoseComponent;
             this.OrientationDefinitionComboBox.Items.Clear();
             foreach (WlPoseComponents item in Enum.GetValues(typeof(WlPoseComponents)))
             {
                 this.OrientationDefinitionComboBox.Items.Add(item);
             }
-            // The orientation list index is taken straight from the enum value, so this relies on
-            // the enum values running 0, 1, 2... in declaration order.
-            this.OrientationDefinitionComboBox.SelectedIndex = (int)variable.usedDataItem.component;
+            this.OrientationDefinitionComboBox.SelectedItem = variable.usedDataItem.orientationDefinition;
 
         }
 
