@@ -231,6 +231,8 @@ namespace Ralralin.Tests.Wireless
             }) { IsBackground = true }.Start();
             ((NumericUpDown)Find("durationUpDown")).Value = 0.5m;
             ((Button)Find("recordButton")).PerformClick();
+            // each channel variable counts the samples recorded
+            Assert.All(document.Variables.OfType<CWlChannelVar>(), v => Assert.Equal(50, Enumerable.Range(0, 100).Count(i => v.Calvar(i, out double _))));
 
             document.WirelessSensors[0].Tag = WlSensorTags.LowerBody | WlSensorTags.Left;
             document.WirelessSensors[1].Tag = WlSensorTags.LowerBody | WlSensorTags.Right;

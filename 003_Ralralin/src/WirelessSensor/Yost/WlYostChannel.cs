@@ -539,10 +539,10 @@ namespace Ralralin.WirelessSensor.Yost
 		/// <returns>True if a value was returned.</returns>
 		public override bool GetData(int index, out double value)
 		{
-			if (recordedData.Count > 0)
-				return GetData4Interpol(index, out value);
-			// A sample not received yet is none.
+			// A sample not received yet, or past those the recording holds, is none.
 			value = double.NaN;
+			if (recordedData.Count > 0)
+				return index < DataCount && GetData4Interpol(index, out value);
 			if (dataTracker == null || index < 0 || index >= dataTracker.Count)
 				return false;
 			value = dataTracker[index];
