@@ -84,8 +84,18 @@ namespace Ralralin.UserControls
         }
         private GaitSupportParamIMU supportParam;
 
-        /// <summary>Index of the spine marker whose angle the panel shows first, -1 for none.</summary>
-        public int PrePaintAngle { get; set; } = -1;
+        /// <summary>Index of the spine marker whose angle the panel shows (the tilt of its sensor), -1 for none.</summary>
+        public int PrePaintAngle
+        {
+            get { return prePaintAngle; }
+            set
+            {
+                prePaintAngle = value;
+                if (value >= 0)
+                    StanceShow3DModel(GaitSpatioTemporalIMUUserControl.TravelSensorAxis);
+            }
+        }
+        private int prePaintAngle = -1;
 
         WlSensor Sensor => SensorName == null ? null : Sensors?.Find(s => s.Name == SensorName);
 

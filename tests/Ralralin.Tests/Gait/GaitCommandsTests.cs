@@ -118,6 +118,7 @@ namespace Ralralin.Tests.Gait
             var doc = new CDocument("walk");
             var left = ImuContactsTests.WalkingFoot();
             left.Model3D.Model3DPart = Ralralin.B3D.Model3DParts.LeftFoot;
+            left.Name = "left foot";
             var right = ImuContactsTests.WalkingFoot(0.5);
             right.Model3D.Model3DPart = Ralralin.B3D.Model3DParts.RightFoot;
             doc.WirelessSensors.Add(left);
@@ -145,6 +146,12 @@ namespace Ralralin.Tests.Gait
                 Assert.Equal(6, SupportsGrid(moviaForm).Rows.Count);
                 Field<NumericUpDown>(panel, "stanceThresholdTMsNumeric").Value = 670;
                 Assert.Equal(0, SupportsGrid(moviaForm).Rows.Count);
+                // the spine: the left pelvic marker's angle shows on the left side, the tilt of its sensor standing upright
+                var leftSide = Field<GaitContactIMUUserControl>(panel, "gaitContactLeftUserControl");
+                leftSide.SensorName = "left foot";
+                Field<ComboBox>(panel, "diagramSubjectComboBox").SelectedIndex = 1;
+                Field<ListView>(panel, "spinnMarkerListView").Items[0].Selected = true;
+                Assert.Equal("Contact 0.0°", Field<GroupBox>(leftSide, "groupBox1").Text);
                 // the settings the inertial gait keeps under Measurements are no recording of FSR insoles
                 Assert.Equal("The document has no recordings.", Start.Dialogs.MessageShownBy(Item(documentForm.MainMenuStrip, "gaitFromFsrMenuItem").PerformClick));
                 Assert.Empty(Hosted<GaitSpatioTemporalFSRUserControl>(moviaForm));
