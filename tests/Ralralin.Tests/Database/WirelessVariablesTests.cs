@@ -6,6 +6,7 @@ using Ralralin.DB;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
+using Ralralin.UserControls;
 using Ralralin.WirelessSensor;
 using Xunit;
 using static Ralralin.Tests.Database.DatabaseWindows;
@@ -120,6 +121,10 @@ namespace Ralralin.Tests.Database
                 // each selected again and applied unchanged keeps its name and values
                 Reapply(documentForm, names);
                 Assert.Equal(values, names.Select(n => Values(walk, n)));
+                // View > Curves opens on them; the inter-sensor variable's time is its sensor's
+                Item(documentForm.MainMenuStrip, "curvesMenuItem").PerformClick();
+                Assert.Single(Hosted<CurvesUserControl>(moviaForm));
+                Assert.Equal(0.49, made[2].cEchTim(49), 9);
 
                 // saved, then viewed from the tests list after a restart, each gives the same values
                 Item(documentForm.MainMenuStrip, "saveTestMenuItem").PerformClick();

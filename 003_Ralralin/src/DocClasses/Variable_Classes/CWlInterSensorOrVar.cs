@@ -288,11 +288,10 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="temps"></param>
 		public override int cTimEch(double temps)
 		{
-			// Time-to-sample conversion is delegated to the root variable; with no root, every
-			// time maps to sample 0.
-			CVariable cuneVarRoot = (CVariable) this.getRoot();
-			return cuneVarRoot != null
-				? cuneVarRoot.cTimEch(temps)
+			// The root of the variable is its first sensor, at whose rate it samples; with none,
+			// every time maps to sample 0.
+			return cWlSensor1 != null
+				? (int)(temps * cWlSensor1.DataFrequency)
 				: 0;
 		}
 
@@ -302,10 +301,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <param name="Ech"></param>
 		public override double cEchTim(double Ech)
 		{
-			// With no root, -1 is returned as a time, which callers must not take for a real time.
-			CVariable cuneVarRoot = (CVariable) this.getRoot();
-			return cuneVarRoot != null
-				? cuneVarRoot.cEchTim(Ech)
+			// With no sensor, -1 is returned as a time, which callers must not take for a real time.
+			return cWlSensor1 != null
+				? Ech / cWlSensor1.DataFrequency
 				: -1;
 		}
 
@@ -314,10 +312,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public override double GetRate()
 		{
-			// With no root, the rate is -1, so a caller dividing by it gets a negative time.
-			CVariable cuneVarRoot = (CVariable) this.getRoot();
-			return cuneVarRoot != null
-				? cuneVarRoot.GetRate()
+			// With no sensor, the rate is -1, so a caller dividing by it gets a negative time.
+			return cWlSensor1 != null
+				? cWlSensor1.DataFrequency
 				: -1;
 		}
 
