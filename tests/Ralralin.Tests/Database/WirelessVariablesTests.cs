@@ -6,6 +6,7 @@ using Ralralin.DB;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
+using Ralralin.Document_Forms.VarDefForms;
 using Ralralin.UserControls;
 using Ralralin.WirelessSensor;
 using Xunit;
@@ -77,31 +78,19 @@ namespace Ralralin.Tests.Database
 
                 CDocument walk = documentForm.Document;
                 WlSensor leg = walk.WirelessSensors[0], foot = walk.WirelessSensors[1];
-                // each wireless kind, through Definitions > Variables (some editors name the variable from their choice,
-                // some named after it)
-                void Name(string name) => Find<TextBox>(documentForm.VarDefForm, "varNameTextBox").Text = name;
+                // each wireless kind, through Definitions > Variables
+                Action<VariableEditor> Posed(WlSensor sensor, WlPoseComponents component) => editor =>
+                {
+                    Choose(Find<ComboBox>(editor, "SensorComboBox"), sensor.Name);
+                    Find<ComboBox>(editor, "Component_combo").SelectedItem = component;
+                };
                 CVariable[] made =
                 {
                     NewVariable(documentForm, VariableTypes.kWlChannel, "leg x", editor => Find<ComboBox>(editor, "ChannelComboBox").SelectedItem = leg[1]),
                     NewVariable(documentForm, VariableTypes.kWlInertial, "foot angvel", editor => Choose(Find<ComboBox>(editor, "sensorComboBox"), foot.Name)),
-                    NewVariable(documentForm, VariableTypes.kWlInterSensorOrVar, "foot roll", editor =>
-                    {
-                        Choose(Find<ComboBox>(editor, "SensorComboBox"), foot.Name);
-                        Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Roll;
-                        Name("foot roll");
-                    }),
-                    NewVariable(documentForm, VariableTypes.kWlInter3DPartOrVar, "ankle", editor =>
-                    {
-                        Choose(Find<ComboBox>(editor, "SensorComboBox"), leg.Name);
-                        Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Roll;
-                        Name("ankle");
-                    }),
-                    NewVariable(documentForm, VariableTypes.kWl3DPartDataVar, "foot angle", editor =>
-                    {
-                        Choose(Find<ComboBox>(editor, "SensorComboBox"), foot.Name);
-                        Find<ComboBox>(editor, "Component_combo").SelectedItem = WlPoseComponents.Quaternion;
-                        Name("foot angle");
-                    }),
+                    NewVariable(documentForm, VariableTypes.kWlInterSensorOrVar, "foot roll", Posed(foot, WlPoseComponents.Roll)),
+                    NewVariable(documentForm, VariableTypes.kWlInter3DPartOrVar, "ankle", Posed(leg, WlPoseComponents.Roll)),
+                    NewVariable(documentForm, VariableTypes.kWl3DPartDataVar, "foot angle", Posed(foot, WlPoseComponents.Quaternion)),
                     NewVariable(documentForm, VariableTypes.kWlInertial, "leg acc", editor =>
                     {
                         Choose(Find<ComboBox>(editor, "sensorComboBox"), leg.Name);

@@ -35,8 +35,9 @@ namespace Ralralin.Tests.Forms
             VariablesDefinition window = documentForm.VarDefForm;
             Find<ComboBox>(window, "kindComboBox").SelectedItem = kind;
             Find<Button>(window, "newButton").PerformClick();
-            Find<TextBox>(window, "varNameTextBox").Text = name;
             fill(window.Editor);
+            // named after the choices, which some editors name the variable from
+            Find<TextBox>(window, "varNameTextBox").Text = name;
             Find<Button>(window, "applyButton").PerformClick();
             return documentForm.Document.Variables[documentForm.Document.Variables.Count - 1];
         }
