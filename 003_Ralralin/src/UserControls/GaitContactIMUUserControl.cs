@@ -93,9 +93,25 @@ namespace Ralralin.UserControls
                 prePaintAngle = value;
                 if (value >= 0)
                     StanceShow3DModel(GaitSpatioTemporalIMUUserControl.TravelSensorAxis);
+                else
+                {
+                    angleShown = null;
+                    ShowContacts(contacts);
+                }
             }
         }
         private int prePaintAngle = -1;
+
+        /// <summary>What the side shows beside its contacts: the tilt of its sensor, the distance it travelled.</summary>
+        private string angleShown, distanceShown;
+        private int contacts;
+
+        /// <summary>The side shows only its contacts, until the tilt or the distance is computed again.</summary>
+        public void ClearShown()
+        {
+            angleShown = distanceShown = null;
+            ShowContacts(contacts);
+        }
 
         WlSensor Sensor => SensorName == null ? null : Sensors?.Find(s => s.Name == SensorName);
 
@@ -114,7 +130,8 @@ namespace Ralralin.UserControls
                 double[] a = acc.Record(i);
                 sum += Math.Atan2(a[travelAxis], a[2]) * 180.0 / Math.PI;
             }
-            groupBox1.Text = string.Format("Contact {0:0.0}°", sum / acc.NRecs);
+            angleShown = string.Format(" {0:0.0}°", sum / acc.NRecs);
+            ShowContacts(contacts);
         }
 
         /// <summary>Shows how far the sensor travelled along the travel axis (0 X, 1 Y), m, once its positions are computed.</summary>
@@ -123,13 +140,15 @@ namespace Ralralin.UserControls
             var positions = Sensor?.Positions;
             if (positions == null || positions.NRecs == 0)
                 return;
-            groupBox1.Text = string.Format("Contact {0:0.00} m", positions.Record(positions.NRecs - 1)[travelAxis] - positions.Record(0)[travelAxis]);
+            distanceShown = string.Format(" {0:0.00} m", positions.Record(positions.NRecs - 1)[travelAxis] - positions.Record(0)[travelAxis]);
+            ShowContacts(contacts);
         }
 
-        /// <summary>Shows how many contacts were found on the side.</summary>
+        /// <summary>Shows how many contacts were found on the side, beside the tilt and distance computed.</summary>
         public void ShowContacts(int count)
         {
-            groupBox1.Text = string.Format("Contact ({0})", count);
+            contacts = count;
+            groupBox1.Text = string.Format("Contact ({0}){1}{2}", count, angleShown, distanceShown);
         }
 
         public GaitSupportParamIMU CollectSettings(GaitSupportParamIMU gaitContactParamIMU)

@@ -207,6 +207,8 @@ namespace Ralralin.UserControls
             {
                 case Model3DParts.Foot:
                 
+                    gaitContactLeftUserControl.ClearShown();
+                    gaitContactRightUserControl.ClearShown();
                     if (PresearchShowSensorStanceAngleCheckBox.Checked )
                     {
                         // Stance

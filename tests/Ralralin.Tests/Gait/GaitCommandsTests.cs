@@ -119,8 +119,10 @@ namespace Ralralin.Tests.Gait
             var left = ImuContactsTests.WalkingFoot();
             left.Model3D.Model3DPart = Ralralin.B3D.Model3DParts.LeftFoot;
             left.Name = "left foot";
-            var right = ImuContactsTests.WalkingFoot(0.5);
+            // the right foot tilted 20 degrees sideways, 6.8 degrees at each of its 3 impacts: 19.9 on average
+            var right = ImuContactsTests.WalkingFoot(0.5, 9.81 * Math.Tan(20 * Math.PI / 180));
             right.Model3D.Model3DPart = Ralralin.B3D.Model3DParts.RightFoot;
+            right.Name = "right foot";
             doc.WirelessSensors.Add(left);
             doc.WirelessSensors.Add(right);
             MoviaForm moviaForm = StartMainWindow();
@@ -139,19 +141,26 @@ namespace Ralralin.Tests.Gait
                 // the left side's global parameters, under their headings: 3 steps at a cadence of 120 a minute
                 DataGridViewCellCollection leftGlobal = Hosted<DataGridView>(Hosted<GaitReportUserControl>(moviaForm).Single()).ElementAt(1).Rows[3].Cells;
                 Assert.Equal(new object[] { "3", "120.0" }, new[] { leftGlobal[1].Value, leftGlobal[5].Value });
-                // with the 3D model, a stance threshold over the contacts' 660 ms leaves none in the same report
+                // with the 3D model, a stance threshold over the contacts' 660 ms leaves none in the same report;
+                // with the stance angle, each side shows the tilt of its sensor beside its contacts
                 var panel = Hosted<GaitSpatioTemporalIMUUserControl>(moviaForm).Single();
+                var leftSide = Field<GroupBox>(Field<GaitContactIMUUserControl>(panel, "gaitContactLeftUserControl"), "groupBox1");
+                var rightSide = Field<GroupBox>(Field<GaitContactIMUUserControl>(panel, "gaitContactRightUserControl"), "groupBox1");
                 Field<CheckBox>(panel, "render3DModelCheckBox").Checked = true;
+                Field<CheckBox>(panel, "PresearchShowSensorStanceAngleCheckBox").Checked = true;
                 Field<NumericUpDown>(panel, "stanceThresholdTMsNumeric").Value = 650;
                 Assert.Equal(6, SupportsGrid(moviaForm).Rows.Count);
+                Assert.Equal(("Contact (3) 0.0°", "Contact (3) 19.9°"), (leftSide.Text, rightSide.Text));
                 Field<NumericUpDown>(panel, "stanceThresholdTMsNumeric").Value = 670;
                 Assert.Equal(0, SupportsGrid(moviaForm).Rows.Count);
-                // the spine: the left pelvic marker's angle shows on the left side, the tilt of its sensor standing upright
-                var leftSide = Field<GaitContactIMUUserControl>(panel, "gaitContactLeftUserControl");
-                leftSide.SensorName = "left foot";
+                // the spine: a pelvic marker's angle shows on its side, the tilt of its sensor; the other side shows none
                 Field<ComboBox>(panel, "diagramSubjectComboBox").SelectedIndex = 1;
-                Field<ListView>(panel, "spinnMarkerListView").Items[0].Selected = true;
-                Assert.Equal("Contact 0.0°", Field<GroupBox>(leftSide, "groupBox1").Text);
+                ListView markers = Field<ListView>(panel, "spinnMarkerListView");
+                markers.Items[0].Selected = true;
+                Assert.Equal(("Contact (0) 0.0°", "Contact (0)"), (leftSide.Text, rightSide.Text));
+                markers.Items[0].Selected = false;
+                markers.Items.Cast<ListViewItem>().Single(i => i.Text == "Right Pelvic").Selected = true;
+                Assert.Equal(("Contact (0)", "Contact (0) 19.9°"), (leftSide.Text, rightSide.Text));
                 // the settings the inertial gait keeps under Measurements are no recording of FSR insoles
                 Assert.Equal("The document has no recordings.", Start.Dialogs.MessageShownBy(Item(documentForm.MainMenuStrip, "gaitFromFsrMenuItem").PerformClick));
                 Assert.Empty(Hosted<GaitSpatioTemporalFSRUserControl>(moviaForm));

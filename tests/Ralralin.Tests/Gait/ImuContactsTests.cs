@@ -14,7 +14,7 @@ namespace Ralralin.Tests.Gait
         /// the foot flat from 0.7 to 1.3 s, 1.7 to 2.3 s and 2.7 to 3.3 s, then standing; with an impact on the
         /// accelerometer 0.05 s before each foot-flat; all of it later by shift seconds.
         /// </summary>
-        internal static WlSensor WalkingFoot(double shift = 0)
+        internal static WlSensor WalkingFoot(double shift = 0, double sideways = 0)
         {
             var sensor = new WlSensor();
             var gyro = new WlSCaptureableChannel(sensor, WlChannelTypes.Gyro, 3);
@@ -27,7 +27,7 @@ namespace Ralralin.Tests.Gait
                 bool swing = t >= 0.3 + shift && t < 3.7 + shift && inCycle < 0.4;
                 gyro.Time.Add(t, 0.02, swing ? 5.0 * Math.Sin(Math.PI * inCycle / 0.4) : 0.01, 0.0);
                 bool impact = t > 0.3 + shift && Math.Abs(inCycle - 0.35) < Dt / 2;
-                acc.Time.Add(t, 0.0, 0.0, impact ? 30.0 : 9.81);
+                acc.Time.Add(t, sideways, 0.0, impact ? 30.0 : 9.81);
             }
             return sensor;
         }
