@@ -330,6 +330,7 @@ namespace Ralralin.WirelessSensor.Wit
             }
             if (!chosenPort.IsOpen)
                 chosenPort.Open();
+            chosenPort.DiscardInBuffer();
             count = 0;
             isFirst = true;
         }
