@@ -87,6 +87,8 @@ namespace Ralralin.Tests.Wireless
                 Find<NumericUpDown>(setup, "durationUpDown").Value = 0.5m;
                 Find<Button>(setup, "recordButton").PerformClick();
                 playing = false;
+                // the recording holds what the sensors sent while it lasted, at 100 Hz: not what they sent since Scan
+                Assert.All(document.WirelessSensors, s => Assert.InRange(s.AccelerometerData.NRecs, 25, 75));
                 Item(documentForm.MainMenuStrip, "inertialSettingsMenuItem").PerformClick();
                 Button calibrate = Find<Button>(documentForm.InertialSensorsSettingsForm, "calibrateButton");
                 Assert.Equal("No wireless sensor is placed on the right side of the lower body.", MessageShownBy(calibrate.PerformClick));
