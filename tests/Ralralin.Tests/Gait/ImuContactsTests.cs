@@ -12,7 +12,7 @@ namespace Ralralin.Tests.Gait
         /// <summary>
         /// A foot sensor at 100 Hz: standing, then three steps (swings of 0.4 s, a hump of the pitch rate on Y),
         /// the foot flat from 0.7 to 1.3 s, 1.7 to 2.3 s and 2.7 to 3.3 s, then standing; with an impact on the
-        /// accelerometer 0.05 s before each foot-flat; all of it later by shift seconds.
+        /// accelerometer 0.05 s before each foot-flat; all of it later by shift seconds, with sideways (m/s², on X) throughout.
         /// </summary>
         internal static WlSensor WalkingFoot(double shift = 0, double sideways = 0)
         {
