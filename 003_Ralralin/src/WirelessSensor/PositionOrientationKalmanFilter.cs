@@ -62,8 +62,9 @@ namespace Ralralin.WirelessSensor
             // The sensors give their accelerations in g: the poses take them in m/s2, the unit of the gravity they remove.
             double[] a = Corrected(acc.Record(n).Select(v => v * sensor.G).ToArray(), calibration.AccBias, calibration.Gravity);
             double[] g = Corrected(gyro.Record(n), calibration.GyroBias, null);
-            WlPose pose = magneto != null && n < magneto.NRecs
-                ? estimator.ComputePose(a, g, magneto.Record(n), true, false)
+            // a recording that stopped inside a frame holds a record less of the field: its last one stands for it
+            WlPose pose = magneto != null
+                ? estimator.ComputePose(a, g, magneto.Record(Math.Min(n, magneto.NRecs - 1)), true, false)
                 : estimator.ComputePose(a, g, true, false);
 
             double dt = double.IsNaN(lastTime) ? 0.0 : time - lastTime;

@@ -18,9 +18,9 @@ namespace Ralralin.Tests.Wireless
     {
         /// <summary>
         /// A Wit sensor that lies still on a pty pair: while playing, it streams the gravity and the Earth's field it
-        /// sees (sensor counts: 2048 a g).
+        /// sees (sensor counts: 2048 a g); once cut, it stops inside a frame, before its field.
         /// </summary>
-        static void Still(PtyPair pty, short[] gravity, short[] field, Func<bool> playing) => new Thread(() =>
+        static void Still(PtyPair pty, short[] gravity, short[] field, Func<bool> playing, Func<bool> cut = null) => new Thread(() =>
         {
             try
             {
@@ -28,6 +28,8 @@ namespace Ralralin.Tests.Wireless
                 {
                     pty.Send(Packet(0x51, gravity[0], gravity[1], gravity[2], 2500));
                     pty.Send(Packet(0x52, 0, 0, 0, 0));
+                    if (cut?.Invoke() == true)
+                        return;
                     pty.Send(Packet(0x54, field[0], field[1], field[2], 0));
                     Thread.Sleep(10);
                 }
@@ -63,7 +65,8 @@ namespace Ralralin.Tests.Wireless
             InertialCalibEventArgs calibrated = null;
             EventHandler<InertialCalibEventArgs> onCalibrated = (s, e) => calibrated = e;
             InertialSensorsSettingsForm.InertialCalibrated += onCalibrated;
-            bool playing = true;
+            bool playing = true, recording = false;
+            int recorded = 0;
             MoviaForm moviaForm = StartMainWindow();
             using (var leftPty = new PtyPair(115200))
             using (var rightPty = new PtyPair(115200))
@@ -71,7 +74,8 @@ namespace Ralralin.Tests.Wireless
             {
                 // the left sensor is tilted 30 degrees about its X axis, the right one lies flat; the field dips 60 degrees
                 Still(leftPty, new short[] { 0, 1024, 1774 }, new short[] { 500, -433, -750 }, () => playing);
-                Still(rightPty, new short[] { 0, 0, 2048 }, new short[] { 500, 0, -866 }, () => playing);
+                // the right one stops inside its 30th frame recorded: its field holds a record less than the rest
+                Still(rightPty, new short[] { 0, 0, 2048 }, new short[] { 500, 0, -866 }, () => playing, () => recording && ++recorded == 30);
                 DocumentForm documentForm = OpenTextDocument(moviaForm);
                 CDocument document = documentForm.Document;
                 Item(documentForm.MainMenuStrip, "wirelessSensorsMenuItem").PerformClick();
@@ -85,10 +89,12 @@ namespace Ralralin.Tests.Wireless
                 // the left sensor is placed before the recording, the right one not yet: the calibration says so
                 Place(setup, 0, "Left, LowerBody");
                 Find<NumericUpDown>(setup, "durationUpDown").Value = 0.5m;
+                recording = true;
                 Find<Button>(setup, "recordButton").PerformClick();
                 playing = false;
                 // the recording holds what the sensors sent while it lasted, at 100 Hz: not what they sent since Scan
                 Assert.All(document.WirelessSensors, s => Assert.InRange(s.AccelerometerData.NRecs, 25, 75));
+                Assert.Equal(document.WirelessSensors[1].AccelerometerData.NRecs - 1, document.WirelessSensors[1].MagnetometerData.NRecs);
                 Item(documentForm.MainMenuStrip, "inertialSettingsMenuItem").PerformClick();
                 Button calibrate = Find<Button>(documentForm.InertialSensorsSettingsForm, "calibrateButton");
                 Assert.Equal("No wireless sensor is placed on the right side of the lower body.", MessageShownBy(calibrate.PerformClick));
