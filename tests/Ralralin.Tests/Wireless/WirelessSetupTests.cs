@@ -43,6 +43,8 @@ namespace Ralralin.Tests.Wireless
             };
             Application.Idle += ignoreError;
             bool playing = true;
+            short accZ = 2048;
+            CWlChannelVar gauged = null;
             using (var pty = new PtyPair(115200))
             try
             {
@@ -66,7 +68,7 @@ namespace Ralralin.Tests.Wireless
                     {
                         for (short k = 0; playing; k = (short)((k + 1) % 64))
                         {
-                            pty.Send(Packet(0x51, (short)(512 * k), 0, 2048, 2500));
+                            pty.Send(Packet(0x51, (short)(512 * k), 0, accZ, 2500));
                             pty.Send(Packet(0x52, 1638, 0, 0, 0));
                             pty.Send(Packet(0x53, 16384, 0, 0, 0));
                             pty.Send(Packet(0x59, 32767, 0, 0, 0));
@@ -85,7 +87,6 @@ namespace Ralralin.Tests.Wireless
 
                 ((NumericUpDown)Find("durationUpDown")).Value = 0.5m;
                 ((Button)Find("recordButton")).PerformClick();
-                playing = false;
 
                 double[] accX = Values(document, sensor.Name + "_" + sensor[0].Name);
                 Assert.True(accX.Length > 10);
@@ -93,6 +94,20 @@ namespace Ralralin.Tests.Wireless
                 Assert.All(Values(document, sensor.Name + "_" + sensor[2].Name), v => Assert.Equal(1.0, v));
                 Assert.All(Values(document, sensor.Name + "_" + sensor[3].Name), v => Assert.Equal(1638 / 32768.0 * 2000, v, 3));
                 Assert.Same(sensor[0], document.Variables.OfType<CWlChannelVar>().First().Channel);
+
+                // a gauge shows each stream from its first sample: the second one's sensor lies 2 g deep
+                ((Button)Find("streamButton")).PerformClick();
+                gauged = document.Variables.OfType<CWlChannelVar>().Single(v => v.VarName == sensor[2].GetDisplayStr());
+                ViewMenuItem(documentForm, "gaugeMenuItem", gauged.VarName).PerformClick();
+                GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
+                Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauged.Channel.DataCount >= 100 && gauge.Value == 1.0; }));
+                ((Button)Find("stopButton")).PerformClick();
+                int first = gauged.Channel.DataCount;
+                accZ = 4096;
+                ((Button)Find("streamButton")).PerformClick();
+                Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauge.Value == 2.0; }));
+                Assert.InRange(gauged.Channel.DataCount, 1, first - 1);
+                ((Button)Find("stopButton")).PerformClick();
 
                 // the document's sensor setup is saved and comes back
                 string file = System.IO.Path.GetTempFileName();
@@ -107,6 +122,7 @@ namespace Ralralin.Tests.Wireless
             finally
             {
                 playing = false;
+                VarDefinitions._Vars.Remove(gauged);
                 Application.Idle -= ignoreError;
                 moviaForm.Close();
                 moviaForm.Dispose();
