@@ -34,7 +34,7 @@ namespace Ralralin.CaptureUserControls
             }
         }
 
-        public CVariable VariableX { get; private set; }
+        public CVariable VariableX { get; set; }
 
         public override void OnNewDataScanned(int index, bool first)
         {

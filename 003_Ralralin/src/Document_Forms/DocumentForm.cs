@@ -377,14 +377,27 @@ namespace Ralralin.Document_Forms
                     else
                         variable.Channel.DataReceived -= received;
             }
+            // a Scan or a Record puts new variables of the same names into the document: the control follows them
+            DocClasses.Variable_Classes.CWlChannelVar Renewed(DocClasses.Variable_Classes.CVariable shownVar) => document.Variables.OfType<DocClasses.Variable_Classes.CWlChannelVar>().FirstOrDefault(v => v != shownVar && v.Name == shownVar?.Name);
             docChangeDlg feed = (reason, info) =>
             {
+                if (Renewed(control.Variable) is DocClasses.Variable_Classes.CWlChannelVar y)
+                {
+                    RegisterCaptureVariable(y);
+                    control.Variable = y;
+                }
+                if (control is OscilloYXControl yx && Renewed(yx.VariableX) is DocClasses.Variable_Classes.CWlChannelVar x)
+                {
+                    RegisterCaptureVariable(x);
+                    yx.VariableX = x;
+                }
                 var shown = new[] { control.Variable, (control as OscilloYXControl)?.VariableX }.OfType<DocClasses.Variable_Classes.CWlChannelVar>().ToArray();
                 if (!shown.SequenceEqual(variables))
                 {
                     Listen(false);
                     variables = shown;
                     Listen(true);
+                    scanned = 0;
                 }
                 double[] values = new double[variables.Length];
                 // a channel whose samples start again (a new stream or capture) is scanned from its first

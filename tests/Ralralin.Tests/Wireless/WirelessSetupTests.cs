@@ -95,18 +95,33 @@ namespace Ralralin.Tests.Wireless
                 Assert.All(Values(document, sensor.Name + "_" + sensor[3].Name), v => Assert.Equal(1638 / 32768.0 * 2000, v, 3));
                 Assert.Same(sensor[0], document.Variables.OfType<CWlChannelVar>().First().Channel);
 
-                // a gauge shows each stream from its first sample: the second one's sensor lies 2 g deep
-                ((Button)Find("streamButton")).PerformClick();
-                gauged = document.Variables.OfType<CWlChannelVar>().Single(v => v.VarName == sensor[2].GetDisplayStr());
+                // a gauge opened on the recording shows the next Record's samples while it lasts: the sensor lies 2 g deep
+                CWlChannelVar AccZ() => document.Variables.OfType<CWlChannelVar>().Single(v => v.VarName == sensor[2].GetDisplayStr());
+                gauged = AccZ();
                 ViewMenuItem(documentForm, "gaugeMenuItem", gauged.VarName).PerformClick();
                 GaugeControl gauge = Hosted<GaugeControl>(moviaForm).Single();
-                Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauged.Channel.DataCount >= 100 && gauge.Value == 1.0; }));
-                ((Button)Find("stopButton")).PerformClick();
-                int first = gauged.Channel.DataCount;
+                Assert.Equal(1.0, gauge.Value);
                 accZ = 4096;
+                bool shownWhileRecording = false;
+                using (var watch = new System.Windows.Forms.Timer { Interval = 10, Enabled = true })
+                {
+                    watch.Tick += (s, e) => shownWhileRecording |= Find("stopButton").Enabled && gauge.Value == 2.0;
+                    ((Button)Find("recordButton")).PerformClick();
+                }
+                Assert.True(shownWhileRecording);
+
+                // a gauge opened while streaming shows each stream from its first sample, after a new Scan too
                 ((Button)Find("streamButton")).PerformClick();
-                Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauge.Value == 2.0; }));
-                Assert.InRange(gauged.Channel.DataCount, 1, first - 1);
+                ViewMenuItem(documentForm, "gaugeMenuItem", gauged.VarName).PerformClick();
+                gauge = Hosted<GaugeControl>(moviaForm).Last();
+                Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return AccZ().Channel.DataCount >= 100 && gauge.Value == 2.0; }));
+                ((Button)Find("stopButton")).PerformClick();
+                int first = AccZ().Channel.DataCount;
+                ((Button)Find("scanButton")).PerformClick();
+                accZ = 6144;
+                ((Button)Find("streamButton")).PerformClick();
+                Assert.True(PtyPair.WaitFor(() => { Application.DoEvents(); return gauge.Value == 3.0; }));
+                Assert.InRange(AccZ().Channel.DataCount, 1, first - 1);
                 ((Button)Find("stopButton")).PerformClick();
 
                 // the document's sensor setup is saved and comes back
@@ -122,7 +137,7 @@ namespace Ralralin.Tests.Wireless
             finally
             {
                 playing = false;
-                VarDefinitions._Vars.Remove(gauged);
+                VarDefinitions._Vars.Remove(VarDefinitions._Vars.FindExact(gauged?.VarName));
                 Application.Idle -= ignoreError;
                 moviaForm.Close();
                 moviaForm.Dispose();
