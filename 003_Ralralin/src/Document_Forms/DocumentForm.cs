@@ -400,9 +400,6 @@ namespace Ralralin.Document_Forms
                     scanned = 0;
                 }
                 double[] values = new double[variables.Length];
-                // a channel whose samples start again (a new stream or capture) is scanned from its first
-                if (variables.Any(v => v.Channel?.DataCount < scanned))
-                    scanned = 0;
                 lock (CaptureUserControls.Recorder.RecordingThread.SyncObject)
                     for (; variables.Length > 0 && Enumerable.Range(0, variables.Length).All(i => variables[i].Calvar(scanned, out values[i]) && scanned < variables[i].Channel.DataCount); scanned++)
                     {
