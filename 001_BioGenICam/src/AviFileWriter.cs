@@ -186,9 +186,9 @@ public partial class AviFileWriter: IDisposable
     }
 
     /// <summary>
-    /// Returns the negation of the pending flag, so it is true until CancelWriting is called.
+    /// Returns the pending flag, so it is true once CancelWriting is called.
     /// </summary>
-    public bool Cancelled => !this.cancelPending;
+    public bool Cancelled => this.cancelPending;
 
     /// <summary>
     /// Width, height, frame rate and compressor choice are left as they are; callers set them
