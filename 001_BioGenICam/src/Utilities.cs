@@ -18,7 +18,7 @@ public partial class Utilities
     /// </summary>
     public static unsafe string GetErrorMessage(int hr)
     {
-        IntPtr buffer = Marshal.AllocCoTaskMem(512);
+        IntPtr buffer = Marshal.AllocCoTaskMem(512 * sizeof(char));
         // The size passed matches the allocation, so the native call cannot write past the buffer.
         NativeMethods.AMGetErrorTextW(hr, (char*)buffer.ToPointer(), 512u);
         string message = Marshal.PtrToStringUni(buffer);
