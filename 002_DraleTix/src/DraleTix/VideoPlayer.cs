@@ -605,7 +605,7 @@ namespace DraleTix
                         array2[2].top = 0f;
                         array2[2].left = 0.5f;
                         array2[2].bottom = 1f;
-                        array2[2].right = 1f;
+                        array2[2].right = 1.5f;
                     }
                     else
                     {
