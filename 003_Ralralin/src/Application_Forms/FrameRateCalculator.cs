@@ -74,7 +74,7 @@ namespace Ralralin.Application_Forms
 				frameRateNumericUpDown.ResetText();
             }
 			else
-				frameRateNumericUpDown.Value = frameRate;
+				frameRateNumericUpDown.Value = Math.Min(frameRateNumericUpDown.Maximum, Math.Max(frameRateNumericUpDown.Minimum, frameRate));
 			//
 			// Height
 			//
@@ -148,8 +148,8 @@ namespace Ralralin.Application_Forms
 
 		int GetPixelWidth(int width)
 		{
-			// 12/8 is integer division equal to 1, so the stride is returned undivided.
-			return CGAS_2340_2340.GenerateStride(width, 12) / (12 / 8);
+			// The byte stride of 12-bit pixels is scaled by 8/12 to give a pixel count.
+			return CGAS_2340_2340.GenerateStride(width, 12) * 8 / 12;
 		}
         
 		public int MaxFrameRate
