@@ -29,6 +29,11 @@ namespace Ralralin.Application_Forms
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()
