@@ -598,6 +598,7 @@ namespace Ralralin.Application_classes
                 // Reset first so the flags describe only this comparison; callers read them after
                 // Equals returns.
                 VideoPreferenceCategoriesChanged = 0;
+                bool differs = false;
 
                 System.Reflection.PropertyInfo[] properties = typeof(VideoPref).GetProperties();
                 //  parcours de la liste des propriété avec les set
@@ -629,14 +630,14 @@ namespace Ralralin.Application_classes
                         }
 
                         // Differences in properties that match neither name pattern set no flag
-                        // and so do not affect the result.
+                        // but still make the objects differ.
+                        differs = true;
                         continue;
                     }
                 }
 
-                // Returns true when at least one flagged sub-category differs, so the result
-                // reports a change rather than equality.
-                return VideoPreferenceCategoriesChanged != 0;
+                // Returns true only when no property differs, flagged or not.
+                return !differs && VideoPreferenceCategoriesChanged == 0;
             }
 
             public string CategoryName => "Video";
@@ -2211,6 +2212,7 @@ namespace Ralralin.Application_classes
                 // Reset first so the flags cover only this comparison. Callers read them after
                 // Equals returns.
                 B3DPreferenceCategoriesChanged = 0;
+                bool differs = false;
                 System.Reflection.PropertyInfo[] properties = typeof(Preferences.B3DViewPref).GetProperties();
                 //  parcours de la liste des propriété avec les set
                 foreach (var p in properties.Where(p => p.CanWrite))
@@ -2245,14 +2247,14 @@ namespace Ralralin.Application_classes
                                 B3DPreferenceCategoriesChanged |= (uint)B3DViewPrefSubCategories.Platforms;
                         }
 
-                        // Differences outside every group set no flag and are ignored by the
-                        // result.
+                        // Differences outside every group set no flag but still make the objects
+                        // differ.
+                        differs = true;
                         continue;
                     }
                 }
-                // Returns true when some grouped property differs, so the result reports a change
-                // rather than equality.
-                return B3DPreferenceCategoriesChanged != 0;
+                // Returns true only when no property differs.
+                return !differs;
             }
             public string CategoryName => "B3D";
 
