@@ -59,11 +59,12 @@ namespace Ralralin.B3D
                 lineEnd = new Vector3(X + (i * widthDistance), Y+plan.Height,0);
 
                 AddLine(lineStart, lineEnd,lineColor);
-                // For each main line, heightCount-1 interior lines are added. In total, (w+1)*h +
-                // (h+1)*w lines are added; for w = h = 2 that is 12.
-                for (int j = 1; j < heightCount;j++)
-                    AddLine(new Vector3(lineStart.X, lineStart.Y + heightDistance * j, lineStart.Z),
-                        new Vector3(lineStart.X+plan.Width, lineStart.Y + heightDistance * j, lineStart.Z),alphaColor);
+                // For each main line but the last, heightCount light lines are added, one across the
+                // middle of each cell to its right. In total, (w+1) + (h+1) + 2*w*h lines are added;
+                // for w = h = 2 that is 14.
+                for (int j = 1; j <= heightCount && i < widthCount;j++)
+                    AddLine(new Vector3(lineStart.X, lineStart.Y + heightDistance * j - heightDistance / 2, lineStart.Z),
+                        new Vector3(lineStart.X+widthDistance, lineStart.Y + heightDistance * j - heightDistance / 2, lineStart.Z),alphaColor);
             }
 
             for (int j = 0; j < heightCount + 1; j++)
@@ -72,9 +73,9 @@ namespace Ralralin.B3D
                 lineEnd = new Vector3(X+plan.Width , Y + (j * heightDistance), 0);
 
                 AddLine(lineStart, lineEnd,lineColor);
-                for (int i = 1; i < widthCount;i++)
-                    AddLine(new Vector3(lineStart.X+widthDistance*i , lineStart.Y, lineStart.Z),
-                        new Vector3(lineStart.X+ widthDistance * i, lineStart.Y+plan.Height, lineStart.Z),alphaColor);
+                for (int i = 1; i <= widthCount && j < heightCount;i++)
+                    AddLine(new Vector3(lineStart.X+widthDistance*i - widthDistance / 2, lineStart.Y, lineStart.Z),
+                        new Vector3(lineStart.X+ widthDistance * i - widthDistance / 2, lineStart.Y+heightDistance, lineStart.Z),alphaColor);
             }
         }
     }
