@@ -36,12 +36,14 @@ namespace Ralralin.B3D
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void FreeD3DResources()
         {
+            base.FreeD3DResources();
         }
 
         // -------------------------------------------------------------------
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RecreateD3DResources()
         {
+            base.RecreateD3DResources();
         }
 
         // -------------------------------------------------------
