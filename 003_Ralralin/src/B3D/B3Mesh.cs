@@ -53,7 +53,10 @@ namespace Ralralin.B3D
                 mesh.Dispose();
 
             if (texture != null)
+            {
                 texture.Dispose();
+                texture = null;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -114,6 +117,8 @@ namespace Ralralin.B3D
                 // Disabling stage 1 ends the texture cascade after stage 0.
                 Device.SetTextureStageState(1, TextureStage.ColorOperation, TextureOperation.Disable);
             }
+            else
+                Device.SetTexture(0, null);
 
             // Only subset 0 is drawn, so meshes are expected to carry a single attribute group.
             mesh.DrawSubset(0);
