@@ -27,6 +27,8 @@ namespace Ralralin.B3D
         private Color[] spotLightColors; // Tableau stockant les couleurs de chaque lumière spot individuelle
         private float[] spotLightInnerAngles; // Stockage des angles d'intérieur de chaque spot
         private float[] spotLightOuterAngles; // Stockage des angles d'extérieur de chaque spot
+        private Vector3[] spotLightPositions;
+        private Vector3[] spotLightDirections;
         private RectangleF distributedArea;
         private float cameraSpotLightInnerAngle;
         private float cameraSpotLightOuterAngle;
@@ -77,6 +79,8 @@ namespace Ralralin.B3D
                 spotLightColors = new Color[spotCount];
                 spotLightInnerAngles = new float[spotCount];
                 spotLightOuterAngles = new float[spotCount];
+                spotLightPositions = new Vector3[spotCount];
+                spotLightDirections = new Vector3[spotCount];
             }
         }
 
@@ -228,7 +232,7 @@ namespace Ralralin.B3D
                 // Only the red channel is scaled by directionalLightR. For example, R = 200 with a
                 // factor of 0.5 gives 200/255 * 0.5 ≈ 0.39, while green and blue stay at their
                 // plain /255 values.
-                dev.SetLight(0, new Light() { Type = LightType.Directional, Direction = DiretionalLightDir, Range = 30.0f, Ambient = new Color4(directionalLightAmbient, 1.0f, 1.0f, 1.0f), Attenuation1 = 0.0f, Diffuse = new Color4((float)directionalLightColor.R / 255 * directionalLightR, (float)directionalLightColor.G / 255, (float)directionalLightColor.B / 255) });
+                dev.SetLight(0, new Light() { Type = LightType.Directional, Direction = DiretionalLightDir, Range = 30.0f, Ambient = new Color4(1.0f, directionalLightAmbient, directionalLightAmbient, directionalLightAmbient), Attenuation1 = 0.0f, Diffuse = new Color4((float)directionalLightColor.R / 255 * directionalLightR, (float)directionalLightColor.G / 255, (float)directionalLightColor.B / 255) });
                 dev.EnableLight(0, true);
             }
             else
@@ -287,10 +291,10 @@ namespace Ralralin.B3D
                             Type = LightType.Spot,
                             Diffuse = new Color4(255, (float)spotLightColors[i].R / 255, (float)spotLightColors[i].G / 255, (float)spotLightColors[i].B / 255),
                             Specular = new Color4(255, 1f, 1f, 1f),
-                            Direction = new Vector3(1.0f, 0f, 0f),
+                            Direction = spotLightDirections[i],
                             Theta = spotLightInnerAngles[i],
                             Phi = spotLightOuterAngles[i],
-                            Position = new Vector3(0.0f, 1000.0f, 0.0f),
+                            Position = spotLightPositions[i],
                             Range = range
                         };
                         // The spot uses slot i + 2 so it never overwrites slot 0 or slot 1.
@@ -355,13 +359,18 @@ namespace Ralralin.B3D
 
             for (int i = 0; i < spotLines; i++, x += stepX)
             {
-                // Each line starts at zone.Bottom and moves by stepY.
-                float y = zone.Bottom;
+                // Each line starts at zone.Top and moves by stepY.
+                float y = zone.Top;
 
                 // spotNum has to stay below the array size set at construction, which is lines *
                 // columns.
                 for (int j = 0; j < spotColumns; j++, y += stepY)
+                {
+                    spotLightColors[spotNum] = spotLightsColor;
+                    spotLightInnerAngles[spotNum] = innerAngle;
+                    spotLightOuterAngles[spotNum] = outerAngle;
                     SetSpotLight(spotNum++, true, new Vector3(x, spotLightsHeight, y), new Vector3(0f, -1f, 0f));
+                }
             }
         }
 
@@ -423,7 +432,7 @@ namespace Ralralin.B3D
             // These deltas centre the pattern inside the zone by splitting the leftover space
             // equally on both sides.
             float deltaX = (zone.Width - stepX * (maxSpotOnX - 1)) / 2 + zone.Left;
-            float deltaY = (zone.Height - stepY * (maxSpotOnY - 1)) / 2 + zone.Bottom;
+            float deltaY = (zone.Height - stepY * (maxSpotOnY - 1)) / 2 + zone.Top;
             int spotNum = 0;
 
             // This throws when the pattern is larger than the zone on either axis.
@@ -456,6 +465,8 @@ namespace Ralralin.B3D
         {
             // spotNum must be within the range allocated by the constructor.
             spotLightEnabled[spotNum] = enable;
+            spotLightPositions[spotNum] = position;
+            spotLightDirections[spotNum] = direction;
 
             if (spotLightEnabled[spotNum])
             {
