@@ -178,7 +178,7 @@ namespace Ralralin.B3D
 				Angles = new float[] { 0, 0, 0 },
 				DistalModel3DParts = new List<Model3DParts>() { Model3DParts.Trunk, Model3DParts.LeftThigh, Model3DParts.RightThigh },
 				CenterToDistals = new List<VELDENOR.VectorD> () { new VELDENOR.VectorD(null, new double[] { 0,  0, -0.04800 }), new VELDENOR.VectorD (null, new double[] { 0,  -0.0955, -0.048 }), new VELDENOR.VectorD (null, new double[] { 0,  0.0955, -0.048 })},
-				Size = new VELDENOR.VectorD (null, new double[] { 0.07, 0.191, 0.96 })
+				Size = new VELDENOR.VectorD (null, new double[] { 0.07, 0.191, 0.096 })
 			}.InitStandardPath());
             #endregion
             #region Trunk
@@ -316,14 +316,16 @@ namespace Ralralin.B3D
 		/// </summary>
 		public static Model3Ds GetModel3DsFrom (string fileName, string expectedModelName = null)
 		{
-			XmlReader fs = XmlReader.Create(File.OpenText(fileName));
-
 			// The "?" name stays only if the file's root element has no Name attribute to
 			// overwrite it. A missing attribute sets the name to null instead.
 			Model3Ds model3Ds = new Model3Ds("?");
-			model3Ds.GetFrom(fs);
+			using (StreamReader sr = File.OpenText(fileName))
+			using (XmlReader fs = XmlReader.Create(sr))
+			{
+				model3Ds.GetFrom(fs);
 
-			fs.Dispose();
+				fs.Dispose();
+			}
 
 			if ((expectedModelName == null) || (model3Ds.Name == expectedModelName))
 				return model3Ds;
