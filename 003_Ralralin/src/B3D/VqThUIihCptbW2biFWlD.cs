@@ -151,7 +151,7 @@ namespace Ralralin.B3D
             public override Vector3 Size
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return new Vector3(2 * outerRadius, 2 * outerRadius, 2 * outerRadius - 2 * innerRadius); }
+                get { return new Vector3(2 * (outerRadius + innerRadius), 2 * (outerRadius + innerRadius), 2 * innerRadius); }
             }
         }
 
