@@ -151,6 +151,7 @@ namespace SlimDX.Direct3D9
         public void Begin(Flags flags) { }
         public void DrawTransform(Vector3[] vertices, ref Matrix transform, Color4 color) { }
         public void End() { }
+        public void OnLostDevice() { }
         public void OnResetDevice() { }
         public void Dispose() { }
     }

@@ -9,13 +9,14 @@ namespace Ralralin.B3D
 {
     /// <summary>
     /// Draws a set of independent line segments, each with its own colour and width. The lists
-    /// lines, colorList and thickness are parallel: entry i of each belongs to the same line, so
-    /// every add must append to all three.
+    /// lines, colorList, thickness and points are parallel: entry i of each belongs to the same line, so
+    /// every add must append to all four.
     /// </summary>
     public class B3Lines : B3Geometry
     {
         List<Line> lines = new List<Line>();
         List<Color4> colorList = new List<Color4>();
+        List<Vector3[]> points = new List<Vector3[]>();
         protected bool antialias = true;
         protected List<float> thickness = new List<float>();
         protected float defaultThickness = 1;
@@ -35,11 +36,10 @@ namespace Ralralin.B3D
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void FreeD3DResources()
         {
-            // Device-loss path: each Line is disposed and then the list is emptied, so Render
-            // draws nothing until lines are added again.
+            // Device-loss path: each Line releases its device-dependent state and is kept, so
+            // RecreateD3DResources can restore it after the reset.
             foreach (Line line in lines)
-                line.Dispose();
-            lines.Clear();
+                line.OnLostDevice();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RecreateD3DResources()
@@ -59,11 +59,12 @@ namespace Ralralin.B3D
             thisLock.EnterWriteLock();
             try
             {
-                // These three appends happen under one write lock so that Render never sees the
+                // These appends happen under one write lock so that Render never sees the
                 // lists with different lengths.
                 lines.Add(line);
                 AddThickness(thickness);
                 colorList.Add(new Color4(aColor));
+                points.Add(new Vector3[] { v1, v2 });
             }
             finally
             {
@@ -84,6 +85,7 @@ namespace Ralralin.B3D
                 lines.Add(line);
                 AddThickness(defaultThickness);
                 colorList.Add(new Color4(aColor));
+                points.Add(new Vector3[] { v1, v2 });
             }
             finally
             {
@@ -105,6 +107,7 @@ namespace Ralralin.B3D
                 lines.Add(line);
                 AddThickness(thickness);
                 colorList.Add(new Color4(Color));
+                points.Add(new Vector3[] { v1, v2 });
             }
             finally
             {
@@ -125,6 +128,7 @@ namespace Ralralin.B3D
                 lines.Add(line);
                 AddThickness(defaultThickness);
                 colorList.Add(new Color4(Color));
+                points.Add(new Vector3[] { v1, v2 });
             }
             finally
             {
@@ -261,7 +265,7 @@ namespace Ralralin.B3D
                     lines[i].Begin(Line.Flags.None);
                     // The line is drawn in world space through mtrxWorld, using this line's own
                     // colour.
-                    lines[i].DrawTransform(new Vector3[] { Vector3.Zero }, ref mtrxWorld, colorList[i]);
+                    lines[i].DrawTransform(points[i], ref mtrxWorld, colorList[i]);
                     lines[i].End();
                 }
             }
