@@ -1072,7 +1072,7 @@ namespace Ralralin.CaptureUserControls
                     init.Add(("varName", reader.ReadElementContentAsString()));
                     break;
                 case "hasVartd":
-                    init.Add(("hasVartd", bool.Parse(reader.ReadElementContentAsString())));
+                    init.Add(("hasVartd", reader.ReadElementContentAsString().Trim() is string s && (s == "1" || (s != "0" && bool.Parse(s)))));
                     break;
             }
 
