@@ -114,13 +114,13 @@ namespace Ralralin.DB
         /// </summary>
         public Organization()
         {
-            // The parameterless constructor fills every field with fixed placeholder values, so an
-            // instance built this way always has a non-null logo and address.
+            // The parameterless constructor fills the text fields and the address with fixed
+            // placeholder values; the logo stays null until it is assigned.
             _name = Constants.MoviaOrganizationName;
             _phone = "12345";
             _web = "12345";
             _description = "12345";
-            _logo = new byte[10];
+            _logo = null;
             Address = new Address("test", new Building("asldk", "asd"), new Appartment("asdasd", "asdqsd"));
         }
 
