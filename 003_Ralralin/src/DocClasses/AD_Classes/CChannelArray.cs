@@ -376,7 +376,7 @@ namespace Ralralin.DocClasses.AD_Classes
             int nextSelectedChannel = after + 1;
             for (int i = after + 1; i < Count; i++)
             {
-                if (this[0].channel == nextSelectedChannel)
+                if (this[i].channel == nextSelectedChannel)
                 {
                     for (int j = i; j < Count; j++, nextSelectedChannel++)
                         if (this[j].channel != nextSelectedChannel)
@@ -817,7 +817,7 @@ namespace Ralralin.DocClasses.AD_Classes
         {
             int theFrequency = 0;
             if (nufreq >= 0 && nufreq <= 17)
-                SetNthFrequency(nufreq, 0);
+                theFrequency = (int)mnagic.FreqTab[nufreq];
             return theFrequency;
         }
 
@@ -906,9 +906,10 @@ namespace Ralralin.DocClasses.AD_Classes
                 {
                     // Each record is read as exactly 192 bytes and mapped onto the Channel struct,
                     // so the struct's marshalled size must match this length or later fields
-                    // shift. A short final record yields fewer bytes and the struct is filled from
-                    // a partial buffer.
+                    // shift. A short final record yields fewer bytes and stops the load.
                     var chanel = br.ReadBytes(192);
+                    if (chanel.Length < 192)
+                        return false;
 
                     // The byte array is pinned so its address stays fixed while Marshal copies it
                     // into the struct; the handle is freed right after the copy.
