@@ -47,12 +47,12 @@ namespace Ralralin.DocClasses.AD_Classes {
       b_SensorTo_x = Convert.ToDouble(values[0]);
       a_SensorTo_y = Convert.ToDouble(values[1]);
       
-      // The Fxyi gain goes to channels 5 and 6 and the Fzi gain to channels 7 and 8; the other
+      // The Fxyi gain goes to channels 5 and 6 and the Fzi gain to channels 8 and 9; the other
       // channel gains keep their defaults.
       values = aStream.CheckNextLine("#GainCalibre(Fz;Fxyi;Fzi):").Split(';');		 
       gain_voi[2] = Convert.ToDouble(values[0]);
       gain_voi[5] = gain_voi[6] = Convert.ToDouble(values[1]);
-      gain_voi[7] = gain_voi[8] = Convert.ToDouble(values[2]);
+      gain_voi[8] = gain_voi[9] = Convert.ToDouble(values[2]);
 
       // Each "#Voies" line holds twelve values: six for row n, then six for row n+5.
       values = aStream.CheckNextLine("#Voies0:").Split(';');
@@ -132,7 +132,7 @@ namespace Ralralin.DocClasses.AD_Classes {
     {
       // The lines LoadFPDescription checks, in its order.
       stream.WriteLine("#SensorTo(x;y):" + b_SensorTo_x + ";" + a_SensorTo_y);
-      stream.WriteLine("#GainCalibre(Fz;Fxyi;Fzi):" + gain_voi[2] + ";" + gain_voi[5] + ";" + gain_voi[7]);
+      stream.WriteLine("#GainCalibre(Fz;Fxyi;Fzi):" + gain_voi[2] + ";" + gain_voi[5] + ";" + gain_voi[8]);
       for (int n = 0; n < 5; n++)
         stream.WriteLine("#Voies" + n + ":" + string.Join(";", Enumerable.Range(0, 12).Select(k => mat_gain[k < 6 ? n : n + 5, k % 6])));
       return true;
