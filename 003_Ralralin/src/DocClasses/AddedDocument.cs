@@ -428,7 +428,7 @@ namespace Ralralin.DocClasses
             ad.Test = test;
             // When TryExtract reports no extraction was needed or done, the document is returned
             // without writing any file.
-            if (!ad.TryExtract(data))
+            if (ad.TryExtract(data))
                 return ad;
 
             switch (test.DBSetup.DocSubsystemEnabled)
@@ -485,7 +485,7 @@ namespace Ralralin.DocClasses
                     }
                     data = nd;
                 }
-            return Extract(data, false);
+            return Extract(Version > 0 ? FileData : data, false);
         }
         /// <summary>
         /// If the first read fails, the first byte (the Saved flag) is forced to false and the read
@@ -587,7 +587,7 @@ namespace Ralralin.DocClasses
         /// <summary>
         /// With newdata null, the content comes from FileData, or from DataList joined in order
         /// when it is non-empty. In FileSystem mode nothing is written. Compressed content is
-        /// written as a zip, unpacked into a directory at the same use path, and the zip is
+        /// written as a zip, unpacked into a directory at the use path, and the zip is
         /// deleted.
         /// </summary>
         bool Extract(byte[] newdata, bool ignoreDelete)
@@ -625,22 +625,24 @@ namespace Ralralin.DocClasses
                     SourcePath = GetUsePath(Test.DBSetup);
                     break;
                 case Subsystems.BLOB:
+                    CreateDirectoryFor(GetUsePath(Test.DBSetup));
                     SourcePath = GetUsePath(Test.DBSetup);
                     break;
                 case Subsystems.FileSystem:
                     SourcePath = GetSharedStoragePath(Test.DBSetup);
                     return true;
             }
-            FileStream stream = new FileStream(SourcePath, FileMode.Create);
+            string writePath = Compressed ? Managers.PathManager.TempPath + System.Guid.NewGuid().ToString() : SourcePath;
+            FileStream stream = new FileStream(writePath, FileMode.Create);
             System.Diagnostics.Debug.WriteLine(SourcePath);
             stream.Write(data, 0, data.Length);
             stream.Close();
             if (Compressed)
             {
-                // The zip path equals the target directory path, so any earlier extraction is
-                // removed before the directory is created again.
+                // The zip is written to a temporary file, and any earlier extraction at the target
+                // path is removed before the directory is created again.
                 Managers.PathManager.DeleteFileOrDir(SourcePath);
-                string oldPath = SourcePath;
+                string oldPath = writePath;
                 SourcePath = GetUsePath(Test.DBSetup);
                 if (!Directory.Exists(SourcePath))
                     Directory.CreateDirectory(SourcePath);
@@ -729,7 +731,7 @@ namespace Ralralin.DocClasses
                     if (!DirectoryDoc)
                         CreateHelpForm();
                     else
-                        OpenDirectory();
+                        return OpenDirectory();
                 }
                 else
                 {
