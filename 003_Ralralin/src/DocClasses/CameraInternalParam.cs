@@ -92,8 +92,8 @@ namespace Ralralin.DocClasses
                 var v = new VectorD(nValues);
                 if (nValues >= 2)
                 {
-                    v[0] = _distorsionParams[0];
-                    v[1] = _distorsionParams[1];
+                    v[0] = _distorsionParams[_distorsionType == DistorsionTypes.Tangential ? 3 : 0];
+                    v[1] = _distorsionParams[_distorsionType == DistorsionTypes.Tangential ? 4 : 1];
                 }
                 // With 4 values the layout is k1, k2, p1, p2, so k3 is skipped. For example,
                 // stored (k1,k2,k3,p1,p2) = (a,b,c,d,e) gives (a,b,d,e).
