@@ -147,10 +147,10 @@ namespace Ralralin.DocClasses.DataAccess
             return 0;
         }
         /// <summary>
-        /// This property is not virtual and always yields 0, whatever GetCurrentIm returns in a
+        /// This property is not virtual and yields whatever GetCurrentIm returns, including in a
         /// derived class.
         /// </summary>
-        public int CurrentImage { get { return 0;} }
+        public int CurrentImage { get { return GetCurrentIm();} }
         #endregion
     }
 
