@@ -203,7 +203,7 @@ namespace Ralralin.DocClasses.Gait
         {
             // A list counts as one full cycle when its length is (int)GaitType.FirstContact + 1.
             var supports1Cycle = supportsList.Where(s => s.Count == (int)Event.GaitType.FirstContact + 1).ToList();
-            var flatList = supportsList.SelectMany(x => x).ToList();
+            var flatList = supportsList.SelectMany(x => x).Where(x => x != null).ToList();
             ComputeAverageSupport(flatList);
             // This is set after the flat average, which also sets Name, so the name comes from the
             // first support of the first list. That list must not be empty.
