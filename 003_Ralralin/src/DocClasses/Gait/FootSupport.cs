@@ -318,9 +318,12 @@ namespace Ralralin.DocClasses.Gait
                 TerminalStance = FootContact.TerminalStance;
                 TerminalStancePc = TerminalStance / dur;
 
-                // The previous opposite support's start position is used as it is, without the
-                // axis projection applied to supportPosition0.
-                StepLength = previousOppSideSupport != null ? (double?)Distance(supportPosition0, previousOppSideSupport.FootContact.StartPosition) : null;
+                // The previous opposite support's start position gets the same axis projection
+                // as supportPosition0.
+                SPoint3D? previousOppSidePosition0 = previousOppSideSupport?.FootContact.StartPosition;
+                if (previousOppSidePosition0 != null)
+                    previousOppSidePosition0 = travelAxis == 1 ? new SPoint3D(previousOppSidePosition0.Value.X, 0, 0) : new SPoint3D(0, 0, previousOppSidePosition0.Value.Z);
+                StepLength = previousOppSideSupport != null ? (double?)Distance(supportPosition0, previousOppSidePosition0) : null;
                 StepLengthN = null;
                 StrideLength = nextSameSideSupport != null ? (double?)Distance(supportPosition0, followingSupportPosition0) : null;
                 StrideLengthN = null;
@@ -332,7 +335,7 @@ namespace Ralralin.DocClasses.Gait
                 // The speed is computed only when distances are requested and the previous
                 // opposite duration is positive. Otherwise it stays null, and StepSpeedN below is
                 // null as well.
-                StepSpeed = (previousOppSideSupport != null && stepsStridesFromDistance && previousOppSideSupport.FootContact.Duration > 0) ? (double?)(Distance(supportPosition0, previousOppSideSupport.FootContact.StartPosition) / previousOppSideSupport.FootContact.Duration) : null;
+                StepSpeed = (previousOppSideSupport != null && stepsStridesFromDistance && previousOppSideSupport.FootContact.Duration > 0) ? (double?)(Distance(supportPosition0, previousOppSidePosition0) / previousOppSideSupport.FootContact.Duration) : null;
                 // Without a leg length there is nothing to normalise by, as for the lengths.
                 StepSpeedN = null;
 
