@@ -248,9 +248,9 @@ namespace Ralralin.DocClasses.Gait
                         if (supports[support.TravelIdx][i].Side == side)
                             return supports[support.TravelIdx][i];
                     }
-                    // Search restarts in the same series; Find returns its first matching support,
-                    // which may come before the given one.
-                    fromTravelIdx = support.TravelIdx;
+                    // No later support on that side in this series, so the search continues from
+                    // the next series.
+                    fromTravelIdx = support.TravelIdx + 1;
                 }
             }
             // Returns the first matching support of the first series that has one.
@@ -401,8 +401,11 @@ namespace Ralralin.DocClasses.Gait
                         support.Next.Step = Math.Abs(support.P.Z - support.Next.P.Z);
                     else
                         support.Step = Math.Abs(support.P.Z - support.Next.P.Z);
-                    // Uses support.Step as it is now; if this support's own step is assigned on
-                    // the next pass, this stride misses it.
+                }
+                // Strides are summed once every step of the series has been assigned.
+                for (int j = 0; j < footSupportsList[i].Count - 1; j++)
+                {
+                    FootSupport support = footSupportsList[i][j];
                     support.Stride = support.Step + support.Next.Step;// le step est calculer apres, donc doit être appliqué au support suivant ici.
                 }
             }
