@@ -93,10 +93,10 @@ namespace Ralralin.DocClasses.Gait
                     }
                 }
             }
-            // Runs backward from b[1]-1 all the way down to 0, not only to b[0]. The value at
+            // Runs backward from b[1]-1 down to b[0]. The value at
             // b[1]-2 is skipped the same way.
             d = this.ComputeAngularVelocity(a, b[1] - 1);
-            for (var j = b[1] - 2; j >= 0; j -= 1)
+            for (var j = b[1] - 2; j >= b[0]; j -= 1)
             {
                 double num2 = this.ComputeAngularVelocity(a, j);
                 if (j < b[1] - 2)
