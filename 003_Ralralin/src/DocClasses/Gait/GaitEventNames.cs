@@ -108,6 +108,7 @@ namespace Ralralin.DocClasses.Gait
             if (RightStr.StartsWith("__"))
             {
                 RightStr = RightStrF;
+                RightStrLw = RightStrFLw;
             }
 
             // The right categories must be built after the fallback above, or they would carry the
