@@ -156,7 +156,7 @@ namespace Ralralin.DocClasses.Gait
             #endregion Class variables initialization
 
             // create the objects
-            CreateForefootObjects(marker, polynomialDegree, travelAxis: travelAxis);
+            CreateForefootObjects(marker, polynomialDegree, DefaultPolynomialWidth, travelAxis: travelAxis);
             // Must run after CreateForefootObjects, since it reads this.markerCoordinates and
             // this.markerFirstDerivative, which that call produces.
             CreateForcePlateObjects(platformIdx, polynomialDegree, DefaultPolynomialWidth);
