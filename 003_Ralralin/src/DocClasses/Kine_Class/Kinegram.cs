@@ -659,7 +659,7 @@ namespace Ralralin.DocClasses.Kine_Class {
 				if (baton == this.thisDoc.Batons[k]) {
 					len = this.thisDoc.GetDrawingProfilesN(k);
 					j = 0;
-					while (j < len) {
+					while (j < len && cnt < menuGroup.Length) {
 						name = this.thisDoc.GetDrawingProfileName(k, j);
 						if (cnt >= this.thisDoc.MarkerVelocityDrawingProfilesIndex || menuGroup[cnt] == null) {
 							menuItem = new BatonMenuItem(baton);
@@ -980,19 +980,19 @@ namespace Ralralin.DocClasses.Kine_Class {
 
 		/// <summary>
 		/// These preference handlers read Checked at click time. The items have no CheckOnClick, so
-		/// they pass the state that was shown when the menu was built.
+		/// they pass the inverse of the state that was shown when the menu was built.
 		/// </summary>
 		protected virtual void ShowHideAllKinegrams_Click(object sender, EventArgs e) {
 			if (sender is ToolStripMenuItem menu) {
 				KineUserControl ui = (KineUserControl)thisDoc.FormDocument;
-				ui.SetPreferences(PreferencesEnum.MainPreferences, menu.Checked, null);
+				ui.SetPreferences(PreferencesEnum.MainPreferences, !menu.Checked, null);
 				ui.Repaint();
 			}
 		}
 		protected virtual void ShowTrajectories_Click(object sender, EventArgs e) {
 			if (sender is ToolStripMenuItem menu) {
 				KineUserControl ui = (KineUserControl)thisDoc.FormDocument;
-				ui.SetPreferences(PreferencesEnum.MainPreferences, null, menu.Checked);
+				ui.SetPreferences(PreferencesEnum.MainPreferences, null, !menu.Checked);
 				ui.Repaint();
 			}
 		}
@@ -1011,21 +1011,21 @@ namespace Ralralin.DocClasses.Kine_Class {
 		protected virtual void ShowAnimKinegram_Click(object sender, EventArgs e) {
 			if (sender is ToolStripMenuItem menu) {
 				KineUserControl ui = (KineUserControl)thisDoc.FormDocument;
-				ui.SetPreferences(PreferencesEnum.VariousPreferences, menu.Checked, null);
+				ui.SetPreferences(PreferencesEnum.VariousPreferences, !menu.Checked, null);
 				ui.Repaint();
 			}
 		}
 		protected virtual void ShowKineAtIm_Click(object sender, EventArgs e) {
 			if (sender is ToolStripMenuItem menu) {
 				KineUserControl ui = (KineUserControl)thisDoc.FormDocument;
-				ui.SetPreferences(PreferencesEnum.VariousPreferences, null, menu.Checked);
+				ui.SetPreferences(PreferencesEnum.VariousPreferences, null, !menu.Checked);
 				ui.Repaint();
 			}
 		}
 		protected virtual void ShowMarkersAtIm_Click(object sender, EventArgs e) {
 			if (sender is ToolStripMenuItem menu) {
 				KineUserControl ui = (KineUserControl)thisDoc.FormDocument;
-				ui.SetPreferences(PreferencesEnum.MiscPreferences, menu.Checked, null);
+				ui.SetPreferences(PreferencesEnum.MiscPreferences, !menu.Checked, null);
 				ui.Repaint();
 			}
 		}
