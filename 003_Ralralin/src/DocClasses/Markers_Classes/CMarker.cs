@@ -125,9 +125,9 @@ namespace Ralralin.DocClasses.Markers_Classes
         }
         public string Marker1
         {
-            // Unlike getM1, this getter ignores _name1 and pads zero to "0000" instead of using
+            // Unlike getM1, this getter omits Name and pads zero to "0000" instead of using
             // NotNumberedMarkerString.
-            get { return (Name + "_" + Number1.ToString("0000")); }
+            get { return (_name1 + _number1.ToString("0000")); }
              set
             {
                 // Drops the last four characters, taken as the padded number; a value shorter than
