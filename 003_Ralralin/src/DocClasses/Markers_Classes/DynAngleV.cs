@@ -180,6 +180,7 @@ namespace Ralralin.DocClasses.Markers_Classes
                     // Moves onto the nested DynAngleH element, which the base loader then reads.
                     reader.Read();
                     base.LoadFrom(reader);
+                    reader.ReadEndElement();
                 }
                 else
                     reader.Read();
