@@ -100,6 +100,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 
 			measureSize = srcDynMeasure.measureSize;
 			videoSize = srcDynMeasure.videoSize;
+			camera = srcDynMeasure.camera;
 			measure = srcDynMeasure.measure;
 		}
 
@@ -357,7 +358,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 
 		protected Size SizeToNativeVideoSize(Size size)
 		{
-			return new Size((int)(Math.Round(size.Width * (float)videoSize.Width / measureSize.Width)), (int)(Math.Round(size.Height * (float)videoSize.Height / measureSize.Height)));
+			return new Size((int)(Math.Round(size.Width * (float)measureSize.Width / videoSize.Width)), (int)(Math.Round(size.Height * (float)measureSize.Height / videoSize.Height)));
 		}
 
 		protected Point VideoToPanel(Point pv)
