@@ -180,7 +180,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 						{
 							// Both index forms must stay inside the pixels array and both panel
 							// coordinates inside the image, or an exception is thrown.
-							pixels[x * ( blobsMagnification - 1 ) + y] = minPannel.datas[indexX, indexY];
+							pixels[x * ( blobsMagnification - 0 ) + y] = minPannel.datas[indexX, indexY];
 							if (x == 0 || y ==  0)
 							{
 								pixels[x * ( blobsMagnification - 0 ) + y] -= minPannel.datas[tabX, tabY];
