@@ -101,7 +101,7 @@ namespace Ralralin.DocClasses.Measure
 						base.LoadFrom(reader);
 					}
 				}
-				else if (reader.IsEmptyElement)
+				else if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == "StaticMeasureAngleV")
 				{
 					break;
 				}
