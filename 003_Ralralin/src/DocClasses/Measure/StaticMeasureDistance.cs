@@ -113,7 +113,7 @@ namespace Ralralin.DocClasses.Measure
                     }
                     base.CurrentPhase++;
                     base.PreviousPt = new Point(base.ScreenPoint.X + 100, base.ScreenPoint.Y);
-				    break;
+				    return;
 			    case 2:
 				    // The second end is fixed: the length in pixels, times the scale, is the
 				    // measure. A calibration keeps the scales it was given.
@@ -188,7 +188,7 @@ namespace Ralralin.DocClasses.Measure
 						base.LoadFrom(reader);
 					}
 				}
-				else if (reader.IsEmptyElement)
+				else if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == "StaticMeasureDistance")
 				{
 					break;
 				}
