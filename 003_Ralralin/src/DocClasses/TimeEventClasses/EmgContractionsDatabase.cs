@@ -220,9 +220,9 @@ namespace Ralralin.DocClasses.TimeEventClasses
                 // value.
                 writer.WriteAttributeString("type", Ralralin.DocClasses.TimeEventClasses.EmgContractionsDatabase.EmgDatabaseName);
                 writer.WriteAttributeString("name", Name);
-                // Written with the current culture's format. ValueAsDouble reads it back as an XML
-                // number, so a culture that writes "0,6" fails on reload.
-                writer.WriteAttributeString("stance", Stance.ToString());
+                // Written as an XML number, independent of the current culture, so ValueAsDouble
+                // can read it back.
+                writer.WriteAttributeString("stance", XmlConvert.ToString(Stance));
                 if (this.MuscleContractionsList != null)
                 {
                     foreach (MuscleContractions muscle in this.MuscleContractionsList)
