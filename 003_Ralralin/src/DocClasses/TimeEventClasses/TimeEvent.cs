@@ -629,8 +629,8 @@ namespace Ralralin.DocClasses.TimeEventClasses
             TimeEvent timeEvent = new TimeEvent();
             timeEvent.name = reader.GetAttribute("name");
             timeEvent.shortName = reader.GetAttribute("shortName");
-            // Throws when "time" is missing or not a valid XML double. PutTo writes it with the
-            // current culture, so reload can fail where the decimal separator is a comma.
+            // Throws when "time" is missing or not a valid XML double. PutTo writes it in the
+            // culture-invariant XML format.
             timeEvent.time = (float)reader.ValueAsDouble(reader.GetAttribute("time"));
             string a;
             if ((a = reader.GetAttribute("IsNew")) != null) timeEvent.IsNew = XmlConvert.ToBoolean(a);
@@ -768,7 +768,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
             // Writes attributes only. The caller must already have opened the element.
             writer.WriteAttributeString("name", this.name);
             writer.WriteAttributeString("shortName", this.shortName);
-            writer.WriteAttributeString("time", this.time.ToString());
+            writer.WriteAttributeString("time", XmlConvert.ToString(this.time));
         }
     }
 }
