@@ -54,8 +54,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// <returns>Nombre d'échantillons.</returns>
 		public override int NbEc2Im()
 		{
-            // Returns the maximum index as the count, so count and index are off by one against
-            // InitVar.
+            // Returns the maximum index, which InitVar keeps as is.
             return m_iAbsMaxEch;
         }
 
@@ -128,9 +127,8 @@ namespace Ralralin.DocClasses.Variable_Classes
         public override void InitVar()
 		{
 			m_iAbsMinEch = 0;
-			// Derives the maximum from NbEc2Im, which returns the current maximum; 100 becomes 99,
-			// and repeated calls keep shrinking it.
-			m_iAbsMaxEch = NbEc2Im() - 1;
+			// NbEc2Im returns the current maximum index, so it is kept as is.
+			m_iAbsMaxEch = NbEc2Im();
 			base.InitVar();
 		}
 
