@@ -135,12 +135,12 @@ namespace Ralralin.DocClasses.Variable_Classes
                         var bufferedMomentaries = this.bufferedMomentaryLevel;
                         if (bufferedMomentaries.Any())
                         {
-                            // Both ranges are empty because each start equals its end, so this
-                            // test is always false and every call goes to the else branch.
-                            if ((time >= bufferedMomentaries[0].Item1 && time < bufferedMomentaries[0].Item1) || (time >= bufferedMomentaries[1].Item1 && time < bufferedMomentaries[1].Item1))
+                            // When the current event is already buffered, nothing is recomputed
+                            // and the else branch is skipped.
+                            if (bufferedMomentaries.Any(x => x.Item1 == GetValue(evt).Item2 && x.Item2 == GetValue(evt).Item1))
                             {
-                                // inside the range
-                                valeur = (time >= bufferedMomentaries[0].Item1 && time < bufferedMomentaries[0].Item1) ? bufferedMomentaries[0].Item2 : bufferedMomentaries[1].Item2;
+                                // already buffered
+                                valeur = GetValue(evt).Item1;
                             }
                             else
                             {
@@ -149,19 +149,18 @@ namespace Ralralin.DocClasses.Variable_Classes
                                 double eventValue = valeur;
 
                                 // This looks for an earlier entry whose value differs and whose
-                                // frame is at or below the new event value. Frames are compared
-                                // with a value here.
-                                var item = bufferedMomentaries.FirstOrDefault(x => x.Item2 != eventValue && x.Item1 <= eventValue);
+                                // frame is at or below the new event frame.
+                                var item = bufferedMomentaries.FirstOrDefault(x => x.Item2 != eventValue && x.Item1 <= eventFrame);
 
                                 // adding the level when last event happened and the value of the event
                                 bufferedMomentaries.Add(new Tuple<int, double>(eventFrame, valeur));
 
                                 // re-calculate the frequency
                                 var globalSamplingRate = GetRate();
-                                if (item != null)
+                                if (item != null && item.Item1 != eventFrame)
                                 {
                                     // The fill count is at least the animation sample count. A
-                                    // zero frame gap here makes the division infinite.
+                                    // zero frame gap is skipped above.
                                     var fillFrames = Math.Max(globalSamplingRate / ((eventFrame - item.Item1) / (double)bufferedMomentaryLevel.Count), document.GetNbImage());
 
                                     var newTotCount = bufferedMomentaryLevel.Count + globalSamplingRate / (double)eventFrame;
