@@ -563,6 +563,11 @@ namespace Ralralin.DocClasses.Variable_Classes
                     new CBioBugException("Pb 45.2").LogAbortJustMsg(e.Message,CLogMode.User);  // reading was failing because an exception was raised within the Event handler we send back the exception to be catched by the UI exception manager
                 }
             }
+            else if (!bEmpty)
+            {
+                while (reader.IsStartElement())
+                    reader.Skip();
+            }
 
             //...........................fin contenu specifique.............................................
 
