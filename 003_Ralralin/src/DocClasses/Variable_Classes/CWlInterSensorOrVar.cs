@@ -257,9 +257,9 @@ namespace Ralralin.DocClasses.Variable_Classes
 		/// </summary>
 		public override int NbEc2Im()
 		{
-            // Returns the stored upper bound as the count, so it follows whatever InitVar or the
-            // base class last set.
-            return m_iAbsMaxEch;
+            // Returns the stored upper bound plus one as the count, so it follows whatever InitVar
+            // or the base class last set.
+            return m_iAbsMaxEch + 1;
 		}
 
 		/// <summary>
@@ -334,7 +334,7 @@ namespace Ralralin.DocClasses.Variable_Classes
 		public override void InitVar()
 		{
 			// Order matters: the maximum is derived from NbEc2Im, which reads m_iAbsMaxEch itself.
-			// If it held 100, the maximum becomes 99, and each further call lowers it by one more.
+			// If it held 100, the count is 101 and the maximum stays 100 on every call.
 			m_iAbsMinEch = 0;
 			m_iAbsMaxEch = NbEc2Im() - 1;
 			base.InitVar();
