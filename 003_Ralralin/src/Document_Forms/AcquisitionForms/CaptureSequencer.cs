@@ -388,19 +388,19 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 					break;
 			}
 			if(result != null){
-				// Reads until the reader reports no more nodes, rather than stopping at the end of
-				// this step's element.
-				while(reader.Read())
+				// Reads only the nodes inside this step's element, stopping at its end.
+				using XmlReader sub = reader.ReadSubtree();
+				while(sub.Read())
 				{
-					if(reader.NodeType == XmlNodeType.Element)
+					if(sub.NodeType == XmlNodeType.Element)
 					{
-						switch (reader.Name) {
+						switch (sub.Name) {
 							case TestDB.Doa_Enabled:
-								result.Enabled = reader.SafeReadElementContentAsBoolean(TestDB.Doa_Enabled,result.Enabled);
+								result.Enabled = sub.SafeReadElementContentAsBoolean(TestDB.Doa_Enabled,result.Enabled);
 								break;
 
 							case TestDB.BO_BOOLEANOPTION:
-								BooleanOption? bo = BooleanOption.GetFrom(reader);
+								BooleanOption? bo = BooleanOption.GetFrom(sub);
 								if(bo != null)
 								{
 									// Only options already present on the newly created step are
@@ -496,20 +496,21 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 		public static BooleanOption? GetFrom(XmlReader reader)
 		{
 			BooleanOption? result = new BooleanOption();
-			while(reader.Read()){
-				if(reader.NodeType == XmlNodeType.Element)
+			using XmlReader sub = reader.ReadSubtree();
+			while(sub.Read()){
+				if(sub.NodeType == XmlNodeType.Element)
 				{
-					switch(reader.Name){
+					switch(sub.Name){
 						case TestDB.BO_NAME:
-							result.Name = reader.SafeReadElementContentAsString(TestDB.BO_NAME,result.Name);
+							result.Name = sub.SafeReadElementContentAsString(TestDB.BO_NAME,result.Name);
 							break;
 
 						case TestDB.BO_DESCRIPTION:
-							result.Description = reader.SafeReadElementContentAsString(TestDB.BO_DESCRIPTION,result.Description);
+							result.Description = sub.SafeReadElementContentAsString(TestDB.BO_DESCRIPTION,result.Description);
 							break;
 
 						case TestDB.BO_ON:
-							result.On = reader.SafeReadElementContentAsBoolean(TestDB.BO_ON,result.On);
+							result.On = sub.SafeReadElementContentAsBoolean(TestDB.BO_ON,result.On);
 							break;
 					}
 				}
