@@ -593,11 +593,11 @@ namespace Ralralin.Document_Forms.AcquisitionForms
         public int ConvertFromInt16(byte[] rBuffer, int offset)
         {
             byte[] int24 = new byte[4];
-            x = ConvertFromInt24(rBuffer, offset, int24);
+            x = ConvertFromInt24(rBuffer, offset, int24) & 0xFFFF;
             offset += 2;
-            y = ConvertFromInt24(rBuffer, offset, int24);
+            y = ConvertFromInt24(rBuffer, offset, int24) & 0xFFFF;
             offset += 2;
-            size = ConvertFromInt24(rBuffer, offset, int24);
+            size = ConvertFromInt24(rBuffer, offset, int24) & 0xFFFF;
             offset += 2;
             byte[] buf = new byte[2];
             buf[0] = (byte)rBuffer[offset++];
