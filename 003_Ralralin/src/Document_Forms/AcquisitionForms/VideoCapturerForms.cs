@@ -126,7 +126,9 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 			photoTakingMenu.PhotoTaken += (sender, e) => OnPhotoCaptured(e);
 
 			insertMenuItem.DropDownItems.Add(captureWithMouseMenuItem);
+			insertMenuItem.DropDownItems.Add(captureWithExternalTriggerMenuItem);
 			insertMenuItem.Enabled = true;
+			Items.Add(insertMenuItem);
 
 			Items.Add(new ToolStripSeparator());
 			ToolStripMenuItem exposure;
