@@ -77,6 +77,8 @@ namespace Ralralin.Document_Forms.BluetoothAcq
             string s2t;
             double mindV = 0, maxdV = 0;
 
+            if (bwkCalibration.IsBusy)
+                return;
             mLastClickedButtonCell = (VisualStyleButtonColumnHeaderCell)sender;
             // Column 0 is the label column, and each channel then takes two columns. Columns 1–2
             // map to channel 0, 3–4 to channel 1, and so on.
@@ -94,7 +96,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
             // wraps to 255 in the byte cast.
             s2t = commPort.SendingCommand( BlueCommPort.eCommand.stateOn, (byte)(channel.ChannelNum - 1));
             s2t = commPort.SendingCommand( BlueCommPort.eCommand.mesLowLevel, maxdV, mindV, miniCalibDataCount*10);
-            // RunWorkerAsync throws if a previous calibration is still running on this worker.
+            // A click made while a previous calibration is still running is ignored above.
             bwkCalibration.RunWorkerAsync();
 
         }
@@ -124,6 +126,18 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 		{
             BlueChannel channel;
 			BlueCommPort commPort;
+
+            if (e.Error != null)
+            {
+                // The calibration is not applied, but the port is still reset as after a success.
+                commPort = BlueChannelsSetupForm.CommunicationPort as BlueCommPort;
+                if (commPort != null)
+                {
+                    commPort.RAZ();
+                    commPort.CreateGrid(1);
+                }
+                return;
+            }
 
             // This runs on the UI thread after DoWork, and uses the same column-to-channel mapping
             // as the click handler.
