@@ -220,6 +220,7 @@ namespace Ralralin.Document_Forms
             this.sendToFileToolStripMenuItem});
             this.printContextMenuStrip.Name = "printContextMenuStrip";
             this.printContextMenuStrip.Size = new System.Drawing.Size(144, 70);
+            this.printToolStripSplitButton.DropDown = this.printContextMenuStrip;
             // 
             // printToolStripMenuItem
             // 
