@@ -71,6 +71,7 @@ namespace Ralralin.Document_Forms
 				fromTimeRadioButton.Enabled = true;
 				toTimeRadioButton.Enabled = true;
                 FromNumericUpDown.Value = 0;
+                fromBeginningRadioButton.Checked = true;
                 toEndRadioButton.Checked = true;
 				// Set after Maximum so it picks up the new timer length.
 				ToNumericUpDown.Value= ToNumericUpDown.Maximum;
