@@ -34,7 +34,7 @@ namespace Ralralin.Document_Forms.ImportExport
 
 		/// <summary>
 		/// The four bytes are copied first so the caller's buffer is never modified. The two 16-bit
-		/// halves are swapped, and then the byte order is reversed.
+		/// halves are swapped, and then the value is divided by 4 for the DEC exponent bias.
 		/// </summary>
 		public override float ToSingle(byte[] value, int startIndex)
 		{
@@ -46,8 +46,7 @@ namespace Ralralin.Document_Forms.ImportExport
 			int b = BitConverter.ToInt32(value2, 0) << 16;
 			byte[] value3=new byte[4];
 			Array.Copy(BitConverter.GetBytes(a | b), value3, 4);
-			Array.Reverse(value3, 0, 4);
-			float result = BitConverter.ToSingle(value3, 0);
+			float result = BitConverter.ToSingle(value3, 0) / 4f;
 			return result;
 		}
 
