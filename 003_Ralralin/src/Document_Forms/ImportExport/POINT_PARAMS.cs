@@ -122,6 +122,6 @@ namespace Ralralin.Document_Forms.ImportExport
 		/// </summary>
 		/// <param name="label">.</param>
 		/// <returns></returns>
-		public bool IsMarker(string label) { return AllContain(" ", labels); }
+		public bool IsMarker(string label) { return label.Contains(" "); }
 	}
 }
