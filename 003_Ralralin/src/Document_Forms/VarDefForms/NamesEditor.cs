@@ -37,6 +37,16 @@ namespace Ralralin.Document_Forms.VarDefForms {
         {
         }
 
+        void OkButtonClick(object sender, EventArgs e)
+        {
+            List<string> theNameList = new List<string>();
+            foreach (string line in this.namesListBox.Lines)
+                if (line.Trim().Length > 0)
+                    theNameList.Add(line);
+            System.IO.File.WriteAllLines(this.namesListFileName, theNameList.ToArray());
+            this.DialogResult = DialogResult.OK;
+        }
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -71,6 +81,7 @@ namespace Ralralin.Document_Forms.VarDefForms {
             this.okButton.Size = new System.Drawing.Size(67, 23);
             this.okButton.TabIndex = 5;
             this.okButton.Text = "Save";
+            this.okButton.Click += new System.EventHandler(this.OkButtonClick);
             // 
             // cancelButton
             // 
