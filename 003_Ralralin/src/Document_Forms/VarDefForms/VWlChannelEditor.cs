@@ -137,6 +137,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             this.NameFieldRadioBut.Size = new System.Drawing.Size(56, 18);
             this.NameFieldRadioBut.TabIndex = 10;
             this.NameFieldRadioBut.Text = "Names";
+            this.NameFieldRadioBut.CheckedChanged += new System.EventHandler(this.OnSelectedAttributeRadioControlChanged);
             // 
             // SelectedNameRadioBut
             // 
