@@ -121,13 +121,13 @@ namespace Ralralin.Document_Forms.VarDefForms
         }
 
         /// <summary>
-        /// The sensor combo must have a selection, because its Name goes into the variable.
+        /// The selected sensor's Name goes into the variable, or the combo's text when nothing is selected.
         /// </summary>
         protected override void EndEdit()
         {
 		    Model3DProperties tempModel3DProps = (Model3DProperties) this.SensorComboBox.SelectedItem; 
             CWl3DPartDataVar rvar =GetVariableToEdit(this.variable);
-            rvar.Init(VarName, (string)this.Component_combo.Text,tempModel3DProps.Name,
+            rvar.Init(VarName, (string)this.Component_combo.Text,tempModel3DProps?.Name ?? this.SensorComboBox.Text,
                         this.BodyPlanNameComboBox.Text, this.OrganizationalBodyPlanCheckBox.Checked,this.SelectedNameRadioBut.Checked);
             base.EndEdit();
             CDocument.InsertVariableAndNotifyAll(this.document, rvar);
