@@ -154,7 +154,7 @@ namespace Ralralin.Document_Forms.VarDefForms
 
 		    Model3DProperties tempModel3DProps = (Model3DProperties) this.SensorComboBox.SelectedItem; 
 
-		    rvar.Init(VarName, new WlInterSensorOrVarComponent(tempModel3DProps.Name,(WlPoseComponents)this.Component_combo.SelectedItem,
+		    rvar.Init(VarName, new WlInterSensorOrVarComponent(tempModel3DProps != null ? tempModel3DProps.Name : this.SensorComboBox.Text,(WlPoseComponents)this.Component_combo.SelectedItem,
                                             this.BodyPlanNameComboBox.Text, this.OrganizationalBodyPlanCheckBox.Checked, 
                                             this.SelectedNameRadioBut.Checked,(WlPoseComponents)this.OrientationDefinitionComboBox.SelectedItem));
             base.EndEdit();
