@@ -32,6 +32,7 @@ namespace Ralralin.Document_Forms.ViewForms
         private double[] curVideoTimes;
         private double[] curClapOffsets;
         private double[] backupVideoTimes;
+        private double[] backupSyncOffsets;
         private bool modifying;
 
         private double mf_sec;
@@ -50,6 +51,7 @@ namespace Ralralin.Document_Forms.ViewForms
 		{
 			nbVideos = videoPlayers.Count;
             cumSyncOffsets = SyncOffsets;
+            backupSyncOffsets = (double[])SyncOffsets.Clone();
 			curVideoTimes = new double[nbVideos];
 			maxVideoTime = 0;
             curClapOffsets = new double[nbVideos];
@@ -300,6 +302,7 @@ namespace Ralralin.Document_Forms.ViewForms
 
                 // Set our result apart
                 parentClapControl.ClapOffsets = new List<double>(cumSyncOffsets);
+                backupSyncOffsets = (double[])cumSyncOffsets.Clone();
 
                 // Apply them now
                 parentClapControl.ApplyClap();
@@ -317,6 +320,7 @@ namespace Ralralin.Document_Forms.ViewForms
         {
             if (mModified)
             {
+                System.Array.Copy(backupSyncOffsets, cumSyncOffsets, nbVideos);
                 parentClapControl.ClearFluxParcours();
 
                 // Disable the video clap changed handler... we are violently resetting the model
@@ -334,6 +338,7 @@ namespace Ralralin.Document_Forms.ViewForms
 
                 // Let the video force know....
                 parentClapControl.ClapChanged();
+                UpdateFromParent();
             }
 			this.Hide();
 		}
