@@ -222,7 +222,7 @@ namespace Ralralin.Documents.Gait
             }
 
             // only get events from foot of interest
-            footsonlyHSTS = footsHSTS.Where(hs => hs.First().Side == this.Side).First();
+            footsonlyHSTS = footsHSTS.Where(hs => hs.First().Side == this.Side).SelectMany(hs => hs).ToList();
 
             var returnvalue = footsonlyHSTS.Select(tseq => new TimeEvent()
             {
