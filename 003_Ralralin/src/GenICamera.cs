@@ -1338,11 +1338,12 @@ namespace Ralralin
         }
 
         /// <summary>
-        /// Empty and not virtual: an exception passed here is neither shown nor logged, so callers
-        /// that rely on it lose the error.
+        /// Not virtual: an exception passed here is written to the program log under
+        /// CameraExeptTitle.
         /// </summary>
         protected void ShowException(Exception excep)
         {
+            NLog.LogManager.GetCurrentClassLogger().Error(excep, CameraExeptTitle);
         }
 
 		public virtual unvell.D2DLib.D2DRect GetVideoRectangleInPanel()
