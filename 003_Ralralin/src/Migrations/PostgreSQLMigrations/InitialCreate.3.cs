@@ -635,7 +635,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                     countdown = table.Column<int>(nullable: false),
                     stepperMin = table.Column<int>(nullable: false),
                     stepperMax = table.Column<int>(nullable: false),
-                    DeviceId = table.Column<int>(nullable: false),
+                    DeviceId = table.Column<Guid>(nullable: false),
                     SensorId = table.Column<int>(nullable: false),
                     DrahtLoHi = table.Column<float>(nullable: false),
                     SagaTricep19 = table.Column<int>(nullable: false),
