@@ -177,9 +177,8 @@ namespace Ralralin
             {
                 lastIdx = idx1;
 
-                // When the first delimiter is not at index 0, the search for the second restarts
-                // at index 1, which returns that same first delimiter.
-                idx1 = idx1 == 0 ? idx1 : str.IndexOf(c, 1);
+                // The search for the second delimiter starts just after the first one.
+                idx1 = str.IndexOf(c, idx1 + 1);
             }
 
             return idx1;
@@ -208,8 +207,7 @@ namespace Ralralin
             {
                 idx1 = str.IndexOf(' ', i);
 
-                // Counts gaps between spaces, not words: "a b c" gives 2, and a string with no
-                // space gives 0.
+                // Counts gaps between spaces, not words; the returned value below counts words.
                 if (idx1 > i)
                     c++;
 
@@ -217,7 +215,7 @@ namespace Ralralin
                     break;
             }
 
-            return c;
+            return str.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length;
         }
     }
 }
