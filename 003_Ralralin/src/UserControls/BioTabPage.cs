@@ -414,7 +414,7 @@ namespace Ralralin.UserControls
                                     TabMenu = menu;
                                     continue;
                                 }
-                                TabMenu.Items.Add(menu.Name, null, (EventHandler)((obj, e) => (obj as ToolStripMenuItem).DropDown.Show()));
+                                TabMenu.Items.Add(new ToolStripMenuItem(menu.Name) { DropDown = menu });
                             }
                         }
                     }
@@ -647,7 +647,11 @@ namespace Ralralin.UserControls
                 {
                     foreach (var childControlRTV in ((LineVisualizerRTV)((CaptureHostUserControl)clonedControl).CaptureController.CaptureVisualizerRTV).childControlRTVs)
                     {
-                            Control childClonedControl = ((CaptureHostUserControl)clonedControl).CaptureController.CaptureVisualizerRTV.CloneOnDemand(childControlRTV.Location);
+                            RealtimeValueControl childClonedControl = childControlRTV is RealtimeScalarValue ? new RealtimeScalarValue() : new RealtimeValueControl();
+                            childClonedControl.SensorID = childControlRTV.SensorID;
+                            childClonedControl.Text = childControlRTV.Text;
+                            childClonedControl.Location = childControlRTV.Location;
+                            childClonedControl.Size = childControlRTV.Size;
                             childClonedControl.BackColor = Color.Transparent;
                             // Child clones are named after the form plus the sensor ID, so names
                             // are unique only while sensor IDs differ within one visualizer.
