@@ -12,8 +12,8 @@ namespace Ralralin.UserControls
     public class ControlsRowLayout : List<ControlLayout>
     {
         /// <summary>
-        /// 100 is the default height until a value is assigned. PutTo writes this height, but
-        /// LoadFrom never reads it back.
+        /// 100 is the default height until a value is assigned. PutTo writes this height and
+        /// LoadFrom reads it back.
         /// </summary>
         float xmlAttrib_Height = 100;
         public const string XmlElem_ControlsRowLayout = "ControlsRowLayout";
@@ -165,6 +165,8 @@ namespace Ralralin.UserControls
         {
             if (!reader.IsStartElement(XmlElem_ControlsRowLayout))
                 reader.ReadToDescendant(XmlElem_ControlsRowLayout);
+            if (float.TryParse(reader.GetAttribute("height"), out float height))
+                xmlAttrib_Height = height;
             reader.ReadStartElement(XmlElem_ControlsRowLayout);
             // This advances to the first control element inside the row. Without it the loop below
             // would start on whitespace or on the row's end tag.
