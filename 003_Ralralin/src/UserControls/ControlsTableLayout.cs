@@ -331,12 +331,13 @@ namespace Ralralin.UserControls
                                     addedColumnCount++;
                                 }
                             }
-                            // Each pass moves the cell one column right, until the columns added
-                            // have caught up with its position.
-                            while (cl.CellPosition.Column + addedColumnCount > 0)
+                            // Each pass moves the cell one column right, once per column spanned
+                            // by the inserted control.
+                            int shiftCount = 1 - controlLayout.ColumnSpan;
+                            while (shiftCount <= 0)
                             {
                                 cl.CellPosition = new TableLayoutPanelCellPosition(cl.CellPosition.Column + 1, cl.CellPosition.Row);
-                                addedColumnCount++;
+                                shiftCount++;
                             }
                         }
                         break;
@@ -345,9 +346,10 @@ namespace Ralralin.UserControls
                         foreach(ControlLayout cl in controlLayouts)
                         {
                             ControlsRowLayout list = this[cl.CellPosition.Row];
-                            // ColumnCount is re-read on every pass and grows as cells are added to
-                            // list, so the loop bound moves while the loop runs.
-                            while( cl.CellPosition.Column + cl.ColumnSpan + addedColumnCount <= this.ColumnCount+1)
+                            // ColumnCount grows as cells are added to list, so it is read once
+                            // before the loop to keep the bound fixed.
+                            int columnCount = this.ColumnCount;
+                            while( cl.CellPosition.Column + cl.ColumnSpan + addedColumnCount <= columnCount+1)
                             {
                                 ControlLayout newControlLayout = new ControlLayout(
                                                 controlLayout.Kind, controlLayout.Name,
