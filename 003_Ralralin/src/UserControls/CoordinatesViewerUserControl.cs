@@ -376,7 +376,7 @@ namespace Ralralin.UserControls
 			int nbPages = 1;
 			int headerHeight;
 
-			var g = PrintBtn.DropDownItems[0].GraphicsFromMemoryBtn(EventArgsExt.PrintPageSizeToDraw.Width, EventArgsExt.PrintPageSizeToDraw.Height);
+			var g = PrintBtn.GraphicsFromMemoryBtn(EventArgsExt.PrintPageSizeToDraw.Width, EventArgsExt.PrintPageSizeToDraw.Height);
 			headerHeight = Utils.TabStringHeightIfPrinted(g, BuildPrintDatas(), Utils.AppFonts.PrintingHeadersFont, Document.PrintColsSize(), ref pageWidth);
 
 			// 284 plus 14 is the fixed space reserved above the header before rows are added.
