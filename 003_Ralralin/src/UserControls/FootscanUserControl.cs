@@ -102,6 +102,9 @@ namespace Ralralin.UserControls
         }
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
         #endregion
 
@@ -338,7 +341,7 @@ namespace Ralralin.UserControls
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            return (true);
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         #endregion  // Events
