@@ -18,7 +18,7 @@ namespace Ralralin.UserControls
 		PictureBox pictureBox;
 		bool _mouseDown = false;
 		bool _cancel_mouseDown = false;
-		List<UndoCommand> _undo_cmds;
+		List<UndoCommand> _undo_cmds = new List<UndoCommand>();
         UndoManager _UndoMgr;
 		/// <summary>
 		/// Gets/sets whether the default image is being shown.
@@ -50,10 +50,7 @@ namespace Ralralin.UserControls
 		{
 			get
 			{
-                // Reading also overwrites the stored default with whatever the picture box shows
-                // now, so after a photo is set the getter returns that photo, not the image last
-                // assigned.
-                _default_img = pictureBox.Image;
+                // Returns the image last assigned as default, whatever the picture box shows now.
                 return _default_img;
 			}
 			set
@@ -87,6 +84,7 @@ namespace Ralralin.UserControls
                 if (value != null)
                 {
                     _undo_cmds.Add(new UndoCmd_SetPortrait(this, value));
+                    ImageIsDefault = false;
                 }
             }
         }
@@ -102,17 +100,18 @@ namespace Ralralin.UserControls
 			// captures the default as its previous photo.
 			ImageIsDefault = true;
             pictureBox.Image = _default_img;
+			RemoveUndoCommands();
 			if (image != null)
 			{
 				if (_undo_cmds == null)
 				{
 					throw new Exception("Programming error - toggle the checkbox");
 				}
-				_undo_cmds.Add(new UndoCmd_SetPortrait(this, new Bitmap(new MemoryStream(image))));
+				Image im = new Bitmap(new MemoryStream(image));
+				_undo_cmds.Add(new UndoCmd_SetPortrait(this, im));
+				pictureBox.Image = im;
+				ImageIsDefault = false;
 			}
-			// Any command added just above is dropped here too, so after this call the undo list
-			// is always a new empty list.
-			RemoveUndoCommands();
 		}
 
 		/// <summary>
@@ -122,10 +121,9 @@ namespace Ralralin.UserControls
 		public void SetImage(string fileName)
 		{
 			ImageIsDefault = false;
-			// Because InitImage always leaves the list empty, a file path is only recorded once
-			// something else has added a command; with an empty list the drop falls back to the
-			// default picture.
-			if (fileName.IsNullOrEmpty() || !_undo_cmds.Any())
+			// An empty path falls back to the default picture; otherwise the file is recorded
+			// as a command.
+			if (fileName.IsNullOrEmpty())
 			{
 				InitImage();
 			}
@@ -137,7 +135,9 @@ namespace Ralralin.UserControls
 				}
 				// new Bitmap keeps the file open for the life of the bitmap, and a missing or
 				// non-image path throws here.
-				_undo_cmds.Add(new UndoCmd_SetPortrait(this, new Bitmap(fileName)));
+				Image im = new Bitmap(fileName);
+				_undo_cmds.Add(new UndoCmd_SetPortrait(this, im));
+				pictureBox.Image = im;
 			}
 		}
 
@@ -168,6 +168,7 @@ namespace Ralralin.UserControls
 					throw new Exception("Programming error - toggle the checkbox");
 				}
 				_undo_cmds.Add(new UndoCmd_SetPortrait(this, im));
+				pictureBox.Image = im;
 			}
 		}
 
