@@ -137,7 +137,8 @@ namespace Ralralin.UserControls
 
         /// <summary>
         /// Scans forward until the closing MediaOrganization element or end of input; the reader is
-        /// left positioned on that end tag, so the caller must advance past it.
+        /// left positioned on that end tag (or on the element itself when it is self-closing), so the
+        /// caller must advance past it.
         /// </summary>
         public static void LoadFrom(XmlReader reader, List<(string Name, object Val)> additionalParameters)
         {
@@ -161,6 +162,7 @@ namespace Ralralin.UserControls
                     if (reader.NodeType == XmlNodeType.Element && reader.Name == XmlElem_MediaOrganization) inMediaOrganization = true;
                     if(inMediaOrganization)
                     {
+                        if (reader.IsEmptyElement) break;
                         // Once inside, the opening tag itself is consumed here so the check above
                         // never sees it as content.
                         reader.Read();
