@@ -618,7 +618,7 @@ namespace Ralralin.UserControls
                         }
                         else
                         {
-                            dr = DialogResult.No;
+                            dr = dialogResultWhenClose == DialogResult.Cancel ? DialogResult.Yes : DialogResult.No;
                         }
                     }
                 }
