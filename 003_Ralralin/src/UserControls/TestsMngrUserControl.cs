@@ -292,7 +292,7 @@ namespace Ralralin.UserControls
 					EditTestUC.CreateMode = true;
 					EditTestUC.FetchedTest = Test.ReadRecordFile(fileNames[0], patient);
 				}
-				else if (fileNames.Contains(tempDir) && dirLocal || !dirLocal)
+				else if (fileNames.All(f => f.Contains(tempDir)) && dirLocal || !dirLocal)
 				{
 					// getting test from .XML Files -> External
 					string ext = CStd.getExtension(fileNames[0]);
@@ -412,10 +412,10 @@ namespace Ralralin.UserControls
 				p1 = 0;
 			}
 
-			// "Persist Security Info" wins over "Password" when both are present: the text is cut
+			// When "Persist Security Info" comes before "Password" (or alone), the text is cut
 			// at the first ';' after it, which drops whatever follows, including a later Password
 			// key.
-			if (n1 != -1)
+			if (n1 != -1 && (n2 == -1 || n1 < n2))
 			{
 				n1 = connexion.IndexOf(";", n1, StringComparison.OrdinalIgnoreCase);
 				// Math.Max guards against a negative length when no ';' follows the key (IndexOf
@@ -424,7 +424,6 @@ namespace Ralralin.UserControls
 			}
 			else if (n2 != -1)
 			{
-				n2 = connexion.IndexOf(";", n2, StringComparison.OrdinalIgnoreCase);
 				connexion = connexion.Substring(p1, Math.Max(0, n2 - p1)) + "Password=??RalralinDB[]";
 			}
 			else
@@ -622,7 +621,10 @@ namespace Ralralin.UserControls
 					}
 					catch (Exception)
 					{
-						Debugger.Break();
+						if (Debugger.IsAttached)
+						{
+							Debugger.Break();
+						}
 					}
 				}
 			}
