@@ -65,11 +65,13 @@ namespace Ralralin.UserControls
         /// </summary>
         public override void Dispose()
         {
-            // Disposing throws while either photo copy is held, so the undo manager must never
-            // dispose a live command.
-            if (_newPhoto != null || _previousPhoto != null) { 
-                throw new Exception("Programming error: should not be destroyed."); 
-            }
+            // Release the photo copies held by this command.
+            _newPhoto?.Dispose();
+            _newPhoto = null;
+            _previousPhoto?.Dispose();
+            _previousPhoto = null;
+            _defaultPhoto?.Dispose();
+            _defaultPhoto = null;
         }
 
         /// <summary>
@@ -83,9 +85,8 @@ namespace Ralralin.UserControls
         public override void Undo()
         {
             _photoControl.SetImage(_previousPhoto);
-            // This runs after SetImage, which always sets ImageIsDefault to false, so the new
-            // photo becomes the default.
-            _photoControl.DefaultImage = _photoControl.ImageIsDefault ? _defaultPhoto : _newPhoto;
+            // This runs after SetImage and restores the default image recorded at construction.
+            _photoControl.DefaultImage = _defaultPhoto;
         }
 
         /// <summary>
