@@ -573,7 +573,7 @@ namespace Ralralin
 
                 if (!countriesTemp.Contains(region.EnglishName))
                 {
-                    if (region.DisplayName == "IN")
+                    if (region.TwoLetterISORegionName == "IN")
                     {
                         DefaultCountryIso2 = region.TwoLetterISORegionName;
                         DefaultCountryCountryAndIso2 = region.EnglishName; // USED in SWTabSBio.Validate
@@ -593,14 +593,14 @@ namespace Ralralin
         { 
             int size = iso2letterCode.Length;
 
-            if (size > 2)
+            if (size == 2)
             {
-                for (int i = 0; i < Countries.Count; i += 2)
+                for (int i = 0; i < CountriesIso2.Count; i++)
                 {
-                    string s = Countries[i];
+                    string s = CountriesIso2[i];
                     if (s == iso2letterCode)
                     {
-                        return Countries[i + 1];
+                        return new System.Globalization.RegionInfo(s).EnglishName;
                     }
                 }
             }
@@ -610,12 +610,12 @@ namespace Ralralin
 
         public static string GetCountryIso2(string country)
         {
-            for (int i = 0; i < CountriesIso2.Count; i += 2)
+            for (int i = 0; i < CountriesIso2.Count; i++)
             {
                 string s = CountriesIso2[i];
-                if (s == country)
+                if (new System.Globalization.RegionInfo(s).EnglishName == country)
                 {
-                    return CountriesIso2[i + 1];
+                    return s;
                 }
             }
 
@@ -734,6 +734,11 @@ namespace Ralralin
 						 + $"{seconds.ToString("00")}" 
 						 + "," + $"{(milliseconds * 100).ToString("00000")}";
 
+                case TimeFormat.MMSSxxx:
+                    return $"{(t.Hours * 60 + t.Minutes).ToString("00")}:"
+                         + $"{seconds.ToString("00")}"
+                         + "," + $"{milliseconds.ToString("000")}";
+
                 case TimeFormat.TotalSec:
                     return $"{t.TotalSeconds}";
             }
@@ -742,15 +747,16 @@ namespace Ralralin
 
         public static byte[] GetImage(string pictFileName)
         {
-            Image img = new Bitmap(pictFileName);
-
-            if (img != null)
+            using (Image img = new Bitmap(pictFileName))
             {
-                var stream = new MemoryStream();
+                if (img != null)
+                {
+                    var stream = new MemoryStream();
 
-                img.Save(stream, img.RawFormat);
+                    img.Save(stream, img.RawFormat);
 
-                return stream.ToArray();
+                    return stream.ToArray();
+                }
             }
             return null;
         }
