@@ -24,7 +24,7 @@ namespace Ralralin.Utility_classes
         public override void DrawAll(Rectangle rc, Graphics g)
         {
             // Width and height are taken before the rectangle is normalized below, so they keep
-            // their sign and the drawn edges run back toward the original corners.
+            // their sign.
             int width = rc.Right - rc.Left;
             int height = rc.Bottom - rc.Top;
 
@@ -65,11 +65,11 @@ namespace Ralralin.Utility_classes
                     rc.Height = -rc.Height;
                 }
                 DrawSelectionTrackers(rc, g);
-                // Each colored line starts at the normalized anchor but spans the signed width or
-                // height captured above.
-                g.DrawLine(aBluePen, anchorPt.X, anchorPt.Y, anchorPt.X + width, anchorPt.Y);
-                g.DrawLine(aMagentaPen, anchorPt.X + width, anchorPt.Y, anchorPt.X + width, anchorPt.Y + height);
-                g.DrawLine(aYellowPen, anchorPt.X, anchorPt.Y, anchorPt.X, anchorPt.Y + height);
+                // Each colored line starts at the normalized anchor and spans the normalized
+                // width or height.
+                g.DrawLine(aBluePen, anchorPt.X, anchorPt.Y, anchorPt.X + rc.Width, anchorPt.Y);
+                g.DrawLine(aMagentaPen, anchorPt.X + rc.Width, anchorPt.Y, anchorPt.X + rc.Width, anchorPt.Y + rc.Height);
+                g.DrawLine(aYellowPen, anchorPt.X, anchorPt.Y, anchorPt.X, anchorPt.Y + rc.Height);
             }
 
             // Runs even when the object is not selected, so hit testing follows the latest
