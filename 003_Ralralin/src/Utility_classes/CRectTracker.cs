@@ -177,6 +177,11 @@ namespace Ralralin.Utility_classes
                 hCursor = Cursors.SizeWE;
                 enResult = RESIZE_BOX.CENTER_LEFT;
             }
+            else if ((pt.X >= m_CenterRight.Left) && (pt.X <= m_CenterRight.Right) && (pt.Y >= m_CenterRight.Top) && (pt.Y <= m_CenterRight.Bottom))
+            {
+                hCursor = Cursors.SizeWE;
+                enResult = RESIZE_BOX.RIGHT;
+            }
             else if ((pt.X >= m_BottomLeft.Left) && (pt.X <= m_BottomLeft.Right) && (pt.Y >= m_BottomLeft.Top) && (pt.Y <= m_BottomLeft.Bottom))
             {
                 hCursor = Cursors.SizeNESW;
