@@ -198,7 +198,7 @@ namespace Ralralin.Utility_classes
             base.OnClick(e);
             // Hit tests follow the same order and offsets as OnPaint; changing one without the
             // other desynchronises clicks from drawing.
-            if (SetColorIndex(new Rectangle(3, 3, 22, 22), PointToClient(MousePosition), -1))
+            if (SetColorIndex(new Rectangle(3, 3, 112, 20), PointToClient(MousePosition), -1))
             {
                 Debug.WriteLine("OnClick Button");
                 return;
