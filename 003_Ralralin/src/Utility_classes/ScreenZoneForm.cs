@@ -65,6 +65,7 @@ namespace Ralralin.Utility_classes
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
         #endregion
 
@@ -117,7 +118,7 @@ namespace Ralralin.Utility_classes
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(CreateParams);
+                return base.CreateParams;
             }
         }
 
