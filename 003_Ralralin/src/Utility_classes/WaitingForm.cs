@@ -6,6 +6,7 @@ namespace Ralralin.Utility_classes
     public partial class WaitingForm : Form
     {
         private WaitForActionDlg waitForActionCallback;
+        private bool actionStarted;
 
         public WaitingForm()
         {
@@ -70,6 +71,9 @@ namespace Ralralin.Utility_classes
 
             // The callback runs on the UI thread, so the form stays unrepainted until it returns.
             base.OnActivated(e);
+            if (actionStarted)
+                return;
+            actionStarted = true;
             try {
                 if (waitForActionCallback != null)
                     waitForActionCallback(this);
