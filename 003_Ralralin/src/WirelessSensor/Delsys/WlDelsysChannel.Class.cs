@@ -165,8 +165,8 @@ namespace Ralralin.WirelessSensor.Delsys
                 // that lock FBdata are not excluded here.
                 lock (recordedData)
                 {
-                    // While recording, a lost packet goes to the recorded list only; the ring
-                    // keeps its last values and FBDataIdx does not move.
+                    // While recording, a lost packet goes to the recorded list and to the ring
+                    // as NaN, and FBDataIdx moves by one.
                     if (channelData.Count == 0)
                     {
                         recordedLost = true;
@@ -175,6 +175,9 @@ namespace Ralralin.WirelessSensor.Delsys
                         // The null check here is not repeated on the non-lost path, which always
                         // adds to recordedLostFlags.
                         if (recordedLostFlags != null) recordedLostFlags.Add(true);
+                        idx = FBDataIdx++;
+                        FBdata[idx % FBdataLength] = Double.NaN;
+                        FBlostFlags[idx % FBdataLength] = true;
                     }
                     else
                     {
@@ -251,9 +254,8 @@ namespace Ralralin.WirelessSensor.Delsys
         public override bool GetFBData(int beforeIndex, int indexOffset, out double value)
         {
             // beforeIndex counts back from the newest write: with FBDataIdx 1005, before 5, offset
-            // 0 gives slot 0. The result is negative if beforeIndex exceeds FBDataIdx +
-            // indexOffset.
-            int idx = (FBDataIdx - beforeIndex + indexOffset) % FBdataLength;
+            // 0 gives slot 0. A negative difference wraps to the end of the ring.
+            int idx = ((FBDataIdx - beforeIndex + indexOffset) % FBdataLength + FBdataLength) % FBdataLength;
             value = FBdata[idx];
             return !FBlostFlags[idx];
         }
