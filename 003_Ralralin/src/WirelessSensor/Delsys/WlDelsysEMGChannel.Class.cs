@@ -132,6 +132,7 @@ namespace Ralralin.WirelessSensor.Delsys
                 // Modified is called before the field changes, so it still sees the old mode.
                 Modified();
                 emgMode = value;
+                UpdateScales(emgMode);
             }
         }
 
