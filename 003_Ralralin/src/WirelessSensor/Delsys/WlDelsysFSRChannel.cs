@@ -61,9 +61,11 @@ namespace Ralralin.WirelessSensor.Delsys
 
         public override WlChannel Copy()
         {
-            // Only a blank instance is returned; settings reach it through the Copy(WlChannel,
+            // A new instance is created and its settings are filled through the Copy(WlChannel,
             // ...) overload.
-            return new WlDelsysFSRChannel();
+            WlDelsysFSRChannel newChannel = new WlDelsysFSRChannel();
+            newChannel.Copy(this);
+            return newChannel;
         }
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
