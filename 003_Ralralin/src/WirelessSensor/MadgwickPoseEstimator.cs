@@ -56,6 +56,10 @@ namespace Ralralin.WirelessSensor
             // be set before the first call or this throws.
             var sampleInterval = 1.0 / Sensor.SampleRate;
             float normAccel =  (float)Math.Sqrt((accelero[0] * accelero[0]) + (accelero[1] * accelero[1]) + (accelero[2] * accelero[2]));
+            if (normAccel == 0)
+            {
+                return Qest;
+            }
 
             // Products are narrowed to float, so terms built from them carry single precision even
             // though the quaternion is double.
@@ -75,10 +79,10 @@ namespace Ralralin.WirelessSensor
             double q0 = Qest.W; double q1 = Qest.X; double q2 = Qest.Y; double q3 = Qest.Z;
 
             // Acceleration is rotated back by the current estimate and scaled to unit length; a
-            // zero reading gives a zero-length vector to normalise.
+            // zero reading has already returned above.
             VectorD measAccelNorm = new VectorD(accelero).RotateInverse(Qest).Normalized;
             
-            VectorD measMagnNorm = new VectorD(magneto[0], magneto[1], magneto[2]);
+            VectorD measMagnNorm = new VectorD(magneto[0], magneto[1], magneto[2]).Normalized;
             
             // Adding the Z axis makes et zero when the rotated acceleration points straight down.
             VectorD et = measAccelNorm + VectorD.Zaxis;
@@ -127,10 +131,10 @@ namespace Ralralin.WirelessSensor
             double qDot4 = 0.5 * (-q2 * gx + q1 * gy + q0 * gz);
 
             
-            VectorD orPrio1 = (dell1Ds * hRotNorm.Z + dell2Ds * hRotNorm.X + dell3Ds * (accelero[0] - estAccelNorm.X) + dell4Ds * (accelero[1] - estAccelNorm.Y) + centralDell *  measMagnNorm.Z +dell1Tb*measAccelNorm2.X + dell2Tb*measAccelNorm2.Y
+            VectorD orPrio1 = (dell1Ds * hRotNorm.Z + dell2Ds * hRotNorm.X + dell3Ds * (measAccelNorm2.X - estAccelNorm.X) + dell4Ds * (measAccelNorm2.Y - estAccelNorm.Y) + centralDell *  measMagnNorm.Z +dell1Tb*measAccelNorm2.X + dell2Tb*measAccelNorm2.Y
                             +dell3Tb*measMagnNorm.X +dell4Tb*measMagnNorm.Y);
 
-            VectorD orPrio2 = (dell1OfdCt *( measAccelNorm2.Z -estAccelNorm.Z) +dell2OfdTb *  (accelero[2] - estAccelNorm.Z) + dell3OfdCt * (accelero[0] - estAccelNorm.X) + dell4OfdTb* (accelero[1] - estAccelNorm.Y) +centralDell* (accelero[2] - estAccelNorm.Z)); 
+            VectorD orPrio2 = (dell1OfdCt *( measAccelNorm2.Z -estAccelNorm.Z) +dell2OfdTb *  (measAccelNorm2.Z - estAccelNorm.Z) + dell3OfdCt * (measAccelNorm2.X - estAccelNorm.X) + dell4OfdTb* (measAccelNorm2.Y - estAccelNorm.Y) +centralDell* (measAccelNorm2.Z - estAccelNorm.Z)); 
             // The two vector sums make the vector part of a quaternion, which is then scaled to unit
             // length; if all four components are zero the division yields NaN.
             QuaternionD orD = new QuaternionD(0.0, orPrio1 + orPrio2);
