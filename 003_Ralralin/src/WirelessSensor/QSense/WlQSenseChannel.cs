@@ -77,6 +77,8 @@ namespace Ralralin.WirelessSensor.QSense
             // Fixed at construction because the field is readonly; only the coarse and fine
             // acquisition time channels count as time channels.
             isTimeChannel = (channelType == WlChannelTypes.ACQUI_TIME_COARSE || channelType == WlChannelTypes.ACQUI_TIME_FINE);
+            FBdata = new float[FBdataLength];
+            FBlostFlags = new bool[FBdataLength];
         }
         protected override void Init()
         {
