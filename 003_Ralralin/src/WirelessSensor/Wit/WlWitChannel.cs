@@ -191,8 +191,9 @@ namespace Ralralin.WirelessSensor.Wit
             base.PutTo(writer);
             // The layout is an Int32 count followed by that many Singles. GetFrom reads it back in
             // the same order.
-            writer.Write(recordedData.Count);
-            for (int i = 0; i < recordedData.Count; i++)
+            int count = recordedData == null ? 0 : recordedData.Count;
+            writer.Write(count);
+            for (int i = 0; i < count; i++)
             {
                 writer.Write(recordedData[i]);
             }
