@@ -90,7 +90,7 @@ namespace Ralralin.WirelessSensor
 			button1.Size = new Size(160, 30);
 			button1.TabIndex = 2;
 			button1.Text = "Ignore Error";
-			button1.Click += btnFreeDongles_Click;
+			button1.Click += (s, e) => { if (!Modal) Close(); };  // Ignore error.
 			listBox.BorderStyle = BorderStyle.FixedSingle;
 			listBox.Enabled = false;
 			listBox.Font = new Font("Microsoft Sans Serif", 10f, FontStyle.Regular, GraphicsUnit.Point, 0);
