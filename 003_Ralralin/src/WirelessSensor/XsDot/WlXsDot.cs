@@ -28,7 +28,7 @@ namespace Ralralin.WirelessSensor.XsDot
         private int packetCnt = 0;
         private List<XsDotDevice> xsDotDevices = new List<XsDotDevice>();
         private List<XsDotUsbDevice> xsDotUsbDevices = new List<XsDotUsbDevice>();
-        private bool exportDone = false;
+        private bool exportDone = true;
         private int nodeCnt = 0;
         private int lastPos = -1;
         private uint maxBuffSec;
@@ -69,7 +69,7 @@ namespace Ralralin.WirelessSensor.XsDot
 
         public static XsDotConnectionManager ConnectionManager { get; private set; }
         public bool ErrorReceived { get; private set; } = false;
-        public bool ExportDone { get; private set; } = true;
+        public bool ExportDone { get => exportDone; private set => exportDone = value; }
         public bool UpdateDone { get; set; } = false; 
         public bool RecordingStopped { get; set; } = false;
         public int PacketsReceived { get; private set; } = 0;
@@ -198,13 +198,14 @@ namespace Ralralin.WirelessSensor.XsDot
         }
 
         /// <summary>
-        /// Destructs the SDK manager and clears both static references. It is safe to call when no
-        /// manager exists.
+        /// Unregisters this object, destructs the SDK manager and clears both static references.
+        /// It is safe to call when no manager exists.
         /// </summary>
         private void close()
         {
             if (manager != null)
             {
+                manager.removeCallbackHandler(this);
                 manager.destruct();
             }
             manager = null;
@@ -231,13 +232,12 @@ namespace Ralralin.WirelessSensor.XsDot
         }
 
         /// <summary>
-        /// Turns off advertisement scanning and unregisters this object, so later SDK callbacks no
-        /// longer reach it.
+        /// Turns off advertisement scanning. This object stays registered, so live data and state
+        /// callbacks still reach it.
         /// </summary>
         private void stopScan()
         {
             manager.disableDeviceDetection();
-            manager.removeCallbackHandler(this);
         }
 
 
@@ -678,15 +678,16 @@ namespace Ralralin.WirelessSensor.XsDot
             // Advertisements that arrive after scanning stops are ignored.
             if (!scan) return;
 
-            // Starts at 1, so the scan stops once matching advertisements plus one reach the
-            // expected count. For example, with 3 expected sensors, 2 matches stop it.
-            nodeCnt = 1;
+            // Counts the expected sensors seen in this or earlier advertisements, so the scan
+            // stops once every expected sensor has been seen.
+            nodeCnt = 0;
 
             foreach (WlSensor sensor in theSensors)
             {
                 if (nodeCnt >= theSensors.Count)
                     break;
-                if (String.Compare(portInfo.getBluetoothAddress().toStdString(), sensor.SensorID, true) == 0)
+                if (String.Compare(portInfo.getBluetoothAddress().toStdString(), sensor.SensorID, true) == 0 ||
+                    portInfoArray.get().Any(info => String.Compare(info.getBluetoothAddress().toStdString(), sensor.SensorID, true) == 0))
                     nodeCnt++;
             }
 
