@@ -85,8 +85,7 @@ namespace Ralralin.WirelessSensor.Yost
 
         /// <summary>
         /// Holds partial packets across DataReceived calls. Each read is copied in at
-        /// ReceiveBufferIdx without a bounds check, so the unparsed backlog plus one read must fit
-        /// in 4096 bytes.
+        /// ReceiveBufferIdx and is limited to the space left after the unparsed backlog.
         /// </summary>
         public byte[] ReceiveBuffer { get; set; }
 
@@ -406,7 +405,7 @@ namespace Ralralin.WirelessSensor.Yost
             SerialPort port = serialPort;
             // Reads only what is available now. The rest of a partial packet stays in
             // ReceiveBuffer until later events complete it.
-            int bytesRead = port.BytesToRead;
+            int bytesRead = Math.Min(port.BytesToRead, this.ReceiveBuffer.Length - ReceiveBufferIdx);
             byte[] buffer = new byte[bytesRead];
             port.Read(buffer, 0, bytesRead);
             Buffer.BlockCopy(buffer, 0, this.ReceiveBuffer, ReceiveBufferIdx, bytesRead);
