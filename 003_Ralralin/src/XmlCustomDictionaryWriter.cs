@@ -301,7 +301,7 @@ namespace Ralralin
             XmlDictionaryString xmlDictionaryString;
             // An empty string writes nothing at all, so an element still open stays without a text
             // node.
-            if (text.Length != 0)
+            if (!string.IsNullOrEmpty(text))
             {
                 if (dictionary.TryLookup(text, out xmlDictionaryString))
                     writer.WriteString(xmlDictionaryString.Value);
@@ -453,8 +453,8 @@ namespace Ralralin
         public override void WriteValue(string value)
         {
             XmlDictionaryString xmlDictionaryString;
-            // A null value reaches TryLookup with no check here.
-            if (dictionary.TryLookup(value, out xmlDictionaryString))
+            // A null value skips the lookup and goes straight to the inner writer.
+            if (value != null && dictionary.TryLookup(value, out xmlDictionaryString))
                 writer.WriteString(xmlDictionaryString.Value);
             else
                 writer.WriteValue(value);
