@@ -893,6 +893,7 @@ namespace Ralralin
         public static void LoadPrintSettings(XmlReader reader, out string printerName, out PageSettings pageSettings)
         {
             bool blReadComplete = false;
+            bool contentRead = false;
             string strRead = "";
 
             Dictionary<string, bool> isOrientationLandscape = new Dictionary<string, bool>();
@@ -923,7 +924,10 @@ namespace Ralralin
 
             while (!blReadComplete)
             {
-                if (!reader.Read()) break;
+                if (contentRead) reader.MoveToContent();
+                else if (!reader.Read()) break;
+                XmlNodeType nodeType = reader.NodeType;
+                string nodeName = reader.Name;
                 // The name is updated on end tags too, so closing a known element such as
                 // FlushPrintSettings also matches a case.
                 if (reader.NodeType == XmlNodeType.EndElement) strRead = reader.Name;
@@ -934,8 +938,8 @@ namespace Ralralin
                     case ("Document1"):
                         break;
                     case ("Orientation1"):
-                        // ReadElementContent moves the reader past the element, so the next Read
-                        // skips the node that follows it.
+                        // ReadElementContent moves the reader past the element, onto the node that
+                        // follows it, which is handled next without a further Read.
                         isOrientationLandscape["Document1"] = reader.ReadElementContentAsBoolean();
                         break;
                     case ("TopMargin1"):
@@ -1012,11 +1016,17 @@ namespace Ralralin
                             blReadComplete = true;
                         break;
                 }
+                contentRead = reader.NodeType != nodeType || reader.Name != nodeName;
             }
 
-            // The values read above are collected but never used here, and a new PageSettings is
-            // returned.
+            // The values read for Document1 are applied to a new PageSettings; the paper size is
+            // set only when both dimensions were read.
             pageSettings = new PageSettings();
+            pageSettings.Landscape = isOrientationLandscape["Document1"];
+            pageSettings.Margins = new Margins(LeftMargin["Document1"], RightMargin["Document1"],
+                TopMargin["Document1"], BottomMargin["Document1"]);
+            if (Width["Document1"] > 0 && Height["Document1"] > 0)
+                pageSettings.PaperSize = new PaperSize("Custom", Width["Document1"], Height["Document1"]);
         }
 
         /// <summary>
@@ -1027,10 +1037,20 @@ namespace Ralralin
         /// <param name="pageSettings">Réglages des pages</param>
         public static void SavePrintSettings(XmlWriter writer, string printerName, PageSettings pageSettings)
         {
-            // Both strings are written as plain text into the current element, one after the
-            // other, with no separator and no element names.
-            writer.WriteString(printerName);
-            writer.WriteString(pageSettings.ToString());
+            // The printer name and the page values are written as the elements LoadPrintSettings
+            // reads, the page values under Document1, followed by a non-empty FlushPrintSettings.
+            writer.WriteElementString("PrinterName", printerName);
+            writer.WriteStartElement("Document1");
+            writer.WriteElementString("Orientation1", XmlConvert.ToString(pageSettings.Landscape));
+            writer.WriteElementString("TopMargin1", XmlConvert.ToString(pageSettings.Margins.Top));
+            writer.WriteElementString("BottomMargin1", XmlConvert.ToString(pageSettings.Margins.Bottom));
+            writer.WriteElementString("LeftMargin1", XmlConvert.ToString(pageSettings.Margins.Left));
+            writer.WriteElementString("RightMargin1", XmlConvert.ToString(pageSettings.Margins.Right));
+            writer.WriteElementString("Height1", XmlConvert.ToString(pageSettings.PaperSize.Height));
+            writer.WriteElementString("Width1", XmlConvert.ToString(pageSettings.PaperSize.Width));
+            writer.WriteEndElement();
+            writer.WriteStartElement("FlushPrintSettings");
+            writer.WriteFullEndElement();
         }
         #endregion
     }
