@@ -226,6 +226,28 @@ namespace VELDENOR
 					a[j][i] = sum / p[j];
 				}
 			}
+
+			// form the inverse of A as transpose( inv(L) ) * inv(L), filling both triangles
+			for ( int i = 0; i < n; i++ )
+			{
+				for ( int j = i + 1; j < n; j++ )
+				{
+					double	sum = 0;
+					for ( int k = j; k < n; k++ )
+						sum += a[k][i] * a[k][j];
+
+					a[i][j] = sum;
+				}
+
+				double	diag = 0;
+				for ( int k = i; k < n; k++ )
+					diag += a[k][i] * a[k][i];
+
+				a[i][i] = diag;
+
+				for ( int j = i + 1; j < n; j++ )
+					a[j][i] = a[i][j];
+			}
 		}
 
 	}
