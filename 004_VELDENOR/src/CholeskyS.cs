@@ -221,6 +221,29 @@ namespace VELDENOR
 					a[j][i] = sum / p[j];
 				}
 			}
+
+			// combine inverse of L with its transpose into the symmetric inverse
+			float[] d = new float[n];
+			for ( int i = 0; i < n; i++ )
+			{
+				for ( int j = i; j < n; j++ )
+				{
+					float	sum = 0;
+					for ( int k = j; k < n; k++ )
+						sum += a[k][i] * a[k][j];
+
+					if ( i == j )
+						d[i] = sum;
+					else
+						a[i][j] = sum;
+				}
+			}
+			for ( int i = 0; i < n; i++ )
+			{
+				a[i][i] = d[i];
+				for ( int j = i + 1; j < n; j++ )
+					a[j][i] = a[i][j];
+			}
 		}
 
 	}
