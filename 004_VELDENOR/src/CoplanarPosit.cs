@@ -449,11 +449,11 @@ namespace VELDENOR
 		double	mgv2;
 		double	mgk;
 
-		// When mgu1 is zero the angle is ±pi/2 and is halved below; the angle is halved through
+		// When mgu1 is zero the angle is ±pi/2 and is halved here; the angle is halved through
 		// its sign.
 		if ( mgu1 == 0 )
 		{
-			mgv2 = -Math.PI / 2 * Math.Sign(mgu2);
+			mgv2 = -Math.PI / 2 * Math.Sign(mgu2) / 2;
 			mgk = Math.Abs( 2 * mgu2 );
 		}
 		else
