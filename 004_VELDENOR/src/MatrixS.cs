@@ -771,6 +771,12 @@ namespace VELDENOR
         ///<summary>Transposes this MatrixS</summary>
         public void Transpose()
         {
+            if (rows != columns)
+            {
+                MatrixS t = Transpose2();
+                A = t.A; rows = t.rows; columns = t.columns;
+                return;
+            }
             for (int i = 0; i < rows; ++i)
                 for (int j = i + 1; j < columns; ++j)
                 {
@@ -1481,18 +1487,27 @@ namespace VELDENOR
         {
             QuaternionS q = new QuaternionS();
             // this computation changes depending on which is the biggest value in the matrix
-            float m0 = Math.Abs(A[0][0]);
-            float m1 = Math.Abs(A[1][1]);
-            float m2 = Math.Abs(A[2][2]);
-            // The branch follows the largest diagonal magnitude so that s is built from the
-            // biggest term and stays well away from zero, which keeps the divisions stable. q[0]
-            // holds the scalar part, and q[1..3] hold x, y, z.
-            if (m0 > m1 && m0 > m2)
+            float m0 = A[0][0];
+            float m1 = A[1][1];
+            float m2 = A[2][2];
+            // The branch follows the positive trace or else the largest diagonal term so that s is
+            // built from the biggest term and stays well away from zero, which keeps the divisions
+            // stable. q[0] holds the scalar part, and q[1..3] hold x, y, z.
+            float tr = m0 + m1 + m2;
+            if (tr > 0)
+            {
+                float s = (float)(2 * Math.Sqrt(1 + tr));
+                q[0] = s * 0.25f;
+                q[1] = (A[2][1] - A[1][2]) / s;
+                q[2] = (A[0][2] - A[2][0]) / s;
+                q[3] = (A[1][0] - A[0][1]) / s;
+            }
+            else if (m0 > m1 && m0 > m2)
             {
                 // s equals 4 times the x component. For a rotation of pi about x, the diagonal is
                 // (1, -1, -1), giving s = 2*sqrt(4) = 4 and q[1] = 1.
                 float s = (float)(2 * Math.Sqrt(1 + A[0][0] - A[1][1] - A[2][2]));
-                q[0] = (A[1][2] - A[2][1]) / s;
+                q[0] = (A[2][1] - A[1][2]) / s;
                 q[1] = s * 0.25f;
                 q[2] = (A[0][1] + A[1][0]) / s;
                 q[3] = (A[0][2] + A[2][0]) / s;
@@ -1508,7 +1523,7 @@ namespace VELDENOR
             else
             {
                 float s = (float)(2 * Math.Sqrt(1 + A[2][2] - A[0][0] - A[1][1]));
-                q[0] = (A[0][1] - A[1][0]) / s;
+                q[0] = (A[1][0] - A[0][1]) / s;
                 q[1] = (A[0][2] + A[2][0]) / s;
                 q[2] = (A[1][2] + A[2][1]) / s;
                 q[3] = s * 0.25f;
