@@ -642,9 +642,11 @@ namespace VELDENOR
 		public QuaternionD Slerp( QuaternionD q, double u )
 		{
 			// Acos needs the dot product in [-1, 1], so both inputs should be unit quaternions.
-			// When the inputs are equal, omega is 0 and the division by Sin(omega) yields NaN. A
+			// When the inputs are equal, omega is 0 and a linear blend is returned instead. A
 			// negative dot product is not flipped, so the blend can take the longer arc.
-			double omega = Math.Acos( this.Dot( q, 0 ) );
+			double omega = Math.Acos( Math.Min( 1.0, Math.Max( -1.0, this.Dot( q, 0 ) ) ) );
+			if( Math.Sin( omega ) == 0 )
+				return ( ( 1 - u ) * this ) + ( u * q );
 			return ( ( Math.Sin( ( 1 - u ) * omega ) / Math.Sin( omega ) ) * ( this ) )
 				   + ( ( Math.Sin( u * omega ) / Math.Sin( omega ) ) * ( q ) );
 		} // Slerp()
