@@ -663,9 +663,10 @@ namespace VELDENOR
         public QuaternionS Slerp(QuaternionS q, double u)
         {
             // Dot is expected to be within [-1,1], so both quaternions should be unit length. When
-            // they are equal, alpha is 0, Sin(alpha) is 0 and the result is NaN. There is no flip
+            // they are equal, alpha is 0 and the two ends are blended linearly instead. There is no flip
             // to the shorter arc when Dot is negative.
-            var alpha = (float) Math.Acos(Dot(q));
+            var alpha = (float) Math.Acos(Math.Min(Dot(q), 1.0));
+            if (alpha == 0) return (float) (1 - u) * this + (float) u * q;
 
             return (float) (Math.Sin((1 - u) * alpha) / Math.Sin(alpha)) * this +
                    (float) (Math.Sin(u * alpha) / Math.Sin(alpha)) * q;
