@@ -1489,11 +1489,10 @@ namespace VELDENOR
                 writer.WriteValue(V);
             else
             {
-                // The N format adds group separators and rounds to the format's decimal count, so
-                // precision is lost, and ReadFrom may not parse the text back.
-                writer.WriteValue(V[0].ToString("N", format));
+                // The R format keeps full precision and adds no group separators.
+                writer.WriteValue(V[0].ToString("R", format));
                 for (var i = 1; i < V.Length; i++)
-                    writer.WriteValue(" " + V[i].ToString("N", format));
+                    writer.WriteValue(" " + V[i].ToString("R", format));
             }
 
             writer.WriteEndElement();
