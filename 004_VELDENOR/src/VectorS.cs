@@ -534,9 +534,8 @@ namespace VELDENOR
 		/// </summary>
 		public VectorS LeftMultiply(MatrixS matrix)
 		{
-			// The result has this vector's length, not matrix.Rows, so a matrix with more rows
-			// than that overruns it.
-			VectorS result = new VectorS(Dim);
+			// The result has matrix.Rows elements, one for each row of the matrix.
+			VectorS result = new VectorS(matrix.Rows);
 			LeftMultiply(matrix, result);
 			return result;
 		}
@@ -560,8 +559,8 @@ namespace VELDENOR
 		/// </summary>
 		public VectorS RightMultiply(MatrixS matrix)
 		{
-			// The result has this vector's length, so matrix.Columns must not be larger.
-			VectorS result = new VectorS(Dim);
+			// The result has matrix.Columns elements, one for each column of the matrix.
+			VectorS result = new VectorS(matrix.Columns);
 			RightMultiply(matrix, result);
 			return result;
 		}
