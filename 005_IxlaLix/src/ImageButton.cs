@@ -224,8 +224,11 @@ namespace IxlaLix
 						g.FillRectangle(DisabledBackBrush, 0, 0, bmp_new.Width, bmp_new.Height);
 						g.DrawImage(bmp_temp, 0, 0, bmp_new.Width, bmp_new.Height);
 						g.Dispose();
+						bmp_temp.Dispose();
+						tempImage.Dispose();
 						tempImage = bmp_new;
 						ControlPaint.DrawImageDisabled(pe.Graphics, tempImage, 0, 0, BackColor);
+						bmp_new.Dispose();
 					}
 					else
 					{
