@@ -223,16 +223,19 @@ namespace IxlaLix
                     {
                         Image desImg = (Image)this.Image.Clone();
                         Bitmap srcBitmap = new Bitmap(desImg);
+                        desImg.Dispose();
                         Bitmap desBitmap = new Bitmap(this.Width , this.Height , System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         System.Drawing.Graphics graph = System.Drawing.Graphics.FromImage(desBitmap);
                         graph.InterpolationMode = InterpolationMode.HighQualityBicubic;
                         graph.FillRectangle(DisabledBackBrush , 0 , 0 , desBitmap.Width , desBitmap.Height);
                         graph.DrawImage(srcBitmap, 0 , 0 , desBitmap.Width , desBitmap.Height);
                         graph.Dispose();
+                        srcBitmap.Dispose();
                         desImg = desBitmap;
                         // The disabled picture is always drawn from the top-left corner, whatever
                         // the SizeMode.
                         ControlPaint.DrawImageDisabled(pe.Graphics, desImg, 0, 0, this.BackColor);
+                        desImg.Dispose();
                     }
                     else
                     {
