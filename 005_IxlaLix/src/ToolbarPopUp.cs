@@ -29,6 +29,7 @@ namespace IxlaLix
             this.ClientSize = muscleSelector.Size;
             muscleSelector.MouseLeave += MuscleSelector_MouseLeave;
 
+            this.StartPosition = FormStartPosition.Manual;
             CenterToScreen();
             var scr = Screen.FromPoint(pt);
 
