@@ -27,6 +27,7 @@ namespace IxlaLix
         /// tracked at a time.
         /// </summary>
         private static ValueForm lastValueForm;
+        private static readonly object createLock = new object();
 
 
         private ValueForm()
@@ -92,11 +93,15 @@ namespace IxlaLix
         {
             // The form is built and pumped on its own thread, and the caller polls until that
             // thread publishes it.
-            Thread t = new Thread(new ThreadStart(DoShowValueForm));
-            t.Start();
-            Thread.Sleep(10);
-            while (!t.IsAlive || lastValueForm == null) Thread.Sleep(10);
-            return lastValueForm;
+            lock (createLock)
+            {
+                Thread t = new Thread(new ThreadStart(DoShowValueForm));
+                t.Start();
+                Thread.Sleep(10);
+                ValueForm vF = null;
+                while (!t.IsAlive || (vF = lastValueForm) == null || vF.valueFormDisplayerThread != t) Thread.Sleep(10);
+                return vF;
+            }
         }
 
         private static void DoShowValueForm()
@@ -112,7 +117,7 @@ namespace IxlaLix
                     vF.Close();
                     vF.Dispose();
                     // Clearing this makes the next CreateAndShow wait for its own form.
-                    lastValueForm = null;
+                    Interlocked.CompareExchange(ref lastValueForm, null, vF);
                 }
             }
             catch { }
@@ -127,11 +132,15 @@ namespace IxlaLix
         /// <returns>the newly created and shown ValueForm</returns>
         public static ValueForm CreateAndShow(Color backColor , Color foreColor , double opacity = 1.0)
         {
-            Thread t = new Thread(new ParameterizedThreadStart(DoShowValueForm));
-            t.Start(new object[] { backColor , foreColor , opacity });
-            Thread.Sleep(10);
-            while (!t.IsAlive || lastValueForm == null) Thread.Sleep(10);
-            return lastValueForm;
+            lock (createLock)
+            {
+                Thread t = new Thread(new ParameterizedThreadStart(DoShowValueForm));
+                t.Start(new object[] { backColor , foreColor , opacity });
+                Thread.Sleep(10);
+                ValueForm vF = null;
+                while (!t.IsAlive || (vF = lastValueForm) == null || vF.valueFormDisplayerThread != t) Thread.Sleep(10);
+                return vF;
+            }
         }
 
         private static void DoShowValueForm(object parameters)
@@ -150,7 +159,7 @@ namespace IxlaLix
                     while (!vF.CloseRequested) Application.DoEvents();
                     vF.Close();
                     vF.Dispose();
-                    lastValueForm = null;
+                    Interlocked.CompareExchange(ref lastValueForm, null, vF);
                 }
             }
             catch { }
@@ -165,6 +174,7 @@ namespace IxlaLix
         {
             set
             {
+                if (InvokeRequired) { Invoke(new Action(() => valueLabel.Text = value)); return; }
                 valueLabel.Text = value;
             }
         }
@@ -189,6 +199,7 @@ namespace IxlaLix
         public void SizeFor(string text)
         {
             if (valueLabel == null) return;
+            if (InvokeRequired) { Invoke(new Action<string>(SizeFor), text); return; }
             using (Graphics g = valueLabel.CreateGraphics())
             {
                 SizeF textSize = g.MeasureString(text , valueLabel.Font);
@@ -205,6 +216,7 @@ namespace IxlaLix
         /// <param name="nearScreenLoc">mouse location</param>
         public void SetOptimalLocation(Point nearScreenLoc)
         {
+            if (InvokeRequired) { Invoke(new SetLocationDlg(SetOptimalLocation), nearScreenLoc); return; }
             // location near screenLoc
             Point valueFormLocation = new Point(nearScreenLoc.X , nearScreenLoc.Y +(Cursor.Current.Size.Height >> 1) + 5);
             // which screen am I in ?
