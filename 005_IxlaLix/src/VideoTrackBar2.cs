@@ -430,7 +430,7 @@ namespace IxlaLix
         {
             if (NewCursorValue!=null)
             {
-                CursorEventArgs e = new CursorEventArgs((float)currCursorValue);
+                CursorEventArgs e = new CursorEventArgs((float)currCursorValue, cursorState);
                 NewCursorValue(this,e);
                 return e.Processed;
             }
@@ -1145,19 +1145,16 @@ namespace IxlaLix
 		// returns false if difference between mouseValue and currValue is within half a step
 		private bool GetFiniteMouseValue(ref long mouseValue,long currValue)
 		{
-			long halfCursorStep = cursorValueStep/2;
-			if (halfCursorStep == 0)
-				halfCursorStep = 1;	// prevent zero because we'll divide by it
 			long diff = mouseValue - currValue;
-			if (diff>halfCursorStep || diff<(-halfCursorStep))
+			if (2*diff>cursorValueStep || 2*diff<(-cursorValueStep))
 			{
-				// Rounds the drag distance to the nearest whole step. With step 10 (half step 5):
-				// diff 23 gives 23/5=4, (4+1)/2=2, so +20; diff 27 gives 5, then 3, so +30; diff
-				// -23 gives -4 (division truncates toward zero), then (-4-1)/2=-2, so -20.
+				// Rounds the drag distance to the nearest whole step. With step 10: diff 23 gives
+				// 46/10=4, (4+1)/2=2, so +20; diff 27 gives 5, then 3, so +30; diff -23 gives -4
+				// (division truncates toward zero), then (-4-1)/2=-2, so -20.
 				if (diff>0)
-					mouseValue = currValue + (((int)(diff/halfCursorStep)+1)/2) * cursorValueStep;
+					mouseValue = currValue + (((int)(2*diff/cursorValueStep)+1)/2) * cursorValueStep;
 				else
-					mouseValue = currValue + (((int)(diff/halfCursorStep)-1)/2) * cursorValueStep;
+					mouseValue = currValue + (((int)(2*diff/cursorValueStep)-1)/2) * cursorValueStep;
 				return true;
 			}
 			return false;
