@@ -869,11 +869,17 @@ namespace VELDENOR
 		}
 
 		/// <summary>
-		/// In-place transpose swaps each pair above the diagonal once; it needs a square matrix,
-		/// since A[j][i] is read for j up to columns.
+		/// In-place transpose swaps each pair above the diagonal once; a non-square matrix is
+		/// replaced by its transposed copy.
 		/// </summary>
 		public void Transpose()
 		{
+			if (rows != columns)
+			{
+				MatrixD t = Transpose2();
+				A = t.A; rows = t.rows; columns = t.columns;
+				return;
+			}
 			for (int i = 0; i < rows; i++)
 				for (int j = i + 1; j < columns; j++)
 				{
