@@ -1570,9 +1570,20 @@ namespace VELDENOR
 		{
 			QuaternionD q = new QuaternionD();
 
-			// The branch is chosen by the largest diagonal value, and S comes from that axis. The
-			// matrix is read in the row-vector form of QuaternionD.ToRotationMatrix (M12 - M21 = 4wx).
-			if (A[0][0] > A[1][1] && A[0][0] > A[2][2]) 
+			// The branch is chosen by a positive trace or else the largest diagonal value, and S
+			// comes from that term. The matrix is read in the row-vector form of
+			// QuaternionD.ToRotationMatrix (M12 - M21 = 4wx).
+			double tr = A[0][0] + A[1][1] + A[2][2];
+			if (tr > 0)
+			{
+				double S = 2 * Math.Sqrt(1 + tr);
+
+				q[0] = S * 0.25;
+				q[1] = (A[1][2] - A[2][1]) / S;
+				q[2] = (A[2][0] - A[0][2]) / S;
+				q[3] = (A[0][1] - A[1][0]) / S;
+			}
+			else if (A[0][0] > A[1][1] && A[0][0] > A[2][2]) 
 			{
 				double S = 2 * Math.Sqrt(1 + A[0][0] - A[1][1] - A[2][2]); 
 
