@@ -1067,11 +1067,10 @@ namespace VELDENOR
 			}
 			else
 			{
-				// The "N" format can add group separators, which ReadFrom's float[] parsing may
-				// not accept.
-				writer.WriteValue(V[0].ToString("N", format));
+				// The R format keeps full precision and adds no group separators.
+				writer.WriteValue(V[0].ToString("R", format));
 				for (int i = 1; i < V.Length; i++)
-					writer.WriteValue(" " + V[i].ToString("N", format));
+					writer.WriteValue(" " + V[i].ToString("R", format));
 			}
 			writer.WriteEndElement();
 		}
