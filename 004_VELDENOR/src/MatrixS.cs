@@ -1582,12 +1582,10 @@ namespace VELDENOR
                     writer.WriteValue(A[r]);
                 else
                 {
-                    // The "N" format can insert group separators, for example 1,234.50 under
-                    // invariant culture. Such text may not parse back as float in ReadFrom, so the
-                    // format should not use them.
-                    writer.WriteValue(A[r][0].ToString("N", format));
+                    // The R format keeps full precision and adds no group separators.
+                    writer.WriteValue(A[r][0].ToString("R", format));
                     for (int c = 1; c < columns; ++c)
-                        writer.WriteValue(" " + A[r][c].ToString("N", format));
+                        writer.WriteValue(" " + A[r][c].ToString("R", format));
                 }
 
                 writer.WriteEndElement();
