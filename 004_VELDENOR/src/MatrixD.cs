@@ -1697,12 +1697,11 @@ namespace VELDENOR
 				}
 				else
 				{
-					// The "N" format can insert group separators, which the typed double[] reader
-					// cannot parse back.
-					writer.WriteValue(A[i][0].ToString("N", format));
+					// The R format keeps full precision and adds no group separators.
+					writer.WriteValue(A[i][0].ToString("R", format));
 					for (int j=1; j < columns; ++j)
 					{
-						writer.WriteValue(" " + A[i][j].ToString("N", format));
+						writer.WriteValue(" " + A[i][j].ToString("R", format));
 					}
 				}
 				
