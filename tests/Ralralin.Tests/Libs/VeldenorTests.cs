@@ -42,6 +42,20 @@ namespace Ralralin.Tests.Libs
         }
 
         [Fact]
+        public void CholeskyInvertsAndIdentityTurnsGiveFiniteQuaternions()
+        {
+            // The inverse of [[4, 2], [2, 3]] is [[3, -2], [-2, 4]] / 8, in both triangles.
+            var inv = Cholesky.Inverse(M(R(4, 2), R(2, 3)));
+            Near(R(0.375, -0.25, -0.25, 0.5), V(inv[0, 0], inv[0, 1], inv[1, 0], inv[1, 1]));
+            var invS = CholeskyS.Inverse(new MatrixS(new[] { new float[] { 4, 2 }, new float[] { 2, 3 } }));
+            Near(R(0.375, -0.25, -0.25, 0.5), V(invS[0, 0], invS[0, 1], invS[1, 0], invS[1, 1]), 5);
+            // The identity has no largest diagonal term; its quaternion is (1, 0, 0, 0), not NaN.
+            QuaternionS qs = MatrixS.Identity(3).ToQuaternion();
+            Assert.Equal(new float[] { 1, 0, 0, 0 }, new[] { qs[0], qs[1], qs[2], qs[3] });
+            Near(R(1, 0, 0, 0), M(R(1, 0, 0), R(0, 1, 0), R(0, 0, 1)).ToQuaternion());
+        }
+
+        [Fact]
         public void GaussJordanInvertsAndSolvesInPlace()
         {
             // 2x + y = 3, x + 3y = 5: x = 0.8, y = 1.4; the inverse is [[3, -1], [-1, 2]] / 5.
