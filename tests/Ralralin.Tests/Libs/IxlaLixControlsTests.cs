@@ -122,6 +122,28 @@ namespace Ralralin.Tests.Libs
         }
 
         [Fact]
+        public void TrackBarCursorDragFollowsTheMouseAndReportsSelectStates()
+        {
+            var bar = new VideoTrackBar2 { Size = new Size(380, 40) };
+            using (Host(bar))
+            {
+                bar.SetCursorRange(0, 1000);
+                Application.DoEvents();
+                var seen = new List<CursorEventArgs>();
+                bar.NewCursorValue += (s, e) => seen.Add(e);
+                int F(string name) => (int)typeof(VideoTrackBar2).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+                int min = F("cCurrMinPos"), range = F("currRangePos"), x = min + range / 2;
+                Raise(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, min, 20, 0));
+                Raise(bar, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x, 20, 0));
+                Raise(bar, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, 20, 0));
+                // With step 1 the cursor lands under the mouse (mid-track), not half way there.
+                Assert.Equal(new[] { CursorEventArgs.CursorState.FirstSelect, CursorEventArgs.CursorState.Move, CursorEventArgs.CursorState.LastSelect },
+                             seen.ConvertAll(e => e.State).ToArray());
+                Assert.Equal((float)((range / 2) * 1000L / range), seen[1].CursorValue);
+            }
+        }
+
+        [Fact]
         public void IntegerTextBoxParsesRefusesAndClamps()
         {
             var box = new IntegerTextBox { Minimum = 1, Maximum = 500 };
