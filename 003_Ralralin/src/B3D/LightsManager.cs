@@ -399,10 +399,15 @@ namespace Ralralin.B3D
             {
                 // Odd lines start half a step earlier and hold one more spot. The total is lines *
                 // columns + lines / 2, so 3 lines of 4 give 4 + 5 + 4 = 13.
-                float y = zone.Bottom - (float)(i % 2 == 0 ? 0 : stepY / 2);
+                float y = zone.Top - (float)(i % 2 == 0 ? 0 : stepY / 2);
 
                 for (int j = 0; j < (i % 2 == 0 ? columnCount : columnCount + 1); j++, y += stepY)
+                {
+                    spotLightColors[spotNum] = spotLightsColor;
+                    spotLightInnerAngles[spotNum] = innerAngle;
+                    spotLightOuterAngles[spotNum] = outerAngle;
                     SetSpotLight(spotNum++, true, new Vector3(x, spotLightsHeight, y), new Vector3(0f, -1f, 0f));
+                }
             }
         }
 
@@ -453,6 +458,9 @@ namespace Ralralin.B3D
 
                     // maxSpotOnX * maxSpotOnY spots are written, and this must not exceed the
                     // allocated spot count.
+                    spotLightColors[spotNum] = spotLightsColor;
+                    spotLightInnerAngles[spotNum] = innerAngle;
+                    spotLightOuterAngles[spotNum] = outerAngle;
                     SetSpotLight(spotNum++, true, new Vector3(hexXStart, spotLightsHeight, hexYStart), new Vector3(0f, -1f, 0f));
                 }
             }
