@@ -28,7 +28,7 @@ namespace Ralralin.Tests.Cameras
                 Model3DProperties pelvis = loaded[Model3DParts.Pelvis];
                 Assert.Equal(new[] { Model3DParts.Trunk, Model3DParts.LeftThigh, Model3DParts.RightThigh }, pelvis.DistalModel3DParts.ToArray());
                 Assert.Equal(new double[] { 0, -0.0955, -0.048 }, (double[])pelvis.GetCenterToDistalDist(Model3DParts.LeftThigh));
-                Assert.Equal(new double[] { 0.07, 0.191, 0.96 }, (double[])pelvis.Size);
+                Assert.Equal(new double[] { 0.07, 0.191, 0.096 }, (double[])pelvis.Size);
                 Assert.Equal(new float[] { 0, 90, 0 }, loaded[Model3DParts.LeftFoot].AnglesRepos);
                 Assert.Null(loaded[Model3DParts.Head].CenterToDistals);
                 Assert.Null(Model3Ds.GetModel3DsFrom(Path.Combine(folder, "3D.xml"), "Other parts"));
