@@ -66,5 +66,18 @@ namespace Ralralin.Tests.Gait
                 (c.Name, c.Unit, c.Sensitivity, c.Frequency, c.VoltageMin, c.VoltageMax, c.nbIm, c.usedClock, c.Acquire, c.channel));
             Assert.False(loaded[0].Acquire);
         }
+
+        [Fact]
+        public void AChannelsFileCutInItsLastRecordLoadsNoGarbageChannel()
+        {
+            var channels = new CChannelArray(null);
+            channels.AddUpTo(2, "Fz");
+            byte[] data = channels.ToBinary();
+            System.Array.Resize(ref data, data.Length - 100);
+
+            var loaded = new CChannelArray(null);
+            Assert.False(loaded.LoadFrom(data));
+            Assert.Single(loaded);
+        }
     }
 }
