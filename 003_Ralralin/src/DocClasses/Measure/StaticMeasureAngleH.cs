@@ -287,7 +287,7 @@ namespace Ralralin.DocClasses.Measure
 						}
 					}
 				}
-				else if (reader.IsEmptyElement)
+				else if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == "StaticMeasureAngleH")
 				{
 					break;
 				}
