@@ -384,6 +384,11 @@ IWlChannelVar
                 new CBioBugException("Pb 45").LogAbortJustMsg(e.Message, CLogMode.User);
             }
         }
+        else if (!bEmpty)
+        {
+            while (reader.IsStartElement())
+                reader.Skip();
+        }
 
         //...........................fin contenu specifique.............................................
 
