@@ -46,6 +46,21 @@ namespace Ralralin.Tests.Document
 		}
 
 		[Fact]
+		public void AMomentaryEventVariableGivesTheSameLevelOnEveryCall()
+		{
+			var doc = DocumentFixture.Build();
+			doc.TimeEvents.Add(new TimeEvent("Contact", "C", 0.02f));
+			var ev = new CEventVar { VarName = "contact", HighLevelBaseEventName = "Contact", HighLevelValue = 3 };
+			doc.RegisterOrReplaceVariable(ev);
+
+			doc.SetCurrentTime(0.03, null);
+			var values = new double[3];
+			for (int i = 0; i < values.Length; i++)
+				Assert.True(ev.Calvar(3, out values[i]));
+			Assert.Equal(new[] { values[0], values[0], values[0] }, values);
+		}
+
+		[Fact]
 		public void AnEventVariableKeepsItsLevelsInTheVariablesList()
 		{
 			var doc = DocumentFixture.Build();

@@ -37,6 +37,33 @@ namespace Ralralin.Tests.Wireless
             Assert.False(loaded.Calvar(4, out _));
         }
 
+        [Fact]
+        public void VariablesOfASensorNoLongerPresentStillLoad()
+        {
+            var (doc, sensor) = DocumentWithQuarterTurnAboutZ();
+            var inertial = new CWlInertialVar { Document = doc };
+            inertial.Init("Yaw", sensor.GetDisplayStr(), "", true);
+            var channel = new CWlChannelVar { Document = doc };
+            channel.Init("Foot gyro", sensor[0], sensor[1], 0);
+            var text = new StringBuilder();
+            using (var writer = XmlWriter.Create(text))
+            {
+                writer.WriteStartElement("Variables");
+                inertial.PutTo(writer);
+                channel.PutTo(writer);
+                writer.WriteEndElement();
+            }
+
+            var empty = new CDocument();
+            using (var reader = XmlReader.Create(new StringReader(text.ToString())))
+            {
+                reader.ReadStartElement("Variables");
+                new CWlInertialVar { Document = empty }.LoadFromXml(reader);
+                new CWlChannelVar { Document = empty }.LoadFromXml(reader);
+                reader.ReadEndElement();
+            }
+        }
+
         static (CDocument, WlWitSensor) DocumentWithQuarterTurnAboutZ()
         {
             var sensor = WlWitSensor.CreateFrom("ttyUSB4");
