@@ -151,6 +151,14 @@ namespace Ralralin.Tests.Forms
         }
 
         [Fact]
+        public void DecRealsAreReadFromTheirSwappedWords()
+        {
+            var dec = new C3DBitConverterDEC();
+            Assert.Equal(1f, dec.ToSingle(new byte[] { 0x80, 0x40, 0, 0 }, 0));
+            Assert.Equal(-2.5f, dec.ToSingle(new byte[] { 0x20, 0xC1, 0, 0 }, 0));
+        }
+
+        [Fact]
         public void AFileWithoutTheC3DKeyIsRefused()
         {
             byte[] data = WriteC3D(false);
