@@ -96,7 +96,8 @@ namespace Ralralin.UserControls
 
         /// <summary>
         /// Same scan pattern as MediaOrganization.LoadFrom: skips to the Kine3DUserControl element
-        /// and stops on its end tag, leaving the reader there.
+        /// and stops on its end tag (or on the element itself when it is self-closing), leaving the
+        /// reader there.
         /// </summary>
         public static void LoadFrom(XmlReader reader,
             List<(string Name, object Val)> additionalParameters)
@@ -120,6 +121,7 @@ namespace Ralralin.UserControls
                     if(reader.NodeType == XmlNodeType.Element && reader.Name == XmlElem_Kine3DUserControl) inKineControl = true;
                     if (inKineControl)
                     {
+                        if (reader.IsEmptyElement) break;
                         // Steps past the opening tag so scanning continues with its children.
                         reader.Read();
                         continue;
