@@ -547,7 +547,7 @@ namespace Ralralin
 
                 if (!countriesTemp.Contains(region.EnglishName))
                 {
-                    if (region.DisplayName == "IN")
+                    if (region.TwoLetterISORegionName == "IN")
                     {
                         DefaultCountryIso2 = region.TwoLetterISORegionName;
                         DefaultCountryCountryAndIso2 = region.EnglishName; // USED in SWTabSBio.Validate
