@@ -116,5 +116,28 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(birth, db.GetPatientFrom("Ada", "Lovelace").BirthDate);
             }
         }
+
+        [Fact]
+        public void AStoredPatientIsShownWithItsPortrait()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            var portrait = new System.IO.MemoryStream();
+            using (var bitmap = new System.Drawing.Bitmap(3, 2))
+                bitmap.Save(portrait, System.Drawing.Imaging.ImageFormat.Png);
+            using (var db = new EFcBioModel())
+                db.NewPatient(new Patient("Ada", "Byron") { BirthDate = new DateTime(1815, 12, 10), Portrait = portrait.ToArray() });
+            using (var form = new Form())
+            {
+                var control = new PersonDefUserControl();
+                form.Controls.Add(control);
+                form.Show();
+                using (var db = new EFcBioModel())
+                {
+                    control.SetHelpers(db);
+                    control.EditPerson(db.GetPatientFrom(db.GetPatientId("Ada", "Byron")));
+                }
+                Assert.Equal(new System.Drawing.Size(3, 2), Field<PictureBox>(control, "portraitPictureBox").Image?.Size);
+            }
+        }
     }
 }

@@ -30,5 +30,22 @@ namespace Ralralin.Tests.Forms
 			Assert.Equal(table.RowCount, loaded.RowCount);
 			Assert.Equal(table.ColumnCount, loaded.ColumnCount);
 		}
+
+		[Fact]
+		public void RowHeightComesBackFromXml()
+		{
+			var table = new ControlsTableLayout();
+			table.PutOnTableLayout(new ControlLayout(ControlKind.Graph, "curves", new TableLayoutPanelCellPosition(0, 0), 1, 1));
+			table[0].Height = 250;
+
+			var text = new StringWriter();
+			using (XmlWriter writer = XmlWriter.Create(text))
+				table.PutTo(writer);
+			var loaded = new ControlsTableLayout();
+			using (XmlReader reader = XmlReader.Create(new StringReader(text.ToString())))
+				loaded.LoadFrom(reader);
+
+			Assert.Equal(250f, loaded[0].Height);
+		}
 	}
 }
