@@ -272,7 +272,7 @@ namespace Ralralin.WirelessSensor.Delsys
         {
             // Same slot arithmetic as GetFBData; the bias is added in place, so each call shifts
             // the stored value again.
-            int idx = (FBDataIdx - beforeIndex + indexOffset) % FBdataLength;
+            int idx = ((FBDataIdx - beforeIndex + indexOffset) % FBdataLength + FBdataLength) % FBdataLength;
             FBdata[idx] += bias;
         }
 
