@@ -44,6 +44,10 @@ namespace Ralralin.WirelessSensor
             {
                 return ComputeOrientation(accelero, gyro);
             }
+            if (accelero[0] == 0 && accelero[1] == 0 && accelero[2] == 0)
+            {
+                return Qest;
+            }
             float gx = (float)(gyro[0] * Math.PI / 180);
             float gy = (float)(gyro[1] * Math.PI / 180);
             float gz = (float)(gyro[2] * Math.PI / 180);
