@@ -44,5 +44,19 @@ namespace Ralralin.Tests.Wireless
             double dot = pose.QW * w + pose.QX * x + pose.QY * y + pose.QZ * z;
             Assert.True(Math.Abs(dot) > 0.9995, $"estimated {pose.Q} for W: {w}, X: {x}, Y: {y}, Z: {z}");
         }
+
+        [Fact]
+        public void AnAllZeroAccelerometerSampleLeavesTheOrientationFinite()
+        {
+            double[] acc = InBody(1, 0, 0, 0, Gravity), magneto = InBody(1, 0, 0, 0, Field), gyro = { 0, 0, 0 }, zero = { 0, 0, 0 };
+            foreach (var estimator in new PoseEstimator[] { new MadgwickPoseEstimator(100f, AxisSystems.ENU), new MahonyPoseEstimator(100f, AxisSystems.ENU) })
+            {
+                estimator.Sensor = new WlSensor { SampleRate = 100f };
+                estimator.ComputePose(acc, gyro, magneto, computeAcc: false);
+                estimator.ComputePose(zero, gyro, magneto, computeAcc: false);
+                WlPose pose = estimator.ComputePose(acc, gyro, magneto, computeAcc: false);
+                Assert.False(double.IsNaN(pose.QW + pose.QX + pose.QY + pose.QZ), $"{estimator.GetType().Name} estimated {pose.Q}");
+            }
+        }
     }
 }
