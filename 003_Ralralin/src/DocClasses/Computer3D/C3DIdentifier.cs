@@ -298,7 +298,7 @@ namespace Ralralin.DocClasses.Computer3D
 
         private List<CSticks> sticksByMarker;
 
-        private bWNaK4O5ygXn5A33aNeF.G7LWs2O5X9oHXKdCWL04[] markerCodes;
+        private MarkerCode[] markerCodes;
 
         protected int NbCamera;
 

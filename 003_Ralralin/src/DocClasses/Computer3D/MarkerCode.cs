@@ -1,6 +1,6 @@
-namespace bWNaK4O5ygXn5A33aNeF
+namespace Ralralin.DocClasses.Computer3D
 {
-    internal class G7LWs2O5X9oHXKdCWL04
+    internal class MarkerCode
     {
     }
 }
