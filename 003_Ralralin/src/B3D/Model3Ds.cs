@@ -323,8 +323,6 @@ namespace Ralralin.B3D
 			using (XmlReader fs = XmlReader.Create(sr))
 			{
 				model3Ds.GetFrom(fs);
-
-				fs.Dispose();
 			}
 
 			if ((expectedModelName == null) || (model3Ds.Name == expectedModelName))
