@@ -196,25 +196,6 @@ namespace Ralralin
 
         public static int WordCount(this string str)
         {
-            int c = 0;
-            int idx1 = 0;
-
-            idx1 = str.IndexOf(' ');
-            if (idx1 >= 0)
-                c++;
-
-            for (int i = idx1 + 1; ; i = idx1 + 1)
-            {
-                idx1 = str.IndexOf(' ', i);
-
-                // Counts gaps between spaces, not words; the returned value below counts words.
-                if (idx1 > i)
-                    c++;
-
-                else
-                    break;
-            }
-
             return str.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length;
         }
     }
