@@ -137,10 +137,11 @@ namespace Ralralin.DocClasses.Variable_Classes
                         {
                             // When the current event is already buffered, nothing is recomputed
                             // and the else branch is skipped.
-                            if (bufferedMomentaries.Any(x => x.Item1 == GetValue(evt).Item2 && x.Item2 == GetValue(evt).Item1))
+                            var (level, frame) = GetValue(evt);
+                            if (bufferedMomentaries.Any(x => x.Item1 == frame && x.Item2 == level))
                             {
                                 // already buffered
-                                valeur = GetValue(evt).Item1;
+                                valeur = level;
                             }
                             else
                             {
