@@ -642,12 +642,11 @@ namespace Ralralin.DocClasses
                 // The zip is written to a temporary file, and any earlier extraction at the target
                 // path is removed before the directory is created again.
                 Managers.PathManager.DeleteFileOrDir(SourcePath);
-                string oldPath = writePath;
                 SourcePath = GetUsePath(Test.DBSetup);
                 if (!Directory.Exists(SourcePath))
                     Directory.CreateDirectory(SourcePath);
-                ZipFile.ExtractToDirectory(oldPath, SourcePath);
-                DeleteTempFile(oldPath);
+                ZipFile.ExtractToDirectory(writePath, SourcePath);
+                DeleteTempFile(writePath);
             }
             Saved = true;
             Extracted = true;
