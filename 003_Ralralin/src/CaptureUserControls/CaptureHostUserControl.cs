@@ -62,6 +62,19 @@ namespace Ralralin.CaptureUserControls
     {
         public string SensorID { get; set; }
         public DeviceState DeviceState { get; set; }
+
+        /// <summary>
+        /// A new value control of the same kind for the same sensor, placed at location.
+        /// </summary>
+        public Control CloneOnDemand(Point location)
+        {
+            RealtimeValueControl clone = this is RealtimeScalarValue ? new RealtimeScalarValue() : new RealtimeValueControl();
+            clone.SensorID = SensorID;
+            clone.Text = Text;
+            clone.Location = location;
+            clone.Size = Size;
+            return clone;
+        }
     }
 
     public class RealtimeScalarValue : RealtimeValueControl

@@ -647,11 +647,7 @@ namespace Ralralin.UserControls
                 {
                     foreach (var childControlRTV in ((LineVisualizerRTV)((CaptureHostUserControl)clonedControl).CaptureController.CaptureVisualizerRTV).childControlRTVs)
                     {
-                            RealtimeValueControl childClonedControl = childControlRTV is RealtimeScalarValue ? new RealtimeScalarValue() : new RealtimeValueControl();
-                            childClonedControl.SensorID = childControlRTV.SensorID;
-                            childClonedControl.Text = childControlRTV.Text;
-                            childClonedControl.Location = childControlRTV.Location;
-                            childClonedControl.Size = childControlRTV.Size;
+                            Control childClonedControl = childControlRTV.CloneOnDemand(childControlRTV.Location);
                             childClonedControl.BackColor = Color.Transparent;
                             // Child clones are named after the form plus the sensor ID, so names
                             // are unique only while sensor IDs differ within one visualizer.
