@@ -114,15 +114,17 @@ namespace Ralralin.DB
         }
         public Patient(int patientId, string firstname, string lastname, DateTime birthDate, string country)
         {
-            // This overload sets only the Person. Patient's own Address, tests and BirthDate stay
-            // unset.
+            // This overload sets the Person and the patient's birth date. Patient's own Address and
+            // tests stay unset.
             _person = new Person(patientId, firstname, lastname, birthDate, country);
+            BirthDate = birthDate;
         }
         public Patient(string firstname, string lastname, DateTime birthDate, string country, Byte[] portrait, string comment)
         {
             _person = new Person();
             FirstName = firstname;
             LastName = lastname;
+            BirthDate = birthDate;
             // This sets Patient's own Address, while CountryName reads the Person's address, so
             // the country given here does not show through CountryName.
             _address = new Address(country, new Building("", ""), new Appartment("", ""));
