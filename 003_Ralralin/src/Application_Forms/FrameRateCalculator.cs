@@ -397,7 +397,7 @@ namespace Ralralin.Application_Forms
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.SystemColors.ButtonFace;
-			this.ClientSize = new System.Drawing.Size(298, 126);
+			this.ClientSize = new System.Drawing.Size(298, 185);
 			this.Controls.Add(this.exposureLabel);
 			this.Controls.Add(this.aoiHeightNumericUpDown);
 			this.Controls.Add(this.frameRateLabel);
