@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Graph_Classes;
+using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.Graph_Forms;
@@ -80,6 +81,21 @@ namespace Ralralin.Tests.Forms
 				moviaForm.Dispose();
 				File.Delete(input);
 			}
+		}
+
+		[Fact]
+		public void ACopiedGraphKeepsItsTimeEventsDisplayMode()
+		{
+			// A new graph shows all the categories; one given a category shows that category.
+			var all = new CGraph(null);
+			var byCategory = new CGraph(null);
+			byCategory.SelectedTEcategories.Add(new TimeEventCategory("Gait", true));
+			byCategory.UpdateTEcategories();
+
+			CGraph copy = byCategory.Copy();
+			Assert.Equal(TEsdisplayedMode.ByCategories, copy.TimeEventsDisplayedMode);
+			Assert.Equal("Gait", copy.SelectedTEcategories.Single().Name);
+			Assert.Equal(TEsdisplayedMode.All, all.Copy().TimeEventsDisplayedMode);
 		}
 
 		[Fact]

@@ -192,13 +192,13 @@ namespace Ralralin.DocClasses.Graph_Classes
 		/// </summary>
 		public virtual void CopyOwnMembers(CGraph theGraph)
 		{
-			// The list is cleared before the mode is set, because the mode setter recalculates the
-			// mode from the list's contents.
+			// The mode is copied through the field, because the mode setter would recalculate it
+			// from the list, which is still being filled.
 			if (timeEventCategories != null)
 				timeEventCategories.Clear();
 
 			// Copy time event display criteria
-			TimeEventsDisplayedMode = theGraph.TimeEventsDisplayedMode;
+			timeEventsDisplayedMode = theGraph.timeEventsDisplayedMode;
 			foreach (TimeEventCategory aTEC in theGraph.timeEventCategories)
 				timeEventCategories.Add(aTEC);
 		}
