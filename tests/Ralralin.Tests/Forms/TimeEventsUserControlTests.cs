@@ -20,6 +20,15 @@ namespace Ralralin.Tests.Forms
 		}
 
 		[Fact]
+		public void TheEventFoundAtATimeIsTheNearestOne()
+		{
+			CTimeEventArray events = Walk().TimeEvents;
+			// Strike at 200 comes first in the list, Lift at 100 is nearer to 110.
+			Assert.Equal("Lift", events.FindByTime(110f).Name);
+			Assert.Equal("Strike", events.FindByTime(190f).Name);
+		}
+
+		[Fact]
 		public void ListsTheEventsAndAGridEditRenamesTheEvent()
 		{
 			CDocument doc = Walk();

@@ -218,16 +218,10 @@ namespace Ralralin.DocClasses.TimeEventClasses
 
                 if (te.VideoTime == videoTime)
                 {
-                    if (teMin is null)
-                        teMin = te;
-                    else
-                    if (te.Time <= time && te.Time > teMin.Time)
+                    if (te.Time <= time && (teMin is null || te.Time > teMin.Time))
                         teMin = te;
 
-                    if (teMax is null)
-                        teMax = te;
-                    else
-                    if (te.Time > time && te.Time < teMax.Time)
+                    if (te.Time > time && (teMax is null || te.Time < teMax.Time))
                         teMax = te;
                 }
             }
