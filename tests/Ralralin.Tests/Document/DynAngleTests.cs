@@ -12,13 +12,15 @@ namespace Ralralin.Tests.Document
 	{
 		// Grabs the needle of a measure whose vertex is at (100, 100), lays its reference axis through the vertex, moves
 		// the needle to the point and lets it go; returns the start angle, the swept angle and the sense it saves.
-		static (float start, float sweep, StaticMeasure.AngleSense sense) Measure(DynAngleH angle, Point needle)
+		static (float start, float sweep, StaticMeasure.AngleSense sense) Measure(DynAngleH angle, Point needle, params Point[] before)
 		{
 			angle.StartManip(2, new Point(100, 100));
 			using (var bmp = new Bitmap(300, 300))
 			using (Graphics g = Graphics.FromImage(bmp))
 				angle.DrawMeasure(null, new UGraphics(g), 0);
 			angle.FinishBuildOnLoad(null);
+			foreach (Point p in before)
+				angle.OnMouseMove(p);
 			angle.OnMouseMove(needle);
 			angle.OnMouseUp(2, needle);
 
@@ -58,6 +60,10 @@ namespace Ralralin.Tests.Document
 				var angle = new DynAngleV(panel, new Size(640, 480), new Point(100, 100));
 				var right = Measure(angle, new Point(150, 100));
 				Assert.Equal(90f, right.sweep, 3);
+
+				// The needle dragged through 135 degrees on its way: the sweep is still counted from the axis.
+				var dragged = Measure(new DynAngleV(panel, new Size(640, 480), new Point(100, 100)), new Point(150, 100), new Point(150, 150));
+				Assert.Equal((0f, 90f), (dragged.start, (float)System.Math.Round(dragged.sweep, 3)));
 
 				var doc = DocumentFixture.Build();
 				doc.DynMeasures.Add(doc, angle);

@@ -198,8 +198,7 @@ namespace Ralralin.DocClasses.Markers_Classes
 						newAngle = 360 - newAngle;
 					}
 					previousAngle = newAngle;
-					// Sweep is measured from startAngle, which is 0 here and the last angle in
-					// DynAngleV.
+					// Sweep is measured from startAngle, which is 0 here and in DynAngleV.
 					sweepAngle = ComputeSweepAngle(newAngle);
 					float sweepANGLE;
 					// Converted to signed degrees; at 180 or beyond startAngle is left unchanged,

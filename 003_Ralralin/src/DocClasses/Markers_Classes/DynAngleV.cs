@@ -15,8 +15,7 @@ using Ralralin.Document_Forms.ViewForms;
 namespace Ralralin.DocClasses.Markers_Classes
 {
 	/// <summary>
-	/// Vertical angle: same logic as DynAngleH, but the reference axis points up from the vertex
-	/// and the start angle follows the needle.
+	/// Vertical angle: same logic as DynAngleH, but the reference axis points up from the vertex.
 	/// </summary>
 	public class DynAngleV : DynAngleH
 	{
@@ -83,9 +82,8 @@ namespace Ralralin.DocClasses.Markers_Classes
 		//------------------------------------------------------
 		protected override float FixStartAngle( float newAngle )
         {
-            // Unlike the horizontal form, the start angle follows the current angle, so
-            // ComputeSweepAngle gives the change since the last move, not since the axis.
-            return newAngle; // Imposé
+            // As in the horizontal form, the sweep is counted from the vertical axis.
+            return 0; // Imposé
         }
 
 
