@@ -1,4 +1,5 @@
 using Ralralin.DocClasses;
+using Ralralin.DocClasses.DataAccess;
 using Ralralin.DocClasses.Plan_classes;
 using Ralralin.DocClasses.Variable_Classes;
 using Xunit;
@@ -53,6 +54,24 @@ namespace Ralralin.Tests.Document
 			outOfPlan.SetVect2ProjPlan(plan);
 			Define(doc, outOfPlan);
 			Assert.Equal(36.8699, System.Math.Abs(At(outOfPlan, 2)), 3);
+		}
+
+		[Fact]
+		public void TheRangeFinderOfA2DAngleReadsItsSegmentsInDegrees()
+		{
+			// From the origin, the segment (3, 0)-(0, 4) of image 0 is seen under a right angle, the segment
+			// (1, 0)-(-1, 1) of image 1 under 135 degrees: both under half a turn, the range stays centred on 0.
+			var data2D = new CData2DAccess(null, 2, 2);
+			data2D.GetImage(0).Points[0] = new SPoint2D(3, 0);
+			data2D.GetImage(0).Points[1] = new SPoint2D(0, 4);
+			data2D.GetImage(1).Points[0] = new SPoint2D(1, 0);
+			data2D.GetImage(1).Points[1] = new SPoint2D(-1, 1);
+			var finder = new Angle2DRangeFinder(data2D, 0, 1);
+
+			Assert.True(finder.ComputeAngle(0, out double right));
+			Assert.Equal(90.0, right, 3);
+			finder.FindAngleRange();
+			Assert.Equal((-180, 180), (finder.AngleMini, finder.AngleMaxi));
 		}
 
 		[Fact]

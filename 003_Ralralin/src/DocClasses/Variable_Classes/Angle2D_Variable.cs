@@ -187,9 +187,9 @@ namespace Ralralin.DocClasses.Variable_Classes
     }
     private double RadToDeg(double radians)
     {
-      // Converts radians to degrees: Atan(1) is pi/4, so radians * 90 / (pi/4) equals radians *
+      // Converts radians to degrees: Atan(1) is pi/4, so radians * 45 / (pi/4) equals radians *
       // 180 / pi. For example pi/2 gives 90.
-      return ((radians * 90) / Math.Atan(1));
+      return ((radians * 45) / Math.Atan(1));
     }
     /// <summary>
     /// Compute the angle of segment pt1-pt2
