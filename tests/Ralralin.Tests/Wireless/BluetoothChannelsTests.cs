@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.Document_Forms;
+using Ralralin.Document_Forms.BluetoothAcq;
 using Xunit;
 using static Ralralin.Tests.Start.MainWindowTests;
 
@@ -27,6 +28,7 @@ namespace Ralralin.Tests.Wireless
                 DataGridView setup = Grid(documentForm.BlueChannelsSetupForm);
                 object[] Shown() => setup.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.Index % 2 == 1).Select(c => setup.Rows[0].Cells[c.Index].Value).ToArray();
                 Assert.Equal(new[] { "EMG1", "EMG2", "EMG3", "EMG4" }, Shown());
+                Assert.Equal("±8.50mV", setup.Rows[1].Cells[1].Value);
 
                 // the buttons beside the grid scroll the channels shown, one at a time, as far as the last one
                 Button next = (Button)documentForm.BlueChannelsSetupForm.Controls["bt_DownChannels"], previous = (Button)documentForm.BlueChannelsSetupForm.Controls["bt_UpChannels"];
@@ -51,6 +53,27 @@ namespace Ralralin.Tests.Wireless
                 moviaForm.Close();
                 moviaForm.Dispose();
             }
+        }
+
+        [Fact]
+        public void AChannelsLimitsComeFromTheRangeSetDirectlyThroughTheGainOrFromAnotherChannel()
+        {
+            BlueChannel channel = new CDocument("walk").BlueChannels[0];
+            (double, double) Limits(BlueChannel c)
+            {
+                double min = 0, max = 0;
+                c.GetVoltageLimits(ref min, ref max);
+                return (min, max);
+            }
+            Assert.Equal((-8.5, 8.5), Limits(channel));
+            channel.VoltageRange = "-2.9 +2.9";
+            Assert.Equal((-2.9, 2.9), Limits(channel));
+            Assert.Equal(3, channel.GainCode);
+            channel.GainCode = 6;
+            Assert.Equal((-1.0, 1.0), Limits(channel));
+            var copy = new BlueChannel(null);
+            copy.SetupWith(channel);
+            Assert.Equal((-1.0, 1.0), Limits(copy));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Ralralin.DocClasses;
 using System.Xml;
 using System.IO;
@@ -207,13 +208,16 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 				if(value != null)
 				{
 					mVoltageRange = value;
-					// The limits are read back before mMinValue and mMaxValue are reassigned, so
-					// the values stored depend on the previous state of those fields. The (int)
-					// cast is applied before the multiply, so fractional volts are dropped. For
-					// example, 2.9 becomes 2000.
-					GetVoltageLimits(ref minVoltage, ref maxVoltage);
-					mMinValue = (int)(maxVoltage) * 1000;
-					mMaxValue = (int)(minVoltage) * 1000;
+					// The limits are read from the range text, "-2.9 +2.9" giving -2900 and 2900;
+					// a text without two numbers leaves them unchanged.
+					string[] limits = value.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					if (limits.Length == 2
+						&& double.TryParse(limits[0], NumberStyles.Float, CultureInfo.InvariantCulture, out minVoltage)
+						&& double.TryParse(limits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out maxVoltage))
+					{
+						mMinValue = (int)Math.Round(minVoltage * 1000);
+						mMaxValue = (int)Math.Round(maxVoltage * 1000);
+					}
 				}
 
 	        }

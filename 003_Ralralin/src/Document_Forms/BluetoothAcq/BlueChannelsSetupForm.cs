@@ -137,9 +137,9 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 						
 						double minVoltage = 0, maxVoltage = 0;
 						currentBlueChannel.GetVoltageLimits(ref minVoltage, ref maxVoltage);
-						// The label shows half of the lower limit, formatted to 2 decimals with
+						// The label shows half of the range's span, formatted to 2 decimals with
 						// the channel's unit.
-						buttonLabel = String.Format("±{0:F2}{1}", minVoltage / 2.0, currentBlueChannel.Unite);
+						buttonLabel = String.Format("±{0:F2}{1}", (maxVoltage - minVoltage) / 2.0, currentBlueChannel.Unite);
 						dataGridView1.Rows[1].Cells[1+2*colCounter].ValueType = typeof(string);
 						dataGridView1.Rows[1].Cells[1+2*colCounter].Value = buttonLabel;
 						dataGridView1.Rows[1].Cells[2+2*colCounter].ValueType = typeof(string);
@@ -177,7 +177,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 				
 						double minVoltage = 0, maxVoltage = 0;
 						currentBlueChannel.GetVoltageLimits(ref minVoltage, ref maxVoltage);
-						string buttonLabel = String.Format("±{0:F2}{1}", minVoltage / 2.0, currentBlueChannel.Unite);
+						string buttonLabel = String.Format("±{0:F2}{1}", (maxVoltage - minVoltage) / 2.0, currentBlueChannel.Unite);
 						dataGridView1.Rows[1].Cells[column++].Value = buttonLabel;
 						dataGridView1.Rows[1].Cells[column++].Value = buttonLabel;
 					}
