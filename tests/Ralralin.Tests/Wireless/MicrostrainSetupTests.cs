@@ -16,7 +16,8 @@ namespace Ralralin.Tests.Wireless
     {
         /// <summary>
         /// Plays a base station and its node 5 (two accelerometer channels at 32 Hz): it answers pings and EEPROM
-        /// reads, and once asked to stream sends a sample every 10 ms, counting up on X and down on Y, until stopped.
+        /// reads, and once asked to stream sends a sample every 10 ms, counting up on X and down on Y, until stopped,
+        /// which the node acknowledges.
         /// </summary>
         sealed class Station : IDisposable
         {
@@ -73,7 +74,10 @@ namespace Ralralin.Tests.Wireless
                         {
                             int node = received[5] | (received[6] << 8), eeprom = length > 12 ? received[10] | (received[11] << 8) : -1;
                             if (received[9] == 0xFA)
+                            {
                                 Streaming = false;
+                                Reply(node);
+                            }
                             else if (eeprom > 0)
                             {
                                 nodeEeprom.TryGetValue(eeprom, out ushort value);
@@ -173,6 +177,18 @@ namespace Ralralin.Tests.Wireless
                 Application.Idle -= addNode;
                 moviaForm.Close();
                 moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ANodeStoppedWaitingForItsAcknowledgmentSeesIt()
+        {
+            using (var pty = new PtyPair(921600))
+            using (new Station(pty))
+            using (var station = new MicrostrainStation(pty.ProgramSide))
+            {
+                station.CreateSerialPort();
+                new MicrostrainNode(5).StopNode(station, true);
             }
         }
     }

@@ -1211,6 +1211,8 @@ namespace Ralralin.Document_Forms.Microstrain
         buffer = Utilities.GetCommandPacket(2, address, 0x01, 0xFA);
 
         Utilities.Put2BytesChecksum(buffer, 7);
+        // An acknowledgment received from now on answers this command
+        InputBufferStation.ClearWriteResponseState();
         // Write the packet in output buffer
         OutputBufferStation.WriteMessage(serialPort, buffer);
       }
@@ -1231,7 +1233,6 @@ namespace Ralralin.Document_Forms.Microstrain
             timeout += 3 * 15;
             // Check the reception of an acknowledgment 
             // from the destination node for a limited amount of time
-            InputBufferStation.ClearWriteResponseState();
             if (InputBufferStation.CheckWriteResponseState())
             {
               Thread.Sleep(15);
