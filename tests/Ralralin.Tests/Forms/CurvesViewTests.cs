@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -96,6 +97,14 @@ namespace Ralralin.Tests.Forms
 			Assert.Equal(TEsdisplayedMode.ByCategories, copy.TimeEventsDisplayedMode);
 			Assert.Equal("Gait", copy.SelectedTEcategories.Single().Name);
 			Assert.Equal(TEsdisplayedMode.All, all.Copy().TimeEventsDisplayedMode);
+
+			// A multi-variable graph's copy takes its name, variables and layout, and the source keeps them.
+			var legs = new CMultiVarGraph(null, new List<CVariable> { new CAnalogVar { VarName = "emg" } }, "Legs") { SameYAxis = true };
+			legs.SelectedTEcategories.Add(new TimeEventCategory("Gait", true));
+			legs.UpdateTEcategories();
+			var legsCopy = (CMultiVarGraph)legs.Copy();
+			Assert.Equal(("Legs", "emg", true, TEsdisplayedMode.ByCategories), (legsCopy.Name, legsCopy.List.Single().VarName, legsCopy.SameYAxis, legsCopy.TimeEventsDisplayedMode));
+			Assert.Equal(("Legs", "emg", TEsdisplayedMode.ByCategories), (legs.Name, legs.List.Single().VarName, legs.TimeEventsDisplayedMode));
 		}
 
 		[Fact]

@@ -50,9 +50,9 @@ namespace Ralralin.DocClasses.Graph_Classes
 			base.CopyOwnMembers(theGraph);
 			if (theGraph is CCurve curve)
 			{
-				curve.List = new List<CVariable>(List);
-				curve.Template = Template;
-				curve.CurveColor = CurveColor;
+				List = new List<CVariable>(curve.List);
+				Template = curve.Template;
+				CurveColor = curve.CurveColor;
 			}
 		}
 

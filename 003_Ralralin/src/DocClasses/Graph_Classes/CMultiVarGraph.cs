@@ -122,7 +122,7 @@ namespace Ralralin.DocClasses.Graph_Classes
         {
             // Create new Graph
             CMultiVarGraph aGraph = new CMultiVarGraph(Doc);
-            Copy(aGraph);
+            aGraph.Copy(this);
             return aGraph;
         }
 
@@ -135,8 +135,8 @@ namespace Ralralin.DocClasses.Graph_Classes
             CMultiVarGraph multiVarGraph = (CMultiVarGraph)graph;
 
             // Now copy graph attributes
-            multiVarGraph.SameYAxis = SameYAxis;
-            multiVarGraph.SameScale = SameScale;
+            SameYAxis = multiVarGraph.SameYAxis;
+            SameScale = multiVarGraph.SameScale;
         }
 
         // Create and returns a two variable graph without any adding and dynamic update
