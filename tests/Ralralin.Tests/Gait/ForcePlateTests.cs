@@ -42,6 +42,16 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
+        public void AKistlerAAPlateGivesItsCentreOfPressureFromTheMomentAboutTheOtherAxis()
+        {
+            var fp = (CFPKistlerAA)CForcePlate.Create(kFPType.kKISTLERAA);
+            fp.Document = Document(10, -20, 800, 40, -80, 5);
+            // x = -My / Fz, y = Mx / Fz, as for any plate
+            Assert.Equal(0.1, fp.PosX(0, false), 9);
+            Assert.Equal(0.05, fp.PosY(0, false), 9);
+        }
+
+        [Fact]
         public void NoVerticalForceGivesNoCentreOfPressure()
         {
             var fp = new CForcePlate(Document(10, 0, 0, 40, -80, 0), 0);

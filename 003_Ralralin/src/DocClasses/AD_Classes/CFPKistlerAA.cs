@@ -345,18 +345,18 @@ namespace Ralralin.DocClasses.AD_Classes
       double LocalPos;
       if (anAxis == 0) {
         FxyFz = GetSingleForceDbl(index, 2);
-        Mxy = GetSingleMomentDbl(index, 0);
+        Mxy = GetSingleMomentDbl(index, 1);
 
         // Offsets the moment/force ratio by the sensor offset and b_Coordinates; a zero vertical
         // force gives infinity or NaN.
-        LocalPos = Mxy / FxyFz + b_SensorTo_x + b_Coordinates[0]; // décalage plate-forme centrée / Sensor center
+        LocalPos = -Mxy / FxyFz + b_SensorTo_x + b_Coordinates[0]; // décalage plate-forme centrée / Sensor center
       } else {
         FxyFz = GetSingleForceDbl(index, 2);
-        Mxy = GetSingleMomentDbl(index, 1);
+        Mxy = GetSingleMomentDbl(index, 0);
 
-        // The Y axis uses the negated moment, the usual sign for a pressure centre from a moment
-        // about X.
-        LocalPos = -Mxy / FxyFz + a_SensorTo_y + b_Coordinates[1];
+        // X uses the negated moment about Y and Y the moment about X, as GetPositionVectorDbl
+        // does.
+        LocalPos = Mxy / FxyFz + a_SensorTo_y + b_Coordinates[1];
       }
       return LocalPos;
     }
