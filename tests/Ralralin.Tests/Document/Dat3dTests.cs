@@ -29,5 +29,27 @@ namespace Ralralin.Tests.Document
 					Assert.Equal(expected.z, actual.z);
 				}
 		}
+
+		[Fact]
+		public void ARangeOfFramesWrittenThenReadGivesThoseFramesFromTheFirstPlace()
+		{
+			var doc = DocumentFixture.Build();
+			var stream = new MemoryStream();
+			doc.Data3DPath.s_dat3d(new CSagaFile(stream), 1, 4);
+			stream.Position = 0;
+			var read = new CData3DAccess(doc, 3, 4, 0);
+			Assert.True(read.r_dat3d(new CSagaFile(stream), false));
+			var loaded = new CData3DAccess(doc);
+			Assert.True(loaded.LoadFrom(doc.Data3DPath.ToBinary(1, 4)));
+
+			Assert.Equal(3, loaded.NbImages);
+			// M2 is at (i + 3, 4, 0) at frame i: frames 1 to 3 come back at 0 to 2
+			foreach (CData3DAccess data in new[] { read, loaded })
+				for (int i = 0; i < 3; i++)
+				{
+					Assert.True(data.Get3DCoordinatesAtIm(i, 1, out SPoint3D point));
+					Assert.Equal((i + 4f, 4f, 0f), (point.x, point.y, point.z));
+				}
+		}
 	}
 }

@@ -290,26 +290,26 @@ namespace Ralralin.DocClasses.DataAccess
 			bw.Write(0.0);
 
 			int nbf = nbf_o + nbf_v;
-            // All frames are written no matter what fIm and lIm are; readers loop only lIm - fIm
-            // times, so the two sides agree only when fIm is 0 and lIm is NbImages.
-            foreach(Image3D im3d in Data3D)
+            // Only the frames fIm to lIm - 1 are written: readers read lIm - fIm frames into their
+            // first places.
+            for(int i = fIm; i < lIm; i++)
                 for(int j = 0; j < nbf; j++) {
-                    bw.Write(im3d.Points[j].x);
-					bw.Write(im3d.Points[j].y);
-					bw.Write(im3d.Points[j].z);
+                    bw.Write(Data3D[i].Points[j].x);
+					bw.Write(Data3D[i].Points[j].y);
+					bw.Write(Data3D[i].Points[j].z);
 					// Each point takes 13 bytes: three floats and a one-byte bool.
-					bw.Write(im3d.Points[j].GoodMarker);
+					bw.Write(Data3D[i].Points[j].GoodMarker);
 				}
 
-            // Imported frames are written with a fixed 43 points, and frames whose array is null
-            // are skipped. The reader below expects 43 points for every frame.
-            foreach(Image3D im3d in ImportedData3D)
-				if (im3d.Points!=null)
+            // Imported frames of the same range are written with a fixed 43 points, and frames
+            // whose array is null are skipped. The reader below expects 43 points for every frame.
+            for(int i = fIm; i < lIm && i < ImportedData3D.Count; i++)
+				if (ImportedData3D[i].Points!=null)
                 for(int j = 0; j < 43; j++) {
-                    bw.Write(im3d.Points[j].x);
-					bw.Write(im3d.Points[j].y);
-					bw.Write(im3d.Points[j].z);
-					bw.Write(im3d.Points[j].GoodMarker);
+                    bw.Write(ImportedData3D[i].Points[j].x);
+					bw.Write(ImportedData3D[i].Points[j].y);
+					bw.Write(ImportedData3D[i].Points[j].z);
+					bw.Write(ImportedData3D[i].Points[j].GoodMarker);
 				}
 
             return ms.ToArray();
@@ -395,21 +395,21 @@ namespace Ralralin.DocClasses.DataAccess
 			file.Write(0.0);
 
 			int nbf = nbf_o + nbf_v;
-            foreach(Image3D im3d in Data3D)
+            for(int i = fIm; i < lIm; i++)
                 for(int j = 0; j < nbf; j++) {
-                    file.Write(im3d.Points[j].x);
-					file.Write(im3d.Points[j].y);
-					file.Write(im3d.Points[j].z);
-					file.Write(im3d.Points[j].GoodMarker);
+                    file.Write(Data3D[i].Points[j].x);
+					file.Write(Data3D[i].Points[j].y);
+					file.Write(Data3D[i].Points[j].z);
+					file.Write(Data3D[i].Points[j].GoodMarker);
 				}
 
-            foreach(Image3D im3d in ImportedData3D)
-				if (im3d.Points!=null)
+            for(int i = fIm; i < lIm && i < ImportedData3D.Count; i++)
+				if (ImportedData3D[i].Points!=null)
                 for(int j = 0; j < 43; j++) {
-                    file.Write(im3d.Points[j].x);
-					file.Write(im3d.Points[j].y);
-					file.Write(im3d.Points[j].z);
-					file.Write(im3d.Points[j].GoodMarker);
+                    file.Write(ImportedData3D[i].Points[j].x);
+					file.Write(ImportedData3D[i].Points[j].y);
+					file.Write(ImportedData3D[i].Points[j].z);
+					file.Write(ImportedData3D[i].Points[j].GoodMarker);
 				}
         }
 
