@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Ralralin.DocClasses.Markers_Classes;
 using Ralralin.Utility_classes;
@@ -292,24 +293,24 @@ namespace Ralralin.DocClasses.DataAccess
 			int nbf = nbf_o + nbf_v;
             // Only the frames fIm to lIm - 1 are written: readers read lIm - fIm frames into their
             // first places.
-            for(int i = fIm; i < lIm; i++)
+            foreach(Image3D im3d in Data3D.Skip(fIm).Take(lIm - fIm))
                 for(int j = 0; j < nbf; j++) {
-                    bw.Write(Data3D[i].Points[j].x);
-					bw.Write(Data3D[i].Points[j].y);
-					bw.Write(Data3D[i].Points[j].z);
+                    bw.Write(im3d.Points[j].x);
+					bw.Write(im3d.Points[j].y);
+					bw.Write(im3d.Points[j].z);
 					// Each point takes 13 bytes: three floats and a one-byte bool.
-					bw.Write(Data3D[i].Points[j].GoodMarker);
+					bw.Write(im3d.Points[j].GoodMarker);
 				}
 
             // Imported frames of the same range are written with a fixed 43 points, and frames
             // whose array is null are skipped. The reader below expects 43 points for every frame.
-            for(int i = fIm; i < lIm && i < ImportedData3D.Count; i++)
-				if (ImportedData3D[i].Points!=null)
+            foreach(Image3D im3d in ImportedData3D.Skip(fIm).Take(lIm - fIm))
+				if (im3d.Points!=null)
                 for(int j = 0; j < 43; j++) {
-                    bw.Write(ImportedData3D[i].Points[j].x);
-					bw.Write(ImportedData3D[i].Points[j].y);
-					bw.Write(ImportedData3D[i].Points[j].z);
-					bw.Write(ImportedData3D[i].Points[j].GoodMarker);
+                    bw.Write(im3d.Points[j].x);
+					bw.Write(im3d.Points[j].y);
+					bw.Write(im3d.Points[j].z);
+					bw.Write(im3d.Points[j].GoodMarker);
 				}
 
             return ms.ToArray();
@@ -395,21 +396,21 @@ namespace Ralralin.DocClasses.DataAccess
 			file.Write(0.0);
 
 			int nbf = nbf_o + nbf_v;
-            for(int i = fIm; i < lIm; i++)
+            foreach(Image3D im3d in Data3D.Skip(fIm).Take(lIm - fIm))
                 for(int j = 0; j < nbf; j++) {
-                    file.Write(Data3D[i].Points[j].x);
-					file.Write(Data3D[i].Points[j].y);
-					file.Write(Data3D[i].Points[j].z);
-					file.Write(Data3D[i].Points[j].GoodMarker);
+                    file.Write(im3d.Points[j].x);
+					file.Write(im3d.Points[j].y);
+					file.Write(im3d.Points[j].z);
+					file.Write(im3d.Points[j].GoodMarker);
 				}
 
-            for(int i = fIm; i < lIm && i < ImportedData3D.Count; i++)
-				if (ImportedData3D[i].Points!=null)
+            foreach(Image3D im3d in ImportedData3D.Skip(fIm).Take(lIm - fIm))
+				if (im3d.Points!=null)
                 for(int j = 0; j < 43; j++) {
-                    file.Write(ImportedData3D[i].Points[j].x);
-					file.Write(ImportedData3D[i].Points[j].y);
-					file.Write(ImportedData3D[i].Points[j].z);
-					file.Write(ImportedData3D[i].Points[j].GoodMarker);
+                    file.Write(im3d.Points[j].x);
+					file.Write(im3d.Points[j].y);
+					file.Write(im3d.Points[j].z);
+					file.Write(im3d.Points[j].GoodMarker);
 				}
         }
 
