@@ -67,6 +67,10 @@ namespace Ralralin.DB
             mustCreateMissingReferents = addToExistingReferents;
             mustCreateMissingPatients = addToExistingPatients;
             mustCreateAllReferents = !mustCreateMissingReferents;
+            // The mode's referents, patients or tests flag chooses what the ids name; without one the whole database is imported.
+            ExportMode = importMode.HasFlag(DBImportModes.Referents) ? DBExportModes.Referents : importMode.HasFlag(DBImportModes.Patients) ? DBExportModes.Patients
+                : importMode.HasFlag(DBImportModes.Tests) ? DBExportModes.Tests : DBExportModes.WholeDB;
+            Ids = ids;
             Import(GetSrcDbContext);
         }
 
@@ -79,7 +83,7 @@ namespace Ralralin.DB
             EFcBioModel srcEFcModel = GetSrcDbContext();
             ApplyAfterGetSrcDbContext(srcEFcModel);
 
-            // The import follows ExportMode, not the importMode argument.
+            // The import follows ExportMode, which the public Import sets from its importMode argument.
             ExportByMode(srcEFcModel);
         }
 

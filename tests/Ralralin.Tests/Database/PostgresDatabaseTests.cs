@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
@@ -84,6 +85,33 @@ namespace Ralralin.Tests.Database
                     Assert.Equal(Side.Right, test.FootSupports.Single().Side);
                     Assert.Equal("Jane Doe", db.GetReferentFullName(test.Referent1Id));
                 }
+            }
+            finally
+            {
+                using (var db = new EFcBioModel())
+                    db.Database.EnsureDeleted();
+            }
+        }
+
+        [Fact]
+        public void APatientsImportCopiesOnlyTheChosenPatientsWithTheirTests()
+        {
+            string folder = DatabaseSetup.NewFolder();
+            DatabaseSetup.UseSqlite(folder, "source");
+            int lovelace;
+            using (var db = new EFcBioModel())
+            {
+                foreach (string lastName in new[] { "Lovelace", "Byron" })
+                    db.NewTest(Test.Create(1, DateTime.Now, 10f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", lastName)));
+                lovelace = db.GetPatientFrom("Ada", "Lovelace").PatientId;
+            }
+            DatabaseSetup.UsePostgres(NewName());
+            try
+            {
+                var import = new DBImport { DstDbContextDlg = () => new EFcBioModel() };
+                import.Import(() => new AppDbContextSQLite(Path.Combine(folder, "source.db")), DBImportModes.Patients, new List<int> { lovelace }, true, true, true);
+                using (var db = new EFcBioModel())
+                    Assert.Equal(new[] { "Lovelace" }, db.Tests.Select(t => t.Patient.Person.LastName).ToArray());
             }
             finally
             {
