@@ -131,21 +131,21 @@ namespace Ralralin.DB.Forms
         }
 
         /// <summary>
-        /// Turns database error codes found in nested exception messages into short hints. Both
-        /// InnerException levels must exist or this throws. 42601 is checked before "Invalid column
+        /// Turns database error codes found in nested exception messages into short hints; an
+        /// exception without the nested levels gets none. 42601 is checked before "Invalid column
         /// name", so that message wins when both apply.
         /// </summary>
         string SqlExceptionAnalyses(Exception e, string sqlSyntaxProblem)
         {
-            if (e.InnerException.InnerException.Message.Contains("42S22"))
+            if (e.InnerException?.InnerException?.Message.Contains("42S22") == true)
                 return sqlSyntaxProblem + "Column in ORDER BY position is deleted" + Environment.NewLine;
-            if (e.InnerException.InnerException.Message.Contains("42S02"))
+            if (e.InnerException?.InnerException?.Message.Contains("42S02") == true)
                 return sqlSyntaxProblem + "Table id deleted" + Environment.NewLine;
-            if (e.InnerException.InnerException.Message.Contains("42601"))
+            if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                 return sqlSyntaxProblem + "Excedent 'ANY(array)' or parenthesis syntax problem" + Environment.NewLine;
-            if (e.InnerException.Message.Contains("Invalid column name"))
+            if (e.InnerException?.Message.Contains("Invalid column name") == true)
                 return sqlSyntaxProblem + "id>0 may be missing (besides) in where string" + Environment.NewLine;
-            if (e.InnerException.InnerException.Message.Contains("42601"))
+            if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                 return sqlSyntaxProblem + "Parenthesis syntax problem" + Environment.NewLine;
 
             // Anything not recognised falls back to the top-level exception message.
@@ -168,15 +168,15 @@ namespace Ralralin.DB.Forms
                 // pairs only with the last 42601 check, so e.Message is added whenever 42601 is
                 // absent.
                 var sb = new StringBuilder();
-                if (e.InnerException.InnerException.Message.Contains("42S22"))
+                if (e.InnerException?.InnerException?.Message.Contains("42S22") == true)
                     sb.AppendLine("Column in ORDER BY position is deleted");
-                if (e.InnerException.InnerException.Message.Contains("42S02"))
+                if (e.InnerException?.InnerException?.Message.Contains("42S02") == true)
                     sb.AppendLine("Table id deleted");
-                if (e.InnerException.InnerException.Message.Contains("42601"))
+                if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                     sb.AppendLine("Excedent 'ANY(array)' syntax problem");
-                if (e.InnerException.Message.Contains("Invalid column name"))
+                if (e.InnerException?.Message.Contains("Invalid column name") == true)
                     sb.AppendLine("id>0 may be missing (besides) in where string");
-                if (e.InnerException.InnerException.Message.Contains("42601"))
+                if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                     sb.AppendLine("Parenthesis syntax problem");
                 else
                     sb.AppendLine(e.Message);
@@ -309,15 +309,15 @@ namespace Ralralin.DB.Forms
             catch (Exception e)
             {
                 var sb = new StringBuilder();
-                if (e.InnerException.InnerException.Message.Contains("42S22"))
+                if (e.InnerException?.InnerException?.Message.Contains("42S22") == true)
                     sb.AppendLine("Column in ORDER BY position is deleted");
-                if (e.InnerException.InnerException.Message.Contains("42S02"))
+                if (e.InnerException?.InnerException?.Message.Contains("42S02") == true)
                     sb.AppendLine("Table id deleted");
-                if (e.InnerException.InnerException.Message.Contains("42601"))
+                if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                     sb.AppendLine("Excedent 'ANY(array)' syntax problem");
-                if (e.InnerException.Message.Contains("Invalid column name"))
+                if (e.InnerException?.Message.Contains("Invalid column name") == true)
                     sb.AppendLine("id>0 may be missing (besides) in where string");
-                if (e.InnerException.InnerException.Message.Contains("42601"))
+                if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                     sb.AppendLine("Parenthesis syntax problem");
                     else
                     sb.AppendLine(e.Message);
@@ -381,11 +381,11 @@ namespace Ralralin.DB.Forms
                 var sb = new StringBuilder();
                 // Hints here are appended with no separator, so two matches run together in the
                 // same message.
-                if (e.InnerException.InnerException.Message.Contains("42S22"))
+                if (e.InnerException?.InnerException?.Message.Contains("42S22") == true)
                     sb.Append("Column in ORDER BY position is deleted");
-                if (e.InnerException.InnerException.Message.Contains("42S02"))
+                if (e.InnerException?.InnerException?.Message.Contains("42S02") == true)
                     sb.Append("Table is deleted");
-                if (e.InnerException.InnerException.Message.Contains("42601"))
+                if (e.InnerException?.InnerException?.Message.Contains("42601") == true)
                     sb.Append("'ANY(array)' then ')' expected");
                 else
                     sb.Append(e.Message);
