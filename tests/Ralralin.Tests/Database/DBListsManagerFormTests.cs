@@ -17,14 +17,14 @@ namespace Ralralin.Tests.Database
         static string[] Names(DataGridView grid) =>
             grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value as string).ToArray();
 
-        // Answers every question box that opens with Yes.
-        static Timer AnswerYes(Form owner)
+        // Answers every question box that opens with the button given.
+        static Timer Answer(Form owner, string button = "Yes")
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != owner && f.Modal);
-                box?.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+                box?.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
             };
             timer.Start();
             return timer;
@@ -53,7 +53,7 @@ namespace Ralralin.Tests.Database
                     Assert.Equal("Ward nurse", db.GetProfession("Nurse").Description);
 
                 grid.CurrentCell = grid.Rows[1].Cells[1];
-                using (AnswerYes(form))
+                using (Answer(form))
                     Field<Button>(form, "_remove_item_btn").PerformClick();
                 Assert.Equal(new[] { "Doctor" }, Names(grid));
             }
@@ -81,6 +81,32 @@ namespace Ralralin.Tests.Database
             }
             using (var db = new EFcBioModel())
                 Assert.Equal("Physician", db.Patients.Select(p => p.Profession.ProfessionId).Single());
+        }
+
+        [Fact]
+        public void TwoSelectedProfessionsAreMergedIntoOne()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.NewPatient(new Patient("Ada", "Lovelace") { BirthDate = new DateTime(1815, 12, 10), Profession = new Profession("Doctor") });
+                db.NewPatient(new Patient("Alan", "Turing") { BirthDate = new DateTime(1912, 6, 23), Profession = new Profession("Physician") });
+            }
+            using (var form = new DBListsManagerForm())
+            {
+                form.Show();
+                var grid = Field<DataGridView>(form, "ListControl");
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                grid.Rows[1].Selected = true;
+                // Merging keeps the name of a selected entry rather than a new one.
+                var merge = Field<Button>(form, "_merge_items_btn");
+                Assert.True(merge.Enabled);
+                using (Answer(form, "No"))
+                    merge.PerformClick();
+            }
+            using (var db = new EFcBioModel())
+                Assert.Single(db.Patients.Select(p => p.Profession.ProfessionId).Distinct().ToList());
         }
     }
 }

@@ -1118,7 +1118,7 @@ namespace Ralralin.DB.Forms
                 return;
 
             if (currItem.ItemEditor != null)
-                _merge_items_btn.Enabled =  ListControl.SelectedRows.Count < 2 && _remove_item_btn.Enabled;
+                _merge_items_btn.Enabled =  ListControl.SelectedRows.Count > 1 && _remove_item_btn.Enabled;
             else
                 _merge_items_btn.Enabled = false;
 
