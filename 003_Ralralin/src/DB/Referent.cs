@@ -27,9 +27,8 @@ namespace Ralralin.DB
         /// <param name="lastname">nom de famille</param>
         public Referent(string firstname, string lastname)
         {
-            // Name fields live on the associated Person; Person must already be set here,
-            // otherwise these setters throw NullReferenceException, and nothing in this
-            // constructor assigns it.
+            // Name fields live on the associated Person, so a new one is made first.
+            Person = new Person();
             FirstName = firstname;
             LastName = lastname;
         }
@@ -43,8 +42,8 @@ namespace Ralralin.DB
         /// <param name="comment">un commentaire libre</param>
         public Referent(string firstname, string lastname, byte[] portrait, string comment)
         {
-            // Every setter here forwards to Person, so a Person must be attached before this
-            // constructor runs its body.
+            // Every setter here forwards to Person, so a new one is made first.
+            Person = new Person();
             FirstName = firstname;
             LastName = lastname;
             Comment = comment;
@@ -62,7 +61,8 @@ namespace Ralralin.DB
         public Referent(string firstname, string lastname, string profession, byte[] portrait, string comment)
         {
             // The profession argument is not stored; only names, portrait and comment reach the
-            // Person, and Profession stays as it was.
+            // new Person, and Profession stays as it was.
+            Person = new Person();
             FirstName = firstname;
             LastName = lastname;
             Portrait = portrait;
