@@ -106,8 +106,8 @@ namespace Ralralin.DB
         /// <param name="lastname">Last name of the patient.</param>
         public Patient(string firstname, string lastname)
         {
-            // Every constructor except the full one creates a Person first, because FirstName,
-            // LastName, Comment and Portrait all forward to it.
+            // Every constructor creates a Person first, because FirstName, LastName, Comment and
+            // Portrait all forward to it.
             _person = new Person();
             FirstName = firstname;
             LastName = lastname;
@@ -398,8 +398,9 @@ namespace Ralralin.DB
         /// <param name="subjectcategory">Category of the person.</param>
 		public Patient(int creatorid, DateTime birthdate, DateTime creationdate, Gender gender, float size, ShoeSize shoesize, SubjectCategory subjectcategory)
         {
-            // This overload never creates a Person, so FirstName, LastName, Comment, Portrait and
-            // CountryName all throw on such an instance until Person is assigned.
+            // A Person is created first, as in the other constructors, because FirstName, LastName,
+            // Comment, Portrait and CountryName all forward to it.
+            _person = new Person();
             _creatorId = creatorid;
             _birthDate = birthdate;
             _creationDate = creationdate;
