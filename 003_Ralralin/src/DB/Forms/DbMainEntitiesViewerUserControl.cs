@@ -65,7 +65,8 @@ namespace Ralralin.DB.Forms
 
         /// <summary>
         /// These sort states are static, so every instance of the control shares the last patient
-        /// and referent sort. Name stays null until a grid raises Sorted.
+        /// and referent sort. Name starts as "Name", a column of both the operator and the patient
+        /// tables, until a grid raises Sorted.
         /// </summary>
         static LastSortState lastPatientSortState = new LastSortState(),
             lastReferentSortState = new LastSortState();
@@ -286,8 +287,8 @@ namespace Ralralin.DB.Forms
 
             OperatorBindDataTable(OperatorCreateDataTable());
 
-            // Columns[null] throws when no sort has been recorded yet, so
-            // lastReferentSortState.Name must be set before this runs.
+            // Before the user has sorted, lastReferentSortState.Name is "Name", so the list is
+            // sorted by name.
             this.referentDataGridView.Sort(this.referentDataGridView.Columns[lastReferentSortState.Name],
                 lastReferentSortState.Direction);
 
