@@ -376,8 +376,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Kamerasystemkonfiguration_Kameras",
                 columns: table => new
                 {
-                    Kamerasystemkonfiguration_Kameras_ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    Kamerasystemkonfiguration_Kameras_ID = table.Column<Guid>(nullable: false),
                     GeraeteId = table.Column<string>(nullable: false),
                     Kamerasystemkonfiguration_ID = table.Column<Guid>(nullable: true)
                 },
@@ -741,8 +740,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Kameracalibrationsdatei",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    ID = table.Column<Guid>(nullable: false),
                     Kaledit = table.Column<bool>(nullable: false),
                     Time = table.Column<DateTime>(nullable: false),
                     Kamerasystemkonfiguration_Kameras_ID = table.Column<Guid>(nullable: true),
@@ -841,8 +839,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Iso1",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    ID = table.Column<Guid>(nullable: false),
                     Fr1ma = table.Column<double>(nullable: false),
                     Frrb1 = table.Column<double>(nullable: false),
                     Frrbca = table.Column<double>(nullable: false),
@@ -1169,8 +1166,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Kameracalibrationsdatei_Musterbild",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    ID = table.Column<Guid>(nullable: false),
                     Kameracalibrationsdatei_ID = table.Column<Guid>(nullable: true),
                     DetektieretePunkteauge1 = table.Column<int>(nullable: false),
                     Eindeutigkeitsquotientauge1 = table.Column<double>(nullable: false),
@@ -1221,8 +1217,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 columns: table => new
                 {
                     PruefungID = table.Column<int>(nullable: false),
-                    Id = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    Id = table.Column<Guid>(nullable: false),
                     Cameranumber = table.Column<int>(nullable: false),
                     DetectetionRate = table.Column<int>(nullable: false),
                     Filename = table.Column<string>(nullable: true),
@@ -1247,8 +1242,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Probandenpfad",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    ID = table.Column<Guid>(nullable: false),
                     Bone = table.Column<string>(nullable: true),
                     BM_Probandenklasse_ID = table.Column<int>(nullable: false),
                     RstPosX = table.Column<int>(nullable: false),
@@ -1330,8 +1324,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Kraftmessplattformkonfiguration_Calibrationplateform",
                 columns: table => new
                 {
-                    GUID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    GUID = table.Column<Guid>(nullable: false),
                     Calibrationcoeff = table.Column<string>(nullable: true),
                     ComponentconvartionfactorGUID = table.Column<Guid>(nullable: true),
                     IntervallVergleiche_ID = table.Column<int>(nullable: false),
@@ -1434,8 +1427,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Probandenpfadposition",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    ID = table.Column<Guid>(nullable: false),
                     P1 = table.Column<double>(nullable: false),
                     P2 = table.Column<double>(nullable: false),
                     P3 = table.Column<double>(nullable: false),
@@ -1459,8 +1451,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Kraftmessplattformkonfiguration_Cablelengths",
                 columns: table => new
                 {
-                    GUID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    GUID = table.Column<Guid>(nullable: false),
                     K2CableLength = table.Column<double>(nullable: false),
                     K3CableLength = table.Column<double>(nullable: false),
                     K4CableLength = table.Column<double>(nullable: false),
@@ -1532,8 +1523,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                 name: "BM_Sollpositionen",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(nullable: false)
-                        .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
+                    ID = table.Column<Guid>(nullable: false),
                     X = table.Column<double>(nullable: false),
                     Y = table.Column<double>(nullable: false),
                     Z = table.Column<double>(nullable: false),
