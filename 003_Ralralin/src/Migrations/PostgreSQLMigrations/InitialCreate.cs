@@ -904,7 +904,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                     // window to another. Each ordered pair can be stored only once.
                     table.PrimaryKey("PK_BM_Pruefzeitfenster_Soll", x => new { x.BM_Pruefzeitfenster_ID, x.BM_Zeitfenster_SollerZeit_ID });
                     table.ForeignKey(
-                        name: "FK_BM_Pruefzeitfenster_Soll_BM_Pruefzeitfenster_BM_Zeitfenster_~",
+                        name: "FK_BM_Pruefzeitfenster_Soll_BM_Pruefzeitfenster_BM_Pruefzeitfe~",
                         column: x => x.BM_Pruefzeitfenster_ID,
                         principalTable: "BM_Pruefzeitfenster",
                         principalColumn: "PruefzeitfensterID",
@@ -1490,7 +1490,7 @@ namespace Ralralin.Migrations.PostgreSQLMigrations
                         principalColumn: "ID",
                         onDelete: ReferentialAction.Restrict);
                     table.ForeignKey(
-                        name: "FK_BM_Leveldata2_Pruefgegenstandskonfiguration_BM_Leveldata_BM_~",
+                        name: "FK_BM_Leveldata2_Pruefgegenstandskonfiguration_BM_Leveldata_B~1",
                         column: x => x.SetupDataLevel2ID,
                         principalTable: "BM_Pruefgegenstandskonfiguration",
                         principalColumn: "ID",
