@@ -765,10 +765,10 @@ namespace Ralralin
                     }
                 }
             }
-            else if (nbImToCapture >= 4)
+            else if (_CamerasInfo.guidS != null && nbImToCapture >= 4)
             {
-                // This branch runs when guidS is null or no real-time compressor is chosen, so
-                // guidS is dereferenced here even when it may be null.
+                // This branch runs when guidS is set and no real-time compressor is chosen; with
+                // no guidS there is no image size, so TotBytesByCam stays 0.
                 _CamerasInfo.guidS.AdjustCompressorPredictedBufferSize(nbImToCapture);
                 if (_CamerasInfo.guidS.PredictedBufferSize == 2147483648L)
                 {

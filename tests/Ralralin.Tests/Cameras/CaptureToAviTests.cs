@@ -66,5 +66,30 @@ namespace Ralralin.Tests.Cameras
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void TheMemoryEstimateOfAListedCameraNotYetOpenedIsZero()
+        {
+            var keys = new Dictionary<string, string>
+            {
+                { CameraInfoKey.FriendlyName, "Basler acA1300-30gm (21000002)" },
+                { CameraInfoKey.ModelName, "acA1300-30gm" },
+                { CameraInfoKey.SerialNumber, "21000002" },
+            };
+            var device = new EmulatedCameraInfo(keys, 64, 48, n => new byte[64 * 48]);
+            CameraFinder.Connect(device);
+            var manager = new GenICameraManager();
+            try
+            {
+                Assert.Equal(1, manager.RefreshCameraList());
+                Assert.NotNull(manager.GetCameraListInfo(false));
+                Assert.Equal(0, manager.EstimateMemoryRequirement(10, BayerCompressors.NoCompressor2));
+            }
+            finally
+            {
+                manager.Dispose();
+                CameraFinder.Disconnect(device);
+            }
+        }
     }
 }
