@@ -36,6 +36,20 @@ namespace Ralralin.Tests.Cameras
         }
 
         [Fact]
+        public void RemovingAPointLeavesTheMeanOfTheOthers()
+        {
+            var group = new Group3D();
+            var last = PairPoint(30, 9, 12, 2, 5);
+            group.AddPoint3D(PairPoint(10, 0, 4, 0, 3));
+            group.AddPoint3D(PairPoint(20, 6, 8, 1, 4));
+            group.AddPoint3D(last);
+
+            Assert.Equal(1, group.RemovePoint3D(last));
+
+            Assert.Equal(new[] { 15f, 3f, 6f }, new[] { group.P3D.X, group.P3D.Y, group.P3D.Z });
+        }
+
+        [Fact]
         public void GroupOutsideTheBoxGoesAndItsSourcePointsAreInhibited()
         {
             var src = new Point3DList { PairPoint(0, 0, 0, 0, 0), PairPoint(500, 0, 0, 1, 1) };

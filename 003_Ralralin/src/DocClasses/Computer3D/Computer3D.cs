@@ -165,17 +165,17 @@ namespace Ralralin.DocClasses.Computer3D
             }
             else
             {
-                double Count_P3DX = Count * P3D.X;
-                double Count_P3DY = Count * P3D.Y;
-                double Count_P3DZ = Count * P3D.Z;
+                double Count_P3DX = (Count + 1) * P3D.X;
+                double Count_P3DY = (Count + 1) * P3D.Y;
+                double Count_P3DZ = (Count + 1) * P3D.Z;
                 // When the point is null, the current mean is subtracted
                 // instead, which leaves that mean unchanged.
                 double xA = aPoint3D != null ? aPoint3D.P.X : mPoint3D.X;
                 double yA = aPoint3D != null ? aPoint3D.P.Y : mPoint3D.Y;
                 double zA = aPoint3D != null ? aPoint3D.P.Z : mPoint3D.Z;
-                mPoint3D.X = (float)((Count_P3DX - xA) / (Count - 1));
-                mPoint3D.Y = (float)((Count_P3DY - yA) / (Count - 1));
-                mPoint3D.Z = (float)((Count_P3DZ - zA) / (Count - 1));
+                mPoint3D.X = (float)((Count_P3DX - xA) / Count);
+                mPoint3D.Y = (float)((Count_P3DY - yA) / Count);
+                mPoint3D.Z = (float)((Count_P3DZ - zA) / Count);
             }
             return r;
 	    }
