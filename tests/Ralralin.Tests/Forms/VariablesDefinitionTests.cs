@@ -216,5 +216,28 @@ namespace Ralralin.Tests.Forms
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void ANewWirelessInertialVariableOfATextFileWithoutSensorsShowsItsEditor()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = OpenTextDocument(moviaForm);
+                Item(documentForm.MainMenuStrip, "variablesMenuItem").PerformClick();
+                VariablesDefinition window = documentForm.VarDefForm;
+                Find<ComboBox>(window, "kindComboBox").SelectedItem = VariableTypes.kWlInertial;
+                Find<Button>(window, "newButton").PerformClick();
+
+                // no sensor to choose, and none chosen
+                Assert.IsType<WlInertialVarEditor>(window.Editor);
+                Assert.Empty(Find<ComboBox>(window.Editor, "sensorComboBox").Items);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
     }
 }

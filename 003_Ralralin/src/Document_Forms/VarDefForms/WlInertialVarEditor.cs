@@ -107,7 +107,7 @@ namespace Ralralin.Document_Forms.VarDefForms
             }
             if (lastOne== null)
             { 
-                sensorComboBox.SelectedIndex = 0;
+                sensorComboBox.SelectedIndex = sensorComboBox.Items.Count > 0 ? 0 : -1;
                 return;
             }
 
