@@ -286,13 +286,12 @@ namespace Ralralin.UserControls
                     valueControl.UpdateValues(Document.GetCurrentTime(), true);
                     break;
                 case DocClasses.kDocChgReasons.TimeEventsReplaced:
-                    // The stop values are set first. Then the graph gets a clone taken before this
-                    // case replaces the events on myCurve, so that clone carries the list as it
-                    // was at this point.
+                    // The stop values are set first. Then the events on myCurve are replaced
+                    // before the graph gets its clone, so that clone carries the new list.
                     Document_Forms.CLMPAckteil.predefinedButtonLists.SetTimeeventStoppValues();
-                    curveGraph.Graph.Curve = (DocClasses.Graph_Classes.CCurve)myCurve.CSharpDeepClone();
                     this.Curve.XAxis.TimeEvents.Clear();
                     this.Curve.XAxis.TimeEvents.AddRange(((DocClasses.CTimeEvents)info).Items);
+                    curveGraph.Graph.Curve = (DocClasses.Graph_Classes.CCurve)myCurve.CSharpDeepClone();
                     break;
                 case DocClasses.kDocChgReasons.TimeEventAdditionOrPosition:
                     // info is a DataBaseTimeEvent here. Its category supplies the events, and the

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralralin.DocClasses;
 using Ralralin.DocClasses.Graph_Classes;
 using Ralralin.DocClasses.DataAccess;
+using Ralralin.DocClasses.TimeEventClasses;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.Tests.Document;
@@ -80,6 +82,27 @@ namespace Ralralin.Tests.Forms
 				// A selection meant for another tool box leaves the view as it is.
 				doc.BroadcastDocChanged(kDocChgReasons.NewTimeSel, new GraphToolBoxInteraction { SendTo = eToolBox.Reaction, TimescaleLeftSec = 0, TimescaleRightSec = 0.02 });
 				Assert.Equal(edges, CursorColumns(graph));
+			}
+		}
+
+		[Fact]
+		public void TimeEventsReplacedInTheDocumentAreTheOnesTheGraphShows()
+		{
+			CDocument doc = DocumentFixture.Build();
+			var curve = new CCurve(doc);
+			curve.XAxis.TimeEvents.Add(new TimeEvent(0, 0.01f));
+			using (var host = new CHostingForm(doc) { Size = new Size(500, 360) })
+			{
+				var view = new CurvesUserControl { Dock = DockStyle.Fill };
+				host.Controls.Add(view);
+				host.Show();
+				view.InitView(curve);
+
+				var replaced = new CTimeEvents();
+				replaced.Items.Add(new TimeEvent(0, 0.03f));
+				doc.BroadcastDocChanged(kDocChgReasons.TimeEventsReplaced, replaced);
+				var graph = (Document_Forms.Graph_Forms.CGraphContainer)view.Controls.Find("MyTheGraph", true)[0];
+				Assert.Equal(new[] { 0.03f }, graph.Graph.Curve.XAxis.TimeEvents.Select(e => e.time));
 			}
 		}
 	}
