@@ -706,6 +706,8 @@ namespace Ralralin.UserControls
 		{
 			if (_loaded)
 			{
+				// A dragged file is taken as a copy; anything else is refused, as PortraitDragDrop reads a file.
+				b.Effect = b.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
 				BringToFront();
 			}
 		}

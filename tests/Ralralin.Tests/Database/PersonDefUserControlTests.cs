@@ -139,5 +139,27 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(new System.Drawing.Size(3, 2), Field<PictureBox>(control, "portraitPictureBox").Image?.Size);
             }
         }
+
+        [Fact]
+        public void AnImageFileDraggedOntoThePortraitIsAcceptedAndShown()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            string path = System.IO.Path.ChangeExtension(System.IO.Path.GetTempFileName(), ".png");
+            using (var bitmap = new System.Drawing.Bitmap(3, 2))
+                bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            using (var form = new Form())
+            {
+                PersonDefUserControl control = NewPersonOnScreen(form);
+                PictureBox portrait = Field<PictureBox>(control, "portraitPictureBox");
+                // the portrait's drag events, as a file dragged from a file manager raises them
+                var drag = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+                foreach (string raise in new[] { "OnDragEnter", "OnDragOver" })
+                    typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(portrait, new object[] { drag });
+                Assert.Equal(DragDropEffects.Copy, drag.Effect);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(portrait, new object[] { drag });
+                Assert.Equal(new System.Drawing.Size(3, 2), portrait.Image?.Size);
+            }
+            System.IO.File.Delete(path);
+        }
     }
 }
