@@ -239,5 +239,24 @@ namespace Ralralin.Tests.Forms
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void ANewWirelessInertialVariableAppliedWithoutASensorGivesNoValues()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = OpenTextDocument(moviaForm);
+                CVariable inertial = NewVariable(documentForm, VariableTypes.kWlInertial, "no sensor", editor => { });
+
+                Assert.IsType<CWlInertialVar>(inertial);
+                Assert.False(inertial.Calvar(0, out _));
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
     }
 }

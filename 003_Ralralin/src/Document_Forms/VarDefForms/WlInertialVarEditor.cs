@@ -132,9 +132,9 @@ namespace Ralralin.Document_Forms.VarDefForms
         protected override void EndEdit()
         {
             // Only the first three characters of the data item are stored, for example "ang vel
-            // (01)" becomes "ang". A text shorter than three characters throws here.
+            // (01)" becomes "ang". With no sensor, and so no data item, chosen, an empty item is stored.
             CWlInertialVar rvar =GetVariableToEdit(this.variable);
-            rvar.Init(VarName, (string)this.sensorComboBox.Text,this.DataItemComboBox.Text.Substring(0, 3),this.SelectedNameRadioBut.Checked);
+            rvar.Init(VarName, (string)this.sensorComboBox.Text,this.DataItemComboBox.Text.Substring(0, Math.Min(3, this.DataItemComboBox.Text.Length)),this.SelectedNameRadioBut.Checked);
             base.EndEdit();
             //---inherited method must be called after modification to the variable
 
