@@ -85,6 +85,9 @@ namespace Ralralin.UserControls
         {
             if (disposing)
             {
+                if (doc != null)
+                    doc.DocChangeDlg -= DocChanged;
+
                 if (docch != null)
                 {
                     if (!docch.IsDisposed)

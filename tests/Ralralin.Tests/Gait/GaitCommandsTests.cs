@@ -211,6 +211,15 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
+        public void AClosedFsrPanelNoLongerFollowsItsDocument()
+        {
+            var document = new CDocument("walk");
+            var panel = new GaitSpatioTemporalFSRUserControl(new Test(1) { Document = document });
+            panel.Dispose();
+            Assert.DoesNotContain(panel, document.DocChangeDlg?.GetInvocationList().Select(d => d.Target) ?? Enumerable.Empty<object>());
+        }
+
+        [Fact]
         public void ATestReopenedWithStoredGaitResultsShowsItsReport()
         {
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
