@@ -870,8 +870,8 @@ namespace Ralralin.Document_Forms.Microstrain
     private void ReadEEPROMValue(SerialPort serialPort, UInt16 eepromAddress, ref ushort value)
     {
       const byte messageType = 0x02;
-      // This uses a payload length of 1 and command 0. The 2-byte EEPROM address at byte 10
-      // overwrites the slot the old checksum occupied, so the checksum is recomputed.
+      // This uses a payload length of 1 and command 0. The 2-byte EEPROM address goes in bytes
+      // 10-11 after GetCommandPacket has put the checksum, so the checksum is recomputed.
       byte[] buffer = Utilities.GetCommandPacket(messageType, address, 0x01, 0x00);
       // Append the value of the EEPROM address to be read just after the command ID
       BitConverter.GetBytes(eepromAddress).CopyTo(buffer, 10);
@@ -1029,8 +1029,8 @@ namespace Ralralin.Document_Forms.Microstrain
         
       // Append the value and address of the EEPROM address to be written just after the command ID
       BitConverter.GetBytes(eepromAddress).CopyTo(buffer, 10);
-      // The address goes in bytes 10-11 and the value in bytes 12-13, which extends past the
-      // 11-byte packet from GetCommandPacket.
+      // The address goes in bytes 10-11 and the value in bytes 12-13, inside the 20-byte packet
+      // that GetCommandPacket sizes for a payload length of 4.
       BitConverter.GetBytes(value).CopyTo(buffer, 12);
       // Update checksum
       Utilities.Put2BytesChecksum(buffer, 7);
