@@ -181,6 +181,13 @@ namespace Ralralin.Tests.Wireless
         }
 
         [Fact]
+        public void ATimeBeaconGivesItsSubSecondFractionInNanoseconds()
+        {
+            // 2 h, 3 min, a fraction of 1/65535 s, 1 day
+            Assert.Equal(93780000000000ul + 15259ul, Document_Forms.Microstrain.Utilities.GetUtcTimeInNsec(new byte[] { 2, 3, 1, 1 }, 0));
+        }
+
+        [Fact]
         public void ANodeStoppedWaitingForItsAcknowledgmentSeesIt()
         {
             using (var pty = new PtyPair(921600))

@@ -265,7 +265,7 @@ namespace Ralralin.Document_Forms.Microstrain
       // Keep only Nanoseconds in last uint (for unsigned)
       ulong secNano = (ulong)buffer[idx + 2] * 1000000000ul / 65535ul;
       // Prepare epoch usec
-      nsec = (secDay + secHour + secMinute + secNano) * 1000000000ul;
+      nsec = (secDay + secHour + secMinute) * 1000000000ul + secNano;
 
       // For example, 1 day, 2 h and 3 min gives 93780 s, which is 93780000000000 ns.
       return nsec;
