@@ -218,36 +218,15 @@ namespace Ralralin.Tests.Forms
         }
 
         [Fact]
-        public void ANewWirelessInertialVariableOfATextFileWithoutSensorsShowsItsEditor()
-        {
-            MoviaForm moviaForm = StartMainWindow();
-            try
-            {
-                DocumentForm documentForm = OpenTextDocument(moviaForm);
-                Item(documentForm.MainMenuStrip, "variablesMenuItem").PerformClick();
-                VariablesDefinition window = documentForm.VarDefForm;
-                Find<ComboBox>(window, "kindComboBox").SelectedItem = VariableTypes.kWlInertial;
-                Find<Button>(window, "newButton").PerformClick();
-
-                // no sensor to choose, and none chosen
-                Assert.IsType<WlInertialVarEditor>(window.Editor);
-                Assert.Empty(Find<ComboBox>(window.Editor, "sensorComboBox").Items);
-            }
-            finally
-            {
-                moviaForm.Close();
-                moviaForm.Dispose();
-            }
-        }
-
-        [Fact]
         public void ANewWirelessInertialVariableAppliedWithoutASensorGivesNoValues()
         {
             MoviaForm moviaForm = StartMainWindow();
             try
             {
                 DocumentForm documentForm = OpenTextDocument(moviaForm);
-                CVariable inertial = NewVariable(documentForm, VariableTypes.kWlInertial, "no sensor", editor => { });
+                // no sensor to choose, and none chosen
+                CVariable inertial = NewVariable(documentForm, VariableTypes.kWlInertial, "no sensor",
+                    editor => Assert.Empty(Find<ComboBox>(Assert.IsType<WlInertialVarEditor>(editor), "sensorComboBox").Items));
 
                 Assert.IsType<CWlInertialVar>(inertial);
                 Assert.False(inertial.Calvar(0, out _));
