@@ -74,5 +74,17 @@ namespace Ralralin.Tests.Document
 			Assert.True(doc.Data3DPath.Get3DCoordinatesAtIm(Frames - 2, 0, out SPoint3D _));
 			Assert.False(doc.Data3DPath.Get3DCoordinatesAtIm(Frames - 1, 1, out SPoint3D _));
 		}
+
+		[Fact]
+		public void TheFirstCompleteImageOfASequenceIsTheOneAfterItsLastIncompleteImage()
+		{
+			// 6 images of one marker, not seen at the images 2 and 4: in the images 0 to 3, the first complete one
+			// after the incomplete ones is 3, whatever follows the sequence
+			var data = new CData3DAccess(null, 6, 1, 0);
+			foreach (int im in new[] { 0, 1, 3, 5 })
+				data.ClearMarkerCoordinatesAtIm(im, 0);
+
+			Assert.Equal(3, data.FirstCompleteImage(new ImageSequence(0, 3)));
+		}
 	}
 }

@@ -655,7 +655,7 @@ namespace Ralralin.DocClasses.DataAccess
 
 			// Any frame with a bad marker moves the result one frame past it, so the result ends
 			// up after the last incomplete frame in the range.
-			for(int i=firstIm; i<firstIm+count; i++) {
+			for(int i=firstIm, end=firstIm+count; i<end; i++) {
 				foreach(SPoint3D p in Data3DList[i].Points) {
 					if(p.GoodMarker == false) {
 						firstIm = i+1;
