@@ -86,5 +86,30 @@ namespace Ralralin.Tests.Forms
                 moviaForm.Dispose();
             }
         }
+
+        [Fact]
+        public void AKistlerAAPlateKeepsTheC3DOriginDepthTypedInTheSetup()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = moviaForm.OpenDocument(new CDocument("walk"));
+                Item(documentForm.MainMenuStrip, "fpSetupMenuItem").PerformClick();
+                Form setup = documentForm.FPSetupForm;
+                Find<Button>(setup, "plate_button1").PerformClick();
+                Find<ComboBox>(setup, "plate_type_combox").SelectedItem = "KISTLER_AA";
+                Find<TextBox>(setup, "geometry_float_box4").Text = "40";
+                Find<Button>(setup, "action_button1").PerformClick();
+
+                Item(documentForm.MainMenuStrip, "fpSetupMenuItem").PerformClick();
+                Assert.IsType<CFPKistlerAA>(documentForm.Document.ForcePlates.Single());
+                Assert.Equal("40", Find<TextBox>(documentForm.FPSetupForm, "geometry_float_box4").Text);
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
     }
 }

@@ -290,15 +290,14 @@ namespace Ralralin.DocClasses.AD_Classes
     //////////////////////////////////////////////////////////////////////////////
     public override void GetC3D_Origin(float[] origine) {
       Point3D origFP = GetOrigine();
-      origine[0] = (float)origFP.X;
-      origine[1] = (float)origFP.Y;
-      origine[2] = (float)origFP.Z;
+      origine[0] = -(float)origFP.X;
+      origine[1] = -(float)origFP.Y;
+      origine[2] = -(float)origFP.Z;
     }
 
 		public override void SetC3D_Origin(float[] origine)
 		{
-			// Stored origin is the negation of the C3D one, while GetC3D_Origin returns the stored
-			// value unchanged, so a set then get flips the sign.
+			// Stored origin is the negation of the C3D one, which GetC3D_Origin negates back.
 			Point3D newOrigine = new Point3D(-origine[0], -origine[1], -origine[2]);
 			SetOrigine(newOrigine);
 		}
