@@ -86,5 +86,21 @@ namespace Ralralin.Tests.Document
 
 			Assert.Equal(3, data.FirstCompleteImage(new ImageSequence(0, 3)));
 		}
+
+		[Fact]
+		public void CalibratedCamerasHaveTheirModelsWithoutAskingForThem()
+		{
+			// one camera whose model its calibration file gives ready
+			var file = new System.IO.MemoryStream();
+			new CALH2_Model().PutTo(new System.IO.BinaryWriter(file));
+			byte[] bytes = file.ToArray();
+			bytes[bytes.Length - 1] = 1;
+			var doc = new CDocument("capture");
+			VoieVideo3D voie = VoieVideo3D.CreateVideo3D(doc, true);
+			voie.model = CALH2_Model.CreateFrom(new System.IO.BinaryReader(new System.IO.MemoryStream(bytes)), 0x10204);
+			doc.Voies.Add(voie);
+
+			Assert.True(new Tracker3D(doc).AreCameraModelsHere(false));
+		}
 	}
 }

@@ -467,8 +467,7 @@ namespace Ralralin.DocClasses.Computer3D
         }
 
         /// <summary>
-        /// With a complete table, the result follows loadIfAbsent, so a false loadIfAbsent always
-        /// goes on to the open-models prompt.
+        /// A complete table gives true; otherwise the models are asked for only when loadIfAbsent is set.
         /// </summary>
         public static bool AreCameraModelsHere(CDocument doc , bool loadIfAbsent )
         {
@@ -480,7 +479,7 @@ namespace Ralralin.DocClasses.Computer3D
             if (r)
             {
                 bool CamerasGood = projectionTable.IsTableComplete();
-                r = loadIfAbsent ? CamerasGood : false;
+                r = CamerasGood;
             }
            
             if (!r)
