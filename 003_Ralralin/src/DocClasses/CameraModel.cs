@@ -82,7 +82,7 @@ namespace Ralralin.DocClasses
             get
             {
                 var d = _internalParam.DistorsionModel;
-                return (d == null || d.Dim <= 0) ? 0 : d[0];
+                return (d == null || d.Dim <= 0 || DistorsionType == DistorsionTypes.Tangential) ? 0 : d[0];
             }
         }
         public double K2
@@ -90,7 +90,7 @@ namespace Ralralin.DocClasses
             get
             {
                 var d = _internalParam.DistorsionModel;
-                return (d == null || d.Dim <= 1) ? 0 : d[1];
+                return (d == null || d.Dim <= 1 || DistorsionType == DistorsionTypes.Tangential) ? 0 : d[1];
             }
         }
         public double K3
@@ -98,7 +98,7 @@ namespace Ralralin.DocClasses
             get
             {
                 var d = _internalParam.DistorsionModel;
-                return (d == null || d.Dim <= 2) ? 0 : d[2];
+                return (d == null || d.Dim <= 4) ? 0 : d[2];
             }
         }
         /// <summary>
@@ -109,7 +109,7 @@ namespace Ralralin.DocClasses
             get
             {
                 var d = _internalParam.DistorsionModel;
-                return (d == null || d.Dim <= 3) ? 0 : d[3];
+                return (d == null || (d.Dim <= 2 && DistorsionType != DistorsionTypes.Tangential)) ? 0 : d[d.Dim == 6 ? 3 : d.Dim - 2];
             }
         }
         public double P2
@@ -117,7 +117,7 @@ namespace Ralralin.DocClasses
             get
             {
                 var d = _internalParam.DistorsionModel;
-                return (d == null || d.Dim <= 4) ? 0 : d[4];
+                return (d == null || (d.Dim <= 2 && DistorsionType != DistorsionTypes.Tangential)) ? 0 : d[d.Dim == 6 ? 4 : d.Dim - 1];
             }
         }
         /// <summary>
