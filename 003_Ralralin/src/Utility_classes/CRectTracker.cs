@@ -76,11 +76,11 @@ namespace Ralralin.Utility_classes
         //-----------------------------------------------------------------------
         public void DrawSelectionGhostRect(Rectangle rc, Bitmap bm)
         {
-            // Drawing works on a clone, so the caller's bitmap is never changed.
+            // The ghost is drawn from a clone onto the caller's bitmap.
             Bitmap OrgBitmap = (Bitmap)bm.Clone();
             //Create new bitmap for dest
             Bitmap Dest = new Bitmap(OrgBitmap.Width, OrgBitmap.Height);
-            Graphics g = Graphics.FromImage(Dest);
+            Graphics g = Graphics.FromImage(bm);
 
             //Select specific color part to opaque
             ColorMatrix cmPicture = new ColorMatrix(new float[][] {
