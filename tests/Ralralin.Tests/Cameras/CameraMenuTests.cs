@@ -5,6 +5,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Basler.Pylon;
+using DraleTix;
+using Ralralin.Document_Forms.AcquisitionForms;
 using Xunit;
 
 namespace Ralralin.Tests.Cameras
@@ -49,6 +51,22 @@ namespace Ralralin.Tests.Cameras
                 manager.Dispose();
                 CameraFinder.Disconnect(device);
             }
+        }
+
+        [Fact]
+        public void TheExposureSliderOfTheCaptureMenuGivesTheGraphItsNewValue()
+        {
+            using var panel = new Panel();
+            panel.CreateControl();
+            using var graph = new VideoCaptureGraph(panel, RendererTypes.VMR9, 0);
+            using var menu = new VideoCapturerContextMenu(graph, 0);
+            var exposure = (ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Exposure (camera like R&C)");
+            var slider = (TrackBar)((ToolStripControlHost)exposure.DropDown.Items[0]).Control;
+
+            slider.Value = 40;
+
+            Assert.Equal(40, graph.m3Exposure);
+            Assert.True(graph.m3ExposureDesired);
         }
     }
 }

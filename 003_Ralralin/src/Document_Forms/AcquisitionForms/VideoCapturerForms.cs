@@ -244,7 +244,7 @@ namespace Ralralin.Document_Forms.AcquisitionForms
 				// The desired flag is cleared while m3Exposure is replaced and set again
 				// afterwards. Keep this order when changing these three lines.
 				videoCaptureGraph.m3ExposureDesired = false;
-				videoCaptureGraph.m3Exposure = this.SupplementarySettings.M3exposure;
+				videoCaptureGraph.m3Exposure = this.SupplementarySettings.M3exposure = e.Value;
 				videoCaptureGraph.m3ExposureDesired = true;
 			}
 			else
