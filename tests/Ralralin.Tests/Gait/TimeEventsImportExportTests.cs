@@ -67,5 +67,34 @@ namespace Ralralin.Tests.Gait
                 File.Delete(file + "#1.gif");
             }
         }
+
+        [Fact]
+        public void TheAnimatedGifEndsOnTheLastEventImage()
+        {
+            var events = new CTimeEventArray();
+            events.Add(new TimeEvent("a", "a", 0f));
+            events.Add(new TimeEvent("b", "b", 0.5f));
+            events.Add(new TimeEvent("c", "c", 1f));
+            events[0].Clips[0] = Clip(Color.Red);
+            events[1].Clips[0] = Clip(Color.Blue);
+            events[2].Clips[0] = Clip(Color.Lime);
+            string file = Path.Combine(Path.GetTempPath(), "events" + System.Guid.NewGuid().ToString("N"));
+            try
+            {
+                events.SaveImages(file, ExportTEImagesFormat.GIF, 1f);
+
+                using (var gif = (Bitmap)Image.FromFile(file + "#0.gif"))
+                {
+                    var frames = new FrameDimension(gif.FrameDimensionsList[0]);
+                    gif.SelectActiveFrame(frames, gif.GetFrameCount(frames) - 1);
+                    Color last = gif.GetPixel(4, 4);
+                    Assert.Equal((false, true, false), (last.R > 128, last.G > 128, last.B > 128));
+                }
+            }
+            finally
+            {
+                File.Delete(file + "#0.gif");
+            }
+        }
     }
 }

@@ -692,7 +692,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
                 float frameTime = (1.0f / PublicSettings.OpenGL_Settings.FrameRate) * 1000.0f;
                 bool finished = false;
 
-                for (float time = startTime; time <= endTime; time += frameTime)
+                for (float time = startTime; time <= endTime; )
                 {
                     // search for next TE with video
                     while (teLast.Clips[camera] is null)
