@@ -97,5 +97,22 @@ namespace Ralralin.Tests.Document
 			Assert.True(graph.SameScale);
 			Assert.False(graph.SameYAxis);
 		}
+
+		[Fact]
+		public void ACopiedForcePlateVariableComesBackOnItsPlate()
+		{
+			var doc = DocumentFixture.Build();
+			doc.ForcePlates.Add(new Ralralin.DocClasses.AD_Classes.CForcePlate(doc, 1));
+			doc.ForcePlates.Add(new Ralralin.DocClasses.AD_Classes.CForcePlate(doc, 2));
+			var fz = new CForcePFVar { Document = doc, VarName = "Fz" };
+			fz.SetNumberOfFP(2);
+			var list = new CVarArray(doc);
+			list.Add(fz.Copy());
+
+			var loaded = new CVarArray(doc);
+			Assert.True(loaded.LoadFromXml(list.ToXmlBinary()));
+
+			Assert.Equal(2, ((CForcePlateVar)Assert.Single(loaded)).GetNumberOfFP());
+		}
 	}
 }

@@ -58,16 +58,13 @@ namespace Ralralin.DocClasses.Variable_Classes
             if (hisVar == null)
                 return;
 
-            // The plate object is shared by reference, not cloned. The plate number is copied only
-            // when the source has no plate.
+            // The plate object is shared by reference, not cloned. The plate number, which the
+            // variable is saved with, is copied with it.
             if (hisVar.itsForcePlate != null)
             {
                 itsForcePlate = hisVar.itsForcePlate;
             }
-            else
-            {
-                nuPF = hisVar.nuPF;
-            }
+            nuPF = hisVar.nuPF;
             Axis = hisVar.Axis;
             inGlobalCoordSystem = hisVar.inGlobalCoordSystem;
         }
