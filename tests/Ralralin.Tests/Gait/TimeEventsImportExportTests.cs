@@ -96,5 +96,31 @@ namespace Ralralin.Tests.Gait
                 File.Delete(file + "#0.gif");
             }
         }
+
+        [Fact]
+        public void TheAnimatedGifOfTheSecondCameraStartsOnTheFirstEventImage()
+        {
+            var events = new CTimeEventArray();
+            events.Add(new TimeEvent("a", "a", 0f));
+            events.Add(new TimeEvent("b", "b", 0.5f));
+            events[0].Clips[0] = events[0].Clips[1] = Clip(Color.Red);
+            events[1].Clips[0] = events[1].Clips[1] = Clip(Color.Blue);
+            string file = Path.Combine(Path.GetTempPath(), "events" + System.Guid.NewGuid().ToString("N"));
+            try
+            {
+                events.SaveImages(file, ExportTEImagesFormat.GIF, 1f);
+
+                using (var gif = (Bitmap)Image.FromFile(file + "#1.gif"))
+                {
+                    Color first = gif.GetPixel(4, 4);
+                    Assert.Equal((true, false, false), (first.R > 128, first.G > 128, first.B > 128));
+                }
+            }
+            finally
+            {
+                File.Delete(file + "#0.gif");
+                File.Delete(file + "#1.gif");
+            }
+        }
     }
 }

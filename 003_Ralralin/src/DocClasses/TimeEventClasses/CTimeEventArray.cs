@@ -682,6 +682,9 @@ namespace Ralralin.DocClasses.TimeEventClasses
 
             for (int camera = 0; camera < teLast.Clips.Length; camera++)
             {
+                // each camera's animation starts again at the first event with images
+                timeEventWithImages = NextTEWithImagesToUpdate(-1);
+                teLast = this[timeEventWithImages];
                 if (teLast.Clips[camera] is null)
                     continue;
                 MemoryStream stream = new MemoryStream(teLast.Clips[camera].GetBytes());
