@@ -45,5 +45,25 @@ namespace Ralralin.Tests.Wireless
 			Assert.True(v.Calvar(7, out double value));
 			Assert.Equal(30.0, value, 3);
 		}
+
+		[Fact]
+		public void AngleOnceTheFullBuffersWriteIndexHasWrappedBackToTheStart()
+		{
+			var source = new WlMotionSource { ModelName = "Wx" };
+			for (int i = 0; i < WlChannel.FBLength; i++)
+			{
+				source.Rolls.Add(0.0);
+				source.Pitches.Add(0.0);
+				source.Yaws.Add(0.0);
+			}
+			source.visibilityEntriesAsSimpleList.Add(Tuple.Create(0L, 0));
+			source.visibilityExitsAsSimpleList.Add(Tuple.Create(1000000000L, 10000));
+			WlSensor main = SensorTurnedAboutX(0.0), second = SensorTurnedAboutX(20.0);
+			main.FirstFreedataIdx = second.FirstFreedataIdx = 0;
+			var v = new CWlInter3DPartOrVar { MainSensor = main, SecondSensor = second, MotionSource = source, WlPoseComponent = WlPoseComponents.Roll };
+
+			Assert.True(v.Calvar(7, out double value));
+			Assert.Equal(20.0, value, 3);
+		}
 	}
 }

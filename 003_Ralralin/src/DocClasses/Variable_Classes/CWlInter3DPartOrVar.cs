@@ -495,8 +495,8 @@ namespace Ralralin.DocClasses.Variable_Classes
                 int entryIdx = 0; // index of the visibility entry introduced
                 int exitIdx = 0; // index of the visibility exit
 
-                // Timestamp of the newest sample; if FirstFreedataIdx is 0 this index is -1.
-                int removefromBufferSampleIndex = this.myMainSensor.FirstFreedataIdx - 1 ;
+                // Timestamp of the newest sample; if FirstFreedataIdx is 0 it is the buffer's last slot.
+                int removefromBufferSampleIndex = MainSensorBufferIndex(this.myMainSensor.FirstFreedataIdx - 1);
                 long imuBuffervisibilityentryTimestamp=this.myMainSensor.FBTimeStamp[removefromBufferSampleIndex];
 
         
