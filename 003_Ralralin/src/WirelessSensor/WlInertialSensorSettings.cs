@@ -160,6 +160,16 @@ namespace Ralralin.WirelessSensor
             b._QorientationCorr.Y = a.ReadElementContentAsDouble();
             b._QorientationCorr.Z = a.ReadElementContentAsDouble();
 
+            // QrepcalW..QrepcalZ follow when PutTo had a repeat-calibration quaternion to write.
+            if (a.IsStartElement("QrepcalW"))
+            {
+                b._QrepCalib = new QuaternionD();
+                b._QrepCalib.W = a.ReadElementContentAsDouble();
+                b._QrepCalib.X = a.ReadElementContentAsDouble();
+                b._QrepCalib.Y = a.ReadElementContentAsDouble();
+                b._QrepCalib.Z = a.ReadElementContentAsDouble();
+            }
+
             // Consumes the entry's end tag so the caller's loop sees the next entry.
             a.ReadEndElement();
 
@@ -216,6 +226,13 @@ namespace Ralralin.WirelessSensor
             writer.WriteElementString("QrefX", XmlConvert.ToString(this.Qref.X));
             writer.WriteElementString("QrefY", XmlConvert.ToString(this.Qref.Y));
             writer.WriteElementString("QrefZ", XmlConvert.ToString(this.Qref.Z));
+            if (this.Qrepcal != null)
+            {
+                writer.WriteElementString("QrepcalW", XmlConvert.ToString(this.Qrepcal.W));
+                writer.WriteElementString("QrepcalX", XmlConvert.ToString(this.Qrepcal.X));
+                writer.WriteElementString("QrepcalY", XmlConvert.ToString(this.Qrepcal.Y));
+                writer.WriteElementString("QrepcalZ", XmlConvert.ToString(this.Qrepcal.Z));
+            }
 
             writer.WriteEndElement();
         }

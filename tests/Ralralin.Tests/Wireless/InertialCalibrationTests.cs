@@ -21,7 +21,7 @@ namespace Ralralin.Tests.Wireless
                 AcceleroCalibrated = true, AcceleroBias = new[] { 0.01, -0.02, 0.5 },
                 GyroCalibrated = true, GyroBias = new[] { 1.5, -2.25, 0.125 },
                 MagnetoCalibrated = false, MagnetoBias = new[] { 10.0, 20.0, -30.0 }, MagnetoScale = new[] { 1.1, 0.9, 1.05 },
-                Vhi = new VectorD(0.5, 0.0, -0.866), Qref = new QuaternionD(0.9, 0.1, -0.3, 0.2), Model3DPart = (Model3DParts)2,
+                Vhi = new VectorD(0.5, 0.0, -0.866), Qref = new QuaternionD(0.9, 0.1, -0.3, 0.2), Qrepcal = new QuaternionD(0.6, -0.2, 0.5, 0.1), Model3DPart = (Model3DParts)2,
             });
 
             WlInertialSensorSettings.SaveSensorsCalibrations();
@@ -38,6 +38,7 @@ namespace Ralralin.Tests.Wireless
             Assert.Equal(new[] { 1.1, 0.9, 1.05 }, c.MagnetoScale);
             Assert.Equal(new[] { 0.5, 0.0, -0.866 }, new[] { c.Vhi.X, c.Vhi.Y, c.Vhi.Z });
             Assert.Equal(new[] { 0.9, 0.1, -0.3, 0.2 }, new[] { c.Qref.W, c.Qref.X, c.Qref.Y, c.Qref.Z });
+            Assert.Equal(new[] { 0.6, -0.2, 0.5, 0.1 }, new[] { c.Qrepcal.W, c.Qrepcal.X, c.Qrepcal.Y, c.Qrepcal.Z });
             Assert.Equal((Model3DParts)2, c.Model3DPart);
         }
     }
