@@ -388,8 +388,8 @@ namespace Ralralin.Document_Forms.BluetoothAcq
             if (a >= 0x8000)
                 a = -0x8000 + ((a + 0x8000) % 0x10000);
             // The offset of 32768 maps -32768 to 0 and 32767 to 65535, so the result runs linearly
-            // from mMinValue/1000 across the stored span.
-            return (a + 32768.0) * (mMaxValue - mMinValue) / 65535.0 / 1000.0 / 1000.0 + mMinValue / 1000.0;
+            // from mMinValue/1000 to mMaxValue/1000, the limits GetVoltageLimits gives.
+            return (a + 32768.0) * (mMaxValue - mMinValue) / 65535.0 / 1000.0 + mMinValue / 1000.0;
         }
 		
 		public bool GetValue(int index, out double value)
