@@ -71,6 +71,7 @@ namespace Ralralin.Tests.Wireless
             Assert.Equal(3, channel.GainCode);
             channel.GainCode = 6;
             Assert.Equal((-1.0, 1.0), Limits(channel));
+            Assert.Equal(6, channel.GainCode);
             var copy = new BlueChannel(null);
             copy.SetupWith(channel);
             Assert.Equal((-1.0, 1.0), Limits(copy));

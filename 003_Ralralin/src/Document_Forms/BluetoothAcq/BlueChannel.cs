@@ -268,13 +268,13 @@ namespace Ralralin.Document_Forms.BluetoothAcq
                     gainCode = 4;
                 else if( Math.Abs(maxVoltage) >= 1.6 )
                     gainCode = 5;
-                else if( Math.Abs(maxVoltage) >= 1.4 )
-				    gainCode = 6;
-                else if( Math.Abs(maxVoltage) >= 1.2 )
-				    gainCode = 7;
-                else if( Math.Abs(maxVoltage) >= 1 )
-                    gainCode = 8;
                 else if( Math.Abs(maxVoltage) >= 0.9 )
+				    gainCode = 6;
+                else if( Math.Abs(maxVoltage) >= 0.75 )
+				    gainCode = 7;
+                else if( Math.Abs(maxVoltage) >= 0.65 )
+                    gainCode = 8;
+                else if( Math.Abs(maxVoltage) >= 0.55 )
                     gainCode = 9;
                 else
                     gainCode = 10;
