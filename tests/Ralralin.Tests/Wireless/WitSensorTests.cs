@@ -64,5 +64,19 @@ namespace Ralralin.Tests.Wireless
                 Assert.Equal(-0.5, Value<WlWitQuaternionChannel>(sensor, 3, 1), 6);
             }
         }
+
+        [Fact]
+        public void ASensorCopiedWithItsDataDuplicatedKeepsItsOwnSamples()
+        {
+            var sensor = WlWitSensor.CreateFrom("ttyUSB3");
+            sensor.PrepareToRecord(1.0);
+            ((WlWitChannel)sensor[0]).PushData(1.5);
+            var copy = new WlWitSensor(sensor.SensorModel);
+            copy.Copy(sensor, true, ChannelDataCopyModes.duplicate);
+            ((WlWitChannel)sensor[0]).PushData(2.5);
+
+            Assert.Equal((2, 1), (sensor[0].DataCount, copy[0].DataCount));
+            Assert.Equal(1.5, copy[0][0]);
+        }
     }
 }

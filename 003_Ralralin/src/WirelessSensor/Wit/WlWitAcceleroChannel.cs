@@ -49,9 +49,7 @@ namespace Ralralin.WirelessSensor.Wit
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
-            // Only the channel argument is passed on, so the caller's copy mode is dropped and the
-            // base default applies.
-            base.Copy(channel);
+            base.Copy(channel, channelDataCopyMode);
             // channelType (axis) already set in WlChannel.Init called by base.Copy
 
             scaleMinValues = new float[3] { -channelType.Range * 2f, -channelType.Range * 2f, -channelType.Range * 2f };

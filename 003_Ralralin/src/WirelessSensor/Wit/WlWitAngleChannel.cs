@@ -46,7 +46,7 @@ namespace Ralralin.WirelessSensor.Wit
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
-            base.Copy(channel);
+            base.Copy(channel, channelDataCopyMode);
             // channelType (axis) already set in WlChannel.Init called by base.Copy
             WlWitAngleChannel c = channel as WlWitAngleChannel;
             if (c != null)

@@ -176,10 +176,11 @@ namespace Ralralin.WirelessSensor.Wit
             // channelType (axis) already set in WlChannel.Init called by base.Copy
 
             WlWitChannel c = (WlWitChannel)channel;
-            // With this field-by-field assignment the copy shares the same sample list and
-            // feedback array as the source, so a push to one shows in the other.
-            recordedData = c.recordedData;
-            FBdata = c.FBdata;
+            // The copy shares the source's sample list and feedback array, so that a push to one
+            // shows in the other, unless the data are duplicated.
+            bool duplicate = channelDataCopyMode == ChannelDataCopyModes.duplicate;
+            recordedData = duplicate && c.recordedData != null ? new List<float>(c.recordedData) : c.recordedData;
+            FBdata = duplicate ? (float[])c.FBdata?.Clone() : c.FBdata;
             FBDataIdx = c.FBDataIdx;
             expectedDataCount = c.expectedDataCount;
             startTime = c.startTime;

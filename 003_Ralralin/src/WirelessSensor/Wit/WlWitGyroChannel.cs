@@ -48,9 +48,7 @@ namespace Ralralin.WirelessSensor.Wit
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
-            // Only the channel is forwarded, so the copy mode given by the caller does not reach
-            // the base class.
-            base.Copy(channel);
+            base.Copy(channel, channelDataCopyMode);
             // channelType (axis) already set in WlChannel.Init called by base.Copy
 
             scaleMinValues = new float[3] { -channelType.Range, -channelType.Range, -channelType.Range };

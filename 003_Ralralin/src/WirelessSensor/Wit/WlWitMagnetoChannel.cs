@@ -49,8 +49,7 @@ namespace Ralralin.WirelessSensor.Wit
 
         public override void Copy(WlChannel channel, ChannelDataCopyModes channelDataCopyMode = ChannelDataCopyModes.copyReference)
         {
-            // Only the channel is forwarded, so the caller's copy mode is not passed on.
-            base.Copy(channel);
+            base.Copy(channel, channelDataCopyMode);
             // channelType (axis) already set in WlChannel.Init called by base.Copy
             scaleMinValues = new float[3] { -channelType.Range * 1.1f, -channelType.Range * 1.1f, -channelType.Range * 1.1f };
             scaleMaxValues = new float[3] { channelType.Range * 1.1f, channelType.Range * 1.1f, channelType.Range * 1.1f };
