@@ -64,6 +64,21 @@ namespace Ralralin.Tests.Wireless
             }
         }
 
+        [Fact]
+        public void AChannelVariableWithoutAChannelLoadsBackAsSaved()
+        {
+            var doc = new CDocument();
+            var text = new StringBuilder();
+            using (var writer = XmlWriter.Create(text))
+                new CWlChannelVar { Document = doc, NameFromSensorChannel = false }.PutTo(writer);
+            var loaded = new CWlChannelVar { Document = doc };
+            using (var reader = XmlReader.Create(new StringReader(text.ToString())))
+                loaded.LoadFromXml(reader);
+
+            Assert.Null(loaded.Channel);
+            Assert.False(loaded.NameFromSensorChannel);
+        }
+
         static (CDocument, WlWitSensor) DocumentWithQuarterTurnAboutZ()
         {
             var sensor = WlWitSensor.CreateFrom("ttyUSB4");

@@ -327,7 +327,8 @@ IWlChannelVar
         // Cleared first so a failed lookup leaves the variable unlinked rather than keeping a
         // channel from a previous load.
         channel = null;
-        if (!bEmpty)
+        // A variable saved without a channel has no name and id to look it up by.
+        if (!bEmpty && reader.IsStartElement(XmlElem_Name))
         {
             //........ Tentative de lecture du nom de channel (avant id. sensor)..........
             String sTargetChannel = reader.ReadElementString(XmlElem_Name);
@@ -418,8 +419,7 @@ IWlChannelVar
         if (channel is not null)
         {
             // Writes the name and then the id, the order LoadFromXml reads them in. Nothing is
-            // written without a channel, which matches the bEmpty path only if the element is also
-            // written empty.
+            // written without a channel, and LoadFromXml then finds no name to read.
             writer.WriteElementString(XmlElem_Name, channel.Name);
             // The id is saved as sensor_id, which loading compares it with.
             writer.WriteElementString(WlSensor.XmlElem_SID, channel.Parent.sensor_id);
