@@ -84,6 +84,25 @@ namespace Ralralin.Tests.Database
         }
 
         [Fact]
+        public void TheDefaultProfessionIsNotOfferedForEditing()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+            {
+                db.Professions.Add(new Profession("Doctor") { IsDefault = true });
+                db.SaveChanges();
+            }
+            using (var form = new DBListsManagerForm())
+            {
+                form.Show();
+                var grid = Field<DataGridView>(form, "ListControl");
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                Assert.False(Field<Button>(form, "_edit_item_btn").Enabled);
+            }
+        }
+
+        [Fact]
         public void TwoSelectedProfessionsAreMergedIntoOne()
         {
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());

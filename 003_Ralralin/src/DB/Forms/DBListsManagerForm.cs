@@ -1147,7 +1147,7 @@ namespace Ralralin.DB.Forms
                     var profession_query = CreateEFcBioModel().Professions.Where(rec => rec.ProfessionId == selected_name);
                     // The column is typed Boolean and filled through "== true", so the cast never
                     // sees DBNull for rows added by the fill.
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (profession_query.Any())
@@ -1166,7 +1166,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Organizations:
                     var organization_query = CreateEFcBioModel().Organizations.Where(rec => rec.OrganizationId == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (organization_query.Any())
@@ -1182,7 +1182,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Testtypes:
                     var tesetype_query = CreateEFcBioModel().TestTypes.Where(rec => rec.TestTypeName == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (tesetype_query.Any())
@@ -1198,7 +1198,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.MeasureSystems:
                     var measuresystem_query = CreateEFcBioModel().MeasureSystems.Where(rec => rec.Name == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (measuresystem_query.Any())
@@ -1214,7 +1214,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.AmbulatoryAids:
                     var ambulatoryaids_query = CreateEFcBioModel().AmbulatoryAids.Where(rec => rec.Name == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (ambulatoryaids_query.Any())
@@ -1230,7 +1230,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.AssistiveDevices:
                     var assistivedevices_query = CreateEFcBioModel().AssistiveDevices.Where(rec => rec.Name == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (assistivedevices_query.Any())
@@ -1246,7 +1246,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Categories:
                     var categories_query = CreateEFcBioModel().SubjectCategories.Where(rec => rec.CategoryName == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (categories_query.Any())
@@ -1262,7 +1262,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.CaptureViews:
                     var captureviews_query = CreateEFcBioModel().CaptureViews.Where(rec => rec.Name == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (captureviews_query.Any())
@@ -1278,7 +1278,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Views:
                     var views_query = CreateEFcBioModel().Views.Where(rec => rec.Name == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (views_query.Any())
@@ -1295,7 +1295,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Plans:
                     var plans_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Plans && rec.Filename == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (plans_query.Any())
@@ -1317,7 +1317,7 @@ namespace Ralralin.DB.Forms
                     // the plan link lists, so an entry that no plan uses leaves readonly_name
                     // unchanged.
                     var variables_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Variables && rec.Filename == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (variables_query.Any())
@@ -1334,7 +1334,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Graphs:
                     var graphs_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Graphs && rec.Filename == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (graphs_query.Any())
@@ -1351,7 +1351,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Markers:
                     var markers_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Markers && rec.Filename == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (markers_query.Any())
@@ -1368,7 +1368,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.Segments:
                     var segments_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.Segments && rec.Filename == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (segments_query.Any())
@@ -1385,7 +1385,7 @@ namespace Ralralin.DB.Forms
 
                 case DefinitionTypes.DynMeasures:
                     var averages_query = CreateEFcBioModel().SharedDefinitions.Where(rec => rec.DefType == DefinitionTypes.DynMeasures && rec.Filename == selected_name);
-                    default_entity = (Boolean)item.Cells[3].Value == true;
+                    default_entity = (Boolean)item.Cells[(int)SharedTableDef.IsDefault].Value == true;
                     if (default_entity)
                         readonly_name = true;
                     else if (averages_query.Any())
