@@ -191,6 +191,22 @@ namespace Ralralin.Tests.Database
         }
 
         [Fact]
+        public void TheEntitiesViewerListsTheTestsWhenItsTestButtonIsFirstClicked()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var db = new EFcBioModel())
+                db.NewTest(Test.Create(1, new DateTime(2026, 1, 2), 12f, 100f, 0, 25f, new TestType("Walk"), null, new Patient("Ada", "Lovelace")));
+            using (var form = new Form())
+            {
+                var viewer = new Ralralin.DB.Forms.DbMainEntitiesViewerUserControl(Ralralin.DB.Forms.MainEntitiesTypes.Test_Acquisition) { Dock = DockStyle.Fill };
+                form.Controls.Add(viewer);
+                form.Show();
+                Field<Button>(viewer, "testCancelButton").PerformClick();
+                Assert.Single(Field<DataGridView>(viewer, "referentDataGridView").Rows);
+            }
+        }
+
+        [Fact]
         public void PatientSearchKeywordsSelectBySexAndBirthDate()
         {
             DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());

@@ -721,8 +721,8 @@ namespace Ralralin.DB.Forms
         {
             ResetTestSearch(false);
             // Reads testTable before TestBindDataTable replaces it, so this count belongs to the
-            // old table. A null testTable throws here.
-            initialOperatorTableRowsCount = testTable.Rows.Count;
+            // old table; before the first list there is none, and the count is 0.
+            initialOperatorTableRowsCount = testTable?.Rows.Count ?? 0;
             TestBindDataTable();
         }
 
