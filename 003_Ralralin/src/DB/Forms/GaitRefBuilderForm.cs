@@ -252,8 +252,8 @@ namespace Ralralin.DB.Forms
                     return;
 
                 // Saves the selected row before rebinding, so that the same position can be
-                // reselected once the new data is shown.
-                if (dataGridView1.Rows.Count > 0)
+                // reselected once the new data is shown; with none selected, the saved row stays.
+                if (dataGridView1.SelectedCells.Count > 0)
                 {
                     var index = dataGridView1.SelectedCells[0].RowIndex;
                     if (index != -1)
