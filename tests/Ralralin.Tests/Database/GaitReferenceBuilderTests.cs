@@ -55,5 +55,17 @@ namespace Ralralin.Tests.Database
                 Assert.Equal(2, db.GaitRefTests.Count(g => g.GaitReference_Id == reference.GaitReferenceId));
             }
         }
+
+        [Fact]
+        public void CtrlCWithNoTestChosenCopiesNothing()
+        {
+            DatabaseSetup.UseSqlite(DatabaseSetup.NewFolder());
+            using (var form = new GaitRefBuilderForm())
+            {
+                form.Show();
+                Assert.Empty(Field<DataGridView>(form, "dataGridView1").Rows);
+                PatientsListTests.Raise(form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.C));
+            }
+        }
     }
 }

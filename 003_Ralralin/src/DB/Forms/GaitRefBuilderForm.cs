@@ -94,8 +94,9 @@ namespace Ralralin.DB.Forms
                     }
 
                     // Clipboard.SetText throws on an empty string, so pressing Ctrl+C with nothing
-                    // selected fails here.
-                    Clipboard.SetText(sb.ToString(), TextDataFormat.Text);
+                    // selected leaves the clipboard as it is.
+                    if (sb.Length > 0)
+                        Clipboard.SetText(sb.ToString(), TextDataFormat.Text);
                 }
                 else if (key == Keys.V)
                 {
