@@ -69,15 +69,15 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
-        public void TheAnimatedGifEndsOnTheLastEventImage()
+        public void EachCameraAnimatedGifRunsFromTheFirstEventImageToTheLast()
         {
             var events = new CTimeEventArray();
             events.Add(new TimeEvent("a", "a", 0f));
             events.Add(new TimeEvent("b", "b", 0.5f));
             events.Add(new TimeEvent("c", "c", 1f));
-            events[0].Clips[0] = Clip(Color.Red);
-            events[1].Clips[0] = Clip(Color.Blue);
-            events[2].Clips[0] = Clip(Color.Lime);
+            events[0].Clips[0] = events[0].Clips[1] = Clip(Color.Red);
+            events[1].Clips[0] = events[1].Clips[1] = Clip(Color.Blue);
+            events[2].Clips[0] = events[2].Clips[1] = Clip(Color.Lime);
             string file = Path.Combine(Path.GetTempPath(), "events" + System.Guid.NewGuid().ToString("N"));
             try
             {
@@ -90,26 +90,6 @@ namespace Ralralin.Tests.Gait
                     Color last = gif.GetPixel(4, 4);
                     Assert.Equal((false, true, false), (last.R > 128, last.G > 128, last.B > 128));
                 }
-            }
-            finally
-            {
-                File.Delete(file + "#0.gif");
-            }
-        }
-
-        [Fact]
-        public void TheAnimatedGifOfTheSecondCameraStartsOnTheFirstEventImage()
-        {
-            var events = new CTimeEventArray();
-            events.Add(new TimeEvent("a", "a", 0f));
-            events.Add(new TimeEvent("b", "b", 0.5f));
-            events[0].Clips[0] = events[0].Clips[1] = Clip(Color.Red);
-            events[1].Clips[0] = events[1].Clips[1] = Clip(Color.Blue);
-            string file = Path.Combine(Path.GetTempPath(), "events" + System.Guid.NewGuid().ToString("N"));
-            try
-            {
-                events.SaveImages(file, ExportTEImagesFormat.GIF, 1f);
-
                 using (var gif = (Bitmap)Image.FromFile(file + "#1.gif"))
                 {
                     Color first = gif.GetPixel(4, 4);
