@@ -69,6 +69,28 @@ namespace Ralralin.Tests.Gait
         }
 
         [Fact]
+        public void TheOnlyEventImageIsSavedUnderTheChosenName()
+        {
+            var events = new CTimeEventArray();
+            events.Add(new TimeEvent("a", "a", 0f));
+            events[0].Clips[1] = Clip(Color.Red);
+            string folder = Path.Combine(Path.GetTempPath(), "events" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                events.SaveImages(Path.Combine(folder, "chosen.jpg"), ExportTEImagesFormat.JPEG, 1f);
+
+                string saved = Assert.Single(Directory.GetFiles(folder));
+                Assert.StartsWith("chosen", Path.GetFileName(saved));
+                Assert.Equal(events[0].Clips[1].GetBytes(), File.ReadAllBytes(saved));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void EachCameraAnimatedGifRunsFromTheFirstEventImageToTheLast()
         {
             var events = new CTimeEventArray();

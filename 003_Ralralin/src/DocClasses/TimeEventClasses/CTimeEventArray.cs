@@ -551,7 +551,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
             return i >= max ? -1 : i;
         }
 
-        private void ExportImages(System.IO.MemoryStream stream, TimeEvent timeEvent, int camera, float scale)
+        private void ExportImages(System.IO.MemoryStream stream, TimeEvent timeEvent, int camera, float scale, string baseName)
         {
             if (timeEvent.Clips[camera] is null)
                 return;
@@ -570,7 +570,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
             }
 
 
-            System.IO.Stream file = new System.IO.FileStream(nuFile, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+            System.IO.Stream file = new System.IO.FileStream(baseName + nuFile, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             BinaryWriter bw = new BinaryWriter(file);
             stream.Position = 0;
 
@@ -646,7 +646,7 @@ namespace Ralralin.DocClasses.TimeEventClasses
                             if (imageBytes.Length == 0)
                                 return;
                             MemoryStream stream = new MemoryStream(imageBytes);
-                            ExportImages(stream, te, camera, scale);
+                            ExportImages(stream, te, camera, scale, Path.ChangeExtension(fileName, null));
                         }
                 }
                 else
