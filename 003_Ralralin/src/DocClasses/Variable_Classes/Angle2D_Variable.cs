@@ -958,26 +958,26 @@ public class CDynAngleVar : CMarkerVariable
     #region Algorithms et outils
 
     /// <summary>
-    /// Unlike the 2D version, this window has half-width pi, which is Atan2(0, -1), while the wrap
-    /// step stays 360. The upper bound is inclusive.
+    /// As in the 2D version, the angle in degrees is wrapped into the window of half-width 180
+    /// around center, by whole turns of 360. The upper bound is inclusive.
     /// </summary>
     protected double decide(double angle, double center)
     {
-			if (angle <= Math.Atan2(0, -1) + center && angle >= -Math.Atan2(0, -1) + center)
+			if (angle <= 180 + center && angle >= -180 + center)
 				return angle;
 
-			if (angle == Math.Atan2(0, -1) + center)
+			if (angle == 180 + center)
 				return angle;
 
-			if (angle > Math.Atan2(0, -1) + center)
+			if (angle > 180 + center)
 			{
-				return angle - ((int)((angle - Math.Atan2(0, -1) - center) / 360) + 1) * 360.0F;
+				return angle - ((int)((angle - 180 - center) / 360) + 1) * 360.0F;
 			}
 			else
 			{
-				if ((int)((-Math.Atan2(0, -1) + center - angle) / 360) == 0)
+				if ((int)((-180 + center - angle) / 360) == 0)
 					return angle + 360.0F;
-				return angle + ((int)((-Math.Atan2(0, -1) + center - angle) / 360) + 1) * 360.0F;
+				return angle + ((int)((-180 + center - angle) / 360) + 1) * 360.0F;
 			}
 		}
 
