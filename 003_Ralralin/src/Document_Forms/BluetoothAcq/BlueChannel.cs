@@ -494,6 +494,7 @@ namespace Ralralin.Document_Forms.BluetoothAcq
 			bWriter.Write(mMaxValue);			// 
 			bWriter.Write(Name.Length);			// 
 			bWriter.Write(Unite.Length);		// 
+			bWriter.Write(Unite);				// Unité
 			
 			bWriter.Write(mCaliGain);			// Nouveauté R310
 			bWriter.Write(mDataValues.Length);	// Nouveauté R306, utile pour DEMO
