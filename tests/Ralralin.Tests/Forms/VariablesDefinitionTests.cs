@@ -6,6 +6,7 @@ using Ralralin.Application_Forms;
 using Ralralin.DocClasses.Variable_Classes;
 using Ralralin.Document_Forms;
 using Ralralin.Document_Forms.VarDefForms;
+using Ralralin.WirelessSensor;
 using Xunit;
 using static Ralralin.Tests.Start.MainWindowTests;
 
@@ -230,6 +231,33 @@ namespace Ralralin.Tests.Forms
 
                 Assert.IsType<CWlInertialVar>(inertial);
                 Assert.False(inertial.Calvar(0, out _));
+            }
+            finally
+            {
+                moviaForm.Close();
+                moviaForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheNameTypedForAWirelessInertialVariableStaysWhenItsDataItemChanges()
+        {
+            MoviaForm moviaForm = StartMainWindow();
+            try
+            {
+                DocumentForm documentForm = OpenTextDocument(moviaForm);
+                documentForm.Document.WlSensors.Add(new WlSensor(WlSensorModels.Unknown, 5) { Name = "S5", wlMeasurementMode = WlSensor.MeasurementMode.HIGH_ACCURACY_QUARTERNION });
+                CVariable inertial = NewVariable(documentForm, VariableTypes.kWlInertial, "trunk", editor =>
+                {
+                    Find<ComboBox>(editor, "sensorComboBox").SelectedIndex = 1;
+                    Find<ComboBox>(editor, "DataItemComboBox").SelectedIndex = 1;
+                });
+                // reopened, its item changed twice
+                Find<ListBox>(documentForm.VarDefForm, "varListBox").SelectedIndex = documentForm.Document.Variables.Count - 1;
+                ComboBox item = Find<ComboBox>(documentForm.VarDefForm.Editor, "DataItemComboBox");
+                item.SelectedIndex = 2;
+                item.SelectedIndex = 3;
+                Assert.Equal("trunk", Find<TextBox>(documentForm.VarDefForm, "varNameTextBox").Text);
             }
             finally
             {

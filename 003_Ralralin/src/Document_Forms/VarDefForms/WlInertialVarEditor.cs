@@ -148,10 +148,9 @@ namespace Ralralin.Document_Forms.VarDefForms
         /// </summary>
         void OnSensorComboBox_SelChanged(object sender, EventArgs e)
         {
+            // A name the user gave stays as given.
             if (NameFieldRadioBut.Checked)
                 this.VarName = $"{this.sensorComboBox.Text} {this.DataItemComboBox.Text}";
-            else
-                this.VarName = $"{this.VarName} {this.DataItemComboBox.Text}";
 
             bool orgState = this.comboBoxSetter.isSetting;
             this.comboBoxSetter.isSetting = true;
@@ -203,10 +202,9 @@ namespace Ralralin.Document_Forms.VarDefForms
         private void OData_Item_ComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
 
+            // A name the user gave stays as given.
             if (NameFieldRadioBut.Checked)
                 this.VarName = $"{this.sensorComboBox.Text} {this.DataItemComboBox.Text}";
-            else
-                this.VarName = $"{this.VarName} {this.DataItemComboBox.Text}";
 
             NotifyFormChange();
         }
