@@ -781,9 +781,7 @@ namespace Ralralin
                     TotBytesByCam = (TotBytesByCam / 64 + 1) * 64;
                 }
             }
-            // TotBytesByCam is computed above, but the method always returns 0, so callers get no
-            // estimate from the return value.
-            return 0;
+            return (int)TotBytesByCam;
         }
 
         public int PrepareToRecordAvi(int nbImToCapture, BioGenICam.BayerCompressors rtCompressorType, BioGenICam.TemporaryAviFileNameProviderDlg TemporaryAviFileNameProvider, BioGenICam.BayerCompressors compressorType, string compressorName)

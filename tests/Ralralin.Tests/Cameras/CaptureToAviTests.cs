@@ -68,7 +68,7 @@ namespace Ralralin.Tests.Cameras
         }
 
         [Fact]
-        public void TheMemoryEstimateOfAListedCameraNotYetOpenedIsZero()
+        public void TheMemoryEstimateIsZeroUntilTheListedCameraIsOpenedThenItsImagesBytes()
         {
             var keys = new Dictionary<string, string>
             {
@@ -82,8 +82,11 @@ namespace Ralralin.Tests.Cameras
             try
             {
                 Assert.Equal(1, manager.RefreshCameraList());
-                Assert.NotNull(manager.GetCameraListInfo(false));
+                CameraInfoList cameras = manager.GetCameraListInfo(false);
                 Assert.Equal(0, manager.EstimateMemoryRequirement(10, BayerCompressors.NoCompressor2));
+                manager.CloseAndCreateAgain();
+                manager.CreateNextCamera(cameras, false);
+                Assert.Equal(64 * 48 * 10, manager.EstimateMemoryRequirement(10, BayerCompressors.NoCompressor2));
             }
             finally
             {
