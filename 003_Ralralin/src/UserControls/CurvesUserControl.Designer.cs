@@ -305,7 +305,7 @@ namespace Ralralin.UserControls
         private void slideBarCustom1_Scroll(object sender, EventArgs e)
         {
             int myTextHeight = 0;
-            MyTheGraph.ChannelOffsetChanged(new Point(0, CCommonUtilities.NotLessThan0(0)-myTextHeight));
+            MyTheGraph.ChannelOffsetChanged(new Point(0, CCommonUtilities.NotLessThan0(((TrackBar)sender).Value)-myTextHeight));
         }
     }
 }
